@@ -1,0 +1,19 @@
+internal abstract class AbstractActionCommand : UpdateEventPayload
+{
+	public AbstractActionCommand(string sender, string receiver, int id) : base(sender, receiver, id)
+	{
+		onPayloadFailedAction.SetAlternativeBehaviour(new System.Action(() =>
+		{
+		}), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578157)));
+	}
+
+	protected override byte Priority()
+	{
+		return 0;
+	}
+
+	public override void Execute()
+	{
+		CubeDataSingleton.GetInstance().AddEntry(new RequestHandler(this));
+	}
+}

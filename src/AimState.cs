@@ -1,0 +1,12 @@
+internal struct AimState
+{
+	public readonly bool HasTarget;
+
+	public readonly int TargetId;
+
+	public AimState(bool hasTarget, int targetId)
+	{
+		this.HasTarget = hasTarget;
+		this.TargetId = targetId;
+	}
+}

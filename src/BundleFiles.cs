@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+internal sealed class BundleFiles
+{
+    public IDictionary<string, byte[]> Files;
+
+    public BundleFiles()
+    {
+    }
+}

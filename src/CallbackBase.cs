@@ -1,0 +1,16 @@
+using System;
+
+internal abstract class CallbackBase<T> : bum
+{
+  private Action<T> _callback;
+
+  public void SetCallback(Action<T> callback)
+  {
+    _callback = callback;
+  }
+
+  protected void Invoke(T value)
+  {
+    _callback(value);
+  }
+}

@@ -1,0 +1,25 @@
+internal sealed class ChatSanctionHandler : ChatParserBase<FriendRequestData>, IEventHandler<FriendRequestData>, IEventReceiver, ISanctionMessageParser
+{
+	public ChatSanctionHandler()
+	{
+	}
+
+	public override ChatServiceLayer.Photon.ChatEventCode EventCode()
+	{
+		return ChatServiceLayer.Photon.ChatEventCode.Sanction;
+	}
+
+	protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData)
+	{
+		string requestor = (string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[2];
+		SanctionType sanction = (SanctionType)(int)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[10];
+		System.DateTimeOffset expiryDate = System.DateTimeOffset.Parse((string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[9], System.Globalization.CultureInfo.InvariantCulture);
+		FriendRequestData o = new FriendRequestData(sanction, requestor, expiryDate);
+		this.RaiseEvent(o);
+	}
+
+	internal void AddListener(System.Action<FriendRequestData> sanctionMessageReceivedAction)
+	{
+		this.RegisterListener(sanctionMessageReceivedAction);
+	}
+}

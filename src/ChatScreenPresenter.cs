@@ -1,0 +1,84 @@
+using System.Runtime.CompilerServices;
+using Svelto.ES.Legacy;
+using Svelto.IoC;
+
+sealed class ChatScreenPresenter : GuiScreenBase, IComponent
+{
+    [Inject]
+    internal GameStateStore StateSource { private get; set; }
+
+    private HUDChatWidget _hudChatWidget;
+
+    private HUDChatWidget hudChat()
+    {
+        return _hudChatWidget;
+    }
+
+    internal void SetChatWidget(HUDChatWidget chatWidget)
+    {
+        _hudChatWidget = chatWidget;
+    }
+
+    public ScreenOpenResult TryOpenChat()
+    {
+        if (hudChat().IsChatEnabled())
+        {
+            hudChat().SetUIPanelActive(true);
+            hudChat().SetSelected(true);
+            return ScreenOpenResult.Done;
+        }
+
+        return ScreenOpenResult.InProgress;
+    }
+
+    public bool Hide()
+    {
+        hudChat().SetSelected(false);
+        hudChat().CancelInput();
+        return true;
+    }
+
+    public bool IsActive()
+    {
+        if (hudChat() == null)
+        {
+            return false;
+        }
+        return hudChat().IsSelected();
+    }
+
+    [SpecialName]
+    public GuiScreens ScreenKind()
+    {
+        return GuiScreens.Chat;
+    }
+
+    [SpecialName]
+    public TopBarStyle TopBar()
+    {
+        return StateSource.__n3e7ad0abe6544b31c7100635() ? TopBarStyle.HUDDefault : TopBarStyle.Hidden;
+    }
+
+    [SpecialName]
+    public ShortCutMode GetShortCutMode()
+    {
+        return ShortCutMode.NoKeyboardInputAllowed;
+    }
+
+    [SpecialName]
+    public bool HidesOnBack()
+    {
+        return false;
+    }
+
+    [SpecialName]
+    public bool AllowsBackNavigation()
+    {
+        return false;
+    }
+
+    public void EnableBackground(bool enable)
+    {
+
+    }
+}

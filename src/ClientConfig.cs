@@ -1,0 +1,10 @@
+internal sealed class ClientConfig
+{
+	public System.Collections.Generic.Dictionary<string, string> Headers = new System.Collections.Generic.Dictionary<string, string>();
+
+	public string Endpoint = StringResolver.ResolveString(1518577951);
+
+	public bool AutoReconnect = true;
+
+	public bool KeepAlive = true;
+}

@@ -1,0 +1,8 @@
+sealed class ComponentRegistrations : RegistrationBase, IRegistrationInstaller, IBootstrapper
+{
+    public ComponentRegistrations()
+    {
+        this.lzv<IEventFilter, StringEventListener, string>();
+        this.lzv<PopupDescriptor, PopupComponent, string>();
+    }
+}

@@ -1,0 +1,5 @@
+internal sealed class CubeCounts {
+    public int XCount;
+    public int YCount;
+    public int ZCount;
+}

@@ -1,0 +1,220 @@
+using Svelto.IoC;
+using UnityEngine;
+
+internal sealed class CubePlacementHandler : IDependencyInjectable
+{
+    private System.Action<CubeTypeID> __mDispatchOutOfStock;
+    private System.Action __mDispatchOutOfCpu;
+    private System.Action __mDispatchOverCategoryLimit;
+    private CubeConfig __mActiveWeaponRegistry;
+    private CpuBudgetSource __mWeaponRegistry;
+    private ICubeList __mAvailableCubes;
+    private ItemCountTracker __mLoadoutRegistry;
+    private MirrorModeInput __mGameOverWindow;
+    private float __mPlayerCurrentCpu = 4294967296f;
+    private float __mPlayerMaxCpu = 4294967296f;
+    private PlacementObservable __mDispatcher;
+
+    public CubePlacementHandler(PlacementObservable dispatcher)
+        : base()
+    {
+        __mDispatchOutOfStock = delegate { };
+        __mDispatchOutOfCpu = delegate { };
+        __mDispatchOverCategoryLimit = delegate { };
+        __mDispatcher = dispatcher;
+    }
+
+    public void SubscribeCubeDepleted(System.Action<CubeTypeID> callback)
+    {
+        __mDispatchOutOfStock += callback;
+    }
+
+    public void UnsubscribeCubeDepleted(System.Action<CubeTypeID> callback)
+    {
+        __mDispatchOutOfStock -= callback;
+    }
+
+    public void SubscribeCpuExceeded(System.Action callback)
+    {
+        __mDispatchOutOfCpu += callback;
+    }
+
+    public void UnsubscribeCpuExceeded(System.Action callback)
+    {
+        __mDispatchOutOfCpu -= callback;
+    }
+
+    public void SubscribeMaxCategories(System.Action callback)
+    {
+        __mDispatchOverCategoryLimit += callback;
+    }
+
+    public void UnsubscribeMaxCategories(System.Action callback)
+    {
+        __mDispatchOverCategoryLimit -= callback;
+    }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        __mWeaponRegistry.__n2692f6c5ca8ef5e5ed310a9e(new System.Action<uint, uint>(CubeCpuDidChange));
+        __mWeaponRegistry.__n0657c8acf084ac44386ddbd8(new System.Action<uint>(CubeCategoryCountDidChange));
+    }
+
+    [Inject]
+    internal CubeConfig CubeInventory
+    {
+        private get
+        {
+            return __mActiveWeaponRegistry;
+        }
+        set
+        {
+            __mActiveWeaponRegistry = value;
+        }
+    }
+
+    [Inject]
+    internal CpuBudgetSource CpuRatingProvider
+    {
+        private get
+        {
+            return __mWeaponRegistry;
+        }
+        set
+        {
+            __mWeaponRegistry = value;
+        }
+    }
+
+    [Inject]
+    internal ICubeList CubeList
+    {
+        private get
+        {
+            return __mAvailableCubes;
+        }
+        set
+        {
+            __mAvailableCubes = value;
+        }
+    }
+
+    [Inject]
+    internal ItemCountTracker ItemSlotProvider
+    {
+        private get
+        {
+            return __mLoadoutRegistry;
+        }
+        set
+        {
+            __mLoadoutRegistry = value;
+        }
+    }
+    
+    [Inject]
+    internal MirrorModeInput PlacementPermissions
+    {
+        private get
+        {
+            return __mGameOverWindow;
+        }
+        set
+        {
+            __mGameOverWindow = value;
+        }
+    }
+
+    public bool TryPlaceCube(CubeTypeID typeID, azp cubeErrorFlags)
+    {
+        if(cubeErrorFlags.__n990369ee14ca7ec2209394cc() && !__mGameOverWindow.IsMirrorOn())
+            return false;
+
+        if(cubeErrorFlags.__n7a4134069023673e66f09898() && !cubeErrorFlags.__n23e3bf364f6449a46b2e79df())
+        {
+            return ReportPlacementFailure(typeID, cubeErrorFlags);
+        }
+        else if (cubeErrorFlags.__nb42cc2bdc613d421a915c150())
+        {
+            Mothership.InvalidPlacementType msgType = Mothership.InvalidPlacementType.AttemptPlaceCube_OverlappingCubes;
+            __mDispatcher.Dispatch(ref msgType);
+        }
+        else if (cubeErrorFlags.__nddcbdd96b270f74d1a1ae677())
+        {
+            Mothership.InvalidPlacementType msgType = Mothership.InvalidPlacementType.AttemptPlaceCube_OverlappingMirrorGhost;
+            __mDispatcher.Dispatch(ref msgType);
+        }
+
+        return false;
+    }
+
+    public bool ReportPlacementFailure(CubeTypeID typeID, azp cubeErrorFlags)
+    {
+        if (__mActiveWeaponRegistry.__n3b64ebef9f733631af983edf(typeID) > 0U)
+        {
+            if (CheckCpu(typeID))
+            {
+                if (!CheckCategoryLimit(typeID))
+                {
+                    return true;
+                }
+
+                Mothership.InvalidPlacementType msgType = Mothership.InvalidPlacementType.AttemptPlaceCube_MaxWeaponCategories;
+                __mDispatcher.Dispatch(ref msgType);
+                __mDispatchOverCategoryLimit();
+                return false;
+            }
+
+            Mothership.InvalidPlacementType msgInvalidPlacementType = Mothership.InvalidPlacementType.AttemptPlaceCube_OverCPULimit;
+            __mDispatcher.Dispatch(ref msgInvalidPlacementType);
+            __mDispatchOutOfCpu();
+
+            return false;
+        }
+
+        Mothership.InvalidPlacementType msgOutOfStock = Mothership.InvalidPlacementType.AttemptPlaceCube_NoneLeft;
+        __mDispatcher.Dispatch(ref msgOutOfStock);
+        __mDispatchOutOfStock(typeID);
+
+        Fabric.EventManager.Instance.PostEvent(StringResolver.ResolveString(1518568345), Fabric.EventAction.PlaySound);
+        return false;
+    }
+
+    void CubeCpuDidChange(uint maxCpu, uint otherValue)
+    {
+        __mPlayerMaxCpu = (float)maxCpu;
+    }
+
+    void CubeCategoryCountDidChange(uint currentCount)
+    {
+        __mPlayerCurrentCpu = (float)currentCount;
+    }
+
+    bool CheckCpu(CubeTypeID typeID)
+    {
+        if (__mPlayerCurrentCpu != 4294967296f && __mPlayerMaxCpu != 4294967296f)
+        {
+            uint cubeCpu = __mAvailableCubes.GetCubeCPURating(typeID);
+            if (cubeCpu == 0U)
+            {
+                return true;
+            }
+
+            if(__mPlayerCurrentCpu + cubeCpu <= __mPlayerMaxCpu)
+            {
+                return true;
+            }
+            return false;
+        }
+        return false;
+    }
+    
+    bool CheckCategoryLimit(CubeTypeID typeID)
+    {
+        ItemDescriptor id = __mAvailableCubes.GetCubeItemDescriptor(typeID);
+        if (id != null && id.isActivable)
+            return __mLoadoutRegistry.IsAtCategoryLimit(id);
+
+        return false;
+    }
+}

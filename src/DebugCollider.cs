@@ -1,0 +1,11 @@
+/*
+ * Component whose gizmo hook draws nothing.
+ */
+using UnityEngine;
+
+public sealed class DebugCollider : MonoBehaviour
+{
+    void OnDrawGizmos()
+    {
+    }
+}

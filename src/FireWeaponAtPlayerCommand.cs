@@ -1,0 +1,26 @@
+using Svelto.Command;
+using Svelto.IoC;
+
+sealed class FireWeaponAtPlayerCommand : IInjectableCommand<object>
+{
+    PlacedItemSnapshot _data;
+
+    [Inject]
+    public NetworkEventSender EventSender { private get; set; }
+
+    [Inject]
+    public TowerNetworkService HitProcessor { private get; set; }
+
+    public ICommand Inject(object data)
+    {
+        _data = data as PlacedItemSnapshot;
+
+        return this;
+    }
+
+    public void Execute()
+    {
+        HitProcessor.igv(_data, TargetType.Player);
+        EventSender.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, _data);
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+[AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)]
+internal sealed class FlagAttribute : Attribute
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.Observer;
+
+internal sealed class FloatObservable : global::Svelto.Observer.Observable<float>
+{
+}

@@ -1,0 +1,6 @@
+using Mothership.Forge;
+
+sealed class ForgeActionData
+{
+    public ForgeActionType type;
+}

@@ -1,0 +1,6 @@
+internal sealed class FrameworkInitializer : FrameworkHookBase
+{
+	public override void OnFrameworkInitialized()
+	{
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using ExitGames.Client.Photon;
+using SocialServiceLayer.Photon;
+
+sealed class FriendInviteCancelledHandler : CallbackBase<NamedItemList>, IFriendInviteEvents, IEventHandler<NamedItemList>, IEventReceiver
+{
+    public FriendInviteCancelledHandler()
+    {
+    }
+
+    public override SocialEventCode GetEventCode()
+    {
+        return SocialEventCode.FriendInviteCancelled;
+    }
+
+    protected override void OnEventReceived(EventData eventData)
+    {
+        string friendName = (string)eventData.Parameters[1];
+        Friend friend = InviteRegistry.roe.Find(f => f.heu() == friendName);
+        if (friend != null)
+        {
+            InviteRegistry.roe.Remove(friend);
+        }
+        var invites = new NamedItemList(friendName, InviteRegistry.roe.AsReadOnly());
+        Invoke(invites);
+    }
+
+    internal void RegisterListener(Action<NamedItemList> listener)
+    {
+        SetCallback(listener);
+    }
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Svelto.DataStructures;
+
+internal static class GameCache
+{
+  internal static Loadout currentSession;
+  internal static uint[] cachedBytes = null;
+  internal static FasterList<int> pendingIds = new FasterList<int>();
+  internal static Dictionary<uint, SlotRecord> entriesByKey = new Dictionary<uint, SlotRecord>();
+  internal static LruCache<int, byte[]> blockCacheA = new LruCache<int, byte[]>(20);
+  internal static LruCache<int, byte[]> blockCacheB = new LruCache<int, byte[]>(20);
+  internal static byte[] cachedData = null;
+  internal static long cachedTicks = 0L;
+  internal static Dictionary<CubeTypeID, CubeDefinition> cubeTypeLookup = null;
+  internal static Dictionary<uint, PlayerProfileData> levelLookup = null;
+  internal static uint? selectedId = null;
+  internal static float? selectedScale = null;
+  internal static Dictionary<uint, uint> mappingTable = null;
+  internal static FasterList<LevelUpData> levelUps = null;
+  internal static CooldownData sceneData = null;
+  internal static ClientConfig profileData = null;
+  internal static Dictionary<uint, uint> idMapping = null;
+  internal static Dictionary<string, Hashtable> photonProperties = null;
+  internal static Dictionary<uint, OverclockerLevelData> overclockerLevels = null;
+  internal static IndexArrayHolder playerData = null;
+  internal static FusionTowersData towersData = null;
+  internal static CombatStats inputState = null;
+  internal static ThrustDataSet rewardState = null;
+  internal static bool? cachedFlagA = null;
+  internal static uint? cachedValueA = null;
+  internal static uint? cachedValueB = null;
+  internal static alq cachedAlq = null;
+  internal static ToggleState? toggleState = null;
+  internal static List<string> cachedStrings = null;
+  internal static ServerInfoResponse serverInfo = null;
+  internal static Loadout2 secondaryLoadout = null;
+  internal static ColorPaletteData colorPalette = null;
+  internal static AutoRegenHealthSettingsData autoRegenHealthSettings = null;
+  internal static Dictionary<int, WeaponStatsData> weaponStats = null;
+  internal static PowerBarSettingsData powerBarSettings = null;
+  internal static Dictionary<ItemCategory, BoosterStatsData> boosterStats = null;
+  internal static Dictionary<uint, CubeRarityData> cubeRarities = null;
+  internal static Dictionary<CubeTypeID, uint> cubeTypeValues = null;
+  internal static List<Loot.LootCrate> lootCrates = null;
+  internal static uint? cachedValueC = null;
+  internal static uint? cachedValueD = null;
+  internal static uint? cachedValueE = null;
+  internal static bool? cachedFlagB = null;
+  internal static AimState? aimState = null;
+  internal static SyncRequestData syncRequest = null;
+}

@@ -1,0 +1,13 @@
+internal sealed class GridSize : LoadoutItem
+{
+	public readonly int Columns;
+
+	public readonly int Rows;
+
+	internal GridSize(int columns, int rows, float cellWidth, float cellHeight)
+		: base(cellWidth, cellHeight)
+	{
+		this.Columns = columns;
+		this.Rows = rows;
+	}
+}

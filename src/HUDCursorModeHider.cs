@@ -1,0 +1,40 @@
+/*
+ * Shows its GameObject only while the injected GUI controller reports an interactable state, and
+ * checks again on every screen-open event. It also checks once in Start, so the object begins in
+ * the right state.
+ */
+using Svelto.IoC;
+using UnityEngine;
+
+public sealed class HUDCursorModeHider : MonoBehaviour
+{
+    [Inject]
+    internal GuiControllerBase inputController
+    {
+        private get;
+        set;
+    }
+
+    private void Start()
+    {
+        inputController.OnScreenOpened(OnScreenChange);
+        OnScreenChange();
+    }
+
+    private void OnScreenChange()
+    {
+        if (inputController.IsInteractable())
+        {
+            this.gameObject.SetActive(true);
+        }
+        else
+        {
+            this.gameObject.SetActive(false);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        inputController.OnScreenClosed(OnScreenChange);
+    }
+}

@@ -1,0 +1,11 @@
+using Svelto.Observer;
+
+using HitInfo = Simulation.HitInfo;
+
+internal sealed class HitInfoObservable : Observable<HitInfo>
+{
+	public HitInfoObservable()
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IMachineSyncClient
+{
+	//-- Methods
+	void ReceiveData(BitStream stream);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IMachineSyncServer
+{
+	//-- Methods
+	void SendData(BitStream stream);
+}

@@ -1,0 +1,6 @@
+public interface INetworkConnectionClient
+{
+	//-- Methods
+	void Connect(string IP, int Port);
+	void Disconnect();
+}

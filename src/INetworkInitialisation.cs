@@ -1,0 +1,5 @@
+public interface INetworkInitialisation
+{
+	//-- Methods
+	void Start();
+}

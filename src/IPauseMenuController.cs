@@ -1,0 +1,5 @@
+public interface IPauseMenuController
+{
+	void SetWidget(IPauseMenuWidget widget);
+	void Clicked(ButtonType buttonType);
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Reports whether any pending changes exist.
+/// </summary>
+internal interface IPendingChangeQuery
+{
+    bool HasPendingChanges();
+}

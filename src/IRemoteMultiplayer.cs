@@ -1,0 +1,5 @@
+public interface IRemoteMultiplayer
+{
+	//-- Properties
+	bool isRemotePlayer { set; }
+}

@@ -1,0 +1,5 @@
+public interface IServerTimeClient
+{
+	//-- Properties
+	float Time { get; set; }
+}

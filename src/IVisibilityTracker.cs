@@ -1,0 +1,5 @@
+public interface IVisibilityTracker
+{
+	//-- Properties
+	bool isHidden { set; }
+}

@@ -1,0 +1,21 @@
+public enum InGameStatId
+{
+    None = 0,
+	DestroyedCubes = 1,
+	DestroyedCubesInProtection = 2,
+	DestroyedCubesDefendingTheBase = 3,
+	Kill = 4,
+	KillAssist = 5,
+	HealCubes = 6,
+	HealAssist = 7,
+	DestroyedProtoniumCubes = 8,
+	Scout = 9,
+	Spot = 10,
+	BaseCaptureClassicMode = 11,
+	RobotDestroyed = 12,
+	Score = 13,
+	HealthPercentageBonusClassicMode = 14,
+	Points = 15,
+    CurrentKillStreak = 16,
+    BestKillStreak = 17,
+};

@@ -1,0 +1,5 @@
+using Svelto.Observer;
+
+sealed class IntObservable2 : Observable<int>
+{
+}

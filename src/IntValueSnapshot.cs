@@ -1,0 +1,40 @@
+using System;
+
+internal sealed class IntValueSnapshot : NonWritableNodeBase
+{
+  private int value;
+
+  public int GetValue2()
+  {
+    return this.value;
+  }
+
+  public void SetValue(int newValue)
+  {
+    this.value = newValue;
+  }
+
+  [System.Runtime.CompilerServices.SpecialName]
+  public override DataType GetMessageType()
+  {
+    return DataType.NOTIFY_CAR_DESTROYED;
+  }
+
+  public override CopyableBase CopyFrom(CopyableBase source)
+  {
+    this.uoc(source.uob());
+    DataType key = source.GetMessageType();
+    if (key != DataType.NOTIFY_CAR_DESTROYED)
+      throw new ArgumentOutOfRangeException();
+    this.SetValue(((IntValueSnapshot) source).GetValue2());
+    return (CopyableBase) this;
+  }
+
+  public override CopyableBase Clone()
+  {
+    IntValueSnapshot copy = new IntValueSnapshot();
+    copy.SetValue(this.value);
+    copy.uoc(this.uob());
+    return (CopyableBase) copy;
+  }
+}

@@ -1,0 +1,10 @@
+public enum InterpollationCurve
+{
+	InverseLinear,
+	InverseSine,
+	InverseSquare,
+	SharpInverseSquare,
+	Linear,
+	Square,
+	FastIncrease,
+};

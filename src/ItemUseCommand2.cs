@@ -1,0 +1,28 @@
+using Simulation;
+using Svelto.Command;
+using Svelto.IoC;
+using UnityEngine;
+sealed class ItemUseCommand2 : IInjectableCommand<int>, ICommand
+{
+    int machineId;
+    CombatEventSource gameStateService;
+    StateReplicator targetingService;
+    public ICommand Inject(int machineId)
+    {
+        this.machineId = machineId;
+        return this;
+    }
+
+    [Inject]
+    internal CombatEventSource Inventory { set { gameStateService = value; } private get { return gameStateService; } }
+    [Inject]
+    internal StateReplicator Notifier { set { targetingService = value; } private get { return targetingService; } }
+
+    public void Execute()
+    {
+        var playerInfo = Inventory as NetworkSpawnTarget;
+        playerInfo.__n95f7cf0ddbbcfad5865b844a(machineId);
+        Notifier.tvm(machineId);
+    }
+
+}

@@ -1,0 +1,302 @@
+using Mothership;
+using Svelto.Context;
+using Svelto.DataStructures;
+using Svelto.ES.Legacy;
+using Svelto.Factories;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInjectable, Svelto.Context.IWaitForFrameworkDestruction, Svelto.ES.Legacy.IComponent
+{
+	[Inject]
+	public Svelto.ServiceLayer.IServiceRequestFactory ServiceRequestFactory
+	{
+		private get
+		{
+			return serviceRequestFactory;
+		}
+		set
+		{
+			serviceRequestFactory = value;
+		}
+	}
+
+	[Inject]
+	public GameStateStore ScreenManager
+	{
+		private get
+		{
+			return screenManager;
+		}
+		set
+		{
+			screenManager = value;
+		}
+	}
+
+	[Inject]
+	public IUnlockedItemsData UnlockedItemsData
+	{
+		private get
+		{
+			return unlockedItemsData;
+		}
+		set
+		{
+			unlockedItemsData = value;
+		}
+	}
+
+	[Inject]
+	public Svelto.Factories.IGameObjectFactory GameObjectFactory
+	{
+		private get
+		{
+			return gameObjectFactory;
+		}
+		set
+		{
+			gameObjectFactory = value;
+		}
+	}
+
+	[Inject]
+	public InfoDialogPresenter GameDataProvider
+	{
+		private get
+		{
+			return gameDataProvider;
+		}
+		set
+		{
+			gameDataProvider = value;
+		}
+	}
+
+	[Inject]
+	public UpdatePlayerProgressCommand LevelUpPresenter
+	{
+		private get
+		{
+			return levelUpPresenter;
+		}
+		set
+		{
+			levelUpPresenter = value;
+		}
+	}
+
+	[Inject]
+	public CpuBudgetSource ServiceEvents
+	{
+		private get
+		{
+			return serviceEvents;
+		}
+		set
+		{
+			serviceEvents = value;
+		}
+	}
+
+	[Inject]
+	public CommandBuilder ContextBuilder
+	{
+		private get
+		{
+			return contextBuilder;
+		}
+		set
+		{
+			contextBuilder = value;
+		}
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public GuiScreens ScreenType()
+	{
+        return GuiScreens.LevelUpScreen;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public TopBarStyle TopBarMode()
+	{
+        return TopBarStyle.OffScreen;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public ShortCutMode __ne473eb6384a8413cef6cade9()
+	{
+        return ShortCutMode.AnyKeyClear;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public bool ShowsBackground()
+	{
+        return true;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public bool IsModal()
+	{
+        return false;
+	}
+
+	public void EnableBackground( bool enable )
+	{
+	}
+
+    public bool IsEnabled()
+	{
+        return isEnabled;
+	}
+
+    private void SetEnabled( bool value )
+	{
+        isEnabled = value;
+	}
+
+	public ScreenOpenResult ShowCpuOnlyUnlockedScreen()
+	{
+		this.widget.ShowCPUOnlyUnlockedScreen( this.cpuBudget , this.levelUpData.shl , new System.Action( OnCpuScreenShown ) );
+		return default(ScreenOpenResult);
+	}
+
+	public bool Hide()
+	{
+		if (this.IsActive())
+		{
+            return HideScreen();
+		}
+        return true;
+	}
+
+	public bool IsActive()
+	{
+		if (this.widget == null)
+		{
+            return false;
+		}
+		return this.widget.IsActive();
+	}
+
+	public void SetWidget( Mothership.LevelUpMothershipWidget levelUpWidget )
+	{
+		this.widget = levelUpWidget;
+	}
+
+	public bool TryShowLevelUp()
+	{
+		if (this.levelUpData.shj)
+		{
+			this.widget.SetLevelNumber( this.levelUpData.shk );
+			this.ScreenManager.__nc7f667d9e6444331a0a0af11( GuiScreens.LevelUpScreen );
+            return true;
+		}
+        return false;
+	}
+
+	public void RequestLevelUpData()
+	{
+        SetEnabled(false);
+        var request = this.ServiceRequestFactory.Create<global::LevelUpRequest>();
+		request.SetAnswer( new Svelto.ServiceLayer.ServiceAnswer<global::LevelUpData2>(new System.Action<LevelUpData2>(OnLevelUpDataReceived), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>(OnLevelUpDataFailed)) );
+		request.Execute();
+	}
+
+	private void OnCpuChanged( uint cpu , uint maxCpu )
+	{
+		this.cpuBudget = cpu;
+	}
+
+	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
+	{
+		this.widget = null;
+        this.ServiceEvents.__nb4b41650b40cebfb4fc33834( this.OnCpuChanged );
+	}
+
+	void IDependencyInjectable.OnDependenciesInjected()
+	{
+        this.ServiceEvents.__n2692f6c5ca8ef5e5ed310a9e( this.OnCpuChanged );
+	}
+
+	private bool HideScreen()
+	{
+		if (this.readyToHide)
+		{
+			this.widget.Hide();
+			this.readyToHide = false;
+            return true;
+		}
+		else
+		{
+			if (this.cpuTickingDone)
+			{
+                this.widget.PlayHideAimation(delegate
+                {
+                    this.readyToHide = true;
+                    this.ScreenManager.__nfecfceb7d93fae65d6a490eb();
+                });
+			}
+		}
+        return false;
+	}
+
+	private void OnCpuScreenShown()
+	{
+		this.cpuTicking = true;
+		this.widget.StartCpuTicking( delegate
+		{
+			this.cpuTickingDone = true;
+			this.cpuTicking = false;
+		} );
+	}
+
+	private void OnLevelUpDataReceived( global::LevelUpData2 data )
+	{
+		this.levelUpData = data;
+		if (this.levelUpData.shj)
+		{
+			var progressionInput = new global::ProgressionInput(this.levelUpData.shk,this.levelUpData.shm);
+			this.ContextBuilder.Build<global::UpdatePlayerProgressCommand>().Inject<global::ProgressionInput>(ref progressionInput).Execute();
+		}
+		this.SetEnabled(true);
+	}
+
+	private void OnLevelUpDataFailed( global::Svelto.ServiceLayer.ServiceBehaviour behaviour )
+	{
+        this.SetEnabled(true);
+        global::ErrorWindow.ShowServiceErrorWindow(behaviour);
+	}
+
+	private Mothership.LevelUpMothershipWidget widget;
+
+	private bool readyToHide;
+
+	private bool cpuTickingDone;
+
+	private bool cpuTicking;
+
+	private uint cpuBudget;
+
+	private Svelto.ServiceLayer.IServiceRequestFactory serviceRequestFactory;
+
+	private GameStateStore screenManager;
+
+	private IUnlockedItemsData unlockedItemsData;
+
+	private Svelto.Factories.IGameObjectFactory gameObjectFactory;
+
+	private InfoDialogPresenter gameDataProvider;
+
+	private UpdatePlayerProgressCommand levelUpPresenter;
+
+	private CpuBudgetSource serviceEvents;
+
+	private CommandBuilder contextBuilder;
+
+    private bool isEnabled;
+
+    private global::LevelUpData2 levelUpData;
+}

@@ -1,0 +1,17 @@
+/*
+ * Holds, read-only, whether the player quit the last game and the quitter block time.
+ */
+namespace LobbyServiceLayer
+{
+	public struct QuitterInfo
+	{
+		public readonly bool QuitLastGame;
+		public readonly int QuitterBlockTime;
+
+		public QuitterInfo(bool quitLastGame, int quitterBlockTime)
+		{
+			QuitLastGame = quitLastGame;
+			QuitterBlockTime = quitterBlockTime;
+		}
+	}
+}

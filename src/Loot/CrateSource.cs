@@ -1,0 +1,14 @@
+namespace Loot
+{
+    public enum CrateSource
+    {
+        BattleVictory,
+        BattleDefeat,
+        BattleDestroyed,
+        Singleplayer,
+        DailyLogin,
+        Shop,
+        Promo,
+        Rebate
+    }
+}

@@ -1,0 +1,12 @@
+namespace Loot
+{
+    public enum CubeRarity
+    {
+        Undefined = -1,
+        Common,
+        Uncommon,
+        Rare,
+        Epic,
+        Legendary
+    }
+}

@@ -1,0 +1,6 @@
+public enum MMode
+{
+	ShowMap,
+	HideMap,
+	undefined
+}

@@ -1,0 +1,7 @@
+public enum Mode
+{
+	Lock,
+	Free,
+	LockNoKeyInput,
+	undefined
+}

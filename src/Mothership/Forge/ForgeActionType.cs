@@ -1,0 +1,10 @@
+namespace Mothership.Forge
+{
+	public enum ForgeActionType
+	{
+		RemoveAllItemsInitiated,
+		RemoveAllItemsConfirmed,
+		ForgeItemsInitiate,
+		ForgeItemsConfirmed
+	};
+}

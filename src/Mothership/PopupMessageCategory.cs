@@ -1,0 +1,8 @@
+namespace Mothership
+{
+    public enum PopupMessageCategory 
+    {
+        Warning,
+        Tutorial
+    };
+}

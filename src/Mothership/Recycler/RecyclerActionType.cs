@@ -1,0 +1,10 @@
+namespace Mothership.Recycler
+{
+	public enum RecyclerActionType
+	{
+		RemoveAllItemsInitiated,
+		RemoveAllItemsConfirmed,
+		RecycleItemsInitiate,
+		RecycleItemsConfirmed
+	};
+}

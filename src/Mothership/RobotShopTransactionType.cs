@@ -1,0 +1,8 @@
+namespace Mothership
+{
+	public enum RobotShopTransactionType
+	{
+		FULL_COST,
+		SUBSIDISED_COST
+	}
+}

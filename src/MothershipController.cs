@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+internal sealed class MothershipController : ChatPresenterBase, IDependencyInjectable
+{
+    private ChatChannels mothershipChannel;
+    private string mothershipChannelName;
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Initialize();
+    }
+
+    internal override bool __n39bc502106f42badc95f55a2()
+    {
+        return false;
+    }
+
+    protected override void RefreshChatState()
+    {
+        SelectMothership(null);
+    }
+
+    protected override void ClearGlobalChannel()
+    {
+        LeaveMothershipChannel(false);
+    }
+
+    protected override void SendToGlobal()
+    {
+        if (mothershipChannel != null && !ReferenceEquals(currentChannel, mothershipChannel))
+        {
+            SetCurrentChannel(mothershipChannel);
+        }
+    }
+
+    protected override bool __nece04cf3ec6dd187b0205d52()
+    {
+        return true;
+    }
+
+    protected override bool HasTeamChannel()
+    {
+        return false;
+    }
+
+    protected override void OnConnectionLost(object sender, EventArgs e)
+    {
+        LeaveMothershipChannel(true);
+        base.OnConnectionLost(sender, e);
+    }
+
+    protected override void __nc90f2270e8b7af0dc8440948(object sender, EventArgs e)
+    {
+        SelectMothership(null);
+        base.__nc90f2270e8b7af0dc8440948(sender, e);
+    }
+
+    internal void SelectMothership(string channelName)
+    {
+        ChatChannels existing = ChannelCollection.FirstOrDefault(channel => channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Mothership);
+        if (existing == null)
+        {
+            mothershipChannelName = channelName ?? WorldChannelHandler.xrp();
+            ChatChannels channel = ChannelCollection.rrm(mothershipChannelName);
+            channel.adzv(this);
+            mothershipChannel = channel;
+        }
+        SetCurrentChannel(mothershipChannel);
+        AddSystemMessage(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518535547)));
+    }
+
+    protected override void SendToTeam()
+    {
+        throw new Exception(StringResolver.ResolveString(1518535514));
+    }
+
+    protected override bool IsSimulationSession()
+    {
+        return false;
+    }
+
+    private void OnChannelNameChanged(string channelName)
+    {
+        if (mothershipChannel != null && channelName != mothershipChannelName)
+        {
+            mothershipChannelName = channelName;
+            LeaveMothershipChannel(true);
+            SelectMothership(channelName);
+        }
+    }
+
+    private void OnWorldJoined(Dictionary<string, string> data, string channelName)
+    {
+        TextFilter.gog(channelName);
+        OnChannelNameChanged(channelName);
+    }
+
+    private void OnWorldChanged(string channelName)
+    {
+        TextFilter.gog(channelName);
+        OnChannelNameChanged(channelName);
+    }
+
+    private void LeaveMothershipChannel(bool notify)
+    {
+        ChatChannels channel = ChannelCollection.FirstOrDefault(IsMothershipChannel);
+        if (channel != null)
+        {
+            ChannelCollection.rrr(channel, notify);
+        }
+    }
+
+    protected override void RegisterWorldHandlers()
+    {
+        WorldChannelHandler.xrh(OnWorldJoined);
+        WorldChannelHandler.xri(OnWorldChanged);
+        WorldChannelHandler.xrj(OnWorldStateChanged);
+    }
+
+    protected override void UnregisterWorldHandlers()
+    {
+        WorldChannelHandler.xrl(OnWorldJoined);
+        WorldChannelHandler.xrm(OnWorldChanged);
+        WorldChannelHandler.xrn(OnWorldStateChanged);
+    }
+
+    private void OnWorldStateChanged(bool active)
+    {
+        ChatStore.eva(isVisible && active);
+    }
+
+    private static bool IsMothershipChannel(ChatChannels channel)
+    {
+        return channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Mothership;
+    }
+}

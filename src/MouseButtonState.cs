@@ -1,0 +1,9 @@
+public enum MouseButtonState
+{
+	//-- Other
+	UP,
+	DOWN,
+	CLICK,
+	DOUBLE_CLICK,
+	DRAG
+}

@@ -1,0 +1,64 @@
+internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
+    private Svelto.ES.Legacy.IEntitySystemContext context;
+    private Svelto.IoC.IContainer container;
+    private INetworkConnectionClient connection;
+    private NetworkEventDispatcher2 eventDispatcher;
+    private NetworkEventSender eventSender;
+    private AimPointTicker aimTicker;
+    private CommandBuilder commandBuilder;
+    private Svelto.Factories.IMonoBehaviourFactory factory;
+    private IEffectsPool effectsPool;
+
+    public NetworkBootstrapper(Svelto.ES.Legacy.IEntitySystemContext context, Svelto.IoC.IContainer container, Svelto.Factories.IMonoBehaviourFactory factory, IEffectsPool effectsPool) {
+        this.context = context;
+        this.factory = factory;
+        this.container = container;
+        this.effectsPool = effectsPool;
+        CreateNetworkServices();
+        Initialise();
+    }
+
+    public void Start() {
+        UnityEngine.Application.runInBackground = true;
+        connection.Connect(effectsPool.jwa(), effectsPool.jwc());
+    }
+
+    private void BuildClientBehaviours() {
+        factory.Build<NetworkMachineSyncBoltClient>(CreateMachineSync);
+        factory.Build<ServerTimeClientTicker>(() => {
+            return ServiceLocator.nht().nhs<ServerTimeClientTicker>();
+        });
+        ServiceLocator.nht().nhs<NetworkDisconnectionOnDestroyClient>().networkConnection = connection;
+    }
+
+    private void AddComponents() {
+        context.AddComponent(new PlayerInputComponent());
+    }
+
+    private void CreateNetworkServices() {
+        eventDispatcher = new CommandDispatcher2();
+        eventSender = container.Build<NetworkEventSender>();
+        commandBuilder = container.Build<CommandBuilder>();
+        aimTicker = container.Build<AimPointTicker>();
+        SetupConnection();
+    }
+
+    private void SetupConnection() {
+        ServiceLocator.nht().nhs<RobotStreamContainerBolt>();
+        NetworkConnectionClientBolt client = ServiceLocator.nht().nhs<NetworkConnectionClientBolt>();
+        client.eventDispatcher = eventDispatcher;
+        connection = client;
+        ServiceLocator.nht().nhs<NetworkConnectionEventHandlerBoltClient>().connectionStatusHandler = new ann(eventDispatcher, effectsPool);
+        aimTicker.SetAimSink(new pv());
+    }
+
+    private void Initialise() {
+        AddComponents();
+        BuildClientBehaviours();
+        tsi(container, commandBuilder, eventDispatcher, eventSender);
+    }
+
+    private static NetworkMachineSyncBoltClient CreateMachineSync() {
+        return ServiceLocator.nht().nhs<NetworkMachineSyncBoltClient>();
+    }
+}

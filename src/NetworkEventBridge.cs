@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using NetworkEvents;
+using Svelto.Command;
+using Svelto.IoC;
+
+internal sealed class NetworkEventBridge : NetworkEventSender
+{
+	[Inject]
+	public ObjectIndexRegistry Serializer
+	{
+		private get
+		{
+			return this.serializer;
+		}
+		set
+		{
+			this.serializer = value;
+		}
+	}
+
+	public NetworkEventBridge()
+	{
+		this.commandDispatcher = new CommandDispatcher2();
+		this.eventRouter = ServiceLocator.nht().nhs<EventRouterClientBolt>();
+		this.eventRouter.networkEventManager = this;
+	}
+
+	public void AddCommand(NetworkEvent eventType, ICommand command)
+	{
+		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<NetworkEvent>(eventType, command);
+	}
+
+	public void AddCommand<T>(NetworkEvent eventType, ICommand command) where T : SerializableBase
+	{
+		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<NetworkEvent>(eventType, command);
+		this.eventDataTypes[eventType] = typeof(T);
+	}
+
+	public void SendReliable(NetworkEvent eventType, SerializableBase data)
+	{
+		byte[] bytes = data.__n0363739ad3f4350c5e1bbbf9();
+		this.eventRouter.SendRemoteEventReliable(eventType, bytes);
+	}
+
+	public void SendUnreliable(NetworkEvent eventType, SerializableBase data)
+	{
+		byte[] bytes = data.__n0363739ad3f4350c5e1bbbf9();
+		this.eventRouter.SendRemoteEventUnreliable(eventType, bytes);
+	}
+
+	public void DispatchRemoteEvent<T>(NetworkEvent eventType, T sender, byte[] networkBytes)
+	{
+		if (this.eventDataTypes.ContainsKey(eventType))
+		{
+			if (typeof(SerializableBase).IsAssignableFrom(this.eventDataTypes[eventType]))
+			{
+				SerializableBase networkData = Activator.CreateInstance(this.eventDataTypes[eventType], new object[]
+				{
+					networkBytes
+				}) as SerializableBase;
+				networkData.xwe = this.Serializer.IndexOf<T>(sender);
+				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(eventType, new object[]
+				{
+					networkData
+				});
+			}
+			else
+			{
+				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(eventType);
+			}
+		}
+	}
+
+	private CommandDispatcher2 commandDispatcher;
+
+	private EventRouterClientBolt eventRouter;
+
+	private ObjectIndexRegistry serializer;
+
+	private Dictionary<NetworkEvent, Type> eventDataTypes = new Dictionary<NetworkEvent, Type>();
+}

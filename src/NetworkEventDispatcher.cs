@@ -1,0 +1,89 @@
+internal sealed class NetworkEventDispatcher : global::NetworkEventSender
+{
+	private global::CommandDispatcher2 commandDispatcher;
+
+	private global::EventRouterClientUnity eventRouter;
+
+	private readonly global::System.Collections.Generic.Dictionary<global::NetworkEvents.NetworkEvent, global::System.Type> eventTypes = new global::System.Collections.Generic.Dictionary<global::NetworkEvents.NetworkEvent, global::System.Type>();
+
+	private global::ObjectIndexRegistry objectIndexRegistry;
+
+	[global::Svelto.IoC.Inject]
+	public global::ObjectIndexRegistry Serializer
+	{
+		private get
+		{
+			return this.objectIndexRegistry;
+		}
+		set
+		{
+			this.objectIndexRegistry = value;
+		}
+	}
+
+	public NetworkEventDispatcher()
+	{
+		this.commandDispatcher = new global::CommandDispatcher2();
+		this.eventRouter = global::ServiceLocator.nht().nhs<global::EventRouterClientUnity>();
+		this.eventRouter.networkEventManager = this;
+	}
+
+	public void RegisterCommand(global::NetworkEvents.NetworkEvent networkEvent, global::Svelto.Command.ICommand command)
+	{
+		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<global::NetworkEvents.NetworkEvent>(networkEvent, command);
+	}
+
+	public void RegisterCommand<T>(global::NetworkEvents.NetworkEvent networkEvent, global::Svelto.Command.ICommand command) where T : global::SerializableBase
+	{
+		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<global::NetworkEvents.NetworkEvent>(networkEvent, command);
+		if (this.eventTypes.ContainsKey(networkEvent))
+		{
+			this.eventTypes[networkEvent] = typeof(T);
+		}
+		else
+		{
+			this.eventTypes.Add(networkEvent, typeof(T));
+		}
+	}
+
+	public void SendEvent(global::NetworkEvents.NetworkEvent networkEvent, global::SerializableBase networkEventParameters)
+	{
+		byte[] parametersData = networkEventParameters.Serialize();
+		this.eventRouter.SendRemoteEvent(networkEvent, parametersData);
+	}
+
+	public void SendEventNow(global::NetworkEvents.NetworkEvent networkEvent, global::SerializableBase networkEventParameters)
+	{
+		this.SendEvent(networkEvent, networkEventParameters);
+	}
+
+	public void ReceiveEvent<T>(global::NetworkEvents.NetworkEvent networkEvent, T connectedTo, byte[] data)
+	{
+		if (this.eventTypes.ContainsKey(networkEvent))
+		{
+			if (typeof(global::SerializableBase).IsAssignableFrom(this.eventTypes[networkEvent]))
+			{
+				global::SerializableBase parameters = System.Activator.CreateInstance(this.eventTypes[networkEvent], new object[]
+				{
+					data
+				}) as global::SerializableBase;
+				parameters.xwe = this.Serializer.IndexOf<T>(connectedTo);
+				global::EdsConsole.Print(global::StringResolver.ResolveString(1518542985) + this.eventTypes[networkEvent]);
+				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<global::NetworkEvents.NetworkEvent>(networkEvent, new object[]
+				{
+					parameters
+				});
+			}
+			else
+			{
+				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<global::NetworkEvents.NetworkEvent>(networkEvent);
+			}
+		}
+	}
+
+	public void ReceiveEvent<T>(global::NetworkEvents.NetworkEvent networkEvent, T connectedTo, string data)
+	{
+		byte[] parametersData = global::System.Convert.FromBase64String(data);
+		this.ReceiveEvent<T>(networkEvent, connectedTo, parametersData);
+	}
+}

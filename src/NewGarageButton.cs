@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public sealed class NewGarageButton : MonoBehaviour
+{
+    public UILabel[] newGaragePriceLabel;
+}

@@ -1,0 +1,6 @@
+internal sealed class NullEventHandler : GameSystemBase
+{
+    public void OnStateChanged(bool enabled)
+    {
+    }
+}

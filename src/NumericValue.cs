@@ -1,0 +1,83 @@
+using System;
+
+internal sealed class NumericValue : CopyableBase
+{
+    private double _value;
+
+    public double ReadValue()
+    {
+        return _value;
+    }
+
+    public void WriteValue(double a)
+    {
+        _value = a;
+    }
+
+    public override object GetRawValue()
+    {
+        return ReadValue();
+    }
+
+    public override void SetRawValue(object a)
+    {
+        WriteValue(Convert.ToDouble(a));
+    }
+
+    public override CopyableBase Clone()
+    {
+        var ret = new NumericValue();
+        ret.WriteValue(_value);
+        ret.uoc(uob());
+        return ret;
+    }
+
+    public override DataType GetKind()
+    {
+        return DataType.Double;
+    }
+
+    public override CopyableBase CopyFrom(CopyableBase a)
+    {
+        uoc(a.uob());
+        switch (a.GetKind())
+        {
+            case DataType.Double:
+                WriteValue(((NumericValue)a).ReadValue());
+                break;
+            case DataType.Char:
+                WriteValue(((CharDataItem)a).gjb());
+                break;
+            case DataType.Byte:
+                WriteValue(((ByteNode)a).myg());
+                break;
+            case DataType.Short:
+                WriteValue(((ShortDataItem)a).GetValue());
+                break;
+            case DataType.Int:
+                WriteValue(((IntNode)a).nlt());
+                break;
+            case DataType.Long:
+                WriteValue(((LongNode)a).ncl());
+                break;
+            case DataType.SByte:
+                WriteValue(((SByteDataItem)a).GetValue());
+                break;
+            case DataType.Float:
+                WriteValue(((FloatDataItem)a).wfg());
+                break;
+            case DataType.UInt:
+                WriteValue(((UIntValue)a).GetValue());
+                break;
+            case DataType.ULong:
+                WriteValue(((UInt64Value)a).achj());
+                break;
+            case DataType.Enum:
+                WriteValue((double)((EnumDataItem)a).ysc());
+                break;
+            default:
+                throw new ArgumentOutOfRangeException();
+        }
+        return this;
+    }
+}

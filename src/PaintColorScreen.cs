@@ -1,0 +1,139 @@
+#pragma warning disable 109
+
+using Utility;
+using UnityEngine.EventSystems;
+using ExitGames.Client.Photon;
+using Utils;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI.StandaloneInput;
+using UnityEngine.UI;
+using Svelto.ServiceLayer;
+using Svelto.ES.Legacy;
+using Svelto.DataStructures;
+using Simulation;
+using Bolt;
+using RPC;
+using UnityEngine;
+using BoltInternal;
+using Svelto.Tasks;
+using Fabric;
+using Svelto.Observer;
+using Svelto.Command;
+using Svelto.Context;
+using ExitGames.Client.Photon.LoadBalancing;
+using Svelto.Command.Dispatcher;
+using Svelto.ES;
+using System.Runtime.Serialization.Formatters.Binary;
+using Svelto.Tasks.Internal;
+using Svelto.IoC;
+
+
+internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.IComponent
+{
+	[Inject]
+	public GameStateStore Navigation
+	{
+		private get
+		{
+			return navigation;
+		}
+		set
+		{
+			navigation = value;
+		}
+	}
+
+	[Inject]
+	public PanelController Panel
+	{
+		private get
+		{
+			return panel;
+		}
+		set
+		{
+			panel = value;
+		}
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public GuiScreens GetScreen()
+	{
+		return GuiScreens.PaintColorSelector;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public TopBarStyle GetTopBarStyle()
+	{
+		int style;
+		if (Navigation.__n3e7ad0abe6544b31c7100635())
+		{
+			style = 1;
+		}
+		else
+		{
+			style = 2;
+		}
+		return (TopBarStyle) style;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public ShortCutMode GetShortCutMode()
+	{
+		int mode;
+		if (Navigation.__n3e7ad0abe6544b31c7100635())
+		{
+			mode = 5;
+		}
+		else
+		{
+			mode = 2;
+		}
+		return (ShortCutMode) mode;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public bool ShowsBackButton()
+	{
+		return true;
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public bool IsModal()
+	{
+		return false;
+	}
+
+	public void EnableBackground(bool enable)
+	{
+	}
+
+	public ScreenOpenResult Show()
+	{
+		Panel.dwf(true);
+		return (ScreenOpenResult) 0;
+	}
+
+	public bool Hide()
+	{
+		Panel.dwf(false);
+		return true;
+	}
+
+	public bool IsActive()
+	{
+		if (Panel == null)
+		{
+			return false;
+		}
+		return Panel.dwg();
+	}
+
+	public void OpenBuildMode()
+	{
+		Navigation.__nc7f667d9e6444331a0a0af11(GuiScreens.BuildMode);
+	}
+
+	private GameStateStore navigation;
+	private PanelController panel;
+}

@@ -1,0 +1,30 @@
+using ExitGames.Client.Photon;
+
+abstract class PhotonOperation<T0> : aje<T0>
+{
+    public PhotonOperation(string moduleId, string route, int serviceVersion) : base(moduleId, route, serviceVersion)
+    {
+        iss.SetAlternativeBehaviour(() =>
+        {
+        }, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578157)));
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    protected override byte GetOperationCode()
+    {
+        return 0;
+    }
+
+    public override void Execute()
+    {
+        SharedContext.GetInstance().AddItem(new RequestHandler(this));
+    }
+
+    protected override OperationRequest CreateRequest()
+    {
+        OperationRequest request = new OperationRequest();
+        request.OperationCode = __nb609682aad44c9813e0e2d3d();
+
+        return request;
+    }
+}

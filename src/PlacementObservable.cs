@@ -1,0 +1,9 @@
+using Svelto.Observer;
+
+internal sealed class PlacementObservable : Observable<Mothership.InvalidPlacementType>
+{
+	public PlacementObservable()
+	{
+		
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+using ExitGames.Client.Photon;
+using SocialServiceLayer.Photon;
+
+/// <summary>
+/// platoon event postman
+/// </summary>
+sealed class PlatoonLeaderChangeHandler : CallbackBase<ItemGroup2>, ISocialEventListener, IEventHandler<ItemGroup2>, IEventReceiver
+{
+    public override SocialEventCode GetEventCode()
+    {
+        return SocialEventCode.PlatoonLeaderChanged;
+    }
+
+    protected override void OnLeaderChangedEvent(EventData photonEvent)
+    {
+        var platoonLeaderName = (string)photonEvent.Parameters[(byte)ParameterCode.PlatoonLeaderName];
+
+        InviteRegistry.platoon.SetName(platoonLeaderName);
+
+        Invoke((ItemGroup2)InviteRegistry.platoon.Clone());
+    }
+
+    internal void RegisterCallback(Action<ItemGroup2> callback)
+    {
+        SetCallback(callback);
+    }
+}

@@ -1,0 +1,14 @@
+internal sealed class PlayerProfileEvent : bxi<bov>, IEventHandler<bov> {
+    public PlayerProfileEvent() : base() {}
+
+    public override int __n0f055daeda7817085c4ff74c() => 3;
+
+    protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData) {
+        string name = (string)eventData.Parameters[(byte)2];
+        byte[] images = (byte[])eventData.Parameters[(byte)4];
+        string extra = (string)eventData.Parameters[(byte)6];
+        byte[] bytes = (byte[])eventData.Parameters[(byte)9];
+        bov profile = new bov(name, images, bytes, extra);
+        achm(profile);
+    }
+}

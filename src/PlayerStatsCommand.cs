@@ -1,0 +1,59 @@
+#pragma warning disable 109
+
+using Utility;
+using UnityEngine.EventSystems;
+using ExitGames.Client.Photon;
+using Utils;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI.StandaloneInput;
+using UnityEngine.UI;
+using Svelto.ServiceLayer;
+using Svelto.ES.Legacy;
+using Svelto.DataStructures;
+using Simulation;
+using Bolt;
+using RPC;
+using UnityEngine;
+using BoltInternal;
+using Svelto.Tasks;
+using Fabric;
+using Svelto.Observer;
+using Svelto.Command;
+using Svelto.Context;
+using ExitGames.Client.Photon.LoadBalancing;
+using Svelto.Command.Dispatcher;
+using Svelto.ES;
+using System.Runtime.Serialization.Formatters.Binary;
+using Svelto.Tasks.Internal;
+using Svelto.IoC;
+
+
+internal sealed class PlayerStatsCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand
+{
+	[Inject]
+	public SpottedEnemyTracker Service
+	{
+		private get
+		{
+			return tracker;
+		}
+		set
+		{
+			tracker = value;
+		}
+	}
+
+	public Svelto.Command.ICommand Inject(object dependency)
+	{
+		data = dependency as ByteValueSerializer;
+		return this;
+	}
+
+	public void Execute()
+	{
+		Service.ForceSpotted(data.vtj);
+	}
+
+	private ByteValueSerializer data;
+	private SpottedEnemyTracker tracker;
+}

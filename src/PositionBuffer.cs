@@ -1,0 +1,7 @@
+using UnityEngine;
+
+sealed class PositionBuffer
+{
+    public Vector3[] Positions;
+    public bool IsActive = true;
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+internal sealed class QuitterInfoRequest : PhotonOperation<LobbyServiceLayer.QuitterInfo>, IAnswerOnComplete<LobbyServiceLayer.QuitterInfo>, bgf, IServiceRequest
+{
+	public QuitterInfoRequest() : base(StringResolver.ResolveString(1518592519), StringResolver.ResolveString(1518593011), 3)
+	{
+	}
+
+	[SpecialName]
+	protected override byte OperationCode()
+	{
+		return 3;
+	}
+
+	protected override LobbyServiceLayer.QuitterInfo ReadResponse(OperationResponse response)
+	{
+		bool bRaised = (bool)((Dictionary<byte, object>)response.Parameters)[19];
+		int id = (int)((Dictionary<byte, object>)response.Parameters)[15];
+		return new LobbyServiceLayer.QuitterInfo(bRaised, id);
+	}
+}

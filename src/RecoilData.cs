@@ -1,0 +1,4 @@
+sealed class RecoilData
+{
+    public float RecoilForce;
+}

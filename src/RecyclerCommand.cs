@@ -1,0 +1,11 @@
+using Mothership;
+using Mothership.Recycler;
+
+internal sealed class RecyclerCommand
+{
+    public RecyclerActionType ActionType;
+
+    public RecyclerCommand()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using Svelto.ES;
+
+sealed class ReferenceNode : NodeWithID
+{
+    public INodeOwner Owner;
+}

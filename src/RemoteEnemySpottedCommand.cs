@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Svelto.Command;
+using Svelto.IoC;
+
+sealed class RemoteEnemySpottedCommand : IInjectableCommand<object>
+{
+    ByteValueSerializer _data;
+
+    [Inject]
+    public SpottedEnemyTracker TrackingService { private get; set; }
+
+    [Inject]
+    public NetworkEventDispatcher3 EventDispatcher { private get; set; }
+
+    [Inject]
+    public ITargetRegistry TargetingService { private get; set; }
+
+    public ICommand Inject(object data)
+    {
+        _data = data as ByteValueSerializer;
+
+        return this;
+    }
+
+    public void Execute()
+    {
+        int teamId = TargetingService.kad(TargetType.Player, _data.xwe);
+        List<int> recipients = new List<int>(TargetingService.kak(TargetType.Player, teamId));
+
+        recipients.Remove(_data.xwe);
+        recipients.Add(_data.vtj);
+
+        EventDispatcher.__n616bd9c518f8e75a0eca37bb(NetworkEvents.NetworkEvent.RemoteEnemySpotted, recipients.ToArray(), _data);
+    }
+}

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using Rewired;
+using UnityEngine;
+
+internal sealed class RewiredInput
+{
+	private static RewiredInput instance;
+
+	private int playerId;
+
+	private Player player;
+
+	static RewiredInput()
+	{
+	}
+
+	private RewiredInput()
+	{
+		this.player = ReInput.players.GetPlayer(this.playerId);
+	}
+
+	public static RewiredInput GetInstance()
+	{
+		if (instance == null)
+		{
+			instance = new RewiredInput();
+		}
+		return instance;
+	}
+
+	public float GetAxis(string actionName)
+	{
+		return this.player.GetAxis(actionName);
+	}
+
+	public float GetAxis(int actionId)
+	{
+		return this.player.GetAxis(actionId);
+	}
+
+	public bool GetButtonDown(string actionName)
+	{
+		return this.player.GetButtonDown(actionName);
+	}
+
+	public bool GetButtonDown(int actionId)
+	{
+		return this.player.GetButtonDown(actionId);
+	}
+
+	public bool GetButtonUp(string actionName)
+	{
+		return this.player.GetButtonUp(actionName);
+	}
+
+	public bool GetButtonUp(int actionId)
+	{
+		return this.player.GetButtonUp(actionId);
+	}
+
+	public bool GetButton(string actionName)
+	{
+		return this.player.GetButton(actionName);
+	}
+
+	public bool GetButton(int actionId)
+	{
+		return this.player.GetButton(actionId);
+	}
+
+	public bool GetKey(KeyCode keyCode)
+	{
+		return this.player.controllers.Keyboard.GetKey(keyCode);
+	}
+
+	public string GetButtonLabel(string actionName)
+	{
+		if (actionName.Contains(StringResolver.ResolveString(1518588665)) || actionName.Contains(StringResolver.ResolveString(1518588377)))
+		{
+			return this.GetAxisLabel(actionName);
+		}
+		ActionElementMap firstButtonMapWithAction = this.player.controllers.maps.GetFirstButtonMapWithAction(actionName, true);
+		if (firstButtonMapWithAction != null)
+		{
+			return firstButtonMapWithAction.elementIdentifierName.ToUpper();
+		}
+		return string.Empty;
+	}
+
+	private string GetAxisLabel(string actionName)
+	{
+		string text = actionName.Replace(StringResolver.ResolveString(1518588665), string.Empty).Replace(StringResolver.ResolveString(1518588377), string.Empty);
+		IEnumerable<ActionElementMap> enumerable = this.player.controllers.maps.ElementMapsWithAction(text, true);
+		IEnumerator<ActionElementMap> enumerator = enumerable.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			ActionElementMap current = enumerator.Current;
+			if ((actionName.Contains(StringResolver.ResolveString(1518588665)) && current.axisContribution == Pole.Positive) || (actionName.Contains(StringResolver.ResolveString(1518588377)) && current.axisContribution == Pole.Negative))
+			{
+				return current.elementIdentifierName.ToUpper();
+			}
+		}
+		return actionName;
+	}
+
+	public IList<InputCategory> GetCategories()
+	{
+		return ReInput.mapping.ActionCategories;
+	}
+
+	public IEnumerable<InputAction> GetActionsInCategory(int categoryId)
+	{
+		return this.CollectActionsInCategory(categoryId);
+	}
+
+	private IEnumerable<InputAction> CollectActionsInCategory(int categoryId)
+	{
+		List<InputAction> list = new List<InputAction>();
+		for (int i = 0; i < ActionNames.All.Length; i++)
+		{
+			InputAction action = ReInput.mapping.GetAction(ActionNames.All[i]);
+			if (action.categoryId == categoryId)
+			{
+				list.Add(action);
+			}
+		}
+		return list;
+	}
+
+	public void SubscribeControllerConnected(Action action)
+	{
+		Action a = action;
+		ReInput.ControllerConnectedEvent += delegate
+		{
+			a();
+		};
+	}
+
+	public void SubscribeControllerDisconnected(Action action)
+	{
+		ReInput.ControllerDisconnectedEvent += new DisconnectedSubscriber
+		{
+			Action = action
+		}.OnDisconnected;
+	}
+
+	public void UnsubscribeControllerConnected(Action action)
+	{
+		ReInput.ControllerConnectedEvent -= new ConnectedRemover
+		{
+			Action = action
+		}.OnConnected;
+	}
+
+	public void UnsubscribeControllerDisconnected(Action action)
+	{
+		ReInput.ControllerDisconnectedEvent -= new DisconnectedRemover
+		{
+			Callback = action
+		}.OnDisconnected;
+	}
+
+	private sealed class DisconnectedRemover
+	{
+		internal Action Callback;
+
+		internal void OnDisconnected(ControllerStatusChangedEventArgs args)
+		{
+			this.Callback();
+		}
+	}
+
+	private sealed class DisconnectedSubscriber
+	{
+		internal Action Action;
+
+		internal void OnDisconnected(ControllerStatusChangedEventArgs args)
+		{
+			this.Action();
+		}
+	}
+
+	private sealed class ConnectedRemover
+	{
+		internal Action Action;
+
+		internal void OnConnected(ControllerStatusChangedEventArgs args)
+		{
+			this.Action();
+		}
+	}
+}

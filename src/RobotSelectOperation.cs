@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+internal sealed class RobotSelectOperation : NetworkOperation, IServiceRequest<AimState>, IRobotSelectionRequest, IAnswerOnComplete, IServiceRequest
+{
+    AimState _state;
+
+    public RobotSelectOperation() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518562316), 0)
+    {
+    }
+
+    protected override byte OperationCode
+    {
+        get { return 111; }
+    }
+
+    protected override OperationRequest BuildParameters()
+    {
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+        parameters.Add(129, _state.TargetId);
+        parameters.Add(130, _state.HasTarget);
+
+        return new OperationRequest { Parameters = parameters };
+    }
+
+    public void Inject(AimState state)
+    {
+        _state = state;
+    }
+
+    protected override void HandleResponse(OperationResponse response)
+    {
+        GameCache.lastAimState = _state;
+        base.HandleResponse(response);
+    }
+}

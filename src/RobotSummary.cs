@@ -1,0 +1,6 @@
+sealed class RobotSummary
+{
+    public string Name;
+    public bool IsLocked;
+    public bool IsHidden;
+}

@@ -1,0 +1,7 @@
+public enum ScreenType
+{
+	//-- Other
+	Edit,
+		MainMenu,
+		Count
+}

@@ -1,0 +1,33 @@
+using System;
+using Svelto.Command;
+using Svelto.IoC;
+
+internal sealed class SendBonusFlushCommand : Svelto.Command.IInjectableCommand<Boolean>, ICommand
+{
+    Boolean wasPlayerInitiated;
+
+    [Inject]
+    internal GameModeProvider PlayerSession { private get; set; }
+
+    [Inject]
+    internal NetworkEventSender EventBus { private get; set; }
+
+    [Inject]
+    internal GameStateService Lobby { private get; set; }
+
+    public ICommand Inject(Boolean b)
+    {
+        wasPlayerInitiated = b;
+
+        return this;
+    }
+
+    public void Execute()
+    {
+        Lobby.ryo(true);
+
+        EventBus.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.BonusFlushRequest, new SerializableBase());
+
+        PlayerSession.siv(wasPlayerInitiated);
+    }
+}

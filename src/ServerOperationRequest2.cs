@@ -1,0 +1,20 @@
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+sealed class ServerOperationRequest2 : PhotonRequestBase2, IOperationRequest2, IServiceRequest
+{
+	public ServerOperationRequest2() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518577982), 0)
+	{
+
+	}
+
+	protected override byte GetOperationCode()
+	{
+		return 13;
+	}
+
+	protected override OperationRequest CreateOperationRequest()
+	{
+		return new OperationRequest() { OperationCode = GetOperationCode() };
+	}
+}

@@ -1,0 +1,6 @@
+public enum ShopItemType
+{
+	Crate,
+	Premium,
+	Cube
+}

@@ -1,0 +1,4 @@
+public interface SimpleMessageReader
+{
+	uint ReadUInt ();
+}

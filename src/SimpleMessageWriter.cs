@@ -1,0 +1,4 @@
+public interface SimpleMessageWriter
+{
+	void WriteUInt (uint value);
+}

@@ -1,0 +1,9 @@
+namespace Simulation
+{
+	public enum GameStateResult
+	{
+		Quit,
+		Won,
+		Lost,
+	}
+}

@@ -1,0 +1,10 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation.Hardware.Movement.Rotors
+{
+    public interface IAudioLiftingLoweringComponent
+    {
+        bool lifting { get; set; }
+        bool lowering { get; set; }
+    }
+}

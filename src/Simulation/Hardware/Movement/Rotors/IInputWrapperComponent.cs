@@ -1,0 +1,10 @@
+using Svelto.ES.Legacy;
+using Simulation;
+
+namespace Simulation.Hardware.Movement.Rotors
+{
+    public interface IInputWrapperComponent
+    {
+        IMachineControl inputWrapper { get; }
+    }
+}

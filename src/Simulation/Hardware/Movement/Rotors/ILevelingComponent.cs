@@ -1,0 +1,10 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation.Hardware.Movement.Rotors
+{
+    public interface ILevelingComponent
+    {
+        float levelAcceleration { get; }
+        float levelMaxRate { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Simulation.Hardware.Movement.Rotors
+{
+    public interface IRobotHeightComponent
+    {
+        float robotHeight { get; set; }
+    }
+}

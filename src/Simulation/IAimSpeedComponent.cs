@@ -1,0 +1,7 @@
+namespace Simulation
+{
+	public interface IAimSpeedComponent
+	{
+		float aimSpeed { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Simulation
+{
+	public interface IAudioOnDisabledComponent
+	{
+		string audioOnDisabled { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Simulation
+{
+    public interface IAudioOnEnabledComponent
+    {
+        string audioOnEnabled { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Simulation
+{
+    public interface ICurable
+    {
+        Rigidbody GetRigidbody();
+        int GetPlayerId();
+    }
+}

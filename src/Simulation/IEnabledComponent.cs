@@ -1,0 +1,9 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IEnabledComponent
+    {
+        bool active { get; }
+    }
+}

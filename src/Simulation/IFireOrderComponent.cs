@@ -1,0 +1,6 @@
+using Simulation;
+
+namespace Simulation
+{
+    public interface IFireOrderComponent { Dispatcher<IWeaponOwnerComponent, int> nextElegibleWeaponToFire { get; } }
+}

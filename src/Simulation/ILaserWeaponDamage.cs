@@ -1,0 +1,9 @@
+namespace Simulation
+{
+    public interface ILaserWeaponDamage
+    {
+        float MaxDamageDistance { get; }
+        int MinDamage { get; }
+        float MinDamageDistance { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using Svelto.ES.Legacy;
+using UnityEngine; 
+
+namespace Simulation
+{
+    public interface IMachineOwnerComponent
+    {
+        bool ownedByMe { get; set; }
+    }
+}

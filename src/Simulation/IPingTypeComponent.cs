@@ -1,0 +1,7 @@
+namespace Simulation
+{
+    public interface IPingTypeComponent : Svelto.ES.Legacy.IComponent
+    {
+        void SelectPingType(bool enablePostFx, PingType pingType);
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IProjectileEffectImpactFusionShieldComponent
+    {
+        GameObject prefab { get; }
+        GameObject prefab_E { get; }
+        string audioEvent { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IProjectileStateComponent
+    {
+        bool disabled { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IVisibilityComponent
+    {
+        bool isHidden { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IWeaponCrosshairTypeComponent
+    {
+        CrosshairType crosshairType { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using Svelto.ES.Legacy;
+using UnityEngine;
+
+namespace Simulation
+{
+    public interface IWeaponOwnerPositionComponent
+    {
+        Byte3 gridPosition { get; set; }
+    }
+}

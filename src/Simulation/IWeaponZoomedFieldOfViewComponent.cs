@@ -1,0 +1,9 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IWeaponZoomedFieldOfViewComponent
+    {
+        float zoomedFoV { get; }
+    }
+}

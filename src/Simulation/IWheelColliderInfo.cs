@@ -1,0 +1,10 @@
+using Svelto.ES.Legacy;
+
+namespace Simulation
+{
+    public interface IWheelColliderInfo
+    {
+        void SetWheelColliderInfo(WheelColliderData wheelData);
+        void WheelColliderActivated();
+    }
+}

@@ -1,0 +1,20 @@
+/*
+ * Lists the three node types a module entity is built from and passes them, with the given
+ * implementors, to the base descriptor.
+ */
+using Svelto.ES;
+
+namespace Simulation
+{
+    public class ModuleEntityDescriptor : EntityDescriptor
+    {
+        static readonly INodeBuilder[] _nodeBuilders = {
+            new NodeBuilder<RemoveEntityNode>(),
+            new NodeBuilder<WeaponOwnerNode2>(),
+            new NodeBuilder<HardwareHealthStatusNode>()
+        };
+        
+        public ModuleEntityDescriptor(object[] implementors) : base(_nodeBuilders, implementors)
+        { }
+    }
+}

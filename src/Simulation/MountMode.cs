@@ -1,0 +1,8 @@
+namespace Simulation
+{
+    public enum MountMode
+    {
+        MountVertical,
+        MountHorizontal
+    }
+}

@@ -1,0 +1,16 @@
+internal abstract class SingletonBase {
+    protected static SingletonBase instance;
+    protected PhotonBaseClient sceneContext;
+
+    protected SingletonBase() {
+    }
+
+    static SingletonBase() {
+    }
+
+    public static void Teardown() {
+        if (instance != null) {
+            instance.sceneContext.mhi();
+        }
+    }
+}

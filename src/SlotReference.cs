@@ -1,0 +1,6 @@
+internal sealed class SlotReference
+{
+	public UniqueSlotIdentifier slot;
+
+	public uint generation;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+internal sealed class BoundsHolder
+{
+	public Bounds Bounds;
+
+	public BoundsHolder()
+	{
+		this.Bounds = default(Bounds);
+	}
+}

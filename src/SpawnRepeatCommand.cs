@@ -1,0 +1,45 @@
+internal sealed class SpawnRepeatCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand
+{
+	private CompressedRotation _command;
+
+	private TeamStatsService _spawner;
+
+	public SpawnRepeatCommand()
+	{
+	}
+
+	[Svelto.IoC.Inject]
+	public TeamStatsService Spawner
+	{
+		private get
+		{
+			return this._spawner;
+		}
+		set
+		{
+			this._spawner = value;
+		}
+	}
+
+	public Svelto.Command.ICommand Inject(object payload)
+	{
+		this._command = (payload as CompressedRotation);
+		return this;
+	}
+
+	public void Execute()
+	{
+		this.Spawner.IncrementModuleTick(this._command.AltitudeIndexChange, this._command.ModuleTickIncrement);
+		for (int i = (int)this._command.ModuleTickIncrement, x = 1; x <= i; x = x + 1)
+		{
+			if (x == i)
+			{
+				this.Spawner.AltitudeChanged(this._command.AltitudeIndexChange);
+			}
+			else
+			{
+				this.Spawner.AltitudeChange(this._command.AltitudeIndexChange);
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+internal sealed class SpawnSettings
+{
+    public float offsetX;
+    public float offsetY;
+    public int columnCount;
+}

@@ -1,0 +1,29 @@
+using Svelto.Command;
+using Svelto.Command.Dispatcher;
+using Svelto.IoC;
+
+internal sealed class SpawnStateCommand : IMultiInjectableCommand, ICommand
+{
+    private int targetId;
+    private uint stateValue;
+
+    [Inject]
+    internal CombatEventSource Session { private get; set; }
+
+    [Inject]
+    internal StateReplicator Replicator { private get; set; }
+
+    public void Execute()
+    {
+        NetworkSpawnTarget spawnTarget = Session as NetworkSpawnTarget;
+        spawnTarget.__nf393c8821c8b61d51248003a(targetId, stateValue);
+        Replicator.tvl(targetId, stateValue);
+    }
+
+    public ICommand Inject(params object[] args)
+    {
+        targetId = (int)args[0];
+        stateValue = (uint)args[1];
+        return this;
+    }
+}

@@ -1,0 +1,28 @@
+using ExitGames.Client.Photon;
+using System;
+using Svelto.ServiceLayer;
+
+sealed class StringResponseRequest : QuitOnFailureRequest<string>, IAnswerOnComplete<string>, UserNameRequest, IServiceRequest
+{
+    public StringResponseRequest() : base("GetUserName", "get name", 0)
+    {
+    }
+
+    protected override byte GetOperationCode14() { return 106; }
+
+    protected override OperationRequest CreateRequest() 
+    {
+        var request = new OperationRequest
+        {
+            OperationCode = GetOperationCode14(),
+        };
+
+        return request;
+    }
+
+    protected override string ReadResult(OperationResponse response)
+    {
+        string name = Convert.ToString(response.Parameters[(byte)120]);
+		return name;
+    }
+}

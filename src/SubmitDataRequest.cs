@@ -1,0 +1,42 @@
+using Svelto.ServiceLayer;
+using System.Collections.Generic;
+
+internal sealed class SubmitDataRequest : AbstractActionCommand, IServiceRequest<Dictionary<string, object>>, IDataRequest, IAnswerOnComplete, IServiceRequest
+{
+	public SubmitDataRequest() : base( StringResolver.ResolveString( 1518578298 ), StringResolver.ResolveString( 1518517551 ), 0 )
+	{
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	protected override byte OperationCode()
+	{
+        return 25;
+	}
+
+	public void Inject( Dictionary<string, object> data )
+	{
+		requestData = data;
+	}
+
+	public override void Execute()
+	{
+        if (InviteRegistry.rof == null)
+        {
+            InviteRegistry.rof = new Dictionary<string, object>();
+        }
+        InviteRegistry.rof = requestData;
+        base.Execute();
+	}
+
+	protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
+	{
+        ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest();
+        Dictionary<byte,object> parameters = new Dictionary<byte, object>();
+        parameters[30] = requestData;
+        request.Parameters = parameters;
+        request.OperationCode = OperationCode();
+        return request;
+	}
+
+	private Dictionary<string, object> requestData;
+}

@@ -1,0 +1,89 @@
+using Svelto.DataStructures;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+internal sealed class SupplyPropagator
+{
+    private Queue<CubeGroup> _queue = new Queue<CubeGroup>();
+    private FasterList<CubeGroup> _visited = new FasterList<CubeGroup>();
+    public void PropagateSupply(int per, int maxPerFace, List<RayHitInfo> results, HashSet<InventoryItem> connectedCubes)
+    {
+        InventoryItem data = connectedCubes.FirstOrDefault();
+        CubeGroup anchor = data.fxd();
+        _queue.Clear();
+        _visited.Clear();
+
+        anchor.myr = true;
+        _queue.Enqueue(anchor);
+        _visited.Add(anchor);
+
+        CubeGroup dequeued = null;
+
+        // Ensure only a given max of each face is counted.
+        int totalAdded = 0;
+        while (_queue.Count > 0 && totalAdded < maxPerFace)
+        {
+            // Get the Cube out of the queue and check if it has capacity left for per point.
+            dequeued = _queue.Dequeue();
+            int capCheck = dequeued.myv().fwb - dequeued.myv().fwa;
+
+            capCheck = Mathf.Min(capCheck, maxPerFace - totalAdded);
+            if (capCheck > 0)
+            {
+                totalAdded += capCheck;
+
+                RayHitInfo entry;
+
+                entry = new RayHitInfo();
+                entry.vip = capCheck;
+                entry.vio = dequeued.myv().fwk;
+                entry.vin = per;
+                results.Add(entry);
+
+            }
+
+            // Enqueue all the Cubes neighbours, if they haven't already been queued or aren't full.
+            FasterList<CubeGroup> neighbours = dequeued.mzi();
+            for (int j = neighbours.Count - 1; j >= 0; --j)
+            {
+                CubeGroup neighbour = neighbours[j];
+                bool isFull = neighbour.myv().fwb == neighbour.myv().fwa;
+                if (!neighbour.myr && !isFull)
+                {
+
+                    neighbour.myr = true;
+                    _queue.Enqueue(neighbour);
+                    _visited.Add(neighbour);
+
+                }
+            }
+
+            // Once all of the cubes neighbours have been queued, if the queue is empty,
+            // search the connectedCubes set again
+            // finding and unchecked cube to test and restart the algorithm with.
+            if (_queue.Count == 0)
+            {
+
+                foreach (InventoryItem boardCube in connectedCubes)
+                {
+                    if (!boardCube.fxd().myr)
+                    {
+
+                        anchor = boardCube.fxd();
+                        anchor.myr = true;
+                        _queue.Enqueue(anchor);
+                        _visited.Add(anchor);
+
+                        break;
+                    }
+                }
+            }
+        }
+
+        for (int j = _visited.Count - 1; j >= 0; --j)
+        {
+            CubeGroup cubeNode = _visited[j];
+            cubeNode.myr = false;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Svelto.Command;
+using Svelto.IoC;
+
+internal sealed class SurrenderVoteCommand : IInjectableCommand<bool>, ICommand
+{
+    private bool vote;
+
+    [Inject]
+    internal NetworkEventSender Bus { private get; set; }
+
+    public ICommand Inject(bool value)
+    {
+        vote = value;
+        return this;
+    }
+
+    public void Execute()
+    {
+        BoolMessage message = new BoolMessage(vote);
+        Bus.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.SurrenderVoteCast, message);
+    }
+}

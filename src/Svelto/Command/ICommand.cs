@@ -1,0 +1,10 @@
+/*
+ * Declares the single Execute entry point every command implements.
+ */
+namespace Svelto.Command
+{
+    public interface ICommand
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Engine given a set-only IEngineNodeDB through which it can query nodes.
+ */
+namespace Svelto.ES
+{
+    public interface IQueryableNodeEngine : IEngine
+    {
+        IEngineNodeDB nodesDB { set; }
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Peer that raises a PeersLinker.NotificationDelegate notify event.
+ */
+namespace Svelto.PeersLinker
+{
+    public interface IPeerDispatcher : IPeer
+    {
+        event PeersLinker.NotificationDelegate notify;
+    }
+}

@@ -1,0 +1,6 @@
+using Svelto.ES;
+
+internal sealed class TargetNode : NodeWithID
+{
+    public TargetComponent targetComponent;
+}

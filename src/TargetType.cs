@@ -1,0 +1,8 @@
+public enum TargetType
+{
+	Player,
+	Environment,
+	TeamBase,
+	FusionShield,
+	FusionTower
+};

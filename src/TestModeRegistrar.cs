@@ -1,0 +1,11 @@
+sealed class TestModeRegistrar : GameModeBootstrapBase
+{
+    public TestModeRegistrar()
+    {
+    }
+
+    protected override void RegisterTestMode()
+    {
+        GameModeRegistry.six(GameModeType.TestMode, wgx);
+    }
+}

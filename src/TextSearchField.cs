@@ -1,0 +1,6 @@
+public enum TextSearchField
+{
+	ALL,    // Match all fields
+	PLAYER, // Player related fields
+	NAME,   // Name related fields
+}

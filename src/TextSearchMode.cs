@@ -1,0 +1,7 @@
+public enum TextSearchMode
+{
+	CONTAINS,
+	STARTS_WITH,
+	ENDS_WITH,
+	EXACT,
+}

@@ -1,0 +1,8 @@
+public enum TopBarStyle
+{
+	Default,
+	OffScreen,
+	FullScreenInterface,
+	TimerHidden,
+	BuildMode
+}

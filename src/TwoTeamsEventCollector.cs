@@ -1,0 +1,156 @@
+using System;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+
+internal sealed class TwoTeamsEventCollector : OWRunTimeDataCollector
+{
+    private TeamStatsService __m_BattleListHandler;
+    private IShop __m_ServiceRequestFactory;
+
+    public TwoTeamsEventCollector()
+        : base()
+    {
+    }
+
+    [Inject]
+    internal TeamStatsService ServerEventService
+    {
+        get
+        {
+            return __m_BattleListHandler;
+        }
+        set
+        {
+            __m_BattleListHandler = value;
+        }
+    }
+
+    [Inject]
+    internal IShop RequestFactory
+    {
+        get
+        {
+            return __m_ServiceRequestFactory;
+        }
+        set
+        {
+            __m_ServiceRequestFactory = value;
+        }
+    }
+
+    protected override void RegisterToEvents()
+    {
+        base.RegisterToEvents();
+        this.battleLeftObserver.AddAction(new Action(OnBattleLeft));
+        IRequestHandler teamsRequest;
+        teamsRequest = this.__m_ServiceRequestFactory.Create<IRequestHandler>();
+        teamsRequest.SetAnswer(new ServiceAnswer<int[]>(new Action<int[]>(OnTeamsReceived), new Action<ServiceBehaviour>(behaviour => ErrorWindow.ShowServiceErrorWindow(behaviour))));
+        teamsRequest.Execute();
+    }
+
+    private void OnTeamsReceived(int[] teams)
+    {
+        this.RegisterTeamCallbacks(teams[0], teams[1]);
+    }
+
+    private void OnBattleLeft()
+    {
+        TriggerTeamEvent(StringResolver.ResolveString(1518558185));
+    }
+
+    private void RegisterTeamCallbacks(int myTeam, int enemyTeam)
+    {
+        this.__m_BattleListHandler.nkl(myTeam, new TeamStatsService.agp(OnMyTeamEvent));
+        this.__m_BattleListHandler.nkl(enemyTeam, new TeamStatsService.agp(OnEnemyTeamEvent));
+        this.__m_BattleListHandler.nkj(myTeam, new TeamStatsService.StatsCallback(OnMyBaseStatsChanged));
+        this.__m_BattleListHandler.nkj(enemyTeam, new TeamStatsService.StatsCallback(OnEnemyBaseStatsChanged));
+        this.__m_BattleListHandler.nkt(myTeam, new TeamStatsService.agr(OnMyTeamSecondaryEvent));
+        this.__m_BattleListHandler.nkt(enemyTeam, new TeamStatsService.agr(OnEnemyTeamSecondaryEvent));
+    }
+
+    protected override void UnregisterFromEvents()
+    {
+        base.UnregisterFromEvents();
+        this.battleLeftObserver.RemoveAction(new Action(OnBattleLeft));
+        int myTeam = Players.kai();
+        int enemyTeam = 1 - myTeam;
+        this.__m_BattleListHandler.nkm(myTeam, new TeamStatsService.agp(OnMyTeamEvent));
+        this.__m_BattleListHandler.nkm(enemyTeam, new TeamStatsService.agp(OnEnemyTeamEvent));
+        this.__m_BattleListHandler.nkk(myTeam, new TeamStatsService.StatsCallback(OnMyBaseStatsChanged));
+        this.__m_BattleListHandler.nkk(enemyTeam, new TeamStatsService.StatsCallback(OnEnemyBaseStatsChanged));
+        this.__m_BattleListHandler.nku(myTeam, new TeamStatsService.agr(OnMyTeamSecondaryEvent));
+        this.__m_BattleListHandler.nku(enemyTeam, new TeamStatsService.agr(OnEnemyTeamSecondaryEvent));
+    }
+
+    public override void Tick(float deltaTime)
+    {
+        if (!_overwolfRunning)
+        {
+            return;
+        }
+
+        if (Players.jzw() && Players.jzx())
+        {
+            base.Tick(deltaTime);
+            TwoTeamsModesEvents(deltaTime);
+        }
+    }
+
+    private void OnEnemyBaseStatsChanged(float amount)
+    {
+        if (amount >= 3f && _enemyBaseEventsTimer >= 5f)
+        {
+            TriggerTeamEvent(StringResolver.ResolveString(1518558151));
+            _enemyBaseEventsTimer = 0f;
+        }
+    }
+
+    private void OnMyBaseStatsChanged(float amount)
+    {
+        if (amount >= 3f && _myBaseEventsTimer >= 5f)
+        {
+            TriggerTeamEvent(StringResolver.ResolveString(1518558124));
+            _myBaseEventsTimer = 0f;
+        }
+    }
+
+    private void OnEnemyTeamEvent()
+    {
+        TriggerTeamEvent(StringResolver.ResolveString(1518558094));
+    }
+
+    private void OnMyTeamEvent()
+    {
+        TriggerTeamEvent(StringResolver.ResolveString(1518558062));
+    }
+
+    private void OnMyTeamSecondaryEvent()
+    {
+        TriggerTeamEvent(StringResolver.ResolveString(1518558019));
+    }
+
+    private void OnEnemyTeamSecondaryEvent()
+    {
+        TriggerTeamEvent(StringResolver.ResolveString(1518558010));
+    }
+
+    private void TriggerTeamEvent(string eventName)
+    {
+        string[] values = new string[] { StringResolver.ResolveString(1518544394), StringResolver.ResolveString(1518544840), Shields.fng().ToString(), StringResolver.ResolveString(1518544826) };
+        if (!_databaseOpened)
+        {
+            return;
+        }
+
+        OWRunTimeDataCollector._builder.Length = 0;
+        for (int i = 0; i < values.Length; i++)
+        {
+            OWRunTimeDataCollector._builder.Append(values[i]);
+        }
+
+        OWGameEvents.OwGameEventsDllWrapper.OwGameEvent gameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
+        gameEvent.SetName(GameObjectResolver.seg(eventName));
+        gameEvent.SetData(GameObjectResolver.seg(OWRunTimeDataCollector._builder.ToString()));
+        OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(Scheduler.__n47dd8b3777552ad9db63a6f0(), ref gameEvent);
+    }
+}

@@ -1,0 +1,6 @@
+public interface UniqueSlotSerialiser
+{
+	//-- Methods
+	void Serialise (SimpleMessageWriter writer);
+	void DeSerialise(SimpleMessageReader reader);    
+}

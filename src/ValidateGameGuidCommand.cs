@@ -1,0 +1,40 @@
+using Svelto.Command;
+using Svelto.IoC;
+
+internal sealed class ValidateGameGuidCommand : ICommand
+{
+	[Inject]
+	internal NetworkEventSender Network
+	{
+		private get
+		{
+			return network;
+		}
+		set
+		{
+			network = value;
+		}
+	}
+
+	[Inject]
+	internal IEffectsPool Session
+	{
+		private get
+		{
+			return session;
+		}
+		set
+		{
+			session = value;
+		}
+	}
+
+	public void Execute()
+	{
+		Network.__n89b3abfd7581ec27a457147e( NetworkEvents.NetworkEvent.ValidateGameGuid , new ServerEndpoint(Session.jvx(),Authentication.User.Instance().Username,(uint) ((System.DateTime.UtcNow - Session.jwd()).TotalSeconds ) ));
+	}
+
+	private NetworkEventSender network;
+
+	private IEffectsPool session;
+}

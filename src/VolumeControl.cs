@@ -1,0 +1,14 @@
+/// <summary>
+/// Its constructor registers four friend and profile event types, each paired with its handler
+/// type.
+/// </summary>
+sealed class VolumeControl : RegistrationBase, IVolumeControl, IRegistrationInstaller
+{
+    public VolumeControl()
+    {
+        this.Register<FriendAccepted, FriendChatStartedHandler>();
+        this.Register<FriendResponse, FriendChatResponseEvent>();
+        this.Register<ProfileService, ChatSanctionHandler>();
+        this.Register<FriendRemoved, FriendLeftChatEvent>();
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+internal sealed class WeaponNode : Svelto.ES.NodeWithID
+{
+    public Simulation.IWeaponOwnerComponent weaponOwner;
+    public ItemSource weaponState;
+    public cbz weaponData;
+    public WeaponSlotInfo weaponSlot;
+    public Simulation.IWeaponFireCostComponent fireCost;
+    public Simulation.IItemDescriptorComponent itemDescriptor;
+    public Simulation.IWeaponCooldownComponent cooldown;
+    public Simulation.IWeaponHealthStatusComponent healthStatus;
+    public ccb weaponConfig;
+    public aex weaponEffect;
+
+    public WeaponNode()
+        : base()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Svelto.ServiceLayer;
+
+sealed class WeaponServiceRequestFactory : ServiceRequestFactory
+{
+    public WeaponServiceRequestFactory()
+    {
+        AddRelation<WeaponServiceRequest, WeaponService>();
+    }
+}

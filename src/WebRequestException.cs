@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+internal sealed class WebRequestException : Exception
+{
+	public WebRequestException(WWW www)
+	{
+	}
+}

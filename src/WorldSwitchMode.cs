@@ -1,0 +1,7 @@
+public enum WorldSwitchMode
+{
+	BuildMode,
+	Mothership,
+	SimulationMP,
+	SimulationSP
+};
