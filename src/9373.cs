@@ -512,22 +512,22 @@ internal sealed class StringValueData : CopyableBase
 	{
 		this.value = a;
 	}
-	public override object __n9050263b3ad6054a35c87330()
+	public override object GetBoxedValue()
 	{
 		return this.GetTextValue();
 	}
-	public override void __n74c5e24bb8be781bafb10515(object a)
+	public override void SetBoxedValue(object a)
 	{
 		this.SetTextValue((string)a);
 	}
-	public override DataType __nf9344fb1f1b9fdceb07789f4()
+	public override DataType GetKind()
 	{
 		return DataType.sta;
 	}
-	public override CopyableBase __n213564ca8eda7d1f34467f53(CopyableBase a)
+	public override CopyableBase CopyFrom(CopyableBase a)
 	{
 		this.uoc(a.uob());
-		switch (a.__nf9344fb1f1b9fdceb07789f4())
+		switch (a.GetKind())
 		{
 		case DataType.sta:
 		{
@@ -546,7 +546,7 @@ internal sealed class StringValueData : CopyableBase
 		}
 		return this;
 	}
-	public override CopyableBase __n52941ea82cbc24ace5575cba()
+	public override CopyableBase Clone()
 	{
 		StringValueData stringValueData = new StringValueData();
 		stringValueData.SetTextValue(this.value);
@@ -673,7 +673,7 @@ internal sealed class GetClientPingsCommand : Svelto.Command.IInjectableCommand<
 	}
 	public void Execute()
 	{
-		this.Dispatcher.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.GetClientPings, this.packet);
+		this.Dispatcher.SendEvent(NetworkEvents.NetworkEvent.GetClientPings, this.packet);
 	}
 	public Svelto.Command.ICommand Inject(object a)
 	{

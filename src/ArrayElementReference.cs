@@ -40,19 +40,19 @@ internal sealed class ArrayElementReference : ItemBase
 		spawnPointHandler.SetArray(this.GetArray());
 		spawnPointHandler.SetIndices(this.GetIndices());
 		spawnPointHandler.SetItemType(this.GetItemType());
-		spawnPointHandler.SetValue(this.Value());
+		spawnPointHandler.uoc(this.uob());
 		return spawnPointHandler;
 	}
 
-	public override DataType Kind()
+	public override DataType GetKind()
 	{
 		return DataType.ArrayElement;
 	}
 
 	public override CopyableBase CopyFrom(CopyableBase original)
 	{
-		this.SetValue(original.Value());
-		switch (original.Kind())
+		this.uoc(original.uob());
+		switch (original.GetKind())
 		{
 		case DataType.ArrayElement:
 		{

@@ -201,7 +201,7 @@ internal sealed class EnterCodeScreenPresenter : GuiScreenBase, IComponent
 
         internal void ConfirmCode()
         {
-            Dictionary<string, object> dictionary = RoboCraft.MiniJSON.Json.Deserialize(this.response.GetPayload()) as Dictionary<string, object>;
+            Dictionary<string, object> dictionary = MiniJSON.Json.Deserialize(this.response.GetPayload()) as Dictionary<string, object>;
             SessionLoader loader = this.screen.DataService;
             Dictionary<string, object> missionData = dictionary;
             Action start = new Action(this.screen.ShowLoadingScreen);

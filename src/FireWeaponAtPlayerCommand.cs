@@ -21,6 +21,6 @@ sealed class FireWeaponAtPlayerCommand : IInjectableCommand<object>
     public void Execute()
     {
         HitProcessor.igv(_data, TargetType.Player);
-        EventSender.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, _data);
+        EventSender.SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, _data);
     }
 }

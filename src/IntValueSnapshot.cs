@@ -15,7 +15,7 @@ internal sealed class IntValueSnapshot : NonWritableNodeBase
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public override DataType GetMessageType()
+  public override DataType GetKind()
   {
     return DataType.NOTIFY_CAR_DESTROYED;
   }
@@ -23,7 +23,7 @@ internal sealed class IntValueSnapshot : NonWritableNodeBase
   public override CopyableBase CopyFrom(CopyableBase source)
   {
     this.uoc(source.uob());
-    DataType key = source.GetMessageType();
+    DataType key = source.GetKind();
     if (key != DataType.NOTIFY_CAR_DESTROYED)
       throw new ArgumentOutOfRangeException();
     this.SetValue(((IntValueSnapshot) source).GetValue2());

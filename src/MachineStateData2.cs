@@ -34,7 +34,7 @@ internal sealed class MachineStateData2 : SerializableBase
         return weight;
     }
 
-    public override byte[] __n0363739ad3f4350c5e1bbbf9()
+    public override byte[] Serialize()
     {
         using (MemoryStream stream = new MemoryStream())
         {
@@ -53,7 +53,7 @@ internal sealed class MachineStateData2 : SerializableBase
         }
     }
 
-    public override void __n5beb63a1cd8fe4a9b3655bc3(byte[] data)
+    public override void Deserialize(byte[] data)
     {
         machineCounts = new Dictionary<uint, uint>();
         using (MemoryStream stream = new MemoryStream(data))

@@ -20,12 +20,12 @@ internal sealed class MethodBaseWrapper : CopyableBase
 		return GetMethodBase().MethodHandle.GetFunctionPointer();
 	}
 
-	public override object GetValue()
+	public override object GetBoxedValue()
 	{
 		return GetMethodBase();
 	}
 
-	public override void SetValue(object _instance)
+	public override void SetBoxedValue(object _instance)
 	{
 		SetMethodBase((MethodBase)_instance);
 	}
@@ -37,7 +37,7 @@ internal sealed class MethodBaseWrapper : CopyableBase
 
 	public override CopyableBase CopyFrom(CopyableBase _source)
 	{
-		SetResolutionProperties(_source.GetResolutionProperties());
+		uoc(_source.uob());
 		DataType kind = _source.GetKind();
 		if (kind == DataType.MethodBase)
 		{
@@ -54,7 +54,7 @@ internal sealed class MethodBaseWrapper : CopyableBase
 	{
 		MethodBaseWrapper methodBaseWrapper = new MethodBaseWrapper();
 		methodBaseWrapper.SetMethodBase(m_method);
-		methodBaseWrapper.SetResolutionProperties(GetResolutionProperties());
+		methodBaseWrapper.uoc(uob());
 		return methodBaseWrapper;
 	}
 }

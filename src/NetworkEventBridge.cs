@@ -39,13 +39,13 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 
 	public void SendReliable(NetworkEvent eventType, SerializableBase data)
 	{
-		byte[] bytes = data.__n0363739ad3f4350c5e1bbbf9();
+		byte[] bytes = data.Serialize();
 		this.eventRouter.SendRemoteEventReliable(eventType, bytes);
 	}
 
 	public void SendUnreliable(NetworkEvent eventType, SerializableBase data)
 	{
-		byte[] bytes = data.__n0363739ad3f4350c5e1bbbf9();
+		byte[] bytes = data.Serialize();
 		this.eventRouter.SendRemoteEventUnreliable(eventType, bytes);
 	}
 

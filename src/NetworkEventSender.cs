@@ -15,4 +15,5 @@ internal interface NetworkEventSender
     void RegisterListener(NetworkEvent networkEvent, SerializableBase listener);
     void UnregisterListener(NetworkEvent networkEvent, SerializableBase listener);
     void SendPayload<T>(NetworkEvent networkEvent, T payload, byte[] data);
+    void SendEvent(NetworkEvent networkEvent, SerializableBase data);
 }

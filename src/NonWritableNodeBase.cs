@@ -6,12 +6,12 @@ internal abstract class NonWritableNodeBase : CopyableBase
 	{
 	}
 
-	public override object GetValue3()
+	public override object GetBoxedValue()
 	{
 		throw new InvalidOperationException();
 	}
 
-	public override void SetValue2(object value)
+	public override void SetBoxedValue(object value)
 	{
 		throw new InvalidOperationException();
 	}

@@ -14,12 +14,12 @@ internal sealed class NumericValue : CopyableBase
         _value = a;
     }
 
-    public override object GetRawValue()
+    public override object GetBoxedValue()
     {
         return ReadValue();
     }
 
-    public override void SetRawValue(object a)
+    public override void SetBoxedValue(object a)
     {
         WriteValue(Convert.ToDouble(a));
     }

@@ -29,19 +29,19 @@ internal sealed class ObjectHolder : CopyableBase
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override object ReadValue()
+	public override object GetBoxedValue()
 	{
 		return this.GetValue();
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override void WriteValue(object value)
+	public override void SetBoxedValue(object value)
 	{
 		this.SetValue(value);
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override DataType GetValueType()
+	public override DataType GetKind()
 	{
 		return DataType.Object;
 	}
@@ -49,7 +49,7 @@ internal sealed class ObjectHolder : CopyableBase
 	public override CopyableBase CopyFrom(CopyableBase source)
 	{
 		base.uoc(source.uob());
-		switch (source.GetValueType())
+		switch (source.GetKind())
 		{
 		case DataType.Object:
 			if (this.GetValue() != null)
@@ -80,7 +80,7 @@ internal sealed class ObjectHolder : CopyableBase
 			this.SetValue(((EnumDataItem)source).ysc());
 			break;
 		default:
-			this.SetValue(source.ReadValue());
+			this.SetValue(source.GetBoxedValue());
 			break;
 		}
 		return this;

@@ -6,7 +6,7 @@ using log4net;
 using log4net.Appender;
 using log4net.Core;
 using log4net.Layout;
-using RoboCraft.MiniJSON;
+using MiniJSON;
 
 internal static class RemoteLogger
 {

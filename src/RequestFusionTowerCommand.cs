@@ -17,6 +17,6 @@ internal sealed class RequestFusionTowerCommand : ICommand
     }
     public void Execute()
     {
-        EventDispatcher.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.RequestFusionTowerModel, new SerializableBase());
+        EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestFusionTowerModel, new SerializableBase());
     }
 }

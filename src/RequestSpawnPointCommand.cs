@@ -32,6 +32,6 @@ internal sealed class RequestSpawnPointCommand : ICommand
     {
         string username = Authentication.User.Instance().Username;
         SpawnPointRequest request = new SpawnPointRequest(username);
-        EventDispatcher.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.RequestSpawnPoint, request);
+        EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.RequestSpawnPoint, request);
     }
 }

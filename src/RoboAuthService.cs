@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Collections.Generic;
-using RoboCraft.MiniJSON;
+using MiniJSON;
 using System.Security.Cryptography;
 
 public static class RoboAuthService

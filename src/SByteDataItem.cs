@@ -79,7 +79,7 @@ internal sealed class SByteDataItem : CopyableBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override DataType GetDataType()
+    public override DataType GetKind()
     {
         return DataType.SByte;
     }
@@ -88,7 +88,7 @@ internal sealed class SByteDataItem : CopyableBase
     {
         uoc(other.uob());
 
-        switch (other.GetDataType())
+        switch (other.GetKind())
         {
             case DataType.Bool:
                 SetValue(System.Convert.ToSByte(((BoolNode)other).nlw()));

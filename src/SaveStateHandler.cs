@@ -174,7 +174,7 @@ abstract class SaveStateHandler : Svelto.Context.IWaitForFrameworkDestruction
 			mode["count"] = count;
 			header["mode"] = mode;
 		}
-		string json = RoboCraft.MiniJSON.Json.Serialize(header);
+		string json = MiniJSON.Json.Serialize(header);
 		// FileMode.Create replaces any earlier header, so the file holds only the latest state.
 		using (FileStream stream = new FileStream(this._headerPath, FileMode.Create))
 		{

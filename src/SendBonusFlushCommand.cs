@@ -26,7 +26,7 @@ internal sealed class SendBonusFlushCommand : Svelto.Command.IInjectableCommand<
     {
         Lobby.ryo(true);
 
-        EventBus.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.BonusFlushRequest, new SerializableBase());
+        EventBus.SendEvent(NetworkEvents.NetworkEvent.BonusFlushRequest, new SerializableBase());
 
         PlayerSession.siv(wasPlayerInitiated);
     }

@@ -20,7 +20,7 @@ internal sealed class ServiceErrorMessage : SerializableBase
         errorCode = aso.STR_ERR_CUSTOM_STRING;
     }
 
-    public override byte[] __n0363739ad3f4350c5e1bbbf9()
+    public override byte[] Serialize()
     {
         using(MemoryStream memoryStream = new MemoryStream())
         using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream))
@@ -35,7 +35,7 @@ internal sealed class ServiceErrorMessage : SerializableBase
         }
     }
 
-    public override void __n5beb63a1cd8fe4a9b3655bc3(byte[] data)
+    public override void Deserialize(byte[] data)
     {
         using (MemoryStream memoryStream = new MemoryStream(data))
         using (BinaryReader binaryReader = new BinaryReader(memoryStream))

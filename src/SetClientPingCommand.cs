@@ -21,6 +21,6 @@ internal sealed class SetClientPingCommand : IInjectableCommand<object>
 
 	public void Execute()
 	{
-		this.NetworkDispatcher.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.SetClientPing, this.packet);
+		this.NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.SetClientPing, this.packet);
 	}
 }

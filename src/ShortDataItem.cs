@@ -71,7 +71,7 @@ internal sealed class ShortDataItem : CopyableBase
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override DataType GetDataType()
+    public override DataType GetKind()
     {
         return DataType.Short;
     }
@@ -80,7 +80,7 @@ internal sealed class ShortDataItem : CopyableBase
     {
         uoc(other.uob());
 
-        switch (other.GetDataType())
+        switch (other.GetKind())
         {
             case DataType.Bool:
                 SetValue(System.Convert.ToByte(((BoolNode)other).nlw()));

@@ -19,9 +19,9 @@ internal sealed class SnapshotState : NonWritableNodeBase
 		return DataType.Snapshot;
 	}
 
-	public override CopyableBase RestoreFrom(CopyableBase source)
+	public override CopyableBase CopyFrom(CopyableBase source)
 	{
-		SetNodeId(source.GetNodeId());
+		uoc(source.uob());
 		DataType kind = source.GetKind();
 		if (kind == DataType.Snapshot)
 		{
@@ -38,7 +38,7 @@ internal sealed class SnapshotState : NonWritableNodeBase
 	{
 		SnapshotState copy = new SnapshotState();
 		copy.SetSnapshot(GetSnapshot());
-		copy.SetNodeId(GetNodeId());
+		copy.uoc(uob());
 		return copy;
 	}
 }

@@ -141,12 +141,12 @@ internal sealed class UIntValue : CopyableBase
 		this.value = value;
 	}
 
-	public override object ToBoxedValue()
+	public override object GetBoxedValue()
 	{
 		return this.GetValue();
 	}
 
-	public override void AssignObject(object value)
+	public override void SetBoxedValue(object value)
 	{
 		if (value is short)
 		{
@@ -182,19 +182,19 @@ internal sealed class UIntValue : CopyableBase
 	{
 		UIntValue copy = new UIntValue();
 		copy.SetValue(this.value);
-		copy.SetTag(this.GetTag());
+		copy.uoc(this.uob());
 		return copy;
 	}
 
-	public override DataType TypeCode()
+	public override DataType GetKind()
 	{
 		return DataType.UInt;
 	}
 
 	public override CopyableBase CopyFrom(CopyableBase other)
 	{
-		this.SetTag(other.GetTag());
-		switch (other.TypeCode())
+		this.uoc(other.uob());
+		switch (other.GetKind())
 		{
 		case DataType.Number:
 			this.SetValue((uint)((NumericValue)other).ReadValue());
@@ -236,7 +236,7 @@ internal sealed class UIntValue : CopyableBase
 			this.SetValue(Convert.ToByte(((BoolNode)other).GetValue()));
 			break;
 		case DataType.Enum:
-			this.SetValue(Convert.ToUInt32(((EnumDataItem)other).GetValue()));
+			this.SetValue(Convert.ToUInt32(((EnumDataItem)other).ysc()));
 			break;
 		case DataType.Boxed:
 			this.SetValue(Convert.ToUInt32(((DoubleDataItem)other).GetValue()));
@@ -265,29 +265,29 @@ internal sealed class PointerValue : CopyableBase
 	{
 		PointerValue copy = new PointerValue();
 		copy.SetValue(this.value);
-		copy.SetTag(this.GetTag());
+		copy.uoc(this.uob());
 		return copy;
 	}
 
-	public override object ToBoxedValue()
+	public override object GetBoxedValue()
 	{
 		return this.GetValue();
 	}
 
-	public override void AssignObject(object value)
+	public override void SetBoxedValue(object value)
 	{
 		this.SetValue((IntPtr)value);
 	}
 
-	public override DataType TypeCode()
+	public override DataType GetKind()
 	{
 		return DataType.Pointer;
 	}
 
 	public override CopyableBase CopyFrom(CopyableBase other)
 	{
-		this.SetTag(other.GetTag());
-		switch (other.TypeCode())
+		this.uoc(other.uob());
+		switch (other.GetKind())
 		{
 		case DataType.Number:
 			this.SetValue((IntPtr)(long)((NumericValue)other).ReadValue());
@@ -323,7 +323,7 @@ internal sealed class PointerValue : CopyableBase
 			this.SetValue(((PointerValue)other).GetValue());
 			break;
 		case DataType.Enum:
-			this.SetValue((IntPtr)((EnumDataItem)other).GetValue());
+			this.SetValue((IntPtr)((EnumDataItem)other).ysc());
 			break;
 		case DataType.MethodPointer:
 		{

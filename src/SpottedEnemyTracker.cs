@@ -112,7 +112,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
 
     private void SendSpotted(int targetId)
     {
-        Network.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.EnemySpotted, new ByteValueSerializer(targetId));
+        Network.SendEvent(NetworkEvents.NetworkEvent.EnemySpotted, new ByteValueSerializer(targetId));
         RegisterSpotted(targetId);
     }
 

@@ -17,6 +17,6 @@ internal sealed class SurrenderVoteCommand : IInjectableCommand<bool>, ICommand
     public void Execute()
     {
         BoolMessage message = new BoolMessage(vote);
-        Bus.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.SurrenderVoteCast, message);
+        Bus.SendEvent(NetworkEvents.NetworkEvent.SurrenderVoteCast, message);
     }
 }

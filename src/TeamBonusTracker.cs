@@ -142,7 +142,7 @@ internal sealed class TeamBonusTracker : IDependencyInjectable, IWaitForFramewor
 	{
 		if (this.bonusesByPlayer.Count > 0)
 		{
-			this.NetworkSender.__n89b3abfd7581ec27a457147e(NetworkEvents.NetworkEvent.ProtectTeamMateBonusRequest, new BonusRequestPayload(this.bonusesByPlayer));
+			this.NetworkSender.SendEvent(NetworkEvents.NetworkEvent.ProtectTeamMateBonusRequest, new BonusRequestPayload(this.bonusesByPlayer));
 			this.bonusesByPlayer.Clear();
 		}
 	}

@@ -26,11 +26,11 @@ sealed class CharDataValue : CopyableBase
     override public object GetBoxedValue() { return GetValue(); }
     override public void SetBoxedValue(object data) { SetValue(System.Convert.ToChar(data)); }
 
-    override public DataType GetTypeCode() { return DataType.Char; }
+    override public DataType GetKind() { return DataType.Char; }
     override public CopyableBase CopyFrom(CopyableBase data)
     {
         uoc(data.uob());
-        switch(data.GetTypeCode())
+        switch(data.GetKind())
         {
             case DataType.Bool: SetValue(System.Convert.ToChar(((BoolNode)data).nlw())); break;
             case DataType.Int: SetValue((char)((IntNode)data).nlt()); break;

@@ -31,7 +31,7 @@ internal sealed class ValidateGameGuidCommand : ICommand
 
 	public void Execute()
 	{
-		Network.__n89b3abfd7581ec27a457147e( NetworkEvents.NetworkEvent.ValidateGameGuid , new ServerEndpoint(Session.jvx(),Authentication.User.Instance().Username,(uint) ((System.DateTime.UtcNow - Session.jwd()).TotalSeconds ) ));
+		Network.SendEvent( NetworkEvents.NetworkEvent.ValidateGameGuid , new ServerEndpoint(Session.jvx(),Authentication.User.Instance().Username,(uint) ((System.DateTime.UtcNow - Session.jwd()).TotalSeconds ) ));
 	}
 
 	private NetworkEventSender network;

@@ -166,7 +166,7 @@ internal static class WrapperFactory
 		}
 		if (value != null)
 		{
-			wrapper.__n74c5e24bb8be781bafb10515(value);
+			wrapper.SetBoxedValue(value);
 		}
 		return wrapper;
 	}

@@ -11,7 +11,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Svelto.Tasks;
 using UnityEngine;
-using RoboCraft.MiniJSON;
+using MiniJSON;
 
 namespace Mothership
 {

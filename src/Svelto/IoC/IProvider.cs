@@ -12,4 +12,8 @@ namespace Svelto.IoC
         Type contract { get; }
         bool single { get; }
     }
+
+    public interface IProvider<T> : IProvider
+    {
+    }
 }

@@ -1,0 +1,28 @@
+internal enum DataType
+{
+    Bool,
+    Byte,
+    SByte,
+    Short,
+    Int,
+    Long,
+    UInt,
+    ULong,
+    Float,
+    Double,
+    Char,
+    Pointer,
+    Enum,
+    String,
+    Object,
+    Numeric,
+    MethodBase,
+    ArrayElement,
+    Snapshot,
+    NOTIFY_CAR_DESTROYED,
+    stz = Enum,
+    sta = String,
+    Boxed = Object,
+    Number = Numeric,
+    MethodPointer = MethodBase
+}

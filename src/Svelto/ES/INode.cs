@@ -1,0 +1,6 @@
+namespace Svelto.ES
+{
+    public interface INode
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Svelto.ES.Legacy
+{
+    public interface IComponent
+    {
+    }
+}

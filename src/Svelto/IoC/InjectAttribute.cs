@@ -1,0 +1,9 @@
+using System;
+
+namespace Svelto.IoC
+{
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
+    public sealed class InjectAttribute : Attribute
+    {
+    }
+}

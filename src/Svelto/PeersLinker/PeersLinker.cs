@@ -1,0 +1,9 @@
+using System;
+
+namespace Svelto.PeersLinker
+{
+    public static class PeersLinker
+    {
+        public delegate void NotificationDelegate(Type notificationType);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Svelto.ServiceLayer
+{
+    public abstract class ServiceRequestBase
+    {
+    }
+}

@@ -1,0 +1,266 @@
+// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+using ExitGames.Client.Photon;
+
+internal sealed class ResponseTable
+{
+    private static readonly Dictionary<byte, object> _noParameters = new Dictionary<byte, object>();
+
+    private readonly Dictionary<byte, Dictionary<byte, object>> _responses;
+
+    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses)
+    {
+        _responses = responses;
+    }
+
+    public IEnumerable<byte> OperationCodes
+    {
+        get { return _responses.Keys; }
+    }
+
+    public static ResponseTable Load(string path)
+    {
+        using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
+        {
+            return Parse(document.RootElement, path);
+        }
+    }
+
+    public static ResponseTable Parse(JsonElement root, string source)
+    {
+        if (root.ValueKind != JsonValueKind.Object)
+        {
+            throw new InvalidDataException(source + ": expected an object of operation codes.");
+        }
+        Dictionary<byte, Dictionary<byte, object>> responses = new Dictionary<byte, Dictionary<byte, object>>();
+        foreach (JsonProperty operation in root.EnumerateObject())
+        {
+            string where = source + ": operation " + operation.Name;
+            byte code = ParseCode(operation.Name, where);
+            if (operation.Value.ValueKind != JsonValueKind.Object)
+            {
+                throw new InvalidDataException(where + ": expected an object of parameters.");
+            }
+            Dictionary<byte, object> parameters = new Dictionary<byte, object>();
+            foreach (JsonProperty parameter in operation.Value.EnumerateObject())
+            {
+                string parameterWhere = where + ", parameter " + parameter.Name;
+                parameters[ParseCode(parameter.Name, parameterWhere)] = ToValue(parameter.Value, typeof(object), parameterWhere);
+            }
+            responses[code] = parameters;
+        }
+        return new ResponseTable(responses);
+    }
+
+    public Dictionary<byte, object> ParametersFor(byte operationCode)
+    {
+        Dictionary<byte, object> parameters;
+        return _responses.TryGetValue(operationCode, out parameters) ? parameters : _noParameters;
+    }
+
+    private static byte ParseCode(string text, string where)
+    {
+        byte code;
+        if (!byte.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out code))
+        {
+            throw new InvalidDataException(where + ": a code must be a number from 0 to 255.");
+        }
+        return code;
+    }
+
+    private static object ToValue(JsonElement element, Type type, string where)
+    {
+        if (type == typeof(object))
+        {
+            return ToPlainValue(element, where);
+        }
+        if (element.ValueKind == JsonValueKind.Null)
+        {
+            if (type.IsValueType)
+            {
+                throw new InvalidDataException(where + ": null is not a " + type.Name + ".");
+            }
+            return null;
+        }
+        try
+        {
+            if (type == typeof(string))
+            {
+                return element.GetString();
+            }
+            if (type == typeof(bool))
+            {
+                return element.GetBoolean();
+            }
+            if (type.IsPrimitive)
+            {
+                return ParseScalar(element.ValueKind == JsonValueKind.String ? element.GetString() : element.GetRawText(), type);
+            }
+            if (type == typeof(Hashtable))
+            {
+                return ToHashtable(element, where);
+            }
+            if (type.IsArray)
+            {
+                return ToArray(element, type.GetElementType(), where);
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                return ToDictionary(element, type, where);
+            }
+        }
+        catch (Exception exception) when (exception is FormatException || exception is InvalidOperationException || exception is InvalidCastException || exception is OverflowException)
+        {
+            throw new InvalidDataException(where + ": " + element.GetRawText() + " is not a " + type.Name + ".", exception);
+        }
+        throw new InvalidDataException(where + ": cannot make a " + type.Name + ".");
+    }
+
+    private static object ToPlainValue(JsonElement element, string where)
+    {
+        switch (element.ValueKind)
+        {
+            case JsonValueKind.Null:
+                return null;
+            case JsonValueKind.True:
+                return true;
+            case JsonValueKind.False:
+                return false;
+            case JsonValueKind.String:
+                return element.GetString();
+            case JsonValueKind.Number:
+                int intValue;
+                long longValue;
+                if (element.TryGetInt32(out intValue))
+                {
+                    return intValue;
+                }
+                if (element.TryGetInt64(out longValue))
+                {
+                    return longValue;
+                }
+                return element.GetDouble();
+            case JsonValueKind.Object:
+                JsonProperty typed = default(JsonProperty);
+                int count = 0;
+                foreach (JsonProperty property in element.EnumerateObject())
+                {
+                    typed = property;
+                    count++;
+                }
+                if (count != 1)
+                {
+                    throw new InvalidDataException(where + ": an object value must have one property naming its type, e.g. {\"long\": 5}.");
+                }
+                return ToValue(typed.Value, TypeExpression.Parse(typed.Name, where), where + " (" + typed.Name + ")");
+        }
+        throw new InvalidDataException(where + ": an untyped array; write it as {\"int[]\": [...]} or {\"object[]\": [...]}.");
+    }
+
+    private static Array ToArray(JsonElement element, Type elementType, string where)
+    {
+        if (elementType == typeof(byte) && element.ValueKind == JsonValueKind.String)
+        {
+            return Convert.FromBase64String(element.GetString());
+        }
+        if (element.ValueKind != JsonValueKind.Array)
+        {
+            throw new InvalidDataException(where + ": expected a JSON array.");
+        }
+        Array array = Array.CreateInstance(elementType, element.GetArrayLength());
+        int index = 0;
+        foreach (JsonElement item in element.EnumerateArray())
+        {
+            array.SetValue(ToValue(item, elementType, where + "[" + index + "]"), index);
+            index++;
+        }
+        return array;
+    }
+
+    private static System.Collections.IDictionary ToDictionary(JsonElement element, Type type, string where)
+    {
+        if (element.ValueKind != JsonValueKind.Object)
+        {
+            throw new InvalidDataException(where + ": expected a JSON object.");
+        }
+        Type[] arguments = type.GetGenericArguments();
+        System.Collections.IDictionary dictionary = (System.Collections.IDictionary)Activator.CreateInstance(type);
+        foreach (JsonProperty property in element.EnumerateObject())
+        {
+            string entryWhere = where + "." + property.Name;
+            object key;
+            try
+            {
+                key = arguments[0] == typeof(object) ? ToKey(property.Name) : arguments[0] == typeof(string) ? property.Name : ParseScalar(property.Name, arguments[0]);
+            }
+            catch (Exception exception) when (exception is FormatException || exception is InvalidCastException || exception is OverflowException)
+            {
+                throw new InvalidDataException(entryWhere + ": the key is not a " + arguments[0].Name + ".", exception);
+            }
+            dictionary[key] = ToValue(property.Value, arguments[1], entryWhere);
+        }
+        return dictionary;
+    }
+
+    private static Hashtable ToHashtable(JsonElement element, string where)
+    {
+        if (element.ValueKind != JsonValueKind.Object)
+        {
+            throw new InvalidDataException(where + ": expected a JSON object.");
+        }
+        Hashtable hashtable = new Hashtable();
+        foreach (JsonProperty property in element.EnumerateObject())
+        {
+            hashtable[ToKey(property.Name)] = ToValue(property.Value, typeof(object), where + "." + property.Name);
+        }
+        return hashtable;
+    }
+
+    private static object ToKey(string name)
+    {
+        int colon = name.IndexOf(':');
+        if (colon > 0)
+        {
+            Type type = TypeExpression.Primitive(name.Substring(0, colon));
+            if (type != null && type.IsPrimitive)
+            {
+                return ParseScalar(name.Substring(colon + 1), type);
+            }
+        }
+        return name;
+    }
+
+    private static object ParseScalar(string text, Type type)
+    {
+        if (type == typeof(bool))
+        {
+            return bool.Parse(text);
+        }
+        if (type == typeof(char))
+        {
+            return char.Parse(text);
+        }
+        if (type == typeof(float))
+        {
+            return float.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
+        }
+        if (type == typeof(double))
+        {
+            return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
+        }
+        if (!type.IsPrimitive)
+        {
+            throw new InvalidCastException("Not a primitive type: " + type.Name);
+        }
+        decimal number = decimal.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
+        if (decimal.Truncate(number) != number)
+        {
+            throw new FormatException(text + " is not a whole number.");
+        }
+        return Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
+    }
+}

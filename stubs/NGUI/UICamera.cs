@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UICamera.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIInput.
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+}

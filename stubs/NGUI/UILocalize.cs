@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UILocalize.
+using UnityEngine;
+
+public class UILocalize : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UISprite.
+using UnityEngine;
+
+public class UISprite : UIWidget
+{
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UITexture.
+using UnityEngine;
+
+public class UITexture : UIWidget
+{
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIToggle.
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour
+{
+}

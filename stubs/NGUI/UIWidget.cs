@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIWidget.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+}

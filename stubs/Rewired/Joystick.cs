@@ -1,0 +1,10 @@
+// Stand-in for Rewired's Joystick: a game pad controller; none is ever connected here.
+namespace Rewired
+{
+    public sealed class Joystick : Controller
+    {
+        internal Joystick(int id, string name) : base(id, name, ControllerType.Joystick)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the engine's GUILayoutOption: a layout hint for immediate-mode GUI controls.
+namespace UnityEngine
+{
+    public sealed class GUILayoutOption
+    {
+    }
+}

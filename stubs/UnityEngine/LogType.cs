@@ -1,0 +1,10 @@
+// Stand-in for the engine's LogType: the kind of a logged message.
+namespace UnityEngine
+{
+    public enum LogType
+    {
+        Error = 0,
+        Assert = 1,
+        Exception = 4
+    }
+}

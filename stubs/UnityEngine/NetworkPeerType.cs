@@ -1,0 +1,9 @@
+// Stand-in for the engine's NetworkPeerType: the legacy network's connection state.
+namespace UnityEngine
+{
+    public enum NetworkPeerType
+    {
+        Disconnected = 0,
+        Connecting = 3
+    }
+}
