@@ -47,7 +47,7 @@ internal abstract class AbilityDescriptionBase : global::TimedNotice
 		}
 		else if (this.descriptor.category != global::AbilityKind.None)
 		{
-			stringBuilder.Append(global::AbilityNameFormatter.xij(this.descriptor.category));
+			stringBuilder.Append(global::AbilityNameFormatter.Format(this.descriptor.category));
 		}
 		else if (this.descriptor.amount < 50L)
 		{

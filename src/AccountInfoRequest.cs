@@ -9,7 +9,7 @@ internal sealed class AccountInfoRequest : QuitOnFailureRequest<ClientConfig>, I
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	protected override byte GetOperationCode8()
+	protected override byte GetOperationCode()
 	{
 		return 18;
 	}
@@ -26,11 +26,11 @@ internal sealed class AccountInfoRequest : QuitOnFailureRequest<ClientConfig>, I
 		}
 	}
 
-	protected override OperationRequest BuildOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest result = new OperationRequest();
 		result.Parameters = new Dictionary<byte, object>();
-		result.OperationCode = this.GetOperationCode8();
+		result.OperationCode = this.GetOperationCode();
 		return result;
 	}
 

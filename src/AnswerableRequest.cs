@@ -27,7 +27,7 @@ internal abstract class AnswerableRequest<T> : ServiceRequestBase2, IAnswerOnCom
         return this;
     }
 
-    protected override void HandleOperationResponse(OperationResponse operationResponse)
+    protected override void HandleResponse(OperationResponse operationResponse)
     {
         T result = default(T);
         try

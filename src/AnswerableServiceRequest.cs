@@ -43,8 +43,8 @@ internal abstract class AnswerableServiceRequest : ServiceRequestBase2, IAnswerO
         }
         catch (Exception b)
         {
-            iss.reasonID = DisconnectReason.STR_REASON_CODE_DATA_CORRUPTED;
-            iss.SetAlternativeBehaviour(() => Application.Quit(), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518573296)));
+            serviceBehaviour.reasonID = DisconnectReason.STR_REASON_CODE_DATA_CORRUPTED;
+            serviceBehaviour.SetAlternativeBehaviour(() => Application.Quit(), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518573296)));
             __nff5401085165f35b04bfcb99(b);
             // Returning here keeps a failed parse from reporting success.
             return;

@@ -38,7 +38,7 @@ using UnityEngine;
 
         void IWaitForFrameworkDestruction.OnFrameworkDestroyed() { EventBus.tkt(OnTowerDamaged); }
 
-        void OnTowerDamaged(int shooterId, int targetId, FasterList<jq> items)
+        void OnTowerDamaged(int shooterId, int targetId, FasterList<InventoryItem> items)
         {
             if (TeamService.kaf(TargetType.FusionTower, targetId))
             {

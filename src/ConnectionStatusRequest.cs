@@ -1,4 +1,4 @@
-internal sealed class ConnectionStatusRequest : QuitOnFailureRequest<StatusInfo>, Svelto.ServiceLayer.IAnswerOnComplete<StatusInfo>, ov, Svelto.ServiceLayer.IServiceRequest
+internal sealed class ConnectionStatusRequest : QuitOnFailureRequest<StatusInfo>, Svelto.ServiceLayer.IAnswerOnComplete<StatusInfo>, MaintenanceModeCheckRequest, Svelto.ServiceLayer.IServiceRequest
 {
     public ConnectionStatusRequest()
         : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518537448), (byte)3)
@@ -7,17 +7,17 @@ internal sealed class ConnectionStatusRequest : QuitOnFailureRequest<StatusInfo>
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 20;
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
+    protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
     {
         ExitGames.Client.Photon.OperationRequest request;
         request = new ExitGames.Client.Photon.OperationRequest();
         request.Parameters = new System.Collections.Generic.Dictionary<byte, object>();
-        request.OperationCode = this.OperationCode();
+        request.OperationCode = this.GetOperationCode();
         return request;
     }
 

@@ -168,4 +168,10 @@ internal sealed class SaveOptions
     public string playerName;
     public string languageCode;
     public bool showTutorial;
+    public int playerId;
+    public int userId;
+    public bool facebookEnabled;
+    public bool inClanOrHasHadTryoutCompleted;
+    public bool buildOrderShown;
+    public bool isRecruitingClan;
 }

@@ -35,7 +35,7 @@ internal sealed class EditingInputHandler : ComponentBase, IInputComponent, ICom
         }
 
         if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.OSXPlayer || UnityEngine.Application.platform == UnityEngine.RuntimePlatform.LinuxPlayer) &&
-            (!SteamSessionHub.ygb().ygc() || !Steamworks.SteamUtils.IsOverlayEnabled()))
+            (!SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed() || !Steamworks.SteamUtils.IsOverlayEnabled()))
         {
             ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518535672)), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518535646)), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518535600))), null, true);
             return;

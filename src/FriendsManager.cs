@@ -566,7 +566,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         {
             case FriendSlots.SlotResult.Ok:
             {
-                ProfileUpdater.__nfecfceb7d93fae65d6a490eb();
+                ProfileUpdater.ShowCurrentScreen();
                 break;
             }
             case FriendSlots.SlotResult.AlreadyExists:

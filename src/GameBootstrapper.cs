@@ -448,7 +448,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 			yield return null;
 		}
 		this.BundleService.SetSlotDirty(false);
-		if (SteamSessionHub.ygb().ygc())
+		if (SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed())
 		{
 			this.bundleRequestTasks = this.CreateBundleRequest();
 			yield return this.bundleRequestTasks;

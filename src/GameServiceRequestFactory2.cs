@@ -4,10 +4,10 @@ internal sealed class GameServiceRequestFactory2 : ServiceRequestFactory
 {
     public GameServiceRequestFactory2()
     {
-        this.AddRelation<ov, ConnectionStatusRequest>();
+        this.AddRelation<MaintenanceModeCheckRequest, ConnectionStatusRequest>();
         this.AddRelation<iv, vt>();
         this.AddRelation<IRoomSettingsRequest, RoomSettingsRequest>();
-        this.AddRelation<ayw, bnm, byte[]>();
-        this.AddRelation<mo, bsg>();
+        this.AddRelation<CheckEACValidationRequest, bnm, byte[]>();
+        this.AddRelation<QualityLevelDataRequest, bsg>();
     }
 }

@@ -236,7 +236,7 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
                 this.widget.PlayHideAimation(delegate
                 {
                     this.readyToHide = true;
-                    this.ScreenManager.__nfecfceb7d93fae65d6a490eb();
+                    this.ScreenManager.ShowCurrentScreen();
                 });
 			}
 		}

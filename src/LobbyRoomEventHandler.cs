@@ -92,8 +92,8 @@ internal sealed class LobbyRoomEventHandler : ActionNotifier<AvatarChangedArgs>,
         ConfigurationHub.MyAvatarDataForEncryption = (byte[])parameters[(byte)10];
         ConfigurationHub.MyCharacterDataForEncryption = (byte[])parameters[(byte)9];
         ConfigurationHub.PlayersInCurrentGroup = inboundPlayerNames;
-        ConfigurationHub.LevelModeSetting = new Svelto.DataStructures.ReadOnlyDictionary<string, AvatarInfo>(inboundPlayersList);
-        var ojb = new AvatarChangedArgs(inboundPlayerNames, obj, ConfigurationHub.LevelModeSetting);
+        ConfigurationHub.avatarInfos = new Svelto.DataStructures.ReadOnlyDictionary<string, AvatarInfo>(inboundPlayersList);
+        var ojb = new AvatarChangedArgs(inboundPlayerNames, obj, ConfigurationHub.avatarInfos);
         Notify(ojb);
     }
 

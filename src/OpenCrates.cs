@@ -261,7 +261,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 			{
 				_currentCrate = null;
 			
-				ScreenNavigator.__nfecfceb7d93fae65d6a490eb();
+				ScreenNavigator.ShowCurrentScreen();
 			},
 			typeof(PlayMaker.FinishedReachedStateNodeInputParameters)
 		);		

@@ -33,7 +33,7 @@ internal sealed class OverlayProvider
     {
         aci xsollaBrowser;
 
-        if (SteamSessionHub.ygb().ygc() && Steamworks.SteamUtils.IsOverlayEnabled())
+        if (SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed() && Steamworks.SteamUtils.IsOverlayEnabled())
         {
             xsollaBrowser = new aed();
         }

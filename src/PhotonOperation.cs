@@ -4,7 +4,7 @@ abstract class PhotonOperation<T0> : aje<T0>
 {
     public PhotonOperation(string moduleId, string route, int serviceVersion) : base(moduleId, route, serviceVersion)
     {
-        iss.SetAlternativeBehaviour(() =>
+        serviceBehaviour.SetAlternativeBehaviour(() =>
         {
         }, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578157)));
     }

@@ -159,7 +159,7 @@ internal sealed class PurchaseSyncTicker : ITickable
 		{
 			yield return null;
 		}
-		this.ProgressAccess.__nfecfceb7d93fae65d6a490eb();
+		this.ProgressAccess.ShowCurrentScreen();
 		yield return null;
 	}
 

@@ -1,14 +1,14 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
 
-abstract class QuitOnFailureRequest<T> : SocialRequest<T>
+abstract class QuitOnFailureRequest<T> : AnswerableRequest<T>
 {
     public QuitOnFailureRequest(string header, string message, int code) : base(header, message, code)
     {
         serviceBehaviour.SetAlternativeBehaviour(Application.Quit, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518573296)));
     }
 
-    protected override byte GetOperationCode()
+    protected override byte GetDefaultKind()
     {
         return 0;
     }
@@ -18,7 +18,7 @@ abstract class QuitOnFailureRequest<T> : SocialRequest<T>
         PhotonRequestQueue.GetInstance().Enqueue(new RequestHandler(this));
     }
 
-    public sealed override void HandleOperationResponse(OperationResponse response)
+    protected sealed override void HandleResponse(OperationResponse response)
     {
         if (response.ReturnCode == 125)
             throw new WebServices.QuitDueToMaintenanceException(response.DebugMessage);
@@ -26,6 +26,6 @@ abstract class QuitOnFailureRequest<T> : SocialRequest<T>
         if (response.ReturnCode == 12)
             throw new EACException(response.DebugMessage);
 
-        base.HandleOperationResponse(response);
+        base.HandleResponse(response);
     }
 }

@@ -31,7 +31,7 @@ internal static class RemoteLogger
 			udpAppender.Layout = layout;
 			string host;
 			int port = 0;
-			StorageReader.sag<string>(StringResolver.ResolveString(1518576176), out host);
+			StorageReader.TryGetValue<string>(StringResolver.ResolveString(1518576176), out host);
 			if (host.Contains(':'))
 			{
 				string[] parts = host.Split(new char[1] { ':' });

@@ -23,7 +23,7 @@ public static class RoboAuthService
         uint messageLength = 0;
         byte[] authTicket = new byte[bufferSize];
 
-        if (!SteamSessionHub.ygb().ygc())
+        if (!SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed())
         {
             throw new Exception("Steam not initialized");
         }
@@ -451,7 +451,7 @@ public static class RoboAuthService
     {
         string server;
 
-        if (!StorageReader.sag<string>(StringResolver.ResolveString(1518570913), out server)) 
+        if (!StorageReader.TryGetValue<string>(StringResolver.ResolveString(1518570913), out server)) 
         {
             RemoteLogger.LogErrorCached("RoboAuthService", "No valid client configuration server address provided", null, null);
             yield break;

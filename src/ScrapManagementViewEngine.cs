@@ -76,7 +76,7 @@ internal sealed class RespawnPlayerController : IDependencyInjectable, Svelto.Co
 internal sealed class GameServiceRequestFactory : Svelto.ServiceLayer.ServiceRequestFactory, IQuestLog, Svelto.ServiceLayer.IServiceRequestFactory {
     public GameServiceRequestFactory() {
         AddRelation<aqh, StringServiceRequest>();
-        AddRelation<ov, ConnectionStatusRequest>();
+        AddRelation<MaintenanceModeCheckRequest, ConnectionStatusRequest>();
     }
 }
 internal static class CubeFaceExtensions {
@@ -369,7 +369,7 @@ internal sealed class ColliderBounds : ColliderShape {
 internal abstract class DefaultAlternativeService<T0> : aje<T0> {
     private static System.Action alternativeAction;
     public DefaultAlternativeService(string name, string message, int cooldown) : base(name, message, cooldown) {
-        Svelto.ServiceLayer.ServiceBehaviour behaviour = iss;
+        Svelto.ServiceLayer.ServiceBehaviour behaviour = serviceBehaviour;
         if (((object)alternativeAction) == null) {
             alternativeAction = OnResponseReceived;
         }

@@ -947,6 +947,7 @@ internal interface GameStateStore : GuiControllerBase
 	global::System.Boolean IsScreenOpen(global::GuiScreens p0);
 	void Lock();
 	void Unlock();
+	void ShowCurrentScreen();
 }
 internal enum ModerationAction
 {

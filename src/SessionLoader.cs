@@ -52,7 +52,7 @@ internal sealed class SessionLoader {
         while (ProfileLoader.IsActive())
             yield return null;
 
-        ContextHolder.__nfecfceb7d93fae65d6a490eb();
+        ContextHolder.ShowCurrentScreen();
         Utility.Console.Log(StringResolver.ResolveString(1518547126));
         onFinished.Invoke();
     }

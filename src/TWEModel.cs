@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Svelto.ES;
 using Svelto.Factories;
 using Svelto.DataStructures;
-using Utility.Ticker;
 internal sealed class CloakPowerEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, Svelto.Context.IWaitForFrameworkDestruction, Svelto.ES.IEngine, Svelto.ES.INodesEngine, Svelto.ES.IQueryableNodeEngine, Svelto.Ticker.ITickable, Svelto.Ticker.ITickableBase
 {
   public CloakPowerEngine(ItemUnequippedObservable itemUnequippedObservable, ItemObserver itemEquippedObserver) 

@@ -26,7 +26,7 @@ internal sealed class WebAuthView : IXsollaScreenMediator
 			this.ShowLoadingScreen();
 			this.webGui.gameObject.SetActive(true);
 			this.webGui.webView = UWKWebView.AddToGameObject(this.webGui.gameObject, string.Empty, Screen.width, Screen.height);
-			bool flag = SteamSessionHub.ygb().ygc();
+			bool flag = SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed();
 			WebAuthView t = this;
 			Mothership.PaymentService w = new Mothership.PaymentService();
 			string x = Authentication.User.Instance().Username;

@@ -109,7 +109,7 @@ namespace Login
             }
             
             string statusValue;
-            if (StorageReader.TryLoadSetting(WebServices.QuitDueToMaintenanceException.CODE_ERROR, out statusValue) && statusValue=="True" && debugInformation!=MaintenanceTransitionDialogue.MtDebugSkipMaintenanceValue)
+            if (StorageReader.TryGetValue(WebServices.QuitDueToMaintenanceException.CODE_ERROR, out statusValue) && statusValue=="True" && debugInformation!=MaintenanceTransitionDialogue.MtDebugSkipMaintenanceValue)
             {
                 var formattedErrorMessage = string.Format("Error Code: {0}\n{1}", WebServices.QuitDueToMaintenanceException.CODE_ERROR, 
                     StringTableBase<StringTable>.Instance.GetString(StringTableBase<StringTable>.LoginError.MaintenanceMessage));

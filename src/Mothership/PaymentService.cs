@@ -64,7 +64,7 @@ namespace Mothership
 			requestObject ["as_sdk"] = sdk;
 			// The Steam ID is only added when the session reports Steam, so non-Steam requests
 			// carry no "ag_steamid" key.
-			if (SteamSessionHub.GetRpcInstance().IsSteam())
+			if (SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed())
 			{
 				requestObject ["ag_steamid"] = Steamworks.SteamUser.GetSteamID().m_SteamID;
 			}

@@ -1,40 +1,27 @@
-// Stand-in for Rewired's ActionElementMap: binds an action to a controller element, either a key (with the pole it pushes the action's axis to) or an engine axis named like the element.
+// Stand-in for Rewired's ActionElementMap: binds an action to a controller element, read as the engine axis named like the element, pushed to the pole it contributes to.
 using UnityEngine;
 
 namespace Rewired
 {
     public sealed class ActionElementMap
     {
-        internal ActionElementMap(int id, int actionId, string elementIdentifierName, KeyCode keyCode, Pole axisContribution)
+        internal ActionElementMap(int actionId, string elementIdentifierName, Pole axisContribution)
         {
-            this.id = id;
-            this.actionId = actionId;
+            ActionId = actionId;
             this.elementIdentifierName = elementIdentifierName;
-            this.keyCode = keyCode;
             this.axisContribution = axisContribution;
         }
 
-        public int id { get; }
-
-        public int actionId { get; }
+        internal int ActionId { get; }
 
         public string elementIdentifierName { get; }
-
-        public KeyCode keyCode { get; }
 
         public Pole axisContribution { get; }
 
         internal float Read()
         {
-            if (keyCode != KeyCode.None)
-            {
-                if (!Input.GetKey(keyCode))
-                {
-                    return 0f;
-                }
-                return axisContribution == Pole.Positive ? 1f : -1f;
-            }
-            return Input.GetAxis(elementIdentifierName);
+            float value = Input.GetAxis(elementIdentifierName);
+            return axisContribution == Pole.Positive ? value : -value;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Rewired's Controller: a device with its type, id and element identifiers (all of them, and its axes alone).
+// Stand-in for Rewired's Controller: a device with its element identifiers (all of them, and its axes alone).
 using System.Collections.Generic;
 
 namespace Rewired
@@ -8,18 +8,9 @@ namespace Rewired
         private readonly List<ControllerElementIdentifier> _elements = new List<ControllerElementIdentifier>();
         private readonly List<ControllerElementIdentifier> _axes = new List<ControllerElementIdentifier>();
 
-        internal Controller(int id, string name, ControllerType type)
+        internal Controller()
         {
-            this.id = id;
-            this.name = name;
-            this.type = type;
         }
-
-        public int id { get; }
-
-        public string name { get; }
-
-        public ControllerType type { get; }
 
         public IList<ControllerElementIdentifier> ElementIdentifiers
         {
@@ -33,7 +24,7 @@ namespace Rewired
 
         internal void AddElement(string elementName, ControllerElementType elementType)
         {
-            ControllerElementIdentifier element = new ControllerElementIdentifier(_elements.Count, elementName, elementType);
+            ControllerElementIdentifier element = new ControllerElementIdentifier(elementName, elementType);
             _elements.Add(element);
             if (elementType == ControllerElementType.Axis)
             {

@@ -1,16 +1,13 @@
-// Stand-in for Rewired's ControllerElementIdentifier: the id, name and type (axis or button) of one element of a controller.
+// Stand-in for Rewired's ControllerElementIdentifier: the name and type (axis or button) of one element of a controller.
 namespace Rewired
 {
     public sealed class ControllerElementIdentifier
     {
-        internal ControllerElementIdentifier(int id, string name, ControllerElementType elementType)
+        internal ControllerElementIdentifier(string name, ControllerElementType elementType)
         {
-            this.id = id;
             this.name = name;
             this.elementType = elementType;
         }
-
-        public int id { get; }
 
         public string name { get; }
 

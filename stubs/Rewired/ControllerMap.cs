@@ -1,29 +1,24 @@
 // Stand-in for Rewired's ControllerMap: the element maps of one controller in one category, binding its elements to actions.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Rewired
 {
     public sealed class ControllerMap
     {
         private readonly List<ActionElementMap> _elementMaps = new List<ActionElementMap>();
-        private int _nextElementMapId;
 
-        internal ControllerMap(int id, ControllerType controllerType, int controllerId, int categoryId)
+        internal ControllerMap(ControllerType controllerType, int controllerId, int categoryId)
         {
-            this.id = id;
-            this.controllerType = controllerType;
-            this.controllerId = controllerId;
-            this.categoryId = categoryId;
+            ControllerType = controllerType;
+            ControllerId = controllerId;
+            CategoryId = categoryId;
         }
 
-        public int id { get; }
+        internal ControllerType ControllerType { get; }
 
-        public ControllerType controllerType { get; }
+        internal int ControllerId { get; }
 
-        public int controllerId { get; }
-
-        public int categoryId { get; }
+        internal int CategoryId { get; }
 
         internal IList<ActionElementMap> ElementMaps
         {
@@ -35,7 +30,7 @@ namespace Rewired
             List<ActionElementMap> found = new List<ActionElementMap>();
             foreach (ActionElementMap elementMap in _elementMaps)
             {
-                if (elementMap.actionId == actionId)
+                if (elementMap.ActionId == actionId)
                 {
                     found.Add(elementMap);
                 }
@@ -43,9 +38,9 @@ namespace Rewired
             return found;
         }
 
-        internal ActionElementMap AddElementMap(int actionId, string elementIdentifierName, KeyCode keyCode, Pole axisContribution)
+        internal ActionElementMap AddElementMap(int actionId, string elementIdentifierName, Pole axisContribution)
         {
-            ActionElementMap elementMap = new ActionElementMap(_nextElementMapId++, actionId, elementIdentifierName, keyCode, axisContribution);
+            ActionElementMap elementMap = new ActionElementMap(actionId, elementIdentifierName, axisContribution);
             _elementMaps.Add(elementMap);
             return elementMap;
         }

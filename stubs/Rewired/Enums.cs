@@ -7,8 +7,7 @@ namespace Rewired
     {
         Keyboard = 0,
         Mouse = 1,
-        Joystick = 2,
-        Custom = 20
+        Joystick = 2
     }
 
     public enum ControllerElementType
@@ -25,8 +24,7 @@ namespace Rewired
 
     public enum InputActionType
     {
-        Axis = 0,
-        Button = 1
+        Axis = 0
     }
 
     [Flags]

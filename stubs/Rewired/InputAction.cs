@@ -6,7 +6,7 @@ namespace Rewired
         internal InputAction(int id, string name, int categoryId, InputActionType type)
         {
             this.id = id;
-            this.name = name;
+            Name = name;
             descriptiveName = name;
             this.categoryId = categoryId;
             this.type = type;
@@ -14,7 +14,7 @@ namespace Rewired
 
         public int id { get; }
 
-        public string name { get; }
+        internal string Name { get; }
 
         public string descriptiveName { get; }
 

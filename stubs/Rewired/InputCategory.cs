@@ -5,15 +5,12 @@ namespace Rewired
     {
         internal InputCategory(int id, string name)
         {
-            this.id = id;
-            this.name = name;
-            descriptiveName = name;
+            Id = id;
+            Name = name;
         }
 
-        public int id { get; }
+        internal int Id { get; }
 
-        public string name { get; }
-
-        public string descriptiveName { get; }
+        internal string Name { get; }
     }
 }

@@ -3,7 +3,7 @@ namespace Rewired
 {
     public sealed class Joystick : Controller
     {
-        internal Joystick(int id, string name) : base(id, name, ControllerType.Joystick)
+        private Joystick()
         {
         }
     }

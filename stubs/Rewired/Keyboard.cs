@@ -5,7 +5,7 @@ namespace Rewired
 {
     public sealed class Keyboard : Controller
     {
-        internal Keyboard() : base(0, "Keyboard", ControllerType.Keyboard)
+        internal Keyboard()
         {
         }
 

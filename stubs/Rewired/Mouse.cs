@@ -8,7 +8,7 @@ namespace Rewired
             "Left Mouse Button", "Right Mouse Button", "Mouse Button 3", "Mouse Button 4", "Mouse Button 5", "Mouse Button 6", "Mouse Button 7"
         };
 
-        internal Mouse() : base(0, "Mouse", ControllerType.Mouse)
+        internal Mouse()
         {
             AddElement("Mouse Horizontal", ControllerElementType.Axis);
             AddElement("Mouse Vertical", ControllerElementType.Axis);

@@ -9,16 +9,10 @@ namespace Rewired
     {
         private readonly Dictionary<int, ActionState> _states = new Dictionary<int, ActionState>();
 
-        internal Player(int id, string name)
+        internal Player()
         {
-            this.id = id;
-            this.name = name;
-            controllers = new ControllerHelper(this);
+            controllers = new ControllerHelper();
         }
-
-        public int id { get; }
-
-        public string name { get; }
 
         public ControllerHelper controllers { get; }
 
@@ -106,7 +100,7 @@ namespace Rewired
             {
                 foreach (ActionElementMap elementMap in map.ElementMaps)
                 {
-                    if (elementMap.actionId == actionId)
+                    if (elementMap.ActionId == actionId)
                     {
                         value += elementMap.Read();
                     }

@@ -10,7 +10,7 @@ namespace Rewired
         {
             private readonly List<Joystick> _joysticks = new List<Joystick>();
 
-            internal ControllerHelper(Player player)
+            internal ControllerHelper()
             {
                 Keyboard = new Keyboard();
                 Mouse = new Mouse();
@@ -38,9 +38,9 @@ namespace Rewired
 
                 internal MapHelper()
                 {
-                    _keyboardMap = new ControllerMap(0, ControllerType.Keyboard, 0, 0);
+                    _keyboardMap = new ControllerMap(ControllerType.Keyboard, 0, 0);
                     _maps.Add(_keyboardMap);
-                    _maps.Add(new ControllerMap(1, ControllerType.Mouse, 0, 0));
+                    _maps.Add(new ControllerMap(ControllerType.Mouse, 0, 0));
                 }
 
                 internal IList<ControllerMap> Maps
@@ -54,26 +54,26 @@ namespace Rewired
                     {
                         foreach (ActionElementMap elementMap in map.ElementMaps)
                         {
-                            if (elementMap.actionId == action.id)
+                            if (elementMap.ActionId == action.id)
                             {
                                 return;
                             }
                         }
                     }
-                    _keyboardMap.AddElementMap(action.id, action.name, KeyCode.None, Pole.Positive);
+                    _keyboardMap.AddElementMap(action.id, action.Name, Pole.Positive);
                 }
 
                 public ControllerMap GetFirstMapInCategory(ControllerType controllerType, int controllerId, string categoryName)
                 {
                     foreach (ControllerMap map in _maps)
                     {
-                        if (map.controllerType != controllerType || map.controllerId != controllerId)
+                        if (map.ControllerType != controllerType || map.ControllerId != controllerId)
                         {
                             continue;
                         }
                         foreach (InputCategory category in ReInput.Catalog.Categories)
                         {
-                            if (category.id == map.categoryId && category.name == categoryName)
+                            if (category.Id == map.CategoryId && category.Name == categoryName)
                             {
                                 return map;
                             }
@@ -103,7 +103,7 @@ namespace Rewired
                     {
                         foreach (ActionElementMap elementMap in map.ElementMaps)
                         {
-                            if (elementMap.actionId == action.id)
+                            if (elementMap.ActionId == action.id)
                             {
                                 yield return elementMap;
                             }
@@ -130,7 +130,7 @@ namespace Rewired
                         {
                             if (System.Enum.IsDefined(typeof(KeyCode), key) && Input.GetKeyDown(key))
                             {
-                                return new ControllerPollingInfo(ControllerType.Keyboard, 0, (int)key, key.ToString(), key);
+                                return new ControllerPollingInfo(true);
                             }
                         }
                     }
@@ -140,7 +140,7 @@ namespace Rewired
                         {
                             if (Input.GetMouseButtonDown(button))
                             {
-                                return new ControllerPollingInfo(ControllerType.Mouse, 0, 3 + button, Mouse.ButtonNames[button], KeyCode.None);
+                                return new ControllerPollingInfo(true);
                             }
                         }
                     }

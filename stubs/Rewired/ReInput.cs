@@ -56,7 +56,7 @@ namespace Rewired
 
         public sealed class PlayerHelper
         {
-            private readonly List<Player> _all = new List<Player> { new Player(0, "Player0") };
+            private readonly List<Player> _all = new List<Player> { new Player() };
 
             internal PlayerHelper()
             {

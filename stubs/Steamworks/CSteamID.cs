@@ -1,9 +1,7 @@
 // Stand-in for Steamworks.NET's CSteamID: the 64-bit id of a Steam account (zero when nobody is signed in).
-using System;
-
 namespace Steamworks
 {
-    public struct CSteamID : IEquatable<CSteamID>
+    public struct CSteamID
     {
         public static readonly CSteamID Nil = new CSteamID(0UL);
 
@@ -14,34 +12,9 @@ namespace Steamworks
             m_SteamID = ulSteamID;
         }
 
-        public bool Equals(CSteamID other)
-        {
-            return m_SteamID == other.m_SteamID;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is CSteamID other && Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return m_SteamID.GetHashCode();
-        }
-
         public override string ToString()
         {
             return m_SteamID.ToString();
-        }
-
-        public static bool operator ==(CSteamID x, CSteamID y)
-        {
-            return x.m_SteamID == y.m_SteamID;
-        }
-
-        public static bool operator !=(CSteamID x, CSteamID y)
-        {
-            return x.m_SteamID != y.m_SteamID;
         }
     }
 }

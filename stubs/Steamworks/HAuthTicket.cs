@@ -11,10 +11,5 @@ namespace Steamworks
         {
             m_HAuthTicket = value;
         }
-
-        public override string ToString()
-        {
-            return m_HAuthTicket.ToString();
-        }
     }
 }

@@ -69,6 +69,14 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Messaging.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
         public void SetActive(bool value)
         {
             if (_activeSelf == value)

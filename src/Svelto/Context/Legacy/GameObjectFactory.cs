@@ -45,14 +45,15 @@ namespace Svelto.Context.Legacy
         public GameObject Build(GameObject prefab)
         {
             GameObject copy = Object.Instantiate(prefab);
-            foreach (MonoBehaviour component in copy.GetComponentsInChildren<MonoBehaviour>(true))
+            MonoBehaviour[] components = copy.GetComponentsInChildren<MonoBehaviour>(true);
+            foreach (MonoBehaviour component in components)
             {
                 if (component != null)
                 {
                     _unityContext.OnMonobehaviourAdded(component);
                 }
             }
-            copy.AddComponent<NotifyComponentsRemoved>().unityContext = _unityContext;
+            copy.AddComponent<NotifyComponentsRemoved>().Track(_unityContext, components);
             return copy;
         }
     }

@@ -16,14 +16,15 @@ namespace Svelto.Context.Legacy
         public M Build<M>(Func<M> constructor) where M : MonoBehaviour
         {
             M monoBehaviour = constructor();
-            foreach (MonoBehaviour component in monoBehaviour.GetComponentsInChildren<MonoBehaviour>(true))
+            MonoBehaviour[] components = monoBehaviour.GetComponentsInChildren<MonoBehaviour>(true);
+            foreach (MonoBehaviour component in components)
             {
                 if (component != null)
                 {
                     _unityContext.OnMonobehaviourAdded(component);
                 }
             }
-            monoBehaviour.gameObject.AddComponent<NotifyComponentsRemoved>().unityContext = _unityContext;
+            monoBehaviour.gameObject.AddComponent<NotifyComponentsRemoved>().Track(_unityContext, components);
             return monoBehaviour;
         }
     }

@@ -4,20 +4,27 @@ namespace Svelto.Context.Legacy
 {
     public class NotifyComponentsRemoved : MonoBehaviour
     {
-        public IUnityContextHierarchyChangedListener unityContext { private get; set; }
+        IUnityContextHierarchyChangedListener _unityContext;
+        MonoBehaviour[] _components;
+
+        internal void Track(IUnityContextHierarchyChangedListener unityContext, MonoBehaviour[] components)
+        {
+            _unityContext = unityContext;
+            _components = components;
+        }
 
         void OnDestroy()
         {
-            if (unityContext == null)
+            if (_unityContext == null)
             {
                 return;
             }
 
-            foreach (MonoBehaviour component in GetComponentsInChildren<MonoBehaviour>(true))
+            foreach (MonoBehaviour component in _components)
             {
-                if (!ReferenceEquals(component, null) && !ReferenceEquals(component, this))
+                if (!ReferenceEquals(component, null))
                 {
-                    unityContext.OnMonobehaviourRemoved(component);
+                    _unityContext.OnMonobehaviourRemoved(component);
                 }
             }
         }

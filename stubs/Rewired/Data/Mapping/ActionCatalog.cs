@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Rewired.Data.Mapping
 {
-    public sealed class ActionCatalog
+    internal sealed class ActionCatalog
     {
         internal const int DefaultCategoryId = 0;
 

@@ -1,0 +1,7 @@
+internal static class AbilityNameFormatter
+{
+    public static string Format(AbilityKind kind)
+    {
+        return kind.ToString();
+    }
+}

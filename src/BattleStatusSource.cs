@@ -1,0 +1,9 @@
+internal sealed class BattleStatusSource
+{
+    private bool _battleActive;
+
+    public void ResetStatus()
+    {
+        _battleActive = false;
+    }
+}

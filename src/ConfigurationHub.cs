@@ -1,0 +1,6 @@
+using Svelto.DataStructures;
+
+internal static class ConfigurationHub
+{
+    public static ReadOnlyDictionary<string, AvatarInfo> avatarInfos;
+}

@@ -1,0 +1,53 @@
+using Svelto.DataStructures;
+
+internal sealed class CubeGroup
+{
+    private readonly FasterList<CubeGroup> _neighbours = new FasterList<CubeGroup>();
+    private InventoryItem _kineticData;
+    private CubeGroup _parent;
+
+    public object groupData;
+    public bool isVisited;
+    public bool isMarked;
+    public bool myr;
+
+    public void SetKineticData(InventoryItem kineticData)
+    {
+        _kineticData = kineticData;
+    }
+
+    public InventoryItem GetKineticData()
+    {
+        return _kineticData;
+    }
+
+    public InventoryItem GetInventoryItem()
+    {
+        return _kineticData;
+    }
+
+    public InventoryItem myv()
+    {
+        return _kineticData;
+    }
+
+    public void SetParent(CubeGroup parent)
+    {
+        _parent = parent;
+    }
+
+    public FasterList<CubeGroup> GetNeighbours()
+    {
+        return _neighbours;
+    }
+
+    public FasterList<CubeGroup> GetFeatureNeighboursList()
+    {
+        return _neighbours;
+    }
+
+    public FasterList<CubeGroup> mzi()
+    {
+        return _neighbours;
+    }
+}

@@ -1,0 +1,418 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+internal sealed class ITargetRegistry
+{
+    private sealed class Target
+    {
+        public int team;
+        public bool cloaked;
+        public bool isProtected;
+        public int databaseId;
+        public bool usingAIC;
+        public bool m3AutoExplosion;
+        public readonly Dictionary<InventoryItem, int> damageByItem = new Dictionary<InventoryItem, int>();
+    }
+
+    private readonly Dictionary<TargetType, Dictionary<int, Target>> _targets = new Dictionary<TargetType, Dictionary<int, Target>>();
+    private readonly Dictionary<int, uint> _effortByTarget = new Dictionary<int, uint>();
+    private readonly List<Action> _readyCallbacks = new List<Action>();
+    private Action<int, uint, bool> _ratingListeners;
+    private int _localPlayerId = -1;
+
+    public void RegisterTarget(TargetType targetType, int id, int team)
+    {
+        Dictionary<int, Target> targets;
+        if (_targets.TryGetValue(targetType, out targets) == false)
+        {
+            targets = new Dictionary<int, Target>();
+            _targets[targetType] = targets;
+        }
+        targets[id] = new Target { team = team };
+        NotifyReadyIfLocalRegistered();
+    }
+
+    public void Unregister(TargetType targetType, int id)
+    {
+        Dictionary<int, Target> targets;
+        if (_targets.TryGetValue(targetType, out targets))
+        {
+            targets.Remove(id);
+        }
+        if (targetType == TargetType.Player)
+        {
+            _effortByTarget.Remove(id);
+        }
+    }
+
+    public void SetLocalPlayerId(int playerId)
+    {
+        _localPlayerId = playerId;
+        NotifyReadyIfLocalRegistered();
+    }
+
+    public void SetCloaked(TargetType targetType, int id, bool cloaked)
+    {
+        Find(targetType, id).cloaked = cloaked;
+    }
+
+    public void SetProtected(TargetType targetType, int id, bool isProtected)
+    {
+        Find(targetType, id).isProtected = isProtected;
+    }
+
+    public void SetLoadout(TargetType targetType, int id, int databaseId, bool usingAIC, bool m3AutoExplosion)
+    {
+        Target target = Find(targetType, id);
+        target.databaseId = databaseId;
+        target.usingAIC = usingAIC;
+        target.m3AutoExplosion = m3AutoExplosion;
+    }
+
+    public bool HasEntity(TargetType targetType, int id)
+    {
+        return TryFind(targetType, id) != null;
+    }
+
+    public bool IsRegistered(TargetType targetType, int id)
+    {
+        return HasEntity(targetType, id);
+    }
+
+    public bool HasParticipantID(TargetType targetType, int id)
+    {
+        return HasEntity(targetType, id);
+    }
+
+    public bool IsMachineOfType(TargetType targetType, int id)
+    {
+        return HasEntity(targetType, id);
+    }
+
+    public bool spi(TargetType targetType, int id)
+    {
+        return HasEntity(targetType, id);
+    }
+
+    public int jzv()
+    {
+        return _localPlayerId;
+    }
+
+    public int GetLocalPlayerId()
+    {
+        return _localPlayerId;
+    }
+
+    public int GetMyMachineId()
+    {
+        return _localPlayerId;
+    }
+
+    public int GetPlayerId()
+    {
+        return _localPlayerId;
+    }
+
+    public int GetLocalPlayerMachineId()
+    {
+        return _localPlayerId;
+    }
+
+    public int GetOwnerMachineId()
+    {
+        return _localPlayerId;
+    }
+
+    public bool HasLocalPlayer()
+    {
+        return HasEntity(TargetType.Player, _localPlayerId);
+    }
+
+    public void WhenReady(Action onReady)
+    {
+        if (HasLocalPlayer())
+        {
+            onReady();
+        }
+        else
+        {
+            _readyCallbacks.Add(onReady);
+        }
+    }
+
+    public int GetLocalTeam()
+    {
+        return kad(TargetType.Player, _localPlayerId);
+    }
+
+    public int kai()
+    {
+        return GetLocalTeam();
+    }
+
+    public bool jzw()
+    {
+        return HasLocalPlayer();
+    }
+
+    public bool jzx()
+    {
+        int localTeam = GetLocalTeam();
+        Dictionary<int, Target> players;
+        if (_targets.TryGetValue(TargetType.Player, out players))
+        {
+            foreach (Target player in players.Values)
+            {
+                if (player.team != localTeam)
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
+    public bool jzz(TargetType targetType, int id)
+    {
+        return targetType == TargetType.Player && id == _localPlayerId && HasEntity(targetType, id);
+    }
+
+    public bool IsLocal(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsLocalPlayerTarget(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsLocalTarget(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool isLocalTarget(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsEntityLocalPlayer(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsValidLocal(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsMyMachine(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsPlayer(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public bool IsTargetOfType(TargetType targetType, int id)
+    {
+        return jzz(targetType, id);
+    }
+
+    public int kad(TargetType targetType, int id)
+    {
+        Target target = TryFind(targetType, id);
+        return target != null ? target.team : -1;
+    }
+
+    public int GetTeam(TargetType targetType, int id)
+    {
+        return kad(targetType, id);
+    }
+
+    public bool kag(int team)
+    {
+        return HasLocalPlayer() && team == GetLocalTeam();
+    }
+
+    public bool IsMyTeam(int team)
+    {
+        return kag(team);
+    }
+
+    public bool IsTeamBaseHealthNode(int team)
+    {
+        return kag(team) && kak(TargetType.TeamBase, team).Count > 0;
+    }
+
+    public bool kaf(TargetType targetType, int id)
+    {
+        return HasEntity(targetType, id) && kag(kad(targetType, id));
+    }
+
+    public bool IsOnMyTeam(TargetType targetType, int id)
+    {
+        return kaf(targetType, id);
+    }
+
+    public bool IsTeamMate(TargetType targetType, int id)
+    {
+        return kaf(targetType, id);
+    }
+
+    public bool IsParticipant(TargetType targetType, int id)
+    {
+        return kaf(targetType, id);
+    }
+
+    public IList<int> kah(TargetType targetType)
+    {
+        return GetPlayerIds(targetType);
+    }
+
+    public List<int> GetPlayerIds(TargetType targetType)
+    {
+        Dictionary<int, Target> targets;
+        if (_targets.TryGetValue(targetType, out targets))
+        {
+            return new List<int>(targets.Keys);
+        }
+        return new List<int>();
+    }
+
+    public IList<int> kak(TargetType targetType, int team)
+    {
+        List<int> ids = new List<int>();
+        Dictionary<int, Target> targets;
+        if (_targets.TryGetValue(targetType, out targets))
+        {
+            foreach (KeyValuePair<int, Target> entry in targets)
+            {
+                if (entry.Value.team == team)
+                {
+                    ids.Add(entry.Key);
+                }
+            }
+        }
+        return ids;
+    }
+
+    public ReadOnlyCollection<int> GetActiveEntitiesIndices(TargetType targetType, int team)
+    {
+        return new ReadOnlyCollection<int>(kak(targetType, team));
+    }
+
+    public int GetTargetCount(TargetType targetType, int team)
+    {
+        return kak(targetType, team).Count;
+    }
+
+    public bool IsCloaked(TargetType targetType, int id)
+    {
+        Target target = TryFind(targetType, id);
+        return target != null && target.cloaked;
+    }
+
+    public List<int> GetNonCloakedIds(TargetType targetType)
+    {
+        List<int> ids = GetPlayerIds(targetType);
+        ids.RemoveAll(id => IsCloaked(targetType, id));
+        return ids;
+    }
+
+    public bool isProtected(TargetType targetType, int id)
+    {
+        Target target = TryFind(targetType, id);
+        return target != null && target.isProtected;
+    }
+
+    public int GetDatabaseID(TargetType targetType, int id)
+    {
+        return Find(targetType, id).databaseId;
+    }
+
+    public bool IsUsingAIC(TargetType targetType, int id)
+    {
+        return Find(targetType, id).usingAIC;
+    }
+
+    public bool GetM3AutoExplosion(TargetType targetType, int id)
+    {
+        return Find(targetType, id).m3AutoExplosion;
+    }
+
+    public void spb(TargetType targetType, int id, InventoryItem item, int damage, ref Dictionary<InventoryItem, int> damageByItem)
+    {
+        Target target = Find(targetType, id);
+        int total;
+        target.damageByItem.TryGetValue(item, out total);
+        total += damage;
+        target.damageByItem[item] = total;
+        damageByItem[item] = total;
+    }
+
+    public void spe(int id, Dictionary<InventoryItem, int> damageByItem, List<RayHitInfo> sources)
+    {
+        uint effort;
+        _effortByTarget.TryGetValue(id, out effort);
+        foreach (int damage in damageByItem.Values)
+        {
+            effort += (uint)damage;
+        }
+        _effortByTarget[id] = effort;
+        if (_ratingListeners != null)
+        {
+            _ratingListeners(id, effort, HasEntity(TargetType.Player, id));
+        }
+    }
+
+    public void AddRatingListener(Action<int, uint, bool> listener)
+    {
+        _ratingListeners += listener;
+    }
+
+    public void RemoveRatingListener(Action<int, uint, bool> listener)
+    {
+        _ratingListeners -= listener;
+    }
+
+    private Target TryFind(TargetType targetType, int id)
+    {
+        Dictionary<int, Target> targets;
+        Target target;
+        if (_targets.TryGetValue(targetType, out targets) && targets.TryGetValue(id, out target))
+        {
+            return target;
+        }
+        return null;
+    }
+
+    private Target Find(TargetType targetType, int id)
+    {
+        Target target = TryFind(targetType, id);
+        if (target == null)
+        {
+            throw new KeyNotFoundException(targetType + " " + id);
+        }
+        return target;
+    }
+
+    private void NotifyReadyIfLocalRegistered()
+    {
+        if (_readyCallbacks.Count == 0 || HasLocalPlayer() == false)
+        {
+            return;
+        }
+        Action[] callbacks = _readyCallbacks.ToArray();
+        _readyCallbacks.Clear();
+        for (int i = 0; i < callbacks.Length; i++)
+        {
+            callbacks[i]();
+        }
+    }
+}

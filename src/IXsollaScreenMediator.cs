@@ -1,0 +1,6 @@
+internal interface IXsollaScreenMediator
+{
+    void Show(string token);
+    void Hide();
+    bool IsShown();
+}

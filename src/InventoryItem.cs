@@ -1,0 +1,167 @@
+using UnityEngine;
+
+internal sealed class InventoryItem
+{
+    private readonly CubeGroup _group;
+    private readonly PersistentCubeData _cubeData;
+
+    public Byte3 cubeGridPosition;
+    public int rotation;
+    public int health;
+    public int maxHealth;
+    public int shield;
+    public int maxShield;
+    public int structureHealth;
+    public int currentStructureHealth;
+    public int cubeHealth;
+    public float cpuLost;
+    public bool primary;
+    public bool isConnected;
+    public bool inGraph;
+    public Vector3 centerMass;
+    public float mass;
+    public float fvx;
+    public float fvy;
+    public float fvz;
+    public int fwv;
+    public Color fwq;
+    public int photonId;
+    public ViewState[] cubeBounds;
+
+    public InventoryItem(CubeGroup group, PersistentCubeData cubeData, Byte3 gridPosition, int rotation)
+    {
+        _group = group;
+        _cubeData = cubeData;
+        cubeGridPosition = gridPosition;
+        this.rotation = rotation;
+    }
+
+    public PersistentCubeData GetCubeData()
+    {
+        return _cubeData;
+    }
+
+    public PersistentCubeData fxb()
+    {
+        return _cubeData;
+    }
+
+    public PersistentCubeData GetPersistentCubeData()
+    {
+        return _cubeData;
+    }
+
+    public PersistentCubeData GetPersistentData()
+    {
+        return _cubeData;
+    }
+
+    public PersistentCubeData GetCube()
+    {
+        return _cubeData;
+    }
+
+    public PersistentCubeData GetCubeTypeComponent()
+    {
+        return _cubeData;
+    }
+
+    public PersistentCubeData GetDefinition()
+    {
+        return _cubeData;
+    }
+
+    public CubeGroup GetCubeGroup()
+    {
+        return _group;
+    }
+
+    public CubeGroup fxd()
+    {
+        return _group;
+    }
+
+    public Byte3 fwk
+    {
+        get { return cubeGridPosition; }
+    }
+
+    public Byte3 GridPos
+    {
+        get { return cubeGridPosition; }
+    }
+
+    public Byte3 location
+    {
+        get { return cubeGridPosition; }
+    }
+
+    public Byte3 gridLocation
+    {
+        get { return cubeGridPosition; }
+    }
+
+    public int fwo
+    {
+        get { return rotation; }
+    }
+
+    public int fwa
+    {
+        get { return health; }
+    }
+
+    public int fwb
+    {
+        get { return maxHealth; }
+    }
+
+    public int fwd
+    {
+        get { return shield; }
+    }
+
+    public bool isPrimaryConstructionBlock
+    {
+        get { return primary; }
+    }
+
+    public Vector3 fwm
+    {
+        get { return centerMass; }
+    }
+
+    public float fvw
+    {
+        get { return mass; }
+    }
+
+    public ViewState[] fwt
+    {
+        get { return cubeBounds; }
+    }
+
+    public bool IsDestroyed()
+    {
+        return health <= 0;
+    }
+
+    public bool IsRotationAllowed(Quaternion extraRotation, Vector3 direction, Vector3 offset)
+    {
+        Vector3 rotated = extraRotation * direction;
+        int axes = 0;
+        if (Mathf.Abs(rotated.x) > 0.5f)
+        {
+            axes++;
+        }
+        if (Mathf.Abs(rotated.y) > 0.5f)
+        {
+            axes++;
+        }
+        if (Mathf.Abs(rotated.z) > 0.5f)
+        {
+            axes++;
+        }
+        return axes == 1;
+    }
+}

@@ -1,0 +1,5 @@
+internal static class MaintenanceTransitionDialogue
+{
+    public const string MtDebugKeyValue = "MaintenanceTransition";
+    public const string MtDebugSkipMaintenanceValue = "SkipMaintenance";
+}

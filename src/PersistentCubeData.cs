@@ -1,0 +1,9 @@
+internal sealed class PersistentCubeData
+{
+    public CubeTypeID cubeType;
+    public CubeCategory category;
+    public uint cpuRating;
+    public ItemDescriptor itemDescriptor;
+    public bool isGoReused;
+    public bool isBatchable;
+}

@@ -1,0 +1,39 @@
+internal sealed class ScoreKeeper
+{
+    private static int _playerId;
+    private static int _userId;
+    private static bool _vibration;
+    private static bool _fullscreen;
+    private static string _playerName;
+    private static string _languageCode;
+
+    public static void SetPlayerId(int playerId)
+    {
+        _playerId = playerId;
+    }
+
+    public static void SetUserId(int userId)
+    {
+        _userId = userId;
+    }
+
+    public static void SetVibration(bool vibration)
+    {
+        _vibration = vibration;
+    }
+
+    public static void SetFullscreen(bool fullscreen)
+    {
+        _fullscreen = fullscreen;
+    }
+
+    public static void SetPlayerName(string playerName)
+    {
+        _playerName = playerName;
+    }
+
+    public static void SetLanguageCode(string languageCode)
+    {
+        _languageCode = languageCode;
+    }
+}

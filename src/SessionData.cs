@@ -1,0 +1,4 @@
+internal sealed class SessionData
+{
+    public float remainingTime;
+}

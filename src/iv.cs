@@ -1,0 +1,6 @@
+using ABTesting;
+using Svelto.ServiceLayer;
+
+internal interface iv : IAnswerOnComplete<(int buildNumber, TestInfo testInfo)>, IServiceRequest
+{
+}
