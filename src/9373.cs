@@ -308,24 +308,24 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 			}
 			this.platoonLayout.SetInvites(invites);
 		}));
-		((IMessageListener)this.session).__n70763d731d0ee60a882de386<azd, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
+		((IMessageListener)this.session).Subscribe<azd, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		}));
-		((IMessageListener)this.session).__n70763d731d0ee60a882de386<IPlatoonListener, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
+		((IMessageListener)this.session).Subscribe<IPlatoonListener, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		}));
-		((IMessageListener)this.session).__n70763d731d0ee60a882de386<ak, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
+		((IMessageListener)this.session).Subscribe<ak, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUsername(), platoon);
 		}));
-		((IMessageListener)this.session).__n70763d731d0ee60a882de386<cdz, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonChanged));
-		((IMessageListener)this.session).__n70763d731d0ee60a882de386<fc, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
+		((IMessageListener)this.session).Subscribe<cdz, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonChanged));
+		((IMessageListener)this.session).Subscribe<fc, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		}));
-		((IMessageListener)this.session).__n70763d731d0ee60a882de386<bva, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonUpdated));
+		((IMessageListener)this.session).Subscribe<bva, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonUpdated));
 		((IResponseListener)this.session).__n70763d731d0ee60a882de386<buz, string, string[]>(new Action<string, string[]>(delegate(string invite, string[] invites)
 		{
 			if (this.inviteAdded != null)

@@ -17,13 +17,13 @@ internal sealed class FriendSlots : IDependencyInjectable, Svelto.Context.IWaitF
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
         messageBus = this.MessageBusFactory.Create();
-        ((IMessageListener)messageBus).__n70763d731d0ee60a882de386<FriendAccepted,string>( AddFriendToSlot );
+        ((IMessageListener)messageBus).Subscribe<FriendAccepted,string>( AddFriendToSlot );
         ((IResponseListener)messageBus).__n70763d731d0ee60a882de386<FriendResponse, string, FriendSlots.SlotResult>( (string friendName , FriendSlots.SlotResult result) =>
         {
             pendingRequests[friendName](result);
             pendingRequests.Remove(friendName);
         });        
-        ((IMessageListener)messageBus).__n70763d731d0ee60a882de386<FriendRemoved,string>( OnFriendRemoved );
+        ((IMessageListener)messageBus).Subscribe<FriendRemoved,string>( OnFriendRemoved );
 	}
 
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()

@@ -372,24 +372,24 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
     private void RegisterMessageListeners()
     {
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<FriendAcceptedEvent, NamedItemList>(delegate(NamedItemList message)
+        ((IMessageListener)_session).Subscribe<FriendAcceptedEvent, NamedItemList>(delegate(NamedItemList message)
         {
             OnFriendAccepted(message.name, message.items);
         });
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<FriendRemovedEvent, NamedItemList>(delegate(NamedItemList message)
+        ((IMessageListener)_session).Subscribe<FriendRemovedEvent, NamedItemList>(delegate(NamedItemList message)
         {
             OnFriendRemoved(message.name, message.items);
         });
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<InviteSentEvent, NamedItemList>(OnInviteSent);
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<IFriendInviteEvents, NamedItemList>(OnInviteWithdrawnEvent);
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<IFriendEventHandler, NamedItemList>(OnFriendEvent);
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<FriendsLoadedEvent, IList<Friend>>(delegate(IList<Friend> friends)
+        ((IMessageListener)_session).Subscribe<InviteSentEvent, NamedItemList>(OnInviteSent);
+        ((IMessageListener)_session).Subscribe<IFriendInviteEvents, NamedItemList>(OnInviteWithdrawnEvent);
+        ((IMessageListener)_session).Subscribe<IFriendEventHandler, NamedItemList>(OnFriendEvent);
+        ((IMessageListener)_session).Subscribe<FriendsLoadedEvent, IList<Friend>>(delegate(IList<Friend> friends)
         {
             _friends = friends;
             _onChanged();
             RefreshView();
         });
-        ((IMessageListener)_session).__n70763d731d0ee60a882de386<FriendsRefreshEvent, IList<Friend>>(OnFriendsRefreshed);
+        ((IMessageListener)_session).Subscribe<FriendsRefreshEvent, IList<Friend>>(OnFriendsRefreshed);
     }
 
     private void OnFriendRequestSent(IList<Friend> friends)

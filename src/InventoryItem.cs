@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 internal sealed class InventoryItem
@@ -26,7 +27,11 @@ internal sealed class InventoryItem
     public int fwv;
     public Color fwq;
     public int photonId;
+    public int protectionHealth;
+    public int collisionTeamId;
+    public int collisionWeakpointIndex;
     public ViewState[] cubeBounds;
+    public readonly List<Byte3> childOnlyConnections = new List<Byte3>();
 
     public InventoryItem(CubeGroup group, PersistentCubeData cubeData, Byte3 gridPosition, int rotation)
     {
@@ -81,6 +86,16 @@ internal sealed class InventoryItem
         return _group;
     }
 
+    public CubeGroup GetGroup()
+    {
+        return _group;
+    }
+
+    public CubeGroup GetConnectionNode()
+    {
+        return _group;
+    }
+
     public Byte3 fwk
     {
         get { return cubeGridPosition; }
@@ -101,7 +116,27 @@ internal sealed class InventoryItem
         get { return cubeGridPosition; }
     }
 
+    public Byte3 gridPosition
+    {
+        get { return cubeGridPosition; }
+    }
+
+    public Byte3 cubeKey
+    {
+        get { return cubeGridPosition; }
+    }
+
+    public int uniqueId
+    {
+        get { return (int)Byte3.GridKey(cubeGridPosition.x, cubeGridPosition.y, cubeGridPosition.z); }
+    }
+
     public int fwo
+    {
+        get { return rotation; }
+    }
+
+    public int primaryRotation
     {
         get { return rotation; }
     }
@@ -144,6 +179,11 @@ internal sealed class InventoryItem
     public bool IsDestroyed()
     {
         return health <= 0;
+    }
+
+    public bool IsEmpty()
+    {
+        return IsDestroyed();
     }
 
     public bool IsRotationAllowed(Quaternion extraRotation, Vector3 direction, Vector3 offset)

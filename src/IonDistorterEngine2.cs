@@ -104,7 +104,7 @@ sealed class IonDistorterEngine2 : SingleNodeEngine<IonDistorterProjectileNode>,
         if (Targets.Contains(hitResult.targetType, entityID))
         {
             BadgeEventSource me = Targets.Get(hitResult.targetType, entityID);
-            InventoryItem hitItem = ShotKeyFactory.GetHitItem(hitResult.hitCube.gridPosition, me);
+            InventoryItem hitItem = ShotKeyFactory.GetHitItem(hitResult.cellHit.Cell, me);
 
             Dictionary<InventoryItem, int> dicCL;
             if (!_dicCLInfo.TryGetValue(entityID, out dicCL))

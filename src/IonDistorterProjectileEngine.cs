@@ -139,7 +139,7 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
 
                 InventoryItem shieldItem = null;
                 var targetMachine = MachineRegistry.Get(targetType, hitResult.hitTargetMachineId);
-                shieldItem = ShotKeyFactory.syz(hitResult.agay.mes, targetMachine);
+                shieldItem = ShotKeyFactory.syz(hitResult.cellHit.Cell, targetMachine);
 
                 var shieldActive = IsShieldActive(shieldItem);
 

@@ -93,7 +93,7 @@ abstract class LegController
         {
             legData = leg.legData;
             legData.isReady = true;
-            legData.position = AimMath.GetNodeWorldPosition(hits[0].agay.mes, body, TargetType.Player);
+            legData.position = AimMath.GetNodeWorldPosition(hits[0].cellHit.Cell, body, TargetType.Player);
 
             //Force the foot to be straight in the xz plane
             legData.position.Set(leg.position.x, legData.position.y, leg.position.z);

@@ -230,7 +230,7 @@ sealed class NanoBeamEffectsEngine : SingleNodeEngine<NanoBeamEffectsNode>, IDep
         if (beamConditions.isEnemyShot && !beamConditions.isSelfShot)
         {
             client = Machines.Get(hitResult.targetType, hitResult.hitTargetMachineId);
-            faction = ShotKeyFactory.Create(hitResult.hitColliderComponent.activeTag, client);
+            faction = ShotKeyFactory.Create(hitResult.cellHit.Cell, client);
         }
 
         TriggerFXBasedOnConditions(node, ref beamConditions, hitResult.normal, beamDist, faction);

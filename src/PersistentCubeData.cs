@@ -6,4 +6,5 @@ internal sealed class PersistentCubeData
     public ItemDescriptor itemDescriptor;
     public bool isGoReused;
     public bool isBatchable;
+    public bool isALeagueBadge;
 }

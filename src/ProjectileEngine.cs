@@ -377,7 +377,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 			BadgeEventSource machine = this.TeamRegistry.Get(targetType, hitResult.hitTargetMachineId);
 			int parentId = this.TargetIdMapper.GetParent(targetType, hitResult.hitTargetMachineId);
 			Rigidbody rigidbody = this.TargetLookup.GetRigidbody(targetType, hitResult.hitTargetMachineId);
-			InventoryItem hitItem = ShotKeyFactory.syz(hitResult.agay.mes, machine);
+			InventoryItem hitItem = ShotKeyFactory.syz(hitResult.cellHit.Cell, machine);
 			bool hitShield = hitItem.fwd > 0;
 			List<RayHitInfo> list = this.ComputeDirectDamage(hitItem, hitResult, machine, rigidbody, node.projectileDamageStats);
 			this.SendDamage(list, hitResult.hitPoint, targetType, node.transformComponent.T.position, hitResult.normal, node.projectileOwnerComponent.machineId, node.itemDescriptorComponent.itemDescriptor);

@@ -284,7 +284,7 @@ internal sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyInjec
 					dispatchOwnHit = false;
 					InventoryItem shieldDefinition = null;
 					BadgeEventSource structure = MachineRegistry.Get(targetType, hit.hitTargetMachineId);
-					shieldDefinition = ShotKeyFactory.syz(hit.agay.mes, structure);
+					shieldDefinition = ShotKeyFactory.syz(hit.cellHit.Cell, structure);
 					bool hasShield = HasShield(shieldDefinition);
 					DispatchEnemyHit(hit.hitPoint, hitRotation, hasShield, hit.hitSelf, targetType, node, isEnemy, isOwnerEnemy);
 				}

@@ -466,7 +466,7 @@ internal sealed class NanoProjectileDamageEngine : Svelto.ES.SingleNodeEngine<Si
             if (rigidBody != null) {
                 aPlayerItemId = null;
                 BadgeEventSource aBehaviourClass = mMachinesBehaviourDic.Get(aTargetType, aHitResult.hitTargetMachineId);
-                aPlayerItemId = ShotKeyFactory.syz(aHitResult.agay.mes, aBehaviourClass);
+                aPlayerItemId = ShotKeyFactory.syz(aHitResult.cellHit.Cell, aBehaviourClass);
                 isToCommit = true;
                 MachineNode aMachineNode;
                 if (GetEntities().QueryNode<MachineNode>(aHitResult.hitTargetMachineId, out aMachineNode)) {

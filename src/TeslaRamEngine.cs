@@ -416,7 +416,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 		_raycastArgs.Initialize(direction, rigidbody, harpFireOrigin, pos, 10f, existingCubes, targetType, default(System.Nullable<Byte3>));
 		if (CubeRaycaster.CastCubeRay(_raycastArgs, _hitResults) > 0)
 		{
-			return ShotKeyFactory.syz(_hitResults[0].agay.mes, existingCubes);
+			return ShotKeyFactory.syz(_hitResults[0].cellHit.Cell, existingCubes);
 		}
 		return null;
 	}

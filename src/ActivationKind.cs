@@ -1,0 +1,7 @@
+internal enum ActivationKind
+{
+    Award,
+    Activation,
+    SelfFusion,
+    KillBonus
+}

@@ -1,0 +1,5 @@
+using Svelto.ES.Legacy;
+
+public interface IInputComponent : IComponent
+{
+}

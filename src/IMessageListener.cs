@@ -1,0 +1,6 @@
+using System;
+
+internal interface IMessageListener
+{
+    THandler Subscribe<THandler, TData>(Action<TData> callback) where THandler : IEventHandler<TData>;
+}

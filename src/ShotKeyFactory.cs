@@ -1,0 +1,39 @@
+using Svelto.DataStructures;
+using UnityEngine;
+
+internal static class ShotKeyFactory
+{
+    public static InventoryItem syz(Byte3 cell, BadgeEventSource machine)
+    {
+        PlacedObject placed = machine.GetCube(cell);
+        return placed != null ? placed.GetOwner() : null;
+    }
+
+    public static InventoryItem GetHitItem(Byte3 cell, BadgeEventSource machine)
+    {
+        return syz(cell, machine);
+    }
+
+    public static InventoryItem Create(Byte3 cell, BadgeEventSource machine)
+    {
+        return syz(cell, machine);
+    }
+
+    public static Vector3[] syv(FasterList<Transform> transforms)
+    {
+        Vector3 min = Vector3.one * float.MaxValue;
+        Vector3 max = Vector3.one * float.MinValue;
+        for (int i = 0; i < transforms.Count; i++)
+        {
+            Vector3 position = transforms[i].position;
+            min = Vector3.Min(min, position);
+            max = Vector3.Max(max, position);
+        }
+        return new Vector3[] { min, max };
+    }
+
+    public static Vector3[] GetPositions(FasterList<Transform> transforms)
+    {
+        return syv(transforms);
+    }
+}
