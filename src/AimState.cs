@@ -4,6 +4,10 @@ internal struct AimState
 
 	public readonly int TargetId;
 
+	public AimState(bool hasTarget) : this(hasTarget, 0)
+	{
+	}
+
 	public AimState(bool hasTarget, int targetId)
 	{
 		this.HasTarget = hasTarget;

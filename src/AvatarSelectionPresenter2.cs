@@ -118,13 +118,13 @@ internal sealed class AvatarSelectionPresenter2 : IDependencyInjectable, IWaitFo
 
     internal void LoadAvatarState()
     {
-        ShortCutService.__nb4a40c877ad4fe58ba196029(ShortCutMode.NoKeyboardInputAllowed);
+        ShortCutService.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
         RequestFactory.Create<AvatarSelectionRequest>().SetAnswer(new ServiceAnswer<AvatarInfo>(OnAvatarInfoReceived, ErrorWindow.ShowServiceErrorWindow)).Execute();
     }
 
     internal void CloseView()
     {
-        ShortCutService.__nb4a40c877ad4fe58ba196029(ShortCutMode.AllShortCuts);
+        ShortCutService.SetShortCutMode(ShortCutMode.AllShortCuts);
         _view.gameObject.SetActive(false);
     }
 

@@ -3,7 +3,7 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
+
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;
@@ -39,7 +39,7 @@ internal sealed class BalanceRequest : QuitOnFailureRequest<BalanceRecord>, Svel
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	protected override byte GetOperationCode25()
+	protected override byte GetOperationCode()
 	{
 		return 17;
 	}
@@ -62,7 +62,7 @@ internal sealed class BalanceRequest : QuitOnFailureRequest<BalanceRecord>, Svel
 		MemoryStream stream = new MemoryStream();
 		formatter.Serialize(stream, copy);
 		request.Parameters[(byte) 72] = stream.ToArray();
-		request.OperationCode = GetOperationCode25();
+		request.OperationCode = GetOperationCode();
 		return request;
 	}
 

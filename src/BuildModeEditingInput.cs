@@ -33,7 +33,7 @@ sealed class BuildModeEditingInput : ComponentBase, IInputComponent, IComponent
 
     public void HandleEditingInput(InputEditingData input_data)
     {
-        if (GuiState.GetGuiState() == GuiScreens.BuildMode)
+        if (GuiState.GetCurrentScreen() == GuiScreens.BuildMode)
         {
             float value = input_data[EditingInputAxis.CENTRE_ROBOT];
 

@@ -108,7 +108,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		{
 			if (!(message is PlayerSessionInfo))
 			{
-				message.UpdateText(TextFilter.goq(message.GetText()));
+				message.UpdateText(TextFilter.Decorate(message.GetText()));
 			}
 			ChatChannels channel = context as ChatChannels;
 			if (channel == currentChannel)
@@ -362,7 +362,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 			{
 				if (!(message is PlayerSessionInfo))
 				{
-					message.UpdateText(TextFilter.goq(message.GetText()));
+					message.UpdateText(TextFilter.Decorate(message.GetText()));
 				}
 			}
 			return list.ToArray();
@@ -551,12 +551,12 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	private void OnValuesChanged(Dictionary<string, string> values, string name)
 	{
-		TextFilter.gog(name);
+		TextFilter.AllowName(name);
 	}
 
 	private void OnNameChanged(string name)
 	{
-		TextFilter.gog(name);
+		TextFilter.AllowName(name);
 	}
 
 	private void SendSessionInfo(string message, bool isPrivate)

@@ -56,7 +56,7 @@ sealed class ChatScreenPresenter : GuiScreenBase, IComponent
     [SpecialName]
     public TopBarStyle TopBar()
     {
-        return StateSource.__n3e7ad0abe6544b31c7100635() ? TopBarStyle.HUDDefault : TopBarStyle.Hidden;
+        return StateSource.IsBaseScreenBuildMode() ? TopBarStyle.HUDDefault : TopBarStyle.Hidden;
     }
 
     [SpecialName]

@@ -15,12 +15,12 @@ internal sealed class ClientPingsCommand : IInjectableCommand<object>, Svelto.Co
 	public ICommand Inject(object arg)
 	{
 		this.packet = (arg as ItemStatsPacket);
-		this.packet.Slot = this.packet.CurrentSlot;
+		this.packet.Slot = this.packet.xwe;
 		return this;
 	}
 
 	public void Execute()
 	{
-		this.Dispatcher.Dispatch(NetworkEvents.NetworkEvent.GetClientPings, this.packet.Rank, this.packet);
+		this.Dispatcher.OnRankIndexChanged(NetworkEvents.NetworkEvent.GetClientPings, this.packet.Rank, this.packet);
 	}
 }

@@ -3,4 +3,7 @@ using Svelto.DataStructures;
 internal static class ConfigurationHub
 {
     public static ReadOnlyDictionary<string, AvatarInfo> avatarInfos;
+    public static int? ActiveSlotId;
+    public static System.Collections.Generic.HashSet<int> SlotIds = new System.Collections.Generic.HashSet<int>();
+    public static System.Collections.Generic.Dictionary<string, MachineData> Machines = new System.Collections.Generic.Dictionary<string, MachineData>();
 }

@@ -11,7 +11,7 @@ internal sealed class ControlTypeRequest : QuitOnFailureRequest<ControlType>, IA
 	{
 	}
 
-	protected override byte GetOperationCode9()
+	protected override byte GetOperationCode()
 	{
 		return 115;
 	}
@@ -21,7 +21,7 @@ internal sealed class ControlTypeRequest : QuitOnFailureRequest<ControlType>, IA
 		_setControlTypePayload = _cst;
 	}
 
-	protected override OperationRequest BuildOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 		dictionary[45] = Convert.ToInt32(_setControlTypePayload.targetId);
@@ -29,13 +29,13 @@ internal sealed class ControlTypeRequest : QuitOnFailureRequest<ControlType>, IA
 		return new OperationRequest
 		{
 			Parameters = dictionary,
-			OperationCode = GetOperationCode9()
+			OperationCode = GetOperationCode()
 		};
 	}
 
-	protected override ControlType ReadResponse(OperationResponse _operationResponse)
+	protected override ControlType ParseResponse(OperationResponse _operationResponse)
 	{
-		GameCache.entriesByKey[_setControlTypePayload.targetId].controlType = _setControlTypePayload.controlType;
+		GameCache.entriesByKey[_setControlTypePayload.targetId].control = _setControlTypePayload.controlType;
 		return _setControlTypePayload.controlType;
 	}
 }

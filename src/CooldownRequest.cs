@@ -34,7 +34,7 @@ internal sealed class CooldownRequest : QuitOnFailureRequest<TimeSpan>, IProgres
 		_progress = value;
 	}
 
-	protected override byte GetOperationCode16()
+	protected override byte GetOperationCode()
 	{
 		return 15;
 	}
@@ -56,22 +56,22 @@ internal sealed class CooldownRequest : QuitOnFailureRequest<TimeSpan>, IProgres
 		if (GameCache.sceneData == null)
 			GameCache.sceneData = new CooldownData();
 
-		if (GameCache.sceneData.cooldown == TimeSpan.MaxValue)
+		if (GameCache.sceneData.duration == TimeSpan.MaxValue)
 		{
 			base.Execute();
 		}
-		else if (DateTime.UtcNow < GameCache.sceneData.startTime)
+		else if (DateTime.UtcNow < GameCache.sceneData.endTime)
 		{
 			base.Execute();
 		}
 		else if (GetAnswer() != null && GetAnswer().succeed != null)
 		{
-			TimeSpan elapsed = DateTime.UtcNow - GameCache.sceneData.startTime;
+			TimeSpan elapsed = DateTime.UtcNow - GameCache.sceneData.endTime;
 
-			if (elapsed > GameCache.sceneData.cooldown)
+			if (elapsed > GameCache.sceneData.duration)
 				GetAnswer().succeed(default(TimeSpan));
 			else
-				GetAnswer().succeed(GameCache.sceneData.cooldown - elapsed);
+				GetAnswer().succeed(GameCache.sceneData.duration - elapsed);
 
 			SetDone(true);
 			SetProgress(1f);
@@ -81,18 +81,18 @@ internal sealed class CooldownRequest : QuitOnFailureRequest<TimeSpan>, IProgres
 		}
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode16()
+			OperationCode = GetOperationCode()
 		};
 
 		return operationRequest;
 	}
 
-	protected override TimeSpan ReadResponse(OperationResponse response)
+	protected override TimeSpan ParseResponse(OperationResponse response)
 	{
 		int days = (int)response.Parameters[8];
 		int hours = (int)response.Parameters[13];
@@ -101,12 +101,12 @@ internal sealed class CooldownRequest : QuitOnFailureRequest<TimeSpan>, IProgres
 
 		TimeSpan cooldown = new TimeSpan(days, hours, minutes, seconds);
 
-		GameCache.sceneData.cooldown = cooldown;
+		GameCache.sceneData.duration = cooldown;
 
 		if (cooldown.TotalSeconds > 0d)
-			GameCache.sceneData.startTime = DateTime.UtcNow;
+			GameCache.sceneData.endTime = DateTime.UtcNow;
 		else
-			GameCache.sceneData.startTime = DateTime.MinValue;
+			GameCache.sceneData.endTime = DateTime.MinValue;
 
 		SetDone(true);
 		SetProgress(1f);

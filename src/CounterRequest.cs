@@ -13,7 +13,7 @@ internal sealed class CounterRequest : QuitOnFailureRequest<int>, IAnswerOnCompl
 	{
 	}
 
-	protected override byte GetOperationCode17()
+	protected override byte GetOperationCode()
 	{
 		return 77;
 	}
@@ -54,17 +54,17 @@ internal sealed class CounterRequest : QuitOnFailureRequest<int>, IAnswerOnCompl
 		return this;
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest
 		{
-			OperationCode = GetOperationCode17()
+			OperationCode = GetOperationCode()
 		};
 
 		return operationRequest;
 	}
 
-	protected override int ReadResponse(OperationResponse response)
+	protected override int ParseResponse(OperationResponse response)
 	{
 		int counter = (int)response[84];
 

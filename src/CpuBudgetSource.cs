@@ -5,8 +5,8 @@ using System;
 
 internal interface CpuBudgetSource
 {
-    void AddUintPairListener(Action<uint, uint> listener);
-    void AddUintListener(Action<uint> listener);
-    void RemoveUintPairListener(Action<uint, uint> listener);
-    void RemoveUintListener(Action<uint> listener);
+    void AddCpuRangeListener(Action<uint, uint> listener);
+    void AddCpuRatingListener(Action<uint> listener);
+    void RemoveCpuRangeListener(Action<uint, uint> listener);
+    void RemoveCpuRatingListener(Action<uint> listener);
 }

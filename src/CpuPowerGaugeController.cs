@@ -16,8 +16,8 @@ internal sealed class CpuPowerGaugeController : IDependencyInjectable
 
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		this.PowerService.Subscribe_CPUStateChanged(new Action<uint, uint>(this.OnCpuStateChanged));
-		this.PowerService.Subscribe_EffectiveCPUUsageChanged(new Action<uint>(this.OnEffectiveCpuUsageChanged));
+		this.PowerService.AddCpuRangeListener(new Action<uint, uint>(this.OnCpuStateChanged));
+		this.PowerService.AddCpuRatingListener(new Action<uint>(this.OnEffectiveCpuUsageChanged));
 		this.CubeHolder.OnCubeSelectedChanged += new Action<CubeTypeID>(this.OnCubeSelected);
 		this.ResultStorage.AddMirrorStateListener(new Action<bool>(this.OnMirrorModeChanged));
 		this.GameModeService.AddModeListener(new Action<GameStateProvider.Mode>(this.OnGameModeChanged));

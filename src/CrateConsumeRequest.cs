@@ -10,7 +10,7 @@ internal sealed class CrateConsumeRequest : QuitOnFailureRequest<bool>, IService
 	{
 	}
 
-	protected override byte GetOperationCode31()
+	protected override byte GetOperationCode()
 	{
 		return 78;
 	}
@@ -20,10 +20,10 @@ internal sealed class CrateConsumeRequest : QuitOnFailureRequest<bool>, IService
 		this.crateGuid = info.osn;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest();
-		operationRequest.OperationCode = this.GetOperationCode31();
+		operationRequest.OperationCode = this.GetOperationCode();
 		string[] parameter = new string[]
 		{
 			string.Empty
@@ -55,15 +55,15 @@ internal sealed class CrateConsumeRequest : QuitOnFailureRequest<bool>, IService
 			uint value = Convert.ToUInt32(keyValuePair.Value);
 			GameCache.mappingTable[key] = value;
 		}
-		if (GameCache.acap == null)
+		if (GameCache.lootCrates == null)
 		{
-			GameCache.acap = new List<LootCrate>();
+			GameCache.lootCrates = new List<LootCrate>();
 		}
-		for (int i = 0; i < GameCache.acap.Count; i++)
+		for (int i = 0; i < GameCache.lootCrates.Count; i++)
 		{
-			if (GameCache.acap[i].guid.CompareTo(this.crateGuid) == 0)
+			if (GameCache.lootCrates[i].guid.CompareTo(this.crateGuid) == 0)
 			{
-				GameObjectResolver.see<LootCrate>(GameCache.acap, i);
+				GameObjectResolver.see<LootCrate>(GameCache.lootCrates, i);
 			}
 		}
 		return true;

@@ -21,19 +21,25 @@ internal sealed class CrateInfoRequest : QuitOnFailureRequest<IndexArrayHolder>,
 		base.Execute();
 	}  
 
-	protected override byte GetOperationCode15()
+	protected override byte GetOperationCode()
 	{
 		return 7;
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode15()
+			OperationCode = GetOperationCode()
 		};
 
 		return operationRequest;
+	}
+
+	protected override IndexArrayHolder ParseResponse(OperationResponse response)
+	{
+		GameCache.playerData = new IndexArrayHolder((int[])response.Parameters[1]);
+		return GameCache.playerData;
 	}
 }

@@ -19,6 +19,7 @@ internal interface CubeConfig
     uint GetCubeAvailable(CubeTypeID cubeId);
     uint GetCubeCapacity(CubeTypeID cubeId);
     void SetCompletionCallback(Action onComplete);
+    void RefreshCubeCounts(Action onComplete);
     void SetCubeCount(CubeTypeID cubeId, uint count);
     void AddCubes(CubeTypeID cubeId, uint count);
     void RemoveCube(CubeTypeID cubeId);

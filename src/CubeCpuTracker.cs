@@ -118,7 +118,7 @@ internal sealed class CubeCpuTracker : IDependencyInjectable, IWaitForFrameworkD
 	{
 		int targetID = target.targetID;
 
-		FasterList<InventoryItem> cubes = target.templateToUse.parts;
+		FasterList<InventoryItem> cubes = target.templateToUse.colliders;
 
 		uint CPU = 0;
 		

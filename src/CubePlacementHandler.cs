@@ -56,8 +56,8 @@ internal sealed class CubePlacementHandler : IDependencyInjectable
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
-        __mWeaponRegistry.__n2692f6c5ca8ef5e5ed310a9e(new System.Action<uint, uint>(CubeCpuDidChange));
-        __mWeaponRegistry.__n0657c8acf084ac44386ddbd8(new System.Action<uint>(CubeCategoryCountDidChange));
+        __mWeaponRegistry.AddCpuRangeListener(new System.Action<uint, uint>(CubeCpuDidChange));
+        __mWeaponRegistry.AddCpuRatingListener(new System.Action<uint>(CubeCategoryCountDidChange));
     }
 
     [Inject]
@@ -150,7 +150,7 @@ internal sealed class CubePlacementHandler : IDependencyInjectable
 
     public bool ReportPlacementFailure(CubeTypeID typeID, azp cubeErrorFlags)
     {
-        if (__mActiveWeaponRegistry.__n3b64ebef9f733631af983edf(typeID) > 0U)
+        if (__mActiveWeaponRegistry.GetCubeAvailable(typeID) > 0U)
         {
             if (CheckCpu(typeID))
             {

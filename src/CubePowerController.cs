@@ -55,7 +55,7 @@ internal sealed class CubePowerController : IDependencyInjectable
 
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		CpuBudget.RegisterNewTotalCPURatingSet(delegate(uint newUsedCpuRating, uint newTotalCpuRating)
+		CpuBudget.AddCpuRangeListener(delegate(uint newUsedCpuRating, uint newTotalCpuRating)
 		{
 			if (newUsedCpuRating != _usedCpuRating)
 			{
@@ -70,7 +70,7 @@ internal sealed class CubePowerController : IDependencyInjectable
 				}
 			}
 		});
-		CpuBudget.RegisterNewTotalCPURating(delegate(uint newTotalCpuRating)
+		CpuBudget.AddCpuRatingListener(delegate(uint newTotalCpuRating)
 		{
 			if (newTotalCpuRating != _totalCpuRating)
 			{
@@ -146,10 +146,10 @@ internal sealed class CubePowerController : IDependencyInjectable
 				}
 			}
 		}
-		HashSet<InventoryItem> activeCubes = CubeIndexService.GetActiveItems();
+		HashSet<InventoryItem> activeCubes = CubeIndexService.GetActivePlayers();
 		foreach (InventoryItem item in activeCubes)
 		{
-			GameObject g2 = CubeIndexService.GetItemGameObject(item.uniqueId);
+			GameObject g2 = CubeIndexService.GetCubeObject(item.location);
 			if (g2 != null)
 			{
 				bool flag = !visited.Contains(item);
@@ -172,7 +172,7 @@ internal sealed class CubePowerController : IDependencyInjectable
 	{
 		foreach (InventoryItem item in _notActivableCubes)
 		{
-			GameObject cubeGO = CubeIndexService.GetItemGameObject(item.uniqueId);
+			GameObject cubeGO = CubeIndexService.GetCubeObject(item.location);
 			if (cubeGO != null)
 			{
 				CubeView.SetCollidersEnabled(cubeGO, true);
@@ -183,7 +183,7 @@ internal sealed class CubePowerController : IDependencyInjectable
 
 	private InventoryItem FirstCube()
 	{
-		InventoryItem result = CubeIndexService.GetActiveItems().FirstOrDefault();
+		InventoryItem result = CubeIndexService.GetActivePlayers().FirstOrDefault();
 		return result;
 	}
 }

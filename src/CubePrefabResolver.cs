@@ -87,7 +87,7 @@ internal sealed class CubePrefabResolver
 			return null;
 		}
 		BadgeEventSource map = this.EntityLookup.Get(TargetType.Player, entityId);
-		PlacedObject cube = map.At(location);
+		PlacedObject cube = map.GetCube(location);
 		if (cube.GetOwner().IsEmpty())
 		{
 			return null;
@@ -98,7 +98,7 @@ internal sealed class CubePrefabResolver
 	public UnityEngine.GameObject GetPlayerCube(Byte3 location, int machineIDInList)
 	{
 		BadgeEventSource map = this.EntityLookup.Get(TargetType.Player, machineIDInList);
-		PlacedObject cube = map.At(location);
+		PlacedObject cube = map.GetCube(location);
 		if (cube.GetOwner().IsEmpty())
 		{
 			return null;

@@ -9,9 +9,9 @@ internal sealed class CubeRaycaster {
         UnityEngine.Quaternion inverseRotation = UnityEngine.Quaternion.Inverse(args.GetBody().rotation);
         UnityEngine.Vector3 position;
         UnityEngine.Vector3 localStart = inverseRotation * (args.GetStart() - args.GetBody().position);
-        UnityEngine.Vector3 gridStart = AimMath.ToGridSpace(localStart, args.GetTargetType());
+        UnityEngine.Vector3 gridStart = AimMath.WorldToGrid(localStart, args.GetTargetType());
         UnityEngine.Vector3 localOffset = inverseRotation * args.GetOffset();
-        steps = AimMath.ToGridSpace(args.GetRange() - UnityEngine.Vector3.Distance(args.GetEnd(), args.GetStart()), args.GetTargetType());
+        steps = AimMath.WorldToGrid(args.GetRange() - UnityEngine.Vector3.Distance(args.GetEnd(), args.GetStart()), args.GetTargetType());
         steps /= 0.4f;
         steps = UnityEngine.Mathf.Min(steps, 255f);
         step = UnityEngine.Vector3.one;
@@ -28,7 +28,7 @@ internal sealed class CubeRaycaster {
             cell.x = UnityEngine.Mathf.Clamp(cell.x, 0, 255);
             cell.y = UnityEngine.Mathf.Clamp(cell.y, 0, 255);
             cell.z = UnityEngine.Mathf.Clamp(cell.z, 0, 255);
-            placed = args.GetGrid().GetPlacedObjectAt(cell);
+            placed = args.GetGrid().GetCube((Byte3)cell);
             if (placed != null && !placed.GetOwner().IsDestroyed()) {
                 if (args.GetIgnoredCell().HasValue) {
                     System.Nullable<Byte3> ignoredCell = args.GetIgnoredCell();

@@ -90,7 +90,7 @@ internal sealed class DestroyCubesBonusSender : IDependencyInjectable, ITickable
         _destroyBonusTimer = 0;
         if (_cubeCountDataByTeam.Count > 0)
         {
-            Dispatcher.Publish(NetworkEvents.NetworkEvent.DestroyCubesBonusRequest, new NestedDictionarySerializer(_cubeCountDataByTeam));
+            Dispatcher.SendEvent(NetworkEvents.NetworkEvent.DestroyCubesBonusRequest, new NestedDictionarySerializer(_cubeCountDataByTeam));
             _cubeCountDataByTeam.Clear();
         }
     }

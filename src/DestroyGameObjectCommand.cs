@@ -16,7 +16,7 @@ internal sealed class DestroyGameObjectCommand : global::Svelto.Command.IInjecta
 
 	public void Execute()
 	{
-		GameObject gameObject = GameObject.Find(StringResolver.ResolveString(1518590877) + this.data.vtj);
+		GameObject gameObject = GameObject.Find(StringResolver.ResolveString(1518590877) + this.data.transformCode);
 		if (gameObject != null)
 		{
 			Object.Destroy(gameObject.gameObject);

@@ -7,7 +7,7 @@ internal sealed class EditingInputHandler : ComponentBase, IInputComponent, ICom
     [Inject] internal OverlayProvider TaskFactory { get; set; }
     [Inject] internal GameStateStore ShortCutController { get; set; }
     [Inject] internal ICursorMode CursorModeController { get; set; }
-    private aci _overlay;
+    private IXsollaScreenMediator _overlay;
     private ShortCutMode _previousShortCutMode = ShortCutMode.AllShortCuts;
 
     public void HandleEditingInput(InputEditingData inputEditingData)
@@ -28,7 +28,7 @@ internal sealed class EditingInputHandler : ComponentBase, IInputComponent, ICom
 
     public void ShowPurchaseDialog(string a)
     {
-        if (_overlay != null && _overlay.__n6451c425cb9238b7b650ca50())
+        if (_overlay != null && _overlay.IsShown())
         {
             CloseOverlay();
             return;
@@ -41,20 +41,20 @@ internal sealed class EditingInputHandler : ComponentBase, IInputComponent, ICom
             return;
         }
 
-        _previousShortCutMode = ShortCutController.__n3e2b3b5ce5241b446783add9();
-        ShortCutController.__nb4a40c877ad4fe58ba196029(ShortCutMode.NoKeyboardInputAllowed);
+        _previousShortCutMode = ShortCutController.GetShortCutMode();
+        ShortCutController.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
         if (_overlay == null) _overlay = TaskFactory.CreateOverlay();
-        _overlay.__n54ee480e13f7512044410c58(CloseOverlay);
-        _overlay.__n1512a9f0fcfe92a4c940b5d1(a);
+        _overlay.OnFetchFailed += CloseOverlay;
+        _overlay.Show(a);
     }
 
     private void CloseOverlay()
     {
-        if (_overlay != null && _overlay.__n6451c425cb9238b7b650ca50())
+        if (_overlay != null && _overlay.IsShown())
         {
-            ShortCutController.__nb4a40c877ad4fe58ba196029(_previousShortCutMode);
-            _overlay.__n6ea4bb7eed6d6e34a68e633b();
-            _overlay.__nfb3a2bcf24e4e85a875e8cd5(CloseOverlay);
+            ShortCutController.SetShortCutMode(_previousShortCutMode);
+            _overlay.Hide();
+            _overlay.OnFetchFailed -= CloseOverlay;
         }
     }
 }

@@ -57,12 +57,12 @@ internal sealed class EnterCodeScreenPresenter : GuiScreenBase, IComponent
         return ShortCutMode.OnlyEsc;
     }
 
-    public bool ShouldBlockInput()
+    public bool RequiresCursorUnlock()
     {
         return true;
     }
 
-    public bool IsOverlay()
+    public bool HasBackground()
     {
         return false;
     }
@@ -110,7 +110,7 @@ internal sealed class EnterCodeScreenPresenter : GuiScreenBase, IComponent
         }
     }
 
-    public ScreenOpenResult ShowScreen()
+    public ScreenOpenResult GetOpenResult()
     {
         this.screen.Show();
         this.showCallbacks();

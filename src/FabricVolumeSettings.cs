@@ -1,4 +1,4 @@
-internal sealed class FabricVolumeSettings : IVolumeSettingsHandler {
+internal sealed class FabricVolumeSettings : IFabricVolumeSettings {
 	/* Fields */
 	private Fabric.GroupComponent _masterGroup;
 	private Fabric.GroupComponent _musicGroup;

@@ -9,7 +9,7 @@ internal sealed class FetchCounterRequest : QuitOnFailureRequest<uint>, IAnswerO
 	{
 	}
 
-	protected override byte GetOperationCode32()
+	protected override byte GetOperationCode()
 	{
 		return 60;
 	}

@@ -19,7 +19,7 @@ internal sealed class FetchDictionaryRequest : IAnswerOnComplete<RepairDataAnswe
 
         if (GameCache.idMapping != null)
         {
-            result.qao = new Dictionary<uint, uint>(GameCache.idMapping);
+            result.cubeReductionMap = new Dictionary<uint, uint>(GameCache.idMapping);
         }
 
         if (_answer != null && _answer.succeed != null)

@@ -25,7 +25,7 @@ internal sealed class FetchItemListRequest : DefaultAlternativeService<IList<Fri
 		}
 	}
 
-	public void ClearCache()
+	public void ForceRefresh()
 	{
 		InviteRegistry.cachedFriends = null;
 	}

@@ -40,12 +40,12 @@ internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter
         return this;
     }
 
-    protected override Byte OperationCode()
+    protected override Byte GetOperationCode()
     {
         return 5;
     }
 
-    protected override OperationRequest BuildRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest request;
 
@@ -53,7 +53,7 @@ internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter
 
         request.Parameters = new Dictionary<Byte, System.Object>();
 
-        request.OperationCode = OperationCode();
+        request.OperationCode = GetOperationCode();
 
         return request;
     }
@@ -67,19 +67,19 @@ internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter
 
         TripleCounter aoResponse;
 
-        if (GameCache.sceneData.hed != null)
+        if (GameCache.sceneData.currentCount != null)
         {
             aoResponse = new TripleCounter();
-            aoResponse.First = (int)GameCache.sceneData.hed;
-            aoResponse.Second = (int)GameCache.sceneData.hee;
-            aoResponse.Third = (int)GameCache.sceneData.hef;
+            aoResponse.First = (int)GameCache.sceneData.currentCount;
+            aoResponse.Second = (int)GameCache.sceneData.maxCount;
+            aoResponse.Third = (int)GameCache.sceneData.cooldownIndex;
 
             SetIsDone(true);
             SetProgress(1f);
 
-            if (odf() != null && odf().succeed != null)
+            if (GetAnswer() != null && GetAnswer().succeed != null)
             {
-                odf().succeed(aoResponse);
+                GetAnswer().succeed(aoResponse);
             }
 
             if (onComplete != null)
@@ -97,9 +97,9 @@ internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter
             SetIsDone(true);
             SetProgress(1f);
 
-            if (odf() != null && odf().succeed != null)
+            if (GetAnswer() != null && GetAnswer().succeed != null)
             {
-                odf().succeed(aoResponse);
+                GetAnswer().succeed(aoResponse);
             }
 
             if (onComplete != null)
@@ -116,9 +116,9 @@ internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter
     public void ClearCache()
     {
         GameCache.photonProperties = null;
-        GameCache.sceneData.hed = null;
-        GameCache.sceneData.hee = null;
-        GameCache.sceneData.hef = null;
+        GameCache.sceneData.currentCount = null;
+        GameCache.sceneData.maxCount = null;
+        GameCache.sceneData.cooldownIndex = null;
     }
 
     protected override TripleCounter ParseResponse(OperationResponse response)
@@ -127,9 +127,9 @@ internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter
 
         GameCache.photonProperties = (Dictionary<string, Hashtable>)response.Parameters[1];
 
-        GameCache.sceneData.hed = aoResponse.First;
-        GameCache.sceneData.hee = aoResponse.Second;
-        GameCache.sceneData.hef = aoResponse.Third;
+        GameCache.sceneData.currentCount = aoResponse.First;
+        GameCache.sceneData.maxCount = aoResponse.Second;
+        GameCache.sceneData.cooldownIndex = aoResponse.Third;
 
         SetIsDone(true);
         SetProgress(1f);

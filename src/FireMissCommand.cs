@@ -45,7 +45,7 @@ sealed class FireMissCommand : Svelto.Command.IInjectableCommand<object>, Svelto
 	}
 	public void Execute()
 	{
-		this.Dispatcher.OnSlotIndexChanged(NetworkEvents.NetworkEvent.MultipleFireMisses, this._fireData.playerId, this._fireData);
+		this.Dispatcher.OnSlotIndexChanged(NetworkEvents.NetworkEvent.MultipleFireMisses, this._fireData.sequence, this._fireData);
 	}
 	WeaponFireData _fireData;
 	NetworkEventDispatcher3 _dispatcher;

@@ -22,6 +22,6 @@ internal sealed class FireWeaponAtTowerCommand : Svelto.Command.IInjectableComma
 	{
 		this.TowerService.broadcastFusionTowerFired(this.towerData, TargetType.FusionTower);
 
-		this.EventDispatcher.Inject(NetworkEvents.NetworkEvent.FireWeaponAtTower, this.towerData);
+		this.EventDispatcher.SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtTower, this.towerData);
 	}
 }

@@ -25,6 +25,6 @@ internal sealed class FrameworkDestructionListener : PlayerRosterService, IWaitF
     }
     private void OnAvatarChanged(AvatarChangedArgs data)
     {
-        OnRecordsLoaded(data.jwl);
+        OnRecordsLoaded(data.players);
     }
 }

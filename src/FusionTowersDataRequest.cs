@@ -3,7 +3,7 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
+
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;
@@ -71,7 +71,7 @@ internal sealed class FusionTowersDataRequest : QuitOnFailureRequest<FusionTower
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	protected override byte GetOperationCode24()
+	protected override byte GetOperationCode()
 	{
 		return 55;
 	}
@@ -81,7 +81,7 @@ internal sealed class FusionTowersDataRequest : QuitOnFailureRequest<FusionTower
 		return new ExitGames.Client.Photon.OperationRequest()
 		{
 			Parameters = new System.Collections.Generic.Dictionary<byte, object>(),
-			OperationCode = GetOperationCode24()
+			OperationCode = GetOperationCode()
 		};
 	}
 
@@ -89,9 +89,9 @@ internal sealed class FusionTowersDataRequest : QuitOnFailureRequest<FusionTower
 	{
 		if (GameCache.towersData != null)
 		{
-			if (odf() != null && odf().succeed != null)
+			if (GetAnswer() != null && GetAnswer().succeed != null)
 			{
-				odf().succeed(CopyCachedData());
+				GetAnswer().succeed(CopyCachedData());
 			}
 			Complete();
 		}

@@ -398,7 +398,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 		{
 			this.FinishBundleLoad(delegate
 			{
-				this.ShortCutService.__nc7f667d9e6444331a0a0af11(GuiScreens.Garage);
+				this.ShortCutService.ShowScreen(GuiScreens.Garage);
 			});
 		});
 	}
@@ -427,7 +427,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 	private IEnumerator InitializationRoutine()
 	{
 		this.LevelService.SetVisible(false);
-		this.ShortCutService.__nb4a40c877ad4fe58ba196029(ShortCutMode.NoKeyboardInputAllowed);
+		this.ShortCutService.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
 		this.ShowLoadingOverlay();
 		this.PlayerStatsService.RequestLeagueData();
 		while (!this.PlayerStatsService.IsReady())
@@ -532,10 +532,10 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 			}
 		}
 		Utility.Console.LogWarning(StringResolver.ResolveString(1518549713));
-		this.ShortCutService.__nb4a40c877ad4fe58ba196029(ShortCutMode.AllShortCuts);
+		this.ShortCutService.SetShortCutMode(ShortCutMode.AllShortCuts);
 		this.InputService.Activate();
 		this.LocalizationService.Activate();
-		this.ShortCutService.__n22c269a18080b406d9392150();
+		this.ShortCutService.ShowCurrentScreen();
 		this.onInitialized();
 		if (bxe.acgp)
 		{
@@ -576,7 +576,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 			string text = BoltUtils.Join<string>(array, StringResolver.ResolveString(1518549660));
 			this.BundleAwardController.Bundles(text);
 			this.HideLoadingOverlay();
-			this.ShortCutService.__nc7f667d9e6444331a0a0af11(GuiScreens.BundleAwardDialog);
+			this.ShortCutService.ShowScreen(GuiScreens.BundleAwardDialog);
 			this.BundleAwardController.Dialog.Submit.onClick.Add(new EventDelegate(delegate()
 			{
 				this.LoadSessionData(response.GetExtras());

@@ -33,8 +33,8 @@ sealed class GarageLoadingController : IDependencyInjectable
 
     void OnTransactionCompleted(TransactionInfo transaction, RobotShopTransactionResult result)
     {
-        PlayerState.__n412cca9bf488d4c213f0629b(OnConfigRefreshed);
-        CharacterData.__n2dc8037801275e0384ba3c15(null);
+        PlayerState.RefreshCubeCounts(OnConfigRefreshed);
+        CharacterData.LoadWithoutCache(null);
         MothershipView.tap(true);
     }
 
@@ -49,7 +49,7 @@ sealed class GarageLoadingController : IDependencyInjectable
         }
 
         LoadingIcon.NotifyLoadingDone();
-        Navigation.__nb4a40c877ad4fe58ba196029(ShortCutMode.AnyKeyClear);
+        Navigation.SetShortCutMode(ShortCutMode.AnyKeyClear);
         GarageLoader.TryShowLevelUp();
         Utility.Console.LogWarning(StringResolver.ResolveString(1518535710));
 
@@ -58,7 +58,7 @@ sealed class GarageLoadingController : IDependencyInjectable
             yield return null;
         }
 
-        Navigation.__nc7f667d9e6444331a0a0af11(GuiScreens.Garage);
+        Navigation.ShowScreen(GuiScreens.Garage);
         GarageScreen.LoadGarageSlotsThen(ShowGarage);
     }
 

@@ -231,21 +231,21 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        this.RobotStatusService.__n1fb90ca104a91f892b5a6975(this.OnCpuChanged);
-        this.ScreenManager.__n8439d1ec7deb189a71543bb1(this.OnScreenOpened);
+        this.RobotStatusService.RemoveCpuRatingListener(this.OnCpuChanged);
+        this.ScreenManager.ScreenRequestRejected -= this.OnScreenOpened;
         this.SlotEventBus.abjg(this.OnSlotCubesChanged);
         this.SlotStorage.rsc(this.RefreshGarageNameTag);
     }
 
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()
     {
-        this.CubeManager.__n2d3f7e7ba21efb1423e7f13a(delegate
+        this.CubeManager.SetCompletionCallback(delegate
         {
             this.LoadGarageSlots();
             this.LoadMaxSlotCount();
         });
         this.SlotEventBus.abjf(this.OnSlotCubesChanged);
-        this.ScreenManager.__n57d6cb1a38c347eff66252ee(this.OnScreenOpened);
+        this.ScreenManager.ScreenRequestRejected += this.OnScreenOpened;
         this.SlotStorage.rsb(this.RefreshGarageNameTag);
     }
 
@@ -625,7 +625,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
                 this.slots.Add((int)garageSlotDependency.garageSlot, garageSlotDependency);
             }
             this.RebuildAllCubes();
-            this.RobotStatusService.__n0657c8acf084ac44386ddbd8(this.OnCpuChanged);
+            this.RobotStatusService.AddCpuRatingListener(this.OnCpuChanged);
             this.slotsLoaded = true;
             this.SlotStorage.rsg(snapshot.SlotIds);
             this.SlotCatalog.LoadControlSettings(snapshot.Slots);
@@ -703,7 +703,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     public void RebuildAllCubes()
     {
         this.beforeCubesRebuilt();
-        this.CubeManager.__ncacab532772de99aecc15377();
+        this.CubeManager.ClearAllCubeReservations();
         foreach (KeyValuePair<int, GarageSlotDependency> item in this.slots)
         {
             this.ApplySunkCubes(item.Value);
@@ -715,9 +715,9 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     {
         foreach (KeyValuePair<uint, uint> item in dependency.sunkCubes)
         {
-            if (this.CubeList.IsCubeValid((CubeTypeID)item.Key) && this.CubeManager.__nf34da74e595f40e25009743e((CubeTypeID)item.Key))
+            if (this.CubeList.IsCubeValid((CubeTypeID)item.Key) && this.CubeManager.IsCubeAvailable((CubeTypeID)item.Key))
             {
-                this.CubeManager.__na384c740322b3cecd7a89788((CubeTypeID)item.Key, item.Value);
+                this.CubeManager.ReserveCubes((CubeTypeID)item.Key, item.Value);
             }
         }
     }
@@ -823,7 +823,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     private void ApplyMachine(MachineBuildData response, Action onDone, uint slotId)
     {
-        this.CubeManager.__n2d3f7e7ba21efb1423e7f13a(delegate
+        this.CubeManager.SetCompletionCallback(delegate
         {
             try
             {
@@ -852,7 +852,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     private void EnterGarageScreen()
     {
-        this.ScreenManager.__nc7f667d9e6444331a0a0af11(GuiScreens.Garage);
+        this.ScreenManager.ShowScreen(GuiScreens.Garage);
         this.SetTargetSlotId(this.GetCurrentSlotId());
         this.LoadingIcon.NotifyLoading(StringResolver.ResolveString(1518598422));
         azl serviceRequest = this.ServiceRequestFactory.Create<azl, st>(new st(this.GetCurrentSlotId()));
@@ -886,7 +886,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     private void UpdateCubeCount()
     {
         int slot = (int)this.GetCurrentSlotId();
-        this.slots[slot].numberCubes = (uint)this.CubeProvider.__nd3c098bceb0d435bdd628c45().Count;
+        this.slots[slot].numberCubes = (uint)this.CubeProvider.GetPlayers().Count;
         this.SlotRepository.jap(this.GetCurrentSlotId(), this.slots[slot]);
         this.ReapplyCurrentName();
     }

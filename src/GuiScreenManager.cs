@@ -103,7 +103,7 @@ internal sealed class GuiScreenManager : global::GuiControllerBase, global::Game
 
 	private void HandleWorldJustSwitched(global::WorldSwitchMode mode)
 	{
-		this.currentScreen = ((mode != global::WorldSwitchMode.ENTER_BUILD_MODE) ? global::GuiScreens.PlayerHUD : global::GuiScreens.BuildMode);
+		this.currentScreen = ((mode != global::WorldSwitchMode.BuildMode) ? global::GuiScreens.PlayerHUD : global::GuiScreens.BuildMode);
 		this.baseScreen = this.currentScreen;
 		this.WorldSwitchDispatcher.OnWorldJustSwitched -= this.HandleWorldJustSwitched;
 	}

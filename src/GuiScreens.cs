@@ -1,6 +1,6 @@
 /// <summary>
 /// Identifies GUI screens with implicit ordinals, from CubeSelector at 0 to
-/// PromoCodeItemsAwardedScreen at 40. NotUsed and the NOLONGERUSED_ members keep their slots, so
+/// PlayerHUD at 41. NotUsed and the NOLONGERUSED_ members keep their slots, so
 /// removing one would shift every later screen. Undefined sits at 12, not at 0, so a default value
 /// means CubeSelector.
 /// </summary>
@@ -46,5 +46,6 @@ public enum GuiScreens
     OpenSalvageCrateScreen,
     ForgeScreen,
     RecyclerScreen,
-    PromoCodeItemsAwardedScreen
+    PromoCodeItemsAwardedScreen,
+    PlayerHUD
 }

@@ -17,13 +17,13 @@ public sealed class HUDCursorModeHider : MonoBehaviour
 
     private void Start()
     {
-        inputController.OnScreenOpened(OnScreenChange);
+        inputController.ScreenChanged += OnScreenChange;
         OnScreenChange();
     }
 
     private void OnScreenChange()
     {
-        if (inputController.IsInteractable())
+        if (inputController.IsAtBaseScreen())
         {
             this.gameObject.SetActive(true);
         }
@@ -35,6 +35,6 @@ public sealed class HUDCursorModeHider : MonoBehaviour
 
     private void OnDestroy()
     {
-        inputController.OnScreenClosed(OnScreenChange);
+        inputController.ScreenChanged -= OnScreenChange;
     }
 }

@@ -20,14 +20,14 @@ sealed class HintController : IDependencyInjectable, ITickable
 
 	void IDependencyInjectable.OnDependenciesInjected () 
 	{
-		Session.AddStateChangedAction( () =>
+		Session.ScreenChanged += () =>
 		{
-			if ( !Session.WorldIsLoaded () &&
+			if ( !Session.IsAtBaseScreen () &&
 				( HintWidget != null && HintWidget.ShowingHint ) )
 			{
 				HintWidget.HideHint ();
 			}
-		} );
+		};
 	}
 
     public void Tick(float deltaTime)
@@ -35,7 +35,7 @@ sealed class HintController : IDependencyInjectable, ITickable
         if (_hintsLoaded == false || HintWidget == null || Hints == null || Hints.Count == 0)
             return;
 
-		if ( !Session.WorldIsLoaded() )
+		if ( !Session.IsAtBaseScreen() )
 			return;
 
         _timeForNextHint -= deltaTime;
@@ -215,7 +215,7 @@ sealed class HintController : IDependencyInjectable, ITickable
 
 	bool WorldSwitchMatchesViewMode(int hintIndex)
 	{
-		if ( WorldMode.CurrentWorld == WorldSwitchMode.Dropship )
+		if ( WorldMode.CurrentWorld == WorldSwitchMode.Mothership )
 		{
 			return Hints[hintIndex].ShowInDropship;
 		}

@@ -46,5 +46,6 @@ public enum HintType
     ShowCursorInBuildMode,
     EnterBuildMode,
     Not_Used2,
-    AttemptPlaceCube_MaxWeaponCategories
+    AttemptPlaceCube_MaxWeaponCategories,
+    Nothing = Always
 }

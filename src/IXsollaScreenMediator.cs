@@ -1,5 +1,6 @@
 internal interface IXsollaScreenMediator
 {
+    event System.Action OnFetchFailed;
     void Show(string token);
     void Hide();
     bool IsShown();

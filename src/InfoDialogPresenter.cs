@@ -4,13 +4,13 @@ using Svelto.IoC;
 
 internal sealed class InfoDialogPresenter : GuiScreenBase, IComponent
 {
-    private GenericInfoDialogue _dialog;
+    private GenericErrorDialogue _dialog;
 
     [Inject] internal GuiControllerBase ScreenService { private get; set; }
 
     private GenericErrorData _errorData;
 
-    public ScreenOpenResult __n1512a9f0fcfe92a4c940b5d1()
+    public ScreenOpenResult GetOpenResult()
     {
         if (_errorData != null)
         {
@@ -33,7 +33,7 @@ internal sealed class InfoDialogPresenter : GuiScreenBase, IComponent
         return _dialog.isOpen;
     }
 
-    public GuiScreens GetScreen()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.Info;
     }
@@ -43,17 +43,17 @@ internal sealed class InfoDialogPresenter : GuiScreenBase, IComponent
         return TopBarStyle.OffScreen;
     }
 
-    public ShortCutMode __ne473eb6384a8413cef6cade9()
+    public ShortCutMode GetShortCutMode()
     {
         return ShortCutMode.NoKeyboardInputAllowed;
     }
 
-    public bool ShowsBackground()
+    public bool HasBackground()
     {
         return true;
     }
 
-    public bool IsModal()
+    public bool RequiresCursorUnlock()
     {
         return false;
     }
@@ -62,7 +62,7 @@ internal sealed class InfoDialogPresenter : GuiScreenBase, IComponent
     {
     }
 
-    internal void SetDialog(GenericInfoDialogue a)
+    internal void SetDialog(GenericErrorDialogue a)
     {
         _dialog = a;
     }
@@ -70,6 +70,6 @@ internal sealed class InfoDialogPresenter : GuiScreenBase, IComponent
     public void ShowError(GenericErrorData a)
     {
         _errorData = a;
-        ScreenService.__nc7f667d9e6444331a0a0af11(GuiScreens.Info);
+        ScreenService.ShowScreen(GuiScreens.Info);
     }
 }

@@ -71,7 +71,7 @@ internal sealed class ItemEntityBuilder : IDependencyInjectable, Svelto.Context.
 			ItemDescriptor itemDescriptor = cube.GetCubeData().itemDescriptor;
 			if (itemDescriptor != null)
 			{
-				UnityEngine.Transform transform = parts.healthState.GetCubeAt(cube.GridPos).transform;
+				UnityEngine.Transform transform = parts.healthState.GetCubeObject(cube.GridPos).transform;
 				bool destroy = data.destroy;
 				bool m3AutoExplosion = this.ItemRegistry.GetM3AutoExplosion(TargetType.Player, owner);
 				bool useAICModule = !this.ItemRegistry.IsUsingAIC(TargetType.Player, owner);
@@ -121,7 +121,7 @@ internal sealed class ItemEntityBuilder : IDependencyInjectable, Svelto.Context.
 			}
 			else
 			{
-				UnityEngine.Transform transform2 = parts.healthState.GetCubeAt(cube.GridPos).transform;
+				UnityEngine.Transform transform2 = parts.healthState.GetCubeObject(cube.GridPos).transform;
 				Simulation.Hardware.Movement.MovementPartOwnerComponentImplementor component6 = transform2.GetComponent<Simulation.Hardware.Movement.MovementPartOwnerComponentImplementor>();
 				if (component6 != null)
 				{

@@ -9,7 +9,7 @@ using Svelto.IoC;
 using Svelto.Observer;
 using Object = UnityEngine.Object;
 
-sealed class LaserWeaponEffectsEngine : INodeEngine<INode>, IWaitForFrameworkDestruction
+sealed class LaserWeaponEffectsEngine : INodeEngine<INode>, INodesEngine, IWaitForFrameworkDestruction
 {
     readonly Func<GameObject> makeAudioItem;
     readonly Func<GameObject> makeSuccessfulItem;

@@ -191,7 +191,7 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
 		if (this.levelUpData.shj)
 		{
 			this.widget.SetLevelNumber( this.levelUpData.shk );
-			this.ScreenManager.__nc7f667d9e6444331a0a0af11( GuiScreens.LevelUpScreen );
+			this.ScreenManager.ShowScreen( GuiScreens.LevelUpScreen );
             return true;
 		}
         return false;

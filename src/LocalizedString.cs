@@ -6,7 +6,7 @@ internal sealed class LocalizedString : TimedNotice
     public LocalizedString(string name) : base(name){
     }
 
-	public override bool UsedOnTheFirstLogin()
+	public override bool isReady()
 	{
 		return false;
 	}

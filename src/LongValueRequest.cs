@@ -1,7 +1,7 @@
 using Svelto.Tasks;
 using UnityEngine;
 
-internal sealed class LongValueRequest : QuitOnFailureRequest<long>, bdl
+internal sealed class LongValueRequest : QuitOnFailureRequest<long>, EarningsRequest
 {
     event System.Action<bool> completed;
     bool forceRefresh;
@@ -10,7 +10,7 @@ internal sealed class LongValueRequest : QuitOnFailureRequest<long>, bdl
 
     public LongValueRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518564672), 0) { }
 
-    protected override byte GetOperationCode18() => (byte)66;
+    protected override byte GetOperationCode() => (byte)66;
     public bool isDone { get { return done; } }
     void SetDone(bool value) { done = value; }
     public float progress { get { return progressValue; } }
@@ -18,7 +18,7 @@ internal sealed class LongValueRequest : QuitOnFailureRequest<long>, bdl
 
     protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
     {
-        return new ExitGames.Client.Photon.OperationRequest { Parameters = new System.Collections.Generic.Dictionary<byte, object>(), OperationCode = GetOperationCode18() };
+        return new ExitGames.Client.Photon.OperationRequest { Parameters = new System.Collections.Generic.Dictionary<byte, object>(), OperationCode = GetOperationCode() };
     }
 
     protected override long ParseResponse(ExitGames.Client.Photon.OperationResponse response)
@@ -44,12 +44,12 @@ internal sealed class LongValueRequest : QuitOnFailureRequest<long>, bdl
         else
         {
             Complete();
-            if (odf() != null && odf().succeed != null)
-                odf().succeed(GameCache.cachedTicks);
+            if (GetAnswer() != null && GetAnswer().succeed != null)
+                GetAnswer().succeed(GameCache.cachedTicks);
         }
     }
 
-    protected override void OnRequestFailed(System.Exception exception) { Complete(); base.OnRequestFailed(exception); }
+    protected override void __nff5401085165f35b04bfcb99(System.Exception exception) { Complete(); base.__nff5401085165f35b04bfcb99(exception); }
 
     void Complete()
     {

@@ -61,7 +61,7 @@ sealed class LootCrateRequest : QuitOnFailureRequest<List<LootCrate>>, IAnswerOn
         OnDone?.Invoke(true);
     }
 
-    protected override byte GetOperationCode19()
+    protected override byte GetOperationCode()
     {
         return 78;
     }
@@ -77,7 +77,7 @@ sealed class LootCrateRequest : QuitOnFailureRequest<List<LootCrate>>, IAnswerOn
 
     public override void Execute()
     {
-        if (skip || GameCache.acap == null)
+        if (skip || GameCache.lootCrates == null)
         {
             base.Execute();
         }
@@ -85,20 +85,20 @@ sealed class LootCrateRequest : QuitOnFailureRequest<List<LootCrate>>, IAnswerOn
         {
             Utility.Console.Log(StringResolver.ResolveString(1518566557));
             List<LootCrate> cachedLoot = new List<LootCrate>();
-            foreach (var crate in GameCache.acap)
+            foreach (var crate in GameCache.lootCrates)
             {
                 cachedLoot.Add(crate);
             }
             FinishOperation();
-            odf().succeed(cachedLoot);
+            GetAnswer().succeed(cachedLoot);
         }
     }
 
-    protected override OperationRequest BuildRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest operationRequest = new OperationRequest()
         {
-            OperationCode = GetOperationCode19()
+            OperationCode = GetOperationCode()
         };
 
         Utility.Console.Log(StringResolver.ResolveString(1518566511));
@@ -116,18 +116,18 @@ sealed class LootCrateRequest : QuitOnFailureRequest<List<LootCrate>>, IAnswerOn
         createdLoot = LootDataSerializer.Deserialize(bytedLoot);
 
         createdLoot.Sort((a, b) => a.crateType.CompareTo(b.crateType));
-        GameCache.acap = new List<Loot.LootCrate>();
+        GameCache.lootCrates = new List<Loot.LootCrate>();
         foreach (var a in createdLoot)
         {
-            GameCache.acap.Add(a);
+            GameCache.lootCrates.Add(a);
         }
         FinishOperation();
         return createdLoot;
     }
 
-    protected override void HandleException(Exception e)
+    protected override void __nff5401085165f35b04bfcb99(Exception e)
     {
         FinishOperation();
-        base.HandleException(e);
+        base.__nff5401085165f35b04bfcb99(e);
     }
 }

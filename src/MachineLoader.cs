@@ -294,8 +294,8 @@ internal sealed partial class MachineLoader : IDependencyInjectable, IWaitForFra
 	{
 		if (!(_loadingScreen != null))
 		{
-			_previousShortCutMode = GameState.__n3e2b3b5ce5241b446783add9();
-			GameState.__nb4a40c877ad4fe58ba196029(ShortCutMode.NoKeyboardInputAllowed);
+			_previousShortCutMode = GameState.GetShortCutMode();
+			GameState.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
 			_loadingScreen = GameObjectFactory.Build(StringResolver.ResolveString(1518591048));
 			_loadingScreen.name = StringResolver.ResolveString(1518550554);
 			_loadingScreen.SetActive(true);
@@ -308,7 +308,7 @@ internal sealed partial class MachineLoader : IDependencyInjectable, IWaitForFra
 		if (_loadingScreen != null)
 		{
 			UnityEngine.Object.Destroy((UnityEngine.Object)_loadingScreen);
-			GameState.__nb4a40c877ad4fe58ba196029(_previousShortCutMode);
+			GameState.SetShortCutMode(_previousShortCutMode);
 		}
 	}
 

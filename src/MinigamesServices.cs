@@ -23,7 +23,7 @@ internal sealed class RegisterNameRequest : ListServiceRequestBase<RequestResult
 		this._name = name;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest();
 		operationRequest.OperationCode = this.GetOperationCode();
@@ -36,12 +36,12 @@ internal sealed class RegisterNameRequest : ListServiceRequestBase<RequestResult
 
 	protected override RequestResult ParseResponse(OperationResponse operationResponse)
 	{
-		GameCache.registeredNames.Add(this._name.ToUpper());
+		GameCache.cachedStrings.Add(this._name.ToUpper());
 
 		RequestResult result = new RequestResult();
-		result.success = true;
-		result.error = null;
-		result.names = GameCache.registeredNames.AsReadOnly();
+		result.Successful = true;
+		result.Error = null;
+		result.Data = GameCache.cachedStrings.AsReadOnly();
 		return result;
 	}
 }
@@ -64,7 +64,7 @@ internal sealed class ExchangeValueRequest : QuitOnFailureRequest<uint>, IUintRe
 		return 39;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		OperationRequest operationRequest = new OperationRequest();
 		var parameters = new Dictionary<byte, object>();
@@ -114,8 +114,8 @@ internal sealed class LevelUpDataRequest : QuitOnFailureRequest<FasterReadOnlyLi
 	{
 		if(GameCache.levelUps != null)
 		{
-			if (GetResultInfo() != null && GetResultInfo().succeed != null)
-          		GetResultInfo().succeed(new FasterReadOnlyList<LevelUpData>(GameCache.levelUps));
+			if (GetAnswer() != null && GetAnswer().succeed != null)
+          		GetAnswer().succeed(new FasterReadOnlyList<LevelUpData>(GameCache.levelUps));
         	this._iamdone = true;
         	this._progress = 1;
 
@@ -137,7 +137,7 @@ internal sealed class LevelUpDataRequest : QuitOnFailureRequest<FasterReadOnlyLi
 
 	protected override byte GetOperationCode() { return 3; }
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
@@ -205,7 +205,7 @@ internal sealed class StatsPairRequest : QuitOnFailureRequest<StatsPair>, IAnswe
 
 	protected override byte GetOperationCode() { return 95; }
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{

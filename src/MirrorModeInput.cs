@@ -137,7 +137,7 @@ internal sealed class MirrorModeInput : ComponentBase, IDependencyInjectable, II
 	{
 		EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonHover));
 		this.mirrorOffset += step;
-		this.mirrorOffset = Mathf.Clamp(this.mirrorOffset, -this.EditingBounds.__n83b094dfa3f5e4f6ae8235b6().x + 1, this.EditingBounds.__n83b094dfa3f5e4f6ae8235b6().x - 1);
+		this.mirrorOffset = Mathf.Clamp(this.mirrorOffset, -this.EditingBounds.GetWorldSize().x + 1, this.EditingBounds.GetWorldSize().x - 1);
 		int line;
 		int halfStep;
 		this.SplitOffset(this.mirrorOffset, out line, out halfStep);

@@ -20,7 +20,7 @@ internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
 
     public void Start() {
         UnityEngine.Application.runInBackground = true;
-        connection.Connect(effectsPool.jwa(), effectsPool.jwc());
+        connection.Connect(effectsPool.GetAddress(), effectsPool.GetPort());
     }
 
     private void BuildClientBehaviours() {

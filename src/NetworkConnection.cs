@@ -27,8 +27,8 @@ sealed class NetworkConnection : INetworkConnectionClient
         {
             return;
         }
-        AskDispatcher().Dispatch(NetworkEvents.NetworkEvent.OnConnectingToServer);
-        AskDispatcher().Dispatch(NetworkEvents.NetworkEvent.OnConnectingToRoom);
+        AskDispatcher().Broadcast(NetworkEvents.NetworkEvent.OnConnectingToServer);
+        AskDispatcher().Broadcast(NetworkEvents.NetworkEvent.OnConnectingToRoom);
         Utility.Console.Log("[Network] Connecting to " + ipAddress + ":" + port);
         Network.Connect(ipAddress, port);
     }
@@ -39,9 +39,9 @@ sealed class NetworkConnection : INetworkConnectionClient
         {
             return;
         }
-        AskDispatcher().Dispatch(NetworkEvents.NetworkEvent.OnDisconnectingFromRoom);
-        AskDispatcher().Dispatch(NetworkEvents.NetworkEvent.OnDisconnectedFromRoom);
-        AskDispatcher().Dispatch(NetworkEvents.NetworkEvent.OnDisconnectingFromServer);
+        AskDispatcher().Broadcast(NetworkEvents.NetworkEvent.OnDisconnectingFromRoom);
+        AskDispatcher().Broadcast(NetworkEvents.NetworkEvent.OnDisconnectedFromRoom);
+        AskDispatcher().Broadcast(NetworkEvents.NetworkEvent.OnDisconnectingFromServer);
         Utility.Console.Log("[Network] Disconnecting");
         Network.Disconnect();
     }

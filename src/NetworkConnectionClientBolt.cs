@@ -32,8 +32,8 @@ public sealed class NetworkConnectionClientBolt : GlobalEventListener, INetworkC
         }
         this._hostIp = ip;
         this._hostPort = port;
-        this._eventDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectingToServer);
-        this._eventDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectingToRoom);
+        this._eventDispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectingToServer);
+        this._eventDispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnConnectingToRoom);
         Utility.Console.Log("NetworkConnectionClientBolt.Connect connecting to ip: " + ip + ':' + port.ToString());
         BoltLauncher.StartClient();
     }
@@ -46,9 +46,9 @@ public sealed class NetworkConnectionClientBolt : GlobalEventListener, INetworkC
         {
             return;
         }
-        this._eventDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectingFromRoom);
-        this._eventDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectedFromRoom);
-        this._eventDispatcher.Dispatch<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectingFromServer);
+        this._eventDispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectingFromRoom);
+        this._eventDispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectedFromRoom);
+        this._eventDispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnDisconnectingFromServer);
         Utility.Console.Log("NetworkConnectionClientBolt.Disconnect disconnecting.");
         BoltNetwork.server.Disconnect();
     }

@@ -14,12 +14,12 @@ internal sealed class NetworkConnectionHandler : IConnectionStatusHandlerClient,
 
     public void Connect(string host, int port)
     {
-        _eventQueue.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(NetworkEvent.OnConnectingToServer, new object[0]);
-        _eventQueue.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(NetworkEvent.OnConnectingToRoom, new object[0]);
+        _eventQueue.Broadcast<NetworkEvent>(NetworkEvent.OnConnectingToServer, new object[0]);
+        _eventQueue.Broadcast<NetworkEvent>(NetworkEvent.OnConnectingToRoom, new object[0]);
         Utility.Console.Log(StringResolver.ResolveString(1518543795));
         NotifyServerConnected();
         ByteValueSerializer serializer = new ByteValueSerializer(255);
-        _roomEvents.__nf73e2ef77635896536d72292(NetworkEvent.OnConnectedToRoom, 255, serializer);
+        _roomEvents.OnPlayerIndexChanged(NetworkEvent.OnConnectedToRoom, 255, serializer);
     }
 
     public void Disconnect()
@@ -29,25 +29,25 @@ internal sealed class NetworkConnectionHandler : IConnectionStatusHandlerClient,
 
     public void NotifyServerConnected()
     {
-        _eventQueue.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(NetworkEvent.OnConnectedToServer, new object[0]);
+        _eventQueue.Broadcast<NetworkEvent>(NetworkEvent.OnConnectedToServer, new object[0]);
         Utility.Console.Log(StringResolver.ResolveString(1518543791));
     }
 
     public void OnConnectionFailed(string reason)
     {
-        _eventQueue.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(NetworkEvent.OnFailedToConnectToServer, new object[] { reason });
+        _eventQueue.Broadcast<NetworkEvent>(NetworkEvent.OnFailedToConnectToServer, new object[] { reason });
         Utility.Console.Log(StringResolver.ResolveString(1518543745));
     }
 
     public void OnConnectionLost()
     {
-        _eventQueue.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(NetworkEvent.OnConnectionLost, new object[0]);
+        _eventQueue.Broadcast<NetworkEvent>(NetworkEvent.OnConnectionLost, new object[0]);
         Utility.Console.Log(StringResolver.ResolveString(1518543737));
     }
 
     public void OnDisconnected()
     {
-        _eventQueue.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(NetworkEvent.OnDisconnectedFromServer, new object[0]);
+        _eventQueue.Broadcast<NetworkEvent>(NetworkEvent.OnDisconnectedFromServer, new object[0]);
         Utility.Console.Log(StringResolver.ResolveString(1518543703));
     }
 }

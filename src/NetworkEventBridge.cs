@@ -28,12 +28,12 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 
 	public void AddCommand(NetworkEvent eventType, ICommand command)
 	{
-		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<NetworkEvent>(eventType, command);
+		this.commandDispatcher.Dispatch<NetworkEvent>(eventType, command);
 	}
 
 	public void AddCommand<T>(NetworkEvent eventType, ICommand command) where T : SerializableBase
 	{
-		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<NetworkEvent>(eventType, command);
+		this.commandDispatcher.Dispatch<NetworkEvent>(eventType, command);
 		this.eventDataTypes[eventType] = typeof(T);
 	}
 
@@ -60,14 +60,14 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 					networkBytes
 				}) as SerializableBase;
 				networkData.xwe = this.Serializer.IndexOf<T>(sender);
-				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(eventType, new object[]
+				this.commandDispatcher.Broadcast<NetworkEvent>(eventType, new object[]
 				{
 					networkData
 				});
 			}
 			else
 			{
-				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<NetworkEvent>(eventType);
+				this.commandDispatcher.Broadcast<NetworkEvent>(eventType);
 			}
 		}
 	}

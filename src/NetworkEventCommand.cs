@@ -17,6 +17,6 @@ internal sealed class NetworkEventCommand : IInjectableCommand<object>
 
 	public void Execute()
 	{
-		Sender.RaiseEvent (NetworkEvents.NetworkEvent.SetClientPing, _packet.Slot, _packet);
+		Sender.OnSlotIndexChanged (NetworkEvents.NetworkEvent.SetClientPing, _packet.Slot, _packet);
 	}
 }

@@ -30,12 +30,12 @@ internal sealed class NetworkEventDispatcher : global::NetworkEventSender
 
 	public void RegisterCommand(global::NetworkEvents.NetworkEvent networkEvent, global::Svelto.Command.ICommand command)
 	{
-		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<global::NetworkEvents.NetworkEvent>(networkEvent, command);
+		this.commandDispatcher.Dispatch<global::NetworkEvents.NetworkEvent>(networkEvent, command);
 	}
 
 	public void RegisterCommand<T>(global::NetworkEvents.NetworkEvent networkEvent, global::Svelto.Command.ICommand command) where T : global::SerializableBase
 	{
-		this.commandDispatcher.__n1a8ba38b1ee951a5890e21f9<global::NetworkEvents.NetworkEvent>(networkEvent, command);
+		this.commandDispatcher.Dispatch<global::NetworkEvents.NetworkEvent>(networkEvent, command);
 		if (this.eventTypes.ContainsKey(networkEvent))
 		{
 			this.eventTypes[networkEvent] = typeof(T);
@@ -68,15 +68,15 @@ internal sealed class NetworkEventDispatcher : global::NetworkEventSender
 					data
 				}) as global::SerializableBase;
 				parameters.xwe = this.Serializer.IndexOf<T>(connectedTo);
-				global::EdsConsole.Print(global::StringResolver.ResolveString(1518542985) + this.eventTypes[networkEvent]);
-				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<global::NetworkEvents.NetworkEvent>(networkEvent, new object[]
+				global::Utility.Console.Log(global::StringResolver.ResolveString(1518542985) + this.eventTypes[networkEvent]);
+				this.commandDispatcher.Broadcast<global::NetworkEvents.NetworkEvent>(networkEvent, new object[]
 				{
 					parameters
 				});
 			}
 			else
 			{
-				this.commandDispatcher.__nbd10415ee7aacde210f2e8c5<global::NetworkEvents.NetworkEvent>(networkEvent);
+				this.commandDispatcher.Broadcast<global::NetworkEvents.NetworkEvent>(networkEvent);
 			}
 		}
 	}

@@ -20,25 +20,25 @@ internal sealed class NetworkServerConnection : IConnectionStatusHandlerServer, 
 	{
 		Utility.Console.Log(StringResolver.ResolveString(1518543670));
 		BoltLauncher.StartServer(port);
-		this.dispatcher.MessageEvent<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStarted);
+		this.dispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStarted);
 	}
 
 	public void StopServer()
 	{
 		Utility.Console.Log(StringResolver.ResolveString(1518543660));
 		BoltLauncher.Shutdown();
-		this.dispatcher.MessageEvent<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStopped);
+		this.dispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnServerStopped);
 	}
 
 	public void OnPlayerConnected(int playerId)
 	{
-		this.dispatcher.MessageEvent<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerConnectedToServer);
-		this.roomDispatcher.MessageRoomEvent(NetworkEvents.NetworkEvent.OnConnectedToRoom, playerId, new ByteValueSerializer(playerId));
+		this.dispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerConnectedToServer);
+		this.roomDispatcher.OnPlayerIndexChanged(NetworkEvents.NetworkEvent.OnConnectedToRoom, playerId, new ByteValueSerializer(playerId));
 	}
 
 	public void OnPlayerDisconnected(int playerId)
 	{
-		this.dispatcher.MessageEvent<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerDisconnectedFromServer, new object[]
+		this.dispatcher.Broadcast<NetworkEvents.NetworkEvent>(NetworkEvents.NetworkEvent.OnPlayerDisconnectedFromServer, new object[]
 		{
 			new IntEventArgs(playerId)
 		});

@@ -31,7 +31,7 @@ internal sealed class NetworkStartup : Network, INetworkInitialisation
 	public void Start()
 	{
 		UnityEngine.Application.runInBackground = true;
-		this._networkConnection.Connect(this.MultiplayerENV.MultiplayerHostName(), this.MultiplayerENV.MultiplayerPort());
+		this._networkConnection.Connect(this.MultiplayerENV.GetAddress(), this.MultiplayerENV.GetPort());
 	}
 
 	private void SetupNetwork()

@@ -46,31 +46,31 @@ internal sealed class NumericValue : CopyableBase
                 WriteValue(((NumericValue)a).ReadValue());
                 break;
             case DataType.Char:
-                WriteValue(((CharDataItem)a).gjb());
+                WriteValue(((CharDataItem)a).GetValue());
                 break;
             case DataType.Byte:
-                WriteValue(((ByteNode)a).myg());
+                WriteValue(((ByteNode)a).GetValue());
                 break;
             case DataType.Short:
                 WriteValue(((ShortDataItem)a).GetValue());
                 break;
             case DataType.Int:
-                WriteValue(((IntNode)a).nlt());
+                WriteValue(((IntNode)a).GetValue());
                 break;
             case DataType.Long:
-                WriteValue(((LongNode)a).ncl());
+                WriteValue(((LongNode)a).GetValue());
                 break;
             case DataType.SByte:
                 WriteValue(((SByteDataItem)a).GetValue());
                 break;
             case DataType.Float:
-                WriteValue(((FloatDataItem)a).wfg());
+                WriteValue(((FloatDataItem)a).GetValue());
                 break;
             case DataType.UInt:
                 WriteValue(((UIntValue)a).GetValue());
                 break;
             case DataType.ULong:
-                WriteValue(((UInt64Value)a).achj());
+                WriteValue(((UInt64Value)a).GetValue());
                 break;
             case DataType.Enum:
                 WriteValue((double)((EnumDataItem)a).ysc());

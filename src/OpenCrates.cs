@@ -105,7 +105,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
         var command   = new LootCrateRequestData();
         var execution = ServiceRequestFactory.Create<CrateListRequest, LootCrateRequestData>(command);
         execution.SetAnswer(answer);
-        execution.__n421f8ad34287d98cc56cc00f();
+        execution.EnableFallback();
 
         yield return new AsyncTask(execution);
 
@@ -486,7 +486,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 
 	public void OpenScreen(int nCrates)
 	{
-		ScreenNavigator.__nc7f667d9e6444331a0a0af11(GuiScreens.OpenSalvageCrateScreen);
+		ScreenNavigator.ShowScreen(GuiScreens.OpenSalvageCrateScreen);
 		
 		if (!IsActive())
 		{			

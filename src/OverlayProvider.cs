@@ -29,9 +29,9 @@ internal sealed class OverlayProvider
         set;
     }
 
-    public aci CreateOverlay()
+    public IXsollaScreenMediator CreateOverlay()
     {
-        aci xsollaBrowser;
+        IXsollaScreenMediator xsollaBrowser;
 
         if (SteamSessionHub.GetSteamRetrieval().CanSteamBeUsed() && Steamworks.SteamUtils.IsOverlayEnabled())
         {

@@ -66,7 +66,7 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 	public TopBarStyle GetTopBarStyle()
 	{
 		int style;
-		if (Navigation.__n3e7ad0abe6544b31c7100635())
+		if (Navigation.IsBaseScreenBuildMode())
 		{
 			style = 1;
 		}
@@ -81,7 +81,7 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 	public ShortCutMode GetShortCutMode()
 	{
 		int mode;
-		if (Navigation.__n3e7ad0abe6544b31c7100635())
+		if (Navigation.IsBaseScreenBuildMode())
 		{
 			mode = 5;
 		}
@@ -131,7 +131,7 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 
 	public void OpenBuildMode()
 	{
-		Navigation.__nc7f667d9e6444331a0a0af11(GuiScreens.BuildMode);
+		Navigation.ShowScreen(GuiScreens.BuildMode);
 	}
 
 	private GameStateStore navigation;

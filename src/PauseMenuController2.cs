@@ -121,7 +121,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     {
         _pauseMenuWidget = pauseMenuWidgetSimulation;
     }
-    public GuiScreens GetGuiScreen()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.PauseMenu;
     }
@@ -129,24 +129,24 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     {
         return TopBarStyle.OffScreen;
     }
-    public ShortCutMode __ne473eb6384a8413cef6cade9()
+    public ShortCutMode GetShortCutMode()
     {
         return ShortCutMode.OnlyEsc;
     }
-    public bool IsBlockingInput()
+    public bool RequiresCursorUnlock()
     {
         return true;
     }
-    public bool IsOverlay()
+    public bool HasBackground()
     {
         return false;
     }
     public void EnableBackground(bool enable)
     {
     }
-    public ScreenOpenResult OpenPauseMenu()
+    public ScreenOpenResult GetOpenResult()
     {
-        if (BattleStatus.vaw() && TargetChecker.wmt(TargetType.Player, PlayerState.jzv()))
+        if (BattleStatus.IsBattleActive() && TargetChecker.wmt(TargetType.Player, PlayerState.jzv()))
         {
             _pauseMenuWidget.Show(PauseMenuWidgetSimulation.MenuType.BattleMode);
             _closedListeners();

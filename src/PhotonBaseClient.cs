@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using ExitGames.Client.Photon;
 
-internal abstract class PhotonBaseClient : IPhotonPeerListener
+internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBase
 {
     private const byte CookieParameterCode = 0;
 
@@ -29,6 +29,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener
     private readonly Stopwatch _clock = Stopwatch.StartNew();
     private readonly Queue<IPhotonOperation> _queued = new Queue<IPhotonOperation>();
     private readonly List<PendingRequest> _pending = new List<PendingRequest>();
+    private readonly List<IMessageListener> _observers = new List<IMessageListener>();
 
     private State _state = State.Disconnected;
     private long _stateSince;
@@ -81,6 +82,24 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener
             SendQueued();
         }
         EnsureServiced();
+    }
+
+    public void AddObserver(IMessageListener observer)
+    {
+        if (!_observers.Contains(observer))
+        {
+            _observers.Add(observer);
+        }
+    }
+
+    public bool HasObservers()
+    {
+        return _observers.Count > 0;
+    }
+
+    public void RemoveObserver(IMessageListener observer)
+    {
+        _observers.Remove(observer);
     }
 
     public virtual void OnEvent(EventData eventData)

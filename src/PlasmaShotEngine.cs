@@ -4,7 +4,7 @@ using Svelto.IoC;
 using System.Collections.Generic;
 using UnityEngine;
 
-sealed class PlasmaShotEngine : INodeEngine<INode>
+sealed class PlasmaShotEngine : INodeEngine<INode>, INodesEngine
 {
 	public PlasmaShotEngine(WeaponFiredObservable weaponFiredObservable)
 	{

@@ -7,7 +7,7 @@ using Svelto.ES;
 using Svelto.IoC;
 using Svelto.Observer;
 
-sealed class PlasmaWeaponEffectsEngine : INodeEngine<INode>, IWaitForFrameworkDestruction
+sealed class PlasmaWeaponEffectsEngine : INodeEngine<INode>, INodesEngine, IWaitForFrameworkDestruction
 {
     [Inject]
     internal GameObjectPool ObjectPool { get; private set; }

@@ -8,7 +8,7 @@ internal sealed class PlayerIdRequest : PhotonRequestBase, IServiceRequest<int>,
 	{
 	}
 
-	public override bool IsReliable()
+	public override bool RequiresAuthentication()
 	{
 		return true;
 	}
@@ -23,7 +23,7 @@ internal sealed class PlayerIdRequest : PhotonRequestBase, IServiceRequest<int>,
 		this.playerId = value;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{

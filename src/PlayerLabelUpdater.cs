@@ -2,7 +2,7 @@ using System.Collections;
 using Svelto.IoC;
 using UnityEngine;
 
-sealed class PlayerLabelUpdater : IPlayerLabelProvider
+sealed class PlayerLabelUpdater : ILabelAnimator
 {
     [Inject] internal GameObjectMap        PlayerRegistry      { private get; set; }
 
@@ -16,7 +16,7 @@ sealed class PlayerLabelUpdater : IPlayerLabelProvider
 
     [Inject] internal PlayerRosterService  NameFormatter       { private get; set; }
 
-    public IEnumerator UpdatePlayerLabel(GameObject player, UILabel label)
+    public IEnumerator AnimateLabel(GameObject player, UILabel label)
     {
         while (!PlayerRegistry.Contains(TargetType.Player, player))
             yield return null;

@@ -2,7 +2,7 @@ using System.Collections;
 using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class PlayerNameLabelUpdater : IPlayerNameLabelUpdater
+internal sealed class PlayerNameLabelUpdater : ILabelAnimator
 {
     GameObjectMap _playerDirectory;
     IMatchState _nameResolver;
@@ -37,7 +37,7 @@ internal sealed class PlayerNameLabelUpdater : IPlayerNameLabelUpdater
         set { _labelFormatter = value; }
     }
 
-    public IEnumerator UpdateLabel(GameObject gameObject, UILabel label)
+    public IEnumerator AnimateLabel(GameObject gameObject, UILabel label)
     {
         while (PlayerDirectory.Contains(TargetType.Player, gameObject) == false)
             yield return null;

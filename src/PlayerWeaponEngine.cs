@@ -325,12 +325,12 @@ sealed class PlayerWeaponEngine : INodeEngine<INode>, IDependencyInjectable, IWa
 
         if ( visible == false )
         {
-            NetworkDispatcher.Send(NetworkEvents.NetworkEvent.BroadcastInvisible, _weaponSelection);
+            NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.BroadcastInvisible, _weaponSelection);
             ShaderCache.ApplyShader(machineNode.viewComponent.GetRenderers(), _machineNodeId, _applyOwnMaterial);
         }
         else
         {
-            NetworkDispatcher.Send(NetworkEvents.NetworkEvent.BroadcastVisible, _weaponSelection);
+            NetworkDispatcher.SendEvent(NetworkEvents.NetworkEvent.BroadcastVisible, _weaponSelection);
             ShaderCache.RestoreShader(machineNode.viewComponent.GetCachedRenderers(), _machineNodeId);
         }
 

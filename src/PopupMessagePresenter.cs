@@ -16,7 +16,7 @@ internal sealed class PopupMessagePresenter : IDependencyInjectable
 
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		this.Lifecycle.AddStateChangedListener(new Action(this.HidePopup));
+		this.Lifecycle.ScreenChanged += new Action(this.HidePopup);
 	}
 
 	[Inject]

@@ -94,7 +94,7 @@ internal sealed class PowerGridResolver : IDependencyInjectable
 		{
 			return separatedItems;
 		}
-		System.Collections.Generic.HashSet<InventoryItem> machineItems = machine.GetItems();
+		System.Collections.Generic.HashSet<InventoryItem> machineItems = machine.GetPlayers();
 		this._disconnectedItems.Clear();
 		if (!ignoreCpu)
 		{

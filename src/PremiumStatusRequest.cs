@@ -13,7 +13,7 @@ internal sealed class PremiumStatusRequest : QuitOnFailureRequest<LevelUpData2>,
 
     public PremiumStatusRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518565284), 0) { }
 
-    protected override byte GetOperationCode13()
+    protected override byte GetOperationCode()
     {
         return 70;
     }
@@ -23,12 +23,12 @@ internal sealed class PremiumStatusRequest : QuitOnFailureRequest<LevelUpData2>,
         _onComplete += a; return this;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         return new OperationRequest
         {
             Parameters = new System.Collections.Generic.Dictionary<byte, object>(),
-            OperationCode = GetOperationCode13()
+            OperationCode = GetOperationCode()
         };
     }
 
@@ -37,23 +37,23 @@ internal sealed class PremiumStatusRequest : QuitOnFailureRequest<LevelUpData2>,
         isDone = true;
         progress = 1f;
         var ret = new LevelUpData2();
-        ret.shj = Convert.ToBoolean(a.Parameters[80]);
-        if (ret.shj)
+        ret.IsConnected = Convert.ToBoolean(a.Parameters[80]);
+        if (ret.IsConnected)
         {
-            ret.shk = Convert.ToUInt32(a.Parameters[81]);
-            ret.shl = Convert.ToUInt32(a.Parameters[82]);
-            ret.shm = Convert.ToUInt32(a.Parameters[83]);
+            ret.Ping = Convert.ToUInt32(a.Parameters[81]);
+            ret.Retries = Convert.ToUInt32(a.Parameters[82]);
+            ret.Timeout = Convert.ToUInt32(a.Parameters[83]);
         }
 
         if (_onComplete != null) _onComplete(true);
         return ret;
     }
 
-    protected override void OnRequestFailed(Exception a)
+    protected override void __nff5401085165f35b04bfcb99(Exception a)
     {
         isDone = true;
         progress = 1f;
         if (_onComplete != null) _onComplete(true);
-        base.OnRequestFailed(a);
+        base.__nff5401085165f35b04bfcb99(a);
     }
 }

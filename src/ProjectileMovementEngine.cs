@@ -9,7 +9,7 @@ using Svelto.Ticker;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-sealed class ProjectileMovementEngine : INodeEngine<INode>, IDependencyInjectable, ITickable
+sealed class ProjectileMovementEngine : INodeEngine<INode>, INodesEngine, IDependencyInjectable, ITickable
 {
     [Inject] internal TargetRigidbodyRegistry rigidbodyRegistry { get; private set; }
 

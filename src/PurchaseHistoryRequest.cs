@@ -53,17 +53,17 @@ internal sealed class PurchaseHistoryRequest : QuitOnFailureRequest<FasterList<P
 	{
 	}
 
-	protected override byte GetOperationCode30()
+	protected override byte GetOperationCode()
 	{
 		return 81;
 	}
 
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = this.GetOperationCode30()
+			OperationCode = this.GetOperationCode()
 		};
 	}
 
@@ -96,14 +96,14 @@ internal sealed class PurchaseHistoryRequest : QuitOnFailureRequest<FasterList<P
 					int minutes = Convert.ToInt32(value[(byte)14]);
 					int seconds = Convert.ToInt32(value[(byte)15]);
 					TimeSpan premiumDuration = new TimeSpan(day, hours, minutes, seconds);
-					GameCache.sceneData.heb = premiumDuration;
+					GameCache.sceneData.duration = premiumDuration;
 					if (premiumDuration.TotalSeconds > 0.0)
 					{
-						GameCache.sceneData.hec = DateTime.UtcNow;
+						GameCache.sceneData.endTime = DateTime.UtcNow;
 					}
 					else
 					{
-						GameCache.sceneData.hec = DateTime.MinValue;
+						GameCache.sceneData.endTime = DateTime.MinValue;
 					}
 					purchaseRequestData.premiumPurchaseResponse = new PremiumPurchaseResponse(premiumDuration);
 					fasterList.Add(purchaseRequestData);

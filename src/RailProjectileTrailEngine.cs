@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-internal sealed class RailProjectileTrailEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, Svelto.Ticker.ITickable
+internal sealed class RailProjectileTrailEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, Svelto.ES.INodesEngine, Svelto.Ticker.ITickable
 {
     Dictionary<int, RailProjectileTrailNode> nodes = new Dictionary<int, RailProjectileTrailNode>();
 

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-internal sealed class RefillBoosterEngine : IEngine, INodesEngine, ITickable, INodeEngine<INode>, ITickableBase, IDependencyInjectable
+internal sealed class RefillBoosterEngine : Svelto.ES.IEngine, INodesEngine, ITickable, INodeEngine<INode>, ITickableBase, IDependencyInjectable
 {
     private float refillBonus;
 

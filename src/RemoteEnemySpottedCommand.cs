@@ -28,8 +28,8 @@ sealed class RemoteEnemySpottedCommand : IInjectableCommand<object>
         List<int> recipients = new List<int>(TargetingService.kak(TargetType.Player, teamId));
 
         recipients.Remove(_data.xwe);
-        recipients.Add(_data.vtj);
+        recipients.Add(_data.transformCode);
 
-        EventDispatcher.__n616bd9c518f8e75a0eca37bb(NetworkEvents.NetworkEvent.RemoteEnemySpotted, recipients.ToArray(), _data);
+        EventDispatcher.OnIntArrayReceived(NetworkEvents.NetworkEvent.RemoteEnemySpotted, recipients.ToArray(), _data);
     }
 }

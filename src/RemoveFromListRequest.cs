@@ -6,7 +6,7 @@ internal sealed class RemoveFromListRequest : ListServiceRequestBase<RequestResu
 	{
 	}
 
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 12;
 	}
@@ -16,10 +16,10 @@ internal sealed class RemoveFromListRequest : ListServiceRequestBase<RequestResu
 		_tier = tier;
 	}
 
-	protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
+	protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
 	{
 		ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
-		operationRequest.OperationCode = OperationCode();
+		operationRequest.OperationCode = GetOperationCode();
 		System.Collections.Generic.Dictionary<byte, object> dictionary;
 		System.Collections.Generic.Dictionary<byte, object> parameters = dictionary = new System.Collections.Generic.Dictionary<byte, object>();
 		parameters.Add(8, _tier);
@@ -29,12 +29,12 @@ internal sealed class RemoveFromListRequest : ListServiceRequestBase<RequestResu
 
 	protected override RequestResult ParseResponse(ExitGames.Client.Photon.OperationResponse response)
 	{
-		GameCache.Entries.Remove(_tier.ToUpper());
+		GameCache.cachedStrings.Remove(_tier.ToUpper());
 		RequestResult result;
 		RequestResult answer = result = new RequestResult();
 		answer.Successful = true;
 		answer.Error = null;
-		answer.Data = GameCache.Entries.AsReadOnly();
+		answer.Data = GameCache.cachedStrings.AsReadOnly();
 		result = answer;
 		return result;
 	}

@@ -107,11 +107,11 @@ internal sealed class RequestController
                 float duration = response.iwd();
                 if (duration > 0)
                 {
-                    Tracker.aczy(text, duration);
+                    Tracker.LogPriceEvent(text, duration);
                 }
                 else
                 {
-                    Tracker.aczz(text);
+                    Tracker.LogMarkerEvent(text);
                 }
             }
             QueueQueueStatus(resultCallback, response);
@@ -129,9 +129,9 @@ internal sealed class RequestController
 
     private void QueueQueueStatus(Action<ServiceResponse> resultCallback, ServiceResponse response)
     {
-        Session.__n2dc8037801275e0384ba3c15(null);
+        Session.Load(null);
         UiController.tap(true);
-        LoadingScreen.__n412cca9bf488d4c213f0629b(() =>
+        LoadingScreen.RefreshCubeCounts(() =>
         {
             LevelLoader.LoadGarageSlots();
             LevelLoader.QueueWhenReady(() =>

@@ -54,12 +54,12 @@ internal sealed class RespawnTooltipPresenter : TargetBehaviour, IDependencyInje
 	[Inject]
 	internal IGameObjectFactory GameObjectFactory { private get; set; }
 
-	public void RegisterRespawnCallback(Action<int, bool> action)
+	public void AddStatusListener(Action<int, bool> action)
 	{
 		OnPlayerLevelUp += action;
 	}
 
-	public void UnregisterRespawnCallback(Action<int, bool> action)
+	public void RemoveStatusListener(Action<int, bool> action)
 	{
 		OnPlayerLevelUp -= action;
 	}

@@ -85,7 +85,7 @@ internal sealed class RobotShopTransactionPresenter {
         uint maxSlots = CurrencyProvider.GetMaxSlotCount();
         if (CurrencyProvider.GetSlotCount() < maxSlots) {
             pendingTransaction = transaction;
-            BalanceService.RequestBalance(new System.Action<long>(OnBalanceReceived));
+            BalanceService.Load(new System.Action<long>(OnBalanceReceived));
         } else {
             view.ShowTooManySlotsDialog(maxSlots);
         }

@@ -91,7 +91,7 @@ internal sealed class SByteDataItem : CopyableBase
         switch (other.GetKind())
         {
             case DataType.Bool:
-                SetValue(System.Convert.ToSByte(((BoolNode)other).nlw()));
+                SetValue(System.Convert.ToSByte(((BoolNode)other).GetValue()));
 
                 break;
             case DataType.SByte:
@@ -99,11 +99,11 @@ internal sealed class SByteDataItem : CopyableBase
 
                 break;
             case DataType.Double:
-                SetValue(System.Convert.ToSByte(((DoubleDataItem)other).tod()));
+                SetValue(System.Convert.ToSByte(((DoubleDataItem)other).GetValue()));
 
                 break;
             case DataType.Byte:
-                SetValue((sbyte)((ByteNode)other).myg());
+                SetValue((sbyte)((ByteNode)other).GetValue());
 
                 break;
             case DataType.Short:
@@ -111,11 +111,11 @@ internal sealed class SByteDataItem : CopyableBase
 
                 break;
             case DataType.Int:
-                SetValue((sbyte)((IntNode)other).nlt());
+                SetValue((sbyte)((IntNode)other).GetValue());
 
                 break;
             case DataType.Float:
-                SetValue((sbyte)((FloatDataItem)other).wfg());
+                SetValue((sbyte)((FloatDataItem)other).GetValue());
 
                 break;
             case DataType.UInt:
@@ -123,11 +123,11 @@ internal sealed class SByteDataItem : CopyableBase
 
                 break;
             case DataType.Long:
-                SetValue((sbyte)((LongNode)other).ncl());
+                SetValue((sbyte)((LongNode)other).GetValue());
 
                 break;
             case DataType.ULong:
-                SetValue((sbyte)((UInt64Value)other).achj());
+                SetValue((sbyte)((UInt64Value)other).GetValue());
 
                 break;
             case DataType.Enum:
@@ -139,7 +139,7 @@ internal sealed class SByteDataItem : CopyableBase
 
                 break;
             case DataType.Char:
-                SetValue((sbyte)((CharDataItem)other).gjb());
+                SetValue((sbyte)((CharDataItem)other).GetValue());
 
                 break;
             case DataType.Numeric:

@@ -7,7 +7,7 @@ internal sealed class SaveDataRequest : QuitOnFailureRequest<ServerResponse>, Se
     public SaveDataRequest() : base("Server/FetchSecuredDataForPlayerService", "playerprofile_fetchsecureddata", 0)
     {
     }
-    protected override byte GetOperationCode12()
+    protected override byte GetOperationCode()
     {
         return 86;
     }
@@ -15,15 +15,15 @@ internal sealed class SaveDataRequest : QuitOnFailureRequest<ServerResponse>, Se
     {
         _requestData = new RequestData(userSecureRequest);
     }
-    protected override OperationRequest BuildOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest operationRequest = new OperationRequest();
         operationRequest.Parameters = new Dictionary<byte, object>();
         ((Dictionary<byte, object>)operationRequest.Parameters)[(byte)92] = _requestData.aesa();
-        operationRequest.OperationCode = GetOperationCode12();
+        operationRequest.OperationCode = GetOperationCode();
         return operationRequest;
     }
-    protected override ServerResponse ParseOperationResponse(OperationResponse usafrData)
+    protected override ServerResponse ParseResponse(OperationResponse usafrData)
     {
         byte[] arrayByte = ((Dictionary<byte, object>)usafrData.Parameters)[(byte)93] as byte[];
         return new ServerResponse(arrayByte);

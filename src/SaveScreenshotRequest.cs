@@ -9,12 +9,12 @@ internal sealed class SaveScreenshotRequest : global::Svelto.ServiceLayer.IServi
 
 	public void Execute()
 	{
-		if (!global::System.IO.Directory.Exists(global::FileStorage.qhq()))
+		if (!global::System.IO.Directory.Exists(global::FileStorage.GetStorageDirectory()))
 		{
-			global::System.IO.Directory.CreateDirectory(global::FileStorage.qhq());
+			global::System.IO.Directory.CreateDirectory(global::FileStorage.GetStorageDirectory());
 		}
-		global::ClientCache.textureCache.Add(this.data.tog, this.data.tof);
-		string path = global::FileStorage.qhr(global::StringResolver.ResolveString(1518581033) + this.data.tog);
-		global::System.IO.File.WriteAllBytes(path, this.data.tof.EncodeToPNG());
+		global::ClientCache.textureCache.Add(this.data.itemId, this.data.texture);
+		string path = global::FileStorage.GetPath(global::StringResolver.ResolveString(1518581033) + this.data.itemId);
+		global::System.IO.File.WriteAllBytes(path, this.data.texture.EncodeToPNG());
 	}
 }

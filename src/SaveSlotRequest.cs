@@ -1,6 +1,6 @@
 using Svelto.Tasks;
 
-internal sealed class SaveSlotRequest : NetworkOperation, agf
+internal sealed class SaveSlotRequest : PhotonRequestBase, agf
 {
     uint slotId;
     byte[] slotData;
@@ -42,7 +42,7 @@ internal sealed class SaveSlotRequest : NetworkOperation, agf
         return request;
     }
 
-    protected override void ParseResponse(ExitGames.Client.Photon.OperationResponse response)
+    protected override void ProcessResponse(ExitGames.Client.Photon.OperationResponse response)
     {
         GameCache.entriesByKey[slotId].aepl = slotData;
         SetProgress(1f);

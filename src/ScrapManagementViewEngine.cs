@@ -366,7 +366,7 @@ internal sealed class ColliderBounds : ColliderShape {
         itemRelativePos = aRelative;
     }
 }
-internal abstract class DefaultAlternativeService<T0> : aje<T0> {
+internal abstract class DefaultAlternativeService<T0> : AnswerableRequest<T0> {
     private static System.Action alternativeAction;
     public DefaultAlternativeService(string name, string message, int cooldown) : base(name, message, cooldown) {
         Svelto.ServiceLayer.ServiceBehaviour behaviour = serviceBehaviour;
@@ -375,7 +375,7 @@ internal abstract class DefaultAlternativeService<T0> : aje<T0> {
         }
         behaviour.SetAlternativeBehaviour(alternativeAction, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518589281)));
     }
-    protected override byte Priority() {
+    protected override byte GetDefaultKind() {
         return 0;
     }
     public override void Execute() {

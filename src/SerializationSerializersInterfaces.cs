@@ -184,13 +184,13 @@ internal interface IDamageModel
 }
 internal struct RequestResult
 {
-	public global::System.Boolean IsVisible;
-	public global::System.String Title;
+	public global::System.Boolean Successful;
+	public global::System.String Error;
 	/// <summary>
-	/// Lines is an IList reference, so a copied RequestResult shares the same list with the
+	/// Data is an IList reference, so a copied RequestResult shares the same list with the
 	/// original.
 	/// </summary>
-	public global::System.Collections.Generic.IList<string> Lines;
+	public global::System.Collections.Generic.IList<string> Data;
 }
 /// <summary>
 /// This is a paired start and end notification. Implementers should expect the two calls as a pair
@@ -496,12 +496,12 @@ internal interface PropToggleBase
 /// </summary>
 internal interface GuiScreenBase : Svelto.ES.Legacy.IComponent
 {
-	global::GuiScreens GetScreen();
+	global::GuiScreens GetScreenType();
 	global::TopBarStyle GetTopBarStyle();
 	global::ShortCutMode GetShortCutMode();
-	global::System.Boolean IsBackgroundEnabled();
-	global::System.Boolean IsInteractable();
-	global::ScreenOpenResult GetActivator();
+	global::System.Boolean HasBackground();
+	global::System.Boolean RequiresCursorUnlock();
+	global::ScreenOpenResult GetOpenResult();
 	/// <summary>
 	/// Hide returns a bool, so a screen can report an outcome of the hide request to the
 	/// controller.
@@ -586,31 +586,18 @@ internal interface CommandRouterBase
 	void RemoveObserver(global::IMessageListener p0);
 }
 /// <summary>
-/// This is the controller side of the screen system. It is given its screens through SetScreens and
-/// resolves them by GuiScreens value in GetScreenController.
+/// This is the controller side of the screen system: it shows and toggles screens by GuiScreens
+/// value and raises ScreenChanged when the current screen changes.
 /// </summary>
 internal interface GuiControllerBase
 {
-	void OnScreenOpened(global::System.Action p0);
-	void OnScreenClosed(global::System.Action p0);
-	GuiScreenBase GetScreenController(global::GuiScreens p0);
+	event global::System.Action ScreenChanged;
 	global::GuiScreens GetCurrentScreen();
 	global::ShortCutMode GetShortCutMode();
-	global::System.Boolean IsAnyScreenOpen();
-	void OpenScreen(global::GuiScreens p0);
-	void CloseScreen(global::GuiScreens p0);
-	void CloseAllScreens();
-	void CloseCurrentScreen();
+	void ShowScreen(global::GuiScreens p0);
 	void ToggleScreen(global::GuiScreens p0);
-	void SetBackgroundEnabled(global::System.Boolean p0);
 	void SetShortCutMode(global::ShortCutMode p0);
-	void SetScreens(GuiScreenBase[] p0);
-	global::System.Boolean IsInteractable();
-	/// <summary>
-	/// IsTransitioning and IsInteractable let callers find out whether an open or close request can
-	/// take effect at the moment.
-	/// </summary>
-	global::System.Boolean IsTransitioning();
+	global::System.Boolean IsAtBaseScreen();
 }
 #pragma warning restore 0618
 
@@ -623,7 +610,7 @@ internal interface ComponentBase2 : IInputComponent, Svelto.ES.Legacy.IComponent
 /// </summary>
 internal interface FriendsListRequest : global::Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.IList<global::Friend>>, global::Svelto.ServiceLayer.IServiceRequest
 {
-	void Execute3();
+	void ForceRefresh();
 }
 /// <summary>
 /// GetData returns an object, so callers must cast it. IsValid lets them check before reading.
@@ -745,10 +732,10 @@ internal interface BuffChangeData
 /// </summary>
 internal interface EarningsClaimService
 {
-	void OnStarted(global::System.Action<global::System.Int64> p0);
-	void OnStopped(global::System.Action<global::System.Int64> p0);
-	void OnTick(global::System.Action<global::System.Int64> p0);
-	void OnReset(global::System.Action<global::System.Int64> p0);
+	void AddLoadListener(global::System.Action<global::System.Int64> p0);
+	void RemoveLoadListener(global::System.Action<global::System.Int64> p0);
+	void LoadWithoutCache(global::System.Action<global::System.Int64> p0);
+	void Load(global::System.Action<global::System.Int64> p0 = null);
 }
 /// <summary>
 /// Ping, Retries and Timeout are unsigned, so none of them can be negative.
@@ -845,7 +832,7 @@ internal interface CameraController
 /// </summary>
 internal interface CrateListRequest : global::Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.List<global::Loot.LootCrate>>, global::Svelto.ServiceLayer.IServiceRequest<LootCrateRequestData>, global::Svelto.ServiceLayer.IServiceRequest, global::Svelto.Tasks.IAbstractTask, global::Svelto.Tasks.ITask
 {
-	void Execute4();
+	void EnableFallback();
 }
 internal interface IPlayerFlags
 {
@@ -932,21 +919,15 @@ internal struct RayHitInfo
 	public global::System.Boolean IsLocked;
 }
 /// <summary>
-/// It extends GuiControllerBase with screen enter and exit callbacks and a lock. It also adds
-/// loading, ready and empty checks.
+/// It extends GuiControllerBase with the registration of the screens, which it then resolves by
+/// GuiScreens value in GetScreenController.
 /// </summary>
 internal interface GameStateStore : GuiControllerBase
 {
-	void OnScreenEntered(global::System.Action<global::GuiScreens> p0);
-	void OnScreenExited(global::System.Action<global::GuiScreens> p0);
-	global::System.String GetTitle();
-	void Refresh();
-	global::System.Boolean IsLoading();
-	global::System.Boolean IsReady();
-	global::System.Boolean IsEmpty();
-	global::System.Boolean IsScreenOpen(global::GuiScreens p0);
-	void Lock();
-	void Unlock();
+	event global::System.Action<global::GuiScreens> ScreenRequestRejected;
+	GuiScreenBase GetScreenController(global::GuiScreens p0);
+	void RegisterScreens(GuiScreenBase[] p0);
+	global::System.Boolean IsBaseScreenBuildMode();
 	void ShowCurrentScreen();
 }
 internal enum ModerationAction

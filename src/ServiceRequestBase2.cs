@@ -48,7 +48,7 @@ internal abstract class ServiceRequestBase2 : IServiceRequest, IPhotonOperation
         _answer = answer;
     }
 
-    protected void __nff5401085165f35b04bfcb99(Exception exception)
+    protected virtual void __nff5401085165f35b04bfcb99(Exception exception)
     {
         if (_answer == null || _answer.failed == null)
         {

@@ -1,6 +1,6 @@
 internal sealed class SessionBridge : ServiceHostBase, IMessageListener, IResponseListener, MessageBus
 {
-    public SessionBridge(IRegistrationInstaller criticalDataMapper) : base(criticalDataMapper, er.eim().eio())
+    public SessionBridge(IRegistrationInstaller criticalDataMapper) : base(criticalDataMapper, SharedContext.GetInstance().GetItems())
     {
     }
 }

@@ -83,11 +83,11 @@ internal sealed class ShortDataItem : CopyableBase
         switch (other.GetKind())
         {
             case DataType.Bool:
-                SetValue(System.Convert.ToByte(((BoolNode)other).nlw()));
+                SetValue(System.Convert.ToByte(((BoolNode)other).GetValue()));
 
                 break;
             case DataType.Byte:
-                SetValue(((ByteNode)other).myg());
+                SetValue(((ByteNode)other).GetValue());
 
                 break;
             case DataType.SByte:
@@ -99,19 +99,19 @@ internal sealed class ShortDataItem : CopyableBase
 
                 break;
             case DataType.Int:
-                SetValue((short)((IntNode)other).nlt());
+                SetValue((short)((IntNode)other).GetValue());
 
                 break;
             case DataType.Long:
-                SetValue((short)((LongNode)other).ncl());
+                SetValue((short)((LongNode)other).GetValue());
 
                 break;
             case DataType.Double:
-                SetValue(System.Convert.ToInt16(((DoubleDataItem)other).tod()));
+                SetValue(System.Convert.ToInt16(((DoubleDataItem)other).GetValue()));
 
                 break;
             case DataType.Float:
-                SetValue((short)((FloatDataItem)other).wfg());
+                SetValue((short)((FloatDataItem)other).GetValue());
 
                 break;
             case DataType.UInt:
@@ -119,7 +119,7 @@ internal sealed class ShortDataItem : CopyableBase
 
                 break;
             case DataType.ULong:
-                SetValue((short)((UInt64Value)other).achj());
+                SetValue((short)((UInt64Value)other).GetValue());
 
                 break;
             case DataType.Numeric:
@@ -127,7 +127,7 @@ internal sealed class ShortDataItem : CopyableBase
 
                 break;
             case DataType.Char:
-                SetValue((short)((CharDataItem)other).gjb());
+                SetValue((short)((CharDataItem)other).GetValue());
 
                 break;
             case DataType.Pointer:

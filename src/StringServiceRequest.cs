@@ -10,12 +10,12 @@ internal sealed class StringServiceRequest : QuitOnFailureRequest<string>, IAnsw
 	}
 
 	[SpecialName]
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 8;
 	}
 
-	protected override string ReadResponse(OperationResponse response)
+	protected override string ParseResponse(OperationResponse response)
 	{
 		return (string)((Dictionary<byte, object>)response.Parameters)[2];
 	}
@@ -24,7 +24,7 @@ internal sealed class StringServiceRequest : QuitOnFailureRequest<string>, IAnsw
 	{
 		return new OperationRequest
 		{
-			OperationCode = this.OperationCode()
+			OperationCode = this.GetOperationCode()
 		};
 	}
 }

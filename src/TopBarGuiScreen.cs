@@ -33,7 +33,7 @@ internal sealed class TopBarGuiScreen : global::GuiScreenBase, global::Svelto.ES
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	public global::GuiScreens GetScreen()
+	public global::GuiScreens GetScreenType()
 	{
 		return global::GuiScreens.TopBar;
 	}
@@ -51,13 +51,13 @@ internal sealed class TopBarGuiScreen : global::GuiScreenBase, global::Svelto.ES
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	public bool IsOverlay()
+	public bool RequiresCursorUnlock()
 	{
 		return true;
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	public bool IsFullscreen()
+	public bool HasBackground()
 	{
 		return false;
 	}
@@ -66,7 +66,7 @@ internal sealed class TopBarGuiScreen : global::GuiScreenBase, global::Svelto.ES
 	{
 	}
 
-	public global::ScreenOpenResult Show()
+	public global::ScreenOpenResult GetOpenResult()
 	{
 		this.topBar.Show();
 		this.shown();

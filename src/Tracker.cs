@@ -186,7 +186,7 @@ static class Tracker
 
 /// <summary>
 /// Photon request with operation code 12 whose parameter 17 carries the name set by Inject, which
-/// must run before BuildRequest. When the response arrives, the name is removed from
+/// must run before CreateRequest. When the response arrives, the name is removed from
 /// InviteRegistry.prices and the result holds that name plus the remaining entries.
 /// </summary>
 sealed class RemoveItemRequest : DefaultAlternativeService<ChoiceDefinition>, IServiceRequest<string>, IAnswerOnComplete<ChoiceDefinition>, IPhotonRequest2
@@ -197,7 +197,7 @@ sealed class RemoveItemRequest : DefaultAlternativeService<ChoiceDefinition>, IS
     {
     }
 
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 12;
     }
@@ -216,10 +216,10 @@ sealed class RemoveItemRequest : DefaultAlternativeService<ChoiceDefinition>, IS
         return new ChoiceDefinition(mechname, InviteRegistry.prices.ToArray());
     }
 
-    protected override OperationRequest BuildRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest operationParams = new OperationRequest();
-        operationParams.OperationCode = OperationCode();
+        operationParams.OperationCode = GetOperationCode();
         operationParams.Parameters = new Dictionary<byte, object>();
         operationParams.Parameters[17] = mechname;
         return operationParams;

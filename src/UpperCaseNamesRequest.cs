@@ -3,7 +3,7 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
+
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;
@@ -46,11 +46,11 @@ internal sealed class UpperCaseNamesRequest : ListServiceRequestBase<System.Coll
 
 	public override void Execute()
 	{
-		if (GameCache.acaf != null)
+		if (GameCache.cachedStrings != null)
 		{
-			if (odf() != null && odf().succeed != null)
+			if (GetAnswer() != null && GetAnswer().succeed != null)
 			{
-				odf().succeed(new System.Collections.Generic.List<string>(GameCache.acaf).AsReadOnly());
+				GetAnswer().succeed(new System.Collections.Generic.List<string>(GameCache.cachedStrings).AsReadOnly());
 			}
 		}
 		else
@@ -75,8 +75,8 @@ internal sealed class UpperCaseNamesRequest : ListServiceRequestBase<System.Coll
 		{
 			toUpperSelector = new System.Func<string, string>(ToUpper);
 		}
-		GameCache.acaf = new List<string>(source.Select(toUpperSelector));
-		return GameCache.acaf.AsReadOnly();
+		GameCache.cachedStrings = new List<string>(source.Select(toUpperSelector));
+		return GameCache.cachedStrings.AsReadOnly();
 	}
 
 	private static string ToUpper(string text)

@@ -3,7 +3,6 @@ using Svelto.DataStructures;
 using Svelto.ES;
 using Svelto.Factories;
 using Svelto.IoC;
-using Svelto.ObjectPool;
 using Svelto.Ticker;
 using UnityEngine;
 

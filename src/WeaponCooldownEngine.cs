@@ -3,7 +3,6 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;
@@ -66,7 +65,7 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 					groups.Add(category, group);
 				}
 				group.weaponIds.Add(weapon.ID);
-				weapon.zzn.__n101c48f0d5d54923f7b424c3().subscribers += new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
+				weapon.zzn.OnCategoryChanged().subscribers += new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
 			}
 		}
 		else if ((object) node is Simulation.PowerBarNode)
@@ -81,7 +80,7 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 		if ((object) node is WeaponNode3)
 		{
 			WeaponNode3 weapon = (object) node as WeaponNode3;
-			weapon.zzn.__n101c48f0d5d54923f7b424c3().subscribers -= new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
+			weapon.zzn.OnCategoryChanged().subscribers -= new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
 		}
 		else if ((object) node is Simulation.PowerBarNode)
 		{
@@ -123,21 +122,21 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 				{
 					if (group.GetCooldownEnd() == 0f || UnityEngine.Time.time >= group.GetCooldownEnd() + weapon.zzq.weaponCooldown)
 					{
-						if (!weapon.zzo.isDestroyed && weapon.zzp.weaponFireCost <= powerBar.powerValue && !weapon.zzt.__n03811806518754abc0d04bca())
+						if (!weapon.zzo.isDestroyed && weapon.zzp.weaponFireCost <= powerBar.powerValue && !weapon.zzt.IsBlocking())
 						{
 							int weaponId = weapon.ID;
-							weapon.zzn.__n649f0c68e1f81da21e9a9cd6().Dispatch(ref weaponId);
+							weapon.zzn.OnCountChanged().Dispatch(ref weaponId);
 							return;
 						}
 					}
 					if (UnityEngine.Time.time < group.GetCooldownEnd() + weapon.zzq.weaponCooldown)
 					{
-						weapon.zzr.__ne47a69ddc49a1ced9685e8b1().Dispatch(ref category);
+						weapon.zzr.OnCategoryOpened().Dispatch(ref category);
 						return;
 					}
 					if (powerBar.powerValue < weapon.zzp.weaponFireCost)
 					{
-						weapon.zzr.__n89a63b18a21badfa645536ce().Dispatch(ref category);
+						weapon.zzr.OnCategoryClosed().Dispatch(ref category);
 						return;
 					}
 				}

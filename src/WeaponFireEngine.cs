@@ -7,7 +7,7 @@ using Svelto.IoC;
 using Svelto.Ticker;
 using Simulation;
 
-sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWaitForFrameworkDestruction, ITickable
+sealed class WeaponFireEngine : INodeEngine<INode>, INodesEngine, IDependencyInjectable, IWaitForFrameworkDestruction, ITickable
 {
     private WeaponReadyObservable _readyNotify;
     private WeaponNoFireObservable _noFireNotify;
@@ -83,17 +83,17 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
                 _descriptorsToNode.Add(itemDescriptor, timings);
             }
 
-            if (energyFireState._weaponStates.ContainsKey(itemDescriptor))
+            if (energyFireState.WeaponsReloadTimings.ContainsKey(itemDescriptor))
             {
-                energyFireState._weaponStates[itemDescriptor]++;
-                energyFireState._nodes[itemDescriptor].Add(timings);
+                energyFireState.WeaponsReloadTimings[itemDescriptor]++;
+                energyFireState.WeaponsFireTimings[itemDescriptor].Add(timings);
             }
             else
             {
-                energyFireState.SetUpItemDescriptor(itemDescriptor, 1);
-                energyFireState._nodes[itemDescriptor].Add(timings);
+                energyFireState.RegisterItem(itemDescriptor, 1);
+                energyFireState.WeaponsFireTimings[itemDescriptor].Add(timings);
                 if (timings.weaponOwner.ownedByAi)
-                    energyFireState.SetCurrentItemDescriptor(itemDescriptor);
+                    energyFireState.SelectItem(itemDescriptor);
             }
 
             UpdateCoolDownRateForAllShips(energyFireState);
@@ -116,13 +116,13 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
         int machineId = firingNode.weaponOwner.machineId;
         WeaponGroup theEnergyFireState = _machineIdsToEnergyFireState[machineId];
 
-        if (theEnergyFireState._weaponStates.ContainsKey(itemDescriptor))
+        if (theEnergyFireState.WeaponsReloadTimings.ContainsKey(itemDescriptor))
         {
-            theEnergyFireState._weaponStates[itemDescriptor]++;
+            theEnergyFireState.WeaponsReloadTimings[itemDescriptor]++;
         }
         else
         {
-            theEnergyFireState._weaponStates.Add(itemDescriptor, 1);
+            theEnergyFireState.WeaponsReloadTimings.Add(itemDescriptor, 1);
         }
 
         UpdateCoolDownRateForAllShips(theEnergyFireState);
@@ -135,7 +135,7 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
         int machineId = firingNode.weaponOwner.machineId;
         WeaponGroup theEnergyFireState = _machineIdsToEnergyFireState[machineId];
 
-        theEnergyFireState._weaponStates[itemDescriptor]--;
+        theEnergyFireState.WeaponsReloadTimings[itemDescriptor]--;
 
         UpdateCoolDownRateForAllShips(theEnergyFireState);
     }
@@ -156,12 +156,12 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
             WeaponGroup theEnergyFireState;
             if (_machineIdsToEnergyFireState.TryGetValue(machineId, out theEnergyFireState))
             {
-                theEnergyFireState._weaponStates[itemDescriptor]--;
-                theEnergyFireState._nodes[itemDescriptor].UnorderredRemove(timings);
+                theEnergyFireState.WeaponsReloadTimings[itemDescriptor]--;
+                theEnergyFireState.WeaponsFireTimings[itemDescriptor].UnorderredRemove(timings);
 
-                if (theEnergyFireState._weaponStates[itemDescriptor] == 0)
+                if (theEnergyFireState.WeaponsReloadTimings[itemDescriptor] == 0)
                 {
-                    theEnergyFireState._weaponStates.Remove(itemDescriptor);
+                    theEnergyFireState.WeaponsReloadTimings.Remove(itemDescriptor);
                     _machineIdsToEnergyFireState.Remove(machineId);
                     _descriptorsToNode.Remove(itemDescriptor);
                 }
@@ -184,15 +184,15 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
         {
             WeaponGroup theEnergyFireState = mostRecentFinerSlami.Value;
             var fireState = theEnergyFireState;
-            var currentItemForShooting = theEnergyFireState.GetCurrentItemDescriptorForShooting();
+            var currentItemForShooting = theEnergyFireState.GetCurrentItem();
 
-            if (currentItemForShooting != null && fireState._respawnTimer.ContainsKey(currentItemForShooting))
+            if (currentItemForShooting != null && fireState.PrimaryWeaponsLockedTiming.ContainsKey(currentItemForShooting))
             {
-                if (fireState._respawnTimer[currentItemForShooting] > 0f)
+                if (fireState.PrimaryWeaponsLockedTiming[currentItemForShooting] > 0f)
                 {
-                    fireState._respawnTimer[currentItemForShooting] -= deltaSec;
+                    fireState.PrimaryWeaponsLockedTiming[currentItemForShooting] -= deltaSec;
                 }
-                var timingInfo = fireState._timingInfo[currentItemForShooting];
+                var timingInfo = fireState.ItemStates[currentItemForShooting];
                 if (timingInfo.offsetX > 0f)
                 {
                     timingInfo.offsetX -= deltaSec;
@@ -218,7 +218,7 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
             {
                 SpawnSettings timingInfo;
 
-                if (fireState._timingInfo.TryGetValue(itemDescriptor, out timingInfo) && timingInfo.columnCount == 0)
+                if (fireState.ItemStates.TryGetValue(itemDescriptor, out timingInfo) && timingInfo.columnCount == 0)
                 {
                     float totalDebuffTime = timingInfo.offsetY;
                     
@@ -228,7 +228,7 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
                     
                     timingInfo.offsetX = misfireComponent.misfireDebuffDuration;
 
-                    var localReloadCount = fireState._weaponStates[itemDescriptor];
+                    var localReloadCount = fireState.WeaponsReloadTimings[itemDescriptor];
                     float maxDebuff = misfireComponent.misfireDebuffMaxStacks * misfireComponent.coolDownPenalty ;
                     if (totalDebuffTime > maxDebuff)
                         totalDebuffTime = maxDebuff;
@@ -256,11 +256,11 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
         if (!_machineIdsToEnergyFireState.TryGetValue(entityId, out fireState))
         {
             fireState = new WeaponGroup(true);
-            fireState.SetUpItemDescriptor(itemDescriptor, 0);
+            fireState.RegisterItem(itemDescriptor, 0);
             _machineIdsToEnergyFireState.Add(entityId, fireState);
         }
 
-        fireState.SetCurrentItemDescriptor(itemDescriptor);
+        fireState.SelectItem(itemDescriptor);
         
         UpdateCoolDownRateForAllShips(fireState);
     }
@@ -269,7 +269,7 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
     {
         WeaponGroup theEnergyFireState;
         
-        if (_machineIdsToEnergyFireState.TryGetValue(ID, out theEnergyFireState) && theEnergyFireState.GetCurrentItemDescriptorForShooting().itemCategory != ItemCategory.TeslaRam)
+        if (_machineIdsToEnergyFireState.TryGetValue(ID, out theEnergyFireState) && theEnergyFireState.GetCurrentItem().itemCategory != ItemCategory.TeslaRam)
         {
             TryToFireWithEnergy(ID, theEnergyFireState);
         }
@@ -289,18 +289,18 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
     {
         WeaponFireTimingNode firingNode;
         if (_machineIdsToEnergyFireState.TryGetValue(ID, out theEnergyFireState) 
-            && theEnergyFireState.GetCurrentItemDescriptorForShooting() != null
-            && _descriptorsToNode.TryGetValue(theEnergyFireState.GetCurrentItemDescriptorForShooting(), out firingNode)
-            && theEnergyFireState._weaponStates[theEnergyFireState.GetCurrentItemDescriptorForShooting()] > 0
+            && theEnergyFireState.GetCurrentItem() != null
+            && _descriptorsToNode.TryGetValue(theEnergyFireState.GetCurrentItem(), out firingNode)
+            && theEnergyFireState.WeaponsReloadTimings[theEnergyFireState.GetCurrentItem()] > 0
             && FireWillCauseDelayBetweenShots(firingNode, theEnergyFireState, ID)
             && !FireWillCausePowerChange(firingNode, theEnergyFireState))
         {
             _readyNotify.Dispatch(ref ID);
-            var timingInfo = theEnergyFireState._timingInfo[theEnergyFireState.GetCurrentItemDescriptorForShooting()];
-            ItemDescriptor itemDescriptor = theEnergyFireState.GetCurrentItemDescriptorForShooting();
-            float totalCoolDown = theEnergyFireState._totalCoolDownRate[itemDescriptor];
-            theEnergyFireState._respawnTimer[itemDescriptor] += totalCoolDown;
-            if (theEnergyFireState.IsOwnedByMe())
+            var timingInfo = theEnergyFireState.ItemStates[theEnergyFireState.GetCurrentItem()];
+            ItemDescriptor itemDescriptor = theEnergyFireState.GetCurrentItem();
+            float totalCoolDown = theEnergyFireState.PrimaryWeaponsBlockedTiming[itemDescriptor];
+            theEnergyFireState.PrimaryWeaponsLockedTiming[itemDescriptor] += totalCoolDown;
+            if (theEnergyFireState.IsActive())
             {
                 PowerAccounting.UpdateItemEvent(itemDescriptor, totalCoolDown);
             }
@@ -313,13 +313,13 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
     {
         float energyCost = firingNode.weaponFireCostComponent.weaponFireCost;
 
-        if (theEnergyFireState.IsOwnedByMe())
+        if (theEnergyFireState.IsActive())
         {
             if (_powerBar.powerValue - energyCost < 0f)
             {
-                if (theEnergyFireState.IsOwnedByMe())
+                if (theEnergyFireState.IsActive())
                 {
-                    PowerAccounting.NotEnoughPower(theEnergyFireState.GetCurrentItemDescriptorForShooting());
+                    PowerAccounting.NotEnoughPower(theEnergyFireState.GetCurrentItem());
                 }
 
                 _powerBar.PlayNotEnoughPowerAnimation();
@@ -345,9 +345,9 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
 
     private bool FireWillCauseDelayBetweenShots(WeaponFireTimingNode firingNode, WeaponGroup theEnergyFireState, int ID)
     {
-        if (theEnergyFireState._respawnTimer[theEnergyFireState.GetCurrentItemDescriptorForShooting()] <= 0f)
+        if (theEnergyFireState.PrimaryWeaponsLockedTiming[theEnergyFireState.GetCurrentItem()] <= 0f)
         {
-            if (theEnergyFireState.IsOwnedByMe())
+            if (theEnergyFireState.IsActive())
             {
                 _lastTimeFiringWhenNoFire = Time.time + 0.2f;
             }
@@ -355,7 +355,7 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
             return true;
         }
 
-        if (theEnergyFireState.IsOwnedByMe() && Time.time >= _lastTimeFiringWhenNoFire)
+        if (theEnergyFireState.IsActive() && Time.time >= _lastTimeFiringWhenNoFire)
         {
             int nodeId = firingNode.ID;
             _noFireNotify.Dispatch(ref nodeId);
@@ -368,27 +368,27 @@ sealed class WeaponFireEngine : INodeEngine<INode>, IDependencyInjectable, IWait
 
     private void UpdateCoolDownRateForAllShips(WeaponGroup theEnergyFireState)
     {
-        if (theEnergyFireState.GetCurrentItemDescriptorForShooting() != null && _descriptorsToNode.ContainsKey(theEnergyFireState.GetCurrentItemDescriptorForShooting()))
+        if (theEnergyFireState.GetCurrentItem() != null && _descriptorsToNode.ContainsKey(theEnergyFireState.GetCurrentItem()))
         {
-            WeaponFireTimingNode firingNode = _descriptorsToNode[theEnergyFireState.GetCurrentItemDescriptorForShooting()];
+            WeaponFireTimingNode firingNode = _descriptorsToNode[theEnergyFireState.GetCurrentItem()];
             var firingTimings = firingNode.fireTiming;
             float coolDownRate = firingTimings.delayBetweenShots;
-            ItemDescriptor keyToDictionaries = theEnergyFireState.GetCurrentItemDescriptorForShooting();
+            ItemDescriptor keyToDictionaries = theEnergyFireState.GetCurrentItem();
 
             if (firingTimings.groupFirePeriod != null)
             {
-                if (theEnergyFireState._weaponStates.ContainsKey(keyToDictionaries))
+                if (theEnergyFireState.WeaponsReloadTimings.ContainsKey(keyToDictionaries))
                 {
-                    int localReloadCount = theEnergyFireState._weaponStates[keyToDictionaries];
+                    int localReloadCount = theEnergyFireState.WeaponsReloadTimings[keyToDictionaries];
                     localReloadCount = Mathf.Min(localReloadCount, firingTimings.groupFirePeriod.Length);
                     coolDownRate *= firingTimings.groupFirePeriod[Mathf.Max(0, localReloadCount - 1)];
                 }
             }
             
-            SpawnSettings timingInfo = theEnergyFireState._timingInfo[keyToDictionaries];
+            SpawnSettings timingInfo = theEnergyFireState.ItemStates[keyToDictionaries];
             var totalCoolDownRate = coolDownRate * (1f + timingInfo.offsetY);
-            theEnergyFireState._totalCoolDownRate[keyToDictionaries] = totalCoolDownRate;
-            var list = theEnergyFireState._nodes[keyToDictionaries];
+            theEnergyFireState.PrimaryWeaponsBlockedTiming[keyToDictionaries] = totalCoolDownRate;
+            var list = theEnergyFireState.WeaponsFireTimings[keyToDictionaries];
 
             for (int i = 0; i < list.Count; i++)
             {

@@ -1,7 +1,7 @@
 using Svelto.ES;
 using Svelto.ES.Legacy;
 
-internal sealed class WeaponFireEngine2 : INodeEngine<INode>, IQueryableNodeEngine
+internal sealed class WeaponFireEngine2 : INodeEngine<INode>, INodesEngine, IQueryableNodeEngine
 {
 	public System.Type[] AcceptedNodes()
 	{
@@ -18,7 +18,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, IQueryableNodeEngi
             WeaponNode5 weaponNode = node as WeaponNode5;
             if (weaponNode.Owner.weaponOwnedByMe)
             {
-                weaponNode.Weapon.__n649f0c68e1f81da21e9a9cd6().subscribers += OnWeaponItemChanged;
+                weaponNode.Weapon.OnCountChanged().subscribers += OnWeaponItemChanged;
             }
         }
         else if (node is MachineNode)
@@ -38,7 +38,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, IQueryableNodeEngi
             WeaponNode5 weaponNode = node as WeaponNode5;
             if (weaponNode.Owner.weaponOwnedByMe)
             {
-                weaponNode.Weapon.__n649f0c68e1f81da21e9a9cd6().subscribers -= OnWeaponItemChanged;
+                weaponNode.Weapon.OnCountChanged().subscribers -= OnWeaponItemChanged;
             }
         }
         else if (node is MachineNode)
@@ -61,7 +61,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, IQueryableNodeEngi
             {
                 DispatchFireData(weaponNode);
                 ItemCategory itemCategory = weaponNode.Descriptor.itemDescriptor.itemCategory;
-                weaponNode.Weapon.__n101c48f0d5d54923f7b424c3().Dispatch(ref itemCategory);
+                weaponNode.Weapon.OnCategoryChanged().Dispatch(ref itemCategory);
                 break;
             }
         }
@@ -87,7 +87,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, IQueryableNodeEngi
     {
         float cooldown = weaponNode.Cooldown.weaponCooldown;
         WeaponFireData2 fireData = new WeaponFireData2(weaponNode.Descriptor.itemDescriptor.itemCategory, cooldown, weaponNode.FireCost.weaponFireCost);
-        weaponNode.Input.__n0feb176daadfd1f5a677d543().Dispatch(ref fireData);
+        weaponNode.Input.OnItemAdded().Dispatch(ref fireData);
     }
 
 	private Svelto.ES.IEngineNodeDB GetNodesDB()

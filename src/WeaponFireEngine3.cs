@@ -21,7 +21,7 @@ internal sealed class WeaponFireEngine3 : INodeEngine<INode>, IEngine, INodesEng
 		if (obj is WeaponNode)
 		{
 			WeaponNode weaponNode = obj as WeaponNode;
-			weaponNode.weaponState.GetFireEvent().subscribers += new Action<ItemSource, int>(this.OnWeaponFired);
+			weaponNode.weaponState.OnCountChanged().subscribers += new Action<ItemSource, int>(this.OnWeaponFired);
 		}
 	}
 
@@ -30,7 +30,7 @@ internal sealed class WeaponFireEngine3 : INodeEngine<INode>, IEngine, INodesEng
 		if (obj is WeaponNode)
 		{
 			WeaponNode weaponNode = obj as WeaponNode;
-			weaponNode.weaponState.GetFireEvent().subscribers -= new Action<ItemSource, int>(this.OnWeaponFired);
+			weaponNode.weaponState.OnCountChanged().subscribers -= new Action<ItemSource, int>(this.OnWeaponFired);
 		}
 	}
 
@@ -50,7 +50,7 @@ internal sealed class WeaponFireEngine3 : INodeEngine<INode>, IEngine, INodesEng
 			weaponNode.weaponData.GetFiredEvent().Dispatch(ref entityId);
 			this.DispatchCooldown(weaponNode);
 			ItemCategory itemCategory = weaponNode.itemDescriptor.itemDescriptor.itemCategory;
-			weaponNode.weaponState.GetCategoryFiredEvent().Dispatch(ref itemCategory);
+			weaponNode.weaponState.OnCategoryChanged().Dispatch(ref itemCategory);
 		}
 	}
 
@@ -58,7 +58,7 @@ internal sealed class WeaponFireEngine3 : INodeEngine<INode>, IEngine, INodesEng
 	{
 		float weaponCooldown = weaponNode.cooldown.weaponCooldown;
 		WeaponFireData2 value = new WeaponFireData2(weaponNode.itemDescriptor.itemDescriptor.itemCategory, weaponCooldown, weaponNode.fireCost.weaponFireCost);
-		weaponNode.weaponSlot.GetCooldownEvent().Dispatch(ref value);
+		weaponNode.weaponSlot.OnItemAdded().Dispatch(ref value);
 	}
 
 	private IEngineNodeDB nodesDB;

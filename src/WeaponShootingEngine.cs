@@ -7,7 +7,7 @@ using Svelto.IoC;
 using Svelto.Observer;
 using System;
 
-sealed class WeaponShootingEngine : INodeEngine<INode>, IDependencyInjectable, IWaitForFrameworkDestruction
+sealed class WeaponShootingEngine : INodeEngine<INode>, INodesEngine, IDependencyInjectable, IWaitForFrameworkDestruction
 {
     WeaponNoFireObserver noFireObserver;
     FiringObserver firingObserver;

@@ -11,24 +11,24 @@ sealed class WeaponStateEngine : SingleNodeEngine<WeaponNode4>, IQueryableNodeEn
 
     override protected void Add(WeaponNode4 node)
     {
-        node.Weapon.__ned76aac24347255ab4bdac71().subscribers += new Action<INodeOwner, Int32>(this.OnActivated);
-        node.Weapon.__n969474fd46fff7f11d934eb5().subscribers += new Action<INodeOwner, Int32>(this.OnDeactivated);
+        node.Weapon.OnEnabledChanged().subscribers += new Action<INodeOwner, Int32>(this.OnActivated);
+        node.Weapon.OnLevelChanged().subscribers += new Action<INodeOwner, Int32>(this.OnDeactivated);
     }
 
     override protected void Remove(WeaponNode4 node)
     {
-        node.Weapon.__ned76aac24347255ab4bdac71().subscribers -= new Action<INodeOwner, Int32>(this.OnActivated);
-        node.Weapon.__n969474fd46fff7f11d934eb5().subscribers -= new Action<INodeOwner, Int32>(this.OnDeactivated);
+        node.Weapon.OnEnabledChanged().subscribers -= new Action<INodeOwner, Int32>(this.OnActivated);
+        node.Weapon.OnLevelChanged().subscribers -= new Action<INodeOwner, Int32>(this.OnDeactivated);
     }
 
     private void OnDeactivated(INodeOwner owner, Int32 playerID)
     {
-        owner.__n8c870e0ace500bf209b54822(false);
+        owner.SetEnabled(false);
     }
 
     private void OnActivated(INodeOwner owner, Int32 playerID)
     {
-        owner.__n8c870e0ace500bf209b54822(true);
+        owner.SetEnabled(true);
     }
 
     public void SetNodesDB(IEngineNodeDB db)

@@ -219,9 +219,9 @@ namespace Mothership
 		void OnSelectSearchEdit(GameObject go, bool isSelected)
 		{			
 			if( isSelected )
-				this.guiInputController.UpdateState(ShortCutMode.NoKeyboardInputAllowed);
+				this.guiInputController.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
 			else
-				this.guiInputController.UpdateState(ShortCutMode.OnlyGUINoSwitching);
+				this.guiInputController.SetShortCutMode(ShortCutMode.OnlyGUINoSwitching);
 		}
 
 		Dictionary<string,string> BuildCommandsForFriend(Friend friend)

@@ -5,6 +5,6 @@ namespace Simulation
 {
     public interface ITransformComponent
     {
-        Transform Transform { get; }
+        Transform T { get; }
     }
 }

@@ -97,7 +97,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        internal Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType)
         {
             AddRequiredComponents(componentType);
             Component component = CreateComponent(componentType);

@@ -16,7 +16,7 @@ namespace Mothership.Forge
 		internal ForgeCart forgeCart { private get; set; }
 
 		[Inject]
-		internal RobitsTracker robitsTracker { private get; set; }
+		internal EarningsClaimService robitsTracker { private get; set; }
 
 		void Start()
 		{
@@ -50,7 +50,7 @@ namespace Mothership.Forge
 						});
 				}
 
-				if(msg.type == ForgeActionType.RemoveAllItemsFromCart)
+				if(msg.type == ForgeActionType.RemoveAllItemsInitiated)
 				{
 					forgeCart.PopulateConfirmEmptyCartDialog();
 				}
@@ -100,7 +100,7 @@ namespace Mothership.Forge
 			{
 				long itemPrice = forgeCart.GetItemCost(message.productId, message.itemCode);
 
-				robitsTracker.UpdateRobits((balance) =>
+				robitsTracker.Load((balance) =>
 				{
 					if(itemPrice <= balance)
 					{
@@ -119,7 +119,7 @@ namespace Mothership.Forge
 
 		public void OnFrameworkDestroyed ()
 		{
-			robitsTracker.RemoveRobitsChangedListener(OnRobitsChanged);
+			robitsTracker.RemoveLoadListener(OnRobitsChanged);
 		}
 
 		public void OnDependenciesInjected()
@@ -127,7 +127,7 @@ namespace Mothership.Forge
 			_bubbleSignal = new BubbleSignal<IChainRoot>(transform );
 			_cartLayout = GetComponent<ForgeCartLayout>();
 
-			robitsTracker.AddRobitsChangedListener(OnRobitsChanged);
+			robitsTracker.AddLoadListener(OnRobitsChanged);
 		}
 
 		void OnRobitsChanged(long newBalance)

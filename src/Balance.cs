@@ -1,0 +1,4 @@
+internal sealed class Balance
+{
+    public uint softCurrency;
+}

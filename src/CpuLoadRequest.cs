@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface CpuLoadRequest : IAnswerOnComplete, IServiceRequest<int>
+{
+}

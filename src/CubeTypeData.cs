@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public sealed class CubeTypeData
+{
+    public GameObject prefab;
+    public string nameStrKey;
+    internal PersistentCubeData cubeData;
+}

@@ -1,0 +1,6 @@
+using Svelto.Context;
+
+internal abstract class FrameworkHookBase : IWaitForFrameworkInitialization
+{
+    public abstract void OnFrameworkInitialized();
+}

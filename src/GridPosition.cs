@@ -1,0 +1,6 @@
+internal struct GridPosition
+{
+    public int x;
+    public int y;
+    public int z;
+}

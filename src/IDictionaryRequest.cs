@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IDictionaryRequest : IAnswerOnComplete<BalanceRecord>, IServiceRequest<System.Collections.Generic.Dictionary<uint, uint>>
+{
+}

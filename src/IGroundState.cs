@@ -1,0 +1,4 @@
+internal interface IGroundState
+{
+    bool IsGrounded(int playerId);
+}

@@ -1,0 +1,5 @@
+internal interface IHandleOverclockLevelView
+{
+    void OnViewAdded(Simulation.OverclockLevelView view);
+    void OnViewRemoved(Simulation.OverclockLevelView view);
+}

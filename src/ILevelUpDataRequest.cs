@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+using Svelto.Tasks;
+
+internal interface ILevelUpDataRequest : IAnswerOnComplete<Svelto.DataStructures.FasterReadOnlyList<LevelUpData>>, IServiceRequest, ITask
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface ILoginRequiredServiceRequest : IAnswerOnComplete<RequestResult>, IServiceRequest<string>
+{
+}

@@ -1,0 +1,6 @@
+using Svelto.DataStructures;
+using Svelto.ServiceLayer;
+
+internal interface ILootService : IAnswerOnComplete<ReadOnlyDictionary<string, MachineData>>, IServiceRequest
+{
+}

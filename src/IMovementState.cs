@@ -1,0 +1,5 @@
+internal interface IMovementState
+{
+    bool IsJumpRequested();
+    void ResetJumpRequest();
+}

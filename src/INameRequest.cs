@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface INameRequest : IAnswerOnComplete<bool>, IServiceRequest<PlayerNameInfo>
+{
+}

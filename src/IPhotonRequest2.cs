@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IPhotonRequest2 : IServiceRequest<string>, IAnswerOnComplete<ChoiceDefinition>
+{
+}

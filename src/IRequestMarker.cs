@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+using Svelto.Tasks;
+
+internal interface IRequestMarker : IAnswerOnComplete<Svelto.DataStructures.FasterList<PurchaseRequestData>>, IServiceRequest, ITask
+{
+}

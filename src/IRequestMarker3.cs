@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IRequestMarker3 : IAnswerOnComplete<RequestResult>, IServiceRequest<string>
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IStringListRequest : IAnswerOnComplete<System.Collections.Generic.IList<string>>, IServiceRequest
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IUintRequest : IAnswerOnComplete<uint>, IServiceRequest<uint>
+{
+}

@@ -1,0 +1,9 @@
+internal sealed class InputAssignmentButton
+{
+    public enum InputType
+    {
+        Keyboard,
+        Mouse,
+        Joypad
+    }
+}

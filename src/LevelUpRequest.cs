@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+using Svelto.Tasks;
+
+internal interface LevelUpRequest : IAnswerOnComplete<LevelUpData2>, IServiceRequest, ITask
+{
+}

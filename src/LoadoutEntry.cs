@@ -1,0 +1,5 @@
+internal sealed class LoadoutEntry
+{
+    public uint itemId;
+    public uint count;
+}

@@ -1,0 +1,4 @@
+internal sealed class LoadoutToken
+{
+    public string token;
+}

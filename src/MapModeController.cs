@@ -1,0 +1,8 @@
+using System;
+
+public interface MapModeController
+{
+    event Action<MMode> OnSwitch;
+
+    void SwitchMode(MMode mode);
+}

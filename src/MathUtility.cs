@@ -1,0 +1,9 @@
+using System;
+
+internal sealed class MathUtility
+{
+    public static double Pow(double value, double exponent)
+    {
+        return Math.Pow(value, exponent);
+    }
+}

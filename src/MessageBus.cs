@@ -1,0 +1,4 @@
+internal interface MessageBus
+{
+    void Shutdown();
+}

@@ -1,0 +1,7 @@
+namespace Mothership.Forge
+{
+    internal sealed class CartTotalMessage
+    {
+        public long total;
+    }
+}

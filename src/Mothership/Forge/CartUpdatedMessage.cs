@@ -1,0 +1,6 @@
+namespace Mothership.Forge
+{
+    internal sealed class CartUpdatedMessage
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Mothership.Forge
+{
+    internal sealed class ForgeActionMessage
+    {
+        public ForgeActionType type;
+    }
+}

@@ -1,0 +1,5 @@
+internal enum ParameterCode : byte
+{
+    AvailableCrateDescriptions = 84,
+    EnableResolveReferences = 90
+}

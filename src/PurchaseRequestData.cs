@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+internal sealed class PurchaseRequestData
+{
+    public readonly ShopItemType ShopItemType;
+    public PremiumPurchaseResponse premiumPurchaseResponse;
+    public string crateType;
+    public int totalCrates;
+    public Dictionary<uint, uint> newCubeTotals;
+    public Dictionary<string, object> cubesAwarded;
+
+    public PurchaseRequestData(ShopItemType shopItemType)
+    {
+        ShopItemType = shopItemType;
+    }
+}

@@ -1,0 +1,5 @@
+using Svelto.ES;
+
+internal sealed class RemovableNode : NodeWithID
+{
+}

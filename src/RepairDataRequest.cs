@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface RepairDataRequest : IAnswerOnComplete<RepairDataAnswer>, IServiceRequest
+{
+}

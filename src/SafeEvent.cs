@@ -1,0 +1,12 @@
+using System;
+
+public static class SafeEvent
+{
+    public static void SafeRaise(Action handler)
+    {
+        if (handler != null)
+        {
+            handler();
+        }
+    }
+}

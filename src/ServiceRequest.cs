@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface ServiceRequest : IServiceRequest<string>, IAnswerOnComplete<ServiceResponse>
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Simulation
+{
+    public abstract class BaseProjectileMonoBehaviour : MonoBehaviour
+    {
+    }
+}

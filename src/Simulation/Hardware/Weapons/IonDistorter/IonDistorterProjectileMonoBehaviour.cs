@@ -1,0 +1,6 @@
+namespace Simulation.Hardware.Weapons.IonDistorter
+{
+    public sealed class IonDistorterProjectileMonoBehaviour : BaseProjectileMonoBehaviour
+    {
+    }
+}

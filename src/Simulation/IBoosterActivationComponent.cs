@@ -1,0 +1,7 @@
+namespace Simulation
+{
+    public interface IBoosterActivationComponent
+    {
+        int ownerId { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Simulation
+{
+    public interface IWeaponDamageComponent
+    {
+        HitResult[] hitResults { get; set; }
+        int numHits { get; set; }
+        int hitDepth { get; }
+        Dispatcher<IWeaponDamageComponent, int> weaponDamage { get; }
+    }
+}

@@ -1,0 +1,12 @@
+using Svelto.ES;
+
+namespace Simulation
+{
+    public sealed class LoadIonDistorterStatsNode : LoadWeaponStatsNode
+    {
+        public IWeaponAccuracyStatsComponent accuracyStats;
+        public IProjectileSpeedStatsComponent projectileSpeedStats;
+        public IProjectileRangeComponent projectileRangeStats;
+        public IProjectileDamageStatsComponent projectileDamageStats;
+    }
+}

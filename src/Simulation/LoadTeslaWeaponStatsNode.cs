@@ -1,0 +1,10 @@
+using Svelto.ES;
+
+namespace Simulation
+{
+    public sealed class LoadTeslaWeaponStatsNode : LoadWeaponStatsNode
+    {
+        public IProjectileDamageStatsComponent projectileDamageStats;
+        public ITeslaDamageStats teslaDamageStats;
+    }
+}

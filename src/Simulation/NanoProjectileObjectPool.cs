@@ -1,0 +1,6 @@
+namespace Simulation
+{
+    public class NanoProjectileObjectPool : ObjectPool<NanoProjectileMonoBehaviour>
+    {
+    }
+}

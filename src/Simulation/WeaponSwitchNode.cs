@@ -1,0 +1,11 @@
+using Svelto.ES;
+
+namespace Simulation
+{
+    public sealed class WeaponSwitchNode : NodeWithID
+    {
+        public IItemDescriptorComponent itemDescriptorComponent;
+        public IWeaponOwnerComponent weaponOwnerComponent;
+        public IWeaponActiveComponent weaponActiveComponent;
+    }
+}

@@ -1,0 +1,8 @@
+using Svelto.ES;
+
+namespace Simulation
+{
+    public sealed class WeaponWithLaserPointerNode : NodeWithID
+    {
+    }
+}

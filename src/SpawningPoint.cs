@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal sealed class SpawningPoint : MonoBehaviour
+{
+    public bool isOutsideFusionShield;
+}

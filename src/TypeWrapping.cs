@@ -1,0 +1,4 @@
+internal abstract class TypeWrapping
+{
+    protected abstract int Code();
+}

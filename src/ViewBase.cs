@@ -1,0 +1,6 @@
+internal abstract class ViewBase : IDependencyInjectable
+{
+    public virtual void OnDependenciesInjected()
+    {
+    }
+}
