@@ -39,7 +39,7 @@ sealed class BuildModeEditingInput : ComponentBase, IInputComponent, IComponent
 
             if (value != 0)
             {
-                Factory.Build<BuildCommand>().Execute();
+                Factory.Build<CentreRobotCommand>().Execute();
             }
         }
     }

@@ -31,6 +31,7 @@ public sealed class CameraShake : MonoBehaviour
             base.transform.localPosition = _restPosition;
             return;
         }
-        base.transform.localPosition = _restPosition + Random.insideUnitSphere * _magnitude;
+        Vector3 offset = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f));
+        base.transform.localPosition = _restPosition + offset * _magnitude;
     }
 }

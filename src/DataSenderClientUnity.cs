@@ -13,7 +13,7 @@ public sealed class DataSenderClientUnity : MonoBehaviour, AimPointSink
 	/// <summary>
 	/// Relies on Awake having found a NetworkView on the same object.
 	/// </summary>
-	void AimPointSink.SendDataToClientTargeted( RigidbodySnapshot data )
+	void AimPointSink.SetSnapshot( RigidbodySnapshot data )
 	{
 		string safeData = Convert.ToBase64String(data.Serialize());
 		_networkViewCached.RPC("ReceiveDataFromClient", RPCMode.Server, safeData);
@@ -27,7 +27,7 @@ public sealed class DataSenderClientUnity : MonoBehaviour, AimPointSink
 	/// <summary>
 	/// Receiving end of the RPC; on this side it does nothing.
 	/// </summary>
-	[RPC]
+	[UnityEngine.RPC]
 	void ReceiveDataFromClient(string safeData)
 	{
        

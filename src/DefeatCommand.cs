@@ -171,6 +171,6 @@ internal sealed class DefeatCommand : Svelto.Command.IInjectableCommand<object>,
 			yield return null;
 		}
 		global::Fabric.EventManager.Instance.PostEvent(global::AudioFabricEvent.Name(global::AudioFabricGameEvents.Gui_LevelUp_Close), global::Fabric.EventAction.PlaySound);
-		this.ScreenNavigator.__nc7f667d9e6444331a0a0af11(global::GuiScreens.BattleStatsScreen);
+		this.ScreenNavigator.ShowScreen(global::GuiScreens.BattleStatsScreen);
 	}
 }

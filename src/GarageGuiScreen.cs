@@ -44,7 +44,7 @@ internal sealed class GarageGuiScreen : global::GuiScreenBase, global::Svelto.ES
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	public global::GuiScreens GetScreen()
+	public global::GuiScreens GetScreenType()
 	{
 		return global::GuiScreens.Garage;
 	}
@@ -62,13 +62,13 @@ internal sealed class GarageGuiScreen : global::GuiScreenBase, global::Svelto.ES
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	public bool IsOverlay()
+	public bool RequiresCursorUnlock()
 	{
 		return false;
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	public bool IsFullscreen()
+	public bool HasBackground()
 	{
 		return true;
 	}
@@ -78,7 +78,7 @@ internal sealed class GarageGuiScreen : global::GuiScreenBase, global::Svelto.ES
 		this.ScreenController.SetGarageActive(value);
 	}
 
-	public global::ScreenOpenResult Show()
+	public global::ScreenOpenResult GetOpenResult()
 	{
 		global::ScreenOpenResult screenShow = this.ScreenController.ActivateGarageSlot();
 		if (screenShow == global::ScreenOpenResult.Shown)

@@ -581,7 +581,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
             }
             this.SlotRepository.jbg();
             this.SetGarageActive(false);
-            if (switched && !this.MothershipService.__n6451c425cb9238b7b650ca50())
+            if (switched && !this.MothershipService.IsRoboShopVisible())
             {
                 this.slotChanged(this.GetTargetSlotId());
                 this.ColorDataManager.__nd67cdbcbbbc98472d14303f5();

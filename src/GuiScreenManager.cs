@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal sealed class GuiScreenManager : global::GuiControllerBase, global::GameStateStore, global::IDependencyInjectable
+internal sealed class GuiScreenManager : global::GuiControllerBase, global::GameStateStore, global::IDependencyInjectable, global::IGuiNavigator
 {
 	public event global::System.Action ScreenChanged
 	{

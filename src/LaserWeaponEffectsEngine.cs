@@ -131,7 +131,7 @@ sealed class LaserWeaponEffectsEngine : INodeEngine<INode>, INodesEngine, IWaitF
     {
         var gameMode = GameModeProvider.sin();
 
-        if (gameMode == GameModeType.Classic || gameMode == GameModeType.Ranked || gameMode == GameModeType.TeamDeathMatch)
+        if (gameMode == GameModeType.Normal || gameMode == GameModeType.Ranked || gameMode == GameModeType.TeamDeathMatch)
         {
             protoniumImpactPrefab = isEnemy ? node.impactProtonium.prefab_E : node.impactProtonium.prefab;
 

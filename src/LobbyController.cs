@@ -148,7 +148,7 @@ internal sealed class LobbyController : IDependencyInjectable, Svelto.Context.IW
 		ErrorWindow.ShowErrorWindow( errorData, null, true );
 
 		//a shortcutmode is used do disable shortcut buttons
-		ShortcutService.TurnOnShortcutMode( ShortCutMode.NoKeyboardInputAllowed );
+		ShortcutService.SetShortCutMode( ShortCutMode.NoKeyboardInputAllowed );
 	}
 
 	public void ReleaseSlot( int instanceId ) {

@@ -88,6 +88,6 @@ internal sealed class LoseBattleCommand : ICommand
             yield return null;
         }
 
-        this.ScreenService.DisplayScreen(GuiScreens.BattleStatsScreen);
+        this.ScreenService.ShowScreen(GuiScreens.BattleStatsScreen);
     }
 }

@@ -215,7 +215,7 @@ public abstract class MainSimulation :
         container.BindSelf<IMachineBuilder>();
         container.BindSelf<GameModeProvider>();
         container.BindSelf<CursorController>();
-        container.Bind<IGuiNavigator>().AsSingle<GuiNavigator>();
+        container.Bind<IGuiNavigator>().AsSingle<GuiScreenManager>();
         container.Bind<GuiControllerBase>().AsSingle<GuiNavigator>();
         container.BindSelf<CrosshairView>();
         container.BindSelf<ConsoleCommands>();
@@ -780,7 +780,7 @@ public abstract class MainSimulation :
 
         SetUpEntitySystemForContextLegacy();
 
-        guiNavigator.Init(new ChatScreenPresenter[] { container.Build<ChatScreenPresenter>() });
+        guiNavigator.RegisterScreens(new ChatScreenPresenter[] { container.Build<ChatScreenPresenter>() });
     }
 
     void PreserveInstances()

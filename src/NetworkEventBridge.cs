@@ -22,7 +22,7 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 	public NetworkEventBridge()
 	{
 		this.commandDispatcher = new CommandDispatcher2();
-		this.eventRouter = ServiceLocator.nht().nhs<EventRouterClientBolt>();
+		this.eventRouter = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
 		this.eventRouter.networkEventManager = this;
 	}
 

@@ -24,7 +24,7 @@ internal sealed class NetworkEventDispatcher : global::NetworkEventSender
 	public NetworkEventDispatcher()
 	{
 		this.commandDispatcher = new global::CommandDispatcher2();
-		this.eventRouter = global::ServiceLocator.nht().nhs<global::EventRouterClientUnity>();
+		this.eventRouter = global::ServiceLocator.GetInstance().Resolve<global::EventRouterClientUnity>();
 		this.eventRouter.networkEventManager = this;
 	}
 

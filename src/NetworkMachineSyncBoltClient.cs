@@ -22,13 +22,13 @@ public sealed class NetworkMachineSyncBoltClient : Bolt.GlobalEventListener
 
     public override void BoltStartDone()
     {
-        RobotStreamContainerBolt bolt = ServiceLocator.nht().nhs<RobotStreamContainerBolt>();
+        RobotStreamContainerBolt bolt = ServiceLocator.GetInstance().Resolve<RobotStreamContainerBolt>();
         bolt.Register(RobotStreamContainerBolt.RobotMotionChannel, new Action<BoltConnection, UdpStreamData>(this.OnStreamDataReceived));
     }
 
     public override void BoltShutdownBegin(AddCallback registerDoneCallback)
     {
-        RobotStreamContainerBolt bolt = ServiceLocator.nht().nhs<RobotStreamContainerBolt>();
+        RobotStreamContainerBolt bolt = ServiceLocator.GetInstance().Resolve<RobotStreamContainerBolt>();
         bolt.Unregister(RobotStreamContainerBolt.RobotMotionChannel, new Action<BoltConnection, UdpStreamData>(this.OnStreamDataReceived));
     }
 

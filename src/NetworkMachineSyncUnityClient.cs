@@ -19,7 +19,7 @@ public sealed class NetworkMachineSyncUnityClient : MonoBehaviour
         }
     }
 
-    [RPC]
+    [UnityEngine.RPC]
     private void ReceiveIndividualMachineDataFromServer(string encodedData)
     {
         byte[] data = Convert.FromBase64String(encodedData);

@@ -800,7 +800,7 @@ internal sealed class ShowGenericErrorCommand : Svelto.Command.ICommand
         }
 
         RemoteLogger.LogErrorCached(StringResolver.ResolveString(1518504954), StringResolver.ResolveString(1518504926), null, null);
-        UiNavigator.__nb4a40c877ad4fe58ba196029(ShortCutMode.NoKeyboardInputAllowed);
+        UiNavigator.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
 
         ErrorWindow.ShowErrorWindow(_errorData, null, true);
     }

@@ -3,7 +3,6 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;
@@ -57,7 +56,7 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public GuiScreens GetScreen()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.PaintColorSelector;
 	}
@@ -93,13 +92,13 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public bool ShowsBackButton()
+	public bool HasBackground()
 	{
 		return true;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public bool IsModal()
+	public bool RequiresCursorUnlock()
 	{
 		return false;
 	}
@@ -108,7 +107,7 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 	{
 	}
 
-	public ScreenOpenResult Show()
+	public ScreenOpenResult GetOpenResult()
 	{
 		Panel.dwf(true);
 		return (ScreenOpenResult) 0;

@@ -204,7 +204,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     private void OnCancelClicked()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-        ScreenNavigator.__nd93c922439411a6bfea49ba5();
+        ScreenNavigator.HideCurrentScreen();
     }
     private void OnConfirmClicked()
     {
@@ -212,7 +212,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
         BuildModeState.__n05f63e0825554b1a9c5701f8();
         Session.Build<SendBonusFlushCommand>().Inject(true).Execute();
         _itemConstructedDispatcher.Dispatch();
-        ScreenNavigator.__nd93c922439411a6bfea49ba5();
+        ScreenNavigator.HideCurrentScreen();
     }
     private void OnTeleportClicked()
     {
@@ -223,14 +223,14 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
             var command = Session.Build<TeleportCommand>();
             command.Execute();
         }
-        ScreenNavigator.__nd93c922439411a6bfea49ba5();
+        ScreenNavigator.HideCurrentScreen();
         TaskRunner.Instance.Run(WaitForTeleportCooldown(), true);
     }
     private void OnSurrenderClicked()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
         Session.Build<SurrenderCommand>().Inject(PlayerState.jzv()).Execute();
-        ScreenNavigator.__nd93c922439411a6bfea49ba5();
+        ScreenNavigator.HideCurrentScreen();
     }
     private IEnumerator WaitForTeleportCooldown()
     {

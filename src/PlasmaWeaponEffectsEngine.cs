@@ -130,7 +130,7 @@ sealed class PlasmaWeaponEffectsEngine : INodeEngine<INode>, INodesEngine, IWait
     {
         GameModeType currentGameMode = GameModeProvider.sin();
 
-        if (currentGameMode == GameModeType.StrikeForce2 || currentGameMode == GameModeType.Ranked || currentGameMode == GameModeType.TeamDeathMatch)
+        if (currentGameMode == GameModeType.Normal || currentGameMode == GameModeType.Ranked || currentGameMode == GameModeType.TeamDeathMatch)
         {
             _impactProtoniumPrefab = enemy ? node.impactProtonium.prefab_E : node.impactProtonium.prefab;
 

@@ -29,7 +29,7 @@ sealed class ProfileUpdateRequest : PhotonRequestBase,
         _highlighted = request.Highlighted;
     }
 
-    protected override OperationRequest BuildOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         var opReq = new OperationRequest();
 

@@ -48,7 +48,7 @@ internal sealed class ProgressSyncRequest : QuitOnFailureRequest<RecoilData>, IA
         return this;
     }
 
-    protected override byte GetOperationCode5()
+    protected override byte GetOperationCode()
     {
         return 5;
     }
@@ -58,7 +58,7 @@ internal sealed class ProgressSyncRequest : QuitOnFailureRequest<RecoilData>, IA
         return new OperationRequest()
         {
             Parameters = new Dictionary<byte, object>(),
-            OperationCode = this.GetOperationCode5()
+            OperationCode = this.GetOperationCode()
         };
     }
 

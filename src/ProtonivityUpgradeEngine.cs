@@ -1,7 +1,6 @@
 using Mothership;
 using Simulation;
 using Svelto.ES;
-using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.Ticker;
 using System;

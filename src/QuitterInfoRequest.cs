@@ -15,7 +15,7 @@ internal sealed class QuitterInfoRequest : PhotonOperation<LobbyServiceLayer.Qui
 		return 3;
 	}
 
-	protected override LobbyServiceLayer.QuitterInfo ReadResponse(OperationResponse response)
+	protected override LobbyServiceLayer.QuitterInfo ParseResponse(OperationResponse response)
 	{
 		bool bRaised = (bool)((Dictionary<byte, object>)response.Parameters)[19];
 		int id = (int)((Dictionary<byte, object>)response.Parameters)[15];

@@ -20,7 +20,7 @@ internal sealed class RobotShopScreen : GuiScreenBase, IComponent
 	[Inject]
 	internal IUiRouter PauseService { private get; set; }
 
-	public GuiScreens GetScreen()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.RobotShop;
 	}
@@ -30,29 +30,29 @@ internal sealed class RobotShopScreen : GuiScreenBase, IComponent
 		return TopBarStyle.FullScreenInterface;
 	}
 
-	public ShortCutMode __ne473eb6384a8413cef6cade9()
+	public ShortCutMode GetShortCutMode()
 	{
 		return ShortCutMode.OnlyGUINoSwitching;
 	}
 
-	public bool ShowsTopBar()
+	public bool HasBackground()
 	{
 		return false;
 	}
 
-	public bool AllowsBackButton()
+	public bool RequiresCursorUnlock()
 	{
 		return true;
 	}
 
 	public void EnableBackground(bool enable)
 	{
-		this.PauseService.__na5e8c63d1f7e5db0e090d591(enable);
+		this.PauseService.SetRoboshopActive(enable);
 	}
 
-	public ScreenOpenResult RunCompletion()
+	public ScreenOpenResult GetOpenResult()
 	{
-		ScreenOpenResult result = this.PauseService.__n1512a9f0fcfe92a4c940b5d1();
+		ScreenOpenResult result = this.PauseService.ShowRoboShop();
 		if (result == ScreenOpenResult.Opened)
 		{
 			this.closeListeners();
@@ -62,13 +62,13 @@ internal sealed class RobotShopScreen : GuiScreenBase, IComponent
 
 	public bool Hide()
 	{
-		bool result = this.PauseService.__n6ea4bb7eed6d6e34a68e633b();
+		bool result = this.PauseService.HideRoboShop();
 		return result;
 	}
 
 	public bool IsActive()
 	{
-		return !(this.PauseService == null) && this.PauseService.__n6451c425cb9238b7b650ca50();
+		return !(this.PauseService == null) && this.PauseService.IsRoboShopVisible();
 	}
 
 	private Action closeListeners = delegate()

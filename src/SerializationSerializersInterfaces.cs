@@ -484,10 +484,10 @@ internal interface IHoverBladeOwner
 
 internal interface PropToggleBase
 {
-	global::System.Boolean IsLoggedIn();
-	global::ScreenOpenResult GetActivator();
-	global::System.Boolean IsDocked();
-	void SetDocked(global::System.Boolean p0);
+	global::System.Boolean IsActive();
+	global::ScreenOpenResult Activate();
+	global::System.Boolean Deactivate();
+	void SetMothershipActive(global::System.Boolean p0);
 	void SetActivator(Mothership.MothershipPropActivator p0);
 }
 /// <summary>

@@ -9,21 +9,21 @@ internal sealed class ServerFlagRequest : QuitOnFailureRequest<bool>, IAnswerOnC
 	{
 	}
 
-	protected override byte GetOperationCode9()
+	protected override byte GetOperationCode()
 	{
 		return 102;
 	}
 
-	protected override OperationRequest BuildOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode9()
+			OperationCode = GetOperationCode()
 		};
 	}
 
-	protected override bool ReadResponse(OperationResponse _operationResponse)
+	protected override bool ParseResponse(OperationResponse _operationResponse)
 	{
 		bool flag = Convert.ToBoolean(_operationResponse.Parameters[111]);
 		return flag;

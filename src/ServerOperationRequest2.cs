@@ -13,7 +13,7 @@ sealed class ServerOperationRequest2 : PhotonRequestBase2, IOperationRequest2, I
 		return 13;
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest() { OperationCode = GetOperationCode() };
 	}

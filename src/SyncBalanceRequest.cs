@@ -14,7 +14,7 @@ internal sealed class SyncBalanceRequest : QuitOnFailureRequest<BalanceRecord>, 
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 64;
     }
@@ -25,7 +25,7 @@ internal sealed class SyncBalanceRequest : QuitOnFailureRequest<BalanceRecord>, 
         return;
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
+    protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
     {
         ExitGames.Client.Photon.OperationRequest request;
         request = new ExitGames.Client.Photon.OperationRequest();
@@ -41,7 +41,7 @@ internal sealed class SyncBalanceRequest : QuitOnFailureRequest<BalanceRecord>, 
         streamToMove = new MemoryStream();
         binaryFormatter.Serialize(streamToMove, weaponToMove);
         request.Parameters[(byte)72] = streamToMove.ToArray();
-        request.OperationCode = this.OperationCode();
+        request.OperationCode = this.GetOperationCode();
         return request;
     }
 

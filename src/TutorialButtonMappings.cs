@@ -32,20 +32,20 @@ sealed class CharDataValue : CopyableBase
         uoc(data.uob());
         switch(data.GetKind())
         {
-            case DataType.Bool: SetValue(System.Convert.ToChar(((BoolNode)data).nlw())); break;
-            case DataType.Int: SetValue((char)((IntNode)data).nlt()); break;
-            case DataType.Long: SetValue((char)((LongNode)data).ncl()); break;
+            case DataType.Bool: SetValue(System.Convert.ToChar(((BoolNode)data).GetValue())); break;
+            case DataType.Int: SetValue((char)((IntNode)data).GetValue()); break;
+            case DataType.Long: SetValue((char)((LongNode)data).GetValue()); break;
             case DataType.Short: SetValue((char)((ShortDataItem)data).GetValue()); break;
             case DataType.UInt: SetValue((char)((UIntValue)data).GetValue()); break;
-            case DataType.ULong: SetValue((char)((UInt64Value)data).achj()); break;
-            case DataType.Float: SetValue((char)((FloatDataItem)data).wfg()); break;
+            case DataType.ULong: SetValue((char)((UInt64Value)data).GetValue()); break;
+            case DataType.Float: SetValue((char)((FloatDataItem)data).GetValue()); break;
             case DataType.Pointer: SetValue((char)(int)((PointerValue)data).GetValue()); break;
-            case DataType.Double: SetValue((char)(uint)((DoubleValue)data).uox()); break;
+            case DataType.Double: SetValue((char)(uint)((DoubleDataItem)data).GetValue()); break;
             case DataType.Enum: SetValue(System.Convert.ToChar(((EnumDataItem)data).ysc())); break;
             case DataType.SByte: SetValue((char)((SByteDataItem)data).GetValue()); break;
-            case DataType.Byte: SetValue((char)((ByteNode)data).myg()); break;
+            case DataType.Byte: SetValue((char)((ByteNode)data).GetValue()); break;
             case DataType.Char: SetValue(((CharDataValue)data).GetValue()); break;
-            case DataType.String: SetValue(System.Convert.ToChar((object)((DoubleDataItem)data).tod())); break;
+            case DataType.String: SetValue(System.Convert.ToChar((object)((StringValueData)data).GetTextValue())); break;
             default: throw new System.ArgumentOutOfRangeException();
         }
         return this;

@@ -21,19 +21,19 @@ namespace Simulation
         /// </summary>
         event Action<ItemCategory, int> _onModuleCanFire = (a, b) => { };
 
-        void TeleportModuleItem.Suscribe_onModuleCanFire(Action<ItemCategory, int> value)
+        void TeleportModuleItem.AddActivationListener(Action<ItemCategory, int> value)
         {
             this._onModuleCanFire += value;
         }
 
-        void TeleportModuleItem.Unsuscribe_onModuleCanFire(Action<ItemCategory, int> value)
+        void TeleportModuleItem.RemoveActivationListener(Action<ItemCategory, int> value)
         {
             this._onModuleCanFire -= value;
         }
 
         #endregion Events Handling
 
-        ItemCategory TeleportModuleItem.GetWeaponTypeInfo()
+        ItemCategory TeleportModuleItem.GetCategory()
         {
             // Converts by name: the descriptor's category is turned into a string and parsed as
             // ItemCategory. Enum.Parse throws if ItemCategory has no member of that name, and a
@@ -50,7 +50,7 @@ namespace Simulation
 
         float TeleportModuleItem.GetLastShootTime() { return _lastShotTime; }
 
-        void TeleportModuleItem.EnterProjectileEffectsState(int result)
+        void TeleportModuleItem.SetWeaponIndex(int result)
         {
             // Raises the event with the serialized type field, not the descriptor's category,
             // together with the caller's result.
@@ -63,16 +63,16 @@ namespace Simulation
         /// </summary>
         Transform ITransformProvider.GetTransform() { return this.particleShotEffect.transform; }
 
-        bool TeleportModuleItem.GetFired() { return this._fired; }
+        bool TeleportModuleItem.IsNetworkShieldConsumed() { return this._fired; }
 
-        void TeleportModuleItem.SetFired(bool value) { this._fired = value; }
+        void TeleportModuleItem.SetCloakOrShieldActive(bool value) { this._fired = value; }
 
         public void SetModuleDescriptor(ItemDescriptor itemDescriptor)
         {
             _itemDescriptor = itemDescriptor;
         }
 
-        void TeleportModuleItem.SetWeaponBusy(bool value)
+        void TeleportModuleItem.SetReady(bool value)
         {
             // The ready effect is optional. When it is assigned, it must carry an
             // IVisibilityToggle, which is shown while busy is true and hidden otherwise.
@@ -80,9 +80,9 @@ namespace Simulation
                 this.readyToShotEffect.GetComponent<IVisibilityToggle>().SetVisible(value);
         }
 
-        GameObject TeleportModuleItem.GetParticleShotEffect() { return this.particleShotEffect; }
+        GameObject TeleportModuleItem.GetAllyEffect() { return this.particleShotEffect; }
 
-        GameObject TeleportModuleItem.GetParticleShotEffectEnemy() { return this.particleShotEffectEnemy; }
+        GameObject TeleportModuleItem.GetEnemyEffect() { return this.particleShotEffectEnemy; }
 
         Material TeleportModuleItem.GetFadeToMaterial() { return this.fadeToMaterial; }
 
@@ -92,7 +92,7 @@ namespace Simulation
 
         void IAlignmentRectifierListener.AlignmentRectifierEnded() { _alignmentRectifierActive = false; }
 
-        bool TeleportModuleItem.IsAlignmentRectifierActive() { return _alignmentRectifierActive; }
+        bool TeleportModuleItem.IsDisabled() { return _alignmentRectifierActive; }
 
         #region IWeaponHealthStatusComponent
 

@@ -8,6 +8,19 @@ namespace UnityEngine
     {
         private static readonly string _root = Path.Combine(Path.GetTempPath(), "engine-stand-in");
 
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceivedThreaded;
+
+        internal static void Report(object message, LogType type)
+        {
+            LogCallback callback = logMessageReceivedThreaded;
+            if (callback != null)
+            {
+                callback(message == null ? "Null" : message.ToString(), Environment.StackTrace, type);
+            }
+        }
+
         public static RuntimePlatform platform
         {
             get

@@ -8,6 +8,7 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.Out.WriteLine(message);
+            Application.Report(message, LogType.Log);
         }
 
         public static void Log(object message, Object context)
@@ -18,6 +19,7 @@ namespace UnityEngine
         public static void LogWarning(object message)
         {
             Console.Out.WriteLine("Warning: " + message);
+            Application.Report(message, LogType.Warning);
         }
 
         public static void LogWarning(object message, Object context)
@@ -28,6 +30,7 @@ namespace UnityEngine
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
+            Application.Report(message, LogType.Error);
         }
 
         public static void LogError(object message, Object context)
@@ -38,6 +41,7 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);
+            Application.Report(exception, LogType.Exception);
         }
 
         public static void LogException(Exception exception, Object context)

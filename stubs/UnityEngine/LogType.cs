@@ -5,6 +5,8 @@ namespace UnityEngine
     {
         Error = 0,
         Assert = 1,
+        Warning = 2,
+        Log = 3,
         Exception = 4
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Svelto.DataStructures
 {
-    public class ReadOnlyDictionary<TKey, TValue> : IDictionary<TKey, TValue>
+    public struct ReadOnlyDictionary<TKey, TValue> : IDictionary<TKey, TValue>
     {
         public ReadOnlyDictionary(IDictionary<TKey, TValue> dictionary)
         {
@@ -14,6 +14,11 @@ namespace Svelto.DataStructures
             }
 
             _dictionary = dictionary;
+        }
+
+        public bool isInitialized
+        {
+            get { return _dictionary != null; }
         }
 
         public int Count

@@ -1,0 +1,4 @@
+internal sealed class CursorController
+{
+    public bool isEditFieldInFocus;
+}

@@ -1,0 +1,7 @@
+internal interface IUiRouter
+{
+    bool IsRoboShopVisible();
+    ScreenOpenResult ShowRoboShop();
+    bool HideRoboShop();
+    void SetRoboshopActive(bool active);
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Mothership
+{
+    internal sealed class CubeColorUpdater : MonoBehaviour
+    {
+    }
+}

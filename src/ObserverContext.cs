@@ -1,0 +1,3 @@
+internal sealed class ObserverContext : Svelto.Observer.Observable<Simulation.FiringInfo>
+{
+}

@@ -1,0 +1,6 @@
+using Svelto.ES;
+
+internal sealed class PenaltyNode : NodeWithID
+{
+    public Simulation.IPenaltyDataComponent penaltyData;
+}

@@ -1,0 +1,9 @@
+using Svelto.ServiceLayer;
+
+internal sealed class RewardSource : ServiceRequestFactory, IRewardSource
+{
+    public RewardSource()
+    {
+        AddRelation<FriendsListRequest, FetchItemListRequest>();
+    }
+}

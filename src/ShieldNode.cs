@@ -1,0 +1,6 @@
+using Svelto.ES;
+
+internal sealed class ShieldNode : NodeWithID
+{
+    public Simulation.IShieldLifetimeComponent jwg;
+}

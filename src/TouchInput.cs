@@ -1,0 +1,6 @@
+internal sealed class TouchInput : InputPlugin
+{
+    public override void Execute()
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface acn : IServiceRequest, IAnswerOnComplete<GarageSnapshot>
+{
+}

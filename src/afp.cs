@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface afp : IServiceRequest<NameIdPair>, IAnswerOnComplete<byte[]>
+{
+}
