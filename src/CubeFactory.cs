@@ -1,6 +1,5 @@
 using Svelto.Factories;
 using Svelto.IoC;
-using Svelto.ObjectPool;
 using UnityEngine;
 
 

@@ -8,13 +8,13 @@ using System.Collections.Generic;
 
 internal sealed class HardwareHealthEngine : INodeEngine<INode>
 {
-    private avk weaponsDisabledObserver;
+    private ItemUnequippedNotifier weaponsDisabledObserver;
     private ObserverContext2 weaponsRepairedObserver;
     private HardwareHealthRegistry healthRegistry;
     private Dictionary<Int32, HardwareHealthStatusNode> nodesById;
     private ITargetRegistry healthService;
 
-    public HardwareHealthEngine(avk nberOfWeaponsDisabledEngine, ObserverContext2 numberOfWeaponsRepairedEngine)
+    public HardwareHealthEngine(ItemUnequippedNotifier nberOfWeaponsDisabledEngine, ObserverContext2 numberOfWeaponsRepairedEngine)
     {
         healthRegistry = new HardwareHealthRegistry();
         nodesById = new Dictionary<int, HardwareHealthStatusNode>();

@@ -1,12 +1,11 @@
 internal struct LabelInfo
 {
-	public string Text;
+    public readonly string Text;
+    public readonly bool Highlighted;
 
-	public bool Highlighted;
-
-	public LabelInfo(string text, bool highlighted)
-	{
-		this.Text = text;
-		this.Highlighted = highlighted;
-	}
+    public LabelInfo(string text, bool highlighted)
+    {
+        Text = text;
+        Highlighted = highlighted;
+    }
 }

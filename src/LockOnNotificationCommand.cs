@@ -16,6 +16,6 @@ sealed class LockOnNotificationCommand : IInjectableCommand<object>, Svelto.Comm
 
     public void Execute()
     {
-        Dispatcher.RaiseNetworkEvent(NetworkEvents.NetworkEvent.LockOnNotification, _data);
+        Dispatcher.SendEvent(NetworkEvents.NetworkEvent.LockOnNotification, _data);
     }
 }

@@ -156,7 +156,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
       steeringUpdater.lfh(machineRigidbody, mind.moveMachine.toy(), Ticker);
 
       HoverBladeManager hoverBlades = new HoverBladeManager();
-      hoverBlades.jye(machineRigidbody.gameObject, Ticker);
+      hoverBlades.InitialiseHoverBlades(machineRigidbody.gameObject, Ticker);
     }
 
     GameObject machineGameObject = machineRigidbody.gameObject;

@@ -93,13 +93,13 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
 
     private void OnWorldJoined(Dictionary<string, string> data, string channelName)
     {
-        TextFilter.gog(channelName);
+        TextFilter.AllowName(channelName);
         OnChannelNameChanged(channelName);
     }
 
     private void OnWorldChanged(string channelName)
     {
-        TextFilter.gog(channelName);
+        TextFilter.AllowName(channelName);
         OnChannelNameChanged(channelName);
     }
 

@@ -11,11 +11,11 @@ internal abstract class NetworkRequest<T0> : QuitOnFailureRequest<T0>
 
 	public override void Execute()
 	{
-		RequestHub.instance().schedule(new RequestHandler(this));
+		PhotonRequestQueue.GetInstance().Enqueue(new RequestHandler(this));
 	}
 
 	protected void CancelRequest()
 	{
-		RequestHub.instance().cleanup();
+		PhotonRequestQueue.GetInstance().Flush();
 	}
 }

@@ -1,4 +1,4 @@
-internal sealed class OverclockerLevelData
+public sealed class OverclockerLevelData
 {
     public float aeroflakDamage;
     public float laserDamage;

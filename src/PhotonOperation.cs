@@ -1,6 +1,6 @@
 using ExitGames.Client.Photon;
 
-abstract class PhotonOperation<T0> : aje<T0>
+abstract class PhotonOperation<T0> : QuitOnFailureRequest<T0>
 {
     public PhotonOperation(string moduleId, string route, int serviceVersion) : base(moduleId, route, serviceVersion)
     {
@@ -23,7 +23,7 @@ abstract class PhotonOperation<T0> : aje<T0>
     protected override OperationRequest CreateRequest()
     {
         OperationRequest request = new OperationRequest();
-        request.OperationCode = __nb609682aad44c9813e0e2d3d();
+        request.OperationCode = GetOperationCode();
 
         return request;
     }

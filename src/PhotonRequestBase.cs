@@ -18,11 +18,11 @@ internal abstract class PhotonRequestBase : AnswerableServiceRequest
 
 	public override void Execute()
 	{
-		RequestHub.GetInstance().Enqueue(new RequestHandler(this));
+		PhotonRequestQueue.GetInstance().Enqueue(new RequestHandler(this));
 	}
 
 	protected void FlushQueue()
 	{
-		RequestHub.GetInstance().Flush();
+		PhotonRequestQueue.GetInstance().Flush();
 	}
 }

@@ -13,7 +13,7 @@ sealed class ProfileUpdateRequest : PhotonRequestBase,
     {
     }
 
-    public override bool IsCacheable()
+    public override bool RequiresAuthentication()
     {
         return true;
     }

@@ -70,8 +70,8 @@ internal sealed class ProgressSyncRequest : QuitOnFailureRequest<RecoilData>, IA
             cached.RecoilForce = GameCache.selectedScale.Value;
             this.SetDone(true);
             this.SetProgress(1f);
-            if (this.OnFailClbk() != null && this.OnFailClbk().succeed != null)
-                this.OnFailClbk().succeed(cached);
+            if (this.GetAnswer() != null && this.GetAnswer().succeed != null)
+                this.GetAnswer().succeed(cached);
             if (this.onComplete != null)
                 this.onComplete.Invoke(true);
         }
@@ -81,8 +81,8 @@ internal sealed class ProgressSyncRequest : QuitOnFailureRequest<RecoilData>, IA
             stored.RecoilForce = (float)Convert.ToDouble(GameCache.photonProperties[StringResolver.ResolveString(1518566586)][StringResolver.ResolveString(1518566569)]);
             this.SetDone(true);
             this.SetProgress(1f);
-            if (this.OnFailClbk() != null && this.OnFailClbk().succeed != null)
-                this.OnFailClbk().succeed(stored);
+            if (this.GetAnswer() != null && this.GetAnswer().succeed != null)
+                this.GetAnswer().succeed(stored);
             if (this.onComplete != null)
                 this.onComplete.Invoke(true);
         }

@@ -10,7 +10,7 @@ internal sealed class QuitterInfoRequest : PhotonOperation<LobbyServiceLayer.Qui
 	}
 
 	[SpecialName]
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 3;
 	}

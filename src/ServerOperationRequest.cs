@@ -1,6 +1,5 @@
 using Svelto.ServiceLayer;
 using ExitGames.Client.Photon;
-using Svelto.WeakEvents;
 
 sealed class ServerOperationRequest : PhotonRequestBase, IPhotonRequest, IAnswerOnComplete, IServiceRequest
 {
@@ -14,9 +13,9 @@ sealed class ServerOperationRequest : PhotonRequestBase, IPhotonRequest, IAnswer
         return 12;
     }
 
-    protected override void OnResponse(OperationResponse operationResponse)
+    protected override void ProcessResponse(OperationResponse operationResponse)
     {
-        cxv();
+        FlushQueue();
     }
 
     protected override OperationRequest CreateRequest()

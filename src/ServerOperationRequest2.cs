@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-sealed class ServerOperationRequest2 : PhotonRequestBase2, IOperationRequest2, IServiceRequest
+sealed class ServerOperationRequest2 : PhotonRequestBase, IOperationRequest2, IServiceRequest
 {
 	public ServerOperationRequest2() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518577982), 0)
 	{

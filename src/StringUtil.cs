@@ -50,6 +50,18 @@ internal static class StringUtil
         return GetUrl(ForgottenPasswordUrlKey);
     }
 
+    public static bool ContainsAny(string text, string[] values)
+    {
+        for (int i = 0; i < values.Length; i++)
+        {
+            if (!string.IsNullOrEmpty(values[i]) && text.Contains(values[i]))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
     private static string GetUrl(string key)
     {
         string url;

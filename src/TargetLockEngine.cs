@@ -493,13 +493,13 @@ sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWait
         if (forceNotify || _lockOnNotifyTarget || _lockOnState == LockOnSuccess || _lockOnState == LockOnIdle)
         {
             var lockStateChanged
-                = new LockStateChangedCommand(_machineId, _lockOnTargetPhotonId, _lockOnState, _target.photonId, _currentItemCategory);
+                = new LockStateChangedCommand(_machineId, _lockOnTargetPhotonId, _lockOnState, _target.cubeGridPosition, _currentItemCategory);
             _lockOnNotificationCommand.Inject(lockStateChanged);
             _lockOnNotificationCommand.Execute();
         }
 
         var dispatchParams = new LockOnData(_machineId, _lockOnTargetPhotonId, _lockOnTargetMachineId,
-            _lockOnState == LockOnSuccess, _target.photonId);
+            _lockOnState == LockOnSuccess, _target.cubeGridPosition);
 
         _lockOnStateObservable.Dispatch(ref dispatchParams);
     }
@@ -575,7 +575,7 @@ sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWait
 
     Vector3 CalculateCentreOfMassWorldPosition()
     {
-        Vector3 position = _rigidBody.position + (_rigidBody.rotation * AimMath.GetCentreOfMassOffset(_target.photonId, TargetType.Player));
+        Vector3 position = _rigidBody.position + (_rigidBody.rotation * AimMath.GridToWorldCenter(_target.cubeGridPosition, TargetType.Player));
         return position;
     }
 

@@ -379,7 +379,7 @@ sealed class TeleportEngine : INodeEngine<INode>, IQueryableNodeEngine, IWaitFor
 	void SendActivateTeleportEvent(bool active, int machineId, int ownerId)
 	{
 		_teleportMessage.SetData(active, machineId, ownerId);
-		Broadcaster.Send(NetworkEvents.NetworkEvent.BroadcastActivateTeleportEffect, _teleportMessage);
+		Broadcaster.SendEvent(NetworkEvents.NetworkEvent.BroadcastActivateTeleportEffect, _teleportMessage);
 	}
 
 	void EnableDefaultRendering(TeleportEffect teleportEffect, int machineEntityId, Rigidbody machineRigidbody)

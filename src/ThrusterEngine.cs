@@ -1,7 +1,6 @@
 using Simulation.Hardware.Movement.Thruster;
 using Svelto.DataStructures;
 using Svelto.ES;
-using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.Ticker;
 using System.Collections.Generic;
@@ -124,9 +123,9 @@ internal sealed class ThrusterEngine : IEngine, IQueryableNodeEngine, IPhysicall
     {
         Rigidbody rb = node.rigidbodyComponent.rb;
         Transform thrusterTransform = node.transformComponent.T;
-        float speedFactor = CurveUtility.pxy(Mathf.Clamp(Vector3.Dot(rb.velocity, thrusterTransform.forward), 0, node.maxVelocityComponent.maxVelocity), node.maxVelocityComponent.maxVelocity, InterpollationCurve.SharpInverseSquare);
+        float speedFactor = CurveUtility.Normalize(Mathf.Clamp(Vector3.Dot(rb.velocity, thrusterTransform.forward), 0, node.maxVelocityComponent.maxVelocity), node.maxVelocityComponent.maxVelocity, InterpollationCurve.SharpInverseSquare);
         Vector3 force = thrusterTransform.forward * node.forceMagnitudeComponent.force * speedFactor * node.diminishingReturnsComponent.diminishingReturnsValue[0];
-        force = ForceModifier.msb(force, thrusterTransform.position.y);
+        force = ForceModifier.ClampToCeiling(force, thrusterTransform.position.y);
         force *= scale;
         Debug.DrawRay(thrusterTransform.position, force * 0.01f, Color.green);
         rb.AddForceAtPosition(force, thrusterTransform.position);
@@ -135,7 +134,7 @@ internal sealed class ThrusterEngine : IEngine, IQueryableNodeEngine, IPhysicall
     {
         Transform thrusterTransform = node.transformComponent.T;
         Vector3 force = thrusterTransform.forward * node.forceMagnitudeComponent.force;
-        force = ForceModifier.msb(force, thrusterTransform.position.y);
+        force = ForceModifier.ClampToCeiling(force, thrusterTransform.position.y);
         force *= scale;
         Debug.DrawRay(thrusterTransform.position, force * 0.01f, Color.green);
         return force;
@@ -144,7 +143,7 @@ internal sealed class ThrusterEngine : IEngine, IQueryableNodeEngine, IPhysicall
     {
         Rigidbody rb = node.rigidbodyComponent.rb;
         Transform thrusterTransform = node.transformComponent.T;
-        float speedFactor = CurveUtility.pxy(Mathf.Clamp(Vector3.Dot(rb.velocity, thrusterTransform.forward), 0, node.maxVelocityComponent.maxVelocity), node.maxVelocityComponent.maxVelocity, InterpollationCurve.SharpInverseSquare);
+        float speedFactor = CurveUtility.Normalize(Mathf.Clamp(Vector3.Dot(rb.velocity, thrusterTransform.forward), 0, node.maxVelocityComponent.maxVelocity), node.maxVelocityComponent.maxVelocity, InterpollationCurve.SharpInverseSquare);
         Vector3 direction = force.normalized;
         float sqrMagnitude = force.sqrMagnitude;
         float maxForce = node.forceMagnitudeComponent.force;

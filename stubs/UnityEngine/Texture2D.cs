@@ -65,6 +65,24 @@ namespace UnityEngine
 
         public byte[] EncodeToJPG()
         {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new ImageWriter().WriteJpg(TopDownBytes(), width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, JpegQuality);
+                return stream.ToArray();
+            }
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new ImageWriter().WritePng(TopDownBytes(), width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
+                return stream.ToArray();
+            }
+        }
+
+        private byte[] TopDownBytes()
+        {
             byte[] data = new byte[width * height * 4];
             for (int row = 0; row < height; row++)
             {
@@ -79,11 +97,7 @@ namespace UnityEngine
                     data[target + 3] = ToByte(pixel.a);
                 }
             }
-            using (MemoryStream stream = new MemoryStream())
-            {
-                new ImageWriter().WriteJpg(data, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, JpegQuality);
-                return stream.ToArray();
-            }
+            return data;
         }
 
         private void Allocate(int newWidth, int newHeight)

@@ -19,6 +19,7 @@ namespace Simulation.Hardware.Movement.Rotors
         public ILevelingComponent levelingComponent;
         public IDriftComponent driftComponent;
         public IRotorTiltComponent tiltComponent;
+        public IRotorDragComponent dragComponent;
         public IForcePointScaleComponent forcePointScaleComponent;
     }
 }

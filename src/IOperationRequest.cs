@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IOperationRequest : IServiceRequest<LabelInfo>, IAnswerOnComplete
+{
+}

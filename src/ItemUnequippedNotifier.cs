@@ -1,0 +1,3 @@
+internal sealed class ItemUnequippedNotifier : Svelto.Observer.Observable<ItemDescriptor>
+{
+}

@@ -1,0 +1,3 @@
+internal sealed class ObserverContext2 : Svelto.Observer.Observable<ItemDescriptor>
+{
+}

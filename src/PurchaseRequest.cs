@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface PurchaseRequest : IServiceRequest<PurchaseRequestData2>, IAnswerOnComplete<RobotShopTransactionResult>
+{
+}

@@ -1,0 +1,4 @@
+internal static class RCode
+{
+    public const int RemoteGameServerLagAnswer = 0;
+}

@@ -1,0 +1,11 @@
+using Mothership;
+
+internal sealed class RobotShopTransactionResult
+{
+    public readonly RobotShopTransactionType transactionType;
+
+    public RobotShopTransactionResult(RobotShopTransactionType transactionType)
+    {
+        this.transactionType = transactionType;
+    }
+}

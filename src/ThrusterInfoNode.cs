@@ -1,0 +1,7 @@
+using Simulation;
+using Svelto.ES;
+
+internal sealed class ThrusterInfoNode : NodeWithID
+{
+    public IMachineOwnerComponent ownerComponent;
+}
