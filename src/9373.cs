@@ -48,7 +48,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	{
 		if (this.session != null)
 		{
-			this.session.__n5a143297446b71b4b5fd892d();
+			this.session.Shutdown();
 			this.session = null;
 		}
 		this.FrameworkEvents.jnj(new Action(this.OnRoleEnabled));
@@ -57,8 +57,8 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	void IWaitForFrameworkInitialization.OnFrameworkInitialized()
 	{
 		this.session = this.EventDispatcherFactory.Create();
-		this.session.__n9a7f892bcd61f99c33e8e10b(new Action(this.LoadCurrentPlatoon));
-		this.session.__n421f049dca88808bb9c0172f(new Action(this.ResetPlatoon));
+		this.session.AddConnectedListener(new Action(this.LoadCurrentPlatoon));
+		this.session.AddDisconnectedListener(new Action(this.ResetPlatoon));
 		this.RegisterEventListeners();
 		this.LoadCurrentPlatoon();
 		this.FrameworkEvents.jni(new Action(this.OnRoleEnabled));
@@ -127,7 +127,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	}
 	public bool IsEventDispatcherReady()
 	{
-		return this.session != null && this.session.__n8174ef711c3e7717690aeba7();
+		return this.session != null && this.session.IsConnected();
 	}
 	public static string GetLocalUsername()
 	{
@@ -192,13 +192,13 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 		{
 			((IServiceRequestFactory)this.ServiceRequestFactory).Create<cez, string>(name).SetAnswer(new ServiceAnswer<TaggedAsset>(new Action<TaggedAsset>(delegate(TaggedAsset result)
 			{
-				ItemGroup2 joined = result.acia;
+				ItemGroup2 joined = result.group;
 				if (this.inviteAdded != null)
 				{
 					this.inviteAdded(joined.GetName());
 				}
 				this.UpdatePlatoon(joined);
-				this.platoonLayout.SetInvites(result.acib);
+				this.platoonLayout.SetInvites(result.tags);
 			}), new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
 		}));
 	}
@@ -242,7 +242,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	public void FetchPlayerList(Action<string[]> callback)
 	{
 		py request = ((IServiceRequestFactory)this.ServiceRequestFactory).Create<py>();
-		request.__n421f8ad34287d98cc56cc00f();
+		request.Complete();
 		request.SetAnswer(new ServiceAnswer<string[]>(callback, new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
 	}
 	public void TransferLeadership(string newLeader)
@@ -266,7 +266,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	private void LoadCurrentPlatoon()
 	{
 		PlatoonRequest request = ((IServiceRequestFactory)this.ServiceRequestFactory).Create<PlatoonRequest>();
-		request.__n421f8ad34287d98cc56cc00f();
+		request.Complete();
 		request.SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.UpdatePlatoon), new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
 	}
 	private void ResetPlatoon()
@@ -300,7 +300,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	}
 	private void RegisterEventListeners()
 	{
-		((IResponseListener)this.session).__n70763d731d0ee60a882de386<zs, string, string[]>(new Action<string, string[]>(delegate(string member, string[] invites)
+		((IResponseListener)this.session).Register<zs, string, string[]>(new Action<string, string[]>(delegate(string member, string[] invites)
 		{
 			if (this.memberAdded != null)
 			{
@@ -316,7 +316,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 		{
 			this.UpdatePlatoon(platoon);
 		}));
-		((IMessageListener)this.session).Subscribe<ak, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
+		((IMessageListener)this.session).Subscribe<ISocialEventListener, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUsername(), platoon);
 		}));
@@ -326,7 +326,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 			this.UpdatePlatoon(platoon);
 		}));
 		((IMessageListener)this.session).Subscribe<bva, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonUpdated));
-		((IResponseListener)this.session).__n70763d731d0ee60a882de386<buz, string, string[]>(new Action<string, string[]>(delegate(string invite, string[] invites)
+		((IResponseListener)this.session).Register<buz, string, string[]>(new Action<string, string[]>(delegate(string invite, string[] invites)
 		{
 			if (this.inviteAdded != null)
 			{
@@ -556,11 +556,11 @@ internal sealed class StringValueData : CopyableBase
 }
 internal sealed class KickedFromPlatoonEvent : CallbackBase<ItemGroup2>, IEventHandler<ItemGroup2>, IEventReceiver, azd
 {
-	public override SocialEventCode EventCode()
+	public override SocialEventCode GetEventCode()
 	{
 		return SocialEventCode.KickedFromPlatoon;
 	}
-	protected override void OnEventReceived(EventData a)
+	protected override void HandleEvent(EventData a)
 	{
 		InviteRegistry.rog = new ItemGroup2();
 		this.Invoke((ItemGroup2)InviteRegistry.rog.Clone());
@@ -687,7 +687,7 @@ internal sealed class RemovePendingInviteRequest : DefaultAlternativeService<ILi
 	public RemovePendingInviteRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518518191), 0)
 	{
 	}
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 2;
 	}
@@ -695,11 +695,11 @@ internal sealed class RemovePendingInviteRequest : DefaultAlternativeService<ILi
 	{
 		this.targetName = a;
 	}
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
-			OperationCode = this.OperationCode(),
+			OperationCode = this.GetOperationCode(),
 			Parameters = new Dictionary<byte, object>
 			{
 				{
@@ -711,7 +711,7 @@ internal sealed class RemovePendingInviteRequest : DefaultAlternativeService<ILi
 	}
 	protected override IList<Friend> ParseResponse(OperationResponse a)
 	{
-		Friend friend = InviteRegistry.roe.Find((Friend f) => f.heu() == this.targetName);
+		Friend friend = InviteRegistry.roe.Find((Friend f) => f.GetName() == this.targetName);
 		if (friend != null)
 		{
 			InviteRegistry.roe.Remove(friend);
@@ -1025,7 +1025,7 @@ internal sealed class RobotShopTransactionRequest : QuitOnFailureRequest<RobotSh
 	public RobotShopTransactionRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518563157), 0)
 	{
 	}
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 98;
 	}
@@ -1033,11 +1033,11 @@ internal sealed class RobotShopTransactionRequest : QuitOnFailureRequest<RobotSh
 	{
 		this.purchaseData = new PurchaseRequestData2(a);
 	}
-	protected override OperationRequest BuildRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
-			OperationCode = this.OperationCode(),
+			OperationCode = this.GetOperationCode(),
 			Parameters = new Dictionary<byte, object>
 			{
 				{

@@ -73,7 +73,7 @@ internal sealed class BaseBonusTracker : IDependencyInjectable, Svelto.Ticker.IT
 	{
 		if (this._entityPlayers.Count > 0)
 		{
-			this.RequestSender.SendNetworkEvent(NetworkEvents.NetworkEvent.DefendTheBaseBonusRequest, new NestedValuesMessage(this._entityPlayers));
+			this.RequestSender.SendEvent(NetworkEvents.NetworkEvent.DefendTheBaseBonusRequest, new NestedValuesMessage(this._entityPlayers));
 		}
 		this._entityPlayers.Clear();
 		this._sendCountDown = 5f;

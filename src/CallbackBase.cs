@@ -9,6 +9,11 @@ internal abstract class CallbackBase<T> : bum
     _callback = callback;
   }
 
+  public void OnResponse(Action<T> callback)
+  {
+    SetCallback(callback);
+  }
+
   protected void Invoke(T value)
   {
     _callback(value);

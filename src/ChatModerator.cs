@@ -19,7 +19,7 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
                 return false;
 
             ChatLog.AddSystemMessage(StringResolver.ResolveString(1518572031) + nick);
-            ResolveCommand(nick, new FriendRequestData(ChatType.Suspension, String.Empty), 0, true);
+            ResolveCommand(nick, new FriendRequestData(ModerationAction.Suspension, String.Empty), 0, true);
 
             return true;
         });
@@ -33,13 +33,13 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
                 return false;
 
             ChatLog.AddSystemMessage(StringResolver.ResolveString(1518571960) + note + StringResolver.ResolveString(1518571924) + nick);
-            ResolveCommand(nick, new FriendRequestData(ChatType.Note, note), 0, false);
+            ResolveCommand(nick, new FriendRequestData(ModerationAction.Note, note), 0, false);
 
             return true;
         });
 
         _messageBus = ModerationFactory.Create();
-        ((IMessageListener)_messageBus).Subscribe<ModerationMessage, FriendRequestData>(OnPenaltyReceived);
+        ((IMessageListener)_messageBus).Subscribe<ISanctionMessageParser, FriendRequestData>(OnPenaltyReceived);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
@@ -111,7 +111,7 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
             log += StringResolver.ResolveString(1518571650);
 
         ChatLog.AddSystemMessage(log);
-        ResolveCommand(nick, new FriendRequestData(ChatType.Mute, reason), duration, false);
+        ResolveCommand(nick, new FriendRequestData(ModerationAction.Mute, reason), duration, false);
 
         return true;
     }
@@ -127,7 +127,7 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
             return false;
 
         ChatLog.AddSystemMessage(StringResolver.ResolveString(1518571621) + nick);
-        ResolveCommand(nick, new FriendRequestData(ChatType.Mute, String.Empty), 0, true);
+        ResolveCommand(nick, new FriendRequestData(ModerationAction.Mute, String.Empty), 0, true);
 
         return true;
     }
@@ -186,7 +186,7 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
         log += string.Format(StringResolver.ResolveString(1518571690), reason);
 
         ChatLog.AddSystemMessage(log);
-        ResolveCommand(nick, new FriendRequestData(ChatType.Suspension, reason), duration, false);
+        ResolveCommand(nick, new FriendRequestData(ModerationAction.Suspension, reason), duration, false);
 
         return true;
     }
@@ -200,7 +200,7 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
             return false;
 
         ChatLog.AddSystemMessage(StringResolver.ResolveString(1518571988) + nick + StringResolver.ResolveString(1518571995) + message + StringResolver.ResolveString(1518571952));
-        ResolveCommand(nick, new FriendRequestData(ChatType.Warning, message), 0, false);
+        ResolveCommand(nick, new FriendRequestData(ModerationAction.Warning, message), 0, false);
 
         return true;
     }
@@ -240,19 +240,19 @@ sealed class ChatModerator : IDependencyInjectable, IWaitForFrameworkDestruction
 
         switch (chatArg.penaltyType)
         {
-            case ChatType.Warning:
+            case ModerationAction.Warning:
                 title     = StringResolver.ResolveString(1518571891);
                 button    = StringResolver.ResolveString(1518571884);
                 body      = StringResolver.ResolveString(1518571865);
                 onConfirm = () => AcknowledgePenalty(chatArg);
                 break;
-            case ChatType.Mute:
+            case ModerationAction.Mute:
                 title     = StringResolver.ResolveString(1518571825);
                 button    = StringResolver.ResolveString(1518571884);
                 body      = StringResolver.ResolveString(1518571811);
                 onConfirm = () => AcknowledgePenalty(chatArg);
                 break;
-            case ChatType.Suspension:
+            case ModerationAction.Suspension:
                 title     = StringResolver.ResolveString(1518571780);
                 button    = StringResolver.ResolveString(1518573296);
                 body      = StringResolver.ResolveString(1518573286);

@@ -1,4 +1,4 @@
-internal sealed class ChatSanctionHandler : ChatParserBase<FriendRequestData>, IEventHandler<FriendRequestData>, IEventReceiver, ISanctionMessageParser
+internal sealed class ChatSanctionHandler : ChatEventListener<FriendRequestData>, IEventHandler<FriendRequestData>, IEventReceiver, ISanctionMessageParser
 {
 	public ChatSanctionHandler()
 	{
@@ -9,17 +9,17 @@ internal sealed class ChatSanctionHandler : ChatParserBase<FriendRequestData>, I
 		return ChatServiceLayer.Photon.ChatEventCode.Sanction;
 	}
 
-	protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData)
+	protected override void OnEventReceived(ExitGames.Client.Photon.EventData eventData)
 	{
 		string requestor = (string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[2];
-		SanctionType sanction = (SanctionType)(int)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[10];
+		ModerationAction sanction = (ModerationAction)(int)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[10];
 		System.DateTimeOffset expiryDate = System.DateTimeOffset.Parse((string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[9], System.Globalization.CultureInfo.InvariantCulture);
 		FriendRequestData o = new FriendRequestData(sanction, requestor, expiryDate);
-		this.RaiseEvent(o);
+		this.NotifyListeners(o);
 	}
 
 	internal void AddListener(System.Action<FriendRequestData> sanctionMessageReceivedAction)
 	{
-		this.RegisterListener(sanctionMessageReceivedAction);
+		this.AddListener(sanctionMessageReceivedAction);
 	}
 }

@@ -24,6 +24,14 @@ sealed class CubeFaceTracker
     public Vector3 startPosition = Vector3.zero;
     public Vector3 lastPosition = Vector3.zero;
     public Vector3 velocity = Vector3.zero;
+    public bool firstStepDone;
+    public bool isPlanted;
+    public float legDistFromCenter;
+    public float lastLegVelocity;
+    public Vector3 lastLegPoint = Vector3.zero;
+    public Vector3 lastLegPointDelta = Vector3.zero;
+    public Vector3 rayCastResult = Vector3.zero;
+    public Vector3 lastValidResult = Vector3.zero;
 
     public CubeFaceTracker(Transform transform, float holdThreshold)
     {
@@ -65,6 +73,12 @@ sealed class CubeFaceTracker
         }
 
         held = value;
+    }
+
+    public void SetLegActive(bool active)
+    {
+        isPlanted = active;
+        SetHeld(active);
     }
 
     public bool HasHeldLongEnough()

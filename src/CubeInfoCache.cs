@@ -62,13 +62,13 @@ internal sealed partial class CubeInfoCache : IDependencyInjectable, IAchievemen
     internal LoadingIconPresenter LoadingIcon { private get; set; }
 
     [SpecialName]
-    public bool IsReady()
+    public bool IsLoaded()
     {
         bool flag = true;
         return _raritiesLoaded && _typesLoaded && _statusLoaded == flag;
     }
 
-    public void RequestCubeStatus()
+    public void Reload()
     {
         _statusLoaded = false;
         LoadingIcon.NotifyLoading(StringResolver.ResolveString(1518534974));
@@ -81,17 +81,17 @@ internal sealed partial class CubeInfoCache : IDependencyInjectable, IAchievemen
         request.Execute();
     }
 
-    public CubeKind GetCubeType(CubeTypeID cubeId)
+    public CubeKind GetCubeInfo(CubeTypeID cubeId)
     {
         return _entries[cubeId].CubeType;
     }
 
-    public long GetCooldown(CubeTypeID cubeId)
+    public long GetCubePrice(CubeTypeID cubeId)
     {
         return _entries[cubeId].Cooldown;
     }
 
-    public Loot.CubeRarity GetRarity(CubeTypeID cubeId)
+    public Loot.CubeRarity GetCubeRarity(CubeTypeID cubeId)
     {
         if (!_entries.ContainsKey(cubeId))
         {

@@ -15,7 +15,7 @@ internal sealed class CubeLegsController : LegSolver
 		{
 			return;
 		}
-		this.owner.umc(deltaTime);
+		this.owner.transformMove(deltaTime);
 	}
 
 	public override void UpdateLegTargets(float deltaTime)

@@ -16,15 +16,16 @@ public class DiminishingReturnsScalar
         diminishingReturnsValue = 1f;
     }
 
-    public void CalculateDiminishingReturnsScale(int numItems)
+    public float CalculateDiminishingReturnsScale(int numItems)
     {
         if (numItems <= numValidItems)
         {
             diminishingReturnsValue = diminishingReturnsStart;
-            return;
+            return diminishingReturnsValue;
         }
         float range = Mathf.Max(1, numItemsMinScale - numValidItems);
         float t = Mathf.Clamp01((numItems - numValidItems) / range);
         diminishingReturnsValue = Mathf.Lerp(diminishingReturnsStart, diminishingReturnsScale, t);
+        return diminishingReturnsValue;
     }
 }

@@ -21,12 +21,12 @@ internal sealed class FetchMachineRequest : QuitOnFailureRequest<MachineBuildDat
         m_OpponentID = sync.keo;
     }
 
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 43;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest request = new OperationRequest();
 
@@ -35,7 +35,7 @@ internal sealed class FetchMachineRequest : QuitOnFailureRequest<MachineBuildDat
         // Pass the player to get machine data for.
         request.Parameters[45] = (int)m_OpponentID;
 
-        request.OperationCode = OperationCode();
+        request.OperationCode = GetOperationCode();
 
         return request;
     }
@@ -48,7 +48,7 @@ internal sealed class FetchMachineRequest : QuitOnFailureRequest<MachineBuildDat
         }
         else
         {
-            AnswerFromCache(odf());
+            AnswerFromCache(GetAnswer());
             Complete();
         }
     }
@@ -62,7 +62,7 @@ internal sealed class FetchMachineRequest : QuitOnFailureRequest<MachineBuildDat
         }
     }
 
-    protected override MachineBuildData ReadOperationResponse(OperationResponse response)
+    protected override MachineBuildData ParseResponse(OperationResponse response)
     {
         uint opponentID = (uint)Convert.ToInt32(response.Parameters[45]);
         byte[] data = (byte[])response.Parameters[49];

@@ -49,7 +49,7 @@ internal sealed class FetchStatsTask : QuitOnFailureRequest<CombatStats>, IAnswe
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	protected override byte GetOperationCode22()
+	protected override byte GetOperationCode()
 	{
 		return 54;
 	}
@@ -58,9 +58,9 @@ internal sealed class FetchStatsTask : QuitOnFailureRequest<CombatStats>, IAnswe
 	{
 		if (GameCache.overclockerLevels != null)
 		{
-			if (this.odf() != null && this.odf().succeed != null)
+			if (this.GetAnswer() != null && this.GetAnswer().succeed != null)
 			{
-				this.odf().succeed(new CombatStats(GameCache.inputState));
+				this.GetAnswer().succeed(new CombatStats(GameCache.inputState));
 			}
 			this.Complete();
 		}
@@ -75,7 +75,7 @@ internal sealed class FetchStatsTask : QuitOnFailureRequest<CombatStats>, IAnswe
 		return new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = this.GetOperationCode22()
+			OperationCode = this.GetOperationCode()
 		};
 	}
 

@@ -6,7 +6,7 @@ sealed class FriendChatResponseEvent : ActionHandlerBase<string, FriendSlots.Slo
 {
     public override ChatEventCode EventCode() { return ChatEventCode.FriendChatResponse; }
 
-    protected override void OnEvent(EventData eventData)
+    protected override void OnEventReceived(EventData eventData)
     {
         string source = (string)eventData.Parameters[(byte)5];
         FriendSlots.SlotResult slotResult = (FriendSlots.SlotResult)(int)eventData.Parameters[(byte)17];

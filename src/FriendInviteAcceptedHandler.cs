@@ -4,20 +4,20 @@ using SocialServiceLayer.Photon;
 
 sealed class FriendInviteAcceptedHandler : CallbackBase<NamedItemList>, IFriendEventHandler, IEventHandler<NamedItemList>, IEventReceiver
 {
-    public override SocialEventCode EventCode()
+    public override SocialEventCode GetEventCode()
     {
         return SocialEventCode.FriendInviteAccepted;
     }
 
-    protected override void OnEvent(EventData eventData)
+    protected override void HandleEvent(EventData eventData)
     {
         var friendName = (string)eventData.Parameters[1];
 
-        Friend friend = InviteRegistry.roe.Find(f => f.heu() == friendName);
+        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == friendName);
         if (friend != null)
         {
-            friend.hey(FriendStatus.Accepted);
-            friend.hex(true);
+            friend.SetPresence(FriendStatus.Accepted);
+            friend.SetOnline(true);
         }
 
         var friendList = new NamedItemList(friendName, InviteRegistry.roe.AsReadOnly());

@@ -13,10 +13,10 @@ sealed class FriendInviteCancelledHandler : CallbackBase<NamedItemList>, IFriend
         return SocialEventCode.FriendInviteCancelled;
     }
 
-    protected override void OnEventReceived(EventData eventData)
+    protected override void HandleEvent(EventData eventData)
     {
         string friendName = (string)eventData.Parameters[1];
-        Friend friend = InviteRegistry.roe.Find(f => f.heu() == friendName);
+        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == friendName);
         if (friend != null)
         {
             InviteRegistry.roe.Remove(friend);

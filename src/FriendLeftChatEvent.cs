@@ -1,6 +1,6 @@
 using ExitGames.Client.Photon;
 
-internal sealed class FriendLeftChatEvent : api<string>, IEventHandler<string>, IEventReceiver, FriendRemoved
+internal sealed class FriendLeftChatEvent : ChatEventListener<string>, IEventHandler<string>, IEventReceiver, FriendRemoved
 {
     public FriendLeftChatEvent() : base()
     {
@@ -16,13 +16,13 @@ internal sealed class FriendLeftChatEvent : api<string>, IEventHandler<string>, 
     {
         string str;
         str = (string)parameters.Parameters[(byte)5];
-        ptj(str);
+        NotifyListeners(str);
         return;
     }
 
     internal void __n51240ef5afca26fd3c14b36b(System.Action<string> a)
     {
-        pti(a);
+        AddListener(a);
         return;
     }
 }

@@ -7,15 +7,12 @@ using Utility;
 
 internal sealed class FriendListQuery : CallbackBase<NamedItemList>, IEventHandler<NamedItemList>, IEventReceiver, FriendAcceptedEvent
 {
-	public override SocialEventCode Event
+	public override SocialEventCode GetEventCode()
 	{
-		get
-		{
-			return SocialEventCode.FriendInviteReceived;
-		}
+		return SocialEventCode.FriendInviteReceived;
 	}
 
-	protected override void HandlePhotonEvent(ExitGames.Client.Photon.EventData photonEvent)
+	protected override void HandleEvent(ExitGames.Client.Photon.EventData photonEvent)
 	{
 		string friendName = (string)photonEvent.Parameters[(byte)1];
 		if (!InviteRegistry.FriendList.Exists(x => x.GetName() == friendName))

@@ -22,7 +22,7 @@ internal sealed class FriendListRequest : DefaultAlternativeService<IList<Friend
         this.friendName = a;
     }
 
-    protected override OperationRequest CreateOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest operationRequest = new OperationRequest();
         operationRequest.OperationCode = GetOperationCode();
@@ -45,7 +45,7 @@ internal sealed class FriendListRequest : DefaultAlternativeService<IList<Friend
             else
             {
                 Utility.Console.LogWarning(StringResolver.ResolveString(1518517368));
-                InviteRegistry.Invites.First<Friend>(new Func<Friend, bool>(filter.MatchesNameForInvite)).SetStatus(FriendStatus.InviteSent);
+                InviteRegistry.Invites.First<Friend>(new Func<Friend, bool>(filter.MatchesNameForInvite)).SetPresence(FriendStatus.InviteSent);
             }
             return InviteRegistry.Invites.AsReadOnly();
         }

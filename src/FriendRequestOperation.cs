@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
 sealed class FriendRequestOperation : PhotonRequestBase2,
-    IServiceRequest<FriendRequestData>
+    IServiceRequest<FriendRequestData>, AcknowledgePenaltyRequest
 {
     private FriendRequestData _friendRequestData;
 
@@ -13,7 +13,7 @@ sealed class FriendRequestOperation : PhotonRequestBase2,
 
     }
 
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 6;
     }
@@ -23,15 +23,15 @@ sealed class FriendRequestOperation : PhotonRequestBase2,
         _friendRequestData = friendRequestData;
     }
 
-    protected override OperationRequest BuildOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest request = new OperationRequest()
         {
-            OperationCode = OperationCode(),
+            OperationCode = GetOperationCode(),
             Parameters = new Dictionary<byte, object>()
                                 {
-                                    { (byte)10, _friendRequestData.friendName },
-                                    { (byte)9, _friendRequestData.requestId.ToString("D") },
+                                    { (byte)10, (int)_friendRequestData.penaltyType },
+                                    { (byte)9, _friendRequestData.date.ToString("o", System.Globalization.CultureInfo.InvariantCulture) },
                                 },
         };
 

@@ -18,7 +18,7 @@ internal sealed class FriendSlots : IDependencyInjectable, Svelto.Context.IWaitF
 	{
         messageBus = this.MessageBusFactory.Create();
         ((IMessageListener)messageBus).Subscribe<FriendAccepted,string>( AddFriendToSlot );
-        ((IResponseListener)messageBus).__n70763d731d0ee60a882de386<FriendResponse, string, FriendSlots.SlotResult>( (string friendName , FriendSlots.SlotResult result) =>
+        ((IResponseListener)messageBus).Register<FriendResponse, string, FriendSlots.SlotResult>( (string friendName , FriendSlots.SlotResult result) =>
         {
             pendingRequests[friendName](result);
             pendingRequests.Remove(friendName);
@@ -28,7 +28,7 @@ internal sealed class FriendSlots : IDependencyInjectable, Svelto.Context.IWaitF
 
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		messageBus.__n5a143297446b71b4b5fd892d();
+		messageBus.Shutdown();
 	}
 
 	[Inject]

@@ -98,7 +98,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         }
         if (_session != null)
         {
-            _session.__n5a143297446b71b4b5fd892d();
+            _session.Shutdown();
             _session = null;
         }
     }
@@ -107,14 +107,14 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
     {
         Framework.AddShowListener(OnSocialShown);
         _session = Factory.Create();
-        _session.__n421f049dca88808bb9c0172f(delegate
+        _session.AddDisconnectedListener(delegate
         {
             _friends = new List<Friend>();
             RefreshView();
             UpdateNotifications();
             _onChanged();
         });
-        _session.__n9a7f892bcd61f99c33e8e10b(RequestFriendsList);
+        _session.AddConnectedListener(RequestFriendsList);
         RegisterMessageListeners();
         RequestFriendsList();
     }
@@ -143,7 +143,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         {
             return false;
         }
-        return _session.__n8174ef711c3e7717690aeba7();
+        return _session.IsConnected();
     }
 
     public void SetLayout(FriendLayout layout)
@@ -182,13 +182,13 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             if (existing != null)
             {
                 SocialErrorCode reason;
-                if (existing.hew() == FriendStatus.Accepted)
+                if (existing.GetPresence() == FriendStatus.Accepted)
                 {
-                    reason = SocialErrorCode.STR_SOCIAL_REASON_ACCEPTED_FRIEND;
+                    reason = SocialErrorCode.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS;
                 }
                 else
                 {
-                    reason = SocialErrorCode.STR_SOCIAL_REASON_DUPLICATE;
+                    reason = SocialErrorCode.STR_SOCIAL_REASON_INVITE_ALREADY_SENT;
                 }
                 _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(reason.ToString()), false);
                 return;
@@ -209,8 +209,8 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialErrorCode.STR_SOCIAL_REASON_USER_IS_SELF.ToString()), false);
             return;
         }
-        Friend friend = _friends.Where((Friend candidate) => candidate.heu() == friendName).FirstOrDefault<Friend>();
-        if (friend == null || friend.hew() != FriendStatus.InvitePending)
+        Friend friend = _friends.Where((Friend candidate) => candidate.GetName() == friendName).FirstOrDefault<Friend>();
+        if (friend == null || friend.GetPresence() != FriendStatus.InvitePending)
         {
             _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialErrorCode.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             return;
@@ -236,7 +236,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             return;
         }
         Friend friend = _friends.Where(context.MatchesName).FirstOrDefault<Friend>();
-        if (friend == null || friend.hew() != FriendStatus.InvitePending)
+        if (friend == null || friend.GetPresence() != FriendStatus.InvitePending)
         {
             _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialErrorCode.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             return;
@@ -259,7 +259,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             return;
         }
         Friend friend = _friends.Where(context.MatchesName).FirstOrDefault<Friend>();
-        if (friend == null || friend.hew() != FriendStatus.InviteSent)
+        if (friend == null || friend.GetPresence() != FriendStatus.InviteSent)
         {
             _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialErrorCode.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             return;
@@ -281,7 +281,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             return;
         }
         Friend friend = _friends.Where(context.MatchesName).FirstOrDefault<Friend>();
-        if (friend == null || friend.hew() != FriendStatus.Accepted)
+        if (friend == null || friend.GetPresence() != FriendStatus.Accepted)
         {
             _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(SocialErrorCode.STR_SOCIAL_REASON_UNEXPECTED_ERROR.ToString()), false);
             return;
@@ -306,7 +306,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         Friend friend = _friends.Where(context.MatchesName).FirstOrDefault<Friend>();
         if (friend != null)
         {
-            return friend.hev();
+            return friend.IsOnline();
         }
         return false;
     }
@@ -352,7 +352,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             }
             _layout.ShowError(StringTableBase<StringTable>.Instance.GetString(code.ToString()), true);
         }));
-        request.__n2324f2c8c4f10f48d9536fe0();
+        request.ForceRefresh();
         request.Execute();
     }
 
@@ -480,7 +480,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
     private int CountPendingInvites()
     {
-        return _friends.Where((Friend friend) => friend.hew() == FriendStatus.InvitePending).Count<Friend>();
+        return _friends.Where((Friend friend) => friend.GetPresence() == FriendStatus.InvitePending).Count<Friend>();
     }
 
     private void Notify(string name)
@@ -614,7 +614,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
         internal bool MatchesName(Friend friend)
         {
-            return friend.heu() == Name;
+            return friend.GetName() == Name;
         }
 
         internal void ApplyList(IList<Friend> friends)
@@ -635,7 +635,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
         internal bool MatchesName(Friend friend)
         {
-            return friend.heu() == Name;
+            return friend.GetName() == Name;
         }
 
         internal void ApplyList(IList<Friend> friends)
@@ -654,7 +654,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
         internal bool MatchesName(Friend friend)
         {
-            return friend.heu() == Name;
+            return friend.GetName() == Name;
         }
     }
 
@@ -670,7 +670,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
         internal bool MatchesName(Friend friend)
         {
-            return friend.heu() == Name;
+            return friend.GetName() == Name;
         }
 
         internal void ApplyList(IList<Friend> friends)
@@ -689,7 +689,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
 
         internal bool MatchesName(Friend friend)
         {
-            return friend.heu() == Name;
+            return friend.GetName() == Name;
         }
     }
 }

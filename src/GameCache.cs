@@ -30,7 +30,7 @@ internal static class GameCache
   internal static bool? cachedFlagA = null;
   internal static uint? cachedValueA = null;
   internal static uint? cachedValueB = null;
-  internal static alq cachedAlq = null;
+  internal static GetLeagueDataAnswer cachedAlq = null;
   internal static ToggleState? toggleState = null;
   internal static List<string> cachedStrings = null;
   internal static ServerInfoResponse serverInfo = null;

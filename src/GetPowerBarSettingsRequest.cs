@@ -6,13 +6,13 @@ internal sealed class GetPowerBarSettingsRequest : global::QuitOnFailureRequest<
 
 	void global::Svelto.ServiceLayer.IServiceRequest.Execute()
 	{
-		if (global::GameCache.acal == null)
+		if (global::GameCache.powerBarSettings == null)
 		{
 			base.Execute();
 		}
-		else if (this.odf() != null && this.odf().succeed != null)
+		else if (this.GetAnswer() != null && this.GetAnswer().succeed != null)
 		{
-			this.odf().succeed(global::GameCache.acal);
+			this.GetAnswer().succeed(global::GameCache.powerBarSettings);
 		}
 	}
 
@@ -20,12 +20,12 @@ internal sealed class GetPowerBarSettingsRequest : global::QuitOnFailureRequest<
 	{
 		global::ExitGames.Client.Photon.Hashtable hashtable = (global::ExitGames.Client.Photon.Hashtable)operationResponse.Parameters[61];
 		global::PowerBarSettingsData powerBarSettingsData = new global::PowerBarSettingsData(hashtable);
-		global::GameCache.acal = powerBarSettingsData;
+		global::GameCache.powerBarSettings = powerBarSettingsData;
 		return powerBarSettingsData;
 	}
 
 	[global::System.Runtime.CompilerServices.SpecialName]
-	protected override byte GetOperationCode7()
+	protected override byte GetOperationCode()
 	{
 		return 51;
 	}
@@ -35,7 +35,7 @@ internal sealed class GetPowerBarSettingsRequest : global::QuitOnFailureRequest<
 		return new global::ExitGames.Client.Photon.OperationRequest
 		{
 			Parameters = new global::System.Collections.Generic.Dictionary<byte, object>(),
-			OperationCode = this.GetOperationCode7()
+			OperationCode = this.GetOperationCode()
 		};
 	}
 }

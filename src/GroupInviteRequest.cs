@@ -10,7 +10,7 @@ internal sealed class GroupInviteRequest : DefaultAlternativeService<ItemGroup2>
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 10;
     }
@@ -21,11 +21,11 @@ internal sealed class GroupInviteRequest : DefaultAlternativeService<ItemGroup2>
         return;
     }
 
-    protected override OperationRequest BuildOperationRequest()
+    protected override OperationRequest CreateRequest()
     {
         OperationRequest request;
         request = new OperationRequest();
-        request.OperationCode = this.OperationCode();
+        request.OperationCode = this.GetOperationCode();
         request.Parameters = new System.Collections.Generic.Dictionary<byte, object>();
         request.Parameters[(byte)1] = this.__mRequest.aeed;
         request.Parameters[(byte)15] = this.__mRequest.aeee;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// These methods are so we can map xp spend to reward levels
 /// </summary>
-public interface IPlayerLevelData
+internal interface IPlayerLevelData
 {
 	void OnLevelDataLoaded(Action<IList<LevelUpData>> callback);
 }

@@ -77,7 +77,7 @@ internal sealed class KillBonusHandler : global::IDependencyInjectable, global::
 	{
 		global::CubeSpawnInfo spawnInfo = new global::CubeSpawnInfo(shooterId, this.EntityRegistry.GetLocalPlayerId(), 1u, global::ActivationKind.KillBonus);
 		this.CommandBuilder.Build<global::AwardClockCyclesCommand>().Inject(ref spawnInfo).Execute();
-		this.NetworkEventSender.SendEvent(global::NetworkEvents.NetworkEvent.KillBonusRequest, new global::KillBonusData(shooterId));
+		this.NetworkEventSender.SendEvent(global::NetworkEvents.NetworkEvent.KillBonusRequest, new global::IntSerializable(shooterId));
 	}
 
 	private global::CubeDamageEvents matchEventSource;

@@ -44,7 +44,7 @@ internal sealed class LeagueDataRequest : QuitOnFailureRequest<GetLeagueDataAnsw
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  protected override byte GetOperationCode23()
+  protected override byte GetOperationCode()
   {
     return (byte) 62;
   }
@@ -57,15 +57,15 @@ internal sealed class LeagueDataRequest : QuitOnFailureRequest<GetLeagueDataAnsw
 
   public void ClearCachedLeague()
   {
-    GameCache.acad = (GetLeagueDataAnswer) null;
+    GameCache.cachedAlq = (GetLeagueDataAnswer) null;
   }
 
-  protected override OperationRequest BuildOperationRequest()
+  protected override OperationRequest CreateRequest()
   {
     OperationRequest operationRequest = new OperationRequest();
     System.Collections.Generic.Dictionary<byte, object> dictionary = new System.Collections.Generic.Dictionary<byte, object>();
     operationRequest.Parameters = (System.Collections.Generic.Dictionary<byte, object>) dictionary;
-    operationRequest.OperationCode = this.GetOperationCode23();
+    operationRequest.OperationCode = this.GetOperationCode();
     return operationRequest;
   }
 
@@ -76,19 +76,19 @@ internal sealed class LeagueDataRequest : QuitOnFailureRequest<GetLeagueDataAnsw
     this.leaguesRemaining = Convert.ToInt32(hashtable[(object) StringResolver.ResolveString(1518564918)]);
     this.lowerLeagues = Convert.ToInt32(hashtable[(object) StringResolver.ResolveString(1518564887)]);
     this.higherLeagues = Convert.ToInt32(hashtable[(object) StringResolver.ResolveString(1518565374)]);
-    GameCache.acad = new GetLeagueDataAnswer(this.totalLeagues, this.leaguesRemaining, this.lowerLeagues, this.higherLeagues);
+    GameCache.cachedAlq = new GetLeagueDataAnswer(this.totalLeagues, this.leaguesRemaining, this.lowerLeagues, this.higherLeagues);
     this.Complete();
-    return GameCache.acad.Clone() as GetLeagueDataAnswer;
+    return GameCache.cachedAlq.Clone() as GetLeagueDataAnswer;
   }
 
   public override void Execute()
   {
-    if (GameCache.acad != null)
+    if (GameCache.cachedAlq != null)
     {
-      if (this.odf() != null && this.odf().succeed != null)
+      if (this.GetAnswer() != null && this.GetAnswer().succeed != null)
       {
-        GetLeagueDataAnswer answer = GameCache.acad.Clone() as GetLeagueDataAnswer;
-        this.odf().succeed(answer);
+        GetLeagueDataAnswer answer = GameCache.cachedAlq.Clone() as GetLeagueDataAnswer;
+        this.GetAnswer().succeed(answer);
       }
       this.Complete();
     }
@@ -96,10 +96,10 @@ internal sealed class LeagueDataRequest : QuitOnFailureRequest<GetLeagueDataAnsw
       base.Execute();
   }
 
-  protected override void HandleException(System.Exception exception)
+  protected override void __nff5401085165f35b04bfcb99(System.Exception exception)
   {
     this.Complete();
-    base.HandleException(exception);
+    base.__nff5401085165f35b04bfcb99(exception);
   }
 
   private void Complete()

@@ -110,7 +110,7 @@ internal sealed class LeagueScreenComponent : GuiScreenBase, IComponent
   public void RequestLeagueData()
   {
     CubeStatusRequest request = this.RequestFactory.Create<CubeStatusRequest>();
-    request.__n421f8ad34287d98cc56cc00f();
+    request.MarkCancelled();
     request.SetAnswer(new ServiceAnswer<TimedSlot>(new Action<TimedSlot>(this.OnLeagueDataReceived), new Action<ServiceBehaviour>(behaviour => this.SetReady(true))));
     request.Execute();
   }

@@ -114,31 +114,31 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public GuiScreens ScreenType()
+	public GuiScreens GetScreenType()
 	{
         return GuiScreens.LevelUpScreen;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public TopBarStyle TopBarMode()
+	public TopBarStyle GetTopBarStyle()
 	{
         return TopBarStyle.OffScreen;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public ShortCutMode __ne473eb6384a8413cef6cade9()
+	public ShortCutMode GetShortCutMode()
 	{
         return ShortCutMode.AnyKeyClear;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public bool ShowsBackground()
+	public bool HasBackground()
 	{
         return true;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public bool IsModal()
+	public bool RequiresCursorUnlock()
 	{
         return false;
 	}
@@ -157,9 +157,9 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
         isEnabled = value;
 	}
 
-	public ScreenOpenResult ShowCpuOnlyUnlockedScreen()
+	public ScreenOpenResult GetOpenResult()
 	{
-		this.widget.ShowCPUOnlyUnlockedScreen( this.cpuBudget , this.levelUpData.shl , new System.Action( OnCpuScreenShown ) );
+		this.widget.ShowCPUOnlyUnlockedScreen( this.cpuBudget , this.levelUpData.Retries , new System.Action( OnCpuScreenShown ) );
 		return default(ScreenOpenResult);
 	}
 
@@ -188,9 +188,9 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
 
 	public bool TryShowLevelUp()
 	{
-		if (this.levelUpData.shj)
+		if (this.levelUpData.IsConnected)
 		{
-			this.widget.SetLevelNumber( this.levelUpData.shk );
+			this.widget.SetLevelNumber( this.levelUpData.Ping );
 			this.ScreenManager.ShowScreen( GuiScreens.LevelUpScreen );
             return true;
 		}
@@ -202,7 +202,7 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
         SetEnabled(false);
         var request = this.ServiceRequestFactory.Create<global::LevelUpRequest>();
 		request.SetAnswer( new Svelto.ServiceLayer.ServiceAnswer<global::LevelUpData2>(new System.Action<LevelUpData2>(OnLevelUpDataReceived), new System.Action<Svelto.ServiceLayer.ServiceBehaviour>(OnLevelUpDataFailed)) );
-		request.Execute();
+		((Svelto.ServiceLayer.IServiceRequest)request).Execute();
 	}
 
 	private void OnCpuChanged( uint cpu , uint maxCpu )
@@ -213,12 +213,12 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
 		this.widget = null;
-        this.ServiceEvents.__nb4b41650b40cebfb4fc33834( this.OnCpuChanged );
+        this.ServiceEvents.RemoveCpuRangeListener( this.OnCpuChanged );
 	}
 
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-        this.ServiceEvents.__n2692f6c5ca8ef5e5ed310a9e( this.OnCpuChanged );
+        this.ServiceEvents.AddCpuRangeListener( this.OnCpuChanged );
 	}
 
 	private bool HideScreen()
@@ -256,10 +256,10 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
 	private void OnLevelUpDataReceived( global::LevelUpData2 data )
 	{
 		this.levelUpData = data;
-		if (this.levelUpData.shj)
+		if (this.levelUpData.IsConnected)
 		{
-			var progressionInput = new global::ProgressionInput(this.levelUpData.shk,this.levelUpData.shm);
-			this.ContextBuilder.Build<global::UpdatePlayerProgressCommand>().Inject<global::ProgressionInput>(ref progressionInput).Execute();
+			var progressionInput = new global::ProgressionInput(this.levelUpData.Ping,this.levelUpData.Timeout);
+			this.ContextBuilder.Build<global::UpdatePlayerProgressCommand>().Inject(ref progressionInput).Execute();
 		}
 		this.SetEnabled(true);
 	}

@@ -5,6 +5,6 @@ internal sealed class MachineNode : NodeWithID
 {
     public MachineState machineData;
     public IMachineOwnerComponent ownerComponent;
-    public abm physicsComponent;
+    public IVolumeControl2 physicsComponent;
     public rn viewComponent;
 }

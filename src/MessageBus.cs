@@ -1,4 +1,4 @@
-internal interface MessageBus
+internal interface MessageBus : IResponseListener
 {
     void Shutdown();
 }

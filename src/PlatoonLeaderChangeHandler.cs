@@ -12,9 +12,9 @@ sealed class PlatoonLeaderChangeHandler : CallbackBase<ItemGroup2>, ISocialEvent
         return SocialEventCode.PlatoonLeaderChanged;
     }
 
-    protected override void OnLeaderChangedEvent(EventData photonEvent)
+    protected override void HandleEvent(EventData photonEvent)
     {
-        var platoonLeaderName = (string)photonEvent.Parameters[(byte)ParameterCode.PlatoonLeaderName];
+        var platoonLeaderName = (string)photonEvent.Parameters[(byte)SocialParameterCode.PlatoonLeader];
 
         InviteRegistry.platoon.SetName(platoonLeaderName);
 

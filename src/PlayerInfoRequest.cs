@@ -8,7 +8,7 @@ sealed class PlayerInfoRequest : QuitOnFailureRequest<IntTriple>, IServiceReques
     {
     }
 
-    protected override byte OperationCode()
+    protected override byte GetOperationCode()
     {
         return 91;
     }
@@ -18,14 +18,14 @@ sealed class PlayerInfoRequest : QuitOnFailureRequest<IntTriple>, IServiceReques
         _data = data;
     }
     
-    protected override OperationRequest DataToRequest()
+    protected override OperationRequest CreateRequest()
     {
         var parameters = new Dictionary<byte, object>();
         parameters[94] = _data;
-        return new OperationRequest { OperationCode = OperationCode(), Parameters = parameters };
+        return new OperationRequest { OperationCode = GetOperationCode(), Parameters = parameters };
     }
 
-    protected override IntTriple ParseResponseData(OperationResponse response)
+    protected override IntTriple ParseResponse(OperationResponse response)
     {
         Hashtable h = response.Parameters[96] as Hashtable;
 

@@ -13,16 +13,16 @@ internal sealed class PlayerProgressRequest : QuitOnFailureRequest<TimedSlot>, C
 		this.bypassCache = true;
 	}
 
-	protected override byte GetOperationCode11()
+	protected override byte GetOperationCode()
 	{
 		return 58;
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
-			OperationCode = this.GetOperationCode11(),
+			OperationCode = this.GetOperationCode(),
 			Parameters = new Dictionary<byte, object>()
 		};
 	}
@@ -31,20 +31,20 @@ internal sealed class PlayerProgressRequest : QuitOnFailureRequest<TimedSlot>, C
 	{
 		if (!this.bypassCache)
 		{
-			uint? acaq = GameCache.acaq;
+			uint? acaq = GameCache.cachedValueC;
 			if (acaq != null)
 			{
-				uint? acar = GameCache.acar;
+				uint? acar = GameCache.cachedValueD;
 				if (acar != null)
 				{
-					uint? acas = GameCache.acas;
+					uint? acas = GameCache.cachedValueE;
 					if (acas != null)
 					{
-						bool? acat = GameCache.acat;
+						bool? acat = GameCache.cachedFlagB;
 						if (acat != null)
 						{
-							TimedSlot obj = new TimedSlot(GameCache.acaq.Value, GameCache.acas.Value, GameCache.acat.Value, GameCache.acar.Value);
-							base.odf().succeed(obj);
+							TimedSlot obj = new TimedSlot(GameCache.cachedValueC.Value, GameCache.cachedValueE.Value, GameCache.cachedFlagB.Value, GameCache.cachedValueD.Value);
+							base.GetAnswer().succeed(obj);
 							return;
 						}
 					}
@@ -61,10 +61,10 @@ internal sealed class PlayerProgressRequest : QuitOnFailureRequest<TimedSlot>, C
 		uint num2 = Convert.ToUInt32(hashtable[StringResolver.ResolveString(1518563572)]);
 		bool flag = Convert.ToBoolean(hashtable[StringResolver.ResolveString(1518563576)]);
 		uint num3 = Convert.ToUInt32(hashtable[StringResolver.ResolveString(1518563542)]);
-		GameCache.acaq = new uint?(num);
-		GameCache.acas = new uint?(num2);
-		GameCache.acat = new bool?(flag);
-		GameCache.acar = new uint?(num3);
+		GameCache.cachedValueC = new uint?(num);
+		GameCache.cachedValueE = new uint?(num2);
+		GameCache.cachedFlagB = new bool?(flag);
+		GameCache.cachedValueD = new uint?(num3);
 		return new TimedSlot(num, num2, flag, num3);
 	}
 

@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 
 internal sealed class FriendInviteDeclinedHandler : CallbackBase<NamedItemList>, IEventHandler<NamedItemList>, IEventReceiver, FriendRemovedEvent
 {
-	public override SocialServiceLayer.Photon.SocialEventCode EventCode()
+	public override SocialServiceLayer.Photon.SocialEventCode GetEventCode()
 	{
 		return SocialServiceLayer.Photon.SocialEventCode.FriendInviteDeclined;
 	}

@@ -15,15 +15,15 @@ internal sealed class SocialScreen : GuiScreenBase, Svelto.ES.Legacy.IComponent 
 		showListeners -= listener;
 	}
 
-    public GuiScreens GetScreen() { return GuiScreens.Social; }
+    public GuiScreens GetScreenType() { return GuiScreens.Social; }
     public TopBarStyle GetTopBarStyle() { return TopBarStyle.FullScreenInterface; }
-    public ShortCutMode __ne473eb6384a8413cef6cade9() { return ShortCutMode.OnlyGUINoSwitching; }
-    public bool ShouldUseBackground() { return true; }
-    public bool IsModal() { return false; }
+    public ShortCutMode GetShortCutMode() { return ShortCutMode.OnlyGUINoSwitching; }
+    public bool HasBackground() { return true; }
+    public bool RequiresCursorUnlock() { return false; }
     public void EnableBackground(bool enable) {
     }
 
-    public ScreenOpenResult Show() {
+    public ScreenOpenResult GetOpenResult() {
         Social.Show();
         showListeners();
         return default(ScreenOpenResult);

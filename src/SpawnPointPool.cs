@@ -15,7 +15,7 @@ internal sealed class SpawnPointPool : SpawnPointPoolBase
 
 	readonly Dictionary<int, HashSet<uint>> _reservedPoints = new Dictionary<int, HashSet<uint>>();
 
-	public void RegisterSpawnPoints(int _world, SpawningPoint[] _points)
+	public void SetSpawnPoints(int _world, SpawningPoint[] _points)
 	{
 		_spawningPoints.Add(_world, _points);
 		_reservedPoints.Add(_world, new HashSet<uint>());
@@ -30,7 +30,7 @@ internal sealed class SpawnPointPool : SpawnPointPoolBase
 		return null;
 	}
 
-	public SpawningPoint ReserveSpawningPointN(int _world)
+	public SpawningPoint GetSpawnPoint(int _world)
 	{
 		uint num = GetFirstAvailableSpawningPointN(_world);
 		ReserveSpawningPointN(num, _world);

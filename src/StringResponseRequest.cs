@@ -8,19 +8,19 @@ sealed class StringResponseRequest : QuitOnFailureRequest<string>, IAnswerOnComp
     {
     }
 
-    protected override byte GetOperationCode14() { return 106; }
+    protected override byte GetOperationCode() { return 106; }
 
     protected override OperationRequest CreateRequest() 
     {
         var request = new OperationRequest
         {
-            OperationCode = GetOperationCode14(),
+            OperationCode = GetOperationCode(),
         };
 
         return request;
     }
 
-    protected override string ReadResult(OperationResponse response)
+    protected override string ParseResponse(OperationResponse response)
     {
         string name = Convert.ToString(response.Parameters[(byte)120]);
 		return name;

@@ -542,7 +542,7 @@ sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWait
 
     int GetIdFromColliderTransform(Transform container)
     {
-        GameObject root = GameObjectResolver.GetRoot(container);
+        GameObject root = GameObjectResolver.sdz(container);
         return EntityLookup.GetId(TargetType.Player, root);
     }
 

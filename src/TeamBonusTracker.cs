@@ -142,7 +142,7 @@ internal sealed class TeamBonusTracker : IDependencyInjectable, IWaitForFramewor
 	{
 		if (this.bonusesByPlayer.Count > 0)
 		{
-			this.NetworkSender.SendEvent(NetworkEvents.NetworkEvent.ProtectTeamMateBonusRequest, new BonusRequestPayload(this.bonusesByPlayer));
+			this.NetworkSender.SendEvent(NetworkEvents.NetworkEvent.ProtectTeamMateBonusRequest, new NestedValuesMessage(this.bonusesByPlayer));
 			this.bonusesByPlayer.Clear();
 		}
 	}

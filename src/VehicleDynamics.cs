@@ -1,6 +1,5 @@
 using UnityEngine;
 using Svelto.DataStructures;
-using Svelto.Utilities;
 
 sealed class VehicleDynamics
 {

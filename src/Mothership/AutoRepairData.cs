@@ -7,14 +7,14 @@ using UnityEngine;
 
 namespace Mothership
 {
-    public sealed class AutoRepairData : MonoBehaviour, IInjectable
+    public sealed class AutoRepairData : MonoBehaviour, IDependencyInjectable
     {
         public Material whiteOutMaterial;
         public float scaleUpDuration = 0.25f;
         public float fadeInDuration = 0.25f;
         public float repairAnimationDuration = 1f;
 
-        void IInjectable.OnDependenciesInjected() 
+        void IDependencyInjectable.OnDependenciesInjected() 
         {
             // This is the only call, so later changes to these fields are not sent to the service
             // again.
@@ -22,6 +22,6 @@ namespace Mothership
         }
  
         [Inject] 
-        internal AutoRepairService autoRepair { private get; set; }
+        internal MothershipRepairController autoRepair { private get; set; }
     }
 }

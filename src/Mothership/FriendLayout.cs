@@ -5,12 +5,7 @@ using UnityEngine;
 using Svelto.IoC;
 using Svelto.SignalChain;
 using Svelto.Tasks.Unity;
-using Relay.FriendService;
-using Relay;
-using Mothership.Network;
 using Mothership.GUI;
-using Mothership.Games;
-using Mothership.DebugTools;
 
 namespace Mothership
 {
@@ -85,7 +80,7 @@ namespace Mothership
 			SortPlayers(ref _members);
 			
 			foreach (Friend member in _members)
-				_friendPlayerList.AddPlayer(member.name, member.isConnected, member.status, BuildCommandsForFriend(member),new Action<string, string>(OnFriendPlayerPopupItemClicked));
+				_friendPlayerList.AddPlayer(member.GetName(), member.IsOnline(), member.GetPresence(), BuildCommandsForFriend(member),new Action<string, string>(OnFriendPlayerPopupItemClicked));
 
 			_friendPlayerList.UpdateMoverSize();
 		}
@@ -93,26 +88,26 @@ namespace Mothership
 		private void SortPlayers(ref List<Friend> playerList)
 		{
 			playerList.Sort((Friend a,Friend b)=> {
-				if(a.status == b.status)
+				if(a.GetPresence() == b.GetPresence())
 				{
-					if(a.isConnected == b.isConnected)
-						return a.name.CompareTo(b.name);
+					if(a.IsOnline() == b.IsOnline())
+						return a.GetName().CompareTo(b.GetName());
 					else
-						return a.isConnected ? -1 : (b.isConnected ? 1 : 0);
+						return a.IsOnline() ? -1 : (b.IsOnline() ? 1 : 0);
 				}
 				else
 				{
-					if(a.status == FriendStatus.InvitePending)
+					if(a.GetPresence() == FriendStatus.InvitePending)
 						return -1;
-					if(b.status == FriendStatus.InvitePending)
+					if(b.GetPresence() == FriendStatus.InvitePending)
 						return 1;
-					if(a.status == FriendStatus.Accepted && a.isConnected)
+					if(a.GetPresence() == FriendStatus.Accepted && a.IsOnline())
 						return -1;
-					if(b.status == FriendStatus.Accepted && b.isConnected)
+					if(b.GetPresence() == FriendStatus.Accepted && b.IsOnline())
 						return 1;
-					if(a.status == FriendStatus.InviteSent)
+					if(a.GetPresence() == FriendStatus.InviteSent)
 						return -1;
-					if(b.status == FriendStatus.InviteSent)
+					if(b.GetPresence() == FriendStatus.InviteSent)
 						return 1;
 				}
 
@@ -150,7 +145,7 @@ namespace Mothership
 		internal void PlatoonUpdate()
 		{
 			foreach (Friend member in _members)
-				_friendPlayerList.UpdateCommands(member.name, BuildCommandsForFriend(member));
+				_friendPlayerList.UpdateCommands(member.GetName(), BuildCommandsForFriend(member));
 		}
 
 		void OnInviteUserClicked()
@@ -228,11 +223,11 @@ namespace Mothership
 		{
 			Dictionary<string,string> commands = new Dictionary<string, string>();
 
-			switch( friend.status )
+			switch( friend.GetPresence() )
 			{
 			case FriendStatus.Accepted:
 			{
-				if( friend.isConnected )
+				if( friend.IsOnline() )
 				{
 					commands.Add(FriendsConstants.POPUP_ITEM_JOIN_GAME, StringTableBase<StringTable>.Instance.GetString("SOCIAL_BUTTON_JOIN_GAME"));
 

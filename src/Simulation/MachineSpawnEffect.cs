@@ -41,11 +41,11 @@ namespace Simulation
 
         private void OnPlayerSpawn(CubeChangedData spawnParams)
         {
-            var rootRigidBody = spawnParams.tbg.vka[0].aaje;
-            MachineInfo machineInfo = spawnParams.tbg.vkh;
+            var rootRigidBody = spawnParams.tbg.trackedItems[0].primaryRigidbody;
+            MachineInfo machineInfo = spawnParams.tbg.info;
             // Renderers are turned off before the effect starts, and the completion callback turns
             // the same list back on.
-            SetMachineRenderer(false, spawnParams.tbg.vki);
+            SetMachineRenderer(false, spawnParams.tbg.renderers);
 
             var effect = EffectPool.Use(_spawnEffectPrefab.name, () =>
             {
@@ -60,7 +60,7 @@ namespace Simulation
 
             controller.StartSpawnEffect(size, () =>
                 {
-                    SetMachineRenderer(true, spawnParams.tbg.vki);
+                    SetMachineRenderer(true, spawnParams.tbg.renderers);
                 });
 
             // The sound event is posted with the effect object as its GameObject.

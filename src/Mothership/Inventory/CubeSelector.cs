@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using Svelto.SignalChain;
-using Svelto.Events;
 using Svelto.IoC;
 using Mothership;
 namespace Mothership.Inventory

@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+
+internal interface CubeStatusRequest : IAnswerOnComplete<TimedSlot>, IServiceRequest
+{
+    void MarkCancelled();
+}

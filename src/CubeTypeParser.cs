@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+
+internal static class CubeTypeParser
+{
+    public const string KindKey = "kind";
+    public const string PriceKey = "price";
+
+    public static Dictionary<CubeTypeID, CubeDefinition> Parse(Dictionary<string, Hashtable> cubeData)
+    {
+        Dictionary<CubeTypeID, CubeDefinition> definitions = new Dictionary<CubeTypeID, CubeDefinition>();
+        foreach (KeyValuePair<string, Hashtable> entry in cubeData)
+        {
+            CubeTypeID cubeType = new CubeTypeID(Convert.ToUInt32(entry.Key, 16));
+            Hashtable fields = entry.Value;
+            CubeKind kind = fields.ContainsKey(KindKey) ? (CubeKind)Convert.ToInt32(fields[KindKey]) : CubeKind.Unknown;
+            long price = fields.ContainsKey(PriceKey) ? Convert.ToInt64(fields[PriceKey]) : 0L;
+            definitions[cubeType] = new CubeDefinition(cubeType, kind, price);
+        }
+        return definitions;
+    }
+}

@@ -1,0 +1,3 @@
+internal interface FriendAccepted : IEventHandler<string>
+{
+}

@@ -1,0 +1,3 @@
+internal interface FriendRemovedEvent : IEventHandler<NamedItemList>
+{
+}

@@ -1,0 +1,3 @@
+internal interface FriendResponse : ICallbackSource<string, FriendSlots.SlotResult>
+{
+}

@@ -1,0 +1,7 @@
+internal enum FriendStatus : byte
+{
+    None,
+    InviteSent,
+    InvitePending,
+    Accepted
+}

@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+internal interface FriendsRefreshEvent : IEventHandler<IList<Friend>>
+{
+}

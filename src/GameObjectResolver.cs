@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+internal static class GameObjectResolver
+{
+    public static Transform GetRoot(Transform transform)
+    {
+        Transform current = transform;
+        while (current != null)
+        {
+            if (current.GetComponent<Rigidbody>() != null)
+            {
+                return current;
+            }
+            current = current.parent;
+        }
+        return transform.root;
+    }
+
+    public static Transform sec(Transform transform)
+    {
+        return GetRoot(transform);
+    }
+
+    public static Transform FindMachineRoot(Transform transform)
+    {
+        return GetRoot(transform);
+    }
+
+    public static GameObject sdz(Transform transform)
+    {
+        return GetRoot(transform).gameObject;
+    }
+
+    public static GameObject sea(Transform transform)
+    {
+        return sdz(transform);
+    }
+
+    public static GameObject GetMachineRootGameObject(Transform transform)
+    {
+        return sdz(transform);
+    }
+
+    public static GameObject FindMachineBase(Transform transform)
+    {
+        return sdz(transform);
+    }
+
+    public static Rigidbody AssignOrDefaultRigidbody(Transform transform)
+    {
+        Rigidbody rigidbody = GetRoot(transform).GetComponent<Rigidbody>();
+        if (rigidbody == null)
+        {
+            rigidbody = transform.gameObject.AddComponent<Rigidbody>();
+        }
+        return rigidbody;
+    }
+
+    public static bool sei(Rigidbody rigidbody, TargetType targetType, float groundClearance, GameObjectMap targets, object machines)
+    {
+        RaycastHit[] hits = Physics.RaycastAll(rigidbody.worldCenterOfMass, Vector3.down, groundClearance);
+        for (int i = 0; i < hits.Length; i++)
+        {
+            GameObject hitRoot = sdz(hits[i].transform);
+            if (hits[i].rigidbody != rigidbody && targets.Contains(targetType, hitRoot) == false)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public static void see<T>(List<T> items, int index)
+    {
+        items.RemoveAt(index);
+    }
+
+    public static string Escape(string value)
+    {
+        StringBuilder builder = new StringBuilder(value.Length);
+        for (int i = 0; i < value.Length; i++)
+        {
+            char c = value[i];
+            switch (c)
+            {
+                case '\\':
+                    builder.Append("\\\\");
+                    break;
+                case '"':
+                    builder.Append("\\\"");
+                    break;
+                case '\n':
+                    builder.Append("\\n");
+                    break;
+                case '\r':
+                    builder.Append("\\r");
+                    break;
+                case '\t':
+                    builder.Append("\\t");
+                    break;
+                default:
+                    if (c < ' ')
+                    {
+                        builder.Append("\\u").Append(((int)c).ToString("x4"));
+                    }
+                    else
+                    {
+                        builder.Append(c);
+                    }
+                    break;
+            }
+        }
+        return builder.ToString();
+    }
+
+    public static string Marshal(string value)
+    {
+        return Escape(value);
+    }
+
+    public static string seg(string value)
+    {
+        return Escape(value);
+    }
+}

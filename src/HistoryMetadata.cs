@@ -1,0 +1,9 @@
+internal sealed class HistoryMetadata
+{
+    public readonly float timeStamp;
+
+    public HistoryMetadata(float timeStamp)
+    {
+        this.timeStamp = timeStamp;
+    }
+}

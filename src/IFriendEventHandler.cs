@@ -1,0 +1,3 @@
+internal interface IFriendEventHandler : IEventHandler<NamedItemList>
+{
+}

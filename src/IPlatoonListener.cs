@@ -1,0 +1,3 @@
+internal interface IPlatoonListener : IEventHandler<ItemGroup2>
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IPowerBarRequest : IServiceRequest, IAnswerOnComplete<PowerBarSettingsData>
+{
+}

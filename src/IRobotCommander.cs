@@ -1,0 +1,3 @@
+internal interface IRobotCommander : IFactory<MessageBus>
+{
+}

@@ -1,0 +1,3 @@
+internal interface ISanctionMessageParser : IEventHandler<FriendRequestData>
+{
+}

@@ -1,0 +1,3 @@
+internal interface ISocialEventListener : IEventHandler<ItemGroup2>
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+internal sealed class MachineInputWrapperRemoteClient : MonoBehaviour, IMachineControl
+{
+    public float horizontalAxis { get; set; }
+    public float forwardAxis { get; set; }
+    public bool moveUpwards { get; set; }
+    public bool moveDown { get; set; }
+    public bool pulseAR { get; set; }
+    public bool toggleLight { get; set; }
+}

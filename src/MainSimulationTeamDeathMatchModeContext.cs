@@ -1,0 +1,5 @@
+using Svelto.Context;
+
+public sealed class MainSimulationTeamDeathMatchModeContext : UnityContext<MainSimulationTeamDeathMatchMode>
+{
+}

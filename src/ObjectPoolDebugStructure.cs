@@ -1,0 +1,11 @@
+public struct ObjectPoolDebugStructure<T>
+{
+	public readonly T poolKey;
+	public readonly int objectsInPool;
+
+	public ObjectPoolDebugStructure(T poolKey, int objectsInPool)
+	{
+		this.poolKey = poolKey;
+		this.objectsInPool = objectsInPool;
+	}
+}

@@ -1,0 +1,6 @@
+internal enum PhotonApplicationType
+{
+    GameServer,
+    Social,
+    Chat
+}

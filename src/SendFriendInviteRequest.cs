@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+using Svelto.ServiceLayer;
+
+internal interface SendFriendInviteRequest : IServiceRequest<string>, IAnswerOnComplete<IList<Friend>>
+{
+}

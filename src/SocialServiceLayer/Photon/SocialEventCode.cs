@@ -1,0 +1,20 @@
+namespace SocialServiceLayer.Photon
+{
+    public enum SocialEventCode : byte
+    {
+        FriendInviteReceived,
+        FriendInviteAccepted,
+        FriendInviteDeclined,
+        FriendInviteCancelled,
+        FriendRemoved,
+        FriendStatusChanged,
+        PlatoonInviteReceived = 10,
+        PlatoonInviteAccepted,
+        PlatoonInviteDeclined,
+        PlatoonMemberLeft,
+        KickedFromPlatoon,
+        PlatoonDisbanded,
+        PlatoonLeaderChanged,
+        PlatoonMemberStatusChanged
+    }
+}

@@ -1,0 +1,7 @@
+internal static class StringUtility
+{
+    public static bool IsEmpty(string text)
+    {
+        return text == null || text.Trim().Length == 0;
+    }
+}

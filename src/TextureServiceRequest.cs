@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+internal interface TextureServiceRequest : IServiceRequest<string>, IAnswerOnComplete<Texture2D>
+{
+}

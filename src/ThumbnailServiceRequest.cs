@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+internal interface ThumbnailServiceRequest : IServiceRequest<ThumbnailRequest>, IAnswerOnComplete<Texture2D>
+{
+}

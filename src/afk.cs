@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface afk : IServiceRequest, IAnswerOnComplete<ItemGroup2>
+{
+}

@@ -1,0 +1,34 @@
+using System;
+
+internal sealed class auj : IComparable<auj>, IComparable
+{
+    public enum auk
+    {
+        Invited,
+        Ready,
+        InQueue
+    }
+
+    public readonly string ryb;
+    public readonly auk ryc;
+
+    public auj(string name, auk status)
+    {
+        ryb = name;
+        ryc = status;
+    }
+
+    public int CompareTo(auj other)
+    {
+        if (other == null)
+        {
+            return 1;
+        }
+        return string.Compare(ryb, other.ryb, StringComparison.OrdinalIgnoreCase);
+    }
+
+    int IComparable.CompareTo(object other)
+    {
+        return CompareTo(other as auj);
+    }
+}

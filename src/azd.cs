@@ -1,0 +1,3 @@
+internal interface azd : IEventHandler<ItemGroup2>
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface azh : IServiceRequest<us>, IAnswerOnComplete<ItemGroup2>
+{
+}

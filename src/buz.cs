@@ -1,0 +1,3 @@
+internal interface buz : ICallbackSource<string, string[]>
+{
+}

@@ -1,0 +1,3 @@
+internal interface bva : IEventHandler<ItemGroup2>
+{
+}

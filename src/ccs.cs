@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface ccs : IServiceRequest<string>, IAnswerOnComplete<ItemGroup2>
+{
+}

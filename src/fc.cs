@@ -1,0 +1,3 @@
+internal interface fc : IEventHandler<ItemGroup2>
+{
+}

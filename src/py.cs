@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+
+internal interface py : IServiceRequest, IAnswerOnComplete<string[]>
+{
+    void Complete();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+internal interface rn
+{
+    Renderer[] GetRenderers();
+    Renderer[] GetCachedRenderers();
+}

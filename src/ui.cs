@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface ui : IServiceRequest<string>, IAnswerOnComplete<ChoiceDefinition>
+{
+}
