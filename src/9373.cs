@@ -51,8 +51,8 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 			this.session.Shutdown();
 			this.session = null;
 		}
-		this.FrameworkEvents.jnj(new Action(this.OnRoleEnabled));
-		this.FrameworkEvents.jnl(new Action(this.OnRoleDisabled));
+		this.FrameworkEvents.RemoveEnabledListener(new Action(this.OnRoleEnabled));
+		this.FrameworkEvents.RemoveDisabledListener(new Action(this.OnRoleDisabled));
 	}
 	void IWaitForFrameworkInitialization.OnFrameworkInitialized()
 	{
@@ -61,8 +61,8 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 		this.session.AddDisconnectedListener(new Action(this.ResetPlatoon));
 		this.RegisterEventListeners();
 		this.LoadCurrentPlatoon();
-		this.FrameworkEvents.jni(new Action(this.OnRoleEnabled));
-		this.FrameworkEvents.jnk(new Action(this.OnRoleDisabled));
+		this.FrameworkEvents.AddEnabledListener(new Action(this.OnRoleEnabled));
+		this.FrameworkEvents.AddDisabledListener(new Action(this.OnRoleDisabled));
 		this.FetchPlayerList(new Action<string[]>(this.OnPlayerListFetched));
 	}
 	[Inject]
@@ -894,7 +894,7 @@ internal sealed class CubeCollisionResolver : IDependencyInjectable, IPhysically
 	}
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		this.CollisionService.__n7bb433fc7d74c3fea8a3c2ab(new Action<Byte3, PlacedObject>(delegate(Byte3 a, PlacedObject b)
+		this.CollisionService.AddCubeRemovedListener(new Action<Byte3, PlacedObject>(delegate(Byte3 a, PlacedObject b)
 		{
 			this.RemoveAllCollisions(b.GetGameObject());
 		}));
@@ -1000,10 +1000,10 @@ internal sealed class CubeCollisionResolver : IDependencyInjectable, IPhysically
 				RemoteLogger.LogError(StringResolver.ResolveString(1518551005), StringResolver.ResolveString(1518550949) + this.currentObject.GetType().ToString(), null, null);
 				UnityEngine.Debug.Log(StringResolver.ResolveString(1518550908) + this.currentObject.GetType().ToString());
 				ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518550867)), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518550840))), null, true);
-				HashSet<InventoryItem> hashSet = this.CollisionService.__nd3c098bceb0d435bdd628c45();
+				HashSet<InventoryItem> hashSet = this.CollisionService.GetPlayers();
 				foreach (InventoryItem current in hashSet)
 				{
-					GameObject gameObject = this.CollisionService.__nf41181a79df18717a10bb90b(current.fwk);
+					GameObject gameObject = this.CollisionService.GetCubeObject(current.fwk);
 					if (gameObject == this.currentObject)
 					{
 						this.EntityRemover.__nd55c34bbfe39f2e32280fcd9(current);

@@ -1,13 +1,13 @@
-internal abstract class AbstractActionCommand : UpdateEventPayload
+internal abstract class AbstractActionCommand : AnswerableServiceRequest
 {
 	public AbstractActionCommand(string sender, string receiver, int id) : base(sender, receiver, id)
 	{
-		onPayloadFailedAction.SetAlternativeBehaviour(new System.Action(() =>
+		serviceBehaviour.SetAlternativeBehaviour(new System.Action(() =>
 		{
 		}), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578157)));
 	}
 
-	protected override byte Priority()
+	protected override byte GetDefaultKind()
 	{
 		return 0;
 	}

@@ -23,7 +23,7 @@ internal sealed class ChannelState : DataRecord
         _executionType = type;
     }
 
-    public override ChannelKind GetKind()
+    public override ChannelKind Kind()
     {
         return ChannelKind.CubeTutorialSceneProgressionEvent;
     }

@@ -79,7 +79,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	[Inject]
 	internal ParticleBank TextFilter { get; set; }
 
-	public void OnMessageReceived(TimedNotice message, object context)
+	public void InvokeHandler(TimedNotice message, object context)
 	{
 		if (!WorldChannelHandler.GetFlag())
 		{
@@ -99,7 +99,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		{
 			accepted = true;
 		}
-		else if (!ChannelRegistry.mxv(((BlockableMessage)message).__n18fa54c5bafb7af582b81080()))
+		else if (!ChannelRegistry.mxv(((BlockableMessage)message).GetName()))
 		{
 			accepted = true;
 		}
@@ -117,7 +117,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 			}
 			else if (channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Friend)
 			{
-				int slot = FriendChannels.FindSlotIndex(((PlayerChatMessage)message).oxv.rid);
+				int slot = FriendChannels.FindSlotIndex(((PlayerChatMessage)message).descriptor.name);
 				ChatStore.eup(channel.__n0b7d3160a2be0d6f528bc8d1(), message, slot);
 			}
 			else
@@ -138,12 +138,12 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 			ChannelCollection.rrs(channel, this);
 		}
 
-		ChatCommands.mah(StringResolver.ResolveString(1518581112));
-		ChatCommands.mah(StringResolver.ResolveString(1518581088));
+		ChatCommands.UnregisterCommand(StringResolver.ResolveString(1518581112));
+		ChatCommands.UnregisterCommand(StringResolver.ResolveString(1518581088));
 
-		connection.__n7ae9aa6b9a442765c9c65138().Remove(new EventHandler(OnConnected));
-		connection.__n80e81fd9e71a723200e13fca().Remove(new EventHandler(OnConnectionLost));
-		connection.__n80e81fd9e71a723200e13fca().Remove(new EventHandler(__nc90f2270e8b7af0dc8440948));
+		connection.OnConnectionChanged().Remove(new EventHandler(OnConnected));
+		connection.OnMessageReceived().Remove(new EventHandler(OnConnectionLost));
+		connection.OnMessageReceived().Remove(new EventHandler(__nc90f2270e8b7af0dc8440948));
 	}
 
 	protected void Initialize()
@@ -152,9 +152,9 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 		connection = ChatMessageSource.yse();
 		awq.suc(connection);
-		if (!connection.__nec48e7717d6f1bb6ca894803())
+		if (!connection.IsConnected())
 		{
-			connection.__n7ae9aa6b9a442765c9c65138().Add(new EventHandler(OnConnected));
+			connection.OnConnectionChanged().Add(new EventHandler(OnConnected));
 		}
 		else
 		{
@@ -162,8 +162,8 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		}
 		WorldSwitching.OnWorldJustSwitched += OnWorldSwitched;
 
-		ChatCommands.mag(StringResolver.ResolveString(1518581112), TelemetrySender.CommandAccess.acv.All, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518581098)), new Func<string, bool>(TryWhisper));
-		ChatCommands.mag(StringResolver.ResolveString(1518581088), TelemetrySender.CommandAccess.acv.All, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518581064)), new Func<string, bool>(TryWhisper));
+		ChatCommands.RegisterCommand(StringResolver.ResolveString(1518581112), TelemetrySender.Command.AccessLevel.All, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518581098)), new Func<string, bool>(TryWhisper));
+		ChatCommands.RegisterCommand(StringResolver.ResolveString(1518581088), TelemetrySender.Command.AccessLevel.All, StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518581064)), new Func<string, bool>(TryWhisper));
 	}
 
 	protected virtual void SendChatMessage(string text, string publicText)
@@ -175,7 +175,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		else
 		{
 			pendingSend += () => SendToChannel(text, publicText, false);
-			connection.__n0b29b9f8557acdee1a8bc2ec(new EventHandler(OnPendingSendFailed));
+			connection.SetDisconnectHandler(new EventHandler(OnPendingSendFailed));
 		}
 	}
 
@@ -188,7 +188,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		else
 		{
 			pendingSend += () => SendToChannel(text, publicText, true);
-			connection.__n0b29b9f8557acdee1a8bc2ec(new EventHandler(OnPendingSendFailed));
+			connection.SetDisconnectHandler(new EventHandler(OnPendingSendFailed));
 		}
 	}
 
@@ -215,15 +215,15 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	{
 		currentChannel = null;
 		ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
-		connection.__n7ae9aa6b9a442765c9c65138().Add(new EventHandler(__nc90f2270e8b7af0dc8440948));
-		connection.__n80e81fd9e71a723200e13fca().Remove(new EventHandler(OnConnectionLost));
+		connection.OnConnectionChanged().Add(new EventHandler(__nc90f2270e8b7af0dc8440948));
+		connection.OnMessageReceived().Remove(new EventHandler(OnConnectionLost));
 	}
 
 	internal void SendChat(string message)
 	{
 		if (message.StartsWith(StringResolver.ResolveString(1518581033)))
 		{
-			ChatCommands.maf(message.Substring(1));
+			ChatCommands.ExecuteCommand(message.Substring(1));
 		}
 		else
 		{
@@ -375,7 +375,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	{
 		ChatChannels platoonChannel = ChannelCollection.FirstOrDefault((ChatChannels t) => t.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Platoon);
 		bool isInPlatoon = platoon.IsCustom();
-		if (!connection.__nec48e7717d6f1bb6ca894803())
+		if (!connection.IsConnected())
 		{
 			return;
 		}
@@ -457,12 +457,12 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	internal bool IsConnected()
 	{
-		return connection != null && connection.__nec48e7717d6f1bb6ca894803();
+		return connection != null && connection.IsConnected();
 	}
 
 	internal bool IsReadyToChat()
 	{
-		return connection != null && connection.__na2891ddb04538fdcee2a20dd();
+		return connection != null && connection.IsSubscribed();
 	}
 
 	internal void SetVisible(bool visible)
@@ -523,8 +523,8 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	private void OnConnected()
 	{
-		connection.__n80e81fd9e71a723200e13fca().Add(new EventHandler(OnConnectionLost));
-		connection.__n7ae9aa6b9a442765c9c65138().Remove(new EventHandler(OnConnected));
+		connection.OnMessageReceived().Add(new EventHandler(OnConnectionLost));
+		connection.OnConnectionChanged().Remove(new EventHandler(OnConnected));
 		SetReady(true);
 		if (ChatStore.eui() && IsConnected())
 		{
@@ -596,7 +596,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	private bool TryWhisper(string arguments)
 	{
 		string target, text;
-		TelemetrySender.mae(arguments, out target, out text);
+		TelemetrySender.SplitCommand(arguments, out target, out text);
 		if (!string.IsNullOrEmpty(target) && target.ToLower() == Authentication.User.Instance().Username.ToLower())
 		{
 			AddSystemMessage(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578308)));
@@ -639,6 +639,6 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	private bool IsBlockedMessage(TimedNotice message)
 	{
 		PlayerChatMessage chatMessage = message as PlayerChatMessage;
-		return chatMessage != null && ChannelRegistry.mxv(chatMessage.oxv.rid);
+		return chatMessage != null && ChannelRegistry.mxv(chatMessage.descriptor.name);
 	}
 }

@@ -19,7 +19,7 @@ sealed class ChatScreenPresenter : GuiScreenBase, IComponent
         _hudChatWidget = chatWidget;
     }
 
-    public ScreenOpenResult TryOpenChat()
+    public ScreenOpenResult GetOpenResult()
     {
         if (hudChat().IsChatEnabled())
         {
@@ -48,15 +48,15 @@ sealed class ChatScreenPresenter : GuiScreenBase, IComponent
     }
 
     [SpecialName]
-    public GuiScreens ScreenKind()
+    public GuiScreens GetScreenType()
     {
         return GuiScreens.Chat;
     }
 
     [SpecialName]
-    public TopBarStyle TopBar()
+    public TopBarStyle GetTopBarStyle()
     {
-        return StateSource.IsBaseScreenBuildMode() ? TopBarStyle.HUDDefault : TopBarStyle.Hidden;
+        return StateSource.IsBaseScreenBuildMode() ? TopBarStyle.Default : TopBarStyle.OffScreen;
     }
 
     [SpecialName]
@@ -66,13 +66,13 @@ sealed class ChatScreenPresenter : GuiScreenBase, IComponent
     }
 
     [SpecialName]
-    public bool HidesOnBack()
+    public bool HasBackground()
     {
         return false;
     }
 
     [SpecialName]
-    public bool AllowsBackNavigation()
+    public bool RequiresCursorUnlock()
     {
         return false;
     }

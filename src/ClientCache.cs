@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Svelto.DataStructures;
 
 internal static class ClientCache
 {

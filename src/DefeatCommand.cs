@@ -156,7 +156,7 @@ internal sealed class DefeatCommand : Svelto.Command.IInjectableCommand<object>,
 	private void ShowDefeatScreen()
 	{
 		global::UnityEngine.GameObject gameObject = this.GameObjectFactory.Build(global::StringResolver.ResolveString(1518504835));
-		global::System.Collections.Generic.IList<int> list = this.PlayerTargeting.kak(global::TargetType.Player, this.defeatData.vtj);
+		global::System.Collections.Generic.IList<int> list = this.PlayerTargeting.kak(global::TargetType.Player, this.defeatData.transformCode);
 		int ownID = list[0];
 		global::VictoryLabelSetter component = gameObject.GetComponent<global::VictoryLabelSetter>();
 		component.SetVictoryLabel(string.Format(global::StringTableBase<global::StringTable>.Instance.GetString(global::StringResolver.ResolveString(1518504826)), this.StatsFormatter.pte(ownID)));

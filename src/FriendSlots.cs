@@ -186,8 +186,8 @@ internal sealed class FriendSlots : IDependencyInjectable, Svelto.Context.IWaitF
 	{
 		this.ServiceRequestFactory.Create<global::FriendResultRequest, FriendResultData>( new global::FriendResultData
 		{
-			udp = friendName,
-			udq = result
+			Name = friendName,
+			Value = result
 		} ).Execute();
 	}
 

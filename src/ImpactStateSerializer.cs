@@ -18,12 +18,12 @@ sealed class ImpactStateSerializer : SerializableBase
     public void RecordHit(PlayerInputPacket data)
     {
         ImpactStates[data.inputFlags] = new ImpactState(
-            data.inputState.nph,
-            data.inputState.npi,
-            data.inputState.npj,
-            data.inputState.npk,
-            data.inputState.npl,
-            data.aimState.zmt);
+            data.inputState.gravityScale,
+            data.inputState.drag,
+            data.inputState.useGravity,
+            data.inputState.isKinematic,
+            data.inputState.canCollide,
+            data.aimState.HasTarget);
     }
 
     public override byte[] Serialize()

@@ -31,8 +31,8 @@ internal sealed partial class LeagueBadgeCounter : IWaitForFrameworkInitializati
     }
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()
     {
-        BadgeEvents.__n34a7aa6d89af25b2dc905381(OnCubeAdded);
-        BadgeEvents.__n7bb433fc7d74c3fea8a3c2ab(OnCubeRemoved);
+        BadgeEvents.AddCubeAddedListener(OnCubeAdded);
+        BadgeEvents.AddCubeRemovedListener(OnCubeRemoved);
         CountInitialBadges();
     }
     public bool HasLeagueBadge()

@@ -71,7 +71,7 @@ sealed class MachineBuilder
 		while (enumerator.MoveNext())
 		{
 			var data = enumerator.Current.Value;
-			var cube = grid.GetPlacedObject(data.cubeGridPosition);
+			var cube = grid.GetCube(data.cubeGridPosition);
 
 			if (!data.inGraph)
 			{
@@ -80,8 +80,8 @@ sealed class MachineBuilder
 					GameObject.DestroyImmediate(cube.GetGameObject());
 				}
 
-				grid.SetCube(data.cubeGridPosition, null, null);
-				grid.RemoveKinetics(data);
+				grid.RemoveCube(data.cubeGridPosition);
+				grid.RemovePlayer(data);
 				continue;
 			}
 
@@ -203,7 +203,7 @@ sealed class MachineBuilder
 			if (!isCachingCube ||
 				!cachedCubeGO.TryGetValue((CubeTypeID) descriptorID, out cachedGameObject))
 			{
-				go = _factory.BuildCube((CubeTypeID)descriptorID, AimMath.GridToWorld(cube.cubeGridPosition, target), CubePlacement.MatrixForRotation(cube.rotation), target);
+				go = _factory.BuildCube((CubeTypeID)descriptorID, AimMath.GridToWorldCenter(cube.cubeGridPosition, target), CubePlacement.MatrixForRotation(cube.rotation), target);
 
 				if (isCachingCube)
 				{
@@ -228,8 +228,8 @@ sealed class MachineBuilder
 			{
 				PopulateModule(go, kineticData);
 			}
-			grid.SetCube(cube.cubeGridPosition, kineticData, go);
-			grid.AddCacheKinetic(kineticData);
+			grid.PlaceCube(cube.cubeGridPosition, kineticData, go);
+			grid.AddPlayer(kineticData);
 
 			float dist = (kineticData.cubeGridPosition.ToVector3() - _totalSum).sqrMagnitude;
 
@@ -286,7 +286,7 @@ sealed class MachineBuilder
 		var cube = kineData.GetPersistentCubeData().isGoReused;
 		if (cube)
 		{
-			go.transform.position = AimMath.GridToWorld(kineData.cubeGridPosition, target);
+			go.transform.position = AimMath.GridToWorldCenter(kineData.cubeGridPosition, target);
 			go.transform.localRotation = CubePlacement.MatrixForRotation(kineData.rotation);
 		}
 
@@ -456,7 +456,7 @@ sealed class MachineBuilder
 
 			Int3 minIndex, maxIndex;
 
-			AimMath.GetGridRange(v.bounds, target, out minIndex, out maxIndex);
+			AimMath.GetGridBounds(v.bounds, target, out minIndex, out maxIndex);
 
 			for (x = minIndex.x; x <= maxIndex.x; ++x)
 			{
@@ -468,10 +468,10 @@ sealed class MachineBuilder
 
 						if (grid.Contains(new Int3(x, y, z)) && otherCube != cube.GetOwner().cubeGridPosition)
 						{
-							var loc = grid.GetPlacedObject(otherCube);
+							var loc = grid.GetCube(otherCube);
 							if (loc == null)
 							{
-								grid.SetChildCube(otherCube, cube.GetOwner(), cube.GetGameObject());
+								grid.SetCubeOwner(otherCube, cube.GetOwner(), cube.GetGameObject());
 								cube.GetOwner().childOnlyConnections.Add(otherCube);
 							}
 						}

@@ -1,5 +1,3 @@
-using Core;
-using Regions;
 using Simulation;
 using Svelto.Context;
 using Svelto.DataStructures;

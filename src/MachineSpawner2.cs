@@ -78,7 +78,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
     foreach (InventoryItem item in context.colliders)
     {
-      GameObject partObject = context.healthState.__nf41181a79df18717a10bb90b(item.fwk);
+      GameObject partObject = context.healthState.GetCubeObject(item.fwk);
       Transform partTransform = partObject.transform;
 
       if (item.fxb().isBatchable)

@@ -57,7 +57,7 @@ internal sealed class MenuState : DataRecord {
         focusIndex = value;
     }
 
-    public override ChannelKind GetDefaultKind() {
+    public override ChannelKind Kind() {
         return default(ChannelKind);
     }
 }

@@ -20,14 +20,14 @@ internal sealed class MothershipConnectTask : ChatChannels
 	protected override void Connect()
 	{
 		Utility.Console.Log(StringResolver.ResolveString(1518543574));
-		connection.JoinChannel(_channelId, OnJoinResult);
+		connection.Connect(_channelId, OnJoinResult);
 	}
 
 	public override void Disconnect()
 	{
 		if (connection != null)
 		{
-			connection.LeaveChannel(OnLeaveResult);
+			connection.Disconnect(OnLeaveResult);
 		}
 
 		ChannelRegistry.Release(channelName);

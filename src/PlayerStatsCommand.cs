@@ -3,7 +3,6 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;
@@ -51,7 +50,7 @@ internal sealed class PlayerStatsCommand : Svelto.Command.IInjectableCommand<obj
 
 	public void Execute()
 	{
-		Service.ForceSpotted(data.vtj);
+		Service.ForceSpotted(data.transformCode);
 	}
 
 	private ByteValueSerializer data;

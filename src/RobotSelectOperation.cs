@@ -31,7 +31,7 @@ internal sealed class RobotSelectOperation : NetworkOperation, IServiceRequest<A
 
     protected override void HandleResponse(OperationResponse response)
     {
-        GameCache.lastAimState = _state;
+        GameCache.aimState = _state;
         base.HandleResponse(response);
     }
 }

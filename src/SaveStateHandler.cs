@@ -201,8 +201,8 @@ abstract class SaveStateHandler : Svelto.Context.IWaitForFrameworkDestruction
 	{
 		if (saveData.IsCustom())
 		{
-			PageEntry[] entries = saveData.GetItems();
-			return System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Select<PageEntry, string>(entries, (PageEntry entry) => entry.name));
+			auj[] entries = saveData.GetItems();
+			return System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Select<auj, string>(entries, (auj entry) => entry.ryb));
 		}
 		if (this.pageNames != null)
 		{

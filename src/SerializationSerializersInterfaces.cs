@@ -273,42 +273,31 @@ internal interface ILoginFlow
 	global::System.Boolean IsLoggedIn();
 }
 #pragma warning restore 0618
-/// <summary>
-/// Combat statistics are kept as totals plus four per-target tables keyed by GameObject.
-/// </summary>
 internal interface PingHoldInput : Svelto.ES.Legacy.IComponent
 {
-	System.Int32 GetKills();
-	global::System.Int32 GetDeaths();
-	global::System.Int32 GetAssists();
-	global::System.Single GetDamageDealt();
-	global::System.Single GetDamageTaken();
-	global::System.Single GetHealing();
-	/// <summary>
-	/// It returns a mutable Dictionary, so nothing in the contract stops a caller from editing the
-	/// table it receives.
-	/// </summary>
-	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> GetDamageByTarget();
-	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, int> GetHitsByTarget();
-	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> GetThreatByTarget();
-	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> GetHealingByTarget();
-	/// <summary>
-	/// Kills, deaths and the other totals have setters, but assists do not; they can change only
-	/// through RecordAssist.
-	/// </summary>
-	void SetKills(global::System.Int32 p0);
-	void SetDeaths(global::System.Int32 p0);
-	void SetDamageDealt(global::System.Single p0);
-	void SetDamageTaken(global::System.Single p0);
-	void SetHealing(global::System.Single p0);
-	void RecordKill(UnityEngine.GameObject p0);
-	void RecordDeath(UnityEngine.GameObject p0);
-	void RecordAssist(UnityEngine.GameObject p0);
-	void ClearTarget(UnityEngine.GameObject p0);
-	void AddDamage(UnityEngine.GameObject p0, float p1);
-	void AddHits(UnityEngine.GameObject p0, int p1);
-	void AddHealing(UnityEngine.GameObject p0, float p1);
-	void AddThreat(UnityEngine.GameObject p0, float p1);
+	System.Int32 GetMinLevel();
+	global::System.Int32 GetMaxLevel();
+	global::System.Int32 GetCurrentLevel();
+	global::System.Single GetFadeInSpeed();
+	global::System.Single GetFadeOutSpeed();
+	global::System.Single GetElapsed();
+	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> GetFadeTimers();
+	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, int> GetHitCounts();
+	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> GetDelayTimers();
+	global::System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> GetExpiryTimes();
+	void SetMinLevel(global::System.Int32 p0);
+	void SetCurrentLevel(global::System.Int32 p0);
+	void SetFadeInSpeed(global::System.Single p0);
+	void SetFadeOutSpeed(global::System.Single p0);
+	void SetElapsed(global::System.Single p0);
+	void RemoveFadeTimer(UnityEngine.GameObject p0);
+	void RemoveHitCount(UnityEngine.GameObject p0);
+	void RemoveDelayTimer(UnityEngine.GameObject p0);
+	void RemoveExpiryTime(UnityEngine.GameObject p0);
+	void AddFadeTimer(UnityEngine.GameObject p0, float p1);
+	void AddHitCount(UnityEngine.GameObject p0, int p1);
+	void AddDelayTimer(UnityEngine.GameObject p0, float p1);
+	void AddExpiryTime(UnityEngine.GameObject p0, float p1);
 }
 /// <summary>
 /// Size and Checksum are unsigned 32-bit values, so each ranges from 0 to 4294967295 and cannot be

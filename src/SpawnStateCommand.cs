@@ -16,7 +16,7 @@ internal sealed class SpawnStateCommand : IMultiInjectableCommand, ICommand
     public void Execute()
     {
         NetworkSpawnTarget spawnTarget = Session as NetworkSpawnTarget;
-        spawnTarget.__nf393c8821c8b61d51248003a(targetId, stateValue);
+        spawnTarget.SetScore(targetId, stateValue);
         Replicator.tvl(targetId, stateValue);
     }
 

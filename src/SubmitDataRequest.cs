@@ -8,7 +8,7 @@ internal sealed class SubmitDataRequest : AbstractActionCommand, IServiceRequest
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
         return 25;
 	}
@@ -28,13 +28,13 @@ internal sealed class SubmitDataRequest : AbstractActionCommand, IServiceRequest
         base.Execute();
 	}
 
-	protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
+	protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
 	{
         ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest();
         Dictionary<byte,object> parameters = new Dictionary<byte, object>();
         parameters[30] = requestData;
         request.Parameters = parameters;
-        request.OperationCode = OperationCode();
+        request.OperationCode = GetOperationCode();
         return request;
 	}
 

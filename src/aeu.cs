@@ -8,6 +8,9 @@ internal sealed class aeu : IInjectableCommand<ItemGroup2>, ICommand
     [Inject]
     internal ChatPresenterBase ChatPresenter { private get; set; }
 
+    [Inject]
+    internal FogController BattleReadiness { private get; set; }
+
     public ICommand Inject(ItemGroup2 platoon)
     {
         _platoon = platoon;
@@ -16,6 +19,10 @@ internal sealed class aeu : IInjectableCommand<ItemGroup2>, ICommand
 
     public void Execute()
     {
+        if (_platoon != null && BattleReadiness != null)
+        {
+            BattleReadiness.UpdateFromPlatoon(_platoon, PlatoonController.GetLocalUsername());
+        }
         if (_platoon != null && ChatPresenter != null)
         {
             ChatPresenter.UpdatePlatoonState(_platoon);

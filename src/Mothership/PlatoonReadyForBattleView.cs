@@ -13,7 +13,7 @@ using Svelto.SignalChain;
 
 namespace Mothership
 {
-	public class PlatoonReadyForBattleView : MonoBehaviour, IInjectable
+	public class PlatoonReadyForBattleView : MonoBehaviour, IDependencyInjectable
 	{
 		const float SOUND_PERIOD = 1f;
 
@@ -42,7 +42,7 @@ namespace Mothership
 		/// </summary>
 		float _timeToSound = SOUND_PERIOD;
 
-		void IInjectable.OnDependenciesInjected ()
+		void IDependencyInjectable.OnDependenciesInjected ()
 		{
 			platoonReadyForBattleDisplay.OnBattleStateReceived += UpdatePlatoonQueueState;
 			cursorMode.OnSwitch += OnCursorModeChange;

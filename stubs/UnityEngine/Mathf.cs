@@ -75,6 +75,11 @@ namespace UnityEngine
             return f >= 0f ? 1f : -1f;
         }
 
+        public static int Clamp(int value, int min, int max)
+        {
+            return value < min ? min : value > max ? max : value;
+        }
+
         public static float Clamp(float value, float min, float max)
         {
             if (value < min)

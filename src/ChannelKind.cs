@@ -1,0 +1,6 @@
+internal enum ChannelKind
+{
+    Custom,
+    Loadout,
+    CubeTutorialSceneProgressionEvent
+}

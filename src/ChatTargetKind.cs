@@ -1,0 +1,8 @@
+internal enum ChatTargetKind
+{
+    Mothership,
+    Simulation,
+    SinglePlayer,
+    Platoon,
+    Friend
+}

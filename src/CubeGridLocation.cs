@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal sealed class CubeGridLocation : MonoBehaviour
+{
+    public Byte3 gridLocation;
+}

@@ -1,0 +1,4 @@
+internal abstract class DataRecord
+{
+    public abstract ChannelKind Kind();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+internal static class GameQuitter
+{
+    public static void QuitGame()
+    {
+        Application.Quit();
+    }
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+using Svelto.ServiceLayer;
+
+internal interface IDataRequest : IServiceRequest<Dictionary<string, object>>, IAnswerOnComplete
+{
+}

@@ -1,0 +1,4 @@
+internal interface InputComponent
+{
+    float activeDuration { get; }
+}

@@ -1,0 +1,14 @@
+internal sealed partial class LeagueBadgeCounter
+{
+    private void CountInitialBadges()
+    {
+        _badgeCount = 0;
+        foreach (InventoryItem cube in BadgeEvents.GetPlayers())
+        {
+            if (cube.fxb().isALeagueBadge)
+            {
+                _badgeCount++;
+            }
+        }
+    }
+}

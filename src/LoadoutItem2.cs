@@ -1,0 +1,3 @@
+internal sealed class LoadoutItem2
+{
+}

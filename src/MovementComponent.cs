@@ -1,0 +1,4 @@
+internal interface MovementComponent
+{
+    bool isLocal { get; }
+}

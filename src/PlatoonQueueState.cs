@@ -1,0 +1,7 @@
+internal enum PlatoonQueueState
+{
+    NotQueued,
+    WaitingForLocalReadyStatus,
+    WaitingForRemoteReadyStatus,
+    ReadyForBattle
+}

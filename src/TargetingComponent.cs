@@ -1,0 +1,7 @@
+using Simulation;
+
+internal interface TargetingComponent
+{
+    bool shieldActive { get; set; }
+    ShieldEntity shieldEntity { get; }
+}

@@ -1,0 +1,18 @@
+internal sealed class TimeScaleController
+{
+    private ConnectionConfig _connection;
+
+    public void SetConnection(ConnectionConfig connection)
+    {
+        _connection = connection;
+    }
+
+    public ConnectionConfig yse()
+    {
+        if (_connection == null)
+        {
+            _connection = new ChatPeer();
+        }
+        return _connection;
+    }
+}
