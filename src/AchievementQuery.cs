@@ -3,9 +3,9 @@ internal sealed class AchievementQuery
     public readonly uint keo;
     public readonly bool useCache;
 
-    public AchievementQuery(uint slotId, bool useCache)
+    public AchievementQuery(uint machineId, bool useCache)
     {
-        keo = slotId;
+        keo = machineId;
         this.useCache = useCache;
     }
 }

@@ -1,4 +1,3 @@
-using Game;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using UnityEngine;
@@ -81,7 +80,7 @@ internal sealed class AvatarSelectionPresenter : IDependencyInjectable
 
 	private void ApplyCustomAvatar(SyncRequestData customAvatarData)
 	{
-		SetAvatarTexture(AvatarAtlasBuilder.adel(customAvatarData));
+		SetAvatarTexture(AvatarAtlasBuilder.DecodeAvatar(customAvatarData));
 	}
 
 	private void ApplyPresetAvatar(int presetId)
@@ -112,6 +111,6 @@ internal sealed class AvatarSelectionPresenter : IDependencyInjectable
 
 	private void OnAvatarInfoLoaded(AvatarInfo avatarInfo)
 	{
-		ApplyAvatar(avatarInfo.pll, avatarInfo.plm);
+		ApplyAvatar(avatarInfo.selection, avatarInfo.customAvatarData);
 	}
 }

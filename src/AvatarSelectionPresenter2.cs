@@ -207,10 +207,10 @@ internal sealed class AvatarSelectionPresenter2 : IDependencyInjectable, IWaitFo
 
     private void OnAvatarInfoReceived(AvatarInfo a)
     {
-        var avatar = a.pll;
-        _avatarData = a.plm;
+        var avatar = a.selection;
+        _avatarData = a.customAvatarData;
 
-        ShowAvatar(avatar.HasTarget, avatar.TargetId, AvatarAtlasBuilder.adel(_avatarData));
+        ShowAvatar(avatar.HasTarget, avatar.TargetId, AvatarAtlasBuilder.DecodeAvatar(_avatarData));
 
         RequestFactory.Create<IProgressTask>().SetAnswer(new ServiceAnswer<TimeSpan>(OnPremiumTrialReceived, ErrorWindow.ShowServiceErrorWindow)).Execute();
     }

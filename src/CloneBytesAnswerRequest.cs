@@ -8,7 +8,7 @@ internal sealed class CloneBytesAnswerRequest : IAnswerOnComplete<byte[]>, axj, 
 	{
 		if (this.answer != null && this.answer.succeed != null)
 		{
-			this.answer.succeed((byte[])ConfigurationHub.aesf.Clone());
+			this.answer.succeed((byte[])ConfigurationHub.MyAvatarDataForEncryption.Clone());
 		}
 	}
 

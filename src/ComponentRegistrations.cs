@@ -2,7 +2,7 @@ sealed class ComponentRegistrations : RegistrationBase, IRegistrationInstaller, 
 {
     public ComponentRegistrations()
     {
-        this.lzv<IEventFilter, StringEventListener, string>();
-        this.lzv<PopupDescriptor, PopupComponent, string>();
+        this.Register<IEventFilter, StringEventListener, string>();
+        this.Register<PopupDescriptor, PopupComponent, string>();
     }
 }

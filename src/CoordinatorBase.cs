@@ -5,7 +5,7 @@ using System;
 
 internal interface CoordinatorBase
 {
-    void AddSignalListener(Action listener);
-    void RemoveSignalListener(Action listener);
-    void AddEffectsPoolListener(Action<IEffectsPool> listener);
+    void AddReadyListener(Action listener);
+    void RemoveReadyListener(Action listener);
+    void SetLocalPlayerReadyListener(Action<IEffectsPool> listener);
 }

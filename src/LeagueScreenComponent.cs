@@ -57,7 +57,7 @@ internal sealed class LeagueScreenComponent : GuiScreenBase, IComponent
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public GuiScreens GetGuiScreen()
+  public GuiScreens GetScreenType()
   {
     return GuiScreens.LeagueScreen;
   }
@@ -75,13 +75,13 @@ internal sealed class LeagueScreenComponent : GuiScreenBase, IComponent
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public bool UseBackgroundOverlay()
+  public bool HasBackground()
   {
     return true;
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  public bool IsStackable()
+  public bool RequiresCursorUnlock()
   {
     return false;
   }
@@ -95,7 +95,7 @@ internal sealed class LeagueScreenComponent : GuiScreenBase, IComponent
     return this.screen.IsActive();
   }
 
-  public ScreenOpenResult ShowScreen()
+  public ScreenOpenResult GetOpenResult()
   {
     this.screen.Show();
     return default(ScreenOpenResult);

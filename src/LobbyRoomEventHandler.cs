@@ -4,9 +4,9 @@ using UnityEngine;
 
 internal sealed class LobbyRoomEventHandler : ActionNotifier<AvatarChangedArgs>, IEventHandler<AvatarChangedArgs>, IEventReceiver, IGameStateProvider
 {
-    public override GameState GetState()
+    public override LoginResult GetState()
     {
-        return GameState.GameReady;
+        return LoginResult.GameReady;
     }
 
     protected override void HandleRoomEvent(ExitGames.Client.Photon.EventData eventData)
@@ -26,7 +26,7 @@ internal sealed class LobbyRoomEventHandler : ActionNotifier<AvatarChangedArgs>,
 
         var avatarHashTableList = (ExitGames.Client.Photon.Hashtable[])parameters[(byte)5];
         var inboundPlayerNames = new Dictionary<string, MachineData>(avatarHashTableList.Length);
-        ConfigurationHub.PlayersInParty = (new HashSet<int>());
+        ConfigurationHub.SlotIds = (new HashSet<int>());
         var playersInCurrentLobby = new List<string>();
         var inboundPlayersList = new Dictionary<string, AvatarInfo>();
         for (int i = 0; i < avatarHashTableList.Length; i++)
@@ -48,7 +48,7 @@ internal sealed class LobbyRoomEventHandler : ActionNotifier<AvatarChangedArgs>,
             var isDefaultAvatar = (bool)avatarHashTable[StringResolver.ResolveString(1518592627)];
             var presetAvatarIndex = isDefaultAvatar ? 0 : (int)avatarHashTable[StringResolver.ResolveString(1518592617)];
             byte[] szarData = isDefaultAvatar ? (byte[])avatarHashTable[StringResolver.ResolveString(1518592600)] : null;
-            Gender gender = (Gender)(isDefaultAvatar ? (int)avatarHashTable[StringResolver.ResolveString(1518592560)] : 0);
+            gp gender = (gp)(isDefaultAvatar ? (int)avatarHashTable[StringResolver.ResolveString(1518592560)] : 0);
             var levelModeAvatarData = new AvatarInfo(new AimState(isDefaultAvatar, presetAvatarIndex), new SyncRequestData(szarData, gender));
 
             inboundPlayersList.Add(accountName, levelModeAvatarData);
@@ -76,11 +76,11 @@ internal sealed class LobbyRoomEventHandler : ActionNotifier<AvatarChangedArgs>,
 
             inboundPlayerNames.Add(accountName, new MachineData(accountName, avatarName, avatarData, machineTeamIndex, (uint)userId, factionID, currentLocation, portraitType, supportData, firstTimeData, playerSlotTeam));
 
-            if(!ConfigurationHub.PlayersInParty.Contains(userId))
-                ConfigurationHub.PlayersInParty.Add(userId);
+            if(!ConfigurationHub.SlotIds.Contains(userId))
+                ConfigurationHub.SlotIds.Add(userId);
 
             if (accountName.ToUpper() == Authentication.User.Instance().Username.ToUpper())
-                ConfigurationHub.CurrentUserId = userId;
+                ConfigurationHub.ActiveSlotId = userId;
         }
 
         ConfigurationHub.TimeOfAvatarReceipt = DateTime.UtcNow;
@@ -91,13 +91,13 @@ internal sealed class LobbyRoomEventHandler : ActionNotifier<AvatarChangedArgs>,
         ConfigurationHub.CurrentGameModeType = (GameModeType?)gameMode;
         ConfigurationHub.MyAvatarDataForEncryption = (byte[])parameters[(byte)10];
         ConfigurationHub.MyCharacterDataForEncryption = (byte[])parameters[(byte)9];
-        ConfigurationHub.PlayersInCurrentGroup = inboundPlayerNames;
+        ConfigurationHub.Machines = inboundPlayerNames;
         ConfigurationHub.avatarInfos = new Svelto.DataStructures.ReadOnlyDictionary<string, AvatarInfo>(inboundPlayersList);
         var ojb = new AvatarChangedArgs(inboundPlayerNames, obj, ConfigurationHub.avatarInfos);
         Notify(ojb);
     }
 
-    internal void AddResultListener(Action<AvatarChangedArgs> callBack)
+    public void OnResponse(Action<AvatarChangedArgs> callBack)
     {
         SetCallback(callBack);
     }

@@ -37,15 +37,15 @@ public sealed class MainSimulationSinglePlayerAI :
         container.BindSelf<AIMindSpawner>();
         // AsSingle makes the container hand out one shared controller, so the pause menu later
         // registered as a GUI screen is the same instance other consumers receive.
-        container.Bind<IPauseMenuController>().AsSingle<SinglePlayerPauseMenuController>();
-        container.Bind<TargetBehaviour>().AsSingle<LocalTargetBehaviour>();
+        container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>(new PauseMenuController2(new TransitionDispatcher()));
+        container.Bind<TargetBehaviour>().AsSingle<RespawnTooltipPresenter>();
         container.Bind<CommandDispatcher>().AsSingle<FrameworkStateLogger>();
-        container.Bind<IServiceRequestFactory>().AsSingle<LocalServiceRequestFactory>();
+        container.Bind<IServiceRequestFactory>().AsSingle<GameServiceRequestFactory2>();
         container.Bind<CombatEventSource>().AsSingle<LocalCombatEventSource>();
         container.Bind<ILabelAnimator>().AsSingle<PlayerNameLabelUpdater>();
         container.Bind<CoordinatorBase>().AsSingle<LobbyEntryCoordinator>();
         container.BindSelf<OverclockerGraphicalEffects>();
-        container.Bind<IOverclockLevelListener>().AsSingle<OverclockLevelPresenter>();
+        container.Bind<IHandleOverclockLevelView>().AsSingle<OverclockLevelPresenter>();
         container.BindSelf<SinglePlayerSession>();
         container.BindSelf<RespawnPlayerController>();
         container.BindSelf<SessionStateService>();
@@ -58,7 +58,7 @@ public sealed class MainSimulationSinglePlayerAI :
         container.BindSelf<PingEvent>();
         container.BindSelf<PingRelay>();
         container.BindSelf<SpawnEventSource>();
-        container.Bind<IViewFactory>().AsSingle<ViewFactoryProvider>();
+        container.Bind<ServiceHostFactory>().AsSingle<ViewFactoryProvider>();
         container.Bind<IFactoryRegistry>().AsSingle<ServiceRequestRelations>();
         container.Bind<ServiceHostContext>().AsSingle<DependencyBindings>();
         container.Bind<ChatPresenterBase>().AsSingle<LocalChatPresenter>();
@@ -72,7 +72,7 @@ public sealed class MainSimulationSinglePlayerAI :
     {
         container.Bind<NetworkEventSender>().AsSingle<LocalNetworkEventSender>();
         container.Bind<NetworkEventDispatcher3>().AsSingle<LocalNetworkEventDispatcher>();
-        container.Bind<SpawnPointPoolBase>().AsSingle<LocalSpawnPointPool>();
+        container.Bind<SpawnPointPoolBase>().AsSingle<SpawnPointPool>();
         container.Bind<IServerTimeClient>().AsSingle<UnityServerTimeClient>();
         container.Inject<AvatarAtlasLoader>(new AvatarAtlasLoader());
     }
@@ -144,7 +144,7 @@ public sealed class MainSimulationSinglePlayerAI :
         // WhenReady defers LocalStartup until the bound LobbyEntryCoordinator is ready;
         // LocalStartup receives only the container, whereas the team mode also passes the
         // callback's value on to NetworkStartup.
-        container.Build<CoordinatorBase>().WhenReady
+        container.Build<CoordinatorBase>().SetLocalPlayerReadyListener
         (effectsPool =>
         {
             new LocalStartup(container).Start();

@@ -39,15 +39,15 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
 
     public override void SetUpContainerForContext()
     {
-        container.Bind<IServiceRequestFactory>().AsSingle<ServiceRequestFactory2>();
-        container.Bind<CommandDispatcher>().AsSingle<MatchCommandDispatcher>();
+        container.Bind<IServiceRequestFactory>().AsSingle<GameServiceRequestFactory2>();
+        container.Bind<CommandDispatcher>().AsSingle<FrameworkStateLogger>();
         container.Bind<IEffectsPool>().AsSingle<MatchEffectsPool>();
         // The container serves this prebuilt controller instead of creating one, so that it holds
         // the shared _battleLeftObserver dispatcher.
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>(new PauseMenuController2(_battleLeftObserver));
         container.Bind<CombatEventSource>().AsSingle<MatchCombatEventSource>();
         container.BindSelf<AvatarRegistrarService>();
-        container.Bind<TargetBehaviour>().AsSingle<FrameworkInitializer>();
+        container.Bind<TargetBehaviour>().AsSingle<RespawnTooltipPresenter>();
         container.BindSelf<MatchSessionService>();
         container.BindSelf<SessionStateService>();
         container.BindSelf<SessionEventService>();
@@ -56,14 +56,14 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         container.BindSelf<CubeStore>();
         container.BindSelf<MatchPlayerRegistry>();
         container.BindSelf<MatchTeamRegistry>();
-        container.Bind<CoordinatorBase>().AsSingle<MatchEntryCoordinator>();
+        container.Bind<CoordinatorBase>().AsSingle<LobbyEntryCoordinator>();
         container.BindSelf<CharacterInputComponent2>();
         container.BindSelf<InputStateService>();
         container.BindSelf<FloatBroadcaster>();
         container.BindSelf<PingEvent>();
         container.BindSelf<PingRelay>();
         container.BindSelf<SpawnEventSource>();
-        container.Bind<IOverclockLevelListener>().AsSingle<MatchOverclockLevelPresenter>();
+        container.Bind<IHandleOverclockLevelView>().AsSingle<OverclockLevelPresenter>();
         container.Bind<ChatPresenterBase>().AsSingle<TeamChatChannel>();
         // The same flag gates building BattleLeftObserverController in SetupTickablesForContext
         // and PlayerProfileBinder in BuildClassesForContext, so these three checks have to stay in
@@ -99,7 +99,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         // Network events go through NetworkEventDispatcher here, where the single-player mode
         // binds LocalNetworkEventSender.
         container.Bind<NetworkEventSender>().AsSingle<NetworkEventDispatcher>();
-        container.Bind<IServerTimeClient>().AsSingle<MatchServerTimeClient>();
+        container.Bind<IServerTimeClient>().AsSingle<UnityServerTimeClient>();
         container.Bind<AvatarInjectorService>().AsSingle<LobbyPlayerListPresenter>();
         container.BindSelf<BuildModeService>();
         container.Inject<AvatarLoader>(new AvatarLoader());
@@ -215,7 +215,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         // Once the bound MatchEntryCoordinator is ready, NetworkStartup runs with this simulation,
         // the container, a MonoBehaviour factory built from the container and the value passed to
         // the callback.
-        container.Build<CoordinatorBase>().WhenReady
+        container.Build<CoordinatorBase>().SetLocalPlayerReadyListener
         (effectsPool =>
         {
             new NetworkStartup(this, container, container.Build<Svelto.Factories.IMonoBehaviourFactory>(), effectsPool).Start();

@@ -1,6 +1,6 @@
 using System;
 
-public interface MapModeController
+public interface MapModeController : Svelto.ES.Legacy.IComponent
 {
     event Action<MMode> OnSwitch;
 

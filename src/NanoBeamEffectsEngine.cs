@@ -290,7 +290,7 @@ sealed class NanoBeamEffectsEngine : SingleNodeEngine<NanoBeamEffectsNode>, IDep
                 }
                 if (hitResult.hitAlly && isCorrectTag)
                 {
-                    beamConditions.isMiss = Allies.IsAlly(TargetType.Player, hitResult.hitTargetMachineId);                      
+                    beamConditions.isMiss = Allies.IsTeamMate(TargetType.Player, hitResult.hitTargetMachineId);                      
 
                 }
             }
@@ -450,7 +450,7 @@ sealed class NanoBeamEffectsEngine : SingleNodeEngine<NanoBeamEffectsNode>, IDep
     [Inject]
     internal MachineRegistry Machines { get; private set; }
     [Inject]
-    internal AllyChecker Allies { get; private set; }
+    internal ITargetRegistry Allies { get; private set; }
     [Inject]
     internal ItemEventHub Items { get; private set; }
     [Inject]

@@ -25,7 +25,7 @@ internal sealed class NanoCrosshairEngine : IEngine, IQueryableNodeEngine, ITick
 	internal TargetRigidbodyRegistry HitTargetService { private get; set; }
 
 	[Inject]
-	internal AllyChecker HealingRules { private get; set; }
+	internal ITargetRegistry HealingRules { private get; set; }
 
 	public IEngineNodeDB nodesDB { private get; set; }
 
@@ -79,7 +79,7 @@ internal sealed class NanoCrosshairEngine : IEngine, IQueryableNodeEngine, ITick
 			{
 				machineCanBeHealed = machineNode.machineData.CanBeHealed();
 			}
-			canHealComponent.canHealTarget = this.HealingRules.IsAlly(TargetType.Player, hit.hitTargetMachineId) && machineCanBeHealed;
+			canHealComponent.canHealTarget = this.HealingRules.IsTeamMate(TargetType.Player, hit.hitTargetMachineId) && machineCanBeHealed;
 		}
 	}
 }

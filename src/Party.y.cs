@@ -326,7 +326,7 @@ internal sealed partial class RoboShopPresenter : IUiRouter,
 
     void requestPlayerEquipment()
     {
-        bbr equipmentReq = RequestFactory.Create<bbr>();
+        WorldDataRequest equipmentReq = RequestFactory.Create<WorldDataRequest>();
         equipmentReq.SetAnswer(new ServiceAnswer<ToggleState>(onRetrievePlayerEquipment, onPlayerEquipmentRequestFail));
         equipmentReq.Execute();
     }

@@ -3,10 +3,19 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using ExitGames.Client.Photon;
+using ExitGames.Client.Photon.LoadBalancing;
 
 internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBase
 {
     private const byte CookieParameterCode = 0;
+    private const byte RoomNameParameterCode = 255;
+    private const byte ActorNumberParameterCode = 254;
+    private const byte JoinModeParameterCode = 215;
+    private const byte RoomPropertiesParameterCode = 248;
+    private const byte JoinOrCreateMode = 1;
+    private const byte MaxPlayersPropertyKey = 255;
+    private const byte IsVisiblePropertyKey = 254;
+    private const byte IsOpenPropertyKey = 253;
 
     private enum State
     {
@@ -82,6 +91,21 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
             SendQueued();
         }
         EnsureServiced();
+    }
+
+    public void ClearRequests()
+    {
+        _queued.Clear();
+        _pending.Clear();
+    }
+
+    public void Disconnect()
+    {
+        ClearRequests();
+        if (_state != State.Disconnected || _peer.PeerState != PeerStateValue.Disconnected)
+        {
+            Shutdown();
+        }
     }
 
     public void AddObserver(IMessageListener observer)
@@ -207,6 +231,37 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
         }
         _loginAttempts++;
         _loginSentAt = Now();
+    }
+
+    protected bool OpJoinOrCreateRoom(string roomName, int actorNumber, RoomOptions roomOptions)
+    {
+        ExitGames.Client.Photon.Hashtable roomProperties = new ExitGames.Client.Photon.Hashtable();
+        if (roomOptions.CustomRoomProperties != null)
+        {
+            foreach (object key in roomOptions.CustomRoomProperties.Keys)
+            {
+                roomProperties[key] = roomOptions.CustomRoomProperties[key];
+            }
+        }
+        roomProperties[MaxPlayersPropertyKey] = roomOptions.MaxPlayers;
+        roomProperties[IsVisiblePropertyKey] = roomOptions.IsVisible;
+        roomProperties[IsOpenPropertyKey] = roomOptions.IsOpen;
+        OperationRequest join = new OperationRequest();
+        join.OperationCode = _loginOperationCode;
+        join.Parameters = new Dictionary<byte, object>
+        {
+            { RoomNameParameterCode, roomName },
+            { ActorNumberParameterCode, actorNumber },
+            { JoinModeParameterCode, JoinOrCreateMode },
+            { RoomPropertiesParameterCode, roomProperties }
+        };
+        if (!_SendRequest(join, true))
+        {
+            return false;
+        }
+        _loginAttempts++;
+        _loginSentAt = Now();
+        return true;
     }
 
     protected void _ConnectFailed(Exception exception)

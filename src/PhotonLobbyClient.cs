@@ -10,26 +10,26 @@ internal sealed class PhotonLobbyClient : PhotonBaseClient
     
     #region Overrides
     
-    protected override string AppVersion() { return StringResolver.ResolveString(1518579013); }
-    protected override string ServerAddress() { return StringResolver.ResolveString(1518516782); }
-    protected override string ServerPath() { return StringResolver.ResolveString(1518516750); }
-    protected override string ApplicationName() { return StringResolver.ResolveString(1518577823); }
-    protected override int MaxPlayersPerRoom() { return 50; }
-    protected override int PingIntervalMs() { return 200; }
-    protected override int DisconnectTimeout() { return 30000; }
-    protected override int UpdateIntervalMs() { return 200; }
-    protected override int MaxRetries() { return 1; }
-    protected override float TimeScale() { return 1f; }
-    protected override byte DefaultChannel() { return 0; }
-    protected override byte ChannelCount() { return 50; }
-    protected override int MessageBufferSize() { return 10000; }
+    protected override string _charLoginRequirementsFailedErrorMessage { get { return StringResolver.ResolveString(1518579013); } }
+    protected override string _loginCharacterFailedErrorMessage { get { return StringResolver.ResolveString(1518516782); } }
+    protected override string _loginName { get { return StringResolver.ResolveString(1518516750); } }
+    protected override string _connectionFailedErrorMessage { get { return StringResolver.ResolveString(1518577823); } }
+    protected override int _DisconnectTimeout_InMilliseconds { get { return 50; } }
+    protected override int _charLoadTimeOut_InMilliseconds { get { return 200; } }
+    protected override int _OperationTimeoutTime_InMilliseconds { get { return 30000; } }
+    protected override int _loginRetryDelay_InMilliseconds { get { return 200; } }
+    protected override int _loginTimeoutCount { get { return 1; } }
+    protected override float _loginTimeoutTime_InSeconds { get { return 1f; } }
+    protected override byte _maxResendsBeforeDisconnect { get { return 0; } }
+    protected override byte _loginOperationCode { get { return 50; } }
+    protected override int _loginTimeout_InMilliseconds { get { return 10000; } }
 
     public override void OnOperationResponse(OperationResponse operationResponse)
     {
         if (operationResponse.ReturnCode == 10)
         {
             
-            this.HandleException(new Exception(StringResolver.ResolveString(1518560184)));
+            this._ConnectFailed(new Exception(StringResolver.ResolveString(1518560184)));
             return;
         }
         
@@ -38,11 +38,11 @@ internal sealed class PhotonLobbyClient : PhotonBaseClient
 
     #endregion
 
-    protected override void JoinOrCreateDefaultRoom()
+    protected override void _LoginWithCharacter()
     {
         Utility.Console.Log(StringResolver.ResolveString(1518517223));
         RoomOptions roomOptions = new RoomOptions();
-        if (this.OpJoinOrCreateRoom(AppName() + StringResolver.ResolveString(1518517167), 0, roomOptions))
+        if (this.OpJoinOrCreateRoom(_loginName + StringResolver.ResolveString(1518517167), 0, roomOptions))
         {
             Utility.Console.Log(StringResolver.ResolveString(1518517145));
         }

@@ -20,4 +20,9 @@ internal sealed class PhotonRequestQueue : SingletonBase
     {
         sceneContext.Enqueue(handler);
     }
+
+    public void Flush()
+    {
+        sceneContext.ClearRequests();
+    }
 }

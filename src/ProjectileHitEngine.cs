@@ -22,7 +22,7 @@ internal sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyInjec
 
 	private HitAccumulator hitAccumulator;
 
-	private AllyChecker allyChecker;
+	private ITargetRegistry allyChecker;
 
 	private CommandBuilder commandBuilder;
 
@@ -118,7 +118,7 @@ internal sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyInjec
 	}
 
 	[Inject]
-	internal AllyChecker AllyChecker
+	internal ITargetRegistry AllyChecker
 	{
 		get
 		{

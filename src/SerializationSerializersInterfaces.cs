@@ -900,7 +900,7 @@ internal interface PingPrefabProvider : Svelto.ES.Legacy.IComponent
 /// <summary>
 /// Side is a plain int, so its valid range is not enforced by the type.
 /// </summary>
-internal struct RayHitInfo
+internal partial struct RayHitInfo
 {
 	public global::System.Int32 Index;
 	public global::Byte3 Cell;

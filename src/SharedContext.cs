@@ -22,7 +22,7 @@ internal sealed class SharedContext : SingletonBase
 		{
 			sceneContext = new cfh();
 		}
-		sceneContext.mgy(handler);
+		sceneContext.Enqueue(handler);
 	}
 
 	public CommandRouterBase GetItems()
@@ -37,6 +37,6 @@ internal sealed class SharedContext : SingletonBase
 
 	public void Clear()
 	{
-		sceneContext.mhj();
+		sceneContext.ClearRequests();
 	}
 }

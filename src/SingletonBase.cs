@@ -10,7 +10,7 @@ internal abstract class SingletonBase {
 
     public static void Teardown() {
         if (instance != null) {
-            instance.sceneContext.mhi();
+            instance.sceneContext.Disconnect();
         }
     }
 }

@@ -218,7 +218,7 @@ internal sealed class UIntValue : CopyableBase
 			this.SetValue((uint)((SByteDataItem)other).GetValue());
 			break;
 		case DataType.Float:
-			this.SetValue(((FloatDataItem)other).GetValue());
+			this.SetValue((uint)((FloatDataItem)other).GetValue());
 			break;
 		case DataType.UInt:
 			this.SetValue(((UIntValue)other).GetValue());
@@ -230,7 +230,7 @@ internal sealed class UIntValue : CopyableBase
 			this.SetValue((uint)(int)((PointerValue)other).GetValue());
 			break;
 		case DataType.Double:
-			this.SetValue((uint)((DoubleValue)other).GetValue());
+			this.SetValue((uint)((DoubleDataItem)other).GetValue());
 			break;
 		case DataType.Bool:
 			this.SetValue(Convert.ToByte(((BoolNode)other).GetValue()));

@@ -52,7 +52,7 @@ internal sealed class TeamChatChannel : ChatPresenterBase, IDependencyInjectable
         return ChatType.Team;
     }
 
-    internal override bool IsTeamChannelActive()
+    internal override bool IsChatFocused()
     {
         return this.teamChannel != null && this.currentChannel != null && (object)this.currentChannel == (object)this.teamChannel;
     }
@@ -122,7 +122,7 @@ internal sealed class TeamChatChannel : ChatPresenterBase, IDependencyInjectable
         }
     }
 
-    protected override bool IsTeamChatAvailable()
+    protected override bool HasGlobalChannel()
     {
         return this.teamChannel != null;
     }

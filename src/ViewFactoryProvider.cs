@@ -1,6 +1,6 @@
 using Svelto.IoC;
 
-internal sealed class ViewFactoryProvider : IInstanceFactory<IServiceHost>, IServiceHostProvider
+internal sealed class ViewFactoryProvider : IInstanceFactory<IServiceHost>, ServiceHostFactory
 {
 	IServiceHost IInstanceFactory<IServiceHost>.Create()
 	{

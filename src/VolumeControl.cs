@@ -8,7 +8,7 @@ sealed class VolumeControl : RegistrationBase, IVolumeControl, IRegistrationInst
     {
         this.Register<FriendAccepted, FriendChatStartedHandler>();
         this.Register<FriendResponse, FriendChatResponseEvent>();
-        this.Register<ProfileService, ChatSanctionHandler>();
+        this.Register<ISanctionMessageParser, ChatSanctionHandler>();
         this.Register<FriendRemoved, FriendLeftChatEvent>();
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Mothership
 {
-	public class AvatarSelectionView : MonoBehaviour, IInjectable, IChainListener
+	public class AvatarSelectionView : MonoBehaviour, IDependencyInjectable, IChainListener
 	{
 		public GameObject[] PresetAvatarGameObjects; 
 
@@ -28,7 +28,7 @@ namespace Mothership
 
 		public Texture2D CustomAvatarPreviewDefaultTexture;
 
-		void IInjectable.OnDependenciesInjected ()
+		void IDependencyInjectable.OnDependenciesInjected ()
 		{
 			// Presenter is injected before this runs, so passing this view lets it use the public
 			// GameObjects and textures above.
@@ -40,7 +40,7 @@ namespace Mothership
 			Presenter.OnButtonClicked(args);
 		}
 
-		[Inject] internal AvatarPresenter Presenter { private get; set; }
+		[Inject] internal AvatarSelectionPresenter2 Presenter { private get; set; }
 
 		public void Update ()
 		{

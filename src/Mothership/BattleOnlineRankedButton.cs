@@ -2,8 +2,6 @@
  * Ranked counterpart of the normal battle button: it shows lock state and, on click, selects
  * ranked mode when ranked battles are enabled.
  */
-using GameModeAvailability.Model;
-using GameType.Common.Model;
 using Svelto.IoC;
 using UnityEngine;
 

@@ -5,13 +5,12 @@
  */
 using UnityEngine;
 using Svelto.IoC;
-using Svelto.Events;
 
 namespace Mothership
 {
-	public sealed class LeagueScreen : MonoBehaviour, IInjectable
+	public sealed class LeagueScreen : MonoBehaviour, IDependencyInjectable
 	{
-		void IInjectable.OnDependenciesInjected ()
+		void IDependencyInjectable.OnDependenciesInjected ()
 		{
 			leagueScreenController.SetScreen (this);
 			Hide ();

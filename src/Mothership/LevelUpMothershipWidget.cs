@@ -11,14 +11,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using Svelto.Events;
 using Svelto.IoC;
 
 namespace Mothership
 {
-    public class LevelUpMothershipWidget : MonoBehaviour, IInjectable
+    public class LevelUpMothershipWidget : MonoBehaviour, IDependencyInjectable
     {
-        void IInjectable.OnDependenciesInjected()
+        void IDependencyInjectable.OnDependenciesInjected()
         {
             levelUpController.SetWidget(this);
         }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal sealed class AvatarViewLocalPlayer : MonoBehaviour
+{
+    public UITexture Texture;
+}

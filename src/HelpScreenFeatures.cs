@@ -1,0 +1,9 @@
+using System;
+
+[Flags]
+internal enum HelpScreenFeatures
+{
+    None = 0,
+    Chat = 1,
+    Navigation = 2
+}

@@ -1,0 +1,4 @@
+internal interface IInstanceFactory<T>
+{
+    T Create();
+}

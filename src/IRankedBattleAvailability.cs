@@ -1,0 +1,4 @@
+internal interface IRankedBattleAvailability
+{
+    GameModeAvailabilityState GetAvailability();
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IRequestInjectable2 : IServiceRequest<SyncRequestData>, IAnswerOnComplete
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Mothership
+{
+    public sealed class LevelUpMothershipCubeAnimation : MonoBehaviour
+    {
+    }
+}

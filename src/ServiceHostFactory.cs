@@ -1,0 +1,3 @@
+internal interface ServiceHostFactory : IInstanceFactory<IServiceHost>
+{
+}
