@@ -123,6 +123,6 @@ internal sealed class AimPointTicker : IDependencyInjectable, ITickable
             return;
 
         RigidbodySnapshot snapshot = new RigidbodySnapshot(_rigidbody, _rigidbody.centerOfMass, _weaponRaycast.aimPoint, Time.time);
-        GetAimSink().Submit(snapshot);
+        GetAimSink().SetSnapshot(snapshot);
     }
 }

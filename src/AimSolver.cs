@@ -171,10 +171,10 @@ internal sealed class AimSolver
             for (int i = 0; i < count; i++)
             {
                 ColliderShape shape = item.fwt[i].source;
-                UnityEngine.Vector3 size = shape.__n5acb1fda592a67c32a08287f();
+                UnityEngine.Vector3 size = shape.Extents();
                 float volume = UnityEngine.Mathf.Abs(size.x * size.y * size.z);
                 float mass = item.fvw * (volume / totalVolume);
-                UnityEngine.Vector3 extent = shape.__n5acb1fda592a67c32a08287f();
+                UnityEngine.Vector3 extent = shape.Extents();
                 float factor = mass / 12f;
                 UnityEngine.Vector3 boxInertia = UnityEngine.Vector3.zero;
                 for (int j = 0; j < 3; j++)
@@ -183,7 +183,7 @@ internal sealed class AimSolver
                     float b = extent[(j + 2) % 3];
                     boxInertia[j] = factor * (a * a + b * b);
                 }
-                UnityEngine.Vector3 center = shape.__nc4d1e25f4ffc82493bbc536c();
+                UnityEngine.Vector3 center = shape.Center();
                 UnityEngine.Vector3 local = UnityEngine.Quaternion.Inverse(rotation) * (offset + center);
                 float sqrDistance = UnityEngine.Vector3.Dot(local, local);
                 float[,] parallel = new float[3, 3];
@@ -222,7 +222,7 @@ internal sealed class AimSolver
         float num = 0f;
         for (int i = 0; i < views.Length; i++)
         {
-            UnityEngine.Vector3 vector = views[i].source.__n5acb1fda592a67c32a08287f();
+            UnityEngine.Vector3 vector = views[i].source.Extents();
             num += UnityEngine.Mathf.Abs(vector.x * vector.y * vector.z);
         }
         return num;

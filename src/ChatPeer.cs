@@ -38,7 +38,7 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 	/// only when it is non-null, and the subscription id only when it is positive. For example, 0
 	/// or -3 leaves key 12 out entirely.
 	/// </summary>
-	public void SendModerationRequest(ModerationAction chatDeclarations, string nameFilter, Action<System.Exception> onError, string guidFilter = null, bool isSubscription = true, int subscriptionId = 0)
+	public void SendModerationAction(ModerationAction chatDeclarations, string nameFilter, Action<System.Exception> onError, string guidFilter = null, bool isSubscription = true, int subscriptionId = 0)
 	{
 		Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 		dictionary.Add(8, nameFilter);
@@ -74,7 +74,7 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 	/// Handlers may only be added before connecting; once the peer is connected this throws.
 	/// RefreshEventRegistry runs after the add so the base client picks up the new handler.
 	/// </summary>
-	public void RegisterChatEventHandler(System.EventHandler value)
+	public void SetDisconnectHandler(System.EventHandler value)
 	{
 		bool flag = base.IsPeerConnected();
 		if (flag)
@@ -500,12 +500,12 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 	/// Exposes the base client's state and disconnect event sets so code outside this class can
 	/// attach handlers.
 	/// </summary>
-	internal SmartWeakEvent.FastSmartWeakEvent<System.EventHandler> StateEvents()
+	public SmartWeakEvent.FastSmartWeakEvent<System.EventHandler> OnConnectionChanged()
 	{
 		return base.GetStateEvent();
 	}
 
-	internal SmartWeakEvent.FastSmartWeakEvent<System.EventHandler> DisconnectEvents()
+	public SmartWeakEvent.FastSmartWeakEvent<System.EventHandler> OnMessageReceived()
 	{
 		return base.GetDisconnectEvent();
 	}

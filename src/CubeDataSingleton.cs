@@ -10,7 +10,7 @@ internal sealed class CubeDataSingleton : SingletonBase {
         return instance;
     }
     public void AddEntry(RequestHandler handler) {
-        sceneContext.AddHandler(handler);
+        sceneContext.Enqueue(handler);
     }
     public CommandRouterBase GetManager() {
         return sceneContext;

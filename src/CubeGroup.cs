@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Svelto.DataStructures;
 
 internal sealed class CubeGroup
@@ -29,6 +30,11 @@ internal sealed class CubeGroup
     public InventoryItem myv()
     {
         return _kineticData;
+    }
+
+    public List<ConnectionPoint> GetCubeConnections()
+    {
+        return _kineticData.GetCubeData().connectionPoints;
     }
 
     public void SetParent(CubeGroup parent)

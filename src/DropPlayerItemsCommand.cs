@@ -52,7 +52,7 @@ internal sealed class DropPlayerItemsCommand : IInjectableCommand<int>, ICommand
         var characterGO = characterView.transform;
         var ragDollGO = GameObjectResolver.FindMachineRoot(characterGO).gameObject;
         var inventory = PlayerInventoryProvider.Get(TargetType.Player, entityID);
-        var items = inventory.GetItems();
+        var items = inventory.GetPlayers();
         if (items.Count > 0)
         {
             var itemList = new FasterList<InventoryItem>(items.Count);

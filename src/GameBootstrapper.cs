@@ -408,7 +408,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 		this.ShowLoadingOverlay();
 		this.TutorialService.__n2dc8037801275e0384ba3c15(null);
 		this.GuiService.tap(true);
-		this.BundleLoader.__n412cca9bf488d4c213f0629b(delegate ()
+		this.BundleLoader.RefreshCubeCounts(delegate ()
 		{
 			this.BundleService.LoadGarageSlotsThen(delegate
 			{

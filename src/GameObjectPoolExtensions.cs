@@ -14,9 +14,7 @@ internal static class GameObjectPoolExtensions
 
     public static GameObject AddRecycleOnDisableForAudio(this GameObjectPool pool)
     {
-        GameObject gameObject = new GameObject(nameof(AudioSource));
-        gameObject.AddComponent<AudioSource>();
-        return Prepare(pool, gameObject, true, true);
+        return Prepare(pool, new GameObject(nameof(AddRecycleOnDisableForAudio)), true, true);
     }
 
     private static GameObject Prepare(GameObjectPool pool, GameObject gameObject, bool recycleOnDisable, bool startInactive)

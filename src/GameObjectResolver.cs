@@ -60,14 +60,18 @@ internal static class GameObjectResolver
 
     public static bool sei(Rigidbody rigidbody, TargetType targetType, float groundClearance, GameObjectMap targets, object machines)
     {
-        RaycastHit[] hits = Physics.RaycastAll(rigidbody.worldCenterOfMass, Vector3.down, groundClearance);
-        for (int i = 0; i < hits.Length; i++)
+        Vector3 origin = rigidbody.worldCenterOfMass;
+        float remaining = groundClearance;
+        RaycastHit hit;
+        while (remaining > 0f && Physics.Raycast(origin, Vector3.down, out hit, remaining, ~0))
         {
-            GameObject hitRoot = sdz(hits[i].transform);
-            if (hits[i].rigidbody != rigidbody && targets.Contains(targetType, hitRoot) == false)
+            if (hit.rigidbody != rigidbody && targets.Contains(targetType, sdz(hit.transform)) == false)
             {
                 return true;
             }
+            float travelled = Mathf.Max(hit.distance, 0.01f);
+            origin += Vector3.down * travelled;
+            remaining -= travelled;
         }
         return false;
     }

@@ -9,5 +9,6 @@ internal sealed class GameServiceRequestFactory2 : ServiceRequestFactory
         this.AddRelation<IRoomSettingsRequest, RoomSettingsRequest>();
         this.AddRelation<CheckEACValidationRequest, bnm, byte[]>();
         this.AddRelation<QualityLevelDataRequest, bsg>();
+        this.AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
     }
 }

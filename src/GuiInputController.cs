@@ -14,6 +14,10 @@ internal sealed class GuiInputController : IDependencyInjectable
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
+        if (Screens == null)
+        {
+            return;
+        }
         _lastScreen = Screens.GetCurrentScreen();
         Screens.ScreenChanged += OnScreenChanged;
     }

@@ -10,4 +10,16 @@ internal struct HitResult
     public bool hitSelf;
     public bool hitOwnBase;
     public CubeRaycaster.CellHit cellHit;
+
+    public void agaz(ref HitScanner.ScanRay ray)
+    {
+        hitTargetMachineId = -1;
+        targetType = TargetType.Environment;
+        hitPoint = ray.Origin + ray.Direction * ray.Range;
+        normal = -ray.Direction;
+        hitAlly = false;
+        hitSelf = false;
+        hitOwnBase = false;
+        cellHit = default(CubeRaycaster.CellHit);
+    }
 }

@@ -31,6 +31,7 @@ internal sealed class InventoryItem
     public int collisionTeamId;
     public int collisionWeakpointIndex;
     public ViewState[] cubeBounds;
+    public CubeInstance cubeInstance { get; private set; }
     public readonly List<Byte3> childOnlyConnections = new List<Byte3>();
 
     public InventoryItem(CubeGroup group, PersistentCubeData cubeData, Byte3 gridPosition, int rotation)
@@ -174,6 +175,11 @@ internal sealed class InventoryItem
     public ViewState[] fwt
     {
         get { return cubeBounds; }
+    }
+
+    public void SetCubeInstance(CubeInstance instance)
+    {
+        cubeInstance = instance;
     }
 
     public bool IsDestroyed()

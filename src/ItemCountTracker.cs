@@ -122,15 +122,15 @@ internal sealed class ItemCountTracker : Svelto.Context.IWaitForFrameworkInitial
             }
         }
 
-        ItemRepository.__n34a7aa6d89af25b2dc905381(new Action<Byte3, PlacedObject>(OnMachinePartAdded));
-        ItemRepository.__n7bb433fc7d74c3fea8a3c2ab(new Action<Byte3, PlacedObject>(OnMachinePartRemoved));
+        ItemRepository.AddCubeAddedListener(new Action<Byte3, PlacedObject>(OnMachinePartAdded));
+        ItemRepository.AddCubeRemovedListener(new Action<Byte3, PlacedObject>(OnMachinePartRemoved));
 
         UpdateMachinePartActiveWeapons();
     }
 
     private void UpdateMachinePartActiveWeapons()
     {
-        ICollection<InventoryItem> items = ItemRepository.__nd3c098bceb0d435bdd628c45();
+        ICollection<InventoryItem> items = ItemRepository.GetPlayers();
         var enumerator = items.GetEnumerator();
         while (enumerator.MoveNext())
         {

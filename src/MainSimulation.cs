@@ -24,7 +24,7 @@ public abstract class MainSimulation :
     internal IGuiNavigator guiNavigator;
 
     ChatModerator               _chatModerator;
-    FrameworkLifecycleListener  _frameworkLifecycleListener;
+    AudioEventPlayer2  _frameworkLifecycleListener;
     HitInfoObservable           _hitInfoObservable;
     ObserverContext             _observerContext;
     CubePlacedObservable        _cubePlacedObservable;
@@ -528,7 +528,7 @@ public abstract class MainSimulation :
         _nodeEnginesRoot.AddEngine(projectileHitEngine);
         _tickEngine.Add(projectileHitEngine);
 
-        var projectileMotionEngine = container.Inject(new ProjectileMotionEngine());
+        var projectileMotionEngine = container.Inject(new ProjectileMovementEngine());
         _nodeEnginesRoot.AddEngine(projectileMotionEngine);
         _tickEngine.Add(projectileMotionEngine);
 
@@ -612,7 +612,7 @@ public abstract class MainSimulation :
         _tickEngine.Add(teslaRamEngine);
         _contextNotifier.AddFrameworkDestructionListener(teslaRamEngine);
 
-        var teslaEffectsEngine = container.Inject(new TeslaEffectsEngine());
+        var teslaEffectsEngine = container.Inject(new TeslaRamShotEngine());
         _nodeEnginesRoot.AddEngine(teslaEffectsEngine);
 
         _nodeEnginesRoot.AddEngine(container.Inject(new TeslaHitEffectsEngine(hitInfoSubject)));
@@ -627,7 +627,7 @@ public abstract class MainSimulation :
         _nodeEnginesRoot.AddEngine(nanoCrosshairEngine);
         _tickEngine.Add(nanoCrosshairEngine);
 
-        var weaponCrosshairEngine = container.Inject(new WeaponCrosshairEngine());
+        var weaponCrosshairEngine = container.Inject(new CrosshairAccuracyEngine());
         _nodeEnginesRoot.AddEngine(weaponCrosshairEngine);
         _tickEngine.Add(weaponCrosshairEngine);
 
@@ -671,7 +671,7 @@ public abstract class MainSimulation :
         _tickEngine.Add(cloakPowerEngine);
         _contextNotifier.AddFrameworkDestructionListener(cloakPowerEngine);
 
-        var killStreakEngine = container.Inject(new KillStreakEngine(targetDestroyedObservable, intObserver, weaponFiredObserver));
+        var killStreakEngine = container.Inject(new PlayerWeaponEngine(targetDestroyedObservable, intObserver, weaponFiredObserver));
         _nodeEnginesRoot.AddEngine(killStreakEngine);
         _contextNotifier.AddFrameworkDestructionListener(killStreakEngine);
 
@@ -803,7 +803,7 @@ public abstract class MainSimulation :
         _chatModerator = container.Inject(new ChatModerator());
         _contextNotifier.AddFrameworkDestructionListener(_chatModerator);
 
-        _frameworkLifecycleListener = container.Inject(new FrameworkLifecycleListener());
+        _frameworkLifecycleListener = container.Inject(new AudioEventPlayer2());
         _contextNotifier.AddFrameworkInitializationListener(_frameworkLifecycleListener);
         _contextNotifier.AddFrameworkDestructionListener(_frameworkLifecycleListener);
 

@@ -61,7 +61,7 @@ public sealed class MainSimulationSinglePlayerAI :
         container.Bind<ServiceHostFactory>().AsSingle<ViewFactoryProvider>();
         container.Bind<IFactoryRegistry>().AsSingle<ServiceRequestRelations>();
         container.Bind<ServiceHostContext>().AsSingle<DependencyBindings>();
-        container.Bind<ChatPresenterBase>().AsSingle<LocalChatPresenter>();
+        container.Bind<ChatPresenterBase>().AsSingle<TeamChatChannel>();
         container.Bind<IEffectsPool>().AsSingle<EffectsPool>();
         container.BindSelf<PracticeCrateAwardBarPresenter>();
         container.BindSelf<RespawnHealEffects>();
@@ -70,7 +70,7 @@ public sealed class MainSimulationSinglePlayerAI :
 
     public override void SetupNetworkContainerForContext()
     {
-        container.Bind<NetworkEventSender>().AsSingle<LocalNetworkEventSender>();
+        container.Bind<NetworkEventSender>().AsSingle<NetworkEventBridge>();
         container.Bind<NetworkEventDispatcher3>().AsSingle<LocalNetworkEventDispatcher>();
         container.Bind<SpawnPointPoolBase>().AsSingle<SpawnPointPool>();
         container.Bind<IServerTimeClient>().AsSingle<UnityServerTimeClient>();
@@ -85,7 +85,7 @@ public sealed class MainSimulationSinglePlayerAI :
 
     public override void SetUpEntitySystemForContextLegacy()
     {
-        GuiScreenRegistry.Register(new GuiScreenBase[] { container.Build<IPauseMenuController>() as GuiScreenBase });
+        guiNavigator.RegisterScreens(new GuiScreenBase[] { container.Build<IPauseMenuController>() as GuiScreenBase });
         // Each engine follows the same steps: create it, let Inject fill its dependencies, add it
         // to enginesRoot, and also add it to _tickEngine when it needs ticking; MapPingEngine and
         // PingInputEngine go to enginesRoot only.

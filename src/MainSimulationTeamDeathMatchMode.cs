@@ -5,7 +5,7 @@
  * BuildClassesForContext, so Init must run before those hooks for them to be included.
  * PauseMenuController2 and BattleLeftEventObserver are both given the same TransitionDispatcher,
  * _battleLeftObserver, so they work on one instance. SetUpEntitySystemForContextLegacy adds the
- * message, ping, minimap, surrender and input pieces and registers MatchLifecycleListener for
+ * message, ping, minimap, surrender and input pieces and registers TeamBaseAudioHandler for
  * framework start and teardown. BuildClassesForContext builds the match services and starts
  * NetworkStartup once the coordinator is ready.
  */
@@ -24,7 +24,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
     /// registered as a GUI screen next to the pause menu.
     /// </summary>
     AvatarRegistrarService _avatarRegistrar;
-    MatchLifecycleListener _lifecycleListener;
+    TeamBaseAudioHandler _lifecycleListener;
     bool _showBattleLeftObserver;
 
     public MainSimulationTeamDeathMatchMode()
@@ -139,7 +139,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
 
         // The pause menu and the avatar registrar are registered together as GUI screens in one
         // array.
-        GuiScreenRegistry.Register(new GuiScreenBase[] { container.Build<IPauseMenuController>() as GuiScreenBase, _avatarRegistrar });
+        guiNavigator.RegisterScreens(new GuiScreenBase[] { container.Build<IPauseMenuController>() as GuiScreenBase, _avatarRegistrar });
 
         // Same ping and minimap engine sequence as the single-player mode: MapPingEngine and
         // PingInputEngine go to enginesRoot only, and the rest are also ticked.
@@ -186,7 +186,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
 
         // One listener instance is registered for both framework initialization and destruction,
         // so it is notified at both points.
-        _lifecycleListener = container.Inject<MatchLifecycleListener>(new MatchLifecycleListener());
+        _lifecycleListener = container.Inject<TeamBaseAudioHandler>(new TeamBaseAudioHandler());
         _contextNotifier.AddFrameworkInitializationListener(_lifecycleListener);
         _contextNotifier.AddFrameworkDestructionListener(_lifecycleListener);
     }

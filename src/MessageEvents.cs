@@ -9,7 +9,7 @@ internal sealed class MessageEvents
 
 	private System.Action onStop;
 
-	private System.Action<RobotItem> onProgress;
+	private System.Action<RobotShopItem> onProgress;
 
 	private System.Action onPause;
 
@@ -60,13 +60,13 @@ internal sealed class MessageEvents
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddProgressListener(System.Action<RobotItem> listener)
+	public void AddProgressListener(System.Action<RobotShopItem> listener)
 	{
 		this.onProgress += listener;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveProgressListener(System.Action<RobotItem> listener)
+	public void RemoveProgressListener(System.Action<RobotShopItem> listener)
 	{
 		this.onProgress -= listener;
 	}
@@ -143,7 +143,7 @@ internal sealed class MessageEvents
 		}
 	}
 
-	public void RaiseProgress(RobotItem item)
+	public void RaiseProgress(RobotShopItem item)
 	{
 		if (this.onProgress != null)
 		{

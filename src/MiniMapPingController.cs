@@ -140,7 +140,7 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 		}
 		else if ((object) component is CharacterInputComponent3)
 		{
-			((object) component as CharacterInputComponent3).__n53670cea25fe8cc2376ad3b8(new System.Action<InputCharacterData>(OnInput));
+			((object) component as CharacterInputComponent3).AddCharacterInputListener(new System.Action<InputCharacterData>(OnInput));
 		}
 	}
 
@@ -156,7 +156,7 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 		}
 		else if ((object) component is CharacterInputComponent3)
 		{
-			((object) component as CharacterInputComponent3).__n0d1268c503a6c9079b013261(new System.Action<InputCharacterData>(OnInput));
+			((object) component as CharacterInputComponent3).RemoveCharacterInputListener(new System.Action<InputCharacterData>(OnInput));
 		}
 	}
 

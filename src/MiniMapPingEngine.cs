@@ -24,7 +24,7 @@ sealed class MiniMapPingEngine : IDependencyInjectable, IEngine, ITickable
     {
         if (obj is CharacterInputComponent3)
         {
-            (obj as CharacterInputComponent3).__n53670cea25fe8cc2376ad3b8(OnInput);
+            (obj as CharacterInputComponent3).AddCharacterInputListener(OnInput);
         }
         else if (obj is IMiniMapViewComponent)
             miniMapView = obj as IMiniMapViewComponent;
@@ -36,7 +36,7 @@ sealed class MiniMapPingEngine : IDependencyInjectable, IEngine, ITickable
     {
         if (obj is CharacterInputComponent3)
         {
-            (obj as CharacterInputComponent3).__n0d1268c503a6c9079b013261(OnInput);
+            (obj as CharacterInputComponent3).RemoveCharacterInputListener(OnInput);
         }
         else if (obj is IMiniMapViewComponent)
             miniMapView = null;

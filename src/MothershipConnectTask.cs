@@ -30,6 +30,6 @@ internal sealed class MothershipConnectTask : ChatChannels
 			connection.Disconnect(OnLeaveResult);
 		}
 
-		ChannelRegistry.Release(channelName);
+		connection?.Unsubscribe(channelName);
 	}
 }

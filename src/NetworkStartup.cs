@@ -59,8 +59,8 @@ internal sealed class NetworkStartup : Network, INetworkInitialisation
 
 	private void CreateNetworkDiscovery()
 	{
-		NetworkDiscoveryClient networkDiscoveryClientUnity = new NetworkDiscoveryClient();
-		networkDiscoveryClientUnity.SetNetworkEventManager(this._networkEventManager);
+		NetworkConnection networkDiscoveryClientUnity = new NetworkConnection();
+		networkDiscoveryClientUnity.SetNetworkEventBus(this._networkEventManager);
 		this._networkConnection = networkDiscoveryClientUnity;
 		UnityEngine.GameObject gameObject = new UnityEngine.GameObject(StringResolver.ResolveString(1518504752));
 		NetworkConnectionEventHandlerUnityClient networkConnectionEventHandlerUnityClient = gameObject.AddComponent<NetworkConnectionEventHandlerUnityClient>();

@@ -38,27 +38,27 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
     [Inject] internal IServiceRequestFactory ServiceRequestFactory { private get; set; }
     [Inject] internal EnemyWaveSystem PlayerState			  { private get; set; }
 		
-	public GuiScreens ScreenId()
+	public GuiScreens GetScreenType()
 	{
 		return GuiScreens.OpenSalvageCrateScreen;
 	}
 
-	public TopBarStyle TopBarMode()
+	public TopBarStyle GetTopBarStyle()
 	{
 		return TopBarStyle.OffScreen;
 	}
 
-	public ShortCutMode __ne473eb6384a8413cef6cade9()
+	public ShortCutMode GetShortCutMode()
     {
         return ShortCutMode.NoKeyboardInputAllowed;
     }
     
-	public bool IsModal() 
+	public bool HasBackground() 
 	{ 
 		return true; 
 	}
 
-    public bool ClosesOnBack()
+    public bool RequiresCursorUnlock()
     {
         return false;
     }
@@ -124,7 +124,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 	#endregion
 
 	#region Playmaker Commands
-	void ICommandRegistrar.__n7eef728f6e51cfc64743e88e(System.Action<System.Action<ccg>, Type> binder) 
+	void ICommandRegistrar.__n7eef728f6e51cfc64743e88e(System.Action<System.Action<IInputParametersProvider>, Type> binder) 
 	{
 		binder
 		(
@@ -269,7 +269,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 	#endregion
 
 	#region Playmaker Requests
-	void IRequestRegistrar.__n85ab73791ad333a3f6321cde(Action<Type, Action<IPlayMakerDataRequest>> binder)
+	void IRequestRegistrar.RegisterPlayMakerRequests(Action<Type, Action<IPlayMakerDataRequest>> binder)
 	{
 		binder
 		(
@@ -498,7 +498,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		}
 	}
 
-	public ScreenOpenResult ShowScreen()
+	public ScreenOpenResult GetOpenResult()
 	{
 		_crateDisplay.Show();
 		return ScreenOpenResult.Allowed;
@@ -543,7 +543,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		_crateDisplay = null;
 	}
 
-	public void ShowCubeHintPopup(ccg cmd)
+	public void ShowCubeHintPopup(IInputParametersProvider cmd)
 	{		
 		var crate = GetCurrentCrate();
 		var index = cmd.GetInputParameters<int>();
@@ -588,7 +588,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		}
 	}
 
-	public void ReceiveSingleCube(ccg cmd)
+	public void ReceiveSingleCube(IInputParametersProvider cmd)
 	{
 		var index = cmd.GetInputParameters<int>();
 
@@ -637,12 +637,12 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		}
 		
 		var sound = new NameHolder(StringResolver.ResolveString(1518550456));
-		CommandBuilder.Build<ala>()
-            .Inject(sound)
+		CommandBuilder.Build<AudioCommand>()
+            .Inject(sound.text)
             .Execute();
 	}
 
-	public void CreateInjectedGameObject(ccg cmd)
+	public void CreateInjectedGameObject(IInputParametersProvider cmd)
 	{
 		var name = cmd.GetInputParameters<string>();
 		var fsmObject = cmd.GetInputParameters<FsmGameObject>();
@@ -683,7 +683,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		_crateDataReady = true;
 	}
 
-	public void GenerateCubeGameObjects(ccg cmd)
+	public void GenerateCubeGameObjects(IInputParametersProvider cmd)
 	{
 		var setIndex = cmd.GetInputParameters<int>();
 		var cubeIds = new List<uint>();
@@ -748,7 +748,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
         
         ShowLoadingScreen();
 
-        InventoryService.__n412cca9bf488d4c213f0629b
+        InventoryService.RefreshCubeCounts
         (
             delegate()
             {
@@ -820,7 +820,7 @@ internal sealed class RouteRequestCommand : Svelto.Command.IInjectableCommand<ob
 
     public void Execute()
     {
-        Router.unw(_request.hei(), _request.hek());
+        Router.unw(_request.GetChanges(), _request.IsFullUpdate());
     }
 }
 

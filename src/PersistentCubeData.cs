@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 internal sealed class PersistentCubeData
 {
     public CubeTypeID cubeType;
@@ -7,4 +9,5 @@ internal sealed class PersistentCubeData
     public bool isGoReused;
     public bool isBatchable;
     public bool isALeagueBadge;
+    public readonly List<ConnectionPoint> connectionPoints = new List<ConnectionPoint>();
 }

@@ -100,9 +100,9 @@ internal sealed class PingCleanupEngine : IDependencyInjectable, Svelto.ES.Legac
 
 	public void Tick(float deltaTime)
 	{
-		if (holdInput.__nc3109eb1b70fe165cd3b2b8f() > 0f)
+		if (holdInput.GetElapsed() > 0f)
 		{
-			holdInput.__n4ee53bf840f5109c22d559e2(holdInput.__nc3109eb1b70fe165cd3b2b8f() - deltaTime);
+			holdInput.SetElapsed(holdInput.GetElapsed() - deltaTime);
 		}
 		CleanupFirstList();
 		CleanupSecondList();
@@ -110,13 +110,13 @@ internal sealed class PingCleanupEngine : IDependencyInjectable, Svelto.ES.Legac
 
 	private void CleanupSecondList()
 	{
-		System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> spawned = holdInput.__ne0b6f5abc9a3a8ab50442e57();
+		System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> spawned = holdInput.GetExpiryTimes();
 		RemoveExpired(spawned);
 	}
 
 	private void CleanupFirstList()
 	{
-		System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> spawned = holdInput.__nee224776270c52112fb9b3cb();
+		System.Collections.Generic.Dictionary<UnityEngine.GameObject, float> spawned = holdInput.GetFadeTimers();
 		RemoveExpired(spawned);
 	}
 
@@ -128,7 +128,7 @@ internal sealed class PingCleanupEngine : IDependencyInjectable, Svelto.ES.Legac
 			float now = UnityEngine.Time.time;
 			foreach (var entry in spawned)
 			{
-				if (entry.Key != null && now - entry.Value >= holdInput.__n4ce9be555689e8812d42ad8b())
+				if (entry.Key != null && now - entry.Value >= holdInput.GetFadeOutSpeed())
 				{
 					expired.Add(entry.Key);
 				}
@@ -148,7 +148,7 @@ internal sealed class PingCleanupEngine : IDependencyInjectable, Svelto.ES.Legac
 
 	private void OnSpawned(UnityEngine.GameObject spawnedObject)
 	{
-		holdInput.__n76f588342f1668daeff8dbc5(spawnedObject, UnityEngine.Time.time);
+		holdInput.AddFadeTimer(spawnedObject, UnityEngine.Time.time);
 	}
 
 	private PingHoldInput holdInput;

@@ -1,4 +1,3 @@
-using Core;
 using UnityEngine;
 
 internal sealed class ProjectileState

@@ -1,12 +1,12 @@
 using Svelto.IoC;
 
-internal sealed class ProviderFactory : rk<alb>, ILeaderboard
+internal sealed class ProviderFactory : IFactory<MessageBus>, ILeaderboard
 {
 	private IBootstrapper resourceProvider;
 
-	alb rk<alb>.Create()
+	MessageBus IFactory<MessageBus>.Create()
 	{
-		return new ServiceOperationAdapter(this.ResourceProvider);
+		return new SessionBridge(this.ResourceProvider);
 	}
 
 	[Inject]

@@ -8,6 +8,6 @@ internal sealed class RequestTeamBaseCommand : ICommand
 
 	public void Execute()
 	{
-		NetworkService.RaiseEvent(NetworkEvents.NetworkEvent.RequestTeamBaseModel, new SerializableBase());
+		NetworkService.SendEvent(NetworkEvents.NetworkEvent.RequestTeamBaseModel, new SerializableBase());
 	}
 }

@@ -374,8 +374,8 @@ internal interface IMenuInputComponent : IInputComponent, Svelto.ES.Legacy.IComp
 #pragma warning restore 0618
 internal interface ColliderShape
 {
-	global::UnityEngine.Vector3 GetSpawnPosition();
-	global::UnityEngine.Vector3 GetTargetPosition();
+	global::UnityEngine.Vector3 Extents();
+	global::UnityEngine.Vector3 Center();
 }
 
 /// <summary>
@@ -510,6 +510,13 @@ internal interface MachineState
 	/// </summary>
 	global::Dispatcher<MachineState, int> OnBlockingChanged();
 	global::Dispatcher<MachineState, int> OnUnblocked();
+	global::System.Boolean IsVisible();
+	void SetVisible(global::System.Boolean p0);
+	global::Dispatcher<MachineState, int> VisibilityChanged();
+	global::Dispatcher<MachineState, int> __ne994cea263e8b4f17e090791();
+	global::System.Boolean __n3e41cc66164ff9437e7b16b7();
+	global::System.Boolean CanBeHealed();
+	global::System.Boolean IsLocallyOwned();
 }
 #pragma warning restore 0618
 

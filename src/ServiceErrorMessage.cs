@@ -2,14 +2,14 @@ using System.IO;
 
 internal sealed class ServiceErrorMessage : SerializableBase
 {
-    public aso errorCode;
+    public AntiCheatErrorCode errorCode;
     public string customMessage;
 
     public ServiceErrorMessage(byte[] data) : base(data)
     {
     }
 
-    public ServiceErrorMessage(aso requestResult)
+    public ServiceErrorMessage(AntiCheatErrorCode requestResult)
     {
         this.errorCode = requestResult;
     }
@@ -17,7 +17,7 @@ internal sealed class ServiceErrorMessage : SerializableBase
     public ServiceErrorMessage(string customMessage)
     {
         this.customMessage = customMessage;
-        errorCode = aso.STR_ERR_CUSTOM_STRING;
+        errorCode = AntiCheatErrorCode.STR_ERR_CUSTOM_STRING;
     }
 
     public override byte[] Serialize()
@@ -26,7 +26,7 @@ internal sealed class ServiceErrorMessage : SerializableBase
         using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream))
         {
             binaryWriter.Write((int)errorCode);
-            if (errorCode == aso.STR_ERR_CUSTOM_STRING)
+            if (errorCode == AntiCheatErrorCode.STR_ERR_CUSTOM_STRING)
             {
                 binaryWriter.Write(customMessage);
             }
@@ -40,8 +40,8 @@ internal sealed class ServiceErrorMessage : SerializableBase
         using (MemoryStream memoryStream = new MemoryStream(data))
         using (BinaryReader binaryReader = new BinaryReader(memoryStream))
         {
-            errorCode = (aso)binaryReader.ReadInt32();
-            if (errorCode == aso.STR_ERR_CUSTOM_STRING)
+            errorCode = (AntiCheatErrorCode)binaryReader.ReadInt32();
+            if (errorCode == AntiCheatErrorCode.STR_ERR_CUSTOM_STRING)
             {
                 customMessage = binaryReader.ReadString();
             }

@@ -26,8 +26,8 @@ internal static class ShotKeyFactory
         for (int i = 0; i < transforms.Count; i++)
         {
             Vector3 position = transforms[i].position;
-            min = Vector3.Min(min, position);
-            max = Vector3.Max(max, position);
+            min = new Vector3(Mathf.Min(min.x, position.x), Mathf.Min(min.y, position.y), Mathf.Min(min.z, position.z));
+            max = new Vector3(Mathf.Max(max.x, position.x), Mathf.Max(max.y, position.y), Mathf.Max(max.z, position.z));
         }
         return new Vector3[] { min, max };
     }

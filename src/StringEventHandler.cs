@@ -1,12 +1,12 @@
 using ExitGames.Client.Photon;
 
-internal sealed class StringEventHandler : PhotonEventListener<string>, IEventHandler<string>, IPhotonEventListener, IEventReceiver
+internal sealed class StringEventHandler : bxi<string>, IEventHandler<string>, IPhotonEventListener, IEventReceiver
 {
     public StringEventHandler()
     {
     }
 
-    public override int GetEventCode()
+    public override int __n0f055daeda7817085c4ff74c()
     {
         return 6;
     }
@@ -14,6 +14,6 @@ internal sealed class StringEventHandler : PhotonEventListener<string>, IEventHa
     protected override void HandleEvent(EventData a)
     {
         string text = string.Empty;
-        this.NotifyListeners(text);
+        this.achm(text);
     }
 }

@@ -1,15 +1,15 @@
 using ExitGames.Client.Photon;
 
-internal sealed class StringEventListener : StringEventBase<string>, IEventHandler<string>, IStringHandler<string>, IEventFilter, IEventReceiver
+internal sealed class StringEventListener : bxi<string>, IEventHandler<string>, IStringHandler<string>, IEventFilter, IEventReceiver
 {
 	protected override void HandleEvent(EventData eventData)
 	{
 		string messageBody = (string)eventData.Parameters[2];
-		this.Trigger(messageBody);
+		this.achm(messageBody);
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override int GetEventCode()
+	public override int __n0f055daeda7817085c4ff74c()
 	{
 		return 1;
 	}

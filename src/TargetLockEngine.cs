@@ -565,7 +565,7 @@ sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWait
 
         if (hitCount > 0)
         {
-            lockable = targetMachine.GetCubeAt(hitInfo[0].hitData.cubeIndex)
+            lockable = targetMachine.GetCubeAt(hitInfo[0].cellHit.Cell)
                 .ToInventoryItem();
             return true;
         }

@@ -1,4 +1,3 @@
-using Core;
 using Simulation;
 using Svelto.DataStructures;
 using Svelto.ES;
@@ -384,7 +383,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 	{
 		InventoryItem result = null;
 		float num = float.MaxValue;
-		System.Collections.Generic.HashSet<InventoryItem> hashSet = gorHitBlocks.__n166a5c4fdf7f5e55a4f2474a();
+		System.Collections.Generic.HashSet<InventoryItem> hashSet = gorHitBlocks.GetActivePlayers();
 		System.Collections.Generic.HashSet<InventoryItem>.Enumerator enumerator = hashSet.GetEnumerator();
 		while (enumerator.MoveNext())
 		{

@@ -11,7 +11,7 @@ internal sealed class TimeScaleController
     {
         if (_connection == null)
         {
-            _connection = new ChatPeer();
+            _connection = SharedContext.GetInstance().GetItems() as ConnectionConfig ?? new ChatPeer();
         }
         return _connection;
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-internal class WeaponRaycast : MonoBehaviour
+public class WeaponRaycast : MonoBehaviour
 {
     private const int MaxPassThroughs = 8;
     private const float PassThroughStep = 0.01f;

@@ -8,6 +8,7 @@ namespace ChatServiceLayer
 	public enum ChatReturnCode:short
 	{
 		None = 0,
+		Success = None,
 		UnexpectedError = 1,
 		Flood = 2,
 		Muted = 3,

@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Mothership
 {
 
-  public class BundleAwardDialog : MonoBehaviour, IInjectable
+  public class BundleAwardDialog : MonoBehaviour, IDependencyInjectable
   { 
     [Inject] public BundleAwardController Controller { get; set; }
     public UIButton Submit;

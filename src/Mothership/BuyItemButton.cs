@@ -11,7 +11,7 @@ namespace Mothership
 {
     sealed class BuyItemButton : MonoBehaviour, IChainListener
     {
-        [Inject] internal IBuyItemsController buyItemsController { get; set; }
+        [Inject] internal EditingInputHandler buyItemsController { get; set; }
 
         void IChainListener.Listen(object args)
         {

@@ -9,12 +9,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Svelto.IoC;
-using Svelto.Events;
 namespace Mothership
 {
-    public class LeagueRewardBadgeUnlockScreen : MonoBehaviour, IInjectable
+    public class LeagueRewardBadgeUnlockScreen : MonoBehaviour, IDependencyInjectable
     {
-        void IInjectable.OnDependenciesInjected()
+        void IDependencyInjectable.OnDependenciesInjected()
         {
             leagueBadgeAwardsController.SetScreen(this);
         }

@@ -10,5 +10,6 @@ namespace Simulation
         Dispatcher<IHitSomethingComponent, HitInfo> hitFusionShield { get; }
         Dispatcher<IHitSomethingComponent, HitInfo> hitProtonium { get; }
         Dispatcher<IHitSomethingComponent, HitInfo> hitEnvironment { get; }
+        Dispatcher<IHitSomethingComponent, HitInfo> hitSecondaryImpact { get; }
     }
 }

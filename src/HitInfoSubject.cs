@@ -1,0 +1,10 @@
+using Svelto.Observer.IntraNamespace;
+
+using HitInfo = Simulation.HitInfo;
+
+internal sealed class HitInfoSubject : Observer<HitInfo>
+{
+    public HitInfoSubject(HitInfoObservable observable) : base(observable)
+    {
+    }
+}

@@ -1,0 +1,3 @@
+internal interface IEventFilter : IEventHandler<string>
+{
+}

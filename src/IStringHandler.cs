@@ -1,0 +1,3 @@
+internal interface IStringHandler<T> : IEventHandler<T>
+{
+}

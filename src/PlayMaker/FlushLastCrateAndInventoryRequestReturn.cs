@@ -1,0 +1,9 @@
+namespace PlayMaker
+{
+    internal sealed class FlushLastCrateAndInventoryRequestReturn : IPlaymakerRequestReturnResults
+    {
+        public void SetDefaultReturnResults()
+        {
+        }
+    }
+}

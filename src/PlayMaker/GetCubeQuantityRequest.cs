@@ -1,0 +1,6 @@
+namespace PlayMaker
+{
+    internal sealed class GetCubeQuantityRequest
+    {
+    }
+}

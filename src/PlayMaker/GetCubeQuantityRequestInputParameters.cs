@@ -1,0 +1,12 @@
+namespace PlayMaker
+{
+    internal sealed class GetCubeQuantityRequestInputParameters : IPlaymakerRequestInputParameters
+    {
+        public int CubeIndex;
+
+        public void Clear()
+        {
+            CubeIndex = 0;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace PlayMaker
+{
+    internal sealed class GetCubeRarityRequestInputParameters : IPlaymakerRequestInputParameters
+    {
+        public int CubeIndex;
+
+        public void Clear()
+        {
+            CubeIndex = 0;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+internal interface zh
+{
+    string kxj();
+}
