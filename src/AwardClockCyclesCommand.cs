@@ -40,9 +40,9 @@ internal sealed class AwardClockCyclesCommand : global::Svelto.Command.IInjectab
 
 	public global::Svelto.Command.ICommand Inject(ref global::CubeSpawnInfo valueBlock)
 	{
-		this.playerId = valueBlock.playerId;
-		this.sourceId = valueBlock.sourceId;
-		this.count = valueBlock.count;
+		this.playerId = valueBlock.mech;
+		this.sourceId = valueBlock.playerWhoDestroyed;
+		this.count = valueBlock.cubeID;
 		this.activationKind = valueBlock.cubeType;
 		return this;
 	}

@@ -14,7 +14,7 @@ sealed class AwardClockCyclesCommand2 : IInjectableCommand<object>
 	public void Execute()
 	{
 		var @params = new ClockCycleAward(_event.GetIndex(), ClockCycleCalculator.ClockCyclesOfMachine(_event.GetIndex()) + _event.GetValue());
-		NetworkDispatcher.Notify(NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed, _event.GetIndex(), @params);
+		NetworkDispatcher.OnPlayerIndexChanged(NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed, _event.GetIndex(), @params);
 	}
 
 	[Inject] internal NetworkEventDispatcher3 NetworkDispatcher { private get; set; }

@@ -3,10 +3,10 @@ using UnityEngine;
 internal struct ColliderEntry
 {
     public GameObject gameObject;
-    public EntityHandle ownerHandle;
+    public CubeTile ownerHandle;
     public BoxCollider machineBoxCollider;
 
-    public ColliderEntry(EntityHandle handle, BoxCollider boxCollider)
+    public ColliderEntry(CubeTile handle, BoxCollider boxCollider)
     {
         gameObject = boxCollider.gameObject;
         ownerHandle = handle;

@@ -5,18 +5,18 @@ using UnityEngine;
 
 internal sealed class ColliderPool
 {
-	public ColliderPool(CubeTreeNode boundsTree, Dictionary<int, CubeSlot> cubesDictionary, BuildSettings colliderObjectPool)
+	public ColliderPool(CubeTile boundsTree, Dictionary<int, CubeSlot> cubesDictionary, BuildSettings colliderObjectPool)
 	{
 		this._cubesDictionary = cubesDictionary;
 		this._boundsTree = boundsTree;
 		this._colliderObjectPool = colliderObjectPool;
 		this._buildColliders = new Func<BoxCollider>(ColliderPool.CreateCollider);
-		this._drawnColliders = new Dictionary<CubeTreeNode, BoxCollider>(cubesDictionary.Count);
+		this._drawnColliders = new Dictionary<CubeTile, BoxCollider>(cubesDictionary.Count);
 		this._drawnNodes = new FasterList<ColliderEntry>(cubesDictionary.Count);
 		this._encapsulatedIDs = new Dictionary<CubeTile, bool>(cubesDictionary.Count);
 	}
 
-	public CubeTreeNode GetRoot()
+	public CubeTile GetRoot()
 	{
 		return this._boundsTree;
 	}
@@ -166,7 +166,7 @@ internal sealed class ColliderPool
 			ColliderEntry drawnNode = this._drawnNodes[j];
 			if (drawnNode.gameObject.layer == LayerMasks.LayerIndex18)
 			{
-				this._colliderObjectPool.Recycle(drawnNode.collider, 0);
+				this._colliderObjectPool.Recycle(drawnNode.machineBoxCollider, 0);
 				this._drawnNodes.UnorderredRemoveAt(j);
 				this._drawnColliders.Remove(drawnNode.ownerHandle);
 				drawnNode.ownerHandle = null;
@@ -186,7 +186,7 @@ internal sealed class ColliderPool
 			ColliderEntry drawnNode = this._drawnNodes[i];
 			drawnNode.gameObject.layer = LayerMasks.LayerIndex18;
 			drawnNode.gameObject.transform.parent = null;
-			this._colliderObjectPool.Recycle(drawnNode.collider, 0);
+			this._colliderObjectPool.Recycle(drawnNode.machineBoxCollider, 0);
 		}
 		this._drawnColliders.Clear();
 		this._drawnNodes.Clear();
@@ -200,23 +200,23 @@ internal sealed class ColliderPool
 		return boxCollider;
 	}
 
-	private int AddLoadedCollider(CubeTreeNode node, float minFillRatio)
+	private int AddLoadedCollider(CubeTile node, float minFillRatio)
 	{
-		CubeTreeNode previous = null;
+		CubeTile previous = null;
 		bool descending = true;
 		int num = 0;
 		while (node != null && node.IsMarked())
 		{
 			if (descending)
 			{
-				CubeTreeNode left = node.GetLeft();
+				CubeTile left = node.GetLeft();
 				if (left != null && left.IsMarked() && node.GetWeight() > minFillRatio && !node.IsLeaf())
 				{
 					node = left;
 					continue;
 				}
 			}
-			CubeTreeNode right = node.GetRight();
+			CubeTile right = node.GetRight();
 			if (right != null && right.IsMarked() && right != previous && node.GetWeight() > minFillRatio && !node.IsLeaf())
 			{
 				node = right;
@@ -237,7 +237,7 @@ internal sealed class ColliderPool
 		return num;
 	}
 
-	private void DrawCollider(CubeTreeNode node)
+	private void DrawCollider(CubeTile node)
 	{
 		Bounds bounds = node.GetBounds();
 		Vector3 size = bounds.size;
@@ -271,13 +271,13 @@ internal sealed class ColliderPool
 
 	private static readonly PhysicMaterial _physicMaterial = Resources.Load(StringResolver.ResolveString(1518509086)) as PhysicMaterial;
 
-	private Dictionary<CubeTreeNode, BoxCollider> _drawnColliders;
+	private Dictionary<CubeTile, BoxCollider> _drawnColliders;
 
 	private FasterList<ColliderEntry> _drawnNodes;
 
 	private Dictionary<CubeTile, bool> _encapsulatedIDs;
 
-	private CubeTreeNode _boundsTree;
+	private CubeTile _boundsTree;
 
 	private Dictionary<int, CubeSlot> _cubesDictionary;
 

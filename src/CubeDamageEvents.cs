@@ -24,157 +24,354 @@ internal sealed class CubeDamageEvents
     private Action<int, FasterList<InventoryItem>, bool> _itemsDestroyed;
     private Action<int, int> _heal;
 
-    public void AddMachineDestroyedListener(Action<int, int> listener) { _machineDestroyed += listener; }
-    public void RemoveMachineDestroyedListener(Action<int, int> listener) { _machineDestroyed -= listener; }
-    public void AddMachineDestroyedListener(Action listener) { _machineDestroyedNoArgs += listener; }
-    public void RemoveMachineDestroyedListener(Action listener) { _machineDestroyedNoArgs -= listener; }
+    public void AddMachineDestroyedListener(Action<int, int> listener)
+    {
+        _machineDestroyed += listener;
+    }
+
+    public void RemoveMachineDestroyedListener(Action<int, int> listener)
+    {
+        _machineDestroyed -= listener;
+    }
+
+    public void AddMachineDestroyedListener(Action listener)
+    {
+        _machineDestroyedNoArgs += listener;
+    }
+
+    public void RemoveMachineDestroyedListener(Action listener)
+    {
+        _machineDestroyedNoArgs -= listener;
+    }
 
     public void NotifyMachineDestroyed(int destroyedId, int destroyerId)
     {
-        if (_machineDestroyed != null) _machineDestroyed(destroyedId, destroyerId);
-        if (_machineDestroyedNoArgs != null) _machineDestroyedNoArgs();
+        if (_machineDestroyed != null)
+        {
+            _machineDestroyed(destroyedId, destroyerId);
+        }
+        if (_machineDestroyedNoArgs != null)
+        {
+            _machineDestroyedNoArgs();
+        }
     }
 
-    public void AddPlayerDestroyedListener(Action<int, int> listener) { _playerDestroyed += listener; }
-    public void RemovePlayerDestroyedListener(Action<int, int> listener) { _playerDestroyed -= listener; }
+    public void AddPlayerDestroyedListener(Action<int, int> listener)
+    {
+        _playerDestroyed += listener;
+    }
+
+    public void RemovePlayerDestroyedListener(Action<int, int> listener)
+    {
+        _playerDestroyed -= listener;
+    }
 
     public void NotifyPlayerDestroyed(int destroyedId, int destroyerId)
     {
-        if (_playerDestroyed != null) _playerDestroyed(destroyedId, destroyerId);
+        if (_playerDestroyed != null)
+        {
+            _playerDestroyed(destroyedId, destroyerId);
+        }
     }
 
-    public void AddLocalPlayerDestroyedListener(Action listener) { _localPlayerDestroyed += listener; }
-    public void RemoveLocalPlayerDestroyedListener(Action listener) { _localPlayerDestroyed -= listener; }
+    public void AddLocalPlayerDestroyedListener(Action listener)
+    {
+        _localPlayerDestroyed += listener;
+    }
+
+    public void RemoveLocalPlayerDestroyedListener(Action listener)
+    {
+        _localPlayerDestroyed -= listener;
+    }
 
     public void NotifyLocalPlayerDestroyed()
     {
-        if (_localPlayerDestroyed != null) _localPlayerDestroyed();
+        if (_localPlayerDestroyed != null)
+        {
+            _localPlayerDestroyed();
+        }
     }
 
-    public void AddKillListener(Action<int, int> listener) { _playerKilled += listener; }
-    public void RemoveKillListener(Action<int, int> listener) { _playerKilled -= listener; }
-    public void AddPlayerKilledListener(Action<int, int> listener) { _playerKilled += listener; }
-    public void RemovePlayerKilledListener(Action<int, int> listener) { _playerKilled -= listener; }
+    public void AddKillListener(Action<int, int> listener)
+    {
+        _playerKilled += listener;
+    }
+
+    public void RemoveKillListener(Action<int, int> listener)
+    {
+        _playerKilled -= listener;
+    }
+
+    public void AddPlayerKilledListener(Action<int, int> listener)
+    {
+        _playerKilled += listener;
+    }
+
+    public void RemovePlayerKilledListener(Action<int, int> listener)
+    {
+        _playerKilled -= listener;
+    }
 
     public void NotifyPlayerKilled(int victimId, int shooterId)
     {
-        if (_playerKilled != null) _playerKilled(victimId, shooterId);
+        if (_playerKilled != null)
+        {
+            _playerKilled(victimId, shooterId);
+        }
     }
 
-    public void tjw(Action<int, int> listener) { _targetDestroyed += listener; }
-    public void tjx(Action<int, int> listener) { _targetDestroyed -= listener; }
+    public void tjw(Action<int, int> listener)
+    {
+        _targetDestroyed += listener;
+    }
+
+    public void tjx(Action<int, int> listener)
+    {
+        _targetDestroyed -= listener;
+    }
 
     public void NotifyTargetDestroyed(int targetId, int otherId)
     {
-        if (_targetDestroyed != null) _targetDestroyed(targetId, otherId);
+        if (_targetDestroyed != null)
+        {
+            _targetDestroyed(targetId, otherId);
+        }
     }
 
-    public void tjy(Action<int> listener) { _targetRemoved += listener; }
-    public void tjz(Action<int> listener) { _targetRemoved -= listener; }
+    public void tjy(Action<int> listener)
+    {
+        _targetRemoved += listener;
+    }
+
+    public void tjz(Action<int> listener)
+    {
+        _targetRemoved -= listener;
+    }
 
     public void NotifyTargetRemoved(int targetId)
     {
-        if (_targetRemoved != null) _targetRemoved(targetId);
+        if (_targetRemoved != null)
+        {
+            _targetRemoved(targetId);
+        }
     }
 
-    public void AddListener(Action<int, int> listener) { _cubeDamaged += listener; }
-    public void RemoveListener(Action<int, int> listener) { _cubeDamaged -= listener; }
+    public void AddListener(Action<int, int> listener)
+    {
+        _cubeDamaged += listener;
+    }
+
+    public void RemoveListener(Action<int, int> listener)
+    {
+        _cubeDamaged -= listener;
+    }
 
     public void NotifyCubeDamaged(int shooterId, int targetId)
     {
-        if (_cubeDamaged != null) _cubeDamaged(shooterId, targetId);
+        if (_cubeDamaged != null)
+        {
+            _cubeDamaged(shooterId, targetId);
+        }
     }
 
-    public void AddListener(Action<int, FasterList<InventoryItem>, bool> listener) { _cubesDestroyed += listener; }
-    public void RemoveListener(Action<int, FasterList<InventoryItem>, bool> listener) { _cubesDestroyed -= listener; }
+    public void AddListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _cubesDestroyed += listener;
+    }
+
+    public void RemoveListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _cubesDestroyed -= listener;
+    }
 
     public void NotifyCubesDestroyed(int machineId, FasterList<InventoryItem> items, bool machineDestroyed)
     {
-        if (_cubesDestroyed != null) _cubesDestroyed(machineId, items, machineDestroyed);
+        if (_cubesDestroyed != null)
+        {
+            _cubesDestroyed(machineId, items, machineDestroyed);
+        }
     }
 
-    public void tks(Action<int, int, FasterList<InventoryItem>> listener) { _towerDamaged += listener; }
-    public void tkt(Action<int, int, FasterList<InventoryItem>> listener) { _towerDamaged -= listener; }
+    public void tks(Action<int, int, FasterList<InventoryItem>> listener)
+    {
+        _towerDamaged += listener;
+    }
+
+    public void tkt(Action<int, int, FasterList<InventoryItem>> listener)
+    {
+        _towerDamaged -= listener;
+    }
 
     public void NotifyTowerDamaged(int shooterId, int towerId, FasterList<InventoryItem> items)
     {
-        if (_towerDamaged != null) _towerDamaged(shooterId, towerId, items);
+        if (_towerDamaged != null)
+        {
+            _towerDamaged(shooterId, towerId, items);
+        }
     }
 
-    public void AddActiveFusionHitListener(Action<int, int, FasterList<InventoryItem>, bool> listener) { _activeFusionHit += listener; }
+    public void AddActiveFusionHitListener(Action<int, int, FasterList<InventoryItem>, bool> listener)
+    {
+        _activeFusionHit += listener;
+    }
 
     public void NotifyActiveFusionHit(int attackerId, int attackedId, FasterList<InventoryItem> items, bool isFlaming)
     {
-        if (_activeFusionHit != null) _activeFusionHit(attackerId, attackedId, items, isFlaming);
+        if (_activeFusionHit != null)
+        {
+            _activeFusionHit(attackerId, attackedId, items, isFlaming);
+        }
     }
 
-    public void AddUpgradeHitListener(Action<int, FasterList<InventoryItem>, bool> listener) { _upgradeHit += listener; }
+    public void AddUpgradeHitListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _upgradeHit += listener;
+    }
 
     public void NotifyUpgradeHit(int attackerId, FasterList<InventoryItem> items, bool isFlaming)
     {
-        if (_upgradeHit != null) _upgradeHit(attackerId, items, isFlaming);
+        if (_upgradeHit != null)
+        {
+            _upgradeHit(attackerId, items, isFlaming);
+        }
     }
 
-    public void AddHitListener(Action listener) { _hit += listener; }
+    public void AddHitListener(Action listener)
+    {
+        _hit += listener;
+    }
 
     public void NotifyHit()
     {
-        if (_hit != null) _hit();
+        if (_hit != null)
+        {
+            _hit();
+        }
     }
 
-    public void tkk(Action listener) { _worldConstructed += listener; }
-    public void tkl(Action listener) { _worldConstructed -= listener; }
+    public void tkk(Action listener)
+    {
+        _worldConstructed += listener;
+    }
+
+    public void tkl(Action listener)
+    {
+        _worldConstructed -= listener;
+    }
 
     public void NotifyWorldConstructed()
     {
-        if (_worldConstructed != null) _worldConstructed();
+        if (_worldConstructed != null)
+        {
+            _worldConstructed();
+        }
     }
 
-    public void tka(Action<int, FasterList<InventoryItem>, bool> listener) { _groupChanged += listener; }
-    public void tkb(Action<int, FasterList<InventoryItem>, bool> listener) { _groupChanged -= listener; }
+    public void tka(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _groupChanged += listener;
+    }
+
+    public void tkb(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _groupChanged -= listener;
+    }
 
     public void NotifyGroupChanged(int groupId, FasterList<InventoryItem> items, bool joined)
     {
-        if (_groupChanged != null) _groupChanged(groupId, items, joined);
+        if (_groupChanged != null)
+        {
+            _groupChanged(groupId, items, joined);
+        }
     }
 
-    public void AddCubesDamagedListener(Action<int, int, FasterList<InventoryItem>, bool> listener) { _cubesDamaged += listener; }
-    public void RemoveCubesDamagedListener(Action<int, int, FasterList<InventoryItem>, bool> listener) { _cubesDamaged -= listener; }
+    public void AddCubesDamagedListener(Action<int, int, FasterList<InventoryItem>, bool> listener)
+    {
+        _cubesDamaged += listener;
+    }
+
+    public void RemoveCubesDamagedListener(Action<int, int, FasterList<InventoryItem>, bool> listener)
+    {
+        _cubesDamaged -= listener;
+    }
 
     public void NotifyCubesDamaged(int shooterId, int machineId, FasterList<InventoryItem> items, bool destroyed)
     {
-        if (_cubesDamaged != null) _cubesDamaged(shooterId, machineId, items, destroyed);
+        if (_cubesDamaged != null)
+        {
+            _cubesDamaged(shooterId, machineId, items, destroyed);
+        }
     }
 
-    public void AddLocalCubesDamagedListener(Action<int, FasterList<InventoryItem>, bool> listener) { _localCubesDamaged += listener; }
-    public void RemoveLocalCubesDamagedListener(Action<int, FasterList<InventoryItem>, bool> listener) { _localCubesDamaged -= listener; }
+    public void AddLocalCubesDamagedListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _localCubesDamaged += listener;
+    }
+
+    public void RemoveLocalCubesDamagedListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _localCubesDamaged -= listener;
+    }
 
     public void NotifyLocalCubesDamaged(int shooterId, FasterList<InventoryItem> items, bool destroyed)
     {
-        if (_localCubesDamaged != null) _localCubesDamaged(shooterId, items, destroyed);
+        if (_localCubesDamaged != null)
+        {
+            _localCubesDamaged(shooterId, items, destroyed);
+        }
     }
 
-    public void AddHealthDecreasedListener(Action<int, int, FasterList<InventoryItem>> listener) { _healthDecreased += listener; }
-    public void RemoveHealthDecreasedListener(Action<int, int, FasterList<InventoryItem>> listener) { _healthDecreased -= listener; }
+    public void AddHealthDecreasedListener(Action<int, int, FasterList<InventoryItem>> listener)
+    {
+        _healthDecreased += listener;
+    }
+
+    public void RemoveHealthDecreasedListener(Action<int, int, FasterList<InventoryItem>> listener)
+    {
+        _healthDecreased -= listener;
+    }
 
     public void NotifyHealthDecreased(int nodeId, int teamId, FasterList<InventoryItem> items)
     {
-        if (_healthDecreased != null) _healthDecreased(nodeId, teamId, items);
+        if (_healthDecreased != null)
+        {
+            _healthDecreased(nodeId, teamId, items);
+        }
     }
 
-    public void AddItemsDestroyedListener(Action<int, FasterList<InventoryItem>, bool> listener) { _itemsDestroyed += listener; }
-    public void RemoveItemsDestroyedListener(Action<int, FasterList<InventoryItem>, bool> listener) { _itemsDestroyed -= listener; }
+    public void AddItemsDestroyedListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _itemsDestroyed += listener;
+    }
+
+    public void RemoveItemsDestroyedListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _itemsDestroyed -= listener;
+    }
 
     public void NotifyItemsDestroyed(int machineId, FasterList<InventoryItem> items, bool machineDestroyed)
     {
-        if (_itemsDestroyed != null) _itemsDestroyed(machineId, items, machineDestroyed);
+        if (_itemsDestroyed != null)
+        {
+            _itemsDestroyed(machineId, items, machineDestroyed);
+        }
     }
 
-    public void tki(Action<int, int> listener) { _heal += listener; }
-    public void tkj(Action<int, int> listener) { _heal -= listener; }
+    public void tki(Action<int, int> listener)
+    {
+        _heal += listener;
+    }
+
+    public void tkj(Action<int, int> listener)
+    {
+        _heal -= listener;
+    }
 
     public void NotifyHeal(int healerId, int targetId)
     {
-        if (_heal != null) _heal(healerId, targetId);
+        if (_heal != null)
+        {
+            _heal(healerId, targetId);
+        }
     }
 }

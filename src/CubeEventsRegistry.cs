@@ -12,35 +12,130 @@ internal sealed class CubeEventsRegistry
     private Action<ItemRecord> _removed;
     private Action<int, int> _respawnScheduled;
 
-    public void Subscribe(Action<CubeChangedData> listener) { _spawned += listener; }
-    public void Unsubscribe(Action<CubeChangedData> listener) { _spawned -= listener; }
-    public void pvc(Action<CubeChangedData> listener) { _spawned += listener; }
-    public void pvd(Action<CubeChangedData> listener) { _spawned -= listener; }
-    public void AddCubeChangedListener(Action<CubeChangedData> listener) { _spawned += listener; }
-    public void RemoveCubeChangedListener(Action<CubeChangedData> listener) { _spawned -= listener; }
-    public void AddCubeChangedHandler(Action<CubeChangedData> listener) { _spawned += listener; }
-    public void RemoveCubeChangedHandler(Action<CubeChangedData> listener) { _spawned -= listener; }
-    public void AddOnTargetCreatedObserver(Action<CubeChangedData> listener) { _spawned += listener; }
-    public void RemoveOnTargetCreatedObserver(Action<CubeChangedData> listener) { _spawned -= listener; }
-    public void SubscribePlayerJoined(Action<CubeChangedData> listener) { _spawned += listener; }
-    public void UnsubscribePlayerJoined(Action<CubeChangedData> listener) { _spawned -= listener; }
+    public void Subscribe(Action<CubeChangedData> listener)
+    {
+        _spawned += listener;
+    }
 
-    public void AddOnTargetUpdated(Action<CubeChangedData> listener) { _respawned += listener; }
-    public void RemoveOnTargetUpdated(Action<CubeChangedData> listener) { _respawned -= listener; }
-    public void puy(Action<CubeChangedData> listener) { _respawned += listener; }
-    public void puz(Action<CubeChangedData> listener) { _respawned -= listener; }
+    public void Unsubscribe(Action<CubeChangedData> listener)
+    {
+        _spawned -= listener;
+    }
 
-    public void AddRegisteredListener(Action<ItemRecord> listener) { _registered += listener; }
-    public void RemoveRegisteredListener(Action<ItemRecord> listener) { _registered -= listener; }
+    public void pvc(Action<CubeChangedData> listener)
+    {
+        _spawned += listener;
+    }
 
-    public void pva(Action<ItemRecord> listener) { _removed += listener; }
-    public void pvb(Action<ItemRecord> listener) { _removed -= listener; }
-    public void AddOnPlayerDestroyedObserver(Action<ItemRecord> listener) { _removed += listener; }
-    public void SubscribePlayerLeft(Action<ItemRecord> listener) { _removed += listener; }
-    public void UnsubscribePlayerLeft(Action<ItemRecord> listener) { _removed -= listener; }
+    public void pvd(Action<CubeChangedData> listener)
+    {
+        _spawned -= listener;
+    }
 
-    public void pve(Action<int, int> listener) { _respawnScheduled += listener; }
-    public void pvf(Action<int, int> listener) { _respawnScheduled -= listener; }
+    public void AddCubeChangedListener(Action<CubeChangedData> listener)
+    {
+        _spawned += listener;
+    }
+
+    public void RemoveCubeChangedListener(Action<CubeChangedData> listener)
+    {
+        _spawned -= listener;
+    }
+
+    public void AddCubeChangedHandler(Action<CubeChangedData> listener)
+    {
+        _spawned += listener;
+    }
+
+    public void RemoveCubeChangedHandler(Action<CubeChangedData> listener)
+    {
+        _spawned -= listener;
+    }
+
+    public void AddOnTargetCreatedObserver(Action<CubeChangedData> listener)
+    {
+        _spawned += listener;
+    }
+
+    public void RemoveOnTargetCreatedObserver(Action<CubeChangedData> listener)
+    {
+        _spawned -= listener;
+    }
+
+    public void SubscribePlayerJoined(Action<CubeChangedData> listener)
+    {
+        _spawned += listener;
+    }
+
+    public void UnsubscribePlayerJoined(Action<CubeChangedData> listener)
+    {
+        _spawned -= listener;
+    }
+
+    public void AddOnTargetUpdated(Action<CubeChangedData> listener)
+    {
+        _respawned += listener;
+    }
+
+    public void RemoveOnTargetUpdated(Action<CubeChangedData> listener)
+    {
+        _respawned -= listener;
+    }
+
+    public void puy(Action<CubeChangedData> listener)
+    {
+        _respawned += listener;
+    }
+
+    public void puz(Action<CubeChangedData> listener)
+    {
+        _respawned -= listener;
+    }
+
+    public void AddRegisteredListener(Action<ItemRecord> listener)
+    {
+        _registered += listener;
+    }
+
+    public void RemoveRegisteredListener(Action<ItemRecord> listener)
+    {
+        _registered -= listener;
+    }
+
+    public void pva(Action<ItemRecord> listener)
+    {
+        _removed += listener;
+    }
+
+    public void pvb(Action<ItemRecord> listener)
+    {
+        _removed -= listener;
+    }
+
+    public void AddOnPlayerDestroyedObserver(Action<ItemRecord> listener)
+    {
+        _removed += listener;
+    }
+
+    public void SubscribePlayerLeft(Action<ItemRecord> listener)
+    {
+        _removed += listener;
+    }
+
+    public void UnsubscribePlayerLeft(Action<ItemRecord> listener)
+    {
+        _removed -= listener;
+    }
+
+    public void pve(Action<int, int> listener)
+    {
+        _respawnScheduled += listener;
+    }
+
+    public void pvf(Action<int, int> listener)
+    {
+        _respawnScheduled -= listener;
+    }
 
     public void AddListener<T>(Action<T> listener)
     {

@@ -1,30 +1,66 @@
-internal sealed class CubeTile
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+internal class CubeTile
 {
     private CubeTile _parent;
     private CubeTile _left;
     private CubeTile _right;
-    private bool _marked;
+    private bool _marked = true;
     private bool _fixed;
     private float _volume;
     private double _weight;
+    private readonly List<fq> _edges = new List<fq>();
 
     public BoundsHolder boundsHolder = new BoundsHolder();
     public double totalVolume;
     public double surfaceArea;
     public int visitStamp = -1;
 
+    protected CubeTile(bool isFixed)
+    {
+        _fixed = isFixed;
+    }
+
     public CubeTile(CubeTile left, CubeTile right, bool isFixed)
     {
         _left = left;
         _right = right;
         _fixed = isFixed;
-        if (left != null)
+        left._parent = this;
+        right._parent = this;
+        Bounds bounds = left.GetBounds();
+        if (right != left)
         {
-            left._parent = this;
+            bounds.Encapsulate(right.GetBounds());
         }
-        if (right != null)
+        boundsHolder.Bounds = bounds;
+        totalVolume = left.totalVolume;
+        surfaceArea = left.surfaceArea;
+        _volume = left._volume;
+        if (right != left)
         {
-            right._parent = this;
+            totalVolume += right.totalVolume;
+            surfaceArea += right.surfaceArea;
+            _volume += right._volume;
+        }
+        if (left.IsFixed() || right.IsFixed())
+        {
+            _weight = float.MaxValue;
+        }
+        else
+        {
+            Vector3 size = bounds.size;
+            double boxVolume = size.x * size.y * size.z;
+            double sqrDiagonal = size.sqrMagnitude;
+            double fillRatio = boxVolume > 0.0 ? (totalVolume - _volume) / boxVolume : 0.0;
+            if (fillRatio > double.Epsilon)
+            {
+                fillRatio = Math.Pow(fillRatio, 1.0 / 3.0);
+            }
+            double shapeRatio = sqrDiagonal > 0.0 ? Math.Sqrt(surfaceArea / sqrDiagonal) : 0.0;
+            _weight = shapeRatio * 10.0 + fillRatio * 5.0;
         }
     }
 
@@ -41,6 +77,16 @@ internal sealed class CubeTile
     public CubeTile GetRight()
     {
         return _right;
+    }
+
+    public bool IsLeaf()
+    {
+        return _left == null && _right == null;
+    }
+
+    public Bounds GetBounds()
+    {
+        return boundsHolder.Bounds;
     }
 
     public bool IsMarked()
@@ -76,5 +122,15 @@ internal sealed class CubeTile
     public void SetWeight(double weight)
     {
         _weight = weight;
+    }
+
+    public void ooi(fq edge)
+    {
+        _edges.Add(edge);
+    }
+
+    public List<fq> __n4b1707cd87e739061f9f19b9()
+    {
+        return _edges;
     }
 }

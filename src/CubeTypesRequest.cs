@@ -23,17 +23,17 @@ internal sealed class CubeTypesRequest : QuitOnFailureRequest<ReadOnlyDictionary
 		return this;
 	}
 
-	protected override byte OperationCode()
+	protected override byte GetOperationCode()
 	{
 		return 2;
 	}
 
-	protected override OperationRequest CreateOperationRequest()
+	protected override OperationRequest CreateRequest()
 	{
 		return new OperationRequest
 		{
 			Parameters = new Dictionary<byte, object>(),
-			OperationCode = OperationCode()
+			OperationCode = GetOperationCode()
 		};
 	}
 

@@ -124,6 +124,6 @@ internal sealed class GameStartCommand : ICommand
 	private void StartPracticeMatch()
 	{
 		LevelLaunchData launchData = new LevelLaunchData(this.Session.GetCurrentMode(), false, GameModeType.PraticeMode);
-		this.Builder.Build<GameModeBootstrapBase>().Inject(launchData).Execute();
+		this.Builder.Build<CommandDispatcherCommand>().Inject(launchData).Execute();
 	}
 }

@@ -109,7 +109,7 @@ internal sealed class GameWonCommand : IInjectableCommand<object>
             send.Execute();
         }
 
-        Navigator.xkh(currentGameEvent.vtj, () =>
+        Navigator.xkh(currentGameEvent.transformCode, () =>
         {
             ICommand leave = Commands.Build<ReturnToLobbyCommand>();
             leave.Execute();

@@ -382,7 +382,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyInjectable, IWaitForF
     /// Set up how to handle a PM
     internal void StartSendPrivateMessage(string name)
     {
-        editText.Select();
+        editText.isSelected = true;
         _queuedText = string.Format("/pl {0} ", name);
     }
     #endregion
@@ -400,7 +400,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyInjectable, IWaitForF
 			// Selecting again when the field is already selected is skipped.
 			if (!editText.isSelected)
 			{
-				editText.Select();
+				editText.isSelected = true;
 			}
 			
 			SetSelected(true);
@@ -595,11 +595,11 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyInjectable, IWaitForF
 				{
 					string text = editText.value;
                     ProcessEditText(text);
-					editText.Deselect();
+					editText.isSelected = false;
 				}
 				else
 				{
-					editText.Select();
+					editText.isSelected = true;
 				}
 			}
 			else if (RewiredInput.GetInstance().GetButtonDown(""))

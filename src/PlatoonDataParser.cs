@@ -7,7 +7,21 @@ internal static class PlatoonDataParser
 {
     public static ItemGroup2 ParsePlatoon(OperationResponse response)
     {
-        Dictionary<byte, object> parameters = response.Parameters;
+        return ParsePlatoon(response.Parameters);
+    }
+
+    public static string[] ParseInvites(OperationResponse response)
+    {
+        return ParseInvites(response.Parameters);
+    }
+
+    public static string[] ParseInvites(Dictionary<byte, object> parameters)
+    {
+        return ReadNames(parameters, SocialParameterCode.UserName2);
+    }
+
+    public static ItemGroup2 ParsePlatoon(Dictionary<byte, object> parameters)
+    {
         object id;
         if (parameters == null || !parameters.TryGetValue((byte)SocialParameterCode.PlatoonId, out id) || id == null)
         {
@@ -21,11 +35,6 @@ internal static class PlatoonDataParser
             platoon.AddItem(new auj(members[i], (auj.auk)statuses[i]));
         }
         return platoon;
-    }
-
-    public static string[] ParseInvites(OperationResponse response)
-    {
-        return ReadNames(response.Parameters, SocialParameterCode.UserName2);
     }
 
     private static string[] ReadNames(Dictionary<byte, object> parameters, SocialParameterCode code)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class RobotSelectOperation : NetworkOperation, IServiceRequest<AimState>, IRobotSelectionRequest, IAnswerOnComplete, IServiceRequest
+internal sealed class RobotSelectOperation : PhotonRequestBase, IServiceRequest<AimState>, IRobotSelectionRequest, IAnswerOnComplete, IServiceRequest
 {
     AimState _state;
 
@@ -10,18 +10,18 @@ internal sealed class RobotSelectOperation : NetworkOperation, IServiceRequest<A
     {
     }
 
-    protected override byte OperationCode
+    protected override byte GetOperationCode()
     {
-        get { return 111; }
+        return 111;
     }
 
-    protected override OperationRequest BuildParameters()
+    protected override OperationRequest CreateRequest()
     {
         Dictionary<byte, object> parameters = new Dictionary<byte, object>();
         parameters.Add(129, _state.TargetId);
         parameters.Add(130, _state.HasTarget);
 
-        return new OperationRequest { Parameters = parameters };
+        return new OperationRequest { OperationCode = GetOperationCode(), Parameters = parameters };
     }
 
     public void Inject(AimState state)
@@ -29,9 +29,9 @@ internal sealed class RobotSelectOperation : NetworkOperation, IServiceRequest<A
         _state = state;
     }
 
-    protected override void HandleResponse(OperationResponse response)
+    protected override void ProcessResponse(OperationResponse response)
     {
         GameCache.aimState = _state;
-        base.HandleResponse(response);
+        base.ProcessResponse(response);
     }
 }

@@ -521,14 +521,14 @@ internal sealed class EmptyHost {
     }
 }
 internal sealed class ConnectionGraphBuilder {
-    private LeftLeaningKeyedRedBlackTree<fq> mGraphNodes;
-    private System.Collections.Generic.Dictionary<int, aks> mIdToGraphNode;
+    private Svelto.DataStructures.LeftLeaningKeyedRedBlackTree<fq> mGraphNodes;
+    private System.Collections.Generic.Dictionary<int, CubeSlot> mIdToGraphNode;
     private BoundsHolder mBounds;
     private System.Collections.Generic.Dictionary<long, fq> mEdges;
     private BuildSettings mcontinuityTracker;
     public ConnectionGraphBuilder(BuildSettings aContinuityTracker) {
-        mGraphNodes = new LeftLeaningKeyedRedBlackTree<fq>();
-        mIdToGraphNode = new System.Collections.Generic.Dictionary<int, aks>();
+        mGraphNodes = new Svelto.DataStructures.LeftLeaningKeyedRedBlackTree<fq>();
+        mIdToGraphNode = new System.Collections.Generic.Dictionary<int, CubeSlot>();
         mEdges = new System.Collections.Generic.Dictionary<long, fq>();
         mcontinuityTracker = aContinuityTracker;
         mBounds = new BoundsHolder();
@@ -546,16 +546,16 @@ internal sealed class ConnectionGraphBuilder {
         long edgeId = EncodeNodeIds(axId, ayId);
         if (!mEdges.ContainsKey(edgeId)) {
             fq edge;
-            aks xNode;
+            CubeSlot xNode;
             if (!mIdToGraphNode.TryGetValue(axId, out xNode)) {
-                xNode = new aks(axDimensions);
-                mBounds.Bounds.Encapsulate(xNode.__n6aab02f4f657693611fc68b7());
+                xNode = new CubeSlot(axDimensions);
+                mBounds.Bounds.Encapsulate(xNode.GetBounds());
                 mIdToGraphNode[axId] = xNode;
             }
-            aks yNode;
+            CubeSlot yNode;
             if (!mIdToGraphNode.TryGetValue(ayId, out yNode)) {
-                yNode = new aks(ayDimensions);
-                mBounds.Bounds.Encapsulate(yNode.__n6aab02f4f657693611fc68b7());
+                yNode = new CubeSlot(ayDimensions);
+                mBounds.Bounds.Encapsulate(yNode.GetBounds());
                 mIdToGraphNode[ayId] = yNode;
             }
             edge = new fq(xNode, yNode, mBounds);
@@ -565,7 +565,7 @@ internal sealed class ConnectionGraphBuilder {
             yNode.ooi(edge);
         }
     }
-    private void BuildPathsBusyLoops(System.Collections.Generic.List<abf> aSetOfPaths) {
+    private void BuildPathsBusyLoops(System.Collections.Generic.List<CubeTile> aSetOfPaths) {
         mEdges = null;
         while (mGraphNodes.Count > 0) {
             fq adding = mGraphNodes.MinimumKey;
@@ -580,11 +580,11 @@ internal sealed class ConnectionGraphBuilder {
         }
     }
     public ColliderPool Build() {
-        System.Collections.Generic.List<abf> mergeGraphPath = new System.Collections.Generic.List<abf>();
+        System.Collections.Generic.List<CubeTile> mergeGraphPath = new System.Collections.Generic.List<CubeTile>();
         BuildPathsBusyLoops(mergeGraphPath);
-        abf singualrMergePath;
+        CubeTile singualrMergePath;
         if (mergeGraphPath.Count == 1) {
-            abf aMergeGraphPath = mergeGraphPath[0];
+            CubeTile aMergeGraphPath = mergeGraphPath[0];
             singualrMergePath = aMergeGraphPath;
         }else {
             singualrMergePath = null;

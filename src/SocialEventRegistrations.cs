@@ -10,5 +10,12 @@ internal sealed class SocialEventRegistrations : RegistrationBase
         Register<IPlatoonListener, PlatoonDisbandedHandler>();
         Register<ISocialEventListener, PlatoonLeaderChangeHandler>();
         Register<fc, PlatoonMemberLeftHandler>();
+        Register<InviteSentEvent, FriendRemovedHandler>();
+        Register<FriendsLoadedEvent, FriendOnlineStatusHandler>();
+        Register<FriendsRefreshEvent, FriendListRefreshedHandler>();
+        Register<cdz, PlatoonMemberJoinedHandler>();
+        Register<bva, PlatoonMemberStatusHandler>();
+        Register<buz, PlatoonInviteReceivedHandler>();
+        Register<zs, PlatoonInviteDeclinedHandler>();
     }
 }

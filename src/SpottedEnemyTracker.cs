@@ -256,7 +256,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
             float alongView = Vector3.Dot(toTarget, cameraTransform.forward);
             float offsetSqr = distanceSqr - alongView * alongView;
 
-            Bounds bounds = Colliders.adfc(TargetType.Player, childId).GetRoot().__n6aab02f4f657693611fc68b7();
+            Bounds bounds = Colliders.adfc(TargetType.Player, childId).GetRoot().GetBounds();
             float extentsSqr = bounds.extents.sqrMagnitude;
             float toleranceScale = 1f;
             if (distanceSqr > 100f)

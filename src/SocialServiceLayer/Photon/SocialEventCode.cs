@@ -8,6 +8,7 @@ namespace SocialServiceLayer.Photon
         FriendInviteCancelled,
         FriendRemoved,
         FriendStatusChanged,
+        FriendListChanged,
         PlatoonInviteReceived = 10,
         PlatoonInviteAccepted,
         PlatoonInviteDeclined,

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+internal sealed class AliveChecker
+{
+    private readonly Dictionary<int, string> _removedPlayers = new Dictionary<int, string>();
+
+    public bool osb(int playerId)
+    {
+        return !_removedPlayers.ContainsKey(playerId);
+    }
+
+    public void RemovePlayer(int playerId, string playerName)
+    {
+        _removedPlayers[playerId] = playerName;
+    }
+}

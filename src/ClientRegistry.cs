@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+internal sealed class ClientRegistry
+{
+    private readonly Dictionary<int, int> _machineByPlayer = new Dictionary<int, int>();
+    private readonly Dictionary<int, List<RigidbodyStripper>> _bodiesByPlayer = new Dictionary<int, List<RigidbodyStripper>>();
+
+    public void wnh(int playerId, int machineId, List<RigidbodyStripper> bodies)
+    {
+        _machineByPlayer[playerId] = machineId;
+        _bodiesByPlayer[playerId] = bodies;
+    }
+
+    public void RemovePlayer(int playerId)
+    {
+        _machineByPlayer.Remove(playerId);
+        _bodiesByPlayer.Remove(playerId);
+    }
+
+    public void RemoveMachine(int machineId)
+    {
+        List<int> players = new List<int>();
+        foreach (KeyValuePair<int, int> entry in _machineByPlayer)
+        {
+            if (entry.Value == machineId)
+            {
+                players.Add(entry.Key);
+            }
+        }
+        for (int i = 0; i < players.Count; i++)
+        {
+            RemovePlayer(players[i]);
+        }
+    }
+}

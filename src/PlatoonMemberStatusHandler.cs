@@ -1,0 +1,21 @@
+using ExitGames.Client.Photon;
+using SocialServiceLayer.Photon;
+
+internal sealed class PlatoonMemberStatusHandler : CallbackBase<ItemGroup2>, bva
+{
+    public override SocialEventCode GetEventCode()
+    {
+        return SocialEventCode.PlatoonMemberStatusChanged;
+    }
+
+    protected override void HandleEvent(EventData eventData)
+    {
+        string memberName = (string)eventData.Parameters[(byte)SocialParameterCode.UserName];
+        auj.auk status = (auj.auk)(int)eventData.Parameters[(byte)SocialParameterCode.Status];
+        if (InviteRegistry.rog.IsCustom() && InviteRegistry.rog.ContainsItem(memberName))
+        {
+            InviteRegistry.rog.ReplaceItem(memberName, status);
+        }
+        Invoke((ItemGroup2)InviteRegistry.rog.Clone());
+    }
+}

@@ -1,0 +1,9 @@
+internal sealed class pu
+{
+    public MachineDamagePacket hyf;
+
+    public pu(MachineDamagePacket hyf)
+    {
+        this.hyf = hyf;
+    }
+}
