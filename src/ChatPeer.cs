@@ -58,16 +58,16 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 		OperationRequest operationRequest = new OperationRequest();
 		operationRequest.OperationCode = 7;
 		operationRequest.Parameters = dictionary2;
-		bool flag3 = !base.SendOperation(operationRequest, false);
+		bool flag3 = !base._SendRequest(operationRequest, false);
 		if (flag3)
 		{
-			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 		}
 	}
 
 	public bool IsSubscribed()
 	{
-		return base.HasSubscription();
+		return base.HasObservers();
 	}
 
 	/// <summary>
@@ -123,10 +123,10 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 		OperationRequest operationRequest = new OperationRequest();
 		operationRequest.OperationCode = 1;
 		operationRequest.Parameters = dictionary2;
-		bool flag2 = !base.SendOperation(operationRequest, false);
+		bool flag2 = !base._SendRequest(operationRequest, false);
 		if (flag2)
 		{
-			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 		}
 	}
 
@@ -144,10 +144,10 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 		OperationRequest operationRequest = new OperationRequest();
 		operationRequest.OperationCode = 1;
 		operationRequest.Parameters = dictionary2;
-		bool flag = !base.SendOperation(operationRequest, false);
+		bool flag = !base._SendRequest(operationRequest, false);
 		if (flag)
 		{
-			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 		}
 	}
 
@@ -171,14 +171,14 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 				Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 				dictionary.Add(3, guid);
 				Dictionary<byte, object> dictionary2 = dictionary;
-				bool flag3 = !base.SendOperation(new OperationRequest
+				bool flag3 = !base._SendRequest(new OperationRequest
 				{
 					OperationCode = 5,
 					Parameters = dictionary2
 				}, false);
 				if (flag3)
 				{
-					onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+					onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 				}
 			}
 			else
@@ -205,14 +205,14 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 			Dictionary<byte, object> dictionary = new Dictionary<byte, object>();
 			dictionary.Add(1, ChatChannels.ChannelType.Mothership);
 			Dictionary<byte, object> dictionary2 = dictionary;
-			bool flag3 = !base.SendOperation(new OperationRequest
+			bool flag3 = !base._SendRequest(new OperationRequest
 			{
 				OperationCode = 5,
 				Parameters = dictionary2
 			}, false);
 			if (flag3)
 			{
-				onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+				onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 			}
 		}
 	}
@@ -309,14 +309,14 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 		dictionary.Add(14, context.isEnabled);
 		dictionary.Add(0, guid.ToString());
 		Dictionary<byte, object> dictionary2 = dictionary;
-		bool flag = !base.SendOperation(new OperationRequest
+		bool flag = !base._SendRequest(new OperationRequest
 		{
 			OperationCode = 2,
 			Parameters = dictionary2
 		}, false);
 		if (flag)
 		{
-			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 		}
 		// The closure holds context, accept and reject until the matching response arrives.
 		this.pendingSends.Add(guid.ToString(), delegate(ChatServiceLayer.ChatReturnCode a)
@@ -336,14 +336,14 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 		dictionary.Add(8, recepientName);
 		dictionary.Add(2, message);
 		Dictionary<byte, object> dictionary2 = dictionary;
-		bool flag = !base.SendOperation(new OperationRequest
+		bool flag = !base._SendRequest(new OperationRequest
 		{
 			OperationCode = 3,
 			Parameters = dictionary2
 		}, false);
 		if (flag)
 		{
-			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this.ServiceName()));
+			onError(new System.Exception(StringResolver.ResolveString(1518578180) + this._loginName));
 		}
 	}
 
@@ -351,75 +351,36 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 	/// The overrides below are fixed settings read by the base client. Within this class, only
 	/// ServiceName is used, as the suffix of every send-failure exception message.
 	/// </summary>
-	protected override int DispatchInterval()
-	{
-		return 200;
-	}
+	protected override int _charLoadTimeOut_InMilliseconds => 200;
 
-	protected override string ServiceName()
-	{
-		return StringResolver.ResolveString(1518577838);
-	}
+	protected override string _loginName => StringResolver.ResolveString(1518577838);
 
-	protected override string AppVersion()
-	{
-		return StringResolver.ResolveString(1518577823);
-	}
+	protected override string _connectionFailedErrorMessage => StringResolver.ResolveString(1518577823);
 
-	protected override int MaxRetries()
-	{
-		return 2;
-	}
+	protected override int _loginTimeoutCount => 2;
 
-	protected override byte DefaultChannelId()
-	{
-		return 0;
-	}
+	protected override byte _maxResendsBeforeDisconnect => 0;
 
-	protected override int ConnectTimeout()
-	{
-		return 10000;
-	}
+	protected override int _loginTimeout_InMilliseconds => 10000;
 
-	protected override byte MaxChannelCount()
-	{
-		return 50;
-	}
+	protected override byte _loginOperationCode => 50;
 
-	protected override int MaxHistoryLength()
-	{
-		return 200;
-	}
+	protected override int _loginRetryDelay_InMilliseconds => 200;
 
-	protected override int KeepAliveInterval()
-	{
-		return 30000;
-	}
+	protected override int _OperationTimeoutTime_InMilliseconds => 30000;
 
-	protected override float UpdateRate()
-	{
-		return 1f;
-	}
+	protected override float _loginTimeoutTime_InSeconds => 1f;
 
-	protected override string ServerAddress()
-	{
-		return StringResolver.ResolveString(1518577792);
-	}
+	protected override string _charLoginRequirementsFailedErrorMessage => StringResolver.ResolveString(1518577792);
 
-	protected override string Region()
-	{
-		return StringResolver.ResolveString(1518577784);
-	}
+	protected override string _loginCharacterFailedErrorMessage => StringResolver.ResolveString(1518577784);
 
-	protected override int BufferSize()
-	{
-		return 100;
-	}
+	protected override int _DisconnectTimeout_InMilliseconds => 100;
 
-	protected override void HandleStart()
+	protected override void _StartConnection()
 	{
 		Utility.Console.Log(StringResolver.ResolveString(1518577751));
-		base.HandleStart();
+		base._StartConnection();
 	}
 
 	/// <summary>

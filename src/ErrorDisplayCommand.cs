@@ -40,7 +40,7 @@ sealed class ErrorDisplayCommand : IInjectableCommand<object>, Svelto.Command.Di
         string errorText;
         string errorTitle;
 
-        if (_commandData.errorCode == StringEntry.STR_ERR_CUSTOM_STRING) // Special case to support custom error text.
+        if (_commandData.errorCode == AntiCheatErrorCode.STR_ERR_CUSTOM_STRING) // Special case to support custom error text.
         {
             errorTitle = Localization.Get("STR_ERR_CUSTOM_TITLE");
             errorText = _commandData.customMessage;

@@ -1,4 +1,4 @@
-internal sealed class GameModeHolder
+internal sealed class GameModeHolder : IGameModeSelector
 {
 	private GameModeType mode;
 

@@ -217,11 +217,11 @@ internal static class HitScanner
         int hitCount, i;
         BadgeEventSource profile = context.DamageProfiles.Get(targetType, machineId);
         body = hit.rigidbody;
-        rayArgs.Initialize(hit.point, body, ray.Origin, ray.Direction, ray.Range, profile, targetType);
+        rayArgs.Initialize(hit.point, body, ray.Origin, ray.Direction, ray.Range, profile, targetType, null);
         hitCount = CubeRaycaster.CastCubeRay(rayArgs, results);
         if (hitCount <= 0 && hit.collider.tag == EnvironmentTag)
         {
-            rayArgs.Initialize(hit.point, body, hit.point, body.worldCenterOfMass - hit.point, ray.Range, profile, targetType);
+            rayArgs.Initialize(hit.point, body, hit.point, body.worldCenterOfMass - hit.point, ray.Range, profile, targetType, null);
             hitCount = CubeRaycaster.CastCubeRay(rayArgs, results);
         }
 

@@ -21,7 +21,7 @@ sealed class ItemUseCommand2 : IInjectableCommand<int>, ICommand
     public void Execute()
     {
         var playerInfo = Inventory as NetworkSpawnTarget;
-        playerInfo.__n95f7cf0ddbbcfad5865b844a(machineId);
+        playerInfo.Kick(machineId);
         Notifier.tvm(machineId);
     }
 

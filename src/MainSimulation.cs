@@ -200,7 +200,6 @@ public abstract class MainSimulation :
         container.BindSelf<CommandContext>();
         container.BindSelf<HitAccumulator>();
         container.BindSelf<CubeDamageEvents>();
-        container.BindSelf<AllyChecker>();
         container.BindSelf<ContactRegistry>();
         container.BindSelf<CubeEventSource>();
         container.BindSelf<UpdateScheduler>();

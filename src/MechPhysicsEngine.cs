@@ -13,7 +13,7 @@ using Svelto.Ticker;
 sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
 {
     [Inject]
-    internal AllyChecker NodeSelector { private get; set; }
+    internal ITargetRegistry NodeSelector { private get; set; }
     [Inject]
     internal ContactRegistry ContactTracker { private get; set; }
     [Inject]

@@ -39,6 +39,8 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     private readonly Queue<IPhotonOperation> _queued = new Queue<IPhotonOperation>();
     private readonly List<PendingRequest> _pending = new List<PendingRequest>();
     private readonly List<IMessageListener> _observers = new List<IMessageListener>();
+    private readonly SmartWeakEvent.FastSmartWeakEvent<EventHandler> _connectedEvent = new SmartWeakEvent.FastSmartWeakEvent<EventHandler>();
+    private readonly SmartWeakEvent.FastSmartWeakEvent<EventHandler> _disconnectedEvent = new SmartWeakEvent.FastSmartWeakEvent<EventHandler>();
 
     private State _state = State.Disconnected;
     private long _stateSince;
@@ -49,6 +51,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     private int _loginAttempts;
     private int _serviceGeneration;
     private long _lastServiced = -1;
+    private bool _connectRequested;
 
     protected PhotonBaseClient(ConnectionProtocol protocol, bool sendReliable)
     {
@@ -102,6 +105,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     public void Disconnect()
     {
         ClearRequests();
+        _connectRequested = false;
         if (_state != State.Disconnected || _peer.PeerState != PeerStateValue.Disconnected)
         {
             Shutdown();
@@ -124,6 +128,27 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     public void RemoveObserver(IMessageListener observer)
     {
         _observers.Remove(observer);
+    }
+
+    protected bool IsPeerConnected()
+    {
+        return _state == State.LoggedIn;
+    }
+
+    protected SmartWeakEvent.FastSmartWeakEvent<EventHandler> GetStateEvent()
+    {
+        return _connectedEvent;
+    }
+
+    protected SmartWeakEvent.FastSmartWeakEvent<EventHandler> GetDisconnectEvent()
+    {
+        return _disconnectedEvent;
+    }
+
+    protected void RefreshEventRegistry()
+    {
+        _connectRequested = true;
+        EnsureServiced();
     }
 
     public virtual void OnEvent(EventData eventData)
@@ -311,7 +336,9 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
             return;
         }
         SetState(State.LoggedIn);
+        _connectRequested = false;
         SendQueued();
+        _connectedEvent.Raise(this, EventArgs.Empty);
     }
 
     private void SendQueued()
@@ -333,12 +360,17 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
 
     private void Shutdown()
     {
+        bool wasLoggedIn = _state == State.LoggedIn;
         SetState(State.Disconnected);
         _loginSentAt = -1;
         _loginRetryAt = -1;
         _requirementsWaitSince = -1;
         _nextConnectAt = Now() + _loginRetryDelay_InMilliseconds;
         _peer.Disconnect();
+        if (wasLoggedIn)
+        {
+            _disconnectedEvent.Raise(this, EventArgs.Empty);
+        }
     }
 
     private void FailAll(Exception exception)
@@ -375,7 +407,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
         while (generation == _serviceGeneration)
         {
             _lastServiced = Now();
-            if (_state == State.Disconnected && _queued.Count == 0 && _peer.PeerState == PeerStateValue.Disconnected)
+            if (_state == State.Disconnected && _queued.Count == 0 && !_connectRequested && _peer.PeerState == PeerStateValue.Disconnected)
             {
                 _lastServiced = -1;
                 yield break;
@@ -392,7 +424,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
         switch (_state)
         {
             case State.Disconnected:
-                if (_queued.Count > 0 && _peer.PeerState == PeerStateValue.Disconnected && now >= _nextConnectAt)
+                if ((_queued.Count > 0 || _connectRequested) && _peer.PeerState == PeerStateValue.Disconnected && now >= _nextConnectAt)
                 {
                     _StartConnection();
                 }

@@ -385,10 +385,10 @@ internal abstract class DefaultAlternativeService<T0> : AnswerableRequest<T0> {
     }
 }
 internal sealed class NanoProjectileDamageEngine : Svelto.ES.SingleNodeEngine<Simulation.NanoProjectileNode>, IDependencyInjectable, Svelto.ES.IEngine, Svelto.ES.IQueryableNodeEngine {
-    private bed lightningHitByNanoProjectileCmd;
+    private PlaceItemCommand lightningHitByNanoProjectileCmd;
     private MachineRegistry mMachinesBehaviourDic;
     private TargetRigidbodyRegistry mMachinesBehaviour;
-    private AllyChecker mEffortKeeper;
+    private ITargetRegistry mEffortKeeper;
     private CommandBuilder mScriptingService;
     private ElapsedTimer mPowerBarBehaviour;
     private Svelto.ES.IEngineNodeDB mEntities;
@@ -396,7 +396,7 @@ internal sealed class NanoProjectileDamageEngine : Svelto.ES.SingleNodeEngine<Si
     public NanoProjectileDamageEngine() : base() {
     }
     void IDependencyInjectable.OnDependenciesInjected() {
-        lightningHitByNanoProjectileCmd = mScriptingService.Build<bed>();
+        lightningHitByNanoProjectileCmd = mScriptingService.Build<PlaceItemCommand>();
     }
     [Svelto.IoC.Inject]
     public MachineRegistry MachineRegistry {
@@ -417,7 +417,7 @@ internal sealed class NanoProjectileDamageEngine : Svelto.ES.SingleNodeEngine<Si
         }
     }
     [Svelto.IoC.Inject]
-    public AllyChecker ProjectileDamageService {
+    public ITargetRegistry ProjectileDamageService {
         get {
             return mEffortKeeper;
         }
@@ -604,7 +604,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
     private float mDefaultPowerValue;
     private float mMaxPowerValue;
     private uint mTotalScrapMassCommitted;
-    private cax mProgressiveIncrementObserver;
+    private FloatObserver mProgressiveIncrementObserver;
     private float mProgressiveRefillRate;
     private Svelto.ES.IEngineNodeDB mEntities;
     private Svelto.ServiceLayer.IServiceRequestFactory mRequestFactory;
@@ -613,7 +613,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
     private ITargetRegistry mPlayerRegistry;
     private static System.Action<Svelto.ServiceLayer.ServiceBehaviour> alternativeCallback;
     private bool shouldOpenUp = true;
-    public PowerBarEngine(Simulation.WeaponFiredObserver weaponFiredObserver, cax progressiveIncrementObserver) : base() {
+    public PowerBarEngine(Simulation.WeaponFiredObserver weaponFiredObserver, FloatObserver progressiveIncrementObserver) : base() {
         mWeaponFirewObserver = weaponFiredObserver;
         mWeaponFirewObserver.AddAction(OnWeaponFired);
         mProgressiveIncrementObserver = progressiveIncrementObserver;

@@ -517,6 +517,7 @@ internal interface MachineState
 	global::System.Boolean __n3e41cc66164ff9437e7b16b7();
 	global::System.Boolean CanBeHealed();
 	global::System.Boolean IsLocallyOwned();
+	global::System.Boolean IsDestroyed();
 }
 #pragma warning restore 0618
 

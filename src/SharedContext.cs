@@ -4,7 +4,7 @@ internal sealed class SharedContext : SingletonBase
 
 	private SharedContext()
 	{
-		sceneContext = new cfh();
+		sceneContext = new ChatPeer();
 	}
 
 	public static SharedContext GetInstance()
@@ -20,7 +20,7 @@ internal sealed class SharedContext : SingletonBase
 	{
 		if (sceneContext == null)
 		{
-			sceneContext = new cfh();
+			sceneContext = new ChatPeer();
 		}
 		sceneContext.Enqueue(handler);
 	}
@@ -32,7 +32,7 @@ internal sealed class SharedContext : SingletonBase
 
 	public void RemoveItem(ItemGroup2 group)
 	{
-		(sceneContext as cfh).aexe(group);
+		(sceneContext as ChatPeer).Unsubscribe(group.GetId());
 	}
 
 	public void Clear()

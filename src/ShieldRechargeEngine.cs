@@ -104,9 +104,9 @@ internal sealed class ShieldRechargeEngine : IEngine, IQueryableNodeEngine, ITic
             VehicleNode node = _rechargingShields[i];
             RechargeTimer timer = node.RechargeTimer;
 
-            if (timer.elapsed < node.Health.rechargeTime)
+            if (timer.GetValue() < node.Health.rechargeTime)
             {
-                timer.elapsed = timer.elapsed + Time.deltaTime;
+                timer.SetValue(timer.GetValue() + Time.deltaTime);
             }
             else
             {
@@ -117,7 +117,7 @@ internal sealed class ShieldRechargeEngine : IEngine, IQueryableNodeEngine, ITic
                 else
                     ShieldPool.Recycle(shield, StringResolver.ResolveString(1518560417));
 
-                timer.elapsed = 0f;
+                timer.SetValue(0f);
                 node.Targeting.shieldActive = false;
                 _rechargedShields.Add(node);
             }

@@ -1,3 +1,4 @@
 internal interface SpeedComponent
 {
+    float activationTime { get; set; }
 }

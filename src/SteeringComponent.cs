@@ -1,3 +1,4 @@
 internal interface SteeringComponent
 {
+    bool activationRequested { get; set; }
 }

@@ -243,7 +243,7 @@ sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWait
             if ((_target == null || _target.IsDestroyed() || _weaponFired) && _lockOnTargetMachineId >= 0)
             {
                 BadgeEventSource targetMachine = TargetLocator.Get(TargetType.Player, _lockOnTargetMachineId);
-                HashSet<InventoryItem> items = targetMachine.GetInventoryItems();
+                HashSet<InventoryItem> items = targetMachine.GetPlayers();
                 if (items.Count > 0)
                 {
                     int itemsToSkip = UnityEngine.Random.Range(0, items.Count);
@@ -565,8 +565,8 @@ sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWait
 
         if (hitCount > 0)
         {
-            lockable = targetMachine.GetCubeAt(hitInfo[0].cellHit.Cell)
-                .ToInventoryItem();
+            lockable = targetMachine.GetCube(hitInfo[0].cellHit.Cell)
+                .GetOwner();
             return true;
         }
         lockable = null;

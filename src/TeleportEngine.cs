@@ -97,8 +97,8 @@ sealed class TeleportEngine : INodeEngine<INode>, IQueryableNodeEngine, IWaitFor
 		else if (node is MachineNode)
 		{
 			var machineNode = node as MachineNode;
-			machineNode.machineData.GetPlayerStateObserver().subscribers += OnPlayerMachineStatusChanged;
-			machineNode.machineData.GetEnemyStateObserver().subscribers += OnEnemyMachineStatusChanged;
+			machineNode.machineData.VisibilityChanged().subscribers += OnPlayerMachineStatusChanged;
+			machineNode.machineData.__ne994cea263e8b4f17e090791().subscribers += OnEnemyMachineStatusChanged;
 		}
 	}
 
@@ -121,8 +121,8 @@ sealed class TeleportEngine : INodeEngine<INode>, IQueryableNodeEngine, IWaitFor
 		else if (node is MachineNode)
 		{
 			var machineNode = node as MachineNode;
-			machineNode.machineData.GetPlayerStateObserver().subscribers -= OnPlayerMachineStatusChanged;
-			machineNode.machineData.GetEnemyStateObserver().subscribers -= OnEnemyMachineStatusChanged;
+			machineNode.machineData.VisibilityChanged().subscribers -= OnPlayerMachineStatusChanged;
+			machineNode.machineData.__ne994cea263e8b4f17e090791().subscribers -= OnEnemyMachineStatusChanged;
 		}
 	}
 
@@ -194,12 +194,12 @@ sealed class TeleportEngine : INodeEngine<INode>, IQueryableNodeEngine, IWaitFor
 
 	void OnPlayerMachineStatusChanged(MachineState status, int machineId)
 	{
-		_rendererStatus[machineId] = status.IsRendered();
+		_rendererStatus[machineId] = status.IsVisible();
 	}
 
 	void OnEnemyMachineStatusChanged(MachineState status, int machineId)
 	{
-		_rendererStatus[machineId] = status.IsRendered();
+		_rendererStatus[machineId] = status.IsVisible();
 	}
 
 	void OnMachineSpawned(ref int machineId)

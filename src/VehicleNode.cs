@@ -3,10 +3,10 @@ using Svelto.ES;
 sealed class VehicleNode : NodeWithID
 {
     public MovementComponent Movement;
-    public SteeringComponent Steering;
+    public SteeringComponent ShieldActivation;
     public HealthComponent Health;
-    public SpeedComponent Speed;
+    public SpeedComponent ShieldTimer;
     public TargetingComponent Targeting;
     public InputComponent Input;
-    public RechargeTimer Recharge;
+    public RechargeTimer RechargeTimer;
 }

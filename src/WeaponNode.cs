@@ -4,7 +4,7 @@ internal sealed class WeaponNode : Svelto.ES.NodeWithID
 {
     public Simulation.IWeaponOwnerComponent weaponOwner;
     public ItemSource weaponState;
-    public cbz weaponData;
+    public WeaponComponent weaponData;
     public WeaponSlotInfo weaponSlot;
     public Simulation.IWeaponFireCostComponent fireCost;
     public Simulation.IItemDescriptorComponent itemDescriptor;

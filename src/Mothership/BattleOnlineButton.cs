@@ -2,7 +2,6 @@
  * Normal-battle button that shows its lock state through a ButtonStateManager and, on click,
  * selects the normal game mode if that mode is currently enabled.
  */
-using GameType.Common.Model;
 using Svelto.IoC;
 using UnityEngine;
 
@@ -24,7 +23,7 @@ namespace Mothership
 
 		public void SetButtonState(GameModeAvailabilityState aState)
 		{
-			_buttonStateManager.SetState(aState);
+			_buttonStateManager.SetButtonState(aState);
 		}
 		/// <summary>
 		/// Builds the state manager from this object's UIButtons and lock views; SetButtonState
@@ -34,7 +33,7 @@ namespace Mothership
 		{
 			_buttonStateManager = new ButtonStateManager(GetComponents<UIButton>(), lockGameObject, unlockedGameObject,
 				lockInfoLabel);
-			_buttonStateManager.SetHumanInformation(GameModeAvailabilityState.PlayerLevelTooLow, unlockedAtLevel);
+			_buttonStateManager.AddLockMessageInfo(GameModeAvailabilityState.PlayerLevelTooLow, unlockedAtLevel);
 		}
 
 		private void OnClick()
@@ -43,7 +42,7 @@ namespace Mothership
 			// a mode that is disabled.
 			if (normalBattleAvailability.GetAvailability() == GameModeAvailabilityState.Enabled)
 			{
-				desiredGameMode.SetGameMode(GameModeType.Normal);
+				desiredGameMode.ChangeMode(GameModeType.Normal);
 				guiInputController.CloseScreen(GuiScreens.BattleCountdown);
 			}
 		}

@@ -64,7 +64,7 @@ namespace Mothership
 			// Any value other than Enabled ignores the click.
 			if (pitModeAvailability.GetAvailability () == GameModeAvailabilityState.Enabled)
 			{
-				desiredGameMode.SetDesiredMode (GameModeType.Pit);
+				desiredGameMode.ChangeMode (GameModeType.Pit);
 				guiInputController.CloseScreen (GuiScreens.BattleCountdown);
 			}
 		}

@@ -38,13 +38,13 @@ namespace Mothership
 			_buttonStateManager = new ButtonStateManager(GetComponents<UIButton>(), lockGameObject, unlockedGameObject, lockInfoLabel);
 
 			// Only PlayerLevelTooLow has a message key registered here.
-			_buttonStateManager.AddState(GameModeAvailabilityState.PlayerLevelTooLow, unlockedAtLevel);
+			_buttonStateManager.AddLockMessageInfo(GameModeAvailabilityState.PlayerLevelTooLow, unlockedAtLevel);
 		}
 
 		private void OnClick()
 		{
 			if (classicModeAvailability.GetAvailability() == GameModeAvailabilityState.Enabled) {
-				desiredGameMode.Set(GameModeType.SuddenDeath);
+				desiredGameMode.ChangeMode(GameModeType.SuddenDeath);
 				guiInputController.CloseScreen(GuiScreens.BattleCountdown);
 			} 
 		}

@@ -38,13 +38,13 @@ namespace Mothership
 			_buttonStateManager = new ButtonStateManager(GetComponents<UIButton>(), lockGameObject, unlockedGameObject, lockInfoLabel);
 			// CPUTooLowLocked is paired with the unlockedAtLevel key and is the only state given a
 			// message.
-			_buttonStateManager.AddState(GameModeAvailabilityState.CPUTooLowLocked, unlockedAtLevel);
+			_buttonStateManager.AddLockMessageInfo(GameModeAvailabilityState.CPUTooLowLocked, unlockedAtLevel);
 		}
 
 		private void OnClick()
 		{
 			if (teamDeathMatchAvailability.GetAvailability() == GameModeAvailabilityState.Enabled) {
-				desiredGameMode.Set(GameModeType.TeamDeathMatch);
+				desiredGameMode.ChangeMode(GameModeType.TeamDeathMatch);
 				guiInputController.CloseScreen(GuiScreens.BattleCountdown);
 			}
 		}

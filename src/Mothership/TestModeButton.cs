@@ -17,7 +17,7 @@ namespace Mothership
 
 		private void OnClick()
 		{
-            desiredGameMode.Set(GameModeType.TestMode);
+            desiredGameMode.ChangeMode(GameModeType.TestMode);
 			guiInputController.CloseScreen(GuiScreens.TestMode);
 		}
 	}

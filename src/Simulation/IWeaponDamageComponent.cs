@@ -2,7 +2,7 @@ namespace Simulation
 {
     public interface IWeaponDamageComponent
     {
-        HitResult[] hitResults { get; set; }
+        internal HitResult[] hitResults { get; set; }
         int numHits { get; set; }
         int hitDepth { get; }
         Dispatcher<IWeaponDamageComponent, int> weaponDamage { get; }

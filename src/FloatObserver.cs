@@ -1,0 +1,6 @@
+internal sealed class FloatObserver : Svelto.Observer.IntraNamespace.Observer<float>
+{
+    public FloatObserver(FloatObservable observable) : base(observable)
+    {
+    }
+}

@@ -1,0 +1,4 @@
+internal interface IGameModeSelector
+{
+    void ChangeMode(GameModeType value);
+}

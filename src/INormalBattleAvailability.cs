@@ -1,0 +1,4 @@
+internal interface INormalBattleAvailability
+{
+    GameModeAvailabilityState GetAvailability();
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+
+namespace Simulation
+{
+    internal sealed class CubeMechLeg : MonoBehaviour
+    {
+        public Transform footIKTransform;
+        public SphereCollider[] colliders = new SphereCollider[0];
+        public float validLegRadius = 1f;
+        public float maxLegLength = 2f;
+        public float supportRadius = 0.5f;
+        public float startOfDropTime = 0.5f;
+        public float percentageOfForwardStride = 1f;
+        public float blockDetectionTime = 0.1f;
+        public int tier;
+        public bool isHidden;
+        public LegMovementSettings movement = new LegMovementSettings();
+
+        public Vector3 footPosition;
+        public Vector3 updatedForcePoint;
+
+        public Transform T { get; private set; }
+        public ProjectileState legData { get; private set; }
+        public BipedCubeGraphics legGraphics { get; private set; }
+        public MechLegEffects legEffects { get; private set; }
+        public Vector3 position { get; private set; }
+        public Vector3 forward { get; private set; }
+        public Vector3 back { get; private set; }
+        public Vector3 right { get; private set; }
+        public Vector3 left { get; private set; }
+        public Vector3 up { get; private set; }
+        public Vector3 down { get; private set; }
+        public Vector3 forcePoint { get; private set; }
+
+        private void Awake()
+        {
+            T = transform;
+            if (footIKTransform == null)
+            {
+                footIKTransform = T;
+            }
+            legData = new ProjectileState(footIKTransform, blockDetectionTime);
+            legGraphics = GetComponentInChildren<BipedCubeGraphics>();
+            if (legGraphics == null)
+            {
+                legGraphics = gameObject.AddComponent<BipedCubeGraphics>();
+            }
+            legEffects = GetComponentInChildren<MechLegEffects>();
+            if (legEffects == null)
+            {
+                legEffects = gameObject.AddComponent<MechLegEffects>();
+            }
+            if (colliders.Length == 0)
+            {
+                colliders = GetComponentsInChildren<SphereCollider>(true);
+            }
+            footPosition = footIKTransform.position;
+            UpdateCachedValues();
+        }
+
+        public void UpdateCachedValues()
+        {
+            position = T.position;
+            forward = T.forward;
+            back = -forward;
+            right = T.right;
+            left = -right;
+            up = T.up;
+            down = -up;
+            forcePoint = position;
+        }
+    }
+}

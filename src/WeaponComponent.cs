@@ -1,0 +1,4 @@
+internal interface WeaponComponent
+{
+    Dispatcher<WeaponComponent, int> GetFiredEvent();
+}

@@ -1,0 +1,6 @@
+using Svelto.ES;
+
+internal sealed class lq : NodeWithID
+{
+    public jd gnr;
+}

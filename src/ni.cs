@@ -1,0 +1,6 @@
+using Svelto.ES;
+
+internal sealed class ni : NodeWithID
+{
+    public ot hez;
+}

@@ -1,0 +1,72 @@
+using Mothership;
+using Simulation;
+using Xunit;
+
+public class SharedTypesTests
+{
+    [Fact]
+    public void CompressedRotationRoundTripsThroughTheCompressor()
+    {
+        byte[] bytes = new CompressedRotation(5, 90f, -45f).Serialize();
+
+        CompressedRotation copy = new CompressedRotation(bytes);
+
+        Assert.Equal(3, bytes.Length);
+        Assert.Equal(5, copy.id);
+        Assert.InRange(copy.firstAngle, 90f - 1.5f, 90f + 1.5f);
+        Assert.InRange(copy.secondAngle, -45f - 1.5f, -45f + 1.5f);
+    }
+
+    [Fact]
+    public void PlacementRulesRegisterLookUpAndRemoveTargets()
+    {
+        PlacementRules rules = new PlacementRules();
+
+        rules.AddTarget(TargetType.Player, 3);
+        rules.AddTarget(TargetType.Player, 3);
+        rules.AddTarget(TargetType.TeamBase, 4);
+
+        Assert.True(rules.IsAlive(TargetType.Player, 3));
+        Assert.False(rules.IsAlive(TargetType.TeamBase, 3));
+        Assert.Equal(1, rules.GetCount(TargetType.Player));
+        rules.Remove(TargetType.Player, 3);
+        Assert.False(rules.IsAlive(TargetType.Player, 3));
+    }
+
+    [Fact]
+    public void PlayerRosterRefusesASecondRecordForTheSameName()
+    {
+        PlayerRosterService roster = new PlayerRosterService();
+
+        Assert.True(roster.TryAddRecord(null, "Pilot"));
+        Assert.False(roster.TryAddRecord(null, "pilot"));
+        Assert.Single(roster.GetDistinctIds());
+    }
+
+    [Fact]
+    public void LoadingIconStaysOnUntilEveryLoadIsDone()
+    {
+        LoadingIconPresenter presenter = new LoadingIconPresenter();
+
+        presenter.NotifyLoading("garage");
+        presenter.NotifyLoading("thumbnails");
+        presenter.NotifyLoadingDone();
+
+        Assert.True(presenter.isLoading);
+        Assert.Equal("garage", presenter.currentReason);
+        presenter.NotifyLoadingDone();
+        Assert.False(presenter.isLoading);
+    }
+
+    [Fact]
+    public void TheFirstGameResultWins()
+    {
+        GameStateService state = new GameStateService();
+
+        state.SetGameResult(GameStateResult.Won);
+        state.ryo(true);
+
+        Assert.True(state.rym());
+        Assert.Equal((int)GameStateResult.Won, state.ryn());
+    }
+}
