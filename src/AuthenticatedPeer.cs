@@ -26,6 +26,10 @@ internal sealed class AuthenticatedPeer : PhotonBaseClient {
 	protected override byte _maxResendsBeforeDisconnect => 0;
 
 	/* Methods */
+	public SmartWeakEvent.FastSmartWeakEvent<System.EventHandler> GetConnectedEvent() => base.GetStateEvent();
+
+	public SmartWeakEvent.FastSmartWeakEvent<System.EventHandler> GetDisconnectedEvent() => base.GetDisconnectEvent();
+
 	private byte _EncryptionExchangeType() => 2;
 
 	private byte _SessionIdParameterCode() => 3;

@@ -32,7 +32,7 @@ internal sealed class EventRouterClientBolt : GlobalEventListener
 
     public void ReceiveRemoteEvent(NetworkEvent networkEvent, BoltConnection sender, byte[] data)
     {
-        networkEventManager.DispatchRemoteEvent<BoltConnection>(networkEvent, sender, data);
+        networkEventManager.ReceiveEvent<BoltConnection>(networkEvent, sender, data);
     }
 
     private void Send(NetworkEvent networkEvent, byte[] data, bool reliable)

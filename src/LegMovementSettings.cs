@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public sealed class LegMovementSettings
+public sealed partial class LegMovementSettings
 {
     public float moveForce;
     public float lateralForce;

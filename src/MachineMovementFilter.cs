@@ -82,7 +82,7 @@ abstract class LegController
         float radius = leg.colliders[0].radius * 2;
         Vector3 legPosition = leg.position + leg.down * radius;
 
-        Byte3 originPosition = AimMath.ToByte3(leg.transform.localPosition, TargetType.Player);
+        Byte3 originPosition = (Byte3)AimMath.ToByte3(leg.transform.localPosition, TargetType.Player);
 
         raycastArgs.Initialize(legPosition, body, leg.position, leg.down, leg.maxLegLength,
             mechSettings.Get(TargetType.Player, playerId), TargetType.Player, originPosition);

@@ -140,7 +140,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.Bind<IEntitySystemContext> ().AsSingle<MainLevel> (this);
 		container.Bind<IMonoBehaviourFactory> ().AsSingle<MonoBehaviourFactory> (new MonoBehaviourFactory (this));
 		container.Bind<IGameObjectFactory> ().AsSingle<IGameObjectFactory> (gameObjectFactory);
-		container.Bind<IServiceRequestFactory> ().AsSingle<GameServiceRequestFactory2> ();
+		container.Bind<IServiceRequestFactory> ().AsSingle<ServiceRequestFactory2> ();
 		container.Bind<ITicker> ().AsSingle<ITicker> (_ticker);
 		container.Bind<ICubeList> ().AsSingle<CubeList> ();
 		container.Bind<IEditorCubeFactory> ().AsSingle<CubeFactory> ();

@@ -40,7 +40,7 @@ public sealed class MainSimulationSinglePlayerAI :
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>(new PauseMenuController2(new TransitionDispatcher()));
         container.Bind<TargetBehaviour>().AsSingle<RespawnTooltipPresenter>();
         container.Bind<CommandDispatcher>().AsSingle<FrameworkStateLogger>();
-        container.Bind<IServiceRequestFactory>().AsSingle<GameServiceRequestFactory2>();
+        container.Bind<IServiceRequestFactory>().AsSingle<LocalServiceRequestFactory>();
         container.Bind<CombatEventSource>().AsSingle<LocalCombatEventSource>();
         container.Bind<ILabelAnimator>().AsSingle<PlayerNameLabelUpdater>();
         container.Bind<CoordinatorBase>().AsSingle<LobbyEntryCoordinator>();

@@ -39,7 +39,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
 
     public override void SetUpContainerForContext()
     {
-        container.Bind<IServiceRequestFactory>().AsSingle<GameServiceRequestFactory2>();
+        container.Bind<IServiceRequestFactory>().AsSingle<ServiceRequestFactory2>();
         container.Bind<CommandDispatcher>().AsSingle<FrameworkStateLogger>();
         container.Bind<IEffectsPool>().AsSingle<MatchEffectsPool>();
         // The container serves this prebuilt controller instead of creating one, so that it holds

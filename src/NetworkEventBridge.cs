@@ -26,30 +26,30 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 		this.eventRouter.networkEventManager = this;
 	}
 
-	public void AddCommand(NetworkEvent eventType, ICommand command)
+	public void RegisterCommand(NetworkEvent eventType, ICommand command)
 	{
 		this.commandDispatcher.Dispatch<NetworkEvent>(eventType, command);
 	}
 
-	public void AddCommand<T>(NetworkEvent eventType, ICommand command) where T : SerializableBase
+	public void RegisterCommand<T>(NetworkEvent eventType, ICommand command) where T : SerializableBase
 	{
 		this.commandDispatcher.Dispatch<NetworkEvent>(eventType, command);
 		this.eventDataTypes[eventType] = typeof(T);
 	}
 
-	public void SendReliable(NetworkEvent eventType, SerializableBase data)
+	public void SendEvent(NetworkEvent eventType, SerializableBase data)
 	{
 		byte[] bytes = data.Serialize();
 		this.eventRouter.SendRemoteEventReliable(eventType, bytes);
 	}
 
-	public void SendUnreliable(NetworkEvent eventType, SerializableBase data)
+	public void SendEventNow(NetworkEvent eventType, SerializableBase data)
 	{
 		byte[] bytes = data.Serialize();
 		this.eventRouter.SendRemoteEventUnreliable(eventType, bytes);
 	}
 
-	public void DispatchRemoteEvent<T>(NetworkEvent eventType, T sender, byte[] networkBytes)
+	public void ReceiveEvent<T>(NetworkEvent eventType, T sender, byte[] networkBytes)
 	{
 		if (this.eventDataTypes.ContainsKey(eventType))
 		{

@@ -1,19 +1,11 @@
-/*
- * Binds network events to command handlers or to listeners, and sends typed payloads together with
- * raw bytes.
- */
 using NetworkEvents;
 using Svelto.Command;
 
 internal interface NetworkEventSender
 {
-    void RegisterHandler(NetworkEvent networkEvent, ICommand command);
-    /// <summary>
-    /// This generic overload limits T to SerializableBase.
-    /// </summary>
-    void RegisterHandler<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableBase;
-    void RegisterListener(NetworkEvent networkEvent, SerializableBase listener);
-    void UnregisterListener(NetworkEvent networkEvent, SerializableBase listener);
-    void SendPayload<T>(NetworkEvent networkEvent, T payload, byte[] data);
+    void RegisterCommand(NetworkEvent networkEvent, ICommand command);
+    void RegisterCommand<T>(NetworkEvent networkEvent, ICommand command) where T : SerializableBase;
     void SendEvent(NetworkEvent networkEvent, SerializableBase data);
+    void SendEventNow(NetworkEvent networkEvent, SerializableBase data);
+    void ReceiveEvent<T>(NetworkEvent networkEvent, T connectedTo, byte[] data);
 }

@@ -15,7 +15,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     private ITargetRegistry _playerState;
     private PlacementRules _targetChecker;
     private BattleStatusSource _battleStatus;
-    private QuitListenerManager _buildModeState;
+    private BuildModeService _buildModeState;
     [Inject]
     public CommandBuilder Session
     {
@@ -89,7 +89,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
         }
     }
     [Inject]
-    public QuitListenerManager BuildModeState
+    public BuildModeService BuildModeState
     {
         private get
         {
@@ -209,7 +209,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     private void OnConfirmClicked()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-        BuildModeState.InvokeQuit();
+        BuildModeState.__n05f63e0825554b1a9c5701f8();
         Session.Build<SendBonusFlushCommand>().Inject(true).Execute();
         _itemConstructedDispatcher.Dispatch();
         ScreenNavigator.HideCurrentScreen();

@@ -8,7 +8,7 @@ sealed class PlayerRemovalCommand : IInjectableCommand<object>, Svelto.Command.D
     IntSerializable _playerId;
 
     [Inject] public ParentChildIndex        PlayerIndexResolver { private get; set; }
-    [Inject] public PlayerIdStore           PlayerIdRegistry    { private get; set; }
+    [Inject] public PlayerIdRegistry        PlayerIdRegistry    { private get; set; }
     [Inject] public IMatchState             NameTable           { private get; set; }
     [Inject] public PlacementRules          PlayerCounter       { private get; set; }
     [Inject] public ColliderLookup          WeaponSlotRegistry  { private get; set; }

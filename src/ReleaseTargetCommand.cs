@@ -22,7 +22,7 @@ internal sealed partial class ReleaseTargetCommand : IInjectableCommand<int>, IC
 	}
 
 	[Inject]
-	public IPlayerDataStore PlayerDataStore
+	public PlayerIdRegistry PlayerDataStore
 	{
 		private get
 		{
@@ -175,6 +175,24 @@ internal sealed partial class ReleaseTargetCommand : IInjectableCommand<int>, IC
 		this.ReleaseTarget();
 	}
 
+	private void ReleaseTarget()
+	{
+		int playerId = this.targetId;
+		string playerName = this.NetworkService.GetName(playerId);
+		this.TargetStore.UnregisterPlayer(playerId, playerName);
+		System.Collections.Generic.IList<int> machineIds = this.Systems.GetChildren(TargetType.Player, playerId);
+		for (int i = 0; i < machineIds.Count; i++)
+		{
+			this.UnregisterPlayer(machineIds[i]);
+		}
+		this.Systems.Unlink(TargetType.Player, playerId);
+		this.RaycastService.RemovePlayer(playerId, playerName);
+		this.PlayerQuery.Unregister(TargetType.Player, playerId);
+		this.HealthStore.Remove(TargetType.Player, playerId);
+		this.NetworkService.RemovePlayer(playerId);
+		this.PlayerDataStore.Remove(playerId);
+	}
+
 	private void UnregisterPlayer(int playerId)
 	{
 		this.RaycastContainer.UnregisterWeaponRaycast(playerId);
@@ -189,7 +207,7 @@ internal sealed partial class ReleaseTargetCommand : IInjectableCommand<int>, IC
 
 	private ParentChildIndex systems;
 
-	private IPlayerDataStore playerDataStore;
+	private PlayerIdRegistry playerDataStore;
 
 	private IMatchState networkService;
 

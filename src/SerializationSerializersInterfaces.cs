@@ -822,6 +822,12 @@ internal interface CameraController
 	void SetTurnSpeed(global::System.Single p0);
 	UnityEngine.Vector3 GetMoveDirection();
 	void SetMoveDirection(global::UnityEngine.Vector3 p0);
+	void SetCameraControlEnabled(global::System.Boolean p0);
+	void ActivateCloakField(global::System.Boolean p0);
+	global::System.Boolean IsCloakActive();
+	void SetCloakDuration(global::System.Single p0);
+	global::UnityEngine.Vector3 GetCloakPosition();
+	void SetCloakPosition(global::UnityEngine.Vector3 p0);
 }
 /// <summary>
 /// Besides answering with a List of LootCrate, this request takes LootCrateRequestData and is

@@ -8,6 +8,10 @@ internal abstract class SingletonBase {
     static SingletonBase() {
     }
 
+    public CommandRouterBase GetDispatcher() {
+        return sceneContext;
+    }
+
     public static void Teardown() {
         if (instance != null) {
             instance.sceneContext.Disconnect();

@@ -4,12 +4,14 @@ namespace Simulation
 {
     internal sealed class CubeMechLeg : MonoBehaviour
     {
+        private const int FOOT_COLLIDER_COUNT = 3;
+
         public Transform footIKTransform;
         public SphereCollider[] colliders = new SphereCollider[0];
         public float validLegRadius = 1f;
         public float maxLegLength = 2f;
         public float supportRadius = 0.5f;
-        public float startOfDropTime = 0.5f;
+        public float startOfDropTime = 0.15f;
         public float percentageOfForwardStride = 1f;
         public float blockDetectionTime = 0.1f;
         public int tier;
@@ -50,9 +52,18 @@ namespace Simulation
             {
                 legEffects = gameObject.AddComponent<MechLegEffects>();
             }
-            if (colliders.Length == 0)
+            if (colliders.Length < FOOT_COLLIDER_COUNT)
             {
                 colliders = GetComponentsInChildren<SphereCollider>(true);
+            }
+            if (colliders.Length < FOOT_COLLIDER_COUNT)
+            {
+                SphereCollider[] footColliders = new SphereCollider[FOOT_COLLIDER_COUNT];
+                for (int i = 0; i < FOOT_COLLIDER_COUNT; i++)
+                {
+                    footColliders[i] = i < colliders.Length ? colliders[i] : gameObject.AddComponent<SphereCollider>();
+                }
+                colliders = footColliders;
             }
             footPosition = footIKTransform.position;
             UpdateCachedValues();
