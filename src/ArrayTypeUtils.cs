@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 internal static class ArrayTypeUtils
 {
@@ -20,26 +21,26 @@ internal static class ArrayTypeUtils
 		return type;
 	}
 
-	public static bf<cck> GetTypeModifiers(Type source)
+	public static Stack<ObjectSlot> GetTypeModifiers(Type source)
 	{
-		bf<cck> result = new bf<cck>();
+		Stack<ObjectSlot> result = new Stack<ObjectSlot>();
 		Type type = source;
 		while (true)
 		{
 			if (type.IsArray)
 			{
-				bf<cck> list = result;
-				cck item = new cck();
-				item.aeeg = yt.Array;
-				item.aeeh = type.GetArrayRank();
-				list.ddz(item);
+				Stack<ObjectSlot> list = result;
+				ObjectSlot item = new ObjectSlot();
+				item.Item = yt.Array;
+				item.Index = type.GetArrayRank();
+				list.Push(item);
 			}
 			else if (type.IsByRef)
 			{
-				bf<cck> list2 = result;
-				cck item = new cck();
-				item.aeeg = yt.ByRef;
-				list2.ddz(item);
+				Stack<ObjectSlot> list2 = result;
+				ObjectSlot item = new ObjectSlot();
+				item.Item = yt.ByRef;
+				list2.Push(item);
 			}
 			else
 			{
@@ -47,36 +48,36 @@ internal static class ArrayTypeUtils
 				{
 					break;
 				}
-				bf<cck> list3 = result;
-				cck item = new cck();
-				item.aeeg = yt.Pointer;
-				list3.ddz(item);
+				Stack<ObjectSlot> list3 = result;
+				ObjectSlot item = new ObjectSlot();
+				item.Item = yt.Pointer;
+				list3.Push(item);
 			}
 			type = type.GetElementType();
 		}
 		return result;
 	}
 
-	public static bf<cck> ParseModifiers(string typeName)
+	public static Stack<ObjectSlot> ParseModifiers(string typeName)
 	{
 		string text = typeName;
-		bf<cck> result = new bf<cck>();
+		Stack<ObjectSlot> result = new Stack<ObjectSlot>();
 		while (true)
 		{
 			if (text.EndsWith(StringResolver.ResolveString(1518574452), StringComparison.Ordinal))
 			{
-				bf<cck> list = result;
-				cck item = new cck();
-				item.aeeg = yt.ByRef;
-				list.ddz(item);
+				Stack<ObjectSlot> list = result;
+				ObjectSlot item = new ObjectSlot();
+				item.Item = yt.ByRef;
+				list.Push(item);
 				text = text.Substring(0, text.Length - 1);
 			}
 			else if (text.EndsWith(StringResolver.ResolveString(1518574460), StringComparison.Ordinal))
 			{
-				bf<cck> list2 = result;
-				cck item = new cck();
-				item.aeeg = yt.Pointer;
-				list2.ddz(item);
+				Stack<ObjectSlot> list2 = result;
+				ObjectSlot item = new ObjectSlot();
+				item.Item = yt.Pointer;
+				list2.Push(item);
 				text = text.Substring(0, text.Length - 1);
 			}
 			else
@@ -87,28 +88,28 @@ internal static class ArrayTypeUtils
 		return result;
 	}
 
-	public static Type ApplyModifiers(Type source, bf<cck> modifiers)
+	public static Type ApplyModifiers(Type source, Stack<ObjectSlot> modifiers)
 	{
 		Type type = source;
 		while (modifiers.Count > 0)
 		{
-			cck modifier = modifiers.ddy();
-			if (modifier.aeeg == yt.Array)
+			ObjectSlot modifier = modifiers.Pop();
+			if (modifier.Item == yt.Array)
 			{
-				if (modifier.aeeh == 1)
+				if (modifier.Index == 1)
 				{
 					type = type.MakeArrayType();
 				}
 				else
 				{
-					type = type.MakeArrayType(modifier.aeeh);
+					type = type.MakeArrayType(modifier.Index);
 				}
 			}
-			else if (modifier.aeeg == yt.ByRef)
+			else if (modifier.Item == yt.ByRef)
 			{
 				type = type.MakeByRefType();
 			}
-			else if (modifier.aeeg == yt.Pointer)
+			else if (modifier.Item == yt.Pointer)
 			{
 				type = type.MakePointerType();
 			}

@@ -7,4 +7,10 @@ internal sealed class ClientConfig
 	public bool AutoReconnect = true;
 
 	public bool KeepAlive = true;
+
+	public string inn;
+
+	public bool ino;
+
+	public bool inp;
 }

@@ -4,17 +4,31 @@ internal sealed class ClientRegistry
 {
     private readonly Dictionary<int, int> _machineByPlayer = new Dictionary<int, int>();
     private readonly Dictionary<int, List<RigidbodyStripper>> _bodiesByPlayer = new Dictionary<int, List<RigidbodyStripper>>();
+    private readonly Dictionary<int, PlayerHistoryBuffer<RemoteInputData>> _inputHistoryByPlayer = new Dictionary<int, PlayerHistoryBuffer<RemoteInputData>>();
+    private const int InputHistoryCapacity = 32;
 
     public void wnh(int playerId, int machineId, List<RigidbodyStripper> bodies)
     {
         _machineByPlayer[playerId] = machineId;
         _bodiesByPlayer[playerId] = bodies;
+        if (!_inputHistoryByPlayer.ContainsKey(playerId))
+        {
+            _inputHistoryByPlayer[playerId] = new PlayerHistoryBuffer<RemoteInputData>(InputHistoryCapacity);
+        }
+    }
+
+    public PlayerHistoryBuffer<RemoteInputData> GetInputHistory(int playerId)
+    {
+        PlayerHistoryBuffer<RemoteInputData> history;
+        _inputHistoryByPlayer.TryGetValue(playerId, out history);
+        return history;
     }
 
     public void RemovePlayer(int playerId)
     {
         _machineByPlayer.Remove(playerId);
         _bodiesByPlayer.Remove(playerId);
+        _inputHistoryByPlayer.Remove(playerId);
     }
 
     public void RemoveMachine(int machineId)

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using Svelto.DataStructures;
 using UnityEngine;
 
 internal sealed class CommandContext
 {
     private DeadCubeEffectData _effectData;
+    private readonly Dictionary<TargetType, Dictionary<int, float>> _lastHitTimes = new Dictionary<TargetType, Dictionary<int, float>>();
 
     public void ConfigureEffectData(DeadCubeEffectData effectData)
     {
@@ -22,5 +24,20 @@ internal sealed class CommandContext
             GameObject debris = (GameObject)Object.Instantiate(_effectData.debrisPrefabPlayer, position, body.rotation);
             debris.name = _effectData.debrisPrefabPlayer.name + machineId;
         }
+    }
+
+    public void acen(List<RayHitInfo> hits, int playerId, float time, TargetType targetType)
+    {
+        if (hits == null || hits.Count == 0)
+        {
+            return;
+        }
+        Dictionary<int, float> times;
+        if (_lastHitTimes.TryGetValue(targetType, out times) == false)
+        {
+            times = new Dictionary<int, float>();
+            _lastHitTimes[targetType] = times;
+        }
+        times[playerId] = time;
     }
 }

@@ -1,4 +1,4 @@
-internal sealed class CounterEvent : bxi<int>, hv, IEventHandler<int> {
+internal sealed class CounterEvent : bxi<int>, hv, RandomSeedMessage, IEventHandler<int> {
     public CounterEvent() : base() {}
 
     public override int __n0f055daeda7817085c4ff74c() => 5;

@@ -2,9 +2,9 @@ internal sealed class DependencyBindings : RegistrationBase, IRegistrationInstal
 {
 	public DependencyBindings()
 	{
-		this.Register<ProfileEventSource, PlayerProfileEvent, ProfileEventArgs>();
-		this.Register<MessageEventSource, MessageEvent, string>();
-		this.Register<CounterEventSource, CounterEvent, int>();
-		this.Register<StringEventSource, StringEventHandler, string>();
+		this.Register<MachineSpawnMessage, PlayerProfileEvent, MachineSpawnData>();
+		this.Register<ConnectionLostMessage, MessageEvent, string>();
+		this.Register<RandomSeedMessage, CounterEvent, int>();
+		this.Register<KickedMessage, StringEventHandler, string>();
 	}
 }

@@ -6,7 +6,7 @@ sealed class ForwardCommand : IInjectableCommand<object>, IInjectableCommand
 {
     void ICommand.Execute()
     {
-        Processor.Dispatch(_message.GetSlot(), _message.GetBuffs());
+        Processor.ApplyBuffs(_message.GetSlot(), _message.GetBuffs());
     }
 
     [Inject]

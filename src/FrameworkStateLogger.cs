@@ -26,12 +26,12 @@ internal sealed class FrameworkStateLogger : global::CommandDispatcher, global::
 
 	void global::Svelto.Context.IWaitForFrameworkInitialization.OnFrameworkInitialized()
 	{
-		this.CallbackRegistry.wna(new global::System.Action(this.LogFrameworkEvent));
+		this.CallbackRegistry.AddListener(new global::System.Action(this.LogFrameworkEvent));
 	}
 
 	void global::Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		this.CallbackRegistry.wnb(new global::System.Action(this.LogFrameworkEvent));
+		this.CallbackRegistry.RemoveListener(new global::System.Action(this.LogFrameworkEvent));
 	}
 
 	[global::Svelto.IoC.Inject]

@@ -19,8 +19,8 @@ internal sealed class GameModeAvailabilityChecker
 	{
 		if (this.ProfileProvider.ReadStatus().addo >= 5u)
 		{
-			return global::GameModeAvailabilityState.AvailableCanJoinAny;
+			return global::GameModeAvailabilityState.Enabled;
 		}
-		return global::GameModeAvailabilityState.UnavailableLocked;
+		return global::GameModeAvailabilityState.PlayerLevelTooLow;
 	}
 }

@@ -2,9 +2,9 @@ using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class GameModeRequest : Svelto.ServiceLayer.IAnswerOnComplete<bup>, global::aqi, global::Svelto.ServiceLayer.IServiceRequest
+internal sealed class GameModeRequest : Svelto.ServiceLayer.IAnswerOnComplete<GroupServiceResponse>, global::aqi, global::Svelto.ServiceLayer.IServiceRequest
 {
-	private global::Svelto.ServiceLayer.IServiceAnswer<bup> answer;
+	private global::Svelto.ServiceLayer.IServiceAnswer<GroupServiceResponse> answer;
 
 	public GameModeRequest()
 	{
@@ -12,18 +12,18 @@ internal sealed class GameModeRequest : Svelto.ServiceLayer.IAnswerOnComplete<bu
 
 	public void Execute()
 	{
-		string first = ConfigurationHub.aesb;
-		int number = (int)ConfigurationHub.aesc.Value;
-		string second = ConfigurationHub.aesd;
-		GameModeType value = ConfigurationHub.aese.Value;
-		bup obj = new bup(first, number, second, value, ConfigurationHub.aesk);
+		string first = ConfigurationHub.CurrentLobbyGroupId;
+		int number = (int)ConfigurationHub.CurrentLobbyGroupFormationIndex.Value;
+		string second = ConfigurationHub.CurrentLobbyGroupName;
+		GameModeType value = ConfigurationHub.CurrentGameModeType.Value;
+		GroupServiceResponse obj = new GroupServiceResponse(first, number, second, value, ConfigurationHub.TimeOfAvatarReceipt);
 		if (this.answer != null && this.answer.succeed != null)
 		{
 			this.answer.succeed(obj);
 		}
 	}
 
-	public IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<bup> answer)
+	public IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<GroupServiceResponse> answer)
 	{
 		this.answer = answer;
 		return this;

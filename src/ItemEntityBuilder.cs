@@ -81,7 +81,7 @@ internal sealed class ItemEntityBuilder : IDependencyInjectable, Svelto.Context.
 					{
 						Simulation.BaseModuleMonoBehaviour component = transform.GetComponent<Simulation.BaseModuleMonoBehaviour>();
 						component.SetOwner(owner, databaseID, ownerIndex, m3AutoExplosion, useAICModule, destroy);
-						component.SetMachineRigidBody(parts.trackedItems[0].Rigidbody);
+						component.SetMachineRigidBody(parts.trackedItems[0].primaryRigidbody);
 					}
 					else
 					{

@@ -107,8 +107,8 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
     Rigidbody machineRigidbody = body.primaryRigidbody;
     Transform machineTransform = machineRigidbody.transform;
 
-    graph.lzm.ubo(LayerMasks.LayerIndex06, 4f, machineTransform);
-    graph.lzn.aaiz(machineTransform, LayerMasks.LayerIndex06, graph.lzm, context.info.MachineCenter);
+    graph.lzm.Rebuild(LayerMasks.LayerIndex06, 4f, machineTransform);
+    graph.lzn.PlaceSphere(machineTransform, LayerMasks.LayerIndex06, graph.lzm, context.info.MachineCenter);
     machineRigidbody.gameObject.AddComponent<AIWeaponRaycast>();
 
     context.trackedItems = new List<RigidbodyStripper>();
@@ -133,7 +133,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
     machineRigidbody.gameObject.name = playerName;
     machineRigidbody.gameObject.AddComponent<LocallyControlTeleportAway>();
 
-    spawnPosition.y += Mathf.Max(lowestConnectedCubeValue - bounds[0].y + AimMath.hfe(2f, TargetType.Player), 0f);
+    spawnPosition.y += Mathf.Max(lowestConnectedCubeValue - bounds[0].y + AimMath.GridToWorld(2f, TargetType.Player), 0f);
 
     if (context.colliders.Count > 0)
     {

@@ -155,7 +155,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.Bind<IAchievements> ().AsSingle<CubeInfoCache> ();
 		container.Bind<IStorage> ().AsSingle<CubeRarityService> ();
 		container.Bind<EarningsClaimService> ().AsSingle<ServerDataLoader> ();
-		container.Bind<ISetVolumesState> ().AsSingle<SetVolumesMothership> ();
+		container.Bind<IGameModeSelector> ().AsSingle<GameModeHolder> ();
 		container.Bind<IDispatchWorldSwitching> ().AsSingle<GameModeProvider> ();
 		container.Bind<GameSystemBase> ().AsSingle<NullEventHandler> ();
 		container.Bind<IPlayerLevel> ().AsSingle<PlayerLevelProvider> ();
@@ -199,7 +199,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.BindSelf<SellRobotPresenter> ();
 		container.BindSelf<AudioMixer> ();
 		container.BindSelf<TimeScaleController> ();
-		container.BindSelf<InputHandler> ();
+		container.BindSelf<GuiInputController> ();
 		container.BindSelf<ResourcePool> ();
 		container.BindSelf<GameClock> ();
 		container.BindSelf<RobotSpawner> ();
@@ -210,7 +210,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.BindSelf<ParticleFactory> ();
 		container.BindSelf<MothershipRepairController> ();
 		container.BindSelf<CubeList> ();
-		container.BindSelf<LootTable> ();
+		container.BindSelf<Mothership.Forge.ForgeCart> ();
 		container.BindSelf<HintController> ();
 		container.BindSelf<ScoreKeeper> ();
 		container.BindSelf<ObjectiveTracker> ();
@@ -308,8 +308,8 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.BindSelf<RagdollSystem> ();
 		container.BindSelf<ResourcePool> ();
 		container.BindSelf<MirrorModeInput> ();
-		container.BindSelf<MineSystem> ();
-		container.BindSelf<ShieldSystem> ();
+		container.BindSelf<Mothership.GhostCube> ();
+		container.BindSelf<Mothership.MachineCollisionChecker> ();
 		container.BindSelf<JetpackSystem> ();
 		container.BindSelf<LeagueScreenComponent> ();
 		container.BindSelf<CrouchController> ();
@@ -317,12 +317,12 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.BindSelf<AimAssist> ();
 		container.BindSelf<RecoilController> ();
 		container.Bind<CubeCollisionResolver> ().AsSingle<CubeCollisionResolver> ();
-		container.BindSelf<Mothership.WeaponsUsedTracker> ();
+		container.BindSelf<Mothership.MachineEditorBuilder> ();
 		container.BindSelf<GargeSlotsUsedTracker> ();
 		container.BindSelf<GameBootstrapper> ();
 		container.BindSelf<MachineServiceStarter> ();
 		container.BindSelf<WorldSwitchTracker> ();
-		container.BindSelf<SceneCleanupHandler> ();
+		container.BindSelf<LanguageSync> ();
 
 		if (_gameEventsProcessRunning)
 			container.BindSelf<GameEventsBridge> ();
@@ -433,7 +433,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 	void InitializeImports ()
 	{
 		container.Inject (new AvatarPresetLoader ());
-		container.Build<Mothership.WeaponsUsedTracker> ();
+		container.Build<Mothership.MachineEditorBuilder> ();
 		container.Build<GargeSlotsUsedTracker> ();
 		container.Build<GameBootstrapper> ();
 		container.Build<WorldSwitchTracker> ();
@@ -443,7 +443,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		_frameworkLifecycleListener = container.Inject (new FrameworkLifecycleListener ());
 		_frameworkInitializationNotifier.AddFrameworkInitializationListener (_frameworkLifecycleListener);
 		_frameworkInitializationNotifier.AddFrameworkDestructionListener (_frameworkLifecycleListener);
-		_sceneCleanupHandler = container.Inject (new SceneCleanupHandler ());
+		_sceneCleanupHandler = container.Inject (new LanguageSync ());
 		_frameworkInitializationNotifier.AddFrameworkDestructionListener (_sceneCleanupHandler);
 		_chatModerator = container.Inject (new ChatModerator ());
 		_frameworkInitializationNotifier.AddFrameworkDestructionListener (_chatModerator);
@@ -470,7 +470,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 	IGameObjectFactory gameObjectFactory;
 	ITicker _ticker;
 	bool _gameEventsProcessRunning;
-	SceneCleanupHandler _sceneCleanupHandler;
+	LanguageSync _sceneCleanupHandler;
 	GarageLoadingController _garageLoadingController;
 	ChatModerator _chatModerator;
 	FrameworkLifecycleListener _frameworkLifecycleListener;

@@ -705,7 +705,7 @@ public abstract class MainSimulation :
         _nodeEnginesRoot.AddEngine(rotorMachineEngine);
         _tickEngine.Add(rotorMachineEngine);
 
-        var hoverEngine = container.Inject(new HoverEngine());
+        var hoverEngine = container.Inject(new RotorBladeAudioEngine());
         _nodeEnginesRoot.AddEngine(hoverEngine);
         _tickEngine.Add(hoverEngine);
 

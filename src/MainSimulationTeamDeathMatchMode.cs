@@ -87,8 +87,8 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         container.BindSelf<MatchChatService>();
         container.BindSelf<AimPointTicker>();
         container.Bind<ILabelAnimator>().AsSingle<PlayerLabelUpdater>();
-        // InputHandler is bound to an instance created here rather than one the container makes.
-        container.Bind<InputHandler>().AsSingle<InputHandler>(new InputHandler());
+        // GuiInputController is bound to an instance created here rather than one the container makes.
+        container.Bind<GuiInputController>().AsSingle<GuiInputController>(new GuiInputController());
         container.BindSelf<ICommandRouter>();
         container.BindSelf<RespawnHealEffects>();
         container.BindSelf<ItemService>();

@@ -12,7 +12,7 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
         Initialize();
     }
 
-    internal override bool __n39bc502106f42badc95f55a2()
+    internal override bool IsChatFocused()
     {
         return false;
     }
@@ -35,7 +35,7 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
         }
     }
 
-    protected override bool __nece04cf3ec6dd187b0205d52()
+    protected override bool HasGlobalChannel()
     {
         return true;
     }
@@ -62,7 +62,7 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
         ChatChannels existing = ChannelCollection.FirstOrDefault(channel => channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Mothership);
         if (existing == null)
         {
-            mothershipChannelName = channelName ?? WorldChannelHandler.xrp();
+            mothershipChannelName = channelName ?? WorldChannelHandler.GetName();
             ChatChannels channel = ChannelCollection.rrm(mothershipChannelName);
             channel.adzv(this);
             mothershipChannel = channel;
@@ -114,16 +114,16 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
 
     protected override void RegisterWorldHandlers()
     {
-        WorldChannelHandler.xrh(OnWorldJoined);
-        WorldChannelHandler.xri(OnWorldChanged);
-        WorldChannelHandler.xrj(OnWorldStateChanged);
+        WorldChannelHandler.AddValuesListener(OnWorldJoined);
+        WorldChannelHandler.AddNameListener(OnWorldChanged);
+        WorldChannelHandler.AddFlagListener(OnWorldStateChanged);
     }
 
     protected override void UnregisterWorldHandlers()
     {
-        WorldChannelHandler.xrl(OnWorldJoined);
-        WorldChannelHandler.xrm(OnWorldChanged);
-        WorldChannelHandler.xrn(OnWorldStateChanged);
+        WorldChannelHandler.RemoveValuesListener(OnWorldJoined);
+        WorldChannelHandler.RemoveNameListener(OnWorldChanged);
+        WorldChannelHandler.RemoveFlagListener(OnWorldStateChanged);
     }
 
     private void OnWorldStateChanged(bool active)

@@ -26,9 +26,9 @@ internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
     private void BuildClientBehaviours() {
         factory.Build<NetworkMachineSyncBoltClient>(CreateMachineSync);
         factory.Build<ServerTimeClientTicker>(() => {
-            return ServiceLocator.nht().nhs<ServerTimeClientTicker>();
+            return ServiceLocator.GetInstance().Resolve<ServerTimeClientTicker>();
         });
-        ServiceLocator.nht().nhs<NetworkDisconnectionOnDestroyClient>().networkConnection = connection;
+        ServiceLocator.GetInstance().Resolve<NetworkDisconnectionOnDestroyClient>().networkConnection = connection;
     }
 
     private void AddComponents() {
@@ -44,11 +44,11 @@ internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
     }
 
     private void SetupConnection() {
-        ServiceLocator.nht().nhs<RobotStreamContainerBolt>();
-        NetworkConnectionClientBolt client = ServiceLocator.nht().nhs<NetworkConnectionClientBolt>();
+        ServiceLocator.GetInstance().Resolve<RobotStreamContainerBolt>();
+        NetworkConnectionClientBolt client = ServiceLocator.GetInstance().Resolve<NetworkConnectionClientBolt>();
         client.eventDispatcher = eventDispatcher;
         connection = client;
-        ServiceLocator.nht().nhs<NetworkConnectionEventHandlerBoltClient>().connectionStatusHandler = new ann(eventDispatcher, effectsPool);
+        ServiceLocator.GetInstance().Resolve<NetworkConnectionEventHandlerBoltClient>().connectionStatusHandler = new ConnectionStatusHandler(eventDispatcher, effectsPool);
         aimTicker.SetAimSink(new pv());
     }
 
@@ -59,6 +59,6 @@ internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
     }
 
     private static NetworkMachineSyncBoltClient CreateMachineSync() {
-        return ServiceLocator.nht().nhs<NetworkMachineSyncBoltClient>();
+        return ServiceLocator.GetInstance().Resolve<NetworkMachineSyncBoltClient>();
     }
 }

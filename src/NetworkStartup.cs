@@ -1,4 +1,4 @@
-internal sealed class NetworkStartup : Network, INetworkInitialisation
+internal sealed class NetworkStartup : aza, INetworkInitialisation
 {
 	private IEffectsPool MultiplayerENV;
 

@@ -58,7 +58,7 @@ internal sealed class PlayerInputPacket : SerializableBase
 		{
 			b |= 2;
 		}
-		if (this.aimState.isActive)
+		if (this.aimState.HasTarget)
 		{
 			b |= 4;
 		}
@@ -99,7 +99,7 @@ internal sealed class PlayerInputPacket : SerializableBase
 		}
 		if ((flags & 4) != 0)
 		{
-			this.aimState.isActive = true;
+			this.aimState = new AimState(true);
 		}
 		if ((flags & 8) != 0)
 		{

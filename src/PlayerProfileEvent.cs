@@ -1,4 +1,4 @@
-internal sealed class PlayerProfileEvent : bxi<bov>, IEventHandler<bov> {
+internal sealed class PlayerProfileEvent : bxi<MachineSpawnData>, MachineSpawnMessage, IEventHandler<MachineSpawnData> {
     public PlayerProfileEvent() : base() {}
 
     public override int __n0f055daeda7817085c4ff74c() => 3;
@@ -8,7 +8,7 @@ internal sealed class PlayerProfileEvent : bxi<bov>, IEventHandler<bov> {
         byte[] images = (byte[])eventData.Parameters[(byte)4];
         string extra = (string)eventData.Parameters[(byte)6];
         byte[] bytes = (byte[])eventData.Parameters[(byte)9];
-        bov profile = new bov(name, images, bytes, extra);
+        MachineSpawnData profile = new MachineSpawnData(name, images, bytes, extra);
         achm(profile);
     }
 }

@@ -8,7 +8,6 @@ using Svelto.Factories;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using Svelto.Tasks;
-using Svelto.Tasks.Enumerators;
 using Svelto.Ticker;
 using UnityEngine;
 
@@ -64,7 +63,7 @@ internal sealed class PurchaseSyncTicker : ITickable
 			this.purchaseProcessing = true;
 			IRequestMarker purchaseListRequestService = this.RequestFactory.Create<IRequestMarker>();
 			purchaseListRequestService.SetAnswer(new ServiceAnswer<FasterList<PurchaseRequestData>>(new Action<FasterList<PurchaseRequestData>>(this.OnPurchaseListReceived), new Action<ServiceBehaviour>(this.OnPurchaseRequestFailure)));
-			purchaseListRequestService.Execute();
+			((IServiceRequest)purchaseListRequestService).Execute();
 		}
 	}
 

@@ -193,7 +193,7 @@ internal sealed class FreeRespawnPointNotifier : zq {
     public FreeRespawnPointNotifier() : base() {
     }
     protected override void __nf73e2ef77635896536d72292(int id, MechSpawnData command) {
-        alaq.__nf73e2ef77635896536d72292(NetworkEvents.NetworkEvent.FreeRespawnPoint, id, command);
+        alaq.OnPlayerIndexChanged(NetworkEvents.NetworkEvent.FreeRespawnPoint, id, command);
     }
 }
 internal sealed class EmptyMarker {
@@ -216,17 +216,17 @@ internal sealed class WorldSwitchHandler : BuildModeService, IDependencyInjectab
     }
     private void OnScrapsDestroyed(CubeChangedData changedData) {
         if (amyf.jzz(TargetType.Player, changedData.tbd)) {
-            amyk.acos();
+            amyk.OnReset();
         }
     }
     private void OnEffortCreated(int ownerId, Svelto.DataStructures.FasterList<InventoryItem> items, bool IsEffortCreatedJoined) {
-        uint savedCount = amyk.acot(ownerId, items);
+        uint savedCount = amyk.AccumulateCubeRating(ownerId, items);
         if (savedCount > 0u) {
-            worldSwitcher.zph(ownerId, amyf.jzv(), savedCount, ActivationKind.SelfFusion);
+            worldSwitcher.SetParameters(ownerId, amyf.jzv(), savedCount, ActivationKind.SelfFusion);
             worldSwitcher.Execute();
         }
         if (IsEffortCreatedJoined) {
-            amyk.acov();
+            amyk.SendDestroyBonusRequest();
         }
     }
 }
@@ -691,7 +691,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
             SetPowerBarValue(mMaxPowerValue);
         }else if (obj is WeaponFireCostNode) {
             WeaponFireCostNode aFireCostNode = (obj as WeaponFireCostNode);
-            aFireCostNode.weapon.__n3a90e4ee5d3e80d09dd6ec58().subscribers += OnWeaponHandleFired;
+            aFireCostNode.weapon.GetFiredEvent().subscribers += OnWeaponHandleFired;
         }
     }
     public void Remove(Svelto.ES.INode obj) {
@@ -699,7 +699,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
             mDataComponent = null;
         }else if (obj is WeaponFireCostNode) {
             WeaponFireCostNode aFireCostNode = (obj as WeaponFireCostNode);
-            aFireCostNode.weapon.__n3a90e4ee5d3e80d09dd6ec58().subscribers -= OnWeaponHandleFired;
+            aFireCostNode.weapon.GetFiredEvent().subscribers -= OnWeaponHandleFired;
         }
     }
     private void OnEffortTotalCountChange(int ownerId, uint totalAmount, bool IsJoined) {
@@ -749,7 +749,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
     private void OnWeaponFired(ref float fireCost) {
         mDataComponent.powerValue -= fireCost;
     }
-    private void OnWeaponHandleFired(cbz aWeaponHandle, int nodeId) {
+    private void OnWeaponHandleFired(WeaponComponent aWeaponHandle, int nodeId) {
         WeaponFireCostNode aNode;
         if (mEntities.QueryNode<WeaponFireCostNode>(nodeId, out aNode)) {
             mDataComponent.powerValue -= aNode.fireCost.weaponFireCost;

@@ -335,11 +335,11 @@ internal interface CommandDispatcher
 	/// Applies a buff across a whole FasterList of items in one call, with a single int argument
 	/// shared by all of them.
 	/// </summary>
-	void ApplyBuffToPlayers(global::Svelto.DataStructures.FasterList<InventoryItem> p0, global::System.Int32 p1);
-	void SetPlayerBuff(int p0, PlayerBuffsData p1);
-	void AddBuffReceiver(global::BuffChangeData p0);
-	global::System.Single GetBuffDuration(int p0);
-	global::System.Single GetBuffStrength(int p0);
+	void RegisterTeams(global::Svelto.DataStructures.FasterList<InventoryItem> p0, global::System.Int32 p1);
+	void ApplyBuffs(int p0, PlayerBuffsData p1);
+	void ChangeBuff(global::BuffChangeData p0);
+	global::System.Single GetDamageMultiplier(int p0);
+	global::System.Single GetHealthMultiplier(int p0);
 }
 #pragma warning restore 0618
 internal interface IBodyProvider

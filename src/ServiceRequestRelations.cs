@@ -3,7 +3,6 @@
 using Utility;
 using UnityEngine.EventSystems;
 using ExitGames.Client.Photon;
-using Utils;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI.StandaloneInput;
 using UnityEngine.UI;

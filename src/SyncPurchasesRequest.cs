@@ -34,7 +34,7 @@ internal sealed class SyncPurchasesRequest : NetworkOperation, IServiceRequest<S
 
 	protected override void OnOperationResponse(OperationResponse operationResponse)
 	{
-		GameCache.acav = this.Resource;
+		GameCache.syncRequest = this.Resource;
 		base.OnOperationResponse(operationResponse);
 	}
 

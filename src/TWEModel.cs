@@ -31,10 +31,10 @@ internal sealed class CloakPowerEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>,
       if(node is WeaponOwnerNode)
         {
           WeaponOwnerNode componentNode = node as WeaponOwnerNode;
-          componentNode.WeaponSlot.GetOnCooldownChanged().subscribers+= this.OnCoolDownChanged;
-          componentNode.WeaponSlot.GetOnActivated().subscribers+= this.OnActivated;
-          componentNode.WeaponSlot.GetOnNotEnoughPower().subscribers+= this.OnNotEnoughPower;
-          componentNode.WeaponSlot.GetOnActivationFailed().subscribers+= this.OnActivationFailed;
+          componentNode.WeaponSlot.OnItemAdded().subscribers+= this.OnCoolDownChanged;
+          componentNode.WeaponSlot.OnCategorySelected().subscribers+= this.OnActivated;
+          componentNode.WeaponSlot.OnCategoryClosed().subscribers+= this.OnNotEnoughPower;
+          componentNode.WeaponSlot.OnCategoryOpened().subscribers+= this.OnActivationFailed;
           ItemCategory itemCategory = componentNode.ItemDescriptor.itemDescriptor.itemCategory;
           if(!_conditionCooldowns.ContainsKey(itemCategory))
             _conditionCooldowns.Add(itemCategory, new CloakState(true, UnityEngine.Time.time, 0f));
@@ -50,10 +50,10 @@ internal sealed class CloakPowerEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>,
       if(node is WeaponOwnerNode)
         {
           WeaponOwnerNode componentNode = node as WeaponOwnerNode;
-          componentNode.WeaponSlot.GetOnCooldownChanged().subscribers-= this.OnCoolDownChanged;
-          componentNode.WeaponSlot.GetOnActivated().subscribers-= this.OnActivated;
-          componentNode.WeaponSlot.GetOnNotEnoughPower().subscribers-= this.OnNotEnoughPower;
-          componentNode.WeaponSlot.GetOnActivationFailed().subscribers-= this.OnActivationFailed;
+          componentNode.WeaponSlot.OnItemAdded().subscribers-= this.OnCoolDownChanged;
+          componentNode.WeaponSlot.OnCategorySelected().subscribers-= this.OnActivated;
+          componentNode.WeaponSlot.OnCategoryClosed().subscribers-= this.OnNotEnoughPower;
+          componentNode.WeaponSlot.OnCategoryOpened().subscribers-= this.OnActivationFailed;
         }
       else if(node is Simulation.PowerBarNode)
         {
@@ -149,10 +149,10 @@ internal sealed class CloakPowerEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>,
           
           if(node.ItemDescriptor.itemDescriptor.itemCategory == itemCategory)
           {
-            if(node.ItemSource.IsAbilityReady())
+            if(node.ItemSource.IsEnabled())
               {
                 int ID = node.ID;
-                node.ItemSource.GetNotReadyPublisher().Dispatch(ref ID); 
+                node.ItemSource.OnLevelChanged().Dispatch(ref ID); 
               }
           }
         }
@@ -167,10 +167,10 @@ internal sealed class CloakPowerEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>,
           
           if(node.ItemDescriptor.itemDescriptor.itemCategory == itemCategory)
           {
-            if(!node.ItemSource.IsAbilityReady())
+            if(!node.ItemSource.IsEnabled())
               {
                 int ID = node.ID;  
-                node.ItemSource.GetReadyPublisher().Dispatch(ref ID);
+                node.ItemSource.OnEnabledChanged().Dispatch(ref ID);
               }
           }
         }
@@ -216,7 +216,7 @@ internal sealed class BuildRequestCommand : Svelto.Command.IInjectableCommand<ob
   
   public void Execute()
     {
-      CubeSpawnInfo spawnInfo = new CubeSpawnInfo(_input.ownerId, _input.GetValue(), 1u, ActivationKind.Award);
+      CubeSpawnInfo spawnInfo = new CubeSpawnInfo(_input.xwe, _input.GetValue(), 1u, ActivationKind.Award);
       
       CommandFactory.Build<AwardClockCyclesCommand>().Inject(ref spawnInfo).Execute();
     }
@@ -663,7 +663,7 @@ internal sealed class WheelBoundsData : ColliderShape
       SetBoundsCenter(transform.position - root.position + transform.rotation * wheel.center);
     }
 
-  public UnityEngine.Vector3 BoundsSize()
+  public UnityEngine.Vector3 Extents()
     {
       return _boundsSize;
     }
@@ -673,7 +673,7 @@ internal sealed class WheelBoundsData : ColliderShape
       _boundsSize = size;
     }
 
-  public UnityEngine.Vector3 BoundsCenter()
+  public UnityEngine.Vector3 Center()
     {
       return _boundsCenter;
     }
@@ -685,7 +685,7 @@ internal sealed class WheelBoundsData : ColliderShape
 }
 internal sealed class FriendChatStartedHandler : ChatEventListener<string>, FriendAccepted, IEventHandler<string>, IEventReceiver
 {
-  public override ChatServiceLayer.Photon.ChatEventCode GetEventCode()
+  public override ChatServiceLayer.Photon.ChatEventCode EventCode()
     {
       return ChatServiceLayer.Photon.ChatEventCode.FriendChatStarted;
     }
@@ -701,20 +701,20 @@ internal sealed class FriendChatStartedHandler : ChatEventListener<string>, Frie
       AddListener(listener);
     }
 }
-internal sealed class FetchAccountInfoRequest : QuitOnFailureRequest<IntTriple>, Svelto.ServiceLayer.IAnswerOnComplete<IntTriple>, EarningsRequest, Svelto.ServiceLayer.IServiceRequest
+internal sealed class FetchAccountInfoRequest : QuitOnFailureRequest<IntTriple>, Svelto.ServiceLayer.IAnswerOnComplete<IntTriple>, IFetchAccountInfoRequest, Svelto.ServiceLayer.IServiceRequest
 {
   public FetchAccountInfoRequest() : base(StringResolver.ResolveString(1518566392), StringResolver.ResolveString(1518564389), 0)
     {
     }
 
-  protected override byte GetOperationCode21()
+  protected override byte GetOperationCode()
     {
       return 88;
     }
 
   protected override ExitGames.Client.Photon.OperationRequest CreateRequest()
     {
-      return new ExitGames.Client.Photon.OperationRequest() { OperationCode = GetOperationCode21() };
+      return new ExitGames.Client.Photon.OperationRequest() { OperationCode = GetOperationCode() };
     }
 
   protected override IntTriple ParseResponse(ExitGames.Client.Photon.OperationResponse response)

@@ -4,5 +4,6 @@ public enum TargetType
 	Environment,
 	TeamBase,
 	FusionShield,
-	FusionTower
+	FusionTower,
+	Air
 };

@@ -1,0 +1,4 @@
+internal enum ErrorOption
+{
+    None = 0
+}

@@ -1,0 +1,6 @@
+internal enum LaneKind
+{
+    top,
+    mid,
+    bot
+}

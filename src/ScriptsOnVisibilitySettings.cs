@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal sealed class ScriptsOnVisibilitySettings : MonoBehaviour
+{
+    public Behaviour[] scripts = new Behaviour[0];
+}

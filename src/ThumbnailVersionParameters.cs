@@ -1,0 +1,4 @@
+internal sealed class ThumbnailVersionParameters
+{
+    public UniqueSlotIdentifier slotId;
+}

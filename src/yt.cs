@@ -1,0 +1,6 @@
+internal enum yt
+{
+    Array,
+    ByRef,
+    Pointer
+}
