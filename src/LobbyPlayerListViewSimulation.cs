@@ -25,7 +25,7 @@ public sealed class LobbyPlayerListViewSimulation : LobbyPlayerListView
 		}
 		else
 		{
-			enemyTeam.AddPlayer(player, profanityFilter.FilterString(player.Player));
+			enemyTeam.AddPlayer(player, profanityFilter.Decorate(player.Player));
 			enemyTeam.SetPlayerColour(player.TCtId, false, false, false, isSpecialPlayer);
 		}
 	}

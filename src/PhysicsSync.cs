@@ -28,7 +28,7 @@ internal sealed class PhysicsSync : IPhysicallyTickable
 
   public PhysicsSync(Rigidbody rigidbody, BadgeEventSource itemSource, ITicker ticker, bool solveFlag)
   {
-    int capacity = itemSource.__na675ad0cdcead7c5df6a3c92();
+    int capacity = itemSource.GetCubeCount();
     _rigidbody = rigidbody;
     _itemSource = itemSource;
     _solveFlag = solveFlag;
@@ -84,9 +84,9 @@ internal sealed class PhysicsSync : IPhysicallyTickable
 
   private void StartSolve()
   {
-    HashSet<InventoryItem> items = _itemSource.__n166a5c4fdf7f5e55a4f2474a();
+    HashSet<InventoryItem> items = _itemSource.GetPlayers();
     _items.Clear();
-    _items.AddRange(items);
+    _items.AddRange(new List<InventoryItem>(items).ToArray());
     ThreadPool.QueueUserWorkItem(_solveCallback);
   }
 

@@ -106,7 +106,7 @@ sealed class SpawnTeamBaseCommand : IInjectableCommand<object>
         parentChildIndex.SetValue(TargetType.TeamBase, teamId, baseId);
         colliderLookup.RegisterLayout(TargetType.TeamBase, baseId, baseContext.partsLayout);
         gameObjectMap.Register(TargetType.TeamBase, baseId, baseContext.machineObject);
-        rigidbodyRegistry.SetRigidbody(TargetType.TeamBase, baseId, baseContext.trackedItems[0].rigidbody);
+        rigidbodyRegistry.SetRigidbody(TargetType.TeamBase, baseId, baseContext.trackedItems[0].primaryRigidbody);
         machineRegistry.Register(TargetType.TeamBase, baseId, baseContext.healthState);
         placementRules.AddTarget(TargetType.TeamBase, teamId);
         targetRegistry.RegisterTarget(TargetType.TeamBase, teamId, teamId);
@@ -132,7 +132,7 @@ sealed class SpawnTeamBaseCommand : IInjectableCommand<object>
     void PlaceBase(MachineContext baseContext, Vector3 position, Quaternion rotation, Transform baseCubeTransform)
     {
         Vector3 rootPosition = position - rotation * baseCubeTransform.localPosition;
-        Transform rootTransform = baseContext.trackedItems[0].root.transform;
+        Transform rootTransform = baseContext.trackedItems[0].rootObject.transform;
         rootTransform.position = rootPosition - new Vector3(0f, _melterOffset, 0f);
         rootTransform.rotation = rotation;
     }

@@ -409,7 +409,7 @@ internal sealed class TargetPositionsMessage : SerializableBase
 }
 internal sealed class ShieldSpawnCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand
 {
-  ShieldSpawnParams _input;
+  CommandPayload _input;
   
   [Svelto.IoC.Inject]
   internal ShieldSpawner ShieldFactory
@@ -441,12 +441,12 @@ internal sealed class ShieldSpawnCommand : Svelto.Command.IInjectableCommand<obj
   
   public void Execute()
     {
-      bool ownerIsLocalPlayer = TargetRegistry.IsEntityLocalPlayer(TargetType.Player, _input.ownerId);
-      UnityEngine.Vector3 position = _input.position;
-      UnityEngine.Quaternion rotation = _input.rotation;
+      bool ownerIsLocalPlayer = TargetRegistry.IsEntityLocalPlayer(TargetType.Player, _input.GetOwnerId());
+      UnityEngine.Vector3 position = _input.GetPosition();
+      UnityEngine.Quaternion rotation = _input.GetRotation();
       
       _shieldData.Init(UnityEngine.Vector3.zero, UnityEngine.Vector3.zero, null, position, rotation, 
-                    _input.ownerId, false, ownerIsLocalPlayer);
+                    _input.GetOwnerId(), false, ownerIsLocalPlayer);
       
       Simulation.ShieldEntity shield;
       
@@ -460,7 +460,7 @@ internal sealed class ShieldSpawnCommand : Svelto.Command.IInjectableCommand<obj
   
   public Svelto.Command.ICommand Inject(object input) 
     {
-      _input = input as ShieldSpawnParams;
+      _input = input as CommandPayload;
       
       return this;
     }

@@ -76,8 +76,13 @@ namespace UnityEngine
 
         public void AddForceAtPosition(Vector3 force, Vector3 position)
         {
-            AddForce(force, ForceMode.Force);
-            AddTorque(Vector3.Cross(position - worldCenterOfMass, force), ForceMode.Force);
+            AddForceAtPosition(force, position, ForceMode.Force);
+        }
+
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
+        {
+            AddForce(force, mode);
+            AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
         }
 
         public void AddTorque(Vector3 torque)

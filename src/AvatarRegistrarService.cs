@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+internal sealed class AvatarRegistrarService : GuiScreenBase
+{
+    private readonly Dictionary<int, Dictionary<int, int>> _tiersByLevel = new Dictionary<int, Dictionary<int, int>>();
+    private Texture2D _avatarAtlas;
+    private Dictionary<string, Rect> _avatarRects;
+    private bool _isActive;
+    private bool _backgroundEnabled;
+
+    public void SetUpMultiplayerAvatars(Texture2D avatarAtlas, Dictionary<string, Rect> avatarRects)
+    {
+        _avatarAtlas = avatarAtlas;
+        _avatarRects = avatarRects;
+    }
+
+    public void SetLevel(int startLevel, int rankId, int tier)
+    {
+        Dictionary<int, int> tiers;
+        if (!_tiersByLevel.TryGetValue(startLevel, out tiers))
+        {
+            tiers = new Dictionary<int, int>();
+            _tiersByLevel.Add(startLevel, tiers);
+        }
+        tiers[rankId] = tier;
+    }
+
+    public GuiScreens GetScreenType()
+    {
+        return GuiScreens.BattleStatsScreen;
+    }
+
+    public TopBarStyle GetTopBarStyle()
+    {
+        return TopBarStyle.OffScreen;
+    }
+
+    public ShortCutMode GetShortCutMode()
+    {
+        return ShortCutMode.OnlyEsc;
+    }
+
+    public bool HasBackground()
+    {
+        return _backgroundEnabled;
+    }
+
+    public bool RequiresCursorUnlock()
+    {
+        return true;
+    }
+
+    public ScreenOpenResult GetOpenResult()
+    {
+        _isActive = true;
+        return ScreenOpenResult.Show;
+    }
+
+    public bool Hide()
+    {
+        bool wasActive = _isActive;
+        _isActive = false;
+        return wasActive;
+    }
+
+    public void EnableBackground(bool enable)
+    {
+        _backgroundEnabled = enable;
+    }
+
+    public bool IsActive()
+    {
+        return _isActive;
+    }
+}

@@ -1,0 +1,4 @@
+internal interface IGameplayFactoryService
+{
+    MachineContext CreateBaseObject(int teamId);
+}

@@ -1,0 +1,4 @@
+internal interface IUsageService
+{
+    void ClearUsage(int targetId);
+}

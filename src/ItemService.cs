@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+internal sealed class ItemService
+{
+    private readonly Dictionary<float, float> _appliedValues = new Dictionary<float, float>();
+
+    public void iye(float item, float value)
+    {
+        _appliedValues[item] = value;
+    }
+}
