@@ -92,7 +92,7 @@ internal sealed class PurchaseSyncTicker : ITickable
 						while (enumerator.MoveNext())
 						{
 							KeyValuePair<uint, uint> keyValuePair = enumerator.Current;
-							this.CubeInventoryAccess.__n6848eab51668a6112e3cf692(new CubeTypeID(keyValuePair.Key), keyValuePair.Value);
+							this.CubeInventoryAccess.SetCubeCount(new CubeTypeID(keyValuePair.Key), keyValuePair.Value);
 						}
 					}
 					unicodeList = purchaseRequestData.cubesAwarded;

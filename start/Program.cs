@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -11,6 +12,11 @@ public static class Program
         { "mothership", "MainLevelContext" },
         { "teamdeathmatch", "MainSimulationTeamDeathMatchModeContext" },
         { "singleplayer", "MainSimulationSinglePlayerAIContext" }
+    };
+
+    static readonly Dictionary<string, string[]> SceneChildren = new Dictionary<string, string[]>
+    {
+        { "login", new[] { "Login.LoginButton" } }
     };
 
     public static int Main(string[] args)
@@ -65,9 +71,52 @@ public static class Program
             Console.WriteLine("scene " + scene + ": " + typeName + " is not in the build yet (pending.txt)");
             return false;
         }
-        new GameObject(scene).AddComponent(type);
+        GameObject root = new GameObject(scene);
+        root.SetActive(false);
+        Fill(root.AddComponent(type), root.transform, 3);
+        string[] children;
+        if (SceneChildren.TryGetValue(scene, out children))
+        {
+            foreach (string child in children)
+            {
+                Type childType = Type.GetType(child + ", Assembly-CSharp");
+                GameObject holder = new GameObject(childType.Name);
+                holder.transform.SetParent(root.transform);
+                Fill(holder.AddComponent(childType), holder.transform, 3);
+            }
+        }
+        root.SetActive(true);
         Console.WriteLine("scene " + scene + " started");
         return true;
+    }
+
+    static void Fill(Component component, Transform parent, int depth)
+    {
+        if (depth == 0)
+        {
+            return;
+        }
+        foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (field.GetValue(component) != null)
+            {
+                continue;
+            }
+            if (field.FieldType == typeof(GameObject))
+            {
+                GameObject holder = new GameObject(field.Name);
+                holder.transform.SetParent(parent);
+                field.SetValue(component, holder);
+            }
+            else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract && field.FieldType != typeof(Transform))
+            {
+                GameObject holder = new GameObject(field.Name);
+                holder.transform.SetParent(parent);
+                Component part = holder.AddComponent(field.FieldType);
+                field.SetValue(component, part);
+                Fill(part, holder.transform, depth - 1);
+            }
+        }
     }
 
     static string SceneOf(string name)

@@ -69,4 +69,23 @@ public class SharedTypesTests
         Assert.True(state.rym());
         Assert.Equal((int)GameStateResult.Won, state.ryn());
     }
+
+    [Fact]
+    public void CubeEventsRegistryTellsASpawnFromARespawn()
+    {
+        CubeEventsRegistry registry = new CubeEventsRegistry();
+        int spawned = 0;
+        int respawned = 0;
+        registry.Subscribe(data => spawned++);
+        registry.AddOnTargetUpdated(data => respawned++);
+        CubeChangedData machine = new CubeChangedData(7, "pilot", 0, true, null, false);
+
+        registry.pvu(machine);
+        registry.pvu(machine);
+        registry.UnregisterPlayer(7, "pilot");
+        registry.pvu(machine);
+
+        Assert.Equal(2, spawned);
+        Assert.Equal(1, respawned);
+    }
 }
