@@ -14,9 +14,9 @@ public static class Program
         { "singleplayer", "MainSimulationSinglePlayerAIContext" }
     };
 
-    static readonly Dictionary<string, string[]> SceneChildren = new Dictionary<string, string[]>
+    static readonly Dictionary<string, string[][]> SceneButtons = new Dictionary<string, string[][]>
     {
-        { "login", new[] { "Login.LoginButton" } }
+        { "login", new[] { new[] { "LoginButton", "Login.LoginButton", "OnClickLoginButton" } } }
     };
 
     public static int Main(string[] args)
@@ -73,16 +73,18 @@ public static class Program
         }
         GameObject root = new GameObject(scene);
         root.SetActive(false);
-        Fill(root.AddComponent(type), root.transform, 3);
-        string[] children;
-        if (SceneChildren.TryGetValue(scene, out children))
+        Component sceneComponent = root.AddComponent(type);
+        Fill(sceneComponent, root.transform, 3);
+        string[][] buttons;
+        if (SceneButtons.TryGetValue(scene, out buttons))
         {
-            foreach (string child in children)
+            foreach (string[] button in buttons)
             {
-                Type childType = Type.GetType(child + ", Assembly-CSharp");
-                GameObject holder = new GameObject(childType.Name);
+                GameObject holder = new GameObject(button[0]);
                 holder.transform.SetParent(root.transform);
-                Fill(holder.AddComponent(childType), holder.transform, 3);
+                holder.AddComponent(Type.GetType(button[1] + ", Assembly-CSharp"));
+                MethodInfo onClick = type.GetMethod(button[2]);
+                holder.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => onClick.Invoke(sceneComponent, null)));
             }
         }
         root.SetActive(true);
