@@ -18,7 +18,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		System.GC.WaitForPendingFinalizers ();
 		try
 		{
-			new BootstrapConfig ().DeleteKeyChecked (BootstrapConfig.ShadersKeyName);
+			new Login.BootstrapConfig ().DeleteKeyChecked (Login.BootstrapConfig.ShadersKeyName);
 
 			InitializeFramework ();
 			InitializeDependencies ();
@@ -164,7 +164,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.Bind<IPlayerLevelAdvancementController> ().AsSingle<PlayerLevelAdvancement> ();
 		container.Bind<CpuBudgetSource> ().AsSingle<CpuPowerTracker> ();
 		container.Bind<IMachineTeleportAudio> ().AsSingle<MachineTeleportAudioFabric> ();
-		container.Bind<IPauseMenuController> ().AsSingle<PauseMenuController> ();
+		container.Bind<IPauseMenuController> ().AsSingle<PauseMenuController2> (new PauseMenuController2 (new TransitionDispatcher ()));
 		container.Bind<IAnalytics> ().AsSingle<Analytics> ();
 		container.Bind<IRewardSource> ().AsSingle<RewardSource> ();
 		container.Bind<EventDispatcherFactoryBase> ().AsSingle<Economy> ();
@@ -191,7 +191,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.Bind<GuiControllerBase> ().AsSingle<GuiScreenManager> ();
 		container.Bind<IEffectsPool> ().AsSingle<EffectsPool> ();
 		container.Bind<PlayerRosterService> ().AsSingle<FrameworkDestructionListener> ();
-		container.Bind<ElapsedTimer> ().AsSingle<PhysicsService> ();
+		container.Bind<ElapsedTimer> ().AsSingle<ElapsedTimer> ();
 		container.Bind<AvatarInjectorService> ().AsSingle<AvatarAtlasHolder> ();
 		container.Bind<Svelto.ES.IEnginesRoot> ().AsSingle<Svelto.ES.EnginesRoot> (enginesRoot);
 		container.Bind<Svelto.ES.IEntityFactory> ().AsSingle<Svelto.ES.EnginesRoot> (enginesRoot);

@@ -16,10 +16,19 @@ namespace Login
         public const string UserValidatedKey = "Funnel.UserValidated";
         public const string GaragesValidatedKey = "Funnel.GaragesValidated";
         public const string LoadingGameDataKey = "Funnel.LoadingGameData";
+        public const string ShadersKeyName = "Shaders";
 
         public void IncrementCounter(string key)
         {
             PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + 1);
+        }
+
+        public void DeleteKeyChecked(string key)
+        {
+            if (PlayerPrefs.HasKey(key))
+            {
+                PlayerPrefs.DeleteKey(key);
+            }
         }
     }
 }

@@ -1,0 +1,96 @@
+using Mothership;
+
+internal sealed class LeanController : GuiScreenBase
+{
+    private LeagueRewardBadgeUnlockScreen _screen;
+    private bool _background;
+
+    private int _awardedBadge;
+    private bool _hasAward;
+
+    public int AwardedBadge
+    {
+        get { return _awardedBadge; }
+        set
+        {
+            _awardedBadge = value;
+            _hasAward = true;
+        }
+    }
+
+    public bool aafb()
+    {
+        return _screen != null;
+    }
+
+    public bool aaff()
+    {
+        return _hasAward;
+    }
+
+    public void __n1512a9f0fcfe92a4c940b5d1()
+    {
+        GetOpenResult();
+    }
+
+    public void SetScreen(LeagueRewardBadgeUnlockScreen screen)
+    {
+        _screen = screen;
+    }
+
+    public GuiScreens GetScreenType()
+    {
+        return GuiScreens.LeagueBadgeRewardsScreen;
+    }
+
+    public TopBarStyle GetTopBarStyle()
+    {
+        return TopBarStyle.OffScreen;
+    }
+
+    public ShortCutMode GetShortCutMode()
+    {
+        return ShortCutMode.OnlyEsc;
+    }
+
+    public bool HasBackground()
+    {
+        return _background;
+    }
+
+    public bool RequiresCursorUnlock()
+    {
+        return true;
+    }
+
+    public ScreenOpenResult GetOpenResult()
+    {
+        if (_screen == null)
+        {
+            return ScreenOpenResult.DoNotOpen;
+        }
+        _hasAward = false;
+        _screen.Show(_awardedBadge);
+        return ScreenOpenResult.Show;
+    }
+
+    public bool Hide()
+    {
+        if (!IsActive())
+        {
+            return false;
+        }
+        _screen.PlayHideAnimation(_screen.Hide);
+        return true;
+    }
+
+    public void EnableBackground(bool enable)
+    {
+        _background = enable;
+    }
+
+    public bool IsActive()
+    {
+        return _screen != null && _screen.IsActive();
+    }
+}

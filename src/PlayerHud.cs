@@ -1,0 +1,7 @@
+internal sealed class PlayerHud : GameObjectScreen
+{
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.PlayerHUD;
+    }
+}

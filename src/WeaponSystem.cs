@@ -1,0 +1,3 @@
+internal sealed class WeaponSystem : Svelto.ES.Legacy.IComponent
+{
+}
