@@ -624,7 +624,7 @@ internal sealed class PlatoonSizeInfo : SerializableBase
 		}
 	}
 }
-internal sealed class PlatoonRequestSettings : ly
+internal sealed class PlatoonRequestSettings : ly, FrameworkScheduler
 {
 	public static readonly string PlatoonKey01 = StringResolver.ResolveString(1518543171);
 	public static readonly string PlatoonKey02 = StringResolver.ResolveString(1518543143);
@@ -660,6 +660,61 @@ internal sealed class PlatoonRequestSettings : ly
 	public override string[] __n0bbd72b4e2f81fe978d2f126()
 	{
 		return this.keys;
+	}
+	private Action databaseClosed;
+	private Action paused;
+	private Action resumed;
+	void FrameworkScheduler.AddDatabaseClosedListener(Action listener)
+	{
+		this.databaseClosed += listener;
+		if (this.handle == IntPtr.Zero)
+		{
+			listener();
+		}
+	}
+	void FrameworkScheduler.RemoveDatabaseClosedListener(Action listener)
+	{
+		this.databaseClosed -= listener;
+	}
+	void FrameworkScheduler.OnPaused(Action listener)
+	{
+		this.paused += listener;
+	}
+	void FrameworkScheduler.OnResumed(Action listener)
+	{
+		this.resumed += listener;
+	}
+	IntPtr FrameworkScheduler.GetNativeHandle()
+	{
+		return this.handle;
+	}
+	uint FrameworkScheduler.GetScreenWidth()
+	{
+		return (uint)Screen.width;
+	}
+	uint FrameworkScheduler.GetScreenHeight()
+	{
+		return (uint)Screen.height;
+	}
+	uint FrameworkScheduler.GetDpi()
+	{
+		return 0u;
+	}
+	uint FrameworkScheduler.GetMemoryMb()
+	{
+		return (uint)SystemInfo.systemMemorySize;
+	}
+	uint FrameworkScheduler.GetCoreCount()
+	{
+		return (uint)Environment.ProcessorCount;
+	}
+	string[] FrameworkScheduler.GetDeviceTags()
+	{
+		return this.keys;
+	}
+	void FrameworkScheduler.LoadMachines(Action<Svelto.DataStructures.ReadOnlyDictionary<string, MachineData>> onLoaded)
+	{
+		onLoaded(new Svelto.DataStructures.ReadOnlyDictionary<string, MachineData>(this.ConfigStore.xym()));
 	}
 }
 internal sealed class GetClientPingsCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand

@@ -26,6 +26,8 @@ namespace Simulation.SinglePlayer
 
         public PathNode nextPathNode;
 
+        public readonly AIMachineDriver moveMachine = new AIMachineDriver();
+
         private FasterList<Transform> _pathSet;
 
         [Inject]
@@ -52,6 +54,7 @@ namespace Simulation.SinglePlayer
             }
             Vector3 target = nextPathNode.position;
             Vector3 toTarget = target - transform.position;
+            moveMachine.Steer(transform, target);
             if (toTarget.magnitude <= ArrivalRadius)
             {
                 nextPathNode = nextPathNode.NextNode;

@@ -15,7 +15,7 @@ internal sealed class ApplyCountCommand : IInjectableCommand<int>, ICommand
     {
         NetworkSpawnTarget target = (object)CubeRepository as NetworkSpawnTarget;
 
-        target.__n2f0eb158433f13535adb4138(_count);
+        target.Respawn(_count);
 
         Telemetry.tvl(_count, 0u);
     }

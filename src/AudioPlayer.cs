@@ -43,6 +43,24 @@ internal sealed class AudioPlayer : CubeConfig
         return Math.Max(GetCubeOwned(cubeId), GetCubeReserved(cubeId));
     }
 
+    public uint __n0e42f2e46e8c8fc16e0799db(CubeTypeID cubeId)
+    {
+        uint owned = GetCubeOwned(cubeId);
+        uint reserved = GetCubeReserved(cubeId);
+        return reserved > owned ? reserved - owned : 0u;
+    }
+
+    public void __n24d98cb3cd0433e43d854493(CubeTypeID cubeId)
+    {
+        uint reserved = GetCubeReserved(cubeId);
+        if (reserved == 0u)
+        {
+            return;
+        }
+        _reserved[cubeId.ID] = reserved - 1u;
+        NotifyCountChanged(cubeId.ID);
+    }
+
     public void SetCompletionCallback(Action onComplete)
     {
         if (_isLoaded)

@@ -1,6 +1,13 @@
-internal sealed class BattleStatusSource
+using Svelto.IoC;
+using Svelto.Ticker;
+
+internal sealed class BattleStatusSource : ITickable
 {
     private bool _battleActive;
+    private bool _startSeen;
+
+    [Inject]
+    internal BattleStartHandler BattleStart { private get; set; }
 
     public bool IsBattleActive()
     {
@@ -10,5 +17,14 @@ internal sealed class BattleStatusSource
     public void ResetStatus()
     {
         _battleActive = false;
+    }
+
+    public void Tick(float deltaSec)
+    {
+        if (!_startSeen && BattleStart.hasStarted)
+        {
+            _startSeen = true;
+            _battleActive = true;
+        }
     }
 }

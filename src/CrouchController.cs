@@ -1,3 +1,20 @@
 internal sealed class CrouchController : GameObjectScreen
 {
+    private bool _pending;
+
+    public bool hgj()
+    {
+        return true;
+    }
+
+    public bool hgm()
+    {
+        return _pending;
+    }
+
+    public void hgn()
+    {
+        _pending = false;
+        GetOpenResult();
+    }
 }

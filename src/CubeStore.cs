@@ -135,6 +135,16 @@ internal sealed class CubeStore
         _timerUpdatedListeners.Remove(listener);
     }
 
+    public void nbz(int voteOwner)
+    {
+        InitiateVoteCountDownTimer();
+        Action<int>[] snapshot = _timerStartedListeners.ToArray();
+        for (int i = 0; i < snapshot.Length; i++)
+        {
+            snapshot[i](voteOwner);
+        }
+    }
+
     private static void Notify(List<Action> listeners)
     {
         Action[] snapshot = listeners.ToArray();

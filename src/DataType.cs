@@ -20,6 +20,8 @@ internal enum DataType
     ArrayElement,
     Snapshot,
     NOTIFY_CAR_DESTROYED,
+    Array,
+    UPointer,
     stz = Enum,
     sta = String,
     Boxed = Object,

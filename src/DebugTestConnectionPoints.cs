@@ -35,7 +35,7 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
 			// Turns the world position into the grid cell used as the lookup key in machineMap.
 			var mainPosInt = AimMath.ToByte3(pos, targetType);
 
-			var machiningModel = machineMap.GetCube(mainPosInt);
+			var machiningModel = machineMap.GetCube((Byte3)mainPosInt);
 
 			// What connection points does it have?
 			var rotation = CubePlacement.CachedQuaternion(machiningModel.GetOwner().primaryRotation);

@@ -16,6 +16,6 @@ internal sealed class DispatchSelectedCommand : IInjectableCommand<object>, Svel
 
     public void Execute()
     {
-        SelectionService.Select(_rotation.Value);
+        SelectionService.Select(_rotation.id);
     }
 }

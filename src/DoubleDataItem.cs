@@ -4,6 +4,16 @@ internal sealed class DoubleDataItem : CopyableBase
 {
     private double _value;
 
+    public DoubleDataItem()
+    {
+    }
+
+    public DoubleDataItem(Enum value)
+    {
+        _value = Convert.ToDouble(value);
+        uoc(value.GetType());
+    }
+
     public double GetValue()
     {
         return _value;

@@ -30,7 +30,7 @@ internal sealed class ForwardActionCommand : IInjectableCommand<object>, IInject
 
 	public void Execute()
 	{
-		this.ActionService.HandleAction(this.payload.Value);
+		this.ActionService.HandleAction(this.payload.id);
 	}
 
 	private CompressedRotation payload;

@@ -406,7 +406,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 	private void FinishBundleLoad(Action onComplete)
 	{
 		this.ShowLoadingOverlay();
-		this.TutorialService.__n2dc8037801275e0384ba3c15(null);
+		this.TutorialService.LoadWithoutCache(null);
 		this.GuiService.tap(true);
 		this.BundleLoader.RefreshCubeCounts(delegate ()
 		{
@@ -434,7 +434,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 		{
 			yield return null;
 		}
-		this.ConnectionService.__nf1779840fd840130cb5d43f2();
+		this.ConnectionService.Reload();
 		this.BundleService.SetSlotDirty(true);
 		Utility.Console.LogWarning(StringResolver.ResolveString(1518535886));
 		while (!this.BundleService.IsReadyForInteraction())
@@ -547,7 +547,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 
 	private bool AreServicesReady()
 	{
-		return this.SessionService.HasDisplay() && this.PlayerStatsService.IsReady() && this.ProgressService.hgj() && this.EconomyService.aafb() && this.ConnectionService.__n412be80416456b522566e29c() && this.DispatchService.__n412be80416456b522566e29c();
+		return this.SessionService.HasDisplay() && this.PlayerStatsService.IsReady() && this.ProgressService.hgj() && this.EconomyService.aafb() && this.ConnectionService.IsLoaded() && this.DispatchService.IsCatalogLoaded();
 	}
 
 	private void ShowLoadingOverlay()

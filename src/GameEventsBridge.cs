@@ -44,10 +44,10 @@ internal sealed partial class GameEventsBridge : IWaitForFrameworkDestruction, I
     {
         PlayerLevel.OnPlayerLevelChanged(OnPlayerLevelChanged);
         PlayerLevelAdvancement.OnPlayerLevelProgressLoaded(OnPlayerLevelProgressLoaded);
-        Progression.RegisterOnCpuChanged(OnCpuChanged);
-        SessionTime.RegisterOnSessionTimeChanged(OnSessionTimeChanged);
+        Progression.AddCpuRatingListener(OnCpuChanged);
+        SessionTime.AddLoadListener(OnSessionTimeChanged);
         Achievements.AddOnLoaded(OnMachineLoaded);
-        CubeTypeData.RegisterOnCubeCountChanged(OnCubeCountChanged);
+        CubeTypeData.SubscribeCubeCountChanged(OnCubeCountChanged);
         UiEvents.SubscribeGarageInitialized(OnGarageInitialized);
         UiEvents.SubscribeNameChanged(OnNameChanged);
         UiEvents.SubscribeBeforeCubesRebuilt(OnBeforeCubesRebuilt);
@@ -59,10 +59,10 @@ internal sealed partial class GameEventsBridge : IWaitForFrameworkDestruction, I
     {
         PlayerLevel.UnregisterOnPlayerLevelChanged(OnPlayerLevelChanged);
         PlayerLevelAdvancement.RemovePlayerLevelProgressLoaded(OnPlayerLevelProgressLoaded);
-        Progression.UnregisterOnCpuChanged(OnCpuChanged);
-        SessionTime.UnregisterOnSessionTimeChanged(OnSessionTimeChanged);
+        Progression.RemoveCpuRatingListener(OnCpuChanged);
+        SessionTime.RemoveLoadListener(OnSessionTimeChanged);
         Achievements.RemoveOnLoaded(OnMachineLoaded);
-        CubeTypeData.UnregisterOnCubeCountChanged(OnCubeCountChanged);
+        CubeTypeData.UnsubscribeCubeCountChanged(OnCubeCountChanged);
         UiEvents.UnsubscribeGarageInitialized(OnGarageInitialized);
         UiEvents.UnsubscribeNameChanged(OnNameChanged);
         UiEvents.UnsubscribeBeforeCubesRebuilt(OnBeforeCubesRebuilt);
@@ -211,9 +211,9 @@ internal sealed partial class GameEventsBridge : IWaitForFrameworkDestruction, I
         for (int i = 0; i < CubeList.cubeKeys.Count; i++)
         {
             CubeTypeID cube = CubeList.cubeKeys[i];
-            if (_cubeNameKeys.ContainsKey(cube.ID) && CubeTypeData.IsCubeOwned(cube))
+            if (_cubeNameKeys.ContainsKey(cube.ID) && CubeTypeData.GetCubeOwned(cube) > 0)
             {
-                SetInfoKey(StringResolver.ResolveString(1518557673), _cubeNameKeys[cube.ID], CubeTypeData.GetCubeCount(cube).ToString());
+                SetInfoKey(StringResolver.ResolveString(1518557673), _cubeNameKeys[cube.ID], CubeTypeData.GetCubeOwned(cube).ToString());
             }
         }
         OwGameEventsDllWrapper.owgame_events_commit_info_transaction(_eventsHandle);

@@ -1,9 +1,9 @@
 internal sealed class GameModeAvailabilityChecker
 {
-	private global::RoboStatusReader profileProvider;
+	private global::IPlayerLevel profileProvider;
 
 	[global::Svelto.IoC.Inject]
-	public global::RoboStatusReader ProfileProvider
+	public global::IPlayerLevel ProfileProvider
 	{
 		private get
 		{
@@ -17,7 +17,7 @@ internal sealed class GameModeAvailabilityChecker
 
 	public global::GameModeAvailabilityState GetAvailability()
 	{
-		if (this.ProfileProvider.ReadStatus().addo >= 5u)
+		if (this.ProfileProvider.GetPlayerLevel() >= 5u)
 		{
 			return global::GameModeAvailabilityState.Enabled;
 		}

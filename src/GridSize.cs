@@ -1,4 +1,4 @@
-internal sealed class GridSize : LoadoutItem
+internal sealed class GridSize : GridCellSize
 {
 	public readonly int Columns;
 

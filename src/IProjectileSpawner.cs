@@ -26,7 +26,7 @@ internal sealed class IProjectileSpawner
         Pool.Preallocate(poolId, PreallocatedProjectiles, () => CreateProjectile(prefab));
     }
 
-    public GameObject Dispatch(PlasmaWeaponShootingNode weapon, ref Vector3 position, ref Vector3 direction)
+    public GameObject Dispatch(WeaponShootingNode weapon, ref Vector3 position, ref Vector3 direction)
     {
         return Spawn(weapon, position, direction);
     }

@@ -371,6 +371,18 @@ internal sealed class ITargetRegistry
         }
     }
 
+    public List<InventoryItem> spj(TargetType targetType, int id)
+    {
+        Target target = TryFind(targetType, id);
+        if (target == null)
+        {
+            return new List<InventoryItem>();
+        }
+        List<InventoryItem> damagedItems = new List<InventoryItem>(target.damageByItem.Keys);
+        target.damageByItem.Clear();
+        return damagedItems;
+    }
+
     public void AddRatingListener(Action<int, uint, bool> listener)
     {
         _ratingListeners += listener;

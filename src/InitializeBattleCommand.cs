@@ -20,7 +20,7 @@ internal sealed class InitializeBattleCommand : ICommand
     }
 
     [Inject]
-    public aqa StateController
+    public AimPointTicker StateController
     {
         private get;
 
@@ -29,11 +29,11 @@ internal sealed class InitializeBattleCommand : ICommand
 
     public void Execute()
     {
-        StateController.pzv();
+        StateController.PauseAiming();
         DropPlayerItemsCommand dropCommand = DiContainer.Build<DropPlayerItemsCommand>();
         dropCommand.Inject(ConfigProvider.jzv());
         dropCommand.Execute();
-        bsn nextCommand = DiContainer.Build<bsn>();
+        RequestSpawnPointCommand nextCommand = DiContainer.Build<RequestSpawnPointCommand>();
         nextCommand.Execute();
     }
 }

@@ -97,6 +97,11 @@ internal sealed class InventoryItem
         return _group;
     }
 
+    public ConnectionData GetConnectionData()
+    {
+        return new ConnectionData(this);
+    }
+
     public Byte3 fwk
     {
         get { return cubeGridPosition; }

@@ -8,7 +8,7 @@ using UnityEngine;
 sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProjectileNode>, IDependencyInjectable
 {
     bool _hitEnemy;
-    IDamageCommand _damageCommand;
+    FireMissCommand _damageCommand;
     Dictionary<int, IonDistorterProjectileNode> _projectileView = new Dictionary<int, IonDistorterProjectileNode>(50);
     FasterList<HitResult> hitInfos = new FasterList<HitResult>(20);
     public FasterList<Vector3> hitPoints = new FasterList<Vector3>(20);
@@ -21,7 +21,7 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
 
     public void OnDependenciesInjected()
     {
-        _damageCommand = ContainerResolver.Build<IDamageCommand>();
+        _damageCommand = ContainerResolver.Build<FireMissCommand>();
     }
 
     [Inject] internal GameObjectMap HitTargetRepository { private get; set; }

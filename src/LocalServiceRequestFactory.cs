@@ -10,6 +10,8 @@ internal sealed class LocalServiceRequestFactory : ServiceRequestFactory
         AddRelation<ConfirmRequest, ServerFlagRequest>();
         AddRelation<CrateListRequest, LootCrateRequest, LootCrateRequestData>();
         AddRelation<CubeRarityRequest2, CubeTypesRequest>();
+        AddRelation<bli, ColorPaletteRequest>();
+        AddRelation<ILoadRoundDataRequest, LoadRoundDataRequest>();
         AddRelation<CubeStatusRequest, PlayerProgressRequest>();
         AddRelation<EarningsRequest, LongValueRequest, bool>();
         AddRelation<GetSessionRequest, DefaultSuccessRequest>();
@@ -34,6 +36,7 @@ internal sealed class LocalServiceRequestFactory : ServiceRequestFactory
         AddRelation<ServerRequest, SaveDataRequest, RequestData>();
         AddRelation<ServiceRequest, RedeemCodeRequest, string>();
         AddRelation<UserNameRequest, StringResponseRequest>();
+        AddRelation<ServerTimeRequest, ServerTimeQueryRequest>();
         AddRelation<WeaponStatsRequest, LoadWeaponStatsRequest>();
         AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
     }

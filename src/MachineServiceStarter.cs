@@ -44,6 +44,6 @@ sealed class MachineServiceStarter : Svelto.Context.IWaitForFrameworkInitializat
 
     public bool IsServiceReady()
     {
-        return _serviceData.isReady;
+        return _serviceData.enabled;
     }
 }

@@ -35,7 +35,6 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
   [Inject] internal CommandBuilder AwtFactory { private get; set; }
   [Inject] internal IMonoBehaviourFactory MonoFactory { private get; set; }
   [Inject] internal ITicker Ticker { private get; set; }
-  [Inject] internal aeb Movement { private get; set; }
   [Inject] internal ccm Placement { private get; set; }
   [Inject] internal IServiceRequestFactory ServiceRequests { private get; set; }
   [Inject] internal BuildSettings ControllerFactory { private get; set; }
@@ -94,13 +93,11 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
     Vector3[] bounds = ShotKeyFactory.syv(context.transforms);
     Vector3 spawnPosition = startNode.position;
 
-    RigidbodyStripper body = zz.ldz(context,
-                                    context.transforms,
+    RigidbodyStripper body = PhysicsBodyFactory.CreatePhysicsBody(context.transforms,
                                     context.colliders,
                                     Vector3.zero,
                                     Vector3.zero,
                                     Quaternion.identity,
-                                    MonoFactory,
                                     context.healthState,
                                     TargetType.Player);
 
@@ -109,7 +106,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
     graph.lzm.Rebuild(LayerMasks.LayerIndex06, 4f, machineTransform);
     graph.lzn.PlaceSphere(machineTransform, LayerMasks.LayerIndex06, graph.lzm, context.info.MachineCenter);
-    machineRigidbody.gameObject.AddComponent<AIWeaponRaycast>();
+    machineRigidbody.gameObject.AddComponent<WeaponRaycast>();
 
     context.trackedItems = new List<RigidbodyStripper>();
     context.trackedItems.Add(body);
@@ -149,8 +146,8 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
       aqr movementUpdater = new aqr();
       movementUpdater.qgs(machineRigidbody, mind.moveMachine.toy(), Ticker);
 
-      ahb physicsUpdater = new ahb();
-      physicsUpdater.__ne90bbbb7e979b9263b4d6057(machineRigidbody, Ticker);
+      SpeedometerSampler physicsUpdater = new SpeedometerSampler();
+      physicsUpdater.Init(machineRigidbody, Ticker);
 
       aab steeringUpdater = new aab();
       steeringUpdater.lfh(machineRigidbody, mind.moveMachine.toy(), Ticker);

@@ -332,7 +332,6 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.BindSelf<LevelUpScreenController> ();
 		container.BindSelf<FriendList> ();
 		container.BindSelf<UpdatePlayerProgressCommand> ();
-		container.BindSelf<RoboStatusReader> ();
 		container.BindSelf<PanelController> ();
 		container.BindSelf<GameStateProvider> ();
 		container.BindSelf<RoomRegistry> ();

@@ -194,6 +194,8 @@ public abstract class MainSimulation :
         container.BindSelf<TimeScaleController>();
         container.BindSelf<MachineMap>();
         container.BindSelf<CubeList>();
+        container.BindSelf<ShaderRegistry>();
+        container.BindSelf<ServiceLocator>();
         container.BindSelf<HintController>();
         container.BindSelf<MachineSpawner>();
         container.BindSelf<PowerGridResolver>();
@@ -336,7 +338,7 @@ public abstract class MainSimulation :
     void SetupNetworkContainer()
     {
         container.BindSelf<AliveChecker>();
-        container.BindSelf<NetworkEvents>();
+        container.BindSelf<NetworkEvents.NetworkEventDiagnosticTool>();
         container.BindSelf<IMatchState>();
         container.BindSelf<ITargetRegistry>();
         container.BindSelf<ParentChildIndex>();

@@ -48,7 +48,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         container.Bind<CombatEventSource>().AsSingle<MatchCombatEventSource>();
         container.BindSelf<AvatarRegistrarService>();
         container.Bind<TargetBehaviour>().AsSingle<RespawnTooltipPresenter>();
-        container.BindSelf<MatchSessionService>();
+        container.BindSelf<SessionReadinessTracker>();
         container.BindSelf<SessionStateService>();
         container.BindSelf<SessionEventService>();
         container.BindSelf<MatchTickService>();
@@ -65,14 +65,14 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         container.BindSelf<SpawnEventSource>();
         container.Bind<IHandleOverclockLevelView>().AsSingle<OverclockLevelPresenter>();
         container.Bind<ChatPresenterBase>().AsSingle<TeamChatChannel>();
-        // The same flag gates building BattleLeftObserverController in SetupTickablesForContext
+        // The same flag gates building TwoTeamsEventCollector in SetupTickablesForContext
         // and PlayerProfileBinder in BuildClassesForContext, so these three checks have to stay in
         // step.
         if (_showBattleLeftObserver)
         {
             container.Bind<FrameworkScheduler>().AsSingle<PlatoonRequestSettings>();
             container.BindSelf<PlayerProfileBinder>();
-            container.BindSelf<BattleLeftObserverController>();
+            container.BindSelf<TwoTeamsEventCollector>();
         }
         container.BindSelf<TeamBonusTracker>();
         container.BindSelf<BaseBonusTracker>();
@@ -120,7 +120,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         {
             // The controller gets a BattleLeftEventObserver wrapping the same _battleLeftObserver
             // the pause menu was constructed with, before it is added to _tickEngine.
-            var _battleLeftObserverController = container.Build<BattleLeftObserverController>();
+            var _battleLeftObserverController = container.Build<TwoTeamsEventCollector>();
             _battleLeftObserverController.SetBattleLeftObserver(new BattleLeftEventObserver(_battleLeftObserver));
             _tickEngine.Add(_battleLeftObserverController);
         }
@@ -169,7 +169,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         var surrenderVotePresenter = container.Build<SurrenderVotePresenter>();
         enginesRoot.AddComponent(surrenderVotePresenter);
         _tickEngine.Add(surrenderVotePresenter);
-        container.Inject<MatchCommandHandler>(new MatchCommandHandler());
+        container.Inject<PlayerAvailabilityWatcher>(new PlayerAvailabilityWatcher());
         var characterInputComponent = container.Build<CharacterInputComponent2>();
         enginesRoot.AddComponent(characterInputComponent);
         var pingHoldInput = container.Build<PingHoldInput>();

@@ -164,7 +164,7 @@ sealed class MothershipRepairController: IDependencyInjectable, IWaitForFramewor
 
         foreach(var cubeDamageData in cubeHealthMap)
         {
-            PlacedObject cubeInfo = _cubeEvents.GetCubeAt(Byte3.KeyGrid(cubeDamageData.Key));
+            PlacedObject cubeInfo = _cubeEvents.GetCube(Byte3.KeyGrid(cubeDamageData.Key));
             InventoryItem cubePart = cubeInfo.GetOwner();
             genericHighlighter = cubeInfo.GetGameObject().AddComponent<MachinePartDarkener>();
             cubePart.health =  (int)cubeDamageData.Value;
@@ -218,7 +218,7 @@ sealed class MothershipRepairController: IDependencyInjectable, IWaitForFramewor
         int increaseMaxHealth = 0;
         uint reductionAmount;
 
-        HashSet<InventoryItem> mothershipMachineParts = _cubeEvents.GetCubes();
+        HashSet<InventoryItem> mothershipMachineParts = _cubeEvents.GetPlayers();
         
         foreach(InventoryItem machinePart in mothershipMachineParts)
         {

@@ -95,7 +95,7 @@ public class OWRunTimeDataCollector : IDependencyInjectable, IWaitForFrameworkDe
 
         PlayerLifecycle.AddRegisteredListener(HandleOnPlayerRegistered);
         PauseEvents.AddListener(OnGameStateChanged);
-        Combat.AddPlayerKilledListener(OnPlayerKilled);
+        Combat.AddIntPairListener(OnPlayerKilled);
         BaseEvents.AddSpottedListener(OnEnemySpotted);
         BaseEvents.AddLostListener(OnEnemyLost);
     }
@@ -255,7 +255,7 @@ public class OWRunTimeDataCollector : IDependencyInjectable, IWaitForFrameworkDe
             OWGameEvents.OwGameEventsDllWrapper.OwGameEvent owGameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
             owGameEvent.SetName(GameObjectResolver.Marshal(eventName));
             owGameEvent.SetData(GameObjectResolver.Marshal(_builder.ToString()));
-            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(Scheduler.GetOverwolfAppId(), ref owGameEvent);
+            OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(Scheduler.GetNativeHandle(), ref owGameEvent);
         }
     }
 
@@ -707,7 +707,7 @@ public class OWRunTimeDataCollector : IDependencyInjectable, IWaitForFrameworkDe
         
         PlayerLifecycle.RemoveRegisteredListener(HandleOnPlayerRegistered);
         PauseEvents.RemoveListener(OnGameStateChanged);
-        Combat.RemovePlayerKilledListener(OnPlayerKilled);
+        Combat.RemoveIntPairListener(OnPlayerKilled);
         BaseEvents.RemoveSpottedListener(OnEnemySpotted);
         BaseEvents.RemoveLostListener(OnEnemyLost);
     }

@@ -25,7 +25,7 @@ internal sealed class OpenModuleCommand : global::Svelto.Command.IInjectableComm
 
 	public void Execute()
 	{
-		global::ModuleCommand command = this.Builder.Build<global::ModuleCommand>();
+		global::ApplyCountCommand command = this.Builder.Build<global::ApplyCountCommand>();
 		command.Inject(this.moduleId).Execute();
 	}
 }

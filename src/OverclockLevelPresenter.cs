@@ -16,7 +16,7 @@ sealed class OverclockLevelPresenter : IDependencyInjectable, IHandleOverclockLe
     public FrameworkEvents GameEvents { private get; set; }
 
     [Inject]
-    public IUIStateService ViewEvents { private get; set; }
+    public TargetBehaviour ViewEvents { private get; set; }
     
     public void OnViewAdded(Simulation.OverclockLevelView view)
     {
@@ -36,8 +36,8 @@ sealed class OverclockLevelPresenter : IDependencyInjectable, IHandleOverclockLe
         OverclockEvents.AddEnergyChangedListener(UpdateSpeedometer);
         OverclockEvents.AddResetListener(ResetOverClockLevel);
 
-        GameEvents.AddInputEnabledListener(EnableUI);
-        ViewEvents.AddInputDisabledListener(DisableUI);
+        GameEvents.AddListener(EnableUI);
+        ViewEvents.AddStatusListener(DisableUI);
     }
 
     public void OnFrameworkDestroyed()

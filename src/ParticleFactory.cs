@@ -4,6 +4,7 @@ internal sealed class ParticleFactory
 {
     private Action<uint> _onSlotCubesChanged = delegate { };
     private Action<uint> _onThumbnailCreated = delegate { };
+    private Action<Action> _onMachineChanged = delegate { };
 
     public void abjf(Action<uint> listener)
     {
@@ -18,6 +19,16 @@ internal sealed class ParticleFactory
     public void AddThumbnailCreatedListener(Action<uint> listener)
     {
         _onThumbnailCreated += listener;
+    }
+
+    public void AddMachineChangedListener(Action<Action> listener)
+    {
+        _onMachineChanged += listener;
+    }
+
+    public void abkq(Action onSaved)
+    {
+        _onMachineChanged(onSaved);
     }
 
     public void NotifySlotCubesChanged(uint garageSlot)

@@ -220,7 +220,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
         TeleportCooldown.TeleportAttemptStarted();
         if (TeleportCooldown.TeleportIsAllowed())
         {
-            var command = Session.Build<TeleportCommand>();
+            var command = Session.Build<InitializeBattleCommand>();
             command.Execute();
         }
         ScreenNavigator.HideCurrentScreen();

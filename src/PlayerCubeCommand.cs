@@ -1,7 +1,7 @@
 internal sealed class PlayerCubeCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand {
     private CubeCommandData commandData;
     private ITargetRegistry ownershipChecker;
-    private CubeStore cubeStore;
+    private CubeMaterialStore cubeStore;
     [Svelto.IoC.Inject]
     internal ITargetRegistry CubeOwnershipChecker {
         private get {
@@ -12,7 +12,7 @@ internal sealed class PlayerCubeCommand : Svelto.Command.IInjectableCommand<obje
         }
     }
     [Svelto.IoC.Inject]
-    internal CubeStore CubeStore {
+    internal CubeMaterialStore CubeStore {
         private get {
             return cubeStore;
         }

@@ -1,3 +1,4 @@
 internal abstract class PlayerHistoryFrame
 {
+    public float timeStamp;
 }

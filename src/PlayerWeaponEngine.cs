@@ -111,7 +111,7 @@ sealed class PlayerWeaponEngine : INodeEngine<INode>, IDependencyInjectable, IWa
                 return;
             }
 
-            weaponNode.Trigger.WeaponFired().subscribers += BroadcastWeaponFiring;
+            weaponNode.Trigger.GetFiredEvent().subscribers += BroadcastWeaponFiring;
         }
     }
 
@@ -138,7 +138,7 @@ sealed class PlayerWeaponEngine : INodeEngine<INode>, IDependencyInjectable, IWa
                 return;
             }
 
-            weaponNode.Trigger.WeaponFired().subscribers -= BroadcastWeaponFiring;
+            weaponNode.Trigger.GetFiredEvent().subscribers -= BroadcastWeaponFiring;
         }
     }
 
@@ -283,7 +283,7 @@ sealed class PlayerWeaponEngine : INodeEngine<INode>, IDependencyInjectable, IWa
     /// Toggles on each firing by the local player's weapon: visible becomes hidden, and hidden
     /// becomes visible. Only the reveal dispatches VisibilityChanged.
     /// </summary>
-    void BroadcastWeaponFiring(WeaponFiredEvent evt, int machineId)
+    void BroadcastWeaponFiring(WeaponComponent evt, int machineId)
     {
         MachineNode machineNode;
 

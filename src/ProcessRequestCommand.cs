@@ -3,20 +3,20 @@ using Svelto.IoC;
 
 sealed class ProcessRequestCommand : IInjectableCommand<object>
 {
-    ProcessRequest _cmd;
+    IntPacket _cmd;
 
     [Inject]
     internal CubeStore Processor { private get; set; }
 
     public ICommand Inject(object cmd)
     {
-        _cmd = cmd as ProcessRequest;
+        _cmd = cmd as IntPacket;
 
         return this;
     }
 
     public void Execute()
     {
-        Processor.nbz(_cmd.rvj());
+        Processor.nbz(_cmd.GetValue());
     }
 }

@@ -35,7 +35,7 @@ internal sealed class ProtonivityUpgradeEngine : IEngine, INodesEngine, ITickabl
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
-        this.EventBus.AddListener(new Action<TargetEvent>(this.OnTargetEvent));
+        this.EventBus.AddListener(new Action<HealthDescriptor>(this.OnTargetEvent));
     }
 
     [Svelto.IoC.Inject]
@@ -149,7 +149,7 @@ internal sealed class ProtonivityUpgradeEngine : IEngine, INodesEngine, ITickabl
         }
     }
 
-    private void OnTargetEvent(TargetEvent a)
+    private void OnTargetEvent(HealthDescriptor a)
     {
         if (a.targetType == TargetType.FusionTower)
         {

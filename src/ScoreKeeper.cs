@@ -7,6 +7,8 @@ internal sealed class ScoreKeeper
     private static string _playerName;
     private static string _languageCode;
 
+    private int _pendingResults;
+
     public static void SetPlayerId(int playerId)
     {
         _playerId = playerId;
@@ -35,5 +37,19 @@ internal sealed class ScoreKeeper
     public static void SetLanguageCode(string languageCode)
     {
         _languageCode = languageCode;
+    }
+
+    public bool wqd()
+    {
+        return _pendingResults > 0;
+    }
+
+    public bool wqc()
+    {
+        if (_pendingResults > 0)
+        {
+            _pendingResults--;
+        }
+        return true;
     }
 }

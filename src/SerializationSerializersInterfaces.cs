@@ -443,7 +443,7 @@ internal interface IMissionService
 	global::System.Int32 GetCubeStock(global::CubeTypeID p0);
 	global::System.Boolean IsCatalogLoaded();
 }
-internal interface IPrefabProvider
+internal interface IWeaponStatusComponent
 {
 	global::UnityEngine.GameObject GetPrefab();
 	global::UnityEngine.GameObject GetAlternatePrefab();
@@ -750,6 +750,8 @@ internal interface ITransformProvider
 }
 internal interface FrameworkScheduler
 {
+	void AddDatabaseClosedListener(System.Action p0);
+	void RemoveDatabaseClosedListener(System.Action p0);
 	void OnPaused(System.Action p0);
 	void OnResumed(System.Action p0);
 	global::System.IntPtr GetNativeHandle();
@@ -880,10 +882,10 @@ internal interface WeaponSlotInfo
 	global::Dispatcher<WeaponSlotInfo, global::ItemCategory> OnCategoryClosed();
 }
 #pragma warning restore 0618
-internal interface IMaterialProvider
+internal interface IWeaponAmmoComponent
 {
-	global::UnityEngine.Material GetDefaultMaterial();
-	global::UnityEngine.Material GetHighlightMaterial();
+	global::UnityEngine.Material GetOwnMaterial();
+	global::UnityEngine.Material GetOtherMaterial();
 }
 
 /// <summary>
@@ -958,18 +960,18 @@ internal interface BlockableMessage
 	global::System.String GetName();
 }
 /// <summary>
-/// Each flag is an independent bool. Nothing in the struct keeps IsPressed, IsHeld and IsReleased
+/// Each flag is an independent bool. Nothing in the struct keeps doStart, doStop and isValidHit
 /// mutually exclusive.
 /// </summary>
 internal struct BeamState
 {
-	public global::System.Boolean IsPressed;
-	public global::System.Boolean IsHeld;
-	public global::System.Boolean IsReleased;
-	public global::System.Boolean IsEnabled;
-	public global::System.Boolean IsBlocked;
-	public global::System.Boolean IsInverted;
-	public global::TargetType Kind;
+	public global::System.Boolean doStart;
+	public global::System.Boolean doStop;
+	public global::System.Boolean isValidHit;
+	public global::System.Boolean isMiss;
+	public global::System.Boolean isEnemyShot;
+	public global::System.Boolean isSelfShot;
+	public global::TargetType targetType;
 }
 internal enum ActionTrigger
 {

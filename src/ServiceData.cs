@@ -3,6 +3,7 @@ internal struct ServiceData
     public bool enabled;
     public Loot.CrateCategory firstCategory;
     public Loot.CrateCategory secondCategory;
+    public object machineData;
 
     public ServiceData(bool enabled)
     {

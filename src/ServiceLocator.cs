@@ -1,8 +1,12 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 internal sealed class ServiceLocator
 {
     private static ServiceLocator _instance;
+
+    private readonly Dictionary<Type, object> _services = new Dictionary<Type, object>();
 
     private GameObject _host;
 
@@ -17,16 +21,75 @@ internal sealed class ServiceLocator
 
     public T Resolve<T>() where T : Component
     {
+        T service = GetHost().GetComponent<T>();
+        if (service == null)
+        {
+            service = GetHost().AddComponent<T>();
+        }
+        return service;
+    }
+
+    public object Resolve(Type type)
+    {
+        object service;
+        if (_services.TryGetValue(type, out service))
+        {
+            return service;
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            service = FindHostComponent(type) ?? GetHost().AddComponent(type);
+        }
+        else
+        {
+            Type concreteType = FindConcreteType(type);
+            service = concreteType != null ? Activator.CreateInstance(concreteType) : null;
+        }
+        if (service != null)
+        {
+            _services[type] = service;
+        }
+        return service;
+    }
+
+    private GameObject GetHost()
+    {
         if (_host == null)
         {
             _host = new GameObject(typeof(ServiceLocator).Name);
-            Object.DontDestroyOnLoad(_host);
+            UnityEngine.Object.DontDestroyOnLoad(_host);
         }
-        T service = _host.GetComponent<T>();
-        if (service == null)
+        return _host;
+    }
+
+    private Component FindHostComponent(Type type)
+    {
+        Component[] components = GetHost().GetComponents<Component>();
+        for (int i = 0; i < components.Length; i++)
         {
-            service = _host.AddComponent<T>();
+            if (type.IsInstanceOfType(components[i]))
+            {
+                return components[i];
+            }
         }
-        return service;
+        return null;
+    }
+
+    private static Type FindConcreteType(Type type)
+    {
+        if (!type.IsAbstract && !type.IsInterface)
+        {
+            return type;
+        }
+        Type[] candidates = type.Assembly.GetTypes();
+        for (int i = 0; i < candidates.Length; i++)
+        {
+            Type candidate = candidates[i];
+            if (!candidate.IsAbstract && !candidate.IsInterface && type.IsAssignableFrom(candidate) && candidate.GetConstructor(Type.EmptyTypes) != null)
+            {
+                return candidate;
+            }
+        }
+        return null;
     }
 }

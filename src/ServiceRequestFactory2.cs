@@ -10,6 +10,8 @@ internal sealed class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<ConfirmRequest, ServerFlagRequest>();
         AddRelation<CrateListRequest, LootCrateRequest, LootCrateRequestData>();
         AddRelation<CubeRarityRequest2, CubeTypesRequest>();
+        AddRelation<bli, ColorPaletteRequest>();
+        AddRelation<ILoadRoundDataRequest, LoadRoundDataRequest>();
         AddRelation<CubeStatusRequest, PlayerProgressRequest>();
         AddRelation<EarningsRequest, LongValueRequest, bool>();
         AddRelation<GetSessionRequest, DefaultSuccessRequest>();
@@ -27,6 +29,7 @@ internal sealed class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<IUintRequest, ExchangeValueRequest, uint>();
         AddRelation<LevelUpRequest, PremiumStatusRequest>();
         AddRelation<LoadHintFlagsRequest, LocalLoadHintFlagsRequest>();
+        AddRelation<MachineDataRequest, LocalMachineDataRequest>();
         AddRelation<PurchaseRequest, RobotShopTransactionRequest, PurchaseRequestData2>();
         AddRelation<RepairDataRequest, FetchDictionaryRequest>();
         AddRelation<SaveHintFlagsRequest, LocalSaveHintFlagsRequest, byte[]>();
@@ -34,6 +37,7 @@ internal sealed class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<ServerRequest, SaveDataRequest, RequestData>();
         AddRelation<ServiceRequest, RedeemCodeRequest, string>();
         AddRelation<UserNameRequest, StringResponseRequest>();
+        AddRelation<ServerTimeRequest, ServerTimeQueryRequest>();
         AddRelation<WeaponStatsRequest, LoadWeaponStatsRequest>();
         AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Svelto.DataStructures;
 
 internal sealed class SlotIndexList
 {
@@ -30,5 +31,21 @@ internal sealed class SlotIndexList
     public void Clear()
     {
         _keys.Clear();
+    }
+
+    public FasterList<ItemCategory> GetItemCategories()
+    {
+        FasterList<ItemCategory> categories = new FasterList<ItemCategory>();
+        HashSet<int> seen = new HashSet<int>();
+        for (int i = 0; i < _keys.Count; i++)
+        {
+            int category;
+            ItemDescriptorKey.GetItemCategoryFromKey(_keys[i], out category);
+            if (seen.Add(category))
+            {
+                categories.Add((ItemCategory)category);
+            }
+        }
+        return categories;
     }
 }

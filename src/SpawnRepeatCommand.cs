@@ -29,16 +29,16 @@ internal sealed class SpawnRepeatCommand : Svelto.Command.IInjectableCommand<obj
 
 	public void Execute()
 	{
-		this.Spawner.IncrementModuleTick(this._command.AltitudeIndexChange, this._command.ModuleTickIncrement);
-		for (int i = (int)this._command.ModuleTickIncrement, x = 1; x <= i; x = x + 1)
+		this.Spawner.IncrementModuleTick(this._command.id, this._command.firstAngle);
+		for (int i = (int)this._command.firstAngle, x = 1; x <= i; x = x + 1)
 		{
 			if (x == i)
 			{
-				this.Spawner.AltitudeChanged(this._command.AltitudeIndexChange);
+				this.Spawner.AltitudeChanged(this._command.id);
 			}
 			else
 			{
-				this.Spawner.AltitudeChange(this._command.AltitudeIndexChange);
+				this.Spawner.AltitudeChange(this._command.id);
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using Svelto.DataStructures;
 
 internal static class StringUtil
 {
@@ -75,5 +76,19 @@ internal static class StringUtil
         aes.Key = SHA256.HashData(seed);
         aes.IV = MD5.HashData(seed);
         return aes;
+    }
+
+    public static string EnumListToString<T>(string separator, FasterList<T> values) where T : struct
+    {
+        StringBuilder builder = new StringBuilder();
+        for (int i = 0; i < values.Count; i++)
+        {
+            if (i > 0)
+            {
+                builder.Append(separator);
+            }
+            builder.Append(values[i].ToString());
+        }
+        return builder.ToString();
     }
 }

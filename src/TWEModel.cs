@@ -472,7 +472,7 @@ internal sealed class WeaponNode5 : Svelto.ES.NodeWithID
 {
   public Simulation.IWeaponOwnerComponent Owner;
   public ItemSource Weapon;
-  public IWeaponTriggerComponent Trigger;
+  public WeaponComponent Trigger;
   public WeaponSlotInfo Input;
   public Simulation.IWeaponFireCostComponent FireCost;
   public Simulation.IItemDescriptorComponent Descriptor;

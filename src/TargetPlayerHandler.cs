@@ -64,7 +64,7 @@ internal sealed class TargetPlayerHandler : IDependencyInjectable
 
     void LoadEditDLCGranted()
     {
-        xy dlcGrantedRequest = __mServiceRequestFactory.Build<xy>();
+        RequestSpawnPointCommand dlcGrantedRequest = __mServiceRequestFactory.Build<RequestSpawnPointCommand>();
         dlcGrantedRequest.Execute();
     }
 }

@@ -136,7 +136,7 @@ internal sealed class TwoTeamsEventCollector : OWRunTimeDataCollector
 
     private void TriggerTeamEvent(string eventName)
     {
-        string[] values = new string[] { StringResolver.ResolveString(1518544394), StringResolver.ResolveString(1518544840), Shields.fng().ToString(), StringResolver.ResolveString(1518544826) };
+        string[] values = new string[] { StringResolver.ResolveString(1518544394), StringResolver.ResolveString(1518544840), Shields.GetRemainingTime().ToString(), StringResolver.ResolveString(1518544826) };
         if (!_databaseOpened)
         {
             return;
@@ -151,6 +151,6 @@ internal sealed class TwoTeamsEventCollector : OWRunTimeDataCollector
         OWGameEvents.OwGameEventsDllWrapper.OwGameEvent gameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
         gameEvent.SetName(GameObjectResolver.seg(eventName));
         gameEvent.SetData(GameObjectResolver.seg(OWRunTimeDataCollector._builder.ToString()));
-        OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(Scheduler.__n47dd8b3777552ad9db63a6f0(), ref gameEvent);
+        OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(Scheduler.GetNativeHandle(), ref gameEvent);
     }
 }

@@ -14,7 +14,7 @@ sealed class WeaponDataSubmitCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        Submitter.Submit(_event.GetMaxSize(), _event.GetMemberCount());
+        Submitter.PublishIntPair(_event.GetMaxSize(), _event.GetMemberCount());
     }
 
     [Inject] internal CombatEventSource Submitter { private get; set; }

@@ -80,7 +80,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, INodesEngine, IQue
 	private void DispatchFireTrigger(WeaponNode5 weaponNode)
     {
         int machineId = weaponNode.Owner.machineId;
-        weaponNode.Trigger.__n98e1310b3b70f4fd989367c9().Dispatch(ref machineId);
+        weaponNode.Trigger.GetFiredEvent().Dispatch(ref machineId);
     }
 
 	private void DispatchFireData(WeaponNode5 weaponNode)

@@ -1,7 +1,6 @@
 using Svelto.ES;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
-using Svelto.WeakEvents;
 using Svelto.Ticker;
 using Simulation;
 using UnityEngine;

@@ -10,8 +10,8 @@ internal sealed class WeaponNode : Svelto.ES.NodeWithID
     public Simulation.IItemDescriptorComponent itemDescriptor;
     public Simulation.IWeaponCooldownComponent cooldown;
     public Simulation.IWeaponHealthStatusComponent healthStatus;
-    public ccb weaponConfig;
-    public aex weaponEffect;
+    public IWeaponStatusComponent weaponConfig;
+    public IWeaponAmmoComponent weaponEffect;
 
     public WeaponNode()
         : base()

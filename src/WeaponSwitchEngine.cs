@@ -66,7 +66,7 @@ sealed class WeaponSwitchEngine : INodeEngine<INode>, INodesEngine, IDependencyI
             return;
         }
 
-        WeaponSlotOrder weapon_order = robot.Data.weaponOrder;
+        WeaponSlotOrder weapon_order = robot.Data.shieldState;
 
         for (int i = 0; i < weapon_order.Count(); i++)
         {
@@ -79,7 +79,7 @@ sealed class WeaponSwitchEngine : INodeEngine<INode>, INodesEngine, IDependencyI
 
                 if (weapon != null)
                 {
-                    equipped_weapon_by_machine_id_[robot.Data.MachineId] = key;
+                    equipped_weapon_by_machine_id_[robot.Data.ownerIndex] = key;
                     break;
                 }
             }

@@ -14,6 +14,13 @@ public static class Program
         { "singleplayer", "MainSimulationSinglePlayerAIContext" }
     };
 
+    static readonly Dictionary<string, string> EngineScenes = new Dictionary<string, string>
+    {
+        { "Mothership", "mothership" },
+        { "SimulationMP", "teamdeathmatch" },
+        { "SimulationSP", "singleplayer" }
+    };
+
     static readonly Dictionary<string, string[][]> SceneButtons = new Dictionary<string, string[][]>
     {
         { "login", new[] { new[] { "LoginButton", "Login.LoginButton", "OnClickLoginButton" } } }
@@ -41,7 +48,6 @@ public static class Program
         using (GameServer server = new GameServer())
         {
             server.Start();
-            EngineLoop.SceneLoader = name => Load(SceneOf(name));
             if (!Load(args[0]))
             {
                 return 1;
@@ -71,6 +77,7 @@ public static class Program
             Console.WriteLine("scene " + scene + ": " + typeName + " is not in the build yet (pending.txt)");
             return false;
         }
+        EngineLoop.SceneLoader = name => Load(SceneOf(name));
         GameObject root = new GameObject(scene);
         root.SetActive(false);
         Component sceneComponent = root.AddComponent(type);
@@ -123,6 +130,7 @@ public static class Program
 
     static string SceneOf(string name)
     {
-        return Scenes.ContainsKey(name) ? name : null;
+        string scene;
+        return EngineScenes.TryGetValue(name, out scene) ? scene : Scenes.ContainsKey(name) ? name : null;
     }
 }

@@ -27,7 +27,7 @@ namespace Mothership
             // queued, so the display keeps its old state until a later call.
             if (gameObject.activeInHierarchy)
             {
-                _buttonStateManager.SetState(aState);
+                _buttonStateManager.SetButtonState(aState);
             }
         }
         private void Awake()
@@ -36,7 +36,7 @@ namespace Mothership
                 lockInfoLabel);
             // Registers robotCPUTooLowKey as the text for the CPUTooLowLocked state, in place of
             // the level text used by the normal button.
-            _buttonStateManager.SetHumanInformation(GameModeAvailabilityState.CPUTooLowLocked, robotCPUTooLowKey);
+            _buttonStateManager.AddLockMessageInfo(GameModeAvailabilityState.CPUTooLowLocked, robotCPUTooLowKey);
         }
 
         private void OnClick()
@@ -45,7 +45,7 @@ namespace Mothership
             {
                 // The mode is set before CloseScreen, so the ranked choice is already in place
                 // when the countdown screen changes.
-                desiredGameMode.SetGameMode(GameModeType.Ranked);
+                desiredGameMode.ChangeMode(GameModeType.Ranked);
                 guiInputController.CloseScreen(GuiScreens.BattleCountdown);
             }
         }

@@ -1,0 +1,33 @@
+using Svelto.IoC;
+
+internal sealed class BattleStartHandler : IDependencyInjectable
+{
+    [Inject]
+    internal CubeDamageEvents DamageEvents { private get; set; }
+
+    [Inject]
+    internal GameTimer BattleTimer { private get; set; }
+
+    public bool hasStarted { get; private set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        if (DamageEvents != null)
+        {
+            DamageEvents.tkk(OnWorldConstructed);
+        }
+    }
+
+    private void OnWorldConstructed()
+    {
+        if (hasStarted)
+        {
+            return;
+        }
+        hasStarted = true;
+        if (BattleTimer != null)
+        {
+            BattleTimer.Begin();
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+internal sealed class ColorPaletteRequest : QuitOnFailureRequest<ColorPaletteData>, bli, IServiceRequest, IAnswerOnComplete<ColorPaletteData>
+{
+	private const int FloatsPerColor = 8;
+
+	public ColorPaletteRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518567159), 3)
+	{
+	}
+
+	protected override byte GetOperationCode()
+	{
+		return 14;
+	}
+
+	protected override OperationRequest CreateRequest()
+	{
+		return new OperationRequest
+		{
+			Parameters = new Dictionary<byte, object>(),
+			OperationCode = GetOperationCode()
+		};
+	}
+
+	public override void Execute()
+	{
+		if (GameCache.colorPalette != null)
+		{
+			if (GetAnswer() != null && GetAnswer().succeed != null)
+			{
+				GetAnswer().succeed(GameCache.colorPalette);
+			}
+		}
+		else
+		{
+			base.Execute();
+		}
+	}
+
+	protected override ColorPaletteData ParseResponse(OperationResponse response)
+	{
+		float[] values = (float[])response.Parameters[1];
+		List<PaletteColor> colors = new List<PaletteColor>();
+		for (int i = 0; i + FloatsPerColor <= values.Length; i += FloatsPerColor)
+		{
+			colors.Add(new PaletteColor(new Color(values[i], values[i + 1], values[i + 2], values[i + 3]), new Color(values[i + 4], values[i + 5], values[i + 6], values[i + 7])));
+		}
+		GameCache.colorPalette = new ColorPaletteData(colors);
+		return GameCache.colorPalette;
+	}
+}

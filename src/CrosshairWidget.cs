@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal sealed class CrosshairWidget : MonoBehaviour
+{
+    public NanoBeamCrosshairInfo NanoBeamCrosshair;
+}

@@ -1,0 +1,6 @@
+using Svelto.ServiceLayer;
+
+internal interface ILoadRoundDataRequest : IAnswerOnComplete<RoundData>, IServiceRequest
+{
+    void ForceRefresh();
+}

@@ -1,0 +1,7 @@
+using Svelto.Ticker;
+using UnityEngine;
+
+internal interface IMachineComponent
+{
+    void InitialiseComponent(Rigidbody rigidbody, MachineInputWrapper input, ITicker ticker);
+}

@@ -1,0 +1,6 @@
+internal interface IMatchInfoProvider
+{
+    GameModeType GetGameMode();
+    float GetRemainingTime();
+    float GetElapsedTime();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+internal sealed class LocalPlayerRigidbody : MonoBehaviour
+{
+    public Rigidbody rb;
+}

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+
+internal static class LoggerBootstrapper
+{
+    private static readonly object _sync = new object();
+    private static TextWriter _originalOut;
+    private static StreamWriter _bufferedOut;
+
+    public static void EnableUnityConsole()
+    {
+        lock (_sync)
+        {
+            if (_bufferedOut != null)
+            {
+                return;
+            }
+            _originalOut = Console.Out;
+            _bufferedOut = new StreamWriter(Console.OpenStandardOutput());
+            _bufferedOut.AutoFlush = false;
+            Console.SetOut(TextWriter.Synchronized(_bufferedOut));
+        }
+    }
+
+    public static void Flush()
+    {
+        lock (_sync)
+        {
+            if (_bufferedOut != null)
+            {
+                Console.Out.Flush();
+            }
+        }
+    }
+
+    public static void Close()
+    {
+        lock (_sync)
+        {
+            if (_bufferedOut == null)
+            {
+                return;
+            }
+            Console.Out.Flush();
+            Console.SetOut(_originalOut);
+            _bufferedOut.Dispose();
+            _bufferedOut = null;
+            _originalOut = null;
+        }
+    }
+}

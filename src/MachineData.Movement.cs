@@ -1,0 +1,6 @@
+using Svelto.DataStructures;
+
+internal sealed partial class MachineData
+{
+    public readonly FasterList<MovementCategory> rnt = new FasterList<MovementCategory>();
+}

@@ -1,0 +1,3 @@
+internal sealed class NetworkStopNanoBeamObservable : Svelto.Observer.Observable<int>
+{
+}

@@ -1,0 +1,8 @@
+using Svelto.Observer.IntraNamespace;
+
+internal sealed class NetworkStopNanoBeamObserver : Observer<int>
+{
+    public NetworkStopNanoBeamObserver(NetworkStopNanoBeamObservable observable) : base(observable)
+    {
+    }
+}

@@ -1,0 +1,9 @@
+internal sealed class ProfileSaveData : ISaveData
+{
+    private readonly IProfile _profile;
+
+    public ProfileSaveData(IProfile profile)
+    {
+        _profile = profile;
+    }
+}

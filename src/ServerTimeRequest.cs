@@ -1,0 +1,6 @@
+using System;
+using Svelto.ServiceLayer;
+
+internal interface ServerTimeRequest : IAnswerOnComplete<DateTime>, IServiceRequest
+{
+}

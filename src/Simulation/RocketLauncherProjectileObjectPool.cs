@@ -1,0 +1,6 @@
+namespace Simulation
+{
+    public class RocketLauncherProjectileObjectPool : ObjectPool<BaseProjectileMonoBehaviour>
+    {
+    }
+}

@@ -1,0 +1,42 @@
+using Svelto.Command;
+using Svelto.IoC;
+
+internal sealed class awt : ICommand
+{
+    private int _playerId;
+    private int _teamId;
+    private string _playerName;
+    private MachineContext _machine;
+
+    [Inject] internal ParentChildIndex ParentChildIndex { private get; set; }
+    [Inject] internal ColliderLookup ColliderLookup { private get; set; }
+    [Inject] internal GameObjectMap GameObjectMap { private get; set; }
+    [Inject] internal TargetRigidbodyRegistry RigidbodyRegistry { private get; set; }
+    [Inject] internal MachineRegistry MachineRegistry { private get; set; }
+    [Inject] internal PlacementRules PlacementRules { private get; set; }
+    [Inject] internal IMatchState MatchState { private get; set; }
+    [Inject] internal ITargetRegistry TargetRegistry { private get; set; }
+
+    public awt syo(int playerId, int teamId, string playerName, MachineContext machine)
+    {
+        _playerId = playerId;
+        _teamId = teamId;
+        _playerName = playerName;
+        _machine = machine;
+        return this;
+    }
+
+    public void Execute()
+    {
+        _machine.ownerIndex = _playerId;
+        ParentChildIndex.Link(TargetType.Player, _playerId, _playerId);
+        ParentChildIndex.SetValue(TargetType.Player, _playerId, _playerId);
+        ColliderLookup.RegisterLayout(TargetType.Player, _playerId, _machine.partsLayout);
+        GameObjectMap.Register(TargetType.Player, _playerId, _machine.machineObject);
+        RigidbodyRegistry.SetRigidbody(TargetType.Player, _playerId, _machine.trackedItems[0].primaryRigidbody);
+        MachineRegistry.Register(TargetType.Player, _playerId, _machine.healthState);
+        PlacementRules.AddTarget(TargetType.Player, _playerId);
+        MatchState.RegisterPlayer(_playerId, _playerName, false);
+        TargetRegistry.RegisterTarget(TargetType.Player, _playerId, _teamId);
+    }
+}

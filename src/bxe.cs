@@ -1,0 +1,4 @@
+internal static class bxe
+{
+    public static bool acgp = true;
+}
