@@ -111,7 +111,7 @@ internal sealed class GameWonCommand : IInjectableCommand<object>
 
         Navigator.xkh(currentGameEvent.transformCode, () =>
         {
-            ICommand leave = Commands.Build<ReturnToLobbyCommand>();
+            ICommand leave = Commands.Build<SendBonusFlushCommand>();
             leave.Execute();
         });
     }

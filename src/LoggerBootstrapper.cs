@@ -19,6 +19,7 @@ internal static class LoggerBootstrapper
             _bufferedOut = new StreamWriter(Console.OpenStandardOutput());
             _bufferedOut.AutoFlush = false;
             Console.SetOut(TextWriter.Synchronized(_bufferedOut));
+            AppDomain.CurrentDomain.ProcessExit += OnProcessExit;
         }
     }
 
@@ -33,6 +34,11 @@ internal static class LoggerBootstrapper
         }
     }
 
+    private static void OnProcessExit(object sender, EventArgs args)
+    {
+        Close();
+    }
+
     public static void Close()
     {
         lock (_sync)
@@ -45,6 +51,7 @@ internal static class LoggerBootstrapper
             Console.SetOut(_originalOut);
             _bufferedOut.Dispose();
             _bufferedOut = null;
+            AppDomain.CurrentDomain.ProcessExit -= OnProcessExit;
             _originalOut = null;
         }
     }

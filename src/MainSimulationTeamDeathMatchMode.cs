@@ -47,6 +47,7 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         container.Bind<IPauseMenuController>().AsSingle<PauseMenuController2>(new PauseMenuController2(_battleLeftObserver));
         container.Bind<CombatEventSource>().AsSingle<MatchCombatEventSource>();
         container.BindSelf<AvatarRegistrarService>();
+        container.BindSelf<SceneNavigator>();
         container.Bind<TargetBehaviour>().AsSingle<RespawnTooltipPresenter>();
         container.BindSelf<SessionReadinessTracker>();
         container.BindSelf<SessionStateService>();

@@ -55,7 +55,7 @@ internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
     private void Initialise() {
         AddComponents();
         BuildClientBehaviours();
-        tsi(container, commandBuilder, eventDispatcher, eventSender);
+        EnableYellowRoad(container, commandBuilder, eventDispatcher, eventSender);
     }
 
     private static NetworkMachineSyncBoltClient CreateMachineSync() {
