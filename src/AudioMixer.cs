@@ -1,3 +1,7 @@
 internal sealed class AudioMixer : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.TestMode;
+    }
 }

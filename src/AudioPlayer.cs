@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Svelto.Context;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
 
-internal sealed class AudioPlayer : CubeConfig
+internal sealed class AudioPlayer : CubeConfig, IWaitForFrameworkInitialization
 {
     private readonly Dictionary<uint, uint> _owned = new Dictionary<uint, uint>();
     private readonly Dictionary<uint, uint> _reserved = new Dictionary<uint, uint>();
@@ -10,6 +13,14 @@ internal sealed class AudioPlayer : CubeConfig
     private Action<CubeTypeID, uint> _onCountChanged = delegate { };
     private Action _onUnlockChanged = delegate { };
     private bool _isLoaded;
+
+    [Inject]
+    internal IServiceRequestFactory RequestFactory { private get; set; }
+
+    void IWaitForFrameworkInitialization.OnFrameworkInitialized()
+    {
+        RefreshCubeCounts(null);
+    }
 
     public void SubscribeCubeCountChanged(Action<CubeTypeID, uint> onCountChanged)
     {
@@ -73,6 +84,16 @@ internal sealed class AudioPlayer : CubeConfig
 
     public void RefreshCubeCounts(Action onComplete)
     {
+        RequestFactory.Create<IRewardSource2>().SetAnswer(new ServiceAnswer<Dictionary<uint, uint>>(counts => OnCubeCountsLoaded(counts, onComplete), ErrorWindow.ShowServiceErrorWindow)).Execute();
+    }
+
+    private void OnCubeCountsLoaded(Dictionary<uint, uint> counts, Action onComplete)
+    {
+        _owned.Clear();
+        foreach (KeyValuePair<uint, uint> entry in counts)
+        {
+            _owned[entry.Key] = entry.Value;
+        }
         _isLoaded = true;
         HashSet<uint> cubeIds = new HashSet<uint>(_owned.Keys);
         cubeIds.UnionWith(_reserved.Keys);

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 
-sealed class CharacterInputHandler : ComponentBase2, ICharacterInputSource, IInputComponent, Svelto.ES.Legacy.IComponent
+sealed class CharacterInputHandler : ComponentBase2, ICharacterInputSource, ICharacterInputEmitter, IInputComponent, Svelto.ES.Legacy.IComponent
 {
     [MethodImpl(MethodImplOptions.Synchronized)]
     public void AddCharacterInputListener(Action<InputCharacterData> value)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal abstract class ChatChannels
+internal abstract class ChatChannels : ChatModule
 {
     public enum ChannelType
     {
@@ -43,7 +43,16 @@ internal abstract class ChatChannels
         _presenter = presenter;
         if (connection != null)
         {
-            connection.Subscribe(channelName, _presenter);
+            connection.Subscribe(channelName, this);
+        }
+    }
+
+    public void InvokeHandler(TimedNotice notice, object data)
+    {
+        channelState.Add(notice);
+        if (_presenter != null)
+        {
+            _presenter.InvokeHandler(notice, this);
         }
     }
 

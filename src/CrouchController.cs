@@ -2,6 +2,11 @@ internal sealed class CrouchController : GameObjectScreen
 {
     private bool _pending;
 
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.LeagueRewardsScreen;
+    }
+
     public bool hgj()
     {
         return true;

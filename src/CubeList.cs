@@ -48,7 +48,8 @@ internal sealed class CubeList : ICubeList, IDependencyInjectable
 
     public CubeTypeData CubeTypeDataOf(CubeTypeID cubeId)
     {
-        return _entries[cubeId].data;
+        CubeEntry entry;
+        return _entries.TryGetValue(cubeId, out entry) ? entry.data : null;
     }
 
     public CubeTypeID GetCubeType(GameObject cube)

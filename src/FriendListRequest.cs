@@ -40,7 +40,7 @@ internal sealed class FriendListRequest : DefaultAlternativeService<IList<Friend
         {
             if (!InviteRegistry.Invites.Exists(new Predicate<Friend>(filter.MatchesNameForAdd)))
             {
-                InviteRegistry.Invites.Add(new Friend(filter.targetName, FriendStatus.None));
+                InviteRegistry.Invites.Add(new Friend(filter.targetName, FriendStatus.InviteSent));
             }
             else
             {

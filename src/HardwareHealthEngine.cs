@@ -6,7 +6,7 @@ using Svelto.IoC;
 using System;
 using System.Collections.Generic;
 
-internal sealed class HardwareHealthEngine : INodeEngine<INode>
+internal sealed class HardwareHealthEngine : INodeEngine<INode>, INodesEngine
 {
     private ItemUnequippedNotifier weaponsDisabledObserver;
     private ObserverContext2 weaponsRepairedObserver;

@@ -1,3 +1,7 @@
 internal sealed class HudPanel : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.SettingsScreen;
+    }
 }

@@ -8,5 +8,6 @@ internal sealed class InputMapper : ServiceRequestFactory, DataServiceFactory
         AddRelation<FriendResultRequest, FriendChatResultRequest>();
         AddRelation<AcknowledgePenaltyRequest, FriendRequestOperation>();
         AddRelation<ModerationRequest, ModerationActionRequest>();
+        AddRelation<IOperationRequest2, ServerOperationRequest2>();
     }
 }

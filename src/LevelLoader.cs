@@ -1,3 +1,7 @@
 internal sealed class LevelLoader : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.BattleCountdown;
+    }
 }

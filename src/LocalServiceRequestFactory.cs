@@ -39,5 +39,9 @@ internal sealed class LocalServiceRequestFactory : ServiceRequestFactory
         AddRelation<ServerTimeRequest, ServerTimeQueryRequest>();
         AddRelation<WeaponStatsRequest, LoadWeaponStatsRequest>();
         AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
+        AddRelation<AvatarSelectionRequest, AvatarInfoRequest>();
+        AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
+        AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
+        AddRelation<PlayerLevelRequest, LoadPlayerLevelRequest>();
     }
 }

@@ -1,3 +1,7 @@
 internal sealed class Localizer : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.RecyclerScreen;
+    }
 }

@@ -134,12 +134,12 @@ sealed class MachineBuilder
 
 			_totalSum += cube.cubeGridPosition.ToVector3();
 
-			_cubeGrid[cube.cubeGridPosition] = cube;
-
 			uint cubeDescriptorID = cube.descriptorId;
 
 			if (_cubes.CubeTypeDataOf((CubeTypeID)cubeDescriptorID) == null)
 				continue;
+
+			_cubeGrid[cube.cubeGridPosition] = cube;
 
 			var connectionNode = new CubeGroup();
 			var kineticData = new InventoryItem(connectionNode, _cubes.CubeTypeDataOf((CubeTypeID)cubeDescriptorID).cubeData, cube.cubeGridPosition, (int)cube.rotation);

@@ -138,6 +138,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		this.gameObjectFactory = new GameObjectFactory (this);
 
 		container.Bind<IEntitySystemContext> ().AsSingle<MainLevel> (this);
+		container.Bind<Svelto.DataStructures.WeakReference<IEntitySystemContext>> ().AsSingle (new Svelto.DataStructures.WeakReference<IEntitySystemContext> (this));
 		container.Bind<IMonoBehaviourFactory> ().AsSingle<MonoBehaviourFactory> (new MonoBehaviourFactory (this));
 		container.Bind<IGameObjectFactory> ().AsSingle<IGameObjectFactory> (gameObjectFactory);
 		container.Bind<IServiceRequestFactory> ().AsSingle<ServiceRequestFactory2> ();

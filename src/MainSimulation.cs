@@ -147,6 +147,7 @@ public abstract class MainSimulation :
         container.Bind<IMonoBehaviourFactory>().AsSingle(new Svelto.Context.Legacy.MonoBehaviourFactory(this));
         container.Bind<IGameObjectFactory>().AsSingle(_gameObjectFactory);
         container.Bind<IEntitySystemContext>().AsSingle(this);
+        container.Bind<Svelto.DataStructures.WeakReference<IEntitySystemContext>>().AsSingle(new Svelto.DataStructures.WeakReference<IEntitySystemContext>(this));
         container.Bind<ITicker>().AsSingle(_tickEngine);
         container.Bind<ICubeList>().AsSingle<CubeList>();
         container.Bind<BadgeEventSource>().AsSingle<GameSettings>();

@@ -93,6 +93,8 @@ public class MainSimulationTeamDeathMatchMode : MainSimulation
         container.BindSelf<ICommandRouter>();
         container.BindSelf<RespawnHealEffects>();
         container.BindSelf<ItemService>();
+        container.Bind<IModeSwitchComponent>().AsSingle<ModeSwitchComponent>();
+        container.Bind<ICharacterInputEmitter>().AsSingle<CharacterInputHandler>();
     }
 
     public override void SetupNetworkContainerForContext()

@@ -9,7 +9,7 @@ using Svelto.ServiceLayer;
 using Simulation;
 using NetworkEvents;
 
-sealed class ModuleCooldownEngine : INodeEngine<INode>, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization, Svelto.Ticker.ITickable
+sealed class ModuleCooldownEngine : INodeEngine<INode>, INodesEngine, IWaitForFrameworkDestruction, IWaitForFrameworkInitialization, Svelto.Ticker.ITickable
 {
     [Inject]
     internal IServiceRequestFactory RequestFactory { private get; set; }

@@ -1,3 +1,7 @@
 internal sealed class NotificationCenter : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.ForgeScreen;
+    }
 }

@@ -50,7 +50,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     private long _requirementsWaitSince = -1;
     private int _loginAttempts;
     private int _serviceGeneration;
-    private long _lastServiced = -1;
+    private int _lastServicedFrame = -1;
     private bool _connectRequested;
 
     protected PhotonBaseClient(ConnectionProtocol protocol, bool sendReliable)
@@ -393,11 +393,12 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
 
     private void EnsureServiced()
     {
-        if (_lastServiced >= 0 && Now() - _lastServiced < 1000)
+        int frame = UnityEngine.Time.frameCount;
+        if (_lastServicedFrame >= 0 && frame >= _lastServicedFrame && frame - _lastServicedFrame <= 1)
         {
             return;
         }
-        _lastServiced = Now();
+        _lastServicedFrame = frame;
         _serviceGeneration++;
         TaskRunner.Instance.Run(Service(_serviceGeneration));
     }
@@ -406,10 +407,10 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     {
         while (generation == _serviceGeneration)
         {
-            _lastServiced = Now();
+            _lastServicedFrame = UnityEngine.Time.frameCount;
             if (_state == State.Disconnected && _queued.Count == 0 && !_connectRequested && _peer.PeerState == PeerStateValue.Disconnected)
             {
-                _lastServiced = -1;
+                _lastServicedFrame = -1;
                 yield break;
             }
             _peer.Service();

@@ -1,6 +1,7 @@
+using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class PlatoonLayout : MonoBehaviour
+internal sealed class PlatoonLayout : MonoBehaviour, IDependencyInjectable
 {
     public UILabel errorLabel;
     public GameObject platoonPanel;
@@ -10,6 +11,14 @@ internal sealed class PlatoonLayout : MonoBehaviour
     private string _leader;
     private bool _isLocalLeader;
     private string _lastError;
+
+    [Inject]
+    internal PlatoonController Platoon { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Platoon.SetPlatoonLayout(this);
+    }
 
     public void ShowSmallError(string message)
     {

@@ -378,6 +378,14 @@ internal abstract class DefaultAlternativeService<T0> : AnswerableRequest<T0> {
     protected override byte GetDefaultKind() {
         return 0;
     }
+    protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
+        if (response.ReturnCode != 0) {
+            serviceBehaviour.errorCode = response.ReturnCode;
+            __nff5401085165f35b04bfcb99(new System.Exception(response.DebugMessage));
+            return;
+        }
+        base.HandleResponse(response);
+    }
     public override void Execute() {
         CubeDataSingleton.GetInstance().AddEntry(new RequestHandler(this));
     }

@@ -1,3 +1,7 @@
 internal sealed class ScreenFader : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.GenericPopUp;
+    }
 }

@@ -41,7 +41,10 @@ sealed class ServerDataLoader : EarningsClaimService, IWaitForFrameworkInitializ
         IServiceRequest request = RequestFactory.Create<EarningsRequest, bool>(false).SetAnswer(new ServiceAnswer<long>(earnings =>
         {
             LoadingIcon.NotifyLoadingDone();
-            onLoaded(earnings);
+            if (onLoaded != null)
+            {
+                onLoaded(earnings);
+            }
         }, OnLoadFailed));
         request.Execute();
     }

@@ -40,5 +40,16 @@ internal sealed class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<ServerTimeRequest, ServerTimeQueryRequest>();
         AddRelation<WeaponStatsRequest, LoadWeaponStatsRequest>();
         AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
+        AddRelation<PlayerLevelRequest, LoadPlayerLevelRequest>();
+        AddRelation<ILevelUpDataRequest, LevelUpDataRequest>();
+        AddRelation<CubeRarityRequest, CubeRarityListRequest>();
+        AddRelation<IRewardSource2, RewardTableRequest>();
+        AddRelation<acn, GarageSlotsRequest>();
+        AddRelation<cbp, FetchCounterRequest>();
+        AddRelation<bzj, LoadCurrentMachineRequest>();
+        AddRelation<afp, RobotColorDataRequest, NameIdPair>();
+        AddRelation<AvatarSelectionRequest, AvatarInfoRequest>();
+        AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
+        AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
     }
 }

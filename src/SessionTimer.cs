@@ -1,3 +1,7 @@
 internal sealed class SessionTimer : GameObjectScreen
 {
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.EnterPlanetDialogue;
+    }
 }

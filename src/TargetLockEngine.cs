@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-sealed class TargetLockEngine : INodeEngine<INode>, IDependencyInjectable, IWaitForFrameworkDestruction, IQueryableNodeEngine, ITickable
+sealed class TargetLockEngine : INodeEngine<INode>, INodesEngine, IDependencyInjectable, IWaitForFrameworkDestruction, IQueryableNodeEngine, ITickable
 {
     const int LockOnIdle = 0;
     const int LockOnLocking = 1;

@@ -13,7 +13,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xft;
 
-sealed class TeleportEngine : INodeEngine<INode>, IQueryableNodeEngine, IWaitForFrameworkInitialization, IWaitForFrameworkDestruction
+sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEngine, IWaitForFrameworkInitialization, IWaitForFrameworkDestruction
 {
 	#region Svelto
 

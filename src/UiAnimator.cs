@@ -4,6 +4,11 @@ internal sealed class UiAnimator : GameObjectScreen, ITickable
 {
     public float AnimationTime { get; private set; }
 
+    public override GuiScreens GetScreenType()
+    {
+        return GuiScreens.ControlsScreen;
+    }
+
     public void Tick(float deltaSec)
     {
         if (IsActive())

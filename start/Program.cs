@@ -26,6 +26,13 @@ public static class Program
         { "login", new[] { new[] { "LoginButton", "Login.LoginButton", "OnClickLoginButton" } } }
     };
 
+    static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
+    {
+        { "mothership", new[] { new[] { "GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" } } },
+        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" } } },
+        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" } } }
+    };
+
     public static int Main(string[] args)
     {
         if (args.Length == 0 || !Scenes.ContainsKey(args[0]))
@@ -78,10 +85,32 @@ public static class Program
             return false;
         }
         EngineLoop.SceneLoader = name => Load(SceneOf(name));
+        InstallClientConfig();
+        AddPlaceholderArt();
+        if (scene != "login")
+        {
+            SignIn();
+        }
         GameObject root = new GameObject(scene);
         root.SetActive(false);
         Component sceneComponent = root.AddComponent(type);
         Fill(sceneComponent, root.transform, 3);
+        string[][] sceneObjects;
+        if (SceneObjects.TryGetValue(scene, out sceneObjects))
+        {
+            foreach (string[] sceneObject in sceneObjects)
+            {
+                GameObject holder = new GameObject(sceneObject[0]);
+                holder.transform.SetParent(root.transform);
+                Component view = holder.AddComponent(Type.GetType(sceneObject[1] + ", Assembly-CSharp"));
+                Fill(view, holder.transform, 3);
+                for (int i = 2; i < sceneObject.Length; i++)
+                {
+                    string[] part = sceneObject[i].Split(':');
+                    ((Component)view.GetType().GetField(part[0]).GetValue(view)).gameObject.AddComponent(Type.GetType(part[1] + ", NGUI"));
+                }
+            }
+        }
         string[][] buttons;
         if (SceneButtons.TryGetValue(scene, out buttons))
         {
@@ -99,6 +128,11 @@ public static class Program
         return true;
     }
 
+    public static void SignIn()
+    {
+        Authentication.User.Initialize("Player", Guid.NewGuid().ToString("N"), string.Empty, false, new List<object>());
+    }
+
     static void Fill(Component component, Transform parent, int depth)
     {
         if (depth == 0)
@@ -111,7 +145,11 @@ public static class Program
             {
                 continue;
             }
-            if (field.FieldType == typeof(GameObject))
+            if (field.FieldType.IsArray && (field.FieldType.GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType.GetElementType())))
+            {
+                field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+            }
+            else if (field.FieldType == typeof(GameObject))
             {
                 GameObject holder = new GameObject(field.Name);
                 holder.transform.SetParent(parent);
@@ -125,6 +163,26 @@ public static class Program
                 field.SetValue(component, part);
                 Fill(part, holder.transform, depth - 1);
             }
+        }
+    }
+
+    public static void AddPlaceholderArt()
+    {
+        PresetAvatarMap avatars = new PresetAvatarMap();
+        avatars.Avatars = new[] { new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(64, 64, TextureFormat.ARGB32, false) } };
+        EngineLoop.AddResource("1518580663", avatars);
+        GameObject loadingScreen = new GameObject("1518591048");
+        loadingScreen.SetActive(false);
+        loadingScreen.AddComponent<GenericLoadingScreen>();
+        EngineLoop.AddResource("1518591048", loadingScreen);
+    }
+
+    static void InstallClientConfig()
+    {
+        string path = Path.Combine(Application.dataPath, "clientconfig.json");
+        if (!File.Exists(path))
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "clientconfig.json"), path);
         }
     }
 

@@ -1,8 +1,9 @@
+using Svelto.IoC;
 using UnityEngine;
 
 namespace Mothership
 {
-    public class MothershipPropActivator : MonoBehaviour
+    public class MothershipPropActivator : MonoBehaviour, IDependencyInjectable
     {
         public GameObject mothershipProp;
         public GameObject garageProp;
@@ -13,6 +14,18 @@ namespace Mothership
         public UILabel robotNameLabel;
 
         private int _robotShopPropIndex;
+
+        [Inject]
+        internal GarageSlotPresenter GarageSlots { private get; set; }
+
+        [Inject]
+        internal RoboShopPresenter RoboShop { private get; set; }
+
+        void IDependencyInjectable.OnDependenciesInjected()
+        {
+            GarageSlots.SetPropActivator(this);
+            RoboShop.SetPropActivator(this);
+        }
 
         public void ActivateMothership()
         {

@@ -12,9 +12,12 @@ internal sealed class ResponseTable
 
     private readonly Dictionary<byte, Dictionary<byte, object>> _responses;
 
-    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses)
+    private readonly Dictionary<string, ResponseTable> _applications;
+
+    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses, Dictionary<string, ResponseTable> applications)
     {
         _responses = responses;
+        _applications = applications;
     }
 
     public IEnumerable<byte> OperationCodes
@@ -37,8 +40,14 @@ internal sealed class ResponseTable
             throw new InvalidDataException(source + ": expected an object of operation codes.");
         }
         Dictionary<byte, Dictionary<byte, object>> responses = new Dictionary<byte, Dictionary<byte, object>>();
+        Dictionary<string, ResponseTable> applications = new Dictionary<string, ResponseTable>();
         foreach (JsonProperty operation in root.EnumerateObject())
         {
+            if (operation.Name.Length > 0 && !char.IsDigit(operation.Name[0]))
+            {
+                applications[operation.Name] = Parse(operation.Value, source + ": application " + operation.Name);
+                continue;
+            }
             string where = source + ": operation " + operation.Name;
             byte code = ParseCode(operation.Name, where);
             if (operation.Value.ValueKind != JsonValueKind.Object)
@@ -53,7 +62,13 @@ internal sealed class ResponseTable
             }
             responses[code] = parameters;
         }
-        return new ResponseTable(responses);
+        return new ResponseTable(responses, applications);
+    }
+
+    public ResponseTable For(string application)
+    {
+        ResponseTable table;
+        return application != null && _applications.TryGetValue(application, out table) ? table : this;
     }
 
     public Dictionary<byte, object> ParametersFor(byte operationCode)

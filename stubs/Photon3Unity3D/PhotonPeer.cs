@@ -43,6 +43,8 @@ namespace ExitGames.Client.Photon
 
         public DebugLevel DebugOut { get; set; }
 
+        private string _applicationName;
+
         public string ServerAddress { get; set; }
 
         public int DisconnectTimeout { get; set; }
@@ -70,6 +72,7 @@ namespace ExitGames.Client.Photon
                     return false;
                 }
                 ServerAddress = serverAddress;
+                _applicationName = applicationName;
                 _peerState = PeerStateValue.Connecting;
                 _outgoing.Clear();
                 generation = ++_generation;
@@ -213,6 +216,7 @@ namespace ExitGames.Client.Photon
                 client.NoDelay = true;
                 client.Connect(endPoint);
                 stream = client.GetStream();
+                Protocol.WriteFrame(stream, new object[] { (byte)MessageKind.Application, _applicationName ?? string.Empty });
             }
             catch (Exception exception)
             {

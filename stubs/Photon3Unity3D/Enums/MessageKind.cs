@@ -7,6 +7,7 @@ namespace Photon.Enums
         OperationResponse = 2,
         Event = 3,
         Ping = 4,
-        Pong = 5
+        Pong = 5,
+        Application = 6
     }
 }

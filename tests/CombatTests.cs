@@ -1,0 +1,319 @@
+using System.Collections.Generic;
+using Simulation;
+using Svelto.Context;
+using Svelto.ES;
+using Svelto.IoC;
+using Svelto.IoC.Extensions.Context;
+using Svelto.ServiceLayer;
+using Svelto.Ticker;
+using UnityEngine;
+using Xunit;
+
+public class CombatTests
+{
+    readonly ContextNotifier _notifier = new ContextNotifier();
+    readonly IContainer _container;
+    readonly FrameTicker _ticker;
+    readonly EnginesRoot _root;
+    readonly ModuleSelectedObservable _moduleSelected = new ModuleSelectedObservable();
+
+    public CombatTests()
+    {
+        EngineLoop.Reset();
+        _container = new ContextContainer(_notifier);
+        _ticker = new FrameTicker();
+        _root = new EnginesRoot(_ticker);
+        _container.BindSelf<ITargetRegistry>();
+        _container.BindSelf<ShieldEntityPool>();
+        _container.BindSelf<ParentChildIndex>();
+        _container.BindSelf<LockOnNotifierEngine>();
+        _container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
+    }
+
+    [Fact]
+    public void K1_LosingTheLastWeaponOfAKindUnequipsItAndARepairReequipsIt()
+    {
+        ItemUnequippedNotifier itemUnequippedNotifier = new ItemUnequippedNotifier();
+        ObserverContext2 itemObserverContext = new ObserverContext2();
+        Add(new HardwareHealthEngine(itemUnequippedNotifier, itemObserverContext));
+        List<ItemDescriptor> unequipped = new List<ItemDescriptor>();
+        new ItemUnequippedObservable(itemUnequippedNotifier).AddAction((ref ItemDescriptor item) => unequipped.Add(item));
+        List<ItemDescriptor> repaired = new List<ItemDescriptor>();
+        new ItemObserver(itemObserverContext).AddAction((ref ItemDescriptor item) => repaired.Add(item));
+        WeaponsTests.Weapon first = Build(new WeaponsTests.Weapon(10, Vector3.left));
+        WeaponsTests.Weapon second = Build(new WeaponsTests.Weapon(11, Vector3.right));
+        WeaponsTests.Weapon enemy = Build(new WeaponsTests.Weapon(12, Vector3.zero) { weaponOwnedByMe = false });
+        EngineLoop.Run(1);
+
+        Destroy(first);
+        Assert.Empty(unequipped);
+        Destroy(second);
+        Assert.Equal(new[] { first.itemDescriptor }, unequipped);
+        Destroy(enemy);
+        Assert.Single(unequipped);
+
+        Enable(second);
+        Assert.Equal(new[] { second.itemDescriptor }, repaired);
+        Enable(first);
+        Assert.Single(repaired);
+    }
+
+    [Fact]
+    public void K2_AShieldRunsItsDurationWarnsExpiresAndRechargesBackIntoThePool()
+    {
+        Add(new ShieldRechargeEngine(), true);
+        Shield local = BuildShield(30, true);
+        Shield remote = BuildShield(31, false);
+        EngineLoop.Run(1);
+
+        local.activationRequested = true;
+        remote.activationRequested = true;
+        EngineLoop.Run(1);
+        Assert.Equal(new[] { 30 }, local.activated);
+        Assert.False(local.activationRequested);
+        Assert.Equal(Time.time - Time.deltaTime, local.activationTime, 3);
+
+        EngineLoop.Run(62);
+        Assert.Equal(new[] { 30 }, local.expiring);
+        Assert.Empty(local.deactivated);
+
+        EngineLoop.Run(63);
+        Assert.Equal(new[] { 30 }, local.deactivated);
+        Assert.True(local.shieldActive);
+
+        EngineLoop.Run(125);
+        Assert.False(local.shieldActive);
+        Assert.False(remote.shieldActive);
+        Assert.Equal(0f, local.GetValue());
+        ShieldEntityPool pool = _container.Build<ShieldEntityPool>();
+        Assert.Same(local.shieldEntity, pool.Use(StringResolver.ResolveString(1518559304), () => null));
+        Assert.Same(remote.shieldEntity, pool.Use(StringResolver.ResolveString(1518560417), () => null));
+        Assert.Single(local.activated);
+    }
+
+    [Fact]
+    public void K3_ATeleportSpendsPowerAndWaitsForItsCooldown()
+    {
+        AddModuleCooldownEngine();
+        WeaponsTests.Machine machine = BuildModules(out ModuleMonoBehaviour teleport, ItemCategory.TeleportModule);
+        PowerAccounting power = _container.Build<PowerAccounting>();
+        List<ItemCategory> notEnoughPower = new List<ItemCategory>();
+        power.AddNotEnoughPowerListener(notEnoughPower.Add);
+        EngineLoop.Run(2);
+
+        Select(ItemCategory.TeleportModule);
+        Assert.Equal(60f, machine.powerValue);
+        Assert.Equal(4f, power.GetCooldown(ItemCategory.TeleportModule));
+        Assert.False(power.IsModuleEnabled(ItemCategory.TeleportModule));
+
+        machine.powerValue = 100f;
+        EngineLoop.Run(120);
+        Select(ItemCategory.TeleportModule);
+        Assert.Equal(100f, machine.powerValue);
+        Assert.False(power.IsModuleEnabled(ItemCategory.TeleportModule));
+
+        EngineLoop.Run(130);
+        Assert.True(power.IsModuleEnabled(ItemCategory.TeleportModule));
+        machine.powerValue = 30f;
+        Select(ItemCategory.TeleportModule);
+        Assert.Equal(30f, machine.powerValue);
+        Assert.Equal(new[] { ItemCategory.TeleportModule }, notEnoughPower);
+    }
+
+    [Fact]
+    public void K3_ACloakTogglesOnAndOffBeforeItsCooldown_AndABrokenModuleIsNeverReady()
+    {
+        AddModuleCooldownEngine();
+        WeaponsTests.Machine machine = BuildModules(out ModuleMonoBehaviour cloak, ItemCategory.CloakModule);
+        PowerAccounting power = _container.Build<PowerAccounting>();
+        EngineLoop.Run(2);
+
+        Select(ItemCategory.CloakModule);
+        Assert.Equal(20f, machine.powerValue);
+        Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
+        Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
+
+        Select(ItemCategory.CloakModule);
+        Assert.Equal(20f, machine.powerValue);
+        Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
+        Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
+
+        machine.powerValue = 100f;
+        cloak.gameObject.SetActive(false);
+        EngineLoop.Run(240);
+        Assert.False(power.IsModuleEnabled(ItemCategory.CloakModule));
+        Select(ItemCategory.CloakModule);
+        Assert.Equal(100f, machine.powerValue);
+
+        cloak.gameObject.SetActive(true);
+        EngineLoop.Run(2);
+        Assert.True(power.IsModuleEnabled(ItemCategory.CloakModule));
+        Select(ItemCategory.CloakModule);
+        Assert.Equal(20f, machine.powerValue);
+    }
+
+    ModuleCooldownEngine AddModuleCooldownEngine()
+    {
+        _container.Bind<IServiceRequestFactory>().AsSingle<IServiceRequestFactory>(new StatsAnswer());
+        _container.Bind<NetworkEventSender>().AsSingle<NetworkEventDispatcher>();
+        _container.BindSelf<ObjectIndexRegistry>();
+        _container.BindSelf<PowerAccounting>();
+        _container.BindSelf<CooldownEventHub>();
+        _container.Bind<ModuleCooldownEngine>().AsSingle(new ModuleCooldownEngine(new ModuleSelectedObserver(_moduleSelected)));
+        ModuleCooldownEngine engine = _container.Build<ModuleCooldownEngine>();
+        _root.AddEngine(engine);
+        _ticker.Add(engine);
+        _notifier.NotifyFrameworkInitialized();
+        return engine;
+    }
+
+    WeaponsTests.Machine BuildModules(out ModuleMonoBehaviour module, ItemCategory category)
+    {
+        WeaponsTests.Machine machine = new WeaponsTests.Machine { powerValue = 100f };
+        _root.BuildEntity(1, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<PowerBarNode>() }, machine));
+        GameObject go = new GameObject("module");
+        module = go.AddComponent<ModuleMonoBehaviour>();
+        module.SetModuleDescriptor(new ModuleDescriptor(category, ItemSize.Medium));
+        module.SetOwner(1, 0, 1, true, false, false);
+        _root.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { module, new Remover() }));
+        return machine;
+    }
+
+    void Select(ItemCategory category)
+    {
+        _moduleSelected.Dispatch(ref category);
+    }
+
+    [Fact]
+    public void K4_AnEnemysLockOnAlertsThePlayerOnlyWhileTheSendersMachineIsKnown()
+    {
+        ParentChildIndex index = _container.Build<ParentChildIndex>();
+        index.SetValue(TargetType.Player, 5, 50);
+        index.Link(TargetType.Player, 5, 50);
+        List<string> alerts = new List<string>();
+        _container.Build<LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
+        CommandBuilder commands = _container.Build<CommandBuilder>();
+
+        commands.Build<PlayerLockAlertCommand>().Inject(new LockStateChangedCommand(5, 1, 3, new Byte3(1, 2, 3), ItemCategory.RocketLauncher)).Execute();
+        Assert.Equal(new[] { "1 5 3 RocketLauncher" }, alerts);
+
+        index.Unlink(TargetType.Player, 5);
+        commands.Build<PlayerLockAlertCommand>().Inject(new LockStateChangedCommand(5, 1, 0, new Byte3(1, 2, 3), ItemCategory.RocketLauncher)).Execute();
+        Assert.Single(alerts);
+    }
+
+    T Add<T>(T engine, bool tick = false) where T : IEngine
+    {
+        _container.Inject(engine);
+        _root.AddEngine(engine);
+        if (tick)
+        {
+            _ticker.Add(engine as ITickableBase);
+        }
+        return engine;
+    }
+
+    WeaponsTests.Weapon Build(WeaponsTests.Weapon weapon)
+    {
+        _root.BuildEntity(weapon.id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<HardwareHealthStatusNode>() }, weapon));
+        return weapon;
+    }
+
+    static void Destroy(WeaponsTests.Weapon weapon)
+    {
+        int id = weapon.id;
+        weapon.isDestroyed = true;
+        weapon.weaponDestroyed.Dispatch(ref id);
+    }
+
+    static void Enable(WeaponsTests.Weapon weapon)
+    {
+        int id = weapon.id;
+        weapon.isDestroyed = false;
+        weapon.weaponEnabled.Dispatch(ref id);
+    }
+
+    Shield BuildShield(int id, bool isLocal)
+    {
+        Shield shield = new Shield(isLocal);
+        _root.BuildEntity(id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<VehicleNode>() }, shield));
+        return shield;
+    }
+
+    sealed class Shield : MovementComponent, SteeringComponent, HealthComponent, SpeedComponent, TargetingComponent, InputComponent, RechargeTimer
+    {
+        public readonly List<int> activated = new List<int>();
+        public readonly List<int> expiring = new List<int>();
+        public readonly List<int> deactivated = new List<int>();
+        float _recharge;
+
+        public Shield(bool isLocal)
+        {
+            this.isLocal = isLocal;
+            onShieldActivated = new Dispatcher<HealthComponent, int>(this);
+            onShieldExpiring = new Dispatcher<HealthComponent, int>(this);
+            onShieldDeactivated = new Dispatcher<HealthComponent, int>(this);
+            onShieldActivated.subscribers += (c, id) => activated.Add(id);
+            onShieldExpiring.subscribers += (c, id) => expiring.Add(id);
+            onShieldDeactivated.subscribers += (c, id) => deactivated.Add(id);
+            shieldEntity = new GameObject("shield").AddComponent<ShieldEntity>();
+        }
+
+        public bool isLocal { get; }
+        public bool activationRequested { get; set; }
+        public float warningTime { get; } = 1f;
+        public float rechargeTime { get; } = 2f;
+        public Dispatcher<HealthComponent, int> onShieldActivated { get; }
+        public Dispatcher<HealthComponent, int> onShieldExpiring { get; }
+        public Dispatcher<HealthComponent, int> onShieldDeactivated { get; }
+        public float activationTime { get; set; }
+        public bool shieldActive { get; set; } = true;
+        public ShieldEntity shieldEntity { get; }
+        public float activeDuration { get; } = 2f;
+
+        public float GetValue()
+        {
+            return _recharge;
+        }
+
+        public void SetValue(float value)
+        {
+            _recharge = value;
+        }
+    }
+
+    sealed class Remover : IRemoveEntityComponent
+    {
+        public System.Action removeEntity { get; set; }
+    }
+
+    sealed class StatsAnswer : IServiceRequestFactory, WeaponStatsRequest
+    {
+        IServiceAnswer<IDictionary<int, WeaponStatsData>> _answer;
+
+        public RequestInterface Create<RequestInterface>() where RequestInterface : class, IServiceRequest
+        {
+            return this as RequestInterface;
+        }
+
+        public RequestInterface Create<RequestInterface, Dependency>(Dependency dependency) where RequestInterface : class, IServiceRequest<Dependency>
+        {
+            return null;
+        }
+
+        public IServiceRequest SetAnswer(IServiceAnswer<IDictionary<int, WeaponStatsData>> answer)
+        {
+            _answer = answer;
+            return this;
+        }
+
+        public void Execute()
+        {
+            Dictionary<int, WeaponStatsData> stats = new Dictionary<int, WeaponStatsData>();
+            stats[ItemDescriptorKey.GenerateKey(ItemCategory.ShieldModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 60f, cooldownBetweenShots = 5f };
+            stats[ItemDescriptorKey.GenerateKey(ItemCategory.CloakModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 80f, cooldownBetweenShots = 3f };
+            stats[ItemDescriptorKey.GenerateKey(ItemCategory.TeleportModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 40f, cooldownBetweenShots = 4f };
+            _answer.succeed(stats);
+        }
+    }
+}

@@ -1,0 +1,621 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Simulation;
+using Simulation.Hardware.Movement.Rotors;
+using Simulation.Hardware.Movement.Thruster;
+using Svelto.Context;
+using Svelto.Context.Legacy;
+using Svelto.Factories;
+using Svelto.ES;
+using Svelto.IoC;
+using Svelto.IoC.Extensions.Context;
+using Svelto.Ticker;
+using UnityEngine;
+using Xunit;
+
+public class MovementTests : IDisposable
+{
+    readonly GameServer _server = new GameServer();
+
+    public MovementTests()
+    {
+        EngineLoop.Reset();
+        Program.AddPlaceholderArt();
+        _server.Start();
+    }
+
+    public void Dispose()
+    {
+        _server.Dispose();
+    }
+
+    [Fact]
+    public void M1_TheSpawnerBuildsEachPlayersMachineWithItsCubesAtTheirCells()
+    {
+        MainSimulationSinglePlayerAI simulation = new MainSimulationSinglePlayerAI();
+        MachineSpawner3 spawner = Players(simulation.container, "me", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 10, 1, 10)), "bob", Model(Cell(7, 20, 0, 20), Cell(7, 20, 0, 21)));
+        Authentication.User.Initialize("me", "token", "me@example.com", false, null);
+
+        StartBattle(simulation);
+        EngineLoop.Run(4);
+        Authentication.User.Logout();
+
+        MachineContext mine = spawner.GetMachine("me");
+        Assert.Equal(2, spawner.GetMachines().Count);
+        Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10), Center(10, 1, 10) }, Positions(mine));
+        Assert.Equal(new[] { Center(20, 0, 20), Center(20, 0, 21) }, Positions(spawner.GetMachine("bob")));
+        Assert.False(mine.trackedItems[0].primaryRigidbody.isKinematic);
+        Assert.True(spawner.GetMachine("bob").trackedItems[0].primaryRigidbody.isKinematic);
+        Assert.NotNull(spawner.GetMachine("bob").weaponRaycast);
+    }
+
+    [Fact]
+    public void M1_TheGarageLoaderPlacesEachCubeOfTheMachineAtItsCell()
+    {
+        MainLevel level = new MainLevel();
+        CubeType(level.container);
+        GameObject loadingScreen = new GameObject("loading");
+        loadingScreen.AddComponent<GenericLoadingScreen>();
+        loadingScreen.SetActive(false);
+        ((Svelto.Context.Legacy.GameObjectFactory)level.container.Build<IGameObjectFactory>()).RegisterPrefab(loadingScreen, StringResolver.ResolveString(1518591048));
+        MachineLoader loader = level.container.Build<MachineLoader>();
+        bool loaded = false;
+
+        loader.LoadMachine(new MachineModel(Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10))), () => loaded = true, 3u);
+        GenericLoadingScreen shown = UnityEngine.Object.FindObjectOfType<GenericLoadingScreen>();
+        EngineLoop.Run(4);
+
+        BadgeEventSource cubes = level.container.Build<BadgeEventSource>();
+        Assert.True(loaded);
+        Assert.NotNull(shown);
+        Assert.True(shown == null);
+        Assert.Equal(Center(10, 0, 10), cubes.GetCubeObject(new Byte3(10, 0, 10)).transform.position);
+        Assert.Equal(Center(11, 0, 10), cubes.GetCubeObject(new Byte3(11, 0, 10)).transform.position);
+    }
+
+    [Fact]
+    public void ACubeTouchingNoOtherAndAnUnknownCubeTypeAreLeftOutOfTheMachine()
+    {
+        MainSimulationSinglePlayerAI simulation = new MainSimulationSinglePlayerAI();
+        MachineSpawner3 spawner = Players(simulation.container, "bob", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 14, 0, 10), Cell(9, 10, 1, 10)));
+
+        StartBattle(simulation);
+        EngineLoop.Run(4);
+
+        Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10) }, Positions(spawner.GetMachine("bob")));
+    }
+
+    [Fact]
+    public void M2_AHoveringRotorLiftsItsMachineAndRisesFasterWhileRiseIsHeld()
+    {
+        Battle battle = new Battle();
+        battle.Add(new RotorMachineEngine());
+        Machine machine = new Machine(100f);
+        Dictionary<string, object> state = battle.Rotor(machine, 1000f);
+
+        EngineLoop.Run(4);
+        float hovering = machine.rb.velocity.y;
+        machine.input.moveUpwards = true;
+        EngineLoop.Run(4);
+
+        Assert.True(hovering > 0f);
+        Assert.True(machine.rb.velocity.y - hovering > 4 * 9.81f * Time.fixedDeltaTime);
+        Assert.Equal(1000f, (float)state["IAverageMovementValuesComponent.maxCarryingMass"]);
+    }
+
+    [Fact]
+    public void M3_AThrusterPushesItsMachineAlongItsFacingWhileItsKeyIsHeld()
+    {
+        Battle battle = new Battle();
+        battle.Add(new ThrusterEngine());
+        Machine machine = new Machine(10f);
+        Dictionary<string, object> state = battle.Thruster(machine, CubeFace.Front);
+
+        machine.input.forwardAxis = 1f;
+        EngineLoop.Run(5);
+
+        Assert.True(machine.rb.velocity.z > 0f);
+        Assert.True((bool)state["IInputReceivedComponent.received"]);
+        Assert.Equal(0f, machine.rb.velocity.x, 4);
+    }
+
+    [Fact]
+    public void ARotorLiftsNoMoreThanItsCarryMassAndNothingWhenItsFunctionsAreOff()
+    {
+        Battle battle = new Battle();
+        battle.Add(new RotorMachineEngine());
+        Machine heavy = new Machine(1000f);
+        Dictionary<string, object> state = battle.Rotor(heavy, 100f);
+
+        EngineLoop.Run(4);
+        float lifted = heavy.rb.velocity.y;
+        state["isEnabled"] = false;
+        EngineLoop.Run(4);
+
+        Assert.True(lifted > 0f);
+        Assert.True(lifted < 4 * 9.81f * Time.fixedDeltaTime * 0.2f);
+        Assert.Equal(lifted, heavy.rb.velocity.y, 4);
+    }
+
+    [Fact]
+    public void AThrusterStopsPushingAtItsTopSpeedForOtherKeysAndWhenDestroyed()
+    {
+        Battle battle = new Battle();
+        battle.Add(new ThrusterEngine());
+        Machine fast = new Machine(10f);
+        battle.Thruster(fast, CubeFace.Front);
+        Machine back = new Machine(10f);
+        battle.Thruster(back, CubeFace.Back);
+        Machine broken = new Machine(10f);
+        battle.Thruster(broken, CubeFace.Front)["destroyed"] = true;
+
+        fast.rb.velocity = new Vector3(0f, 0f, 20f);
+        fast.input.forwardAxis = 1f;
+        back.input.forwardAxis = 1f;
+        broken.input.forwardAxis = 1f;
+        EngineLoop.Run(5);
+
+        Assert.Equal(20f, fast.rb.velocity.z, 3);
+        Assert.Equal(Vector3.zero, back.rb.velocity);
+        Assert.Equal(Vector3.zero, broken.rb.velocity);
+    }
+
+    [Fact]
+    public void M4_AHoverBladeHoldsItsMachineAboveTheGroundAndDrivesItForward()
+    {
+        Battle battle = new Battle();
+        Machine machine = new Machine(50f);
+        Rigidbody rb = machine.rb;
+        Machine high = new Machine(50f);
+        high.root.transform.position = Vector3.up * 200f;
+        Ground(Vector3.down * 2f);
+        CubeHoverBlade blade = machine.HoverBlade(battle);
+        high.HoverBlade(battle);
+
+        EngineLoop.Run(20);
+        float lifted = rb.velocity.y;
+        machine.input.forwardAxis = 1f;
+        high.input.forwardAxis = 1f;
+        EngineLoop.Run(20);
+
+        Assert.True(lifted > 0f);
+        Assert.True(rb.velocity.z > 0f);
+        Assert.Equal(0f, high.rb.velocity.y);
+        Assert.True(blade.GetDesiredHoverHeight() > 0f);
+    }
+
+    [Fact]
+    public void M5_LegsAndMechLegsOnTheGroundHoldTheMachineUpAndWalkItForward()
+    {
+        Battle battle = new Battle();
+        Machine walker = new Machine(50f);
+        Machine mech = new Machine(50f);
+        mech.root.transform.position = Vector3.right * 20f;
+        Machine high = new Machine(50f);
+        high.root.transform.position = Vector3.up * 200f;
+        Ground(Vector3.down * 1.5f);
+        walker.Legs(battle);
+        mech.MechLegs(battle);
+        high.Legs(battle);
+
+        EngineLoop.Run(20);
+        Vector3 walkerStanding = walker.rb.velocity;
+        Vector3 mechStanding = mech.rb.velocity;
+        walker.input.forwardAxis = 1f;
+        mech.input.forwardAxis = 1f;
+        high.input.forwardAxis = 1f;
+        EngineLoop.Run(20);
+
+        Assert.True(walkerStanding.y > 0f);
+        Assert.True(mechStanding.y > 0f);
+        Assert.True(walker.rb.velocity.z > 0.05f);
+        Assert.True(mech.rb.velocity.z > 0.05f);
+        Assert.True(high.rb.velocity.y <= 0f);
+        Assert.Equal(0f, high.rb.velocity.z, 3);
+    }
+
+    [Fact]
+    public void M6_WheelsGetTheirCollidersAndDriveTheMachineUpToTheirTopSpeed()
+    {
+        Battle battle = new Battle();
+        battle.Add(new WheelEngine());
+        Machine machine = new Machine(50f);
+        Transform cube = machine.Part("wheelCube", new Vector3(0f, 0f, 1f), Quaternion.identity);
+        Transform wheel = machine.Part("wheel", Vector3.zero, Quaternion.identity);
+        wheel.parent = cube;
+        WheelColliderCreator creator = cube.gameObject.AddComponent<WheelColliderCreator>();
+        creator.wheels = new[] { wheel };
+        CubeWheel drive = cube.gameObject.AddComponent<CubeWheel>();
+        drive.maxRPM = 60f;
+        battle.root.BuildEntity(cube.GetInstanceID(), new WheelColliderEntityDescriptor(new object[] { creator }));
+
+        machine.input.forwardAxis = 1f;
+        EngineLoop.Run(60);
+
+        Assert.Equal(0.5f, wheel.GetComponentInChildren<WheelCollider>().radius);
+        Assert.True(machine.rb.velocity.z > 3f);
+        Assert.True(machine.rb.velocity.z < Mathf.PI + drive.driveAcceleration * Time.fixedDeltaTime);
+    }
+
+    [Fact]
+    public void TheLocalMachineIsGroundedOnlyWhileGroundIsCloseBeneathIt()
+    {
+        Battle battle = new Battle();
+        battle.BindSpawning();
+        MachineSpawner3 spawner = Players(battle.container, "me", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10)));
+        Authentication.User.Initialize("me", "token", "me@example.com", false, null);
+        battle.notifier.NotifyFrameworkInitialized();
+        EngineLoop.Run(3);
+        Authentication.User.Logout();
+        MachineContext mine = spawner.GetMachine("me");
+        Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
+        Ground(rb.worldCenterOfMass + Vector3.down);
+        battle.Add(new MachineGroundedEngine());
+        mine.ownerIndex = 100;
+        battle.container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, 100, rb);
+        Dictionary<string, object> state = battle.Build(100, new INodeBuilder[] { new NodeBuilder<MachineGroundedNode>() }, "ownedByMe", true);
+
+        EngineLoop.Run(3);
+        bool grounded = (bool)state["IMachineGroundedComponent.grounded"];
+        rb.position += Vector3.up * 20f;
+        EngineLoop.Run(2);
+
+        Assert.True(grounded);
+        Assert.False((bool)state["IMachineGroundedComponent.grounded"]);
+    }
+
+    static void Ground(Vector3 top)
+    {
+        GameObject ground = new GameObject("ground");
+        ground.layer = LayerMasks.LayerIndex12;
+        ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
+        ground.transform.position = top + Vector3.down * 0.5f;
+    }
+
+    static MachineSpawner3 Players(IContainer container, params object[] namesAndModels)
+    {
+        CubeType(container);
+        for (int i = 0; i < namesAndModels.Length; i += 2)
+        {
+            string name = (string)namesAndModels[i];
+            MachineData data = new MachineData(name, name, (byte[])namesAndModels[i + 1], 0, 0u, false, string.Empty, 0, null, null, ControlType.KeyboardControl);
+            container.Build<PlayerRosterService>().TryAddRecord(data, name);
+        }
+        return container.Build<MachineSpawner3>();
+    }
+
+    static void StartBattle(MainSimulationSinglePlayerAI simulation)
+    {
+        GameObject scene = new GameObject("scene");
+        scene.SetActive(false);
+        ((Svelto.Context.Legacy.GameObjectFactory)simulation.container.Build<IGameObjectFactory>()).RegisterPrefab(scene, StringResolver.ResolveString(1518540257));
+        ((ICompositionRoot)simulation).OnContextInitialized();
+    }
+
+    static void CubeType(IContainer container)
+    {
+        GameObject prefab = new GameObject("7");
+        GameObject editorCube = new GameObject("cube");
+        editorCube.AddComponent<BoxCollider>();
+        prefab.AddComponent<CubeInstance>().editorCube = editorCube;
+        EngineLoop.AddResource("7", prefab);
+        CubeList cubes = (CubeList)container.Build<ICubeList>();
+        cubes.SetCubeStats(new CubeTypeID(7), 100, 0, false);
+        Vector3[] sides = { Vector3.up, Vector3.down, Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
+        foreach (Vector3 side in sides)
+        {
+            cubes.CubeTypeDataOf(new CubeTypeID(7)).cubeData.connectionPoints.Add(new ConnectionPoint(Vector3.zero, side));
+        }
+    }
+
+    static byte[] Model(params byte[][] cells)
+    {
+        List<byte> model = new List<byte>();
+        foreach (byte[] cell in cells)
+        {
+            model.AddRange(cell);
+        }
+        return model.ToArray();
+    }
+
+    static byte[] Cell(uint cubeType, byte x, byte y, byte z)
+    {
+        byte[] cell = new byte[MachinePlan.BYTES_PER_CUBE];
+        BitConverter.GetBytes(cubeType).CopyTo(cell, 0);
+        cell[4] = x;
+        cell[5] = y;
+        cell[6] = z;
+        return cell;
+    }
+
+    static Vector3 Center(byte x, byte y, byte z)
+    {
+        return AimMath.GridToWorldCenter(new Byte3(x, y, z), TargetType.Player);
+    }
+
+    static Vector3[] Positions(MachineContext machine)
+    {
+        List<Vector3> positions = new List<Vector3>();
+        for (int i = 0; i < machine.transforms.Count; i++)
+        {
+            positions.Add(machine.transforms[i].localPosition);
+        }
+        positions.Sort((a, b) => (a.x + a.y * 100f + a.z * 10000f).CompareTo(b.x + b.y * 100f + b.z * 10000f));
+        return positions.ToArray();
+    }
+
+    sealed class Machine
+    {
+        public readonly GameObject root = new GameObject("machine");
+        public readonly Rigidbody rb;
+        public readonly MachineInputWrapper input;
+
+        public Machine(float mass)
+        {
+            rb = root.AddComponent<Rigidbody>();
+            rb.mass = mass;
+            input = root.AddComponent<MachineInputWrapper>();
+        }
+
+        public CubeHoverBlade HoverBlade(Battle battle)
+        {
+            CubeHoverBlade blade = Part("hoverBlade", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeHoverBlade>();
+            blade.thrustTransform = blade.transform;
+            blade.diminishingReturns = new DiminishingReturnsScalar();
+            new HoverBladeManager().InitialiseHoverBlades(root, battle.ticker, battle.container.Build<CameraAngleTracker>());
+            return blade;
+        }
+
+        public void Legs(Battle battle)
+        {
+            CubeLeg leg = Part("leg", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeLeg>();
+            leg.legData.SetFace(CubeFace.Front);
+            leg.movement = Settings();
+            CubeLegController legs = new CubeLegController(root, input, LayerMasks.LayerMask04, battle.container.Build<CameraAngleTracker>());
+            legs.AddLeg(leg);
+            battle.ticker.Add(new LegTicker(legs));
+        }
+
+        public void MechLegs(Battle battle)
+        {
+            CubeMechLeg leg = Part("mechLeg", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeMechLeg>();
+            leg.legData.SetCubeFace(CubeFace.Front);
+            leg.movement = Settings();
+            MachineRegistry machines = battle.container.Build<MachineRegistry>();
+            machines.Register(TargetType.Player, 0, new GameSettings());
+            CubeMechLegController legs = new CubeMechLegController(root, machines, input, LayerMasks.LayerMask04, battle.container.Build<CameraAngleTracker>());
+            legs.AddLeg(leg);
+            battle.ticker.Add(new MechTicker(legs));
+        }
+
+        static LegMovementSettings Settings()
+        {
+            return new LegMovementSettings { moveForce = 40f, lateralForce = 20f, longitudinalForce = 20f, haltingForce = 10f, brakingForce = 10f,
+                gain = 20f, gearbox = 1f, grindStrength = 1f, maxSpeed = 10f, maxStutter = 1f, maxStutterSpeed = 5f, maxJumpDistance = 1f,
+                jumpHeight = 2f, groundingHeight = 1f, flyingHeight = 3f };
+        }
+
+        public Transform Part(string name, Vector3 localPosition, Quaternion localRotation)
+        {
+            GameObject part = new GameObject(name);
+            part.transform.parent = root.transform;
+            part.transform.localPosition = localPosition;
+            part.transform.localRotation = localRotation;
+            return part.transform;
+        }
+    }
+
+    sealed class Battle
+    {
+        public readonly ContextNotifier notifier = new ContextNotifier();
+        public readonly IContainer container;
+        public readonly FrameTicker ticker = new FrameTicker();
+        public readonly EnginesRoot root;
+        int _nextId = 1;
+
+        public Battle()
+        {
+            container = new ContextContainer(notifier);
+            root = new EnginesRoot(ticker);
+            container.Bind<ITicker>().AsSingle(ticker);
+            container.BindSelf<CeilingInfo>();
+            container.BindSelf<CubeEventsRegistry>();
+            container.BindSelf<TargetRigidbodyRegistry>();
+            container.BindSelf<ITargetRegistry>();
+            container.BindSelf<CameraAngleTracker>();
+            container.BindSelf<MachineRegistry>();
+        }
+
+        public T Add<T>(T engine) where T : IEngine
+        {
+            container.Inject(engine);
+            root.AddEngine(engine);
+            if (engine is ITickableBase)
+            {
+                ticker.Add((ITickableBase)engine);
+            }
+            return engine;
+        }
+
+        public void BindSpawning()
+        {
+            Listener listener = new Listener();
+            container.Bind<IGameObjectFactory>().AsSingle(new Svelto.Context.Legacy.GameObjectFactory(listener));
+            container.Bind<IMonoBehaviourFactory>().AsSingle(new Svelto.Context.Legacy.MonoBehaviourFactory(listener));
+            container.Bind<Svelto.ServiceLayer.IServiceRequestFactory>().AsSingle<LocalServiceRequestFactory>();
+            container.Bind<ICubeList>().AsSingle<CubeList>();
+            container.Bind<ICubeFactory>().AsSingle<CubeFactory>();
+            container.BindSelf<GameObjectPool>();
+            container.BindSelf<BuildSettings>();
+            container.BindSelf<MachineEvents>();
+            container.BindSelf<IMachineBuilder>();
+            container.BindSelf<CubePrefabResolver>();
+            container.BindSelf<VisibleOnScreenManager>();
+            container.BindSelf<PlayerRosterService>();
+            container.BindSelf<MachineSpawner3>();
+        }
+
+        public Dictionary<string, object> Build(INodeBuilder[] builders, params object[] namesAndValues)
+        {
+            return Build(_nextId++, builders, namesAndValues);
+        }
+
+        public Dictionary<string, object> Build(int id, INodeBuilder[] builders, params object[] namesAndValues)
+        {
+            Dictionary<string, object> state = new Dictionary<string, object>();
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                state[(string)namesAndValues[i]] = namesAndValues[i + 1];
+            }
+            List<object> implementors = new List<object>();
+            foreach (INodeBuilder builder in builders)
+            {
+                foreach (FieldInfo field in builder.GetType().GetGenericArguments()[0].GetFields(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (implementors.Exists(field.FieldType.IsInstanceOfType) == false)
+                    {
+                        implementors.Add(Part.Create(field.FieldType, state));
+                    }
+                }
+            }
+            state["id"] = id;
+            root.BuildEntity(id, new Entity(builders, implementors.ToArray()));
+            return state;
+        }
+
+        public Dictionary<string, object> Thruster(Machine machine, CubeFace facing)
+        {
+            Transform thruster = machine.Part("thruster", Vector3.zero, CubeFaceRotation(facing));
+            return Build(new INodeBuilder[] { new NodeBuilder<ThrusterNode>() },
+                "T", thruster, "rb", machine.rb, "cubeInput", thruster.gameObject.AddComponent<CubeInput>(),
+                "ownedByMe", true, "isEnabled", true, "legacyDirection", facing, "actualDirection", facing,
+                "force", 100f, "maxVelocity", 20f, "diminishingReturnsValue", new[] { 1f },
+                "particleSystems", new ParticleSystem[0], "particlePlaying", new bool[0]);
+        }
+
+        public Dictionary<string, object> Rotor(Machine machine, float carryMass)
+        {
+            Dictionary<string, object> state = Build(new INodeBuilder[] { new NodeBuilder<MachineRotorNode>() },
+                "rb", machine.rb, "ownedByMe", true, "isEnabled", true, "inputWrapper", machine.input, "updateRequired", true);
+            Build(new INodeBuilder[] { new NodeBuilder<RotorBladeNode>() },
+                "T", machine.Part("rotor", Vector3.up, Quaternion.identity), "machineId", state["id"], "ownedByMe", true,
+                "rotorData", new RotorData { facingDirection = CubeFace.Up }, "diminishingReturnsValue", new[] { 1f, 1f, 1f },
+                "maxCarryMass", carryMass, "heightMaxChangeSpeed", 10f, "heightAcceleration", 10f, "forcePointScale", 1f, "ceilingHeightModifier", 1f,
+                "dragStartSpeed", 50f, "driftMaxSpeedAngle", 10f, "levelAcceleration", 5f, "levelMaxRate", 30f);
+            return state;
+        }
+
+        static Quaternion CubeFaceRotation(CubeFace facing)
+        {
+            return facing == CubeFace.Back ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
+        }
+    }
+
+    sealed class LegTicker : IPhysicallyTickable
+    {
+        readonly LegSolver _legs;
+
+        public LegTicker(LegSolver legs)
+        {
+            _legs = legs;
+        }
+
+        public void PhysicsTick(float dt)
+        {
+            _legs.UpdateLegTargets(dt);
+            _legs.SimulateLegs(dt);
+        }
+    }
+
+    sealed class MechTicker : IPhysicallyTickable, ITickable
+    {
+        readonly LegController _legs;
+
+        public MechTicker(LegController legs)
+        {
+            _legs = legs;
+        }
+
+        public void Tick(float dt)
+        {
+            _legs.TickLegs(dt);
+        }
+
+        public void PhysicsTick(float dt)
+        {
+            _legs.UpdateLegs(dt);
+        }
+    }
+
+    sealed class Listener : IUnityContextHierarchyChangedListener
+    {
+        public void OnMonobehaviourAdded(MonoBehaviour component)
+        {
+        }
+
+        public void OnMonobehaviourRemoved(MonoBehaviour component)
+        {
+        }
+    }
+
+    sealed class Entity : EntityDescriptor
+    {
+        public Entity(INodeBuilder[] builders, object[] implementors) : base(builders, implementors)
+        {
+        }
+    }
+
+    public class Part : DispatchProxy
+    {
+        Dictionary<string, object> _state;
+        Type _face;
+
+        public static object Create(Type face, Dictionary<string, object> state)
+        {
+            Part part = (Part)DispatchProxy.Create(face, typeof(Part));
+            part._face = face;
+            part._state = state;
+            return part;
+        }
+
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            string key = method.Name.Length > 4 ? method.Name.Substring(4) : method.Name;
+            object value;
+            if (method.Name.StartsWith("set_"))
+            {
+                _state[_face.Name + "." + key] = args[0];
+                return null;
+            }
+            if (method.Name.StartsWith("get_") == false)
+            {
+                return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+            }
+            if (_state.TryGetValue(_face.Name + "." + key, out value) || _state.TryGetValue(key, out value))
+            {
+                return value;
+            }
+            value = Default(method.ReturnType);
+            _state[_face.Name + "." + key] = value;
+            return value;
+        }
+
+        object Default(Type type)
+        {
+            if (type.IsValueType)
+            {
+                return Activator.CreateInstance(type);
+            }
+            if (type.IsArray)
+            {
+                return Array.CreateInstance(type.GetElementType(), 1);
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dispatcher<,>))
+            {
+                return Activator.CreateInstance(type, new object[] { this });
+            }
+            return null;
+        }
+    }
+}

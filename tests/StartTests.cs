@@ -1,0 +1,103 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Svelto.Context;
+using Svelto.IoC;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : IDisposable
+{
+    public StartTests()
+    {
+        EngineLoop.Reset();
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+    }
+
+    private static string RunStart(string scene, int frames)
+    {
+        string temp = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(temp);
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", typeof(Program).Assembly.Location + " " + scene + " --frames " + frames)
+        {
+            RedirectStandardOutput = true,
+            RedirectStandardError = true
+        };
+        start.Environment["TMPDIR"] = temp;
+        start.Environment["GAME_SERVER_ADDRESS"] = "127.0.0.1:" + port;
+        using (Process process = Process.Start(start))
+        {
+            string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
+            process.WaitForExit();
+            Directory.Delete(temp, true);
+            return output;
+        }
+    }
+
+    [Fact]
+    public void S1_TheMothershipStartsAndFinishesItsStartUpWithoutAFault()
+    {
+        string output = RunStart("mothership", 300);
+
+        Assert.Contains("scene mothership started", output);
+        Assert.Contains("Warning: 1518535855", output);
+        Assert.Contains("Warning: 1518549713", output);
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("ran 300 frames", output);
+    }
+
+    [Fact]
+    public void S3_ASinglePlayerBattleStartsAndTicksWithoutAFault()
+    {
+        string output = RunStart("singleplayer", 300);
+
+        Assert.Contains("scene singleplayer started", output);
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("ran 300 frames", output);
+    }
+
+    private static IContainer RootContainer<TRoot>() where TRoot : class, ICompositionRoot, new()
+    {
+        UnityContext<TRoot> context = UnityEngine.Object.FindObjectOfType<UnityContext<TRoot>>();
+        object root = typeof(UnityContext<TRoot>).GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
+        return (IContainer)root.GetType().GetProperty("container").GetValue(root);
+    }
+
+    [Fact]
+    public void S4_TheWorldSwitchesFromTheMothershipToABattleAndBack()
+    {
+        using (GameServer server = new GameServer())
+        {
+            server.Start();
+            Assert.True(Program.Load("mothership"));
+            EngineLoop.Run(30);
+
+            GameModeProvider mothershipWorlds = (GameModeProvider)RootContainer<MainLevel>().Build<IDispatchWorldSwitching>();
+            mothershipWorlds.sjj(new LevelLaunchData("practice", false, GameModeType.PraticeMode));
+            EngineLoop.Run(30);
+
+            Assert.Null(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
+            Assert.Equal(WorldSwitchMode.SimulationSP, mothershipWorlds.CurrentWorld);
+
+            GameModeProvider battleWorlds = (GameModeProvider)RootContainer<MainSimulationSinglePlayerAI>().Build<IDispatchWorldSwitching>();
+            battleWorlds.siv(true);
+            EngineLoop.Run(30);
+
+            Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
+            Assert.Equal(WorldSwitchMode.Mothership, battleWorlds.CurrentWorld);
+        }
+    }
+}
