@@ -33,6 +33,8 @@ public static class Program
         { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" } } }
     };
 
+    const int FrameMilliseconds = 16;
+
     public static int Main(string[] args)
     {
         if (args.Length == 0 || !Scenes.ContainsKey(args[0]))
@@ -60,10 +62,16 @@ public static class Program
                 return 1;
             }
             int frame = 0;
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             while (frame < frames && !EngineLoop.QuitRequested)
             {
                 EngineLoop.Frame();
                 frame++;
+                int ahead = frame * FrameMilliseconds - (int)clock.ElapsedMilliseconds;
+                if (ahead > 0)
+                {
+                    System.Threading.Thread.Sleep(ahead);
+                }
             }
             Console.WriteLine("ran " + frame + " frames" + (EngineLoop.QuitRequested ? ", quit" : string.Empty));
         }

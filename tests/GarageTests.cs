@@ -282,4 +282,38 @@ public class GarageTests
         Assert.Equal("Walker", props.robotNameLabel.text);
         Assert.True(props.roboshopProp.activeSelf);
     }
+
+    [Fact]
+    public void SellingARobotSendsTheSaleClosesTheDialogAndReloadsTheGarage()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        MainLevel level = StartMothershipWithCpuBudget();
+        GarageSlotPresenter slots = level.container.Build<GarageSlotPresenter>();
+        for (int i = 0; i < 200 && !slots.IsReadyForInteraction(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        SellRobotDialog dialog = SceneObject<SellRobotDialog>(level, "sellRobotDialog");
+        LoadingIconPresenter loading = level.container.Build<LoadingIconPresenter>();
+        ErrorWindow.ClearAllMessages();
+
+        level.container.Build<SellRobotPresenter>().ShowSellDialog(0);
+        bool shown = dialog.gameObject.activeSelf;
+        dialog.Sell();
+        bool loadingWhileSelling = loading.isLoading;
+        for (int i = 0; i < 200 && dialog.gameObject.activeSelf; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        EngineLoop.Run(20);
+
+        Assert.True(shown);
+        Assert.True(loadingWhileSelling);
+        Assert.False(dialog.gameObject.activeSelf);
+        Assert.Null(ErrorWindow.currentMessage);
+        Assert.Equal(1, slots.GetSlotCount());
+    }
 }

@@ -22,6 +22,7 @@ public class MovementTests : IDisposable
     {
         EngineLoop.Reset();
         Program.AddPlaceholderArt();
+        Authentication.User.Initialize("me", "token", "me@example.com", false, null);
         _server.Start();
     }
 

@@ -30,6 +30,7 @@ public class NetworkTests : IDisposable
     public void N1_TheLobbyIsReadyOnceAllMachinesLoadAndARefusedConfirmationLeavesIt()
     {
         ErrorWindow.ClearAllMessages();
+        Authentication.User.Logout();
         ContextNotifier notifier = new ContextNotifier();
         IContainer container = Lobby(notifier);
         CoordinatorBase coordinator = container.Build<CoordinatorBase>();

@@ -74,6 +74,15 @@ public class StartTests : IDisposable
         return (IContainer)root.GetType().GetProperty("container").GetValue(root);
     }
 
+    private static void RunUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 600 && !done(); frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
     [Fact]
     public void S4_TheWorldSwitchesFromTheMothershipToABattleAndBack()
     {
@@ -85,7 +94,7 @@ public class StartTests : IDisposable
 
             GameModeProvider mothershipWorlds = (GameModeProvider)RootContainer<MainLevel>().Build<IDispatchWorldSwitching>();
             mothershipWorlds.sjj(new LevelLaunchData("practice", false, GameModeType.PraticeMode));
-            EngineLoop.Run(30);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() == null);
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
@@ -93,7 +102,7 @@ public class StartTests : IDisposable
 
             GameModeProvider battleWorlds = (GameModeProvider)RootContainer<MainSimulationSinglePlayerAI>().Build<IDispatchWorldSwitching>();
             battleWorlds.siv(true);
-            EngineLoop.Run(30);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>() == null);
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
