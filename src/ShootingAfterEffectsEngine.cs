@@ -6,7 +6,7 @@ using Svelto.Factories;
 using Svelto.IoC;
 using UnityEngine;
 
-sealed class ShootingAfterEffectsEngine : INodeEngine<INode>
+sealed class ShootingAfterEffectsEngine : INodeEngine<INode>, INodesEngine
 {
     GameObject _muzzleFlashPrefab;
 
