@@ -226,8 +226,7 @@ public class EconomyTests
     {
         Assert.True(Program.Load("singleplayer"));
         EngineLoop.Run(3);
-        MainSimulationSinglePlayerAIContext context = Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>();
-        var root = (MainSimulationSinglePlayerAI)typeof(Svelto.Context.UnityContext<MainSimulationSinglePlayerAI>).GetField("_applicationRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(context);
+        MainSimulationSinglePlayerAI root = StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
         ITargetRegistry targets = root.container.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 5, 0);
         targets.RegisterTarget(TargetType.Player, 6, 1);

@@ -17,9 +17,7 @@ public class GarageTests
     {
         Assert.True(Program.Load("mothership"));
         EngineLoop.Run(3);
-        MainLevelContext context = UnityEngine.Object.FindObjectOfType<MainLevelContext>();
-        FieldInfo root = typeof(Svelto.Context.UnityContext<MainLevel>).GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance);
-        return (MainLevel)root.GetValue(context);
+        return StartTests.SceneRoot<MainLevel>();
     }
 
     internal static MainLevel StartMothershipWithCpuBudget()

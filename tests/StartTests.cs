@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using Svelto.Context;
-using Svelto.IoC;
 using UnityEngine;
 using Xunit;
 
@@ -67,11 +66,10 @@ public class StartTests : IDisposable
         Assert.Contains("ran 300 frames", output);
     }
 
-    private static IContainer RootContainer<TRoot>() where TRoot : class, ICompositionRoot, new()
+    internal static TRoot SceneRoot<TRoot>() where TRoot : class, ICompositionRoot, new()
     {
         UnityContext<TRoot> context = UnityEngine.Object.FindObjectOfType<UnityContext<TRoot>>();
-        object root = typeof(UnityContext<TRoot>).GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
-        return (IContainer)root.GetType().GetProperty("container").GetValue(root);
+        return (TRoot)typeof(UnityContext<TRoot>).GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
     }
 
     private static void RunUntil(Func<bool> done)
@@ -92,7 +90,7 @@ public class StartTests : IDisposable
             Assert.True(Program.Load("mothership"));
             EngineLoop.Run(30);
 
-            GameModeProvider mothershipWorlds = (GameModeProvider)RootContainer<MainLevel>().Build<IDispatchWorldSwitching>();
+            GameModeProvider mothershipWorlds = (GameModeProvider)SceneRoot<MainLevel>().container.Build<IDispatchWorldSwitching>();
             mothershipWorlds.sjj(new LevelLaunchData("practice", false, GameModeType.PraticeMode));
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() == null);
 
@@ -100,7 +98,7 @@ public class StartTests : IDisposable
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
             Assert.Equal(WorldSwitchMode.SimulationSP, mothershipWorlds.CurrentWorld);
 
-            GameModeProvider battleWorlds = (GameModeProvider)RootContainer<MainSimulationSinglePlayerAI>().Build<IDispatchWorldSwitching>();
+            GameModeProvider battleWorlds = (GameModeProvider)SceneRoot<MainSimulationSinglePlayerAI>().container.Build<IDispatchWorldSwitching>();
             battleWorlds.siv(true);
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>() == null);
 
