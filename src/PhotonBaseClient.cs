@@ -39,6 +39,7 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
     private readonly Queue<IPhotonOperation> _queued = new Queue<IPhotonOperation>();
     private readonly List<PendingRequest> _pending = new List<PendingRequest>();
     private readonly List<IMessageListener> _observers = new List<IMessageListener>();
+    private readonly List<ObservableBase> _eventHandlers = new List<ObservableBase>();
     private readonly SmartWeakEvent.FastSmartWeakEvent<EventHandler> _connectedEvent = new SmartWeakEvent.FastSmartWeakEvent<EventHandler>();
     private readonly SmartWeakEvent.FastSmartWeakEvent<EventHandler> _disconnectedEvent = new SmartWeakEvent.FastSmartWeakEvent<EventHandler>();
 
@@ -151,9 +152,27 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
         EnsureServiced();
     }
 
+    public void AddEventHandler(ObservableBase handler)
+    {
+        _eventHandlers.Add(handler);
+        RefreshEventRegistry();
+    }
+
     public virtual void OnEvent(EventData eventData)
     {
-        Utility.Console.Log(_loginName + " event " + eventData.Code + " has no handler");
+        bool handled = false;
+        foreach (ObservableBase handler in _eventHandlers.ToArray())
+        {
+            if ((byte)handler.GetState() == eventData.Code)
+            {
+                handler.Dispatch(eventData);
+                handled = true;
+            }
+        }
+        if (!handled)
+        {
+            Utility.Console.Log(_loginName + " event " + eventData.Code + " has no handler");
+        }
     }
 
     public virtual void OnOperationResponse(OperationResponse operationResponse)

@@ -99,6 +99,10 @@ public static class Program
         {
             SignIn();
         }
+        if (scene == "teamdeathmatch")
+        {
+            JoinLobby();
+        }
         GameObject root = new GameObject(scene);
         root.SetActive(false);
         Component sceneComponent = root.AddComponent(type);
@@ -139,6 +143,22 @@ public static class Program
     public static void SignIn()
     {
         Authentication.User.Initialize("Player", Guid.NewGuid().ToString("N"), string.Empty, false, new List<object>());
+    }
+
+    public static void JoinLobby()
+    {
+        PhotonLobbyClient lobby = new PhotonLobbyClient();
+        LobbyRoomEventHandler roomEvent = new LobbyRoomEventHandler();
+        bool joined = false;
+        roomEvent.OnResponse(args => joined = true);
+        lobby.AddEventHandler(roomEvent);
+        for (int frame = 0; frame < 600 && !joined; frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(FrameMilliseconds);
+        }
+        lobby.Disconnect();
+        Console.WriteLine(joined ? "lobby joined" : "lobby not joined");
     }
 
     static void Fill(Component component, Transform parent, int depth)

@@ -57,6 +57,17 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void S2_ATeamDeathmatchBattleStartsOnTheLobbysPlayersAndTicksWithoutAFault()
+    {
+        string output = RunStart("teamdeathmatch", 300);
+
+        Assert.Contains("lobby joined", output);
+        Assert.Contains("scene teamdeathmatch started", output);
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("ran 300 frames", output);
+    }
+
+    [Fact]
     public void S3_ASinglePlayerBattleStartsAndTicksWithoutAFault()
     {
         string output = RunStart("singleplayer", 300);

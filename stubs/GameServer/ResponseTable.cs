@@ -14,10 +14,13 @@ internal sealed class ResponseTable
 
     private readonly Dictionary<string, ResponseTable> _applications;
 
-    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses, Dictionary<string, ResponseTable> applications)
+    private readonly Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> _events;
+
+    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses, Dictionary<string, ResponseTable> applications, Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> events)
     {
         _responses = responses;
         _applications = applications;
+        _events = events;
     }
 
     public IEnumerable<byte> OperationCodes
@@ -41,9 +44,17 @@ internal sealed class ResponseTable
         }
         Dictionary<byte, Dictionary<byte, object>> responses = new Dictionary<byte, Dictionary<byte, object>>();
         Dictionary<string, ResponseTable> applications = new Dictionary<string, ResponseTable>();
+        Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> events = new Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>>();
         foreach (JsonProperty operation in root.EnumerateObject())
         {
-            if (operation.Name.Length > 0 && !char.IsDigit(operation.Name[0]))
+            byte ignored;
+            if (operation.Name.EndsWith(" events", StringComparison.Ordinal))
+            {
+                string eventsWhere = source + ": " + operation.Name;
+                events[ParseCode(operation.Name.Substring(0, operation.Name.Length - 7), eventsWhere)] = Parse(operation.Value, eventsWhere)._responses;
+                continue;
+            }
+            if (!byte.TryParse(operation.Name, NumberStyles.None, CultureInfo.InvariantCulture, out ignored))
             {
                 applications[operation.Name] = Parse(operation.Value, source + ": application " + operation.Name);
                 continue;
@@ -62,7 +73,7 @@ internal sealed class ResponseTable
             }
             responses[code] = parameters;
         }
-        return new ResponseTable(responses, applications);
+        return new ResponseTable(responses, applications, events);
     }
 
     public ResponseTable For(string application)
@@ -75,6 +86,12 @@ internal sealed class ResponseTable
     {
         Dictionary<byte, object> parameters;
         return _responses.TryGetValue(operationCode, out parameters) ? parameters : _noParameters;
+    }
+
+    public Dictionary<byte, Dictionary<byte, object>> EventsAfter(byte operationCode)
+    {
+        Dictionary<byte, Dictionary<byte, object>> events;
+        return _events.TryGetValue(operationCode, out events) ? events : new Dictionary<byte, Dictionary<byte, object>>();
     }
 
     private static byte ParseCode(string text, string where)
