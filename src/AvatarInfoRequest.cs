@@ -47,7 +47,7 @@ internal sealed class AvatarInfoRequest : QuitOnFailureRequest<AvatarInfo>, Avat
     {
         AimState selection = new AimState((bool)response.Parameters[UseCustomParameter], (int)response.Parameters[PresetIndexParameter]);
         object data;
-        SyncRequestData customAvatarData = null;
+        SyncRequestData customAvatarData = new SyncRequestData(null, default(gp));
         if (response.Parameters.TryGetValue(CustomDataParameter, out data) && data != null)
         {
             customAvatarData = new SyncRequestData((byte[])data, (gp)Convert.ToInt32(response.Parameters[CustomFormatParameter]));

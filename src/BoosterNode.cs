@@ -3,7 +3,7 @@ using Svelto.ES;
 
 internal sealed class BoosterNode : NodeWithID
 {
-    public IBoosterActivationComponent boosterActivationComponent;
+    public IPowerModuleOwnerComponent boosterActivationComponent;
     public IItemDescriptorComponent item;
     public IEnabledComponent active;
 }

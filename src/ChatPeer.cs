@@ -33,6 +33,18 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 	/// </summary>
 	private readonly Dictionary<string, Action<ChatServiceLayer.ChatReturnCode>> pendingSends = new Dictionary<string, Action<ChatServiceLayer.ChatReturnCode>>();
 
+	private readonly List<EngineBase> eventReceivers = new List<EngineBase>();
+
+	public void AddEventReceiver(EngineBase receiver)
+	{
+		this.eventReceivers.Add(receiver);
+	}
+
+	public void RemoveEventReceiver(EngineBase receiver)
+	{
+		this.eventReceivers.Remove(receiver);
+	}
+
 	/// <summary>
 	/// Always sends the name filter, the action and the subscription flag. The GUID filter is sent
 	/// only when it is non-null, and the subscription id only when it is positive. For example, 0
@@ -262,6 +274,13 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 				bool isImportant = (bool)eventData.Parameters[19];
 				string text2 = (string)eventData.Parameters[3];
 				this.DispatchChannelMessage(text2, senderName, message2, sendersRankType2, soloUpgradeState, muteState2, isWhisper, snub, snubRankType, isImportant, reassembled);
+			}
+		}
+		foreach (EngineBase receiver in this.eventReceivers.ToArray())
+		{
+			if ((byte)receiver.EventCode() == eventData.Code)
+			{
+				receiver.Dispatch(eventData);
 			}
 		}
 		base.OnEvent(eventData);

@@ -1,4 +1,5 @@
 using ExitGames.Client.Photon;
+using SocialServiceLayer.Photon;
 
 internal sealed class CommandRouter : PhotonBaseClient
 {
@@ -7,6 +8,7 @@ internal sealed class CommandRouter : PhotonBaseClient
 
     public CommandRouter() : base(ConnectionProtocol.Tcp, true)
     {
+        PhotonPeer.RegisterType(typeof(Friend), (byte)SocialTypeCode.Friend, null, Friend.Deserialize);
     }
 
     protected override string _charLoginRequirementsFailedErrorMessage { get { return StringResolver.ResolveString(1518579013); } }

@@ -3,11 +3,15 @@ internal sealed class CubeDefinition
     public readonly CubeTypeID cubeType;
     public readonly CubeKind kind;
     public readonly long price;
+    public readonly uint cpuRating;
+    public readonly int health;
 
-    public CubeDefinition(CubeTypeID cubeType, CubeKind kind, long price)
+    public CubeDefinition(CubeTypeID cubeType, CubeKind kind, long price, uint cpuRating, int health)
     {
         this.cubeType = cubeType;
         this.kind = kind;
         this.price = price;
+        this.cpuRating = cpuRating;
+        this.health = health;
     }
 }

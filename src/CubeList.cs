@@ -119,7 +119,9 @@ internal sealed class CubeList : ICubeList, IDependencyInjectable
     {
         foreach (KeyValuePair<CubeTypeID, CubeDefinition> definition in definitions)
         {
-            GetOrAddEntry(definition.Key);
+            CubeEntry entry = GetOrAddEntry(definition.Key);
+            entry.data.cubeData.cpuRating = definition.Value.cpuRating;
+            entry.health = definition.Value.health;
         }
     }
 

@@ -6,6 +6,8 @@ internal static class CubeTypeParser
 {
     public const string KindKey = "kind";
     public const string PriceKey = "price";
+    public const string CpuKey = "cpu";
+    public const string HealthKey = "health";
 
     public static Dictionary<CubeTypeID, CubeDefinition> Parse(Dictionary<string, Hashtable> cubeData)
     {
@@ -16,7 +18,9 @@ internal static class CubeTypeParser
             Hashtable fields = entry.Value;
             CubeKind kind = fields.ContainsKey(KindKey) ? (CubeKind)Convert.ToInt32(fields[KindKey]) : CubeKind.Unknown;
             long price = fields.ContainsKey(PriceKey) ? Convert.ToInt64(fields[PriceKey]) : 0L;
-            definitions[cubeType] = new CubeDefinition(cubeType, kind, price);
+            uint cpuRating = fields.ContainsKey(CpuKey) ? Convert.ToUInt32(fields[CpuKey]) : 0u;
+            int health = fields.ContainsKey(HealthKey) ? Convert.ToInt32(fields[HealthKey]) : 0;
+            definitions[cubeType] = new CubeDefinition(cubeType, kind, price, cpuRating, health);
         }
         return definitions;
     }

@@ -1,12 +1,22 @@
 using System;
+using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class EnterCodeScreen : MonoBehaviour
+internal sealed class EnterCodeScreen : MonoBehaviour, IDependencyInjectable
 {
+    public UIInput codeInput;
     public UILabel confirmLabel;
     public GameObject confirmPanel;
 
     private Action _onConfirm;
+
+    [Inject]
+    internal EnterCodeScreenPresenter Presenter { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Presenter.screen = this;
+    }
 
     public void Show()
     {
@@ -34,6 +44,11 @@ internal sealed class EnterCodeScreen : MonoBehaviour
             confirmLabel.text = text;
         }
         SetConfirmVisible(true);
+    }
+
+    public void OnSubmitClicked()
+    {
+        Presenter.SubmitCode(codeInput.value);
     }
 
     public void OnConfirmClicked()

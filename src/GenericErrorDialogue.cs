@@ -1,12 +1,21 @@
+using Svelto.IoC;
 using UnityEngine;
 
-public class GenericErrorDialogue : MonoBehaviour
+public class GenericErrorDialogue : MonoBehaviour, IDependencyInjectable
 {
     public UILabel titleLabel;
     public UILabel bodyLabel;
     public UILabel buttonLabel;
 
     private GenericErrorData _data;
+
+    [Inject]
+    internal InfoDialogPresenter Presenter { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Presenter.SetDialog(this);
+    }
 
     public bool isOpen
     {

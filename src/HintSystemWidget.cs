@@ -1,12 +1,25 @@
+using System.Collections.Generic;
+using Svelto.IoC;
 using UnityEngine;
 
-public sealed class HintSystemWidget : MonoBehaviour
+public sealed class HintSystemWidget : MonoBehaviour, IDependencyInjectable
 {
     public UILabel hintLabel;
     public float HintDuration = 5f;
+    public List<Hint> hints = new List<Hint>();
+    public float delayBetweenHints = 1f;
 
     private bool _showingHint;
     private float _timeLeft;
+
+    [Inject]
+    internal HintController Controller { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Controller.HintWidget = this;
+        Controller.Initialize(hints, delayBetweenHints);
+    }
 
     public bool ShowingHint
     {

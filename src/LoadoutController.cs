@@ -163,7 +163,7 @@ internal sealed class LoadoutController : IDependencyInjectable, IWaitForFramewo
 	{
 		PersistentCubeData cubeData = petitionArguments.fxb();
 		ItemDescriptor itemDescriptor = cubeData.itemDescriptor;
-		if (itemDescriptor != null && itemDescriptor.isActivable)
+		if (itemDescriptor != null && itemDescriptor.isActivable && this.ownedItems != null)
 		{
 			int num = ItemDescriptorKey.GenerateKey(itemDescriptor);
 			if (!this.ownedItems.Contains(itemDescriptor))
@@ -178,7 +178,7 @@ internal sealed class LoadoutController : IDependencyInjectable, IWaitForFramewo
 	{
 		PersistentCubeData cubeData = petitionArguments.fxb();
 		ItemDescriptor itemDescriptor = cubeData.itemDescriptor;
-		if (itemDescriptor != null && itemDescriptor.isActivable)
+		if (itemDescriptor != null && itemDescriptor.isActivable && this.ownedItems != null)
 		{
 			uint num = this.ItemKeyResolver.GetItemCount(itemDescriptor);
 			if (num == 0u)

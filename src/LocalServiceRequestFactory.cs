@@ -43,5 +43,6 @@ internal sealed class LocalServiceRequestFactory : ServiceRequestFactory
         AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
         AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
         AddRelation<PlayerLevelRequest, LoadPlayerLevelRequest>();
+        AddRelation<ILootService, LocalPlayerMachineRequest>();
     }
 }

@@ -21,6 +21,11 @@ internal sealed class MachineModel
         _plan = null;
     }
 
+    public byte[] GetModelData()
+    {
+        return _modelData;
+    }
+
     public MachinePlan agjt()
     {
         if (_plan == null)

@@ -101,6 +101,10 @@ internal sealed partial class MachineSpawner3 : IWaitForFrameworkInitialization
 
 	private IEnumerator SpawnMachines()
 	{
+		while (!MachineDataProvider.IsLoaded)
+		{
+			yield return null;
+		}
 		List<MachineData> machineDataList = MachineDataProvider.GetAllMachineData();
 		for (int index = 0; index < machineDataList.Count; index++)
 		{

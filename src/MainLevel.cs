@@ -440,6 +440,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.Build<CubeViewController> ();
 		container.Build<MothershipRepairController> ();
 		container.Build<RagdollSystem> ();
+		container.Build<LoadoutController> ();
 		_frameworkLifecycleListener = container.Inject (new FrameworkLifecycleListener ());
 		_frameworkInitializationNotifier.AddFrameworkInitializationListener (_frameworkLifecycleListener);
 		_frameworkInitializationNotifier.AddFrameworkDestructionListener (_frameworkLifecycleListener);

@@ -52,6 +52,7 @@ public sealed class MainSimulationSinglePlayerAI :
         container.BindSelf<SessionStateService>();
         container.BindSelf<SessionEventService>();
         container.BindSelf<LobbyController>();
+        container.BindSelf<RandomSource>();
         container.BindSelf<MachineSpawner2>();
         container.BindSelf<CharacterInputComponent2>();
         container.BindSelf<InputStateService>();

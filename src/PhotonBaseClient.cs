@@ -169,6 +169,11 @@ internal abstract class PhotonBaseClient : IPhotonPeerListener, CommandRouterBas
                 handled = true;
             }
         }
+        foreach (IMessageListener observer in _observers.ToArray())
+        {
+            ServiceHostBase host = observer as ServiceHostBase;
+            handled = host != null && host.Dispatch(eventData) || handled;
+        }
         if (!handled)
         {
             Utility.Console.Log(_loginName + " event " + eventData.Code + " has no handler");

@@ -1,13 +1,27 @@
 using System;
 using System.Collections.Generic;
+using Svelto.DataStructures;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
 
 internal class PlayerRosterService : IDependencyInjectable
 {
     private readonly Dictionary<string, MachineData> _records = new Dictionary<string, MachineData>(StringComparer.OrdinalIgnoreCase);
     private readonly Dictionary<string, int> _ids = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 
+    [Inject]
+    internal IServiceRequestFactory RequestFactory { private get; set; }
+
+    public bool IsLoaded { get; private set; }
+
     public virtual void OnDependenciesInjected()
     {
+        RequestFactory.Create<ILootService>().SetAnswer(new ServiceAnswer<ReadOnlyDictionary<string, MachineData>>(OnMachinesLoaded, ErrorWindow.ShowServiceErrorWindow)).Execute();
+    }
+
+    private void OnMachinesLoaded(ReadOnlyDictionary<string, MachineData> machines)
+    {
+        OnRecordsLoaded(new Dictionary<string, MachineData>(machines));
     }
 
     public bool TryAddRecord(MachineData record, string playerName)
@@ -60,5 +74,6 @@ internal class PlayerRosterService : IDependencyInjectable
         {
             TryAddRecord(record.Value, record.Key);
         }
+        IsLoaded = true;
     }
 }

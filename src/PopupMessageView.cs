@@ -1,8 +1,17 @@
 using Mothership;
+using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class PopupMessageView : MonoBehaviour
+internal sealed class PopupMessageView : MonoBehaviour, IDependencyInjectable
 {
+    [Inject]
+    internal PopupMessagePresenter Presenter { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Presenter.SetPopupView(this);
+    }
+
     private string _message;
 
     private PopupMessageCategory _category;

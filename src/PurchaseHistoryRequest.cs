@@ -96,6 +96,10 @@ internal sealed class PurchaseHistoryRequest : QuitOnFailureRequest<FasterList<P
 					int minutes = Convert.ToInt32(value[(byte)14]);
 					int seconds = Convert.ToInt32(value[(byte)15]);
 					TimeSpan premiumDuration = new TimeSpan(day, hours, minutes, seconds);
+					if (GameCache.sceneData == null)
+					{
+						GameCache.sceneData = new CooldownData();
+					}
 					GameCache.sceneData.duration = premiumDuration;
 					if (premiumDuration.TotalSeconds > 0.0)
 					{

@@ -1,7 +1,16 @@
+using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class RobotShopMainView : MonoBehaviour
+internal sealed class RobotShopMainView : MonoBehaviour, IDependencyInjectable
 {
+    [Inject]
+    internal RoboShopPresenter Presenter { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Presenter.SetMainView(this);
+    }
+
     public GameObject showroomRoot;
     public GameObject modelViewRoot;
 

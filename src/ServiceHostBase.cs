@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
 
 internal abstract class ServiceHostBase : IResponseListener
 {
     private readonly IRegistrationInstaller _installer;
     private readonly CommandRouterBase _router;
+    private readonly List<PhotonEventHandler> _handlers = new List<PhotonEventHandler>();
 
     protected ServiceHostBase(IRegistrationInstaller installer, CommandRouterBase router)
     {
@@ -14,7 +17,26 @@ internal abstract class ServiceHostBase : IResponseListener
 
     public THandler Subscribe<THandler, TData>(Action<TData> callback) where THandler : IEventHandler<TData>
     {
-        return _installer.Register<THandler, TData>(callback);
+        THandler handler = _installer.Register<THandler, TData>(callback);
+        if (handler is PhotonEventHandler)
+        {
+            _handlers.Add(handler as PhotonEventHandler);
+        }
+        return handler;
+    }
+
+    public bool Dispatch(EventData eventData)
+    {
+        bool handled = false;
+        foreach (PhotonEventHandler handler in _handlers.ToArray())
+        {
+            if (handler.__n0f055daeda7817085c4ff74c() == eventData.Code)
+            {
+                handler.Dispatch(eventData);
+                handled = true;
+            }
+        }
+        return handled;
     }
 
     public TListener Register<TListener>(Action callback) where TListener : ICompletionNotifier

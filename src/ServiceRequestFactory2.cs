@@ -51,5 +51,6 @@ internal sealed class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<AvatarSelectionRequest, AvatarInfoRequest>();
         AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
         AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
+        AddRelation<ILootService, LootService>();
     }
 }

@@ -28,9 +28,9 @@ public static class Program
 
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
-        { "mothership", new[] { new[] { "GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" } } },
-        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" } } },
-        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" } } }
+        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" } } },
+        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" } } },
+        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" } } }
     };
 
     const int FrameMilliseconds = 16;
@@ -112,13 +112,24 @@ public static class Program
         {
             foreach (string[] sceneObject in sceneObjects)
             {
-                GameObject holder = new GameObject(sceneObject[0]);
-                holder.transform.SetParent(root.transform);
-                Component view = holder.AddComponent(Type.GetType(sceneObject[1] + ", Assembly-CSharp"));
+                int slash = sceneObject[0].LastIndexOf('/');
+                GameObject holder = new GameObject(sceneObject[0].Substring(slash + 1));
+                holder.transform.SetParent(slash < 0 ? root.transform : root.transform.Find(sceneObject[0].Substring(0, slash)));
+                Component view = holder.AddComponent(Type.GetType(sceneObject[1].Contains(",") ? sceneObject[1] : sceneObject[1] + ", Assembly-CSharp"));
                 Fill(view, holder.transform, 3);
                 for (int i = 2; i < sceneObject.Length; i++)
                 {
+                    if (sceneObject[i] == "inactive")
+                    {
+                        holder.SetActive(false);
+                        continue;
+                    }
                     string[] part = sceneObject[i].Split(':');
+                    if (part[0] == "tag")
+                    {
+                        holder.tag = part[1];
+                        continue;
+                    }
                     ((Component)view.GetType().GetField(part[0]).GetValue(view)).gameObject.AddComponent(Type.GetType(part[1] + ", NGUI"));
                 }
             }

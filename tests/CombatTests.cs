@@ -61,9 +61,11 @@ public class CombatTests
     [Fact]
     public void K2_AShieldRunsItsDurationWarnsExpiresAndRechargesBackIntoThePool()
     {
-        Add(new ShieldRechargeEngine(), true);
-        Shield local = BuildShield(30, true);
-        Shield remote = BuildShield(31, false);
+        Assert.True(Program.Load("singleplayer"));
+        EngineLoop.Run(3);
+        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        Shield local = BuildShield(battle, 30, true);
+        Shield remote = BuildShield(battle, 31, false);
         EngineLoop.Run(1);
 
         local.activationRequested = true;
@@ -85,7 +87,7 @@ public class CombatTests
         Assert.False(local.shieldActive);
         Assert.False(remote.shieldActive);
         Assert.Equal(0f, local.GetValue());
-        ShieldEntityPool pool = _container.Build<ShieldEntityPool>();
+        ShieldEntityPool pool = battle.Build<ShieldEntityPool>();
         Assert.Same(local.shieldEntity, pool.Use(StringResolver.ResolveString(1518559304), () => null));
         Assert.Same(remote.shieldEntity, pool.Use(StringResolver.ResolveString(1518560417), () => null));
         Assert.Single(local.activated);
@@ -187,12 +189,15 @@ public class CombatTests
     [Fact]
     public void K4_AnEnemysLockOnAlertsThePlayerOnlyWhileTheSendersMachineIsKnown()
     {
-        ParentChildIndex index = _container.Build<ParentChildIndex>();
+        Assert.True(Program.Load("singleplayer"));
+        EngineLoop.Run(3);
+        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        ParentChildIndex index = battle.Build<ParentChildIndex>();
         index.SetValue(TargetType.Player, 5, 50);
         index.Link(TargetType.Player, 5, 50);
         List<string> alerts = new List<string>();
-        _container.Build<LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
-        CommandBuilder commands = _container.Build<CommandBuilder>();
+        battle.Build<LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
+        CommandBuilder commands = battle.Build<CommandBuilder>();
 
         commands.Build<PlayerLockAlertCommand>().Inject(new LockStateChangedCommand(5, 1, 3, new Byte3(1, 2, 3), ItemCategory.RocketLauncher)).Execute();
         Assert.Equal(new[] { "1 5 3 RocketLauncher" }, alerts);
@@ -233,10 +238,10 @@ public class CombatTests
         weapon.weaponEnabled.Dispatch(ref id);
     }
 
-    Shield BuildShield(int id, bool isLocal)
+    static Shield BuildShield(IContainer battle, int id, bool isLocal)
     {
         Shield shield = new Shield(isLocal);
-        _root.BuildEntity(id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<VehicleNode>() }, shield));
+        battle.Build<IEntityFactory>().BuildEntity(id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<VehicleNode>() }, shield));
         return shield;
     }
 

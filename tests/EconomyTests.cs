@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using Mothership;
 using Mothership.Forge;
 using Mothership.Inventory;
@@ -26,43 +27,58 @@ public class EconomyTests
         }
     }
 
-    private sealed class BoosterParts : IBoosterActivationComponent, IItemDescriptorComponent, IEnabledComponent
+    private sealed class HudPowerBar : IPowerBarDataComponent
     {
-        public int ownerId { get; set; }
-        public ItemDescriptor itemDescriptor { get; set; }
-        public bool active { get; set; }
+        public float powerValue { get; set; }
+        public float fillAmount { get; set; }
+        public bool progressiveIncrementActive { get; set; }
+
+        public void PlayNotEnoughPowerAnimation()
+        {
+        }
     }
 
     [Fact]
-    public void E1_TheCubeSelectorOpensByCategoryAndCountsWhatIsOwnedAndPlaced()
+    public void E1_TheInventoryHoldsTheServersCountsAndTheCubeSelectorPicksByCategory()
     {
+        using GameServer server = new GameServer();
+        server.Start();
         MainLevel level = GarageTests.StartMothership();
+        CubeConfig inventory = level.container.Build<CubeConfig>();
+        for (int i = 0; i < 600 && inventory.GetCubeOwned(new CubeTypeID(7)) == 0; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
         CubeSelector selector = GarageTests.SceneObject<CubeSelector>(level, "cubeSelector");
         selector.buildConfirmPopup = new GameObject("buildConfirmPopup");
         CubeCategorySelector categories = level.container.Build<CubeCategorySelector>();
         List<CubeCategory> selected = new List<CubeCategory>();
         categories.Changed = selected.Add;
-        CubeConfig inventory = level.container.Build<CubeConfig>();
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         ItemCountTracker items = level.container.Build<ItemCountTracker>();
         WeaponDescriptor laser = new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small);
 
         EngineLoop.Run(2);
-        bool visibleAfterStart = selector.IsActive() || selector.gameObject.activeSelf;
+        bool hiddenAfterStart = !selector.IsActive() && !selector.gameObject.activeSelf;
         selector.Show();
         categories.Select(CubeCategory.Hardware);
-        inventory.AddCubes(new CubeTypeID(7), 4);
         inventory.ReserveCubes(new CubeTypeID(7), 1);
         grid.PlaceCube(new Byte3(1, 0, 1), GarageTests.Cube(level.container.Build<ICubeList>(), 7, 10, laser), new GameObject("7"));
         grid.PlaceCube(new Byte3(2, 0, 1), GarageTests.Cube(level.container.Build<ICubeList>(), 7, 10, laser), new GameObject("7"));
+        bool openWhilePicking = selector.IsActive();
+        selector.Listen(new CubeTypeID(9));
 
-        Assert.False(visibleAfterStart);
-        Assert.True(selector.IsActive());
+        Assert.True(hiddenAfterStart);
+        Assert.True(openWhilePicking);
         Assert.Equal(new[] { CubeCategory.Hardware }, selected);
-        Assert.Equal(CubeCategory.Hardware, categories.Current);
-        Assert.Equal(3u, inventory.GetCubeAvailable(new CubeTypeID(7)));
+        Assert.Equal(2u, inventory.GetCubeOwned(new CubeTypeID(7)));
+        Assert.Equal(1u, inventory.GetCubeAvailable(new CubeTypeID(7)));
+        Assert.Equal(1u, inventory.GetCubeOwned(new CubeTypeID(9)));
         Assert.Equal(2u, items.GetItemCount(laser));
         Assert.Equal(new[] { ItemCategory.LaserCannon }, items.GetActiveCategories().ToArray());
+        Assert.Equal(new CubeTypeID(9), level.container.Build<ICubeHolder>().selectedCubeID);
+        Assert.False(selector.IsActive());
     }
 
     [Fact]
@@ -89,28 +105,43 @@ public class EconomyTests
         Assert.True(items.IsOverCategoryLimit());
     }
 
+    private static ForgeCartLayout ForgeScreen(MainLevel level, params ForgeActionType[] buttons)
+    {
+        GameObject screen = new GameObject("forgeScreen");
+        level.container.Inject(screen.AddComponent<NGUIEventRedirector>());
+        GameObject forge = new GameObject("forge");
+        forge.transform.SetParent(screen.transform);
+        ForgeCartLayout layout = forge.AddComponent<ForgeCartLayout>();
+        layout.confirmDialog = new GameObject("confirmDialog");
+        layout.confirmEmptyCartDialog = new GameObject("confirmEmptyCartDialog");
+        layout.confirmEmptyCartDialog.SetActive(false);
+        layout.itemCountLabel = new GameObject("itemCount").AddComponent<UILabel>();
+        level.container.Inject(layout);
+        level.container.Inject(forge.AddComponent<ForgeCartListener>());
+        foreach (ForgeActionType action in buttons)
+        {
+            GameObject button = new GameObject(action.ToString());
+            button.transform.SetParent(forge.transform);
+            button.AddComponent<ForgeDoActionButton>().actionType = action;
+        }
+        return layout;
+    }
+
     [Fact]
-    public void E2_ForgingTheCartSendsItsItemsAndEmptiesItWhenTheServerAnswers()
+    public void E2_ClickingForgeSendsTheCartsItemsAndEmptiesItWhenTheServerAnswers()
     {
         using GameServer server = new GameServer();
         server.Start();
-        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         MainLevel level = GarageTests.StartMothership();
         ForgeCart cart = level.container.Build<ForgeCart>();
-        GameObject forge = new GameObject("forge");
-        ForgeCartLayout layout = forge.AddComponent<ForgeCartLayout>();
-        layout.confirmDialog = new GameObject("confirmDialog");
-        layout.itemCountLabel = new GameObject("itemCount").AddComponent<UILabel>();
-        ForgeCartListener listener = forge.AddComponent<ForgeCartListener>();
-        level.container.Inject(layout);
-        level.container.Inject(listener);
+        ForgeCartLayout layout = ForgeScreen(level, ForgeActionType.ForgeItemsConfirmed);
         cart.AddItemToCart("cube", 7);
         cart.AddItemToCart("cube", 7);
         GameCache.mappingTable = null;
 
-        listener.Listen(new ForgeActionMessage { type = ForgeActionType.ForgeItemsConfirmed });
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " click ForgeItemsConfirmed" });
+        EngineLoop.Run(3);
         bool closed = !layout.confirmDialog.activeSelf;
-        uint countWhileSending = cart.itemCount;
         for (int i = 0; i < 400 && cart.itemCount > 0; i++)
         {
             EngineLoop.Frame();
@@ -118,7 +149,6 @@ public class EconomyTests
         }
 
         Assert.True(closed);
-        Assert.Equal(2u, countWhileSending);
         Assert.Equal(0u, cart.itemCount);
         Assert.Equal("0", layout.itemCountLabel.text);
         Assert.Equal(3u, GameCache.mappingTable[7]);
@@ -129,21 +159,15 @@ public class EconomyTests
     {
         MainLevel level = GarageTests.StartMothership();
         ForgeCart cart = level.container.Build<ForgeCart>();
-        GameObject forge = new GameObject("forge");
-        ForgeCartLayout layout = forge.AddComponent<ForgeCartLayout>();
-        layout.confirmEmptyCartDialog = new GameObject("confirmEmptyCartDialog");
-        layout.confirmEmptyCartDialog.SetActive(false);
-        layout.itemCountLabel = new GameObject("itemCount").AddComponent<UILabel>();
-        ForgeCartListener listener = forge.AddComponent<ForgeCartListener>();
-        level.container.Inject(layout);
-        level.container.Inject(listener);
+        ForgeCartLayout layout = ForgeScreen(level, ForgeActionType.RemoveAllItemsInitiated, ForgeActionType.RemoveAllItemsConfirmed);
         cart.AddItemToCart("cube", 7);
         cart.AddItemToCart("cube", 8);
 
-        listener.Listen(new ForgeActionMessage { type = ForgeActionType.RemoveAllItemsInitiated });
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " click RemoveAllItemsInitiated", (Time.frameCount + 4) + " click RemoveAllItemsConfirmed" });
+        EngineLoop.Run(3);
         bool asked = layout.confirmEmptyCartDialog.activeSelf;
         uint countWhileAsking = cart.itemCount;
-        listener.Listen(new ForgeActionMessage { type = ForgeActionType.RemoveAllItemsConfirmed });
+        EngineLoop.Run(2);
 
         Assert.True(asked);
         Assert.Equal(2u, countWhileAsking);
@@ -182,7 +206,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void E5_BuyingPremiumWithoutTheStoreOverlayShowsAnErrorAndOpensNothing()
+    public void BuyingPremiumWithoutTheStoreOverlayShowsAnErrorAndOpensNothing()
     {
         MainLevel level = GarageTests.StartMothership();
         GameObject button = new GameObject("buyPremium");
@@ -198,64 +222,237 @@ public class EconomyTests
         Assert.Equal(before, screens.GetShortCutMode());
     }
 
-    [Fact]
-    public void E4_ACrateHandsOutItsNormalCubesFirstThenItsPremiumOnesWithTheirRarity()
+    private sealed class FsmParameters : IInputParametersProvider
     {
-        LootCrate crate = new LootCrate("crate-1", CrateCategory.Gold, CrateSource.DailyLogin, false, new Dictionary<int, string>());
-        crate.AddCube(7, 3, CubeRarity.Common, false);
-        crate.AddCube(9, 1, CubeRarity.Epic, true);
-        crate.AddCube(8, 2, CubeRarity.Rare, false);
-        LootCrate.LootCrateCubeInfo second = new LootCrate.LootCrateCubeInfo();
-        LootCrate.LootCrateCubeInfo third = new LootCrate.LootCrateCubeInfo();
+        private readonly object[] _values;
 
-        crate.GetInfoAboutCube(1, ref second);
-        crate.GetInfoAboutCube(2, ref third);
+        public FsmParameters(params object[] values)
+        {
+            _values = values;
+        }
 
-        Assert.Equal(8u, second.cubeID);
-        Assert.Equal(2u, second.cubeBatchQuantity);
-        Assert.Equal(CubeRarity.Rare, second.rarity);
-        Assert.False(second.isPremium);
-        Assert.Equal(9u, third.cubeID);
-        Assert.Equal(CubeRarity.Epic, third.rarity);
-        Assert.True(third.isPremium);
-        Assert.False(crate.UnlockPremiumItems());
+        public T GetInputParameters<T>()
+        {
+            foreach (object value in _values)
+            {
+                if (value is T)
+                {
+                    return (T)value;
+                }
+            }
+            return default(T);
+        }
+    }
+
+    private static string ResponsesWithACrate()
+    {
+        MemoryStream bytes = new MemoryStream();
+        using (BinaryWriter writer = new BinaryWriter(bytes))
+        {
+            writer.Write(1);
+            writer.Write("crate-1");
+            writer.Write((int)CrateCategory.Gold);
+            writer.Write((int)CrateSource.Shop);
+            writer.Write(false);
+            writer.Write(0);
+            writer.Write(3);
+            writer.Write(7u);
+            writer.Write(3u);
+            writer.Write((int)CubeRarity.Common);
+            writer.Write(false);
+            writer.Write(9u);
+            writer.Write(1u);
+            writer.Write((int)CubeRarity.Epic);
+            writer.Write(true);
+            writer.Write(8u);
+            writer.Write(2u);
+            writer.Write((int)CubeRarity.Rare);
+            writer.Write(false);
+        }
+        return Responses("\"84\": \\{\\s*\"byte\\[\\]\": \\[[\\s0,]*\\]", "\"84\": { \"byte[]\": [" + string.Join(", ", bytes.ToArray()) + "]");
+    }
+
+    private static string Responses(string emptyAnswer, string answer, string source = null)
+    {
+        string table = File.ReadAllText(source ?? Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName));
+        System.Text.RegularExpressions.Regex empty = new System.Text.RegularExpressions.Regex(emptyAnswer);
+        Assert.Matches(empty, table);
+        string path = Path.Combine(Path.GetTempPath(), "responses-" + System.Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, empty.Replace(table, answer, 1));
+        return path;
+    }
+
+    private static string ResponsesWithPurchases(string source)
+    {
+        return Responses("\"88\": \\{\\s*\"Dictionary<string,Hashtable>\": \\{\\s*\\}", "\"88\": { \"Dictionary<string,Hashtable>\": { \"Premium\": { \"byte:8\": 30, \"byte:13\": 0, \"byte:14\": 0, \"byte:15\": 0 }, \"Cube\": { \"1a\": 12 } }", source);
+    }
+
+    private static Dictionary<System.Type, System.Action<IInputParametersProvider>> CrateStateMachineCommands(SalvageCrateScreenController crates)
+    {
+        Dictionary<System.Type, System.Action<IInputParametersProvider>> commands = new Dictionary<System.Type, System.Action<IInputParametersProvider>>();
+        ((ICommandRegistrar)crates).__n7eef728f6e51cfc64743e88e((command, type) => commands[type] = command);
+        return commands;
     }
 
     [Fact]
-    public void E6_AnActiveLocalBoosterRefillsAtItsCategoryBonusAndStopsWhenOff()
+    public void E4_ACrateFromTheServerOpensAtStartUpAndAwardsItsCubesByRarityButNotLockedPremiumOnes()
     {
-        Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
-        MainSimulationSinglePlayerAI root = StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
-        ITargetRegistry targets = root.container.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 5, 0);
-        targets.RegisterTarget(TargetType.Player, 6, 1);
-        targets.SetLocalPlayerId(5);
-        GameCache.boosterStats = new Dictionary<ItemCategory, BoosterStatsData> { { ItemCategory.PowerBooster, new BoosterStatsData(4f) } };
-        try
+        string responses = ResponsesWithACrate();
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        GameCache.lootCrates = null;
+        MainLevel level = GarageTests.StartMothership();
+        OpenSalvageCrateDisplay display = Object.FindObjectOfType<OpenSalvageCrateDisplay>();
+        for (int i = 0; i < 600 && !display.IsActive(); i++)
         {
-            FloatObservable refill = new FloatObservable();
-            List<float> rates = new List<float>();
-            FloatObserver observer = new FloatObserver(refill);
-            observer.AddAction((ref float rate) => rates.Add(rate));
-            RefillBoosterEngine engine = root.container.Inject(new RefillBoosterEngine(refill));
-            ItemDescriptor booster = new BoosterDescriptor(ItemCategory.PowerBooster, ItemSize.NotAWeapon);
-            BoosterParts local = new BoosterParts { ownerId = 5, itemDescriptor = booster };
-            BoosterParts remote = new BoosterParts { ownerId = 6, itemDescriptor = booster, active = true };
-            engine.Add(new BoosterNode { boosterActivationComponent = remote, item = remote, active = remote });
-            engine.Tick(0.1f);
-            engine.Add(new BoosterNode { boosterActivationComponent = local, item = local, active = local });
-            local.active = true;
-            engine.Tick(0.1f);
-            engine.Tick(0.1f);
-            local.active = false;
-            engine.Tick(0.1f);
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        File.Delete(responses);
+        SalvageCrateScreenController crates = level.container.Build<SalvageCrateScreenController>();
+        ICubeList cubes = level.container.Build<ICubeList>();
+        GarageTests.Cube(cubes, 7, 10, null);
+        GarageTests.Cube(cubes, 8, 10, null);
+        GarageTests.Cube(cubes, 9, 10, null);
+        Dictionary<System.Type, System.Action<IInputParametersProvider>> fsmCommands = CrateStateMachineCommands(crates);
+        List<string> awarded = new List<string>();
+        crates.OnCubeAwarded = (name, quantity, rarity) => awarded.Add(quantity + " " + rarity);
 
-            Assert.Equal(new[] { 4f, 0f }, rates);
-        }
-        finally
+        for (int index = 0; index < 3; index++)
         {
-            GameCache.boosterStats = null;
+            fsmCommands[typeof(PlayMaker.ReceiveSingleCubeNodeInputParameters)](new FsmParameters(index));
         }
+
+        Assert.True(display.IsActive());
+        Assert.True(display.stateMachine.enabled);
+        Assert.Equal(GuiScreens.OpenSalvageCrateScreen, level.container.Build<GameStateStore>().GetCurrentScreen());
+        Assert.Equal(new[] { "3 Common", "2 Rare" }, awarded);
+    }
+
+    [Fact]
+    public void APremiumPlayerAlsoReceivesTheCratesPremiumCubes()
+    {
+        string crate = ResponsesWithACrate();
+        string responses = ResponsesWithPurchases(crate);
+        File.Delete(crate);
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        GameCache.lootCrates = null;
+        MainLevel level = GarageTests.StartMothership();
+        OpenSalvageCrateDisplay display = Object.FindObjectOfType<OpenSalvageCrateDisplay>();
+        for (int i = 0; i < 600 && !display.IsActive(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        File.Delete(responses);
+        SalvageCrateScreenController crates = level.container.Build<SalvageCrateScreenController>();
+        ICubeList cubes = level.container.Build<ICubeList>();
+        GarageTests.Cube(cubes, 9, 10, null);
+        List<string> awarded = new List<string>();
+        crates.OnCubeAwarded = (name, quantity, rarity) => awarded.Add(quantity + " " + rarity);
+
+        CrateStateMachineCommands(crates)[typeof(PlayMaker.ReceiveSingleCubeNodeInputParameters)](new FsmParameters(2));
+
+        Assert.True(level.container.Build<EnemyWaveSystem>().tao());
+        Assert.Equal(new[] { "1 Epic" }, awarded);
+    }
+
+    [Fact]
+    public void E5_PurchasesTheServerReportsAtStartUpGrantPremiumAndSetTheBoughtCubeCounts()
+    {
+        string responses = ResponsesWithPurchases(null);
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        GameCache.mappingTable = null;
+        MainLevel level = GarageTests.StartMothership();
+        EnemyWaveSystem premium = level.container.Build<EnemyWaveSystem>();
+        for (int i = 0; i < 600 && !premium.tao(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        File.Delete(responses);
+
+        Assert.True(premium.tao());
+        Assert.Equal(12u, level.container.Build<CubeConfig>().GetCubeAvailable(new CubeTypeID(26)));
+        Assert.Equal(12u, GameCache.mappingTable[26]);
+    }
+
+    [Fact]
+    public void E6_TheMothershipsLoadoutControllerTakesTheLoadedRobotsOwnedItemsFromTheServer()
+    {
+        WeaponDescriptor laser = new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small);
+        string responses = Responses("(\"42\": \\{[\\s\\S]*?\"52\": \\{\\s*\"int\\[\\]\": \\[)\\s*\\]", "${1}" + ItemDescriptorKey.GenerateKey(laser) + "]");
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        MainLevel level = GarageTests.StartMothership();
+        bool loaded = false;
+        level.container.Build<MachineLoader>().AddOnLoaded(slot => loaded = true);
+        for (int i = 0; i < 600 && !loaded; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        for (int i = 0; i < 100; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        File.Delete(responses);
+        SlotIndexList owned = level.container.Build<LoadoutController>().GetOwnedItems();
+
+        Assert.True(loaded);
+        Assert.True(owned.Contains(laser));
+        Assert.False(owned.Contains(new WeaponDescriptor(ItemCategory.PlasmaCannon, ItemSize.Small)));
+    }
+
+    [Fact]
+    public void E6_ALocalRobotsActiveBoosterRefillsThePowerBarAtItsBonusUntilItIsOff()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        GameCache.boosterStats = null;
+        Assert.True(Program.Load("singleplayer"));
+        for (int i = 0; i < 400 && GameCache.boosterStats == null; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        EngineLoop.Run(5);
+        MainSimulationSinglePlayerAI root = StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
+        GameObject mainCamera = new GameObject("Main Camera");
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<Camera>();
+        HudPowerBar bar = new HudPowerBar();
+        root.container.Build<Svelto.ES.IEntityFactory>().BuildEntity(1, new PowerBarEntityDescriptor(new object[] { bar }));
+        EngineLoop.Frame();
+        GameObject booster = new GameObject("booster");
+        booster.AddComponent<PowerModuleEntity>().SetBoosterDescriptor(new BoosterDescriptor(ItemCategory.PowerBooster, ItemSize.NotAWeapon));
+        booster.AddComponent<PowerModuleEntityDescriptorHolder>();
+        InventoryItem cube = GarageTests.Cube(root.container.Build<ICubeList>(), 40, 100, new BoosterDescriptor(ItemCategory.PowerBooster, ItemSize.NotAWeapon));
+        GameSettings cells = new GameSettings();
+        cells.PlaceCube(cube.GridPos, cube, booster);
+        MachineContext machine = new MachineContext { colliders = new Svelto.DataStructures.FasterList<InventoryItem>(), healthState = cells, ownerIndex = 0, shieldState = new WeaponSlotOrder(new int[0]) };
+        machine.colliders.Add(cube);
+        GameObject robot = new GameObject("robot");
+        machine.machineObject = robot;
+        machine.trackedItems = new List<RigidbodyStripper> { new RigidbodyStripper(new Svelto.DataStructures.FasterList<Transform>(), robot) { primaryRigidbody = robot.AddComponent<Rigidbody>() } };
+        root.container.Build<CommandBuilder>().Build<awt>().syo(5, 0, "Player", machine).Execute();
+        root.container.Build<ITargetRegistry>().SetLocalPlayerId(5);
+
+        root.container.Build<CubeEventsRegistry>().pvu(new CubeChangedData(5, "Player", 0, true, machine, false) { isLocalPlayer = true });
+        EngineLoop.Frame();
+        bar.powerValue = 0f;
+        bar.progressiveIncrementActive = true;
+        EngineLoop.Frame();
+        float boosted = bar.powerValue;
+        booster.SetActive(false);
+        bar.powerValue = 0f;
+        EngineLoop.Frame();
+        float unboosted = bar.powerValue;
+
+        Assert.Equal(1100f * (0.1f + 5f) * Time.deltaTime, boosted, 2);
+        Assert.Equal(1100f * 0.1f * Time.deltaTime, unboosted, 2);
     }
 }

@@ -77,89 +77,125 @@ public class GarageTests
         return item;
     }
 
+    internal static MainLevel StartMothershipReady()
+    {
+        MainLevel level = StartMothershipWithCpuBudget();
+        WaitForGarageSlots(level);
+        return level;
+    }
+
+    internal static void WaitForGarageSlots(MainLevel level)
+    {
+        GarageSlotPresenter slots = level.container.Build<GarageSlotPresenter>();
+        for (int i = 0; i < 200 && !slots.IsReadyForInteraction(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(slots.IsReadyForInteraction());
+    }
+
+    internal static RobotShopMainView AddScreenViews(MainLevel level)
+    {
+        SceneObject<TopBar>(level, "TopBar");
+        SceneObject<TopBarBuildMode>(level, "TopBarBuildMode");
+        RobotShopMainView shop = SceneObject<RobotShopMainView>(level, "RobotShopMainView");
+        shop.gameObject.SetActive(false);
+        return shop;
+    }
+
+    internal static GuiScreenManager OpenBuildMode(MainLevel level, out PopupMessageView popup)
+    {
+        GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
+        AddScreenViews(level);
+        popup = SceneObject<PopupMessageView>(level, "popupMessage");
+        popup.gameObject.SetActive(false);
+        screens.ShowScreen(GuiScreens.BuildMode);
+        return screens;
+    }
+
     [Fact]
-    public void G1_InBuildModeACubeIsPlacedOnAFaceRefusedOnATakenCellAndDeleted()
+    public void G1_BuildModeOpensOnTheMothershipTakesAServerCubeOnAFaceRefusesATakenCellAndLeavesForTheGarage()
     {
         using GameServer server = new GameServer();
         server.Start();
-        MainLevel level = StartMothershipWithCpuBudget();
-        GuiScreenBase buildMode = level.container.Build<BuildModeScreen>();
-        MothershipPropActivator props = new GameObject("props").AddComponent<MothershipPropActivator>();
-        props.mothershipProp = new GameObject("mothershipProp");
-        level.container.Build<MothershipPropToggle>().SetActivator(props);
-        PopupMessageView popup = new GameObject("popup").AddComponent<PopupMessageView>();
-        popup.gameObject.SetActive(false);
-        PopupMessagePresenter popups = level.container.Build<PopupMessagePresenter>();
-        popups.SetPopupView(popup);
-        popups.RegisterPopupInfos(new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } });
-        BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         AddCubePrefab(7);
-        Cube(level.container.Build<ICubeList>(), 7, 30, null);
-        level.container.Build<CubeConfig>().AddCubes(new CubeTypeID(7), 2);
+        MainLevel level = StartMothershipReady();
+        MothershipPropActivator props = UnityEngine.Object.FindObjectOfType<MothershipPropActivator>();
+        UnityEngine.Object.FindObjectOfType<GarageView>().transform.SetParent(props.garageProp.transform);
+        PopupMessageData popupData = SceneObject<PopupMessageData>(level, "popupMessageData");
+        popupData.data = new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } };
+        BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         MachineEditorBuilder builder = level.container.Build<MachineEditorBuilder>();
         GridPosition cell = new GridPosition { x = 3, y = 0, z = 3 };
         GridPosition below = new GridPosition { x = 3, y = -1, z = 3 };
 
-        buildMode.GetOpenResult();
-        bool opened = buildMode.IsActive() && props.mothershipProp.activeSelf;
+        PopupMessageView popup;
+        GuiScreenManager screens = OpenBuildMode(level, out popup);
+        EngineLoop.Run(1);
+        bool opened = screens.GetCurrentScreen() == GuiScreens.BuildMode && props.mothershipProp.activeSelf && !props.garageProp.activeSelf;
         GameObject placed = builder.BuildCubeAtGridPosition(cell, below, CubeFace.Up, new CubeTypeID(7), 0, null, Quaternion.identity);
         bool popupAfterPlacing = popup.IsActive();
         GameObject again = builder.BuildCubeAtGridPosition(cell, below, CubeFace.Up, new CubeTypeID(7), 0, null, Quaternion.identity);
+        bool popupOnOverlap = popup.IsActive();
         int countAfterPlacing = grid.GetCubeCount();
         grid.RemoveCube(new Byte3(3, 0, 3));
-        buildMode.Hide();
+        screens.ShowScreen(GuiScreens.Garage);
 
         Assert.True(opened);
         Assert.NotNull(placed);
         Assert.False(popupAfterPlacing);
         Assert.Null(again);
-        Assert.True(popup.IsActive());
+        Assert.True(popupOnOverlap);
         Assert.Equal(1, countAfterPlacing);
         Assert.Equal(0, grid.GetCubeCount());
-        Assert.False(buildMode.IsActive());
+        Assert.Equal(GuiScreens.Garage, screens.GetCurrentScreen());
         Assert.False(props.mothershipProp.activeSelf);
+        Assert.True(props.garageProp.activeSelf);
     }
 
     [Fact]
-    public void G2_CpuLoadFollowsTheCubesPlacedAndACubeOverTheBudgetIsRefused()
+    public void G2_CpuLoadFollowsTheServersCubeRatingsAsCubesArePlacedAndACubeOverTheBudgetIsRefused()
     {
         using GameServer server = new GameServer();
         server.Start();
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        AddCubePrefab(7);
+        AddCubePrefab(9);
         MainLevel level = StartMothership();
         HUDCPUPowerGauge gauge = SceneObject<HUDCPUPowerGauge>(level, "gauge");
         WaitForCpuBudget(level);
-        ICubeList cubes = level.container.Build<ICubeList>();
+        WaitForGarageSlots(level);
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
+        MachineEditorBuilder builder = level.container.Build<MachineEditorBuilder>();
         List<uint> loads = new List<uint>();
         level.container.Build<CpuBudgetSource>().AddCpuRatingListener(loads.Add);
-        CubePlacementHandler handler = level.container.Build<CubePlacementHandler>();
         int overCpu = 0;
-        handler.SubscribeCpuExceeded(() => overCpu++);
-        Cube(cubes, 9, 1200, null);
-        level.container.Build<CubeConfig>().AddCubes(new CubeTypeID(9), 1);
+        level.container.Build<CubePlacementHandler>().SubscribeCpuExceeded(() => overCpu++);
+        PopupMessageView popup;
+        OpenBuildMode(level, out popup);
 
-        grid.PlaceCube(new Byte3(1, 0, 1), Cube(cubes, 7, 250, null), new GameObject("7"));
-        grid.PlaceCube(new Byte3(2, 0, 1), Cube(cubes, 8, 400, null), new GameObject("8"));
+        builder.BuildCubeAtGridPosition(new GridPosition { x = 1, y = 0, z = 1 }, new GridPosition { x = 1, y = -1, z = 1 }, CubeFace.Up, new CubeTypeID(7), 0, null, Quaternion.identity);
+        builder.BuildCubeAtGridPosition(new GridPosition { x = 2, y = 0, z = 1 }, new GridPosition { x = 2, y = -1, z = 1 }, CubeFace.Up, new CubeTypeID(7), 0, null, Quaternion.identity);
         grid.RemoveCube(new Byte3(1, 0, 1));
-        bool heavyPlaced = handler.TryPlaceCube(new CubeTypeID(9), new azp(false, true, false, false));
+        GameObject heavy = builder.BuildCubeAtGridPosition(new GridPosition { x = 3, y = 0, z = 1 }, new GridPosition { x = 3, y = -1, z = 1 }, CubeFace.Up, new CubeTypeID(9), 0, null, Quaternion.identity);
 
-        Assert.Equal(new uint[] { 250, 650, 400 }, loads);
+        Assert.Equal(1200u, level.container.Build<ICubeList>().GetCubeCPURating(new CubeTypeID(9)));
+        Assert.Equal(new uint[] { 250, 500, 250 }, loads);
         Assert.Equal(1100f / 1200f, gauge.cpuPowerSlider.value, 3);
         Assert.Equal(gauge.validColor, gauge.cpuLoadColor.color);
-        Assert.False(heavyPlaced);
+        Assert.Null(heavy);
         Assert.Equal(1, overCpu);
+        Assert.Equal(1, grid.GetCubeCount());
     }
 
     [Fact]
     public void PlacementIsRefusedWithoutAFaceOnOverlapWhenNoneIsLeftAndBeforeTheCpuBudgetIsKnown()
     {
         MainLevel level = StartMothership();
-        PopupMessageView popup = new GameObject("popup").AddComponent<PopupMessageView>();
+        PopupMessageView popup = SceneObject<PopupMessageView>(level, "popupMessage");
         popup.gameObject.SetActive(false);
-        PopupMessagePresenter popups = level.container.Build<PopupMessagePresenter>();
-        popups.SetPopupView(popup);
-        popups.RegisterPopupInfos(new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } });
+        level.container.Build<PopupMessagePresenter>().RegisterPopupInfos(new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } });
         CubePlacementHandler handler = level.container.Build<CubePlacementHandler>();
         CubeTypeID cube = new CubeTypeID(7);
         List<CubeTypeID> depleted = new List<CubeTypeID>();
@@ -183,22 +219,28 @@ public class GarageTests
     }
 
     [Fact]
-    public void G3_ThePaintScreenOpensItsPanelAndTakesTheTopBarOfTheGarage()
+    public void G3_ThePaintToolChosenByInputTurnsBuildModeIntoThePaintScreenAndBack()
     {
         MainLevel level = StartMothership();
-        GuiScreenBase paint = level.container.Build<PaintColorScreen>();
+        GameStateProvider tools = level.container.Build<GameStateProvider>();
         PanelController panel = level.container.Build<PanelController>();
+        PaintColorScreen paint = level.container.Build<PaintColorScreen>();
+        PopupMessageView popup;
+        GuiScreenManager screens = OpenBuildMode(level, out popup);
+        int frame = Time.frameCount;
 
-        bool closedAtStart = paint.IsActive();
-        paint.GetOpenResult();
-        bool opened = paint.IsActive() && panel.dwg();
-        TopBarStyle style = paint.GetTopBarStyle();
-        paint.Hide();
+        EngineLoop.LoadInput(new[] { (frame + 1) + " axis PAINT_APPLICATOR 1", (frame + 2) + " axis PAINT_APPLICATOR 0" });
+        EngineLoop.Run(2);
+        screens.ToggleScreenForBuildTool(GuiScreens.BuildMode);
+        bool painting = screens.GetCurrentScreen() == GuiScreens.PaintColorSelector && panel.dwg();
+        TopBarStyle style = ((GuiScreenBase)paint).GetTopBarStyle();
+        paint.OpenBuildMode();
 
-        Assert.False(closedAtStart);
-        Assert.True(opened);
-        Assert.Equal(TopBarStyle.FullScreenInterface, style);
+        Assert.Equal(GameStateProvider.BuildTool.Paint, tools.GetBuildTool());
+        Assert.True(painting);
+        Assert.Equal((TopBarStyle)1, style);
         Assert.False(panel.dwg());
+        Assert.Equal(GuiScreens.BuildMode, screens.GetCurrentScreen());
     }
 
     [Fact]
@@ -237,14 +279,36 @@ public class GarageTests
     }
 
     [Fact]
-    public void G4_BuyingARobotBeyondTheGarageSlotLimitShowsTheTooManySlotsDialog()
+    public void G4_AClickOnTheCentreRobotButtonMovesTheGaragesRobotToTheMiddleOfTheGrid()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        AddCubePrefab(7);
+        MainLevel level = StartMothershipReady();
+        SceneObject<CentreRobotButton>(level, "CentreRobotButton");
+        BadgeEventSource grid = level.container.Build<BadgeEventSource>();
+        PopupMessageView popup;
+        OpenBuildMode(level, out popup);
+        level.container.Build<MachineEditorBuilder>().BuildCubeAtGridPosition(new GridPosition { x = 1, y = 0, z = 1 }, new GridPosition { x = 1, y = -1, z = 1 }, CubeFace.Up, new CubeTypeID(7), 0, null, Quaternion.identity);
+        Byte3 size = grid.GetWorldSize();
+        Byte3 middle = new Byte3((byte)((size.x - 1) / 2), 0, (byte)((size.z - 1) / 2));
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click CentreRobotButton" });
+        EngineLoop.Run(2);
+
+        Assert.True(grid.IsCubeFilled(middle));
+        Assert.True(grid.IsCubeEmpty(new Byte3(1, 0, 1)));
+        Assert.Equal(1, grid.GetCubeCount());
+    }
+
+    [Fact]
+    public void BuyingARobotBeyondTheGarageSlotLimitShowsTheTooManySlotsDialog()
     {
         MainLevel level = StartMothership();
         RobotShopTransactionView view = SceneObject<RobotShopTransactionView>(level, "robotShopTransaction");
         view.tooManySlotsDialog.Message = new GameObject("message").AddComponent<UILabel>();
         view.tooManySlotsDialog.gameObject.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
-        presenter.BindView(view);
         RobotShopItem robot = new RobotShopItem(new TransactionInfo(4), 1000, 600, new List<SunkCube>());
 
         presenter.StartPurchase(new PendingTransaction(RobotShopTransactionType.FULL_COST, robot, default(DateTime)));
@@ -260,19 +324,13 @@ public class GarageTests
     public void G5_TheRobotShopOpensAndShowsTheRobotChosenForTheModelView()
     {
         MainLevel level = StartMothership();
-        RoboShopPresenter shop = (RoboShopPresenter)level.container.Build<IUiRouter>();
-        RobotShopMainView view = new GameObject("robotShop").AddComponent<RobotShopMainView>();
-        view.gameObject.SetActive(false);
-        MothershipPropActivator props = new GameObject("props").AddComponent<MothershipPropActivator>();
-        props.roboshopProp = new GameObject("roboshopProp");
+        RobotShopMainView view = AddScreenViews(level);
+        MothershipPropActivator props = UnityEngine.Object.FindObjectOfType<MothershipPropActivator>();
         props.roboshopProp.SetActive(false);
-        props.robotNameLabel = new GameObject("robotName").AddComponent<UILabel>();
-        shop.SetMainView(view);
-        shop.SetPropActivator(props);
-        GuiScreenBase screen = level.container.Build<RobotShopScreen>();
+        GameStateStore screens = level.container.Build<GameStateStore>();
 
-        screen.GetOpenResult();
-        bool showroom = screen.IsActive() && !view.IsModelView;
+        screens.ShowScreen(GuiScreens.RobotShop);
+        bool showroom = screens.GetCurrentScreen() == GuiScreens.RobotShop && view.IsActive && !view.IsModelView;
         level.container.Build<MessageEvents>().RaiseMessage(new byte[0], new byte[0], "Walker", 11);
 
         Assert.True(showroom);
@@ -286,13 +344,8 @@ public class GarageTests
     {
         using GameServer server = new GameServer();
         server.Start();
-        MainLevel level = StartMothershipWithCpuBudget();
+        MainLevel level = StartMothershipReady();
         GarageSlotPresenter slots = level.container.Build<GarageSlotPresenter>();
-        for (int i = 0; i < 200 && !slots.IsReadyForInteraction(); i++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
         SellRobotDialog dialog = SceneObject<SellRobotDialog>(level, "sellRobotDialog");
         LoadingIconPresenter loading = level.container.Build<LoadingIconPresenter>();
         ErrorWindow.ClearAllMessages();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using UnityEngine;
@@ -78,5 +79,117 @@ public class LoginTests
             Assert.Contains("Login::Update Catching error: Error Code: ERR_MAINTENANCE", output);
         }
         Directory.Delete(temp, true);
+    }
+
+    [Fact]
+    public void L2_AtTheMothershipsStartTheClientConfigIsLoadedFromTheServerAndCached()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        GameCache.profileData = null;
+        Assert.True(Program.Load("mothership"));
+        PlayerSettingsStore settings = StartTests.SceneRoot<MainLevel>().container.Build<PlayerSettingsStore>();
+        Dictionary<string, string> loaded = null;
+        settings.AddValuesListener((values, name) => loaded = values);
+        for (int frame = 0; frame < 600 && loaded == null; frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+
+        Assert.Equal("127.0.0.1", loaded["1518577951"]);
+        Assert.Equal("127.0.0.1", settings.GetLocalized("1518577951"));
+        Assert.True(settings.GetFlag());
+        Assert.True(settings.GetEnabled());
+        Assert.Same(GameCache.profileData.Headers, loaded);
+        ClientConfig cached = null;
+        new AccountInfoRequest().SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<ClientConfig>(config => cached = config)).Execute();
+        Assert.Same(GameCache.profileData, cached);
+    }
+
+    [Fact]
+    public void L2_ACodeRedeemedOnTheEnterCodeScreenLoadsTheSession()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        List<string> logs = new List<string>();
+        Application.LogCallback log = (message, stack, type) => { lock (logs) { logs.Add(message); } };
+        Application.logMessageReceivedThreaded += log;
+        Assert.True(Program.Load("mothership"));
+        EngineLoop.Run(3);
+        EnterCodeScreen screen = EnterCodeScreen(StartTests.SceneRoot<MainLevel>());
+        int frame = Time.frameCount;
+
+        EngineLoop.LoadInput(new[] { (frame + 1) + " click codeInput", (frame + 2) + " text CODE-1", (frame + 3) + " click SubmitButton" });
+        RunUntil(() => screen.confirmPanel.activeSelf);
+        string confirmText = screen.confirmLabel.text;
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ConfirmButton" });
+        RunUntil(() => { lock (logs) { return logs.Contains("1518547126"); } });
+        Application.logMessageReceivedThreaded -= log;
+
+        Assert.Equal("CODE-1", screen.codeInput.value);
+        Assert.Equal("redeemed", confirmText);
+        Assert.False(screen.confirmPanel.activeSelf);
+        Assert.Contains("1518547126", logs);
+    }
+
+    [Fact]
+    public void L2_ARefusedCodeShowsTheServersErrorAndNoConfirmation()
+    {
+        string defaults = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName);
+        System.Text.Json.Nodes.JsonObject table = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(defaults)).AsObject();
+        table["120"] = System.Text.Json.Nodes.JsonNode.Parse("{\"1\": false, \"4\": \"unknown code\"}");
+        string responses = Path.Combine(Path.GetTempPath(), "login-responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(responses, table.ToJsonString());
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        Assert.True(Program.Load("mothership"));
+        EngineLoop.Run(3);
+        EnterCodeScreen screen = EnterCodeScreen(StartTests.SceneRoot<MainLevel>());
+        int frame = Time.frameCount;
+
+        EngineLoop.LoadInput(new[] { (frame + 1) + " click codeInput", (frame + 2) + " text CODE-2", (frame + 3) + " click SubmitButton" });
+        RunUntil(() => GameObject.Find("1518591011") != null);
+        bool loadingShown = GameObject.Find("1518591011") != null;
+        RunUntil(() => ErrorWindow.currentMessage != null);
+        EngineLoop.Run(5);
+        File.Delete(responses);
+
+        Assert.True(loadingShown);
+        Assert.Equal("unknown code", ErrorWindow.currentMessage.body);
+        Assert.False(screen.confirmPanel.activeSelf);
+        Assert.True(GameObject.Find("1518591011") == null);
+    }
+
+    static EnterCodeScreen EnterCodeScreen(MainLevel level)
+    {
+        GameObject holder = new GameObject("EnterCodeScreen");
+        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform);
+        EnterCodeScreen screen = holder.AddComponent<EnterCodeScreen>();
+        screen.codeInput = Part<UIInput>(holder, "codeInput");
+        screen.confirmPanel = new GameObject("confirmPanel");
+        screen.confirmPanel.transform.SetParent(holder.transform);
+        screen.confirmPanel.SetActive(false);
+        screen.confirmLabel = Part<UILabel>(screen.confirmPanel, "confirmLabel");
+        Part<UIButton>(holder, "SubmitButton").onClick.Add(new EventDelegate(screen.OnSubmitClicked));
+        Part<UIButton>(screen.confirmPanel, "ConfirmButton").onClick.Add(new EventDelegate(screen.OnConfirmClicked));
+        level.container.Inject(screen);
+        return screen;
+    }
+
+    static T Part<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject part = new GameObject(name);
+        part.transform.SetParent(parent.transform);
+        return part.AddComponent<T>();
+    }
+
+    static void RunUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 600 && !done(); frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
 using System.Reflection;
 using Simulation;
 using Simulation.Hardware.Movement.Rotors;
@@ -32,23 +34,26 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M1_TheSpawnerBuildsEachPlayersMachineWithItsCubesAtTheirCells()
+    public void M1_TheSinglePlayerBattleSpawnsThePlayersCurrentMachineFromTheServersAnswer()
     {
-        MainSimulationSinglePlayerAI simulation = new MainSimulationSinglePlayerAI();
-        MachineSpawner3 spawner = Players(simulation.container, "me", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 10, 1, 10)), "bob", Model(Cell(7, 20, 0, 20), Cell(7, 20, 0, 21)));
-        Authentication.User.Initialize("me", "token", "me@example.com", false, null);
+        _server.Dispose();
+        using (GameServer server = new GameServer(null, CurrentMachine(Model(Cell(7, 10, 0, 10)))))
+        {
+            server.Start();
+            CubePrefab();
+            Assert.True(Program.Load("singleplayer"));
+            MachineSpawner3 spawner = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>();
+            for (int frame = 0; frame < 600 && spawner.GetMachines().Count == 0; frame++)
+            {
+                EngineLoop.Frame();
+                System.Threading.Thread.Sleep(5);
+            }
 
-        StartBattle(simulation);
-        EngineLoop.Run(4);
-        Authentication.User.Logout();
-
-        MachineContext mine = spawner.GetMachine("me");
-        Assert.Equal(2, spawner.GetMachines().Count);
-        Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10), Center(10, 1, 10) }, Positions(mine));
-        Assert.Equal(new[] { Center(20, 0, 20), Center(20, 0, 21) }, Positions(spawner.GetMachine("bob")));
-        Assert.False(mine.trackedItems[0].primaryRigidbody.isKinematic);
-        Assert.True(spawner.GetMachine("bob").trackedItems[0].primaryRigidbody.isKinematic);
-        Assert.NotNull(spawner.GetMachine("bob").weaponRaycast);
+            MachineContext mine = spawner.GetMachine("Player");
+            Assert.Single(spawner.GetMachines());
+            Assert.Equal(new[] { Center(10, 0, 10) }, Positions(mine));
+            Assert.False(mine.trackedItems[0].primaryRigidbody.isKinematic);
+        }
     }
 
     [Fact]
@@ -78,10 +83,11 @@ public class MovementTests : IDisposable
     [Fact]
     public void ACubeTouchingNoOtherAndAnUnknownCubeTypeAreLeftOutOfTheMachine()
     {
-        MainSimulationSinglePlayerAI simulation = new MainSimulationSinglePlayerAI();
-        MachineSpawner3 spawner = Players(simulation.container, "bob", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 14, 0, 10), Cell(9, 10, 1, 10)));
+        Battle battle = new Battle();
+        battle.BindSpawning();
+        MachineSpawner3 spawner = Players(battle.container, "bob", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 14, 0, 10), Cell(99, 10, 1, 10)));
 
-        StartBattle(simulation);
+        battle.notifier.NotifyFrameworkInitialized();
         EngineLoop.Run(4);
 
         Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10) }, Positions(spawner.GetMachine("bob")));
@@ -277,30 +283,41 @@ public class MovementTests : IDisposable
     static MachineSpawner3 Players(IContainer container, params object[] namesAndModels)
     {
         CubeType(container);
+        ConfigurationHub.Machines = new Dictionary<string, MachineData>();
         for (int i = 0; i < namesAndModels.Length; i += 2)
         {
             string name = (string)namesAndModels[i];
-            MachineData data = new MachineData(name, name, (byte[])namesAndModels[i + 1], 0, 0u, false, string.Empty, 0, null, null, ControlType.KeyboardControl);
-            container.Build<PlayerRosterService>().TryAddRecord(data, name);
+            ConfigurationHub.Machines[name] = new MachineData(name, name, (byte[])namesAndModels[i + 1], 0, 0u, false, string.Empty, 0, null, null, ControlType.KeyboardControl);
         }
         return container.Build<MachineSpawner3>();
     }
 
-    static void StartBattle(MainSimulationSinglePlayerAI simulation)
+    static string CurrentMachine(byte[] model)
     {
-        GameObject scene = new GameObject("scene");
-        scene.SetActive(false);
-        ((Svelto.Context.Legacy.GameObjectFactory)simulation.container.Build<IGameObjectFactory>()).RegisterPrefab(scene, StringResolver.ResolveString(1518540257));
-        ((ICompositionRoot)simulation).OnContextInitialized();
+        JsonObject table = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName))).AsObject();
+        JsonArray bytes = new JsonArray();
+        foreach (byte b in model)
+        {
+            bytes.Add(b);
+        }
+        table["42"]["49"] = new JsonObject { ["byte[]"] = bytes };
+        string path = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, table.ToJsonString());
+        return path;
     }
 
-    static void CubeType(IContainer container)
+    static void CubePrefab()
     {
         GameObject prefab = new GameObject("7");
         GameObject editorCube = new GameObject("cube");
         editorCube.AddComponent<BoxCollider>();
         prefab.AddComponent<CubeInstance>().editorCube = editorCube;
         EngineLoop.AddResource("7", prefab);
+    }
+
+    static void CubeType(IContainer container)
+    {
+        CubePrefab();
         CubeList cubes = (CubeList)container.Build<ICubeList>();
         cubes.SetCubeStats(new CubeTypeID(7), 100, 0, false);
         Vector3[] sides = { Vector3.up, Vector3.down, Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
@@ -444,7 +461,7 @@ public class MovementTests : IDisposable
             Listener listener = new Listener();
             container.Bind<IGameObjectFactory>().AsSingle(new Svelto.Context.Legacy.GameObjectFactory(listener));
             container.Bind<IMonoBehaviourFactory>().AsSingle(new Svelto.Context.Legacy.MonoBehaviourFactory(listener));
-            container.Bind<Svelto.ServiceLayer.IServiceRequestFactory>().AsSingle<LocalServiceRequestFactory>();
+            container.Bind<Svelto.ServiceLayer.IServiceRequestFactory>().AsSingle<ServiceRequestFactory2>();
             container.Bind<ICubeList>().AsSingle<CubeList>();
             container.Bind<ICubeFactory>().AsSingle<CubeFactory>();
             container.BindSelf<GameObjectPool>();

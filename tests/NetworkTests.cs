@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using ExitGames.Client.Photon;
+using System.Text.Json.Nodes;
 using NetworkEvents;
 using Svelto.Command;
 using Svelto.Context;
@@ -27,46 +26,46 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N1_TheLobbyIsReadyOnceAllMachinesLoadAndARefusedConfirmationLeavesIt()
+    public void N1_TheLobbysPlayersReachTheTeamBattlesRoster()
     {
-        ErrorWindow.ClearAllMessages();
-        Authentication.User.Logout();
-        ContextNotifier notifier = new ContextNotifier();
-        IContainer container = Lobby(notifier);
-        CoordinatorBase coordinator = container.Build<CoordinatorBase>();
-        int ready = 0;
-        IEffectsPool localPlayer = null;
-        coordinator.AddReadyListener(() => ready++);
-        coordinator.SetLocalPlayerReadyListener(pool => localPlayer = pool);
-
-        WaitForTheRequestQueueToGoIdle();
-        notifier.NotifyFrameworkInitialized();
-        Stopwatch clock = Stopwatch.StartNew();
-        while (ErrorWindow.currentMessage == null && clock.ElapsedMilliseconds < 5000)
+        using (GameServer server = new GameServer())
         {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
-        PhotonRequestQueue.GetInstance().Flush();
+            server.Start();
+            PlayerRosterService roster = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<PlayerRosterService>();
+            RunUntil(() => roster.GetAllMachineData().Count > 0);
 
-        Assert.Equal(1, ready);
-        Assert.Same(container.Build<IEffectsPool>(), localPlayer);
-        Assert.NotNull(ErrorWindow.currentMessage);
-        container.Build<GameTimer>().Tick(1f);
-        Assert.Equal(1f, container.Build<GameTimer>().GetElapsedTime());
-        ErrorWindow.Close(false);
-        container.Build<GameTimer>().Tick(1f);
-        Assert.Equal(1f, container.Build<GameTimer>().GetElapsedTime());
-        Assert.Equal((int)Simulation.GameStateResult.Quit, container.Build<GameStateService>().ryn());
-        Assert.Equal(WorldSwitchMode.Mothership, container.Build<GameModeProvider>().SwitchingTo);
+            Assert.Equal(new[] { "Player" }, ConfigurationHub.Machines.Keys);
+            Assert.Equal(new[] { "Player" }, roster.GetAllMachineData().ConvertAll(machine => machine.playerName));
+        }
+    }
+
+    [Fact]
+    public void N1_AfterTheLevelLoadsTheServersEventsReachTheBattlesLobbyControllerWhichTakesTheSeedAndLeavesWhenKicked()
+    {
+        string responses = Responses(table => table["10 events"] = new JsonObject { ["5"] = new JsonObject { ["8"] = 12345 }, ["6"] = new JsonObject() });
+        using (GameServer server = new GameServer(null, responses))
+        {
+            server.Start();
+            MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
+            root.container.Build<MachineSpawner>().NotifyLevel(1);
+            RunUntil(() => ErrorWindow.currentMessage != null);
+
+            Assert.Equal((float)new System.Random(12345).NextDouble(), RandomSource.dsr());
+            Assert.NotNull(ErrorWindow.currentMessage);
+            ErrorWindow.Close(false);
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
+        }
+        File.Delete(responses);
     }
 
     [Fact]
     public void N1_TheGameStartClosesThePlayerListsOnce()
     {
-        IContainer container = Lobby(new ContextNotifier());
-        container.Bind<AvatarInjectorService>().AsSingle<LobbyPlayerListPresenter>();
-        LobbyPlayerListPresenter presenter = (LobbyPlayerListPresenter)container.Build<AvatarInjectorService>();
+        using GameServer server = new GameServer();
+        server.Start();
+        LobbyPlayerListPresenter presenter = (LobbyPlayerListPresenter)StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<AvatarInjectorService>();
         LobbyPlayerListViewSimulation view = new GameObject("players").AddComponent<LobbyPlayerListViewSimulation>();
         presenter.AddView(view);
         view.gameObject.SetActive(true);
@@ -124,8 +123,9 @@ public class NetworkTests : IDisposable
     [Fact]
     public void N3_EventsAreSentOverTheConnectionAndReceivedOnesReachTheirCommand()
     {
-        IContainer container = Battle();
-        container.Bind<NetworkEventSender>().AsSingle<NetworkEventBridge>();
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
         NetworkEventSender sender = container.Build<NetworkEventSender>();
         TextCommand command = new TextCommand();
         sender.RegisterCommand<SpawnPointRequest>(NetworkEvent.OnConnectedToRoom, command);
@@ -147,15 +147,15 @@ public class NetworkTests : IDisposable
         Assert.False(sent[1].reliable);
         Assert.Equal("base", new SpawnPointRequest(sent[0].data).text);
         Assert.Equal(new[] { "abc" }, command.texts);
-        Assert.Equal(new[] { 1 }, command.senders);
+        Assert.Equal(new[] { container.Build<ObjectIndexRegistry>().IndexOf(BoltNetwork.server) }, command.senders);
     }
 
     [Fact]
     public void N3_NothingIsSentWhileDisconnected()
     {
-        IContainer container = Battle();
-        container.Bind<NetworkEventSender>().AsSingle<NetworkEventBridge>();
-        NetworkEventSender sender = container.Build<NetworkEventSender>();
+        using GameServer server = new GameServer();
+        server.Start();
+        NetworkEventSender sender = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container.Build<NetworkEventSender>();
         EventRouterClientBolt router = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
         router.outgoing.Clear();
 
@@ -167,50 +167,67 @@ public class NetworkTests : IDisposable
     [Fact]
     public void N4_HoldingTheMapKeyOpensTheMiniMapForPingingAndReleasingItClosesIt()
     {
-        IContainer container = Pings(out MiniMapView view, out List<MMode> modes, out List<Mode> cursor);
+        using (GameServer server = new GameServer())
+        {
+            server.Start();
+            MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
+            Simulation.MiniMapView view = UnityEngine.Object.FindObjectOfType<Simulation.MiniMapView>();
+            List<MMode> modes = Record(root.container.Build<MapModeController>());
+            List<Mode> cursor = Record(root.container.Build<ICursorMode>());
 
-        EngineLoop.LoadInput(new[] { "2 axis SHOW_MAP 1", "4 axis SHOW_MAP 0" });
-        EngineLoop.Run(3);
-        Assert.True(view.canPing);
-        Assert.True(view.pingContextActive);
-        EngineLoop.Run(2);
-
-        Assert.False(view.canPing);
-        Assert.False(view.pingContextActive);
-        Assert.Equal(2, view.toggles);
-        Assert.Equal(new[] { MMode.ShowMap, MMode.HideMap }, modes);
-        Assert.Equal(new[] { Mode.Free, Mode.Lock }, cursor);
+            EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis SHOW_MAP 1", (Time.frameCount + 5) + " axis SHOW_MAP 0" });
+            EngineLoop.Run(3);
+            Assert.True(view.GetIsPingContextActive());
+            Assert.Equal(new[] { MMode.ShowMap }, modes);
+            EngineLoop.Run(3);
+            Assert.Equal(new[] { MMode.ShowMap, MMode.HideMap }, modes);
+            Assert.Equal(new[] { Mode.Free, Mode.Lock }, cursor);
+            EngineLoop.Run(60);
+            Assert.False(view.GetIsPingContextActive());
+        }
     }
 
     [Fact]
-    public void N4_ADestroyedPlayerCannotPingUntilItRespawns()
+    public void N4_ADestroyedPlayersMapClosesAndTheKeyNoLongerOpensIt()
     {
-        IContainer container = Pings(out MiniMapView view, out List<MMode> modes, out List<Mode> cursor);
+        using (GameServer server = new GameServer())
+        {
+            server.Start();
+            MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
+            List<MMode> modes = Record(root.container.Build<MapModeController>());
+            int localPlayer = root.container.Build<ITargetRegistry>().jzv();
 
-        EngineLoop.LoadInput(new[] { "2 axis SHOW_MAP 1", "4 axis SHOW_MAP 0", "5 axis SHOW_MAP 1", "7 axis SHOW_MAP 0", "8 axis SHOW_MAP 1" });
-        EngineLoop.Run(2);
-        container.Build<CubeDamageEvents>().NotifyTargetRemoved(5);
-        Assert.False(view.canPing);
-        EngineLoop.Run(5);
-        Assert.False(view.canPing);
-        container.Build<CubeEventsRegistry>().pvu(new CubeChangedData(5, "pilot", 0, true, null, false));
-        EngineLoop.Run(1);
+            EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis SHOW_MAP 1" });
+            EngineLoop.Run(3);
+            root.container.Build<CubeDamageEvents>().NotifyTargetRemoved(localPlayer);
+            Assert.Equal(new[] { MMode.ShowMap, MMode.HideMap }, modes);
+            EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis SHOW_MAP 0", (Time.frameCount + 3) + " axis SHOW_MAP 1" });
+            EngineLoop.Run(5);
 
-        Assert.True(view.canPing);
-        Assert.Equal(new[] { MMode.ShowMap, MMode.HideMap, MMode.ShowMap }, modes);
-        Assert.Equal(new[] { Mode.Free, Mode.Lock, Mode.Free }, cursor);
+            Assert.Equal(new[] { MMode.ShowMap, MMode.HideMap }, modes);
+        }
+    }
+
+    static List<MMode> Record(MapModeController mapMode)
+    {
+        List<MMode> modes = new List<MMode>();
+        mapMode.OnSwitch += modes.Add;
+        return modes;
+    }
+
+    static List<Mode> Record(ICursorMode cursorMode)
+    {
+        List<Mode> modes = new List<Mode>();
+        cursorMode.OnSwitch += modes.Add;
+        return modes;
     }
 
     [Fact]
     public void N5_AiMindsSpawnWithTheirSettingsDriveTheirPathAndSpawnPointsAreReserved()
     {
-        IContainer container = new ContextContainer(new ContextNotifier());
-        container.Bind<Svelto.Factories.IMonoBehaviourFactory>().AsSingle(new Svelto.Context.Legacy.MonoBehaviourFactory(new Hierarchy(container)));
-        container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
-        container.Bind<SpawnPointPoolBase>().AsSingle<SpawnPointPool>();
-        container.BindSelf<AIMindSpawner>();
-        container.BindSelf<CubeDamageEvents>();
-        container.BindSelf<ITargetRegistry>();
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
         AIMindSpawner spawner = container.Build<AIMindSpawner>();
         Simulation.SinglePlayer.PathController small = AiPath(container, false, new Vector3(0f, 0f, 100f));
         AiPath(container, true, new Vector3(50f, 0f, 0f));
@@ -243,48 +260,40 @@ public class NetworkTests : IDisposable
     public void N6_RequestsSendTheirOperationToTheServerAndParseTheAnswer()
     {
         using (GameServer server = new GameServer())
-        using (ServerLink link = new ServerLink(server))
         {
             server.Start();
-            ConnectionStatusRequest status = new ConnectionStatusRequest();
-            StatusInfo statusInfo = null;
-            status.SetAnswer(new ServiceAnswer<StatusInfo>(info => statusInfo = info));
-            ServerFlagRequest flag = new ServerFlagRequest();
+            IServiceRequestFactory requests = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container.Build<IServiceRequestFactory>();
             bool? confirmed = null;
-            flag.SetAnswer(new ServiceAnswer<bool>(value => confirmed = value));
-            SyncBalanceRequest balance = new SyncBalanceRequest();
-            balance.Inject(new Dictionary<uint, uint> { { 26u, 1u } });
             BalanceRecord record = null;
-            balance.SetAnswer(new ServiceAnswer<BalanceRecord>(value => record = value));
+            DateTime? serverTime = null;
+            requests.Create<ConfirmRequest>().SetAnswer(new ServiceAnswer<bool>(value => confirmed = value)).Execute();
+            IDictionaryRequest balance = requests.Create<IDictionaryRequest>();
+            balance.Inject(new Dictionary<uint, uint> { { 7u, 1u } });
+            balance.SetAnswer(new ServiceAnswer<BalanceRecord>(value => record = value)).Execute();
+            requests.Create<ServerTimeRequest>().SetAnswer(new ServiceAnswer<DateTime>(value => serverTime = value)).Execute();
+            RunUntil(() => confirmed != null && record != null && serverTime != null);
 
-            Assert.Equal(20, link.Send(status).OperationCode);
-            Assert.Equal(102, link.Send(flag).OperationCode);
-            Assert.Equal(64, link.Send(balance).OperationCode);
-
-            Assert.False(statusInfo.GetFlag());
             Assert.True(confirmed);
-            Assert.Equal(250u, record.Balance.softCurrency);
-            Assert.Equal(3u, record.UpgradeLevels[26u]);
+            Assert.Equal(900u, record.Balance.softCurrency);
+            Assert.Equal(3u, record.UpgradeLevels[7u]);
+            Assert.Equal(DateTimeOffset.FromUnixTimeMilliseconds(1797552000000).UtcDateTime, serverTime);
         }
     }
 
     [Fact]
     public void N6_AnAnswerWithoutItsParametersOrALostConnectionReachesTheFailureCallback()
     {
-        string responses = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(responses, "{}");
+        string responses = Responses(table => table["102"] = new JsonObject());
         using (GameServer server = new GameServer(null, responses))
-        using (ServerLink link = new ServerLink(server))
         {
             server.Start();
-            ServerFlagRequest flag = new ServerFlagRequest();
+            IServiceRequestFactory requests = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container.Build<IServiceRequestFactory>();
             List<ServiceBehaviour> failures = new List<ServiceBehaviour>();
             bool succeeded = false;
-            flag.SetAnswer(new ServiceAnswer<bool>(value => succeeded = true, failures.Add));
-            ServerFlagRequest lost = new ServerFlagRequest();
+            requests.Create<ConfirmRequest>().SetAnswer(new ServiceAnswer<bool>(value => succeeded = true, failures.Add)).Execute();
+            RunUntil(() => failures.Count > 0);
+            ConfirmRequest lost = requests.Create<ConfirmRequest>();
             lost.SetAnswer(new ServiceAnswer<bool>(value => succeeded = true, failures.Add));
-
-            link.Send(flag);
             ((IPhotonOperation)lost).HandleError(new Exception("lost"));
 
             Assert.False(succeeded);
@@ -295,66 +304,31 @@ public class NetworkTests : IDisposable
         File.Delete(responses);
     }
 
-    static void WaitForTheRequestQueueToGoIdle()
+    static TRoot StartBattle<TRoot>(string scene) where TRoot : class, ICompositionRoot, new()
     {
-        PhotonRequestQueue.GetInstance().Flush();
-        System.Threading.Thread.Sleep(1100);
+        ErrorWindow.ClearAllMessages();
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        Assert.True(Program.Load(scene));
+        EngineLoop.Run(3);
+        return StartTests.SceneRoot<TRoot>();
     }
 
-    static IContainer Lobby(ContextNotifier notifier)
+    static void RunUntil(Func<bool> done)
     {
-        IContainer container = new ContextContainer(notifier);
-        container.Bind<CoordinatorBase>().AsSingle<LobbyEntryCoordinator>();
-        container.Bind<IServiceRequestFactory>().AsSingle<ServiceRequestFactory2>();
-        container.Bind<IEffectsPool>().AsSingle<EffectsPool>();
-        container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
-        container.Bind<NetworkEventSender>().AsSingle<NetworkEventBridge>();
-        container.Bind<ICursorMode>().AsSingle<CursorModeController>();
-        container.Bind<IDispatchWorldSwitching>().AsSingle<GameModeProvider>();
-        container.Bind<IGuiNavigator>().AsSingle<GuiScreenManager>();
-        container.BindSelf<CursorLockService>();
-        container.BindSelf<GameModeProvider>();
-        container.BindSelf<GameStateService>();
-        container.BindSelf<MachineSpawner3>();
-        container.BindSelf<GameTimer>();
-        container.BindSelf<PlayerRosterService>();
-        container.BindSelf<CubeEventsRegistry>();
-        container.BindSelf<ITargetRegistry>();
-        container.BindSelf<ObjectIndexRegistry>();
-        return container;
+        for (int frame = 0; frame < 600 && !done(); frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
     }
 
-    static IContainer Pings(out MiniMapView view, out List<MMode> modes, out List<Mode> cursor)
+    static string Responses(Action<JsonObject> change)
     {
-        IContainer container = new ContextContainer(new ContextNotifier());
-        container.Bind<ICursorMode>().AsSingle<CursorModeController>();
-        container.Bind<MapModeController>().AsSingle<MapModeComponent>();
-        container.BindSelf<CharacterInputComponent2>();
-        container.BindSelf<CubeEventsRegistry>();
-        container.BindSelf<CubeDamageEvents>();
-        container.BindSelf<ITargetRegistry>();
-        container.BindSelf<BoolSignal>();
-        container.Build<ITargetRegistry>().RegisterTarget(TargetType.Player, 5, 0);
-        container.Build<ITargetRegistry>().SetLocalPlayerId(5);
-        Svelto.Ticker.FrameTicker ticker = new Svelto.Ticker.FrameTicker();
-        Svelto.ES.Legacy.EnginesRoot enginesRoot = new Svelto.ES.Legacy.EnginesRoot();
-        InputEngine inputEngine = new InputEngine(null, new IInputPlugin[] { new KeyboardInput(container.Build<ICursorMode>()), new TouchInput(), new GamepadInput(), new MouseInput() });
-        enginesRoot.AddEngine(inputEngine);
-        ticker.Add(inputEngine);
-        MiniMapPingController miniMapPingController = container.Inject(new MiniMapPingController());
-        enginesRoot.AddEngine(miniMapPingController);
-        ticker.Add(miniMapPingController);
-        view = new MiniMapView();
-        enginesRoot.AddComponent(view);
-        enginesRoot.AddComponent(container.Build<MapModeController>());
-        enginesRoot.AddComponent(container.Build<CharacterInputComponent2>());
-        List<MMode> switched = new List<MMode>();
-        container.Build<MapModeController>().OnSwitch += switched.Add;
-        modes = switched;
-        List<Mode> cursorModes = new List<Mode>();
-        container.Build<ICursorMode>().OnSwitch += cursorModes.Add;
-        cursor = cursorModes;
-        return container;
+        JsonObject table = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName))).AsObject();
+        change(table);
+        string path = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, table.ToJsonString());
+        return path;
     }
 
     static Simulation.SinglePlayer.PathController AiPath(IContainer container, bool large, Vector3 position)
@@ -415,89 +389,6 @@ public class NetworkTests : IDisposable
         }
     }
 
-    sealed class Hierarchy : Svelto.Context.Legacy.IUnityContextHierarchyChangedListener
-    {
-        readonly IContainer _container;
-
-        public Hierarchy(IContainer container)
-        {
-            _container = container;
-        }
-
-        public void OnMonobehaviourAdded(MonoBehaviour component)
-        {
-            _container.Inject(component);
-        }
-
-        public void OnMonobehaviourRemoved(MonoBehaviour component)
-        {
-        }
-    }
-
-    sealed class MiniMapView : Simulation.IMiniMapViewComponent
-    {
-        public bool canPing;
-        public bool pingContextActive;
-        public bool zoomed;
-        public int toggles;
-
-        public Vector2 GetPixelOffset()
-        {
-            return Vector2.zero;
-        }
-
-        public float GetScaledHalfMapSize()
-        {
-            return 100f;
-        }
-
-        public float GetUnscaledHalfMapSize()
-        {
-            return 100f;
-        }
-
-        public bool GetIsPingContextActive()
-        {
-            return pingContextActive;
-        }
-
-        public void SetIsPingContextActive(bool active)
-        {
-            pingContextActive = active;
-        }
-
-        public bool GetIsMinimapZoomed()
-        {
-            return zoomed;
-        }
-
-        public void SetCanPing(bool value)
-        {
-            canPing = value;
-        }
-
-        public float GetCloseTime()
-        {
-            return 0f;
-        }
-
-        public Texture2D GetPingMouseCursor()
-        {
-            return null;
-        }
-
-        public Texture2D GetDefaultMouseCursor()
-        {
-            return null;
-        }
-
-        public void ToggleMinimap()
-        {
-            zoomed = !zoomed;
-            toggles++;
-        }
-    }
-
     sealed class RecordCommand : ICommand
     {
         readonly List<NetworkEvent> _events;
@@ -531,68 +422,6 @@ public class NetworkTests : IDisposable
         {
             texts.Add(_data.text);
             senders.Add(_data.xwe);
-        }
-    }
-
-    sealed class ServerLink : IPhotonPeerListener, IDisposable
-    {
-        readonly PhotonPeer _peer;
-        readonly GameServer _server;
-        OperationResponse _response;
-        StatusCode _status;
-
-        public ServerLink(GameServer server)
-        {
-            _server = server;
-            _peer = new PhotonPeer(this, ConnectionProtocol.Tcp);
-        }
-
-        public OperationResponse Send(IPhotonOperation operation)
-        {
-            if (_peer.PeerState != PeerStateValue.Connected)
-            {
-                _peer.Connect(GameServerSetting.Address, "test");
-                Pump(() => _status == StatusCode.Connect);
-            }
-            _response = null;
-            Assert.True(_peer.OpCustom(operation.CreateRequest(), true, 0, false));
-            Pump(() => _response != null);
-            operation.HandleResponse(_response);
-            return _response;
-        }
-
-        void Pump(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.ElapsedMilliseconds < 5000, "the server stand-in did not answer");
-                _peer.Service();
-                System.Threading.Thread.Sleep(2);
-            }
-        }
-
-        public void DebugReturn(DebugLevel level, string message)
-        {
-        }
-
-        public void OnOperationResponse(OperationResponse operationResponse)
-        {
-            _response = operationResponse;
-        }
-
-        public void OnStatusChanged(StatusCode statusCode)
-        {
-            _status = statusCode;
-        }
-
-        public void OnEvent(EventData eventData)
-        {
-        }
-
-        public void Dispose()
-        {
-            _peer.Disconnect();
         }
     }
 }

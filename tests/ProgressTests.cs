@@ -1,242 +1,286 @@
+using System;
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
+using System.IO;
+using System.Text.Json.Nodes;
 using Mothership;
-using Svelto.IoC;
+using Svelto.Context;
+using Svelto.Context.Legacy;
+using Svelto.SignalChain;
 using UnityEngine;
 using Xunit;
 
-public class ProgressTests : System.IDisposable
+public class ProgressTests : IDisposable
 {
+    private readonly List<string> _responseFiles = new List<string>();
+
     public ProgressTests()
     {
+        Restart();
+    }
+
+    private static void Restart()
+    {
         EngineLoop.Reset();
-        Authentication.User.Logout();
-        SocialTests.ClearRequests();
         GameCache.levelUps = null;
-        GameCache.cachedValueC = null;
         GameCache.aimState = null;
+        GameCache.syncRequest = null;
+        GameCache.sceneData = null;
+        GameCache.cachedValueC = null;
     }
 
     public void Dispose()
     {
-        SocialTests.ClearRequests();
-        GameCache.levelUps = null;
-        GameCache.cachedValueC = null;
-        GameCache.aimState = null;
-        GameCache.syncRequest = null;
-    }
-
-    private static List<OperationRequest> ServeGame(Dictionary<byte, Dictionary<byte, object>> answers)
-    {
-        return SocialTests.Serve(PhotonRequestQueue.GetInstance().GetDispatcher(), request => answers.ContainsKey(request.OperationCode) ? answers[request.OperationCode] : new Dictionary<byte, object>());
-    }
-
-    private static Hashtable Level(uint minimumPoints)
-    {
-        return new Hashtable { { StringResolver.ResolveString(1518566904), minimumPoints } };
-    }
-
-    private static HUDPlayerLevelProgress StartLevels(MainLevel level, out IPlayerLevelAdvancementController advancement)
-    {
-        advancement = level.container.Build<IPlayerLevelAdvancementController>();
-        ServeGame(new Dictionary<byte, Dictionary<byte, object>>
+        Restart();
+        foreach (string file in _responseFiles)
         {
-            { (byte)Services.Web.Photon.WebServicesOperationCode.LoadPlayerLevel, new Dictionary<byte, object> { { 1, 0 } } },
-            { 3, new Dictionary<byte, object> { { 1, new Dictionary<string, Hashtable> { { "0", Level(0) }, { "1", Level(100) }, { "2", Level(300) } } } } }
-        });
-        GameObject hud = new GameObject("hud");
-        HUDPlayerLevelProgress progress = hud.AddComponent<HUDPlayerLevelProgress>();
-        progress.playerLevelProgressBar = hud.AddComponent<UISlider>();
-        level.container.Inject(progress);
-        EngineLoop.Run(1);
-        return progress;
+            File.Delete(file);
+        }
     }
 
-    [Fact]
-    public void P1_EarnedRpRaisesTheLevelAndTheHudProgress()
+    private GameServer Serve(params string[] operationsAndAnswers)
     {
-        MainLevel level = new MainLevel();
-        IPlayerLevelAdvancementController advancement;
-        HUDPlayerLevelProgress progress = StartLevels(level, out advancement);
-
-        level.container.Build<ITotalRPEarned>().UpdateTotalRPEarned(50);
-        Assert.Equal(0.5f, progress.playerLevelProgressBar.value, 3);
-
-        advancement.UpdatePlayerXP(100);
-
-        Assert.Equal(1u, level.container.Build<IPlayerLevel>().GetPlayerLevel());
-        Assert.Equal(0.25f, progress.playerLevelProgressBar.value, 3);
+        string defaults = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName);
+        JsonObject table = JsonNode.Parse(File.ReadAllText(defaults)).AsObject();
+        for (int i = 0; i + 1 < operationsAndAnswers.Length; i += 2)
+        {
+            table[operationsAndAnswers[i]] = JsonNode.Parse(operationsAndAnswers[i + 1]);
+        }
+        string path = Path.Combine(Path.GetTempPath(), "progress-responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, table.ToJsonString());
+        _responseFiles.Add(path);
+        GameServer server = new GameServer(null, path);
+        server.Start();
+        return server;
     }
 
-    [Fact]
-    public void LevelProgressIsFullAtTheTopLevelAndTheLevelNeverPassesTheTable()
+    private static TRoot Start<TRoot>(string scene) where TRoot : class, ICompositionRoot, new()
     {
-        MainLevel level = new MainLevel();
-        IPlayerLevelAdvancementController advancement;
-        HUDPlayerLevelProgress progress = StartLevels(level, out advancement);
-        level.container.Build<ITotalRPEarned>().UpdateTotalRPEarned(0);
-        Assert.Equal(0f, progress.playerLevelProgressBar.value, 3);
-
-        advancement.UpdatePlayerXP(5000);
-
-        Assert.Equal(2u, level.container.Build<IPlayerLevel>().GetPlayerLevel());
-        Assert.Equal(1f, progress.playerLevelProgressBar.value, 3);
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        Assert.True(Program.Load(scene));
+        return StartTests.SceneRoot<TRoot>();
     }
 
-    [Fact]
-    public void P1_ALevelUpFromTheServerRaisesTheLevelAndReportsIt()
+    private static GameObject SceneHolder(string name)
     {
-        MainLevel level = new MainLevel();
-        IPlayerLevelAdvancementController advancement;
-        StartLevels(level, out advancement);
-        LevelUpScreenController levelUp = level.container.Build<LevelUpScreenController>();
-        GameObject holder = new GameObject("LevelUpWidget");
+        GameObject holder = new GameObject(name);
+        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<UnityContext>().transform);
+        return holder;
+    }
+
+    private static T SceneObject<T>(ICompositionRoot root, GameObject holder) where T : MonoBehaviour
+    {
+        T component = holder.GetComponent<T>() ?? holder.AddComponent<T>();
+        ((IUnityContextHierarchyChangedListener)root).OnMonobehaviourAdded(component);
+        return component;
+    }
+
+    private static T SceneObject<T>(ICompositionRoot root, string name) where T : MonoBehaviour
+    {
+        return SceneObject<T>(root, SceneHolder(name));
+    }
+
+    private static void RunUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 900 && !done(); frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    private static UISlider StartMothershipWithLevelHud(out MainLevel level, out LevelUpMothershipWidget widget, out UILabel levelLabel)
+    {
+        level = Start<MainLevel>("mothership");
+        GameObject hud = SceneHolder("HUDPlayerLevel");
+        hud.AddComponent<HUDPlayerLevelProgress>().playerLevelProgressBar = hud.AddComponent<UISlider>();
+        hud.AddComponent<HUDPlayerLevelUpdater>().playerLevelValueLabel = levelLabel = hud.AddComponent<UILabel>();
+        SceneObject<HUDPlayerLevelProgress>(level, hud);
+        SceneObject<HUDPlayerLevelUpdater>(level, hud);
+        GameObject holder = SceneHolder("LevelUpMothershipWidget");
         holder.AddComponent<Animation>();
-        LevelUpMothershipWidget widget = holder.AddComponent<LevelUpMothershipWidget>();
-        widget.levelNumberLabel = holder.AddComponent<UILabel>();
-        widget.cpuLabel = new GameObject("cpu").AddComponent<UILabel>();
-        GameObject cube = new GameObject("cube");
-        cube.transform.SetParent(holder.transform);
-        cube.AddComponent<LevelUpMothershipCubeAnimation>();
-        level.container.Inject(widget);
-        EngineLoop.Run(1);
-
-        levelUp.RequestLevelUpData();
-        ServeGame(new Dictionary<byte, Dictionary<byte, object>> { { 70, new Dictionary<byte, object> { { 80, true }, { 81, 2 }, { 82, 1 }, { 83, 350 } } } });
-
-        Assert.True(levelUp.IsEnabled());
-        Assert.Equal(2u, level.container.Build<IPlayerLevel>().GetPlayerLevel());
-        Assert.Contains(ServeGame(new Dictionary<byte, Dictionary<byte, object>>()), request => request.OperationCode == 13);
+        new GameObject("cube").AddComponent<LevelUpMothershipCubeAnimation>().transform.SetParent(holder.transform);
+        holder.AddComponent<LevelUpMothershipWidget>().levelNumberLabel = new GameObject("level").AddComponent<UILabel>();
+        holder.GetComponent<LevelUpMothershipWidget>().cpuLabel = new GameObject("cpu").AddComponent<UILabel>();
+        widget = SceneObject<LevelUpMothershipWidget>(level, holder);
+        return hud.GetComponent<UISlider>();
     }
 
-    private static Hashtable LeagueAnswer(int league, int stars, bool hasPlayed)
+    [Fact]
+    public void P1_TheStartUpLevelUpAnswerRaisesTheLevelFillsTheHudAndShowsTheLevelUpScreen()
     {
-        return new Hashtable { { StringResolver.ResolveString(1518564103), league }, { StringResolver.ResolveString(1518563572), stars }, { StringResolver.ResolveString(1518563576), hasPlayed }, { StringResolver.ResolveString(1518563542), 0 } };
+        using GameServer server = Serve("82", "{\"1\": 0}", "70", "{\"80\": true, \"81\": 1, \"82\": 100, \"83\": 1000}");
+        MainLevel level;
+        LevelUpMothershipWidget widget;
+        UILabel levelLabel;
+        UISlider progress = StartMothershipWithLevelHud(out level, out widget, out levelLabel);
+        GameStateStore screens = level.container.Build<GameStateStore>();
+
+        RunUntil(() => screens.GetCurrentScreen() == GuiScreens.LevelUpScreen);
+        EngineLoop.Run(5);
+
+        Assert.Equal(GuiScreens.LevelUpScreen, screens.GetCurrentScreen());
+        Assert.True(widget.IsActive());
+        Assert.Equal("1", widget.levelNumberLabel.text);
+        Assert.Equal(1u, level.container.Build<IPlayerLevel>().GetPlayerLevel());
+        Assert.Equal("1", levelLabel.text);
+        Assert.Equal(0.5f, progress.value, 3);
     }
 
-    private static LeagueScreen BuildLeagueScreen(MainLevel level)
+    [Fact]
+    public void AtTheTopLevelTheHudProgressIsFullAndWithoutALevelUpNoScreenOpens()
     {
-        LeagueScreen screen = new GameObject("LeagueScreen").AddComponent<LeagueScreen>();
-        screen.panelStars = new GameObject("stars");
-        screen.panelLeague = new GameObject("league");
-        screen.panelWarningMessage = new GameObject("warning");
+        using (GameServer server = Serve("70", "{\"80\": true, \"81\": 2, \"82\": 100, \"83\": 5000}"))
+        {
+            MainLevel level;
+            LevelUpMothershipWidget widget;
+            UILabel levelLabel;
+            UISlider progress = StartMothershipWithLevelHud(out level, out widget, out levelLabel);
+            RunUntil(() => level.container.Build<GameStateStore>().GetCurrentScreen() == GuiScreens.LevelUpScreen);
+
+            Assert.Equal("2", levelLabel.text);
+            Assert.Equal(1f, progress.value, 3);
+        }
+        Restart();
+        using (GameServer server = Serve("70", "{\"80\": false}"))
+        {
+            MainLevel level;
+            LevelUpMothershipWidget widget;
+            UILabel levelLabel;
+            StartMothershipWithLevelHud(out level, out widget, out levelLabel);
+            LevelUpScreenController levelUp = level.container.Build<LevelUpScreenController>();
+            RunUntil(() => levelUp.IsEnabled());
+            EngineLoop.Run(30);
+
+            Assert.True(levelUp.IsEnabled());
+            Assert.False(widget.IsActive());
+            Assert.NotEqual(GuiScreens.LevelUpScreen, level.container.Build<GameStateStore>().GetCurrentScreen());
+            Assert.Equal("1", levelLabel.text);
+        }
+    }
+
+    private static LeagueScreen LeagueSceneObject()
+    {
+        LeagueScreen screen = UnityEngine.Object.FindObjectOfType<UnityContext>().transform.Find("LeagueScreen").GetComponent<LeagueScreen>();
         screen.stars = new[] { new GameObject("s0"), new GameObject("s1"), new GameObject("s2") };
         screen.leagues = new[] { new GameObject("l0"), new GameObject("l1"), new GameObject("l2"), new GameObject("l3") };
-        level.container.Inject(screen);
         return screen;
     }
 
     [Fact]
-    public void P2_LeagueScreenShowsTheLeagueAndStarsFromTheServer()
+    public void P2_TheStartUpShowsTheLeagueAndStarsFromTheServerOnTheLeagueScreen()
     {
-        MainLevel level = new MainLevel();
+        using GameServer server = Serve("58", "{\"66\": {\"Hashtable\": {\"1518564103\": 2, \"1518563572\": 2, \"1518563576\": true, \"1518563542\": 0}}}");
+        MainLevel level = Start<MainLevel>("mothership");
+        LeagueScreen screen = LeagueSceneObject();
         LeagueScreenComponent league = level.container.Build<LeagueScreenComponent>();
-        LeagueScreen screen = BuildLeagueScreen(level);
 
-        SocialTests.ClearRequests();
-        league.RequestLeagueData();
-        List<OperationRequest> sent = ServeGame(new Dictionary<byte, Dictionary<byte, object>> { { 58, new Dictionary<byte, object> { { 66, LeagueAnswer(2, 2, true) } } } });
+        RunUntil(() => league.IsReady());
 
-        Assert.Single(sent);
-        Assert.True(league.IsReady());
         Assert.True(screen.leagues[2].activeSelf);
         Assert.False(screen.leagues[1].activeSelf);
         Assert.True(screen.stars[1].activeSelf);
         Assert.False(screen.stars[2].activeSelf);
+        Assert.True(screen.panelStars.activeSelf);
         Assert.False(screen.panelWarningMessage.activeSelf);
     }
 
     [Fact]
-    public void LeagueScreenWarnsAPlayerWithoutRankedGamesAndIsReadyAfterAFailedRequest()
+    public void LeagueScreenWarnsAPlayerWithoutRankedGamesAndAFailedAnswerStillLetsTheStartUpGoOn()
     {
-        MainLevel level = new MainLevel();
-        LeagueScreenComponent league = level.container.Build<LeagueScreenComponent>();
-        LeagueScreen screen = BuildLeagueScreen(level);
-
-        SocialTests.ClearRequests();
-        league.RequestLeagueData();
-        SocialTests.Serve(PhotonRequestQueue.GetInstance().GetDispatcher(), request => new Dictionary<byte, object>(), 125);
-        Assert.True(league.IsReady());
-        Assert.True(screen.panelStars.activeSelf);
-
-        league.RequestLeagueData();
-        ServeGame(new Dictionary<byte, Dictionary<byte, object>> { { 58, new Dictionary<byte, object> { { 66, LeagueAnswer(0, 0, false) } } } });
-        Assert.True(screen.panelWarningMessage.activeSelf);
-        Assert.False(screen.panelStars.activeSelf);
-        Assert.False(screen.stars[0].activeSelf);
-    }
-
-    [Fact]
-    public void P3_TheSelectedCustomAvatarIsLoadedAndShown()
-    {
-        MainLevel level = new MainLevel();
-        AvatarSelectionPresenter avatars = level.container.Build<AvatarSelectionPresenter>();
-        AvatarViewLocalPlayer view = new GameObject("avatar").AddComponent<AvatarViewLocalPlayer>();
-        view.Texture = view.gameObject.AddComponent<UITexture>();
-        byte[] picture = new Texture2D(4, 2, TextureFormat.ARGB32, false).EncodeToPNG();
-
-        avatars.Show(view);
-        Assert.False(view.gameObject.activeSelf);
-        ServeGame(new Dictionary<byte, Dictionary<byte, object>>
+        using (GameServer server = Serve())
         {
-            { 110, new Dictionary<byte, object> { { 129, 0 }, { 130, true }, { 131, picture }, { 132, 0 } } }
-        });
+            MainLevel level = Start<MainLevel>("mothership");
+            LeagueScreen screen = LeagueSceneObject();
+            LeagueScreenComponent league = level.container.Build<LeagueScreenComponent>();
+            RunUntil(() => league.IsReady());
 
-        Assert.True(view.gameObject.activeSelf);
-        Assert.Equal(4, view.Texture.mainTexture.width);
-        Assert.True(GameCache.aimState.Value.HasTarget);
+            Assert.True(screen.panelWarningMessage.activeSelf);
+            Assert.False(screen.panelStars.activeSelf);
+            Assert.False(screen.stars[0].activeSelf);
+        }
+        Restart();
+        using (GameServer server = Serve("58", "{}"))
+        {
+            MainLevel level = Start<MainLevel>("mothership");
+            LeagueScreen screen = LeagueSceneObject();
+            LeagueScreenComponent league = level.container.Build<LeagueScreenComponent>();
+            RunUntil(() => league.IsReady());
+
+            Assert.True(league.IsReady());
+            Assert.True(screen.panelStars.activeSelf);
+            Assert.True(screen.leagues[0].activeSelf);
+        }
+    }
+
+    private static GameObject AvatarSlot(string name, Transform parent)
+    {
+        GameObject slot = new GameObject(name);
+        slot.transform.SetParent(parent);
+        new GameObject(StringResolver.ResolveString(1518538739)).AddComponent<UITexture>().transform.SetParent(slot.transform);
+        new GameObject(StringResolver.ResolveString(1518538735)).transform.SetParent(slot.transform);
+        return slot;
     }
 
     [Fact]
-    public void P4_VictorySetsTheResultFlagsTheStatsAndShowsTheVictoryLabel()
+    public void P3_ThePlayerOpensTheAvatarPanelPicksAPresetAndConfirmsIt()
     {
-        IContainer container = new Svelto.IoC.Extensions.Context.ContextContainer(new Svelto.Context.ContextNotifier());
-        Svelto.Context.Legacy.GameObjectFactory factory = new Svelto.Context.Legacy.GameObjectFactory(new Injector(container));
+        using GameServer server = Serve();
+        MainLevel level = Start<MainLevel>("mothership");
+        PresetAvatarMap presets = new PresetAvatarMap();
+        presets.Avatars = new[] { new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(8, 8, TextureFormat.ARGB32, false) }, new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(16, 16, TextureFormat.ARGB32, false) } };
+        EngineLoop.AddResource(StringResolver.ResolveString(1518580663), presets);
+        GameObject avatarHolder = SceneHolder("AvatarViewLocalPlayer");
+        avatarHolder.AddComponent<AvatarViewLocalPlayer>().Texture = avatarHolder.AddComponent<UITexture>();
+        AvatarViewLocalPlayer avatar = SceneObject<AvatarViewLocalPlayer>(level, avatarHolder);
+        GameObject panelHolder = SceneHolder("AvatarSelectionView");
+        AvatarSelectionView panel = panelHolder.AddComponent<AvatarSelectionView>();
+        panel.PresetAvatarGameObjects = new[] { AvatarSlot("preset0", panelHolder.transform), AvatarSlot("preset1", panelHolder.transform) };
+        panel.CustomAvatarGameObjectHasUploaded = AvatarSlot("custom", panelHolder.transform);
+        panel.CustomAvatarGameObjectNotUploadedHasPremium = new GameObject("premium");
+        panel.CustomAvatarGameObjectNotUploadedNoPremium = new GameObject("noPremium");
+        panel.UploadButtonGameObject = new GameObject("upload");
+        panel.BuyPremiumButtonGameObject = new GameObject("buyPremium");
+        panel.CustomAvatarPreviewTextures = new UITexture[0];
+        SceneObject<AvatarSelectionView>(level, panelHolder);
+
+        RunUntil(() => avatar.Texture.mainTexture != null);
+        Assert.Same(presets.Avatars[0].Texture, avatar.Texture.mainTexture);
+        Assert.False(panelHolder.activeSelf);
+
+        new SignalChain(avatarHolder.transform).Send(ButtonType.ShowAPanel);
+        RunUntil(() => panelHolder.activeSelf);
+        Assert.True(panelHolder.activeSelf);
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click preset1" });
+        EngineLoop.Run(3);
+        Assert.True(panel.PresetAvatarGameObjects[1].transform.Find(StringResolver.ResolveString(1518538735)).gameObject.activeSelf);
+        Assert.False(panel.PresetAvatarGameObjects[0].transform.Find(StringResolver.ResolveString(1518538735)).gameObject.activeSelf);
+
+        new SignalChain(panelHolder.transform).Send(ButtonType.Confirm);
+        RunUntil(() => avatar.Texture.mainTexture == presets.Avatars[1].Texture);
+
+        Assert.Same(presets.Avatars[1].Texture, avatar.Texture.mainTexture);
+        Assert.False(panelHolder.activeSelf);
+        Assert.Equal(1, GameCache.aimState.Value.TargetId);
+    }
+
+    [Fact]
+    public void P4_AVictoryInATeamBattleSetsTheResultSendsTheStatsAndShowsTheVictoryLabel()
+    {
+        using GameServer server = Serve();
+        MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
         GameObject prefab = new GameObject("victory");
         prefab.AddComponent<VictoryLabelSetter>().label = prefab.AddComponent<UILabel>();
         prefab.AddComponent<Animation>();
-        factory.RegisterPrefab(prefab, StringResolver.ResolveString(1518504835));
-        container.Bind<Svelto.Factories.IGameObjectFactory>().AsSingle(factory);
-        container.Bind<CommandBuilder>().AsSingle<Svelto.IoC.CommandFactory>();
-        container.Bind<IGuiNavigator>().AsSingle<GuiScreenManager>();
-        container.Bind<IDispatchWorldSwitching>().AsSingle<GameModeProvider>();
-        container.Bind<ICursorMode>().AsSingle<CursorModeController>();
-        container.BindSelf<BoolSignal>();
-        container.BindSelf<GameStateService>();
-        container.BindSelf<IMatchState>();
-        container.BindSelf<AimPointTicker>();
-        container.BindSelf<MachineSpawner>();
-        container.BindSelf<ITargetRegistry>();
-        container.BindSelf<PlacementRules>();
-        container.Bind<Svelto.ServiceLayer.IServiceRequestFactory>().AsSingle<ServiceRequestFactory2>();
-        container.Bind<NetworkEventSender>().AsSingle<NetworkEventBridge>();
-
+        EngineLoop.AddResource(StringResolver.ResolveString(1518504835), prefab);
+        EngineLoop.Run(30);
         ClientCache.isReady = false;
-        container.Build<CommandBuilder>().Build<VictoryCommand>().Execute();
-        EngineLoop.Run(2);
 
-        GameStateService state = container.Build<GameStateService>();
-        Assert.Equal((int)Simulation.GameStateResult.Won, state.ryn());
+        battle.container.Build<CommandBuilder>().Build<VictoryCommand>().Execute();
+        EngineLoop.Run(3);
+
+        Assert.Equal((int)Simulation.GameStateResult.Won, battle.container.Build<GameStateService>().ryn());
         Assert.True(ClientCache.isReady);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<VictoryLabelSetter>(), setter => setter.label.text == StringResolver.ResolveString(1518504797));
-    }
-
-    private sealed class Injector : Svelto.Context.Legacy.IUnityContextHierarchyChangedListener
-    {
-        private readonly IContainer _container;
-
-        public Injector(IContainer container)
-        {
-            _container = container;
-        }
-
-        public void OnMonobehaviourAdded(MonoBehaviour component)
-        {
-            _container.Inject(component);
-        }
-
-        public void OnMonobehaviourRemoved(MonoBehaviour component)
-        {
-        }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using System.Reflection;
 using ExitGames.Client.Photon;
 using Mothership;
@@ -32,6 +35,7 @@ public class SocialTests : IDisposable
         ClearRequests();
         InviteRegistry.cachedFriends = null;
         Authentication.User.Logout();
+        EngineLoop.Reset();
     }
 
     private static void Push(SocialEventCode code, params object[] parameters)
@@ -60,9 +64,11 @@ public class SocialTests : IDisposable
 
     internal static void ClearRequests()
     {
-        ((PhotonBaseClient)CubeDataSingleton.GetInstance().GetManager()).Disconnect();
-        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        ((PhotonBaseClient)SharedContext.GetInstance().GetItems()).Disconnect();
+        foreach (object client in new object[] { CubeDataSingleton.GetInstance().GetManager(), PhotonRequestQueue.GetInstance().GetDispatcher(), SharedContext.GetInstance().GetItems() })
+        {
+            ((PhotonBaseClient)client).Disconnect();
+            typeof(PhotonBaseClient).GetField("_lastServicedFrame", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, -1);
+        }
     }
 
     private static string[] Sorted(params string[] names)
@@ -90,89 +96,137 @@ public class SocialTests : IDisposable
         return layout;
     }
 
-    [Fact]
-    public void C1_FriendsListInviteAcceptAndRemove()
+    private static GameServer StartServer(string application, string table)
     {
-        MainLevel level = _level = new MainLevel();
-        FriendsManager friends = level.container.Build<FriendsManager>();
-        FriendLayout layout = BuildFriendLayout(level.container);
-        ((IWaitForFrameworkInitialization)friends).OnFrameworkInitialized();
-        List<string> accepted = new List<string>();
-        friends.AddAcceptedListener(accepted.Add);
+        JsonObject root = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, GameServer.ResponsesFileName))).AsObject();
+        JsonObject section = root[application] as JsonObject;
+        if (section == null)
+        {
+            section = new JsonObject();
+            root[application] = section;
+        }
+        foreach (KeyValuePair<string, JsonNode> entry in JsonNode.Parse(table).AsObject().ToArray())
+        {
+            section[entry.Key] = entry.Value.DeepClone();
+        }
+        string path = Path.Combine(Path.GetTempPath(), "social-responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, root.ToJsonString());
+        GameServer server = new GameServer(null, path);
+        server.Start();
+        File.Delete(path);
+        return server;
+    }
 
-        Serve(CubeDataSingleton.GetInstance().GetManager(), request => new Dictionary<byte, object> { { (byte)SocialParameterCode.FriendList, new[] { new Friend("ann", FriendStatus.Accepted) } } });
-        Assert.False(friends.IsFriendOnline("ann"));
-        Push(SocialEventCode.FriendStatusChanged, SocialParameterCode.UserName, "ann", SocialParameterCode.IsOnline, true);
-        Push(SocialEventCode.FriendInviteReceived, SocialParameterCode.UserName, "bob");
+    private static string FriendBytes(string name, FriendStatus status, bool online)
+    {
+        byte[] text = System.Text.Encoding.UTF8.GetBytes(name);
+        byte[] data = new byte[text.Length + 2];
+        data[0] = (byte)status;
+        data[1] = online ? (byte)1 : (byte)0;
+        Array.Copy(text, 0, data, 2, text.Length);
+        return "\"" + Convert.ToBase64String(data) + "\"";
+    }
 
-        Assert.True(friends.IsFriendOnline("ann"));
-        Assert.Equal(new[] { "bob" }, accepted.ToArray());
-        Assert.Equal(new[] { "bob", "ann" }, layout._friendPlayerList.GetPlayerNames());
+    private MainLevel StartMothership()
+    {
+        Assert.True(Program.Load("mothership"));
+        EngineLoop.Run(3);
+        return _level = StartTests.SceneRoot<MainLevel>();
+    }
 
-        Assert.True(layout._friendPlayerList.SelectCommand("bob", FriendsConstants.POPUP_ITEM_ACCEPT));
-        List<OperationRequest> sent = Serve(CubeDataSingleton.GetInstance().GetManager(), Echo);
-        Assert.Equal((byte)SocialOperationCode.AcceptFriend, sent[0].OperationCode);
-        Assert.Equal("bob", sent[0].Parameters[(byte)SocialParameterCode.UserName]);
-        Assert.Equal(new[] { "ann", "bob" }, layout._friendPlayerList.GetPlayerNames());
-
-        Push(SocialEventCode.FriendRemoved, SocialParameterCode.UserName, "ann");
-        Assert.False(friends.IsFriendOnline("ann"));
-        Assert.Equal(new[] { "bob" }, layout._friendPlayerList.GetPlayerNames());
+    private static bool RunUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 600 && !done(); frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        return done();
     }
 
     [Fact]
-    public void C2_PlatoonJoinReadyLeaderChangeAndLeave()
+    public void C1_TheServersFriendListReachesTheFriendPanelWhereInvitesAreAcceptedSentWithdrawnAndFriendsRemoved()
     {
-        MainLevel level = _level = new MainLevel();
+        using GameServer server = StartServer("SocialServer", "{"
+            + "\"4\": {\"5\": {\"custom 0[]\": [" + FriendBytes("ann", FriendStatus.Accepted, false) + ", " + FriendBytes("dan", FriendStatus.InviteSent, false) + "]}},"
+            + "\"4 events\": {\"5\": {\"1\": \"ann\", \"2\": true}, \"0\": {\"1\": \"bob\"}},"
+            + "\"1\": {\"2\": true}, \"0\": {\"1\": {\"request\": 1}}, \"5\": {}, \"3\": {}}");
+        MainLevel level = StartMothership();
+        FriendsManager friends = level.container.Build<FriendsManager>();
+        FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        FriendPlayerList list = layout._friendPlayerList;
+
+        Assert.True(RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
+        EngineLoop.Run(20);
+        Assert.True(RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
+        Assert.Equal(new[] { "bob", "ann", "dan" }, list.GetPlayerNames());
+
+        Assert.True(list.SelectCommand("bob", FriendsConstants.POPUP_ITEM_ACCEPT));
+        Assert.True(RunUntil(() => friends.IsFriendOnline("bob")));
+        layout._friendSearchEdit.value = "eve";
+        layout.OnInviteUserSubmitted();
+        Assert.True(RunUntil(() => list.GetPlayerNames().Contains("eve")));
+        Assert.True(list.SelectCommand("dan", FriendsConstants.POPUP_ITEM_CANCEL));
+        Assert.True(list.SelectCommand("ann", FriendsConstants.POPUP_ITEM_REMOVE));
+        Assert.True(RunUntil(() => list.GetPlayerNames().Length == 2));
+
+        Assert.False(friends.IsFriendOnline("ann"));
+        Assert.Equal(new[] { "bob", "eve" }, list.GetPlayerNames());
+    }
+
+    [Fact]
+    public void C2_ThePlatoonJoinedAtStartFollowsTheServersEventsAndTheLocalInviteAndLeave()
+    {
+        const string me = "Player";
+        using GameServer server = StartServer("SocialServer", "{"
+            + "\"18 events\": {\"11\": {\"16\": \"p1\", \"17\": \"" + me + "\", \"7\": {\"string[]\": [\"" + me + "\", \"ann\", \"bob\"]}, \"18\": {\"int[]\": [1, 0, 0]}},"
+            + " \"17\": {\"1\": \"ann\", \"3\": " + (int)auj.auk.Ready + "}, \"16\": {\"17\": \"ann\"}, \"13\": {\"1\": \"bob\"}},"
+            + "\"10\": {\"16\": \"p1\", \"1\": {\"request\": 1}}, \"13\": {}}");
+        MainLevel level = StartMothership();
         PlatoonController platoons = level.container.Build<PlatoonController>();
-        PlatoonLayout layout = new GameObject("PlatoonLayout").AddComponent<PlatoonLayout>();
-        platoons.SetPlatoonLayout(layout);
-        ((IWaitForFrameworkInitialization)platoons).OnFrameworkInitialized();
-        string me = PlatoonController.GetLocalUsername();
+        PlatoonLayout layout = UnityEngine.Object.FindObjectOfType<PlatoonLayout>();
 
-        Push(SocialEventCode.PlatoonInviteAccepted, SocialParameterCode.PlatoonId, "p1", SocialParameterCode.PlatoonLeader, me, SocialParameterCode.UserList, new[] { me, "ann", "bob" }, SocialParameterCode.StatusList, new[] { 1, 0, 0 });
-        Assert.Equal(me, layout.GetLeader());
-        Assert.True(layout.IsLocalLeader());
-        Assert.Equal(Sorted("ann", "bob", me), Sorted(layout.GetMembers()));
-
-        Push(SocialEventCode.PlatoonMemberStatusChanged, SocialParameterCode.UserName, "ann", SocialParameterCode.Status, (int)auj.auk.Ready);
+        Assert.True(RunUntil(() => layout.GetLeader() == "ann" && layout.GetMembers().Length == 2));
+        Assert.Equal(Sorted("ann", me), Sorted(layout.GetMembers()));
+        Assert.False(layout.IsLocalLeader());
         Assert.Equal(auj.auk.Ready, InviteRegistry.currentPlatoon.FindItem("ann").ryc);
 
-        Push(SocialEventCode.PlatoonLeaderChanged, SocialParameterCode.PlatoonLeader, "ann");
-        Assert.Equal("ann", layout.GetLeader());
-        Assert.False(layout.IsLocalLeader());
+        platoons.InvitePlayer("cid");
+        Assert.True(RunUntil(() => layout.GetMembers().Contains("cid")));
+        Assert.Equal(auj.auk.Invited, InviteRegistry.currentPlatoon.FindItem("cid").ryc);
 
-        Push(SocialEventCode.PlatoonMemberLeft, SocialParameterCode.UserName, "bob");
-        Assert.Equal(Sorted("ann", me), Sorted(layout.GetMembers()));
-
-        Push(SocialEventCode.PlatoonDisbanded, SocialParameterCode.PlatoonId, "p1");
-        Assert.Null(layout.GetLeader());
-        Assert.Empty(layout.GetMembers());
+        platoons.LeavePlatoon();
+        Assert.True(RunUntil(() => !InviteRegistry.currentPlatoon.IsCustom()));
     }
 
     [Fact]
-    public void C3_AChatChannelReceivesAndKeepsItsMessages()
+    public void C3_TheFirstChatMessageConnectsTheChatAndIsReportedUnsentTheNextIsSentAndTheServersSanctionShowsItsWindow()
     {
-        MainLevel level = _level = new MainLevel();
-        MothershipController chat = (MothershipController)level.container.Build<ChatPresenterBase>();
-        chat.WorldChannelHandler.SetValues("general", true, true);
-        ChatChannels room = chat.CreateChannel(ChatChannels.ChannelType.Platoon, "room", 0);
-        chat.SetCurrentChannel(room);
-
+        const string chatServer = "1518577838";
+        using GameServer server = StartServer(chatServer, "{\"50\": {}, \"1\": {}, \"2\": {\"0\": {\"request\": 0}},"
+            + "\"50 events\": {\"3\": {\"2\": \"spam\", \"10\": " + (int)ModerationAction.Mute + ", \"9\": \"2030-01-01T00:00:00Z\"}}}");
+        MainLevel level = StartMothership();
+        GarageTests.SceneObject<HUDChatWidget>(level, "HUDChatWidget");
+        ChatPresenterBase chat = level.container.Build<ChatPresenterBase>();
         ChatPeer peer = (ChatPeer)SharedContext.GetInstance().GetItems();
-        peer.OnEvent(new EventData
-        {
-            Code = (byte)ChatServiceLayer.Photon.ChatEventCode.ChatMessage,
-            Parameters = new Dictionary<byte, object>
-            {
-                { 1, (int)ChatChannels.ChannelType.Platoon }, { 2, "hello" }, { 3, "room" }, { 5, "ann" }, { 6, false }, { 7, 0 },
-                { 14, false }, { 15, false }, { 16, false }, { 19, false }, { 20, 0 }, { 21, 0 }
-            }
-        });
+        bool levelKnown = false;
+        level.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
+        Assert.True(RunUntil(() => levelKnown));
+        Assert.False(peer.IsConnected());
 
-        TimedNotice[] messages = chat.GetChannelMessages(room);
-        Assert.Contains(messages, message => message.GetText().Contains("hello"));
-        Assert.True(chat.IsChannelActive(ChatType.Platoon));
+        ErrorWindow.ClearAllMessages();
+        string muteTitle = StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518571825));
+
+        chat.SendChat("hello");
+        Assert.True(RunUntil(() => ErrorWindow.currentMessage != null));
+        Assert.Equal(muteTitle, ErrorWindow.currentMessage.title);
+        Assert.True(RunUntil(() => peer.IsConnected() && chat.IsConnected()));
+        chat.SendChat("hello again");
+        Assert.True(RunUntil(() => chat.GetChannelMessages(null).Any(message => message.GetText().Contains("hello again"))));
+
+        string[] log = chat.GetChannelMessages(null).Select(message => message.GetText()).ToArray();
+        Assert.Contains(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578413)), log);
+        Assert.DoesNotContain(log, text => text.Contains("hello") && !text.Contains("hello again"));
     }
 
     private static FriendsManager StartFriends(MainLevel level, out FriendLayout layout, params Friend[] list)

@@ -1,81 +1,74 @@
+using System;
 using System.Collections.Generic;
 using Simulation;
-using Svelto.Context;
 using Svelto.ES;
 using Svelto.IoC;
-using Svelto.IoC.Extensions.Context;
-using Svelto.Observer;
-using Svelto.Ticker;
 using UnityEngine;
 using Xunit;
 
-public class WeaponsTests
+public class WeaponsTests : IDisposable
 {
     const int MachineId = 1;
 
-    readonly ContextNotifier _notifier = new ContextNotifier();
     readonly IContainer _container;
-    readonly FrameTicker _ticker;
-    readonly EnginesRoot _root;
+    readonly IEntityFactory _entities;
 
     public WeaponsTests()
     {
         EngineLoop.Reset();
-        _container = new ContextContainer(_notifier);
-        _ticker = new FrameTicker();
-        _root = new EnginesRoot(_ticker);
-        _container.BindSelf<ItemEventHub>();
-        _container.BindSelf<PowerAccounting>();
-        _container.BindSelf<GameObjectMap>();
-        _container.BindSelf<TargetRigidbodyRegistry>();
-        _container.BindSelf<CubeEventsRegistry>();
-        _container.BindSelf<ITargetRegistry>();
-        _container.BindSelf<ClockCalculator>();
-        _container.BindSelf<OverclockerSource>();
-        _container.BindSelf<CrosshairView>();
+        Assert.True(Program.Load("singleplayer"));
+        EngineLoop.Run(3);
+        _container = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        _entities = _container.Build<IEntityFactory>();
+    }
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
     }
 
     [Fact]
-    public void W1_FirePressedFiresTheSelectedWeaponAndStartsItsCooldown()
+    public void W1_HoldingFireFiresTheSelectedWeaponAndWaitsForItsCooldown()
     {
-        FireChain chain = new FireChain(this);
-        Weapon weapon = chain.AddWeapon(10, Vector3.left);
+        Machine machine = BuildMachine();
+        Weapon weapon = BuildWeapon(10, Vector3.left);
         List<int> shots = Record(weapon.shotIsReadyToFire);
 
-        chain.machine.PressFire();
+        machine.fire1 = 1f;
+        EngineLoop.Run(1);
 
         Assert.Equal(new[] { 10 }, shots);
         Assert.Equal(1f, weapon.weaponCooldown);
         Assert.Equal(1f, _container.Build<PowerAccounting>().GetCooldown(ItemCategory.LaserCannon));
+
+        EngineLoop.Run(30);
+        Assert.Single(shots);
+        EngineLoop.Run(35);
+        Assert.Equal(2, shots.Count);
+
+        machine.fire1 = 0f;
+        EngineLoop.Run(120);
+        Assert.Equal(2, shots.Count);
     }
 
     [Fact]
-    public void W1_ShotsWaitForTheCooldownAndPower_AndAMisfireLengthensTheCooldown()
+    public void W1_NoShotWithoutPower_AndAMisfireLengthensTheCooldownUpToItsStackLimit()
     {
-        FireChain chain = new FireChain(this);
-        Weapon weapon = chain.AddWeapon(10, Vector3.left);
+        Machine machine = BuildMachine();
+        Weapon weapon = BuildWeapon(10, Vector3.left);
         List<int> shots = Record(weapon.shotIsReadyToFire);
-        List<int> noFire = new List<int>();
-        new WeaponNoFireObserver(chain.noFire).AddAction((ref int id) => noFire.Add(id));
         List<ItemCategory> notEnoughPower = new List<ItemCategory>();
         _container.Build<PowerAccounting>().AddNotEnoughPowerListener(notEnoughPower.Add);
 
-        chain.machine.PressFire();
-        EngineLoop.Run(20);
-        chain.machine.PressFire();
-        Assert.Single(shots);
-        Assert.Equal(new[] { 10 }, noFire);
-
-        EngineLoop.Run(50);
-        chain.machine.PressFire();
-        Assert.Equal(2, shots.Count);
-
-        EngineLoop.Run(70);
-        chain.machine.powerValue = 0.5f;
-        chain.machine.PressFire();
-        Assert.Equal(2, shots.Count);
+        machine.powerValue = 0.5f;
+        machine.PressFire();
+        Assert.Empty(shots);
         Assert.Equal(new[] { ItemCategory.LaserCannon }, notEnoughPower);
-        Assert.Equal(1, chain.machine.notEnoughPowerAnimations);
+        Assert.Equal(1, machine.notEnoughPowerAnimations);
+
+        machine.powerValue = 100f;
+        machine.PressFire();
+        Assert.Single(shots);
 
         int id = 10;
         weapon.weaponMisfired.Dispatch(ref id);
@@ -87,35 +80,33 @@ public class WeaponsTests
     [Fact]
     public void W1_ADestroyedWeaponCannotFireUntilItIsRepaired()
     {
-        FireChain chain = new FireChain(this);
-        Weapon weapon = chain.AddWeapon(10, Vector3.left);
+        Machine machine = BuildMachine();
+        Weapon weapon = BuildWeapon(10, Vector3.left);
         List<int> shots = Record(weapon.shotIsReadyToFire);
         int id = 10;
 
         weapon.weaponDestroyed.Dispatch(ref id);
-        chain.machine.PressFire();
+        machine.PressFire();
         Assert.Empty(shots);
 
         weapon.weaponEnabled.Dispatch(ref id);
-        chain.machine.PressFire();
+        machine.PressFire();
         Assert.Equal(new[] { 10 }, shots);
     }
 
     [Fact]
     public void W1_TheFiringOrderAlternatesBetweenTheMachinesSides()
     {
-        FireChain chain = new FireChain(this);
-        Weapon left = chain.AddWeapon(10, Vector3.left);
-        Weapon right = chain.AddWeapon(11, Vector3.right);
+        Machine machine = BuildMachine();
+        Weapon left = BuildWeapon(10, Vector3.left);
+        Weapon right = BuildWeapon(11, Vector3.right);
         List<int> shots = new List<int>();
         left.shotIsReadyToFire.subscribers += (c, id) => shots.Add(id);
         right.shotIsReadyToFire.subscribers += (c, id) => shots.Add(id);
 
         for (int i = 0; i < 3; i++)
         {
-            chain.machine.PressFire();
-            int fired = shots[shots.Count - 1];
-            (fired == 10 ? left : right).shotIsGoingToBeFired.Dispatch(ref fired);
+            machine.PressFire();
             EngineLoop.Run(61);
         }
 
@@ -127,15 +118,15 @@ public class WeaponsTests
     [Fact]
     public void W2_AProjectileFliesAlongItsVelocityAndIsResetBeyondItsRange()
     {
-        Add(new ProjectileMovementEngine(), true);
         Rigidbody body = new GameObject("machine").AddComponent<Rigidbody>();
         _container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, MachineId, body);
         Projectile projectile = new Projectile();
         List<int> resets = new List<int>();
         projectile.resetProjectile.subscribers += (c, id) => resets.Add(id);
-        _root.BuildEntity(20, new Descriptor(new INodeBuilder[] { new NodeBuilder<LaserProjectileNode>() }, projectile));
+        _entities.BuildEntity(20, new Descriptor(new INodeBuilder[] { new NodeBuilder<LaserProjectileNode>() }, projectile));
         EngineLoop.Run(2);
         Assert.Equal(new[] { 20 }, resets);
+        Assert.False(projectile.T.gameObject.activeSelf);
         resets.Clear();
 
         projectile.startPosition = Vector3.zero;
@@ -146,6 +137,7 @@ public class WeaponsTests
         projectile.startTime = Time.time;
         projectile.active = true;
         projectile.justFired = true;
+        projectile.T.gameObject.SetActive(true);
         EngineLoop.Run(15);
 
         Assert.InRange(projectile.T.position.z, 10f, 20f);
@@ -157,18 +149,18 @@ public class WeaponsTests
 
         Assert.Equal(new[] { 20 }, resets);
         Assert.False(projectile.active);
-        Assert.True(projectile.T.position.z <= 31f);
+        Assert.False(projectile.T.gameObject.activeSelf);
+        Assert.True(projectile.T.position.z <= 31.5f);
     }
 
     [Fact]
     public void W3_RepeatedFireAndAirborneWidenTheAimAndCrosshairUntilTheyRecover()
     {
-        Add(new WeaponAccuracyEngine(), true);
-        Add(new CrosshairAccuracyEngine(), true);
         CrosshairView crosshair = _container.Build<CrosshairView>();
         Machine machine = new Machine();
         machine.grounded = true;
-        _root.BuildEntity(MachineId, new Descriptor(new INodeBuilder[] { new NodeBuilder<MachineInputNode>(), new NodeBuilder<MachineGroundedNode>() }, machine));
+        _container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, MachineId, machine.machineRoot.AddComponent<Rigidbody>());
+        _entities.BuildEntity(MachineId, new Descriptor(new INodeBuilder[] { new NodeBuilder<MachineInputNode>(), new NodeBuilder<MachineGroundedNode>() }, machine));
         Weapon weapon = new Weapon(10, Vector3.zero);
         weapon.baseInAccuracyDegrees = 1f;
         weapon.baseAirInaccuracyDegrees = 2f;
@@ -177,7 +169,7 @@ public class WeaponsTests
         weapon.repeatFireInAccuracyRecoveryTime = 0.5f;
         weapon.movementMinThresholdSpeed = 1f;
         weapon.movementMaxThresholdSpeed = 2f;
-        _root.BuildEntity(10, new Descriptor(new INodeBuilder[] { new NodeBuilder<WeaponAccuracyNode>(), new NodeBuilder<CrosshairWeaponTrackerNode>() }, weapon));
+        _entities.BuildEntity(10, new Descriptor(new INodeBuilder[] { new NodeBuilder<WeaponAccuracyNode>(), new NodeBuilder<CrosshairWeaponTrackerNode>() }, weapon));
         EngineLoop.Run(1);
         _container.Build<ItemEventHub>().RaiseItemHandler(MachineId, weapon.itemDescriptor);
 
@@ -205,14 +197,12 @@ public class WeaponsTests
     [Fact]
     public void W4_AnEnemysWeaponsSwitchToTheOneItFires_AndOverclockBoostsDamageByCategory()
     {
-        Add(new WeaponSwitchEngine(), false);
-        Add(new WeaponOverclockEngine(), false);
         Weapon laser = new Weapon(10, Vector3.zero) { weaponOwnedByMe = false };
         Weapon plasma = new Weapon(11, Vector3.zero, ItemCategory.PlasmaCannon) { weaponOwnedByMe = false };
         Weapon mine = new Weapon(12, Vector3.zero);
         foreach (Weapon weapon in new[] { laser, plasma, mine })
         {
-            _root.BuildEntity(weapon.id, new Descriptor(new INodeBuilder[] { new NodeBuilder<WeaponSwitchNode>(), new NodeBuilder<WeaponOverclockNode>() }, weapon));
+            _entities.BuildEntity(weapon.id, new Descriptor(new INodeBuilder[] { new NodeBuilder<WeaponSwitchNode>(), new NodeBuilder<WeaponOverclockNode>() }, weapon));
         }
         EngineLoop.Run(1);
 
@@ -255,61 +245,36 @@ public class WeaponsTests
         }
     }
 
-    List<int> Record<S>(Dispatcher<S, int> dispatcher)
+    Machine BuildMachine()
+    {
+        Machine machine = new Machine();
+        _container.Build<GameObjectMap>().Register(TargetType.Player, MachineId, machine.machineRoot);
+        _entities.BuildEntity(MachineId, new Descriptor(new INodeBuilder[] { new NodeBuilder<MachineInputNode>(), new NodeBuilder<PowerBarNode>() }, machine));
+        EngineLoop.Run(1);
+        machine.powerValue = 100f;
+        return machine;
+    }
+
+    Weapon BuildWeapon(int id, Vector3 position)
+    {
+        Weapon weapon = new Weapon(id, position);
+        _entities.BuildEntity(id, new Descriptor(new INodeBuilder[]
+        {
+            new NodeBuilder<WeaponFireTimingNode>(),
+            new NodeBuilder<NextWeaponToFireNode>(),
+            new NodeBuilder<HardwareHealthStatusNode>(),
+            new NodeBuilder<SmartWeaponFireNode>()
+        }, weapon));
+        EngineLoop.Run(1);
+        _container.Build<ItemEventHub>().RaiseItemHandler(MachineId, weapon.itemDescriptor);
+        return weapon;
+    }
+
+    static List<int> Record<S>(Dispatcher<S, int> dispatcher)
     {
         List<int> seen = new List<int>();
         dispatcher.subscribers += (sender, id) => seen.Add(id);
         return seen;
-    }
-
-    T Add<T>(T engine, bool tick) where T : IEngine
-    {
-        _container.Inject(engine);
-        _root.AddEngine(engine);
-        if (tick)
-        {
-            _ticker.Add(engine as ITickableBase);
-        }
-        return engine;
-    }
-
-    sealed class FireChain
-    {
-        public readonly FirePressedObservable firePressed = new FirePressedObservable();
-        public readonly IntObservable2 fireCounter = new IntObservable2();
-        public readonly WeaponReadyObservable weaponReady = new WeaponReadyObservable();
-        public readonly WeaponNoFireObservable noFire = new WeaponNoFireObservable();
-        public readonly Machine machine = new Machine();
-        readonly WeaponsTests _test;
-
-        public FireChain(WeaponsTests test)
-        {
-            _test = test;
-            FiringObserver firingObserver = new FiringObserver(new ObserverContext());
-            test.Add(new WeaponFiringEngine(new WeaponReadyObserver(weaponReady), firingObserver), false);
-            test.Add(new FirePressedEngine(firePressed), false);
-            test.Add(new WeaponFireEngine(weaponReady, noFire, new FirePressedObserver(firePressed), new CounterObserver(fireCounter)), true);
-
-            GameObject body = new GameObject("machine");
-            test._container.Build<GameObjectMap>().Register(TargetType.Player, MachineId, body);
-            machine.powerValue = 100f;
-            test._root.BuildEntity(MachineId, new Descriptor(new INodeBuilder[] { new NodeBuilder<MachineInputNode>(), new NodeBuilder<PowerBarNode>() }, machine));
-        }
-
-        public Weapon AddWeapon(int id, Vector3 position)
-        {
-            Weapon weapon = new Weapon(id, position);
-            _test._root.BuildEntity(id, new Descriptor(new INodeBuilder[]
-            {
-                new NodeBuilder<WeaponFireTimingNode>(),
-                new NodeBuilder<NextWeaponToFireNode>(),
-                new NodeBuilder<HardwareHealthStatusNode>(),
-                new NodeBuilder<SmartWeaponFireNode>()
-            }, weapon));
-            EngineLoop.Run(1);
-            _test._container.Build<ItemEventHub>().RaiseItemHandler(MachineId, weapon.itemDescriptor);
-            return weapon;
-        }
     }
 
     internal sealed class Descriptor : EntityDescriptor

@@ -8,7 +8,7 @@ namespace Mothership
 {
 	public class CentreRobotButton : MonoBehaviour
 	{
-		[Inject] internal ICommandFactory commandFactory { private get; set; }
+		[Inject] internal CommandBuilder commandFactory { private get; set; }
 
 		private void OnClick()
 		{

@@ -21,10 +21,14 @@ namespace Mothership
         [Inject]
         internal RoboShopPresenter RoboShop { private get; set; }
 
+        [Inject]
+        internal MothershipPropToggle PropToggle { private get; set; }
+
         void IDependencyInjectable.OnDependenciesInjected()
         {
             GarageSlots.SetPropActivator(this);
             RoboShop.SetPropActivator(this);
+            PropToggle.SetActivator(this);
         }
 
         public void ActivateMothership()

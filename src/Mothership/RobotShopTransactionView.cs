@@ -1,11 +1,20 @@
 using System;
 using System.Collections.Generic;
+using Svelto.IoC;
 using UnityEngine;
 
 namespace Mothership
 {
-    internal sealed class RobotShopTransactionView : MonoBehaviour
+    internal sealed class RobotShopTransactionView : MonoBehaviour, IDependencyInjectable
     {
+        [Inject]
+        internal RobotShopTransactionPresenter Presenter { private get; set; }
+
+        void IDependencyInjectable.OnDependenciesInjected()
+        {
+            Presenter.BindView(this);
+        }
+
         public TooManyGarageSlotsDialog tooManySlotsDialog;
         public GameObject notEnoughMoneyDialog;
         public GameObject fullCostDialog;

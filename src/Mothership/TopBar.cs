@@ -1,9 +1,18 @@
+using Svelto.IoC;
 using UnityEngine;
 
 namespace Mothership
 {
-    internal sealed class TopBar : MonoBehaviour
+    internal sealed class TopBar : MonoBehaviour, IDependencyInjectable
     {
+        [Inject]
+        internal TopBarGuiScreen Presenter { private get; set; }
+
+        void IDependencyInjectable.OnDependenciesInjected()
+        {
+            Presenter.topBar = this;
+        }
+
         public void Show()
         {
             base.gameObject.SetActive(true);

@@ -1,13 +1,18 @@
-// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to.
+// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text.Json;
 using ExitGames.Client.Photon;
+using Photon.Enums;
 
 internal sealed class ResponseTable
 {
+    private const string CustomTypePrefix = "custom ";
+
+    private const string RequestParameterName = "request";
+
     private static readonly Dictionary<byte, object> _noParameters = new Dictionary<byte, object>();
 
     private readonly Dictionary<byte, Dictionary<byte, object>> _responses;
@@ -86,6 +91,18 @@ internal sealed class ResponseTable
     {
         Dictionary<byte, object> parameters;
         return _responses.TryGetValue(operationCode, out parameters) ? parameters : _noParameters;
+    }
+
+    public Dictionary<byte, object> AnswerTo(byte operationCode, Dictionary<byte, object> request)
+    {
+        Dictionary<byte, object> answer = new Dictionary<byte, object>();
+        foreach (KeyValuePair<byte, object> parameter in ParametersFor(operationCode))
+        {
+            RequestParameter echoed = parameter.Value as RequestParameter;
+            object value;
+            answer[parameter.Key] = echoed == null ? parameter.Value : request != null && request.TryGetValue(echoed.Code, out value) ? value : null;
+        }
+        return answer;
     }
 
     public Dictionary<byte, Dictionary<byte, object>> EventsAfter(byte operationCode)
@@ -188,9 +205,50 @@ internal sealed class ResponseTable
                 {
                     throw new InvalidDataException(where + ": an object value must have one property naming its type, e.g. {\"long\": 5}.");
                 }
+                if (typed.Name == RequestParameterName)
+                {
+                    return new RequestParameter(ParseCode(typed.Value.GetRawText(), where + " (" + typed.Name + ")"));
+                }
+                if (typed.Name.StartsWith(CustomTypePrefix, StringComparison.Ordinal))
+                {
+                    return ToCustomValue(typed, where);
+                }
                 return ToValue(typed.Value, TypeExpression.Parse(typed.Name, where), where + " (" + typed.Name + ")");
         }
         throw new InvalidDataException(where + ": an untyped array; write it as {\"int[]\": [...]} or {\"object[]\": [...]}.");
+    }
+
+    private static object ToCustomValue(JsonProperty typed, string where)
+    {
+        string name = typed.Name.Substring(CustomTypePrefix.Length).Trim();
+        bool isArray = name.EndsWith("[]", StringComparison.Ordinal);
+        if (isArray)
+        {
+            name = name.Substring(0, name.Length - 2).TrimEnd();
+        }
+        where = where + " (" + typed.Name + ")";
+        byte code = ParseCode(name, where);
+        try
+        {
+            if (!isArray)
+            {
+                return new CustomTypeValue(code, Convert.FromBase64String(typed.Value.GetString()));
+            }
+            if (typed.Value.ValueKind != JsonValueKind.Array)
+            {
+                throw new InvalidDataException(where + ": expected a JSON array of base64 strings.");
+            }
+            List<byte[]> items = new List<byte[]>();
+            foreach (JsonElement item in typed.Value.EnumerateArray())
+            {
+                items.Add(Convert.FromBase64String(item.GetString()));
+            }
+            return new CustomTypeArray(code, items.ToArray());
+        }
+        catch (Exception exception) when (exception is FormatException || exception is InvalidOperationException)
+        {
+            throw new InvalidDataException(where + ": a custom-typed value is written in base64, e.g. {\"custom 0\": \"AwFhbm4=\"}.", exception);
+        }
     }
 
     private static Array ToArray(JsonElement element, Type elementType, string where)

@@ -1,4 +1,4 @@
-// Stand-in for the Photon client's PhotonPeer: connects over TCP to the game server stand-in at the GAME_SERVER_ADDRESS setting (keeping the code's address as ServerAddress), sends operations, and hands the responses, events and status changes that a background reader queues to its listener when serviced.
+// Stand-in for the Photon client's PhotonPeer: registers custom types for the encoding, connects over TCP to the game server stand-in at the GAME_SERVER_ADDRESS setting (keeping the code's address as ServerAddress), sends operations, and hands the responses, events and status changes that a background reader queues to its listener when serviced.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -38,6 +38,11 @@ namespace ExitGames.Client.Photon
         }
 
         public IPhotonPeerListener Listener { get; set; }
+
+        public static bool RegisterType(Type customType, byte code, SerializeMethod serializeMethod, DeserializeMethod constructor)
+        {
+            return Protocol.TryRegisterType(customType, code, serializeMethod, constructor);
+        }
 
         public ConnectionProtocol UsedProtocol { get; private set; }
 

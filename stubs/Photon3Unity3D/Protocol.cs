@@ -1,4 +1,4 @@
-// Stand-in for the Photon client's Protocol: its own small type-tagged binary encoding of values, and the length-prefixed frames that the peer and the game server stand-in exchange.
+// Stand-in for the Photon client's Protocol: its own small type-tagged binary encoding of values (custom types by their registered code), and the length-prefixed frames that the peer and the game server stand-in exchange.
 using System;
 using System.Buffers.Binary;
 using System.Collections;
@@ -12,6 +12,55 @@ namespace ExitGames.Client.Photon
     public static class Protocol
     {
         public const int MaxFrameLength = 64 * 1024 * 1024;
+
+        private sealed class CustomType
+        {
+            public Type type;
+            public byte code;
+            public SerializeMethod serialize;
+            public DeserializeMethod deserialize;
+        }
+
+        private static readonly object _customSync = new object();
+        private static readonly Dictionary<byte, CustomType> _customByCode = new Dictionary<byte, CustomType>();
+        private static readonly Dictionary<Type, CustomType> _customByType = new Dictionary<Type, CustomType>();
+
+        internal static bool TryRegisterType(Type customType, byte code, SerializeMethod serializeMethod, DeserializeMethod constructor)
+        {
+            if (customType == null)
+            {
+                throw new ArgumentNullException("customType");
+            }
+            lock (_customSync)
+            {
+                if (_customByCode.ContainsKey(code) || _customByType.ContainsKey(customType))
+                {
+                    return false;
+                }
+                CustomType custom = new CustomType { type = customType, code = code, serialize = serializeMethod, deserialize = constructor };
+                _customByCode[code] = custom;
+                _customByType[customType] = custom;
+                return true;
+            }
+        }
+
+        private static CustomType CustomOf(Type type)
+        {
+            lock (_customSync)
+            {
+                CustomType custom;
+                return _customByType.TryGetValue(type, out custom) ? custom : null;
+            }
+        }
+
+        private static CustomType CustomOf(byte code)
+        {
+            lock (_customSync)
+            {
+                CustomType custom;
+                return _customByCode.TryGetValue(code, out custom) ? custom : null;
+            }
+        }
 
         public static byte[] Serialize(object value)
         {
@@ -106,9 +155,44 @@ namespace ExitGames.Client.Photon
                 writer.Write((byte)ValueTag.Null);
                 return;
             }
+            CustomTypeValue customValue = value as CustomTypeValue;
+            if (customValue != null)
+            {
+                writer.Write((byte)ValueTag.Custom);
+                writer.Write(customValue.Code);
+                WriteCustomData(writer, customValue.Data);
+                return;
+            }
+            CustomTypeArray customArray = value as CustomTypeArray;
+            if (customArray != null)
+            {
+                writer.Write((byte)ValueTag.Array);
+                writer.Write((byte)ValueTag.Custom);
+                writer.Write(customArray.Code);
+                writer.Write(customArray.Items != null);
+                if (customArray.Items != null)
+                {
+                    writer.Write(customArray.Items.Length);
+                    foreach (byte[] item in customArray.Items)
+                    {
+                        WriteCustomData(writer, item);
+                    }
+                }
+                return;
+            }
             Type type = value.GetType();
             WriteType(writer, type);
             WriteValue(writer, type, value);
+        }
+
+        private static void WriteCustomData(BinaryWriter writer, byte[] data)
+        {
+            writer.Write(data != null);
+            if (data != null)
+            {
+                writer.Write(data.Length);
+                writer.Write(data);
+            }
         }
 
         private static object ReadTagged(BinaryReader reader)
@@ -119,6 +203,10 @@ namespace ExitGames.Client.Photon
 
         private static ValueTag TagOf(Type type)
         {
+            if (CustomOf(type) != null)
+            {
+                return ValueTag.Custom;
+            }
             if (type.IsEnum)
             {
                 type = Enum.GetUnderlyingType(type);
@@ -162,7 +250,11 @@ namespace ExitGames.Client.Photon
         {
             ValueTag tag = TagOf(type);
             writer.Write((byte)tag);
-            if (tag == ValueTag.Array)
+            if (tag == ValueTag.Custom)
+            {
+                writer.Write(CustomOf(type).code);
+            }
+            else if (tag == ValueTag.Array)
             {
                 WriteType(writer, type.GetElementType());
             }
@@ -195,6 +287,9 @@ namespace ExitGames.Client.Photon
                 case ValueTag.String: return typeof(string);
                 case ValueTag.Hashtable: return typeof(Hashtable);
                 case ValueTag.Object: return typeof(object);
+                case ValueTag.Custom:
+                    CustomType custom = CustomOf(reader.ReadByte());
+                    return custom != null ? custom.type : typeof(byte[]);
                 case ValueTag.Array:
                     Type element = ReadType(reader) ?? throw new InvalidDataException("An array without an element type.");
                     return element.MakeArrayType();
@@ -220,6 +315,16 @@ namespace ExitGames.Client.Photon
             if (tag == ValueTag.Object)
             {
                 WriteTagged(writer, value);
+                return;
+            }
+            if (tag == ValueTag.Custom)
+            {
+                CustomType custom = CustomOf(type);
+                if (value != null && custom.serialize == null)
+                {
+                    throw new NotSupportedException("No serializer was registered for the custom type " + type.FullName);
+                }
+                WriteCustomData(writer, value == null ? null : custom.serialize(value));
                 return;
             }
             if (!type.IsValueType)
@@ -291,6 +396,20 @@ namespace ExitGames.Client.Photon
             if (tag == ValueTag.Object)
             {
                 return ReadTagged(reader);
+            }
+            if (tag == ValueTag.Custom)
+            {
+                if (!reader.ReadBoolean())
+                {
+                    return null;
+                }
+                byte[] data = reader.ReadBytes(ReadCount(reader));
+                CustomType custom = CustomOf(type);
+                if (custom.deserialize == null)
+                {
+                    throw new InvalidDataException("No deserializer was registered for the custom type " + type.FullName);
+                }
+                return custom.deserialize(data);
             }
             if (!type.IsValueType && !reader.ReadBoolean())
             {

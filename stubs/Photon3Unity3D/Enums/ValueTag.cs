@@ -20,6 +20,7 @@ namespace Photon.Enums
         Array = 14,
         Dictionary = 15,
         Hashtable = 16,
-        Object = 17
+        Object = 17,
+        Custom = 18
     }
 }

@@ -1,7 +1,0 @@
-namespace Simulation
-{
-    public interface IBoosterActivationComponent
-    {
-        int ownerId { get; }
-    }
-}
