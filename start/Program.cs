@@ -214,6 +214,14 @@ public static class Program
         loadingScreen.SetActive(false);
         loadingScreen.AddComponent<GenericLoadingScreen>();
         EngineLoop.AddResource("1518591048", loadingScreen);
+        foreach (string cube in new[] { "7", "8", "9" })
+        {
+            GameObject prefab = new GameObject(cube);
+            GameObject editorCube = new GameObject("cube");
+            editorCube.AddComponent<BoxCollider>();
+            prefab.AddComponent<CubeInstance>().editorCube = editorCube;
+            EngineLoop.AddResource(cube, prefab);
+        }
     }
 
     static void InstallClientConfig()
