@@ -294,21 +294,27 @@ public class EconomyTests
         return commands;
     }
 
-    [Fact]
-    public void E4_ACrateFromTheServerOpensAtStartUpAndAwardsItsCubesByRarityButNotLockedPremiumOnes()
+    private static MainLevel StartMothershipUntilTheCrateOpens(GameServer server, string responses, out OpenSalvageCrateDisplay display)
     {
-        string responses = ResponsesWithACrate();
-        using GameServer server = new GameServer(null, responses);
         server.Start();
         GameCache.lootCrates = null;
         MainLevel level = GarageTests.StartMothership();
-        OpenSalvageCrateDisplay display = Object.FindObjectOfType<OpenSalvageCrateDisplay>();
+        display = Object.FindObjectOfType<OpenSalvageCrateDisplay>();
         for (int i = 0; i < 600 && !display.IsActive(); i++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
         File.Delete(responses);
+        return level;
+    }
+
+    [Fact]
+    public void E4_ACrateFromTheServerOpensAtStartUpAndAwardsItsCubesByRarityButNotLockedPremiumOnes()
+    {
+        string responses = ResponsesWithACrate();
+        using GameServer server = new GameServer(null, responses);
+        MainLevel level = StartMothershipUntilTheCrateOpens(server, responses, out OpenSalvageCrateDisplay display);
         SalvageCrateScreenController crates = level.container.Build<SalvageCrateScreenController>();
         ICubeList cubes = level.container.Build<ICubeList>();
         GarageTests.Cube(cubes, 7, 10, null);
@@ -336,16 +342,7 @@ public class EconomyTests
         string responses = ResponsesWithPurchases(crate);
         File.Delete(crate);
         using GameServer server = new GameServer(null, responses);
-        server.Start();
-        GameCache.lootCrates = null;
-        MainLevel level = GarageTests.StartMothership();
-        OpenSalvageCrateDisplay display = Object.FindObjectOfType<OpenSalvageCrateDisplay>();
-        for (int i = 0; i < 600 && !display.IsActive(); i++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
-        File.Delete(responses);
+        MainLevel level = StartMothershipUntilTheCrateOpens(server, responses, out OpenSalvageCrateDisplay display);
         SalvageCrateScreenController crates = level.container.Build<SalvageCrateScreenController>();
         ICubeList cubes = level.container.Build<ICubeList>();
         GarageTests.Cube(cubes, 9, 10, null);
