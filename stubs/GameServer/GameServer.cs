@@ -124,6 +124,10 @@ public sealed class GameServer : IDisposable
             {
                 return;
             }
+            catch (InvalidOperationException)
+            {
+                return;
+            }
             ResponseTable responses;
             lock (_sync)
             {
