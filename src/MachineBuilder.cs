@@ -39,9 +39,6 @@ sealed class MachineBuilder
 
 		BuildCube(plan, grid, target);
 
-		if (_kineticCubes.Count == 0)
-			return new MachineGraph();
-
 		var connectionGraph = ConnectionGraph(grid, graphCubes);
 
 		BuildCollisionGraph(connectionGraph);

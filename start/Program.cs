@@ -156,14 +156,17 @@ public static class Program
         Authentication.User.Initialize("Player", Guid.NewGuid().ToString("N"), string.Empty, false, new List<object>());
     }
 
+    // A battle is entered from the mothership, which has joined the lobby and cached the cube types (GameCache) by then.
     public static void JoinLobby()
     {
+        bool cubeTypesLoaded = false;
+        ((CubeTypesRequest)new CubeTypesRequest().OnComplete(loaded => cubeTypesLoaded = loaded)).Execute();
         PhotonLobbyClient lobby = new PhotonLobbyClient();
         LobbyRoomEventHandler roomEvent = new LobbyRoomEventHandler();
         bool joined = false;
         roomEvent.OnResponse(args => joined = true);
         lobby.AddEventHandler(roomEvent);
-        for (int frame = 0; frame < 600 && !joined; frame++)
+        for (int frame = 0; frame < 600 && !(joined && cubeTypesLoaded); frame++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(FrameMilliseconds);
