@@ -1,48 +1,7 @@
-using System.Collections.Generic;
-using Svelto.ServiceLayer;
-
-internal sealed class LocalServiceRequestFactory : ServiceRequestFactory
+internal sealed class LocalServiceRequestFactory : ServiceRequestFactory2
 {
     public LocalServiceRequestFactory()
     {
-        AddRelation<AchievementRequest, FetchMachineRequest, AchievementQuery>();
-        AddRelation<BattleStatsRequest, SetFlagRequest, bool>();
-        AddRelation<ConfirmRequest, ServerFlagRequest>();
-        AddRelation<CrateListRequest, LootCrateRequest, LootCrateRequestData>();
-        AddRelation<CubeRarityRequest2, CubeTypesRequest>();
-        AddRelation<bli, ColorPaletteRequest>();
-        AddRelation<ILoadRoundDataRequest, LoadRoundDataRequest>();
-        AddRelation<CubeStatusRequest, PlayerProgressRequest>();
-        AddRelation<EarningsRequest, LongValueRequest, bool>();
-        AddRelation<GetSessionRequest, DefaultSuccessRequest>();
-        AddRelation<IDictionaryRequest, BalanceRequest, Dictionary<uint, uint>>();
-        AddRelation<IExecutable, StateServiceRequest>();
-        AddRelation<INameRequest, CrateConsumeRequest, PlayerNameInfo>();
-        AddRelation<IPowerBarRequest, GetPowerBarSettingsRequest>();
-        AddRelation<IProgressTask, CooldownRequest>();
-        AddRelation<IRequestInjectable, ControlTypeRequest, ControlParameters>();
-        AddRelation<IRequestInjectable2, SyncPurchasesRequest, SyncRequestData>();
-        AddRelation<IRequestMarker, PurchaseHistoryRequest>();
-        AddRelation<IRequestMarker2, AccountInfoRequest>();
-        AddRelation<IRobotSelectionRequest, RobotSelectOperation, AimState>();
-        AddRelation<ISyncableRequest, SyncPlayerLoadoutRequest, RobotSummary>();
-        AddRelation<IUintRequest, ExchangeValueRequest, uint>();
-        AddRelation<LevelUpRequest, PremiumStatusRequest>();
-        AddRelation<LoadHintFlagsRequest, LocalLoadHintFlagsRequest>();
-        AddRelation<PurchaseRequest, RobotShopTransactionRequest, PurchaseRequestData2>();
-        AddRelation<RepairDataRequest, FetchDictionaryRequest>();
-        AddRelation<SaveHintFlagsRequest, LocalSaveHintFlagsRequest, byte[]>();
-        AddRelation<SaveThumbnailCommand, SaveScreenshotRequest, SaveThumbnailData>();
-        AddRelation<ServerRequest, SaveDataRequest, RequestData>();
-        AddRelation<ServiceRequest, RedeemCodeRequest, string>();
-        AddRelation<UserNameRequest, StringResponseRequest>();
-        AddRelation<ServerTimeRequest, ServerTimeQueryRequest>();
-        AddRelation<WeaponStatsRequest, LoadWeaponStatsRequest>();
-        AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
-        AddRelation<AvatarSelectionRequest, AvatarInfoRequest>();
-        AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
-        AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
-        AddRelation<PlayerLevelRequest, LoadPlayerLevelRequest>();
         AddRelation<ILootService, LocalPlayerMachineRequest>();
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Svelto.ServiceLayer;
 
-internal sealed class ServiceRequestFactory2 : ServiceRequestFactory
+internal class ServiceRequestFactory2 : ServiceRequestFactory
 {
     public ServiceRequestFactory2()
     {
