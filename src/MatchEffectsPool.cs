@@ -1,3 +1,13 @@
-internal sealed class MatchEffectsPool : EffectsPool
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+
+internal sealed class MatchEffectsPool : EffectsPool, IDependencyInjectable
 {
+    [Inject]
+    internal IServiceRequestFactory RequestFactory { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        RequestFactory.Create<aqi>().SetAnswer(new ServiceAnswer<GroupServiceResponse>(game => SetServer(game.groupId, game.formationIndex, game.groupName))).Execute();
+    }
 }

@@ -52,5 +52,6 @@ internal class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
         AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
         AddRelation<ILootService, LootService>();
+        AddRelation<aqi, GameModeRequest>();
     }
 }

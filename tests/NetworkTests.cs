@@ -81,6 +81,29 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedAndReportsTheFailure()
+    {
+        List<string> log = new List<string>();
+        Application.LogCallback record = (message, stackTrace, type) => { lock (log) log.Add(message); };
+        Application.logMessageReceivedThreaded += record;
+        try
+        {
+            using GameServer server = new GameServer();
+            server.Start();
+            IEffectsPool battleServer = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<IEffectsPool>();
+            RunUntil(() => { lock (log) return log.Contains("127.0.0.1:27010 ConnectionFailed"); });
+
+            Assert.Equal("7d3f2a1c-5b60-4e8a-9c21-0f4b6d8e1a35", battleServer.jvx());
+            Assert.Contains("[Network] Connecting to 127.0.0.1:27010", log);
+            Assert.Contains("127.0.0.1:27010 ConnectionFailed", log);
+        }
+        finally
+        {
+            Application.logMessageReceivedThreaded -= record;
+        }
+    }
+
+    [Fact]
     public void N2_TheBoltClientConnectsSyncsAMachineAndAnnouncesTheDisconnection()
     {
         IContainer container = Battle();
