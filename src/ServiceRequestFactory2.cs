@@ -16,6 +16,7 @@ internal class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<EarningsRequest, LongValueRequest, bool>();
         AddRelation<GetSessionRequest, DefaultSuccessRequest>();
         AddRelation<IDictionaryRequest, BalanceRequest, Dictionary<uint, uint>>();
+        AddRelation<azx, SyncBalanceRequest, Dictionary<uint, uint>>();
         AddRelation<IExecutable, StateServiceRequest>();
         AddRelation<INameRequest, CrateConsumeRequest, PlayerNameInfo>();
         AddRelation<IPowerBarRequest, GetPowerBarSettingsRequest>();

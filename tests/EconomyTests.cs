@@ -151,7 +151,8 @@ public class EconomyTests
         Assert.True(closed);
         Assert.Equal(0u, cart.itemCount);
         Assert.Equal("0", layout.itemCountLabel.text);
-        Assert.Equal(3u, GameCache.mappingTable[7]);
+        Assert.Equal(250L, GameCache.cachedTicks);
+        Assert.Equal(3u, GameCache.mappingTable[0x1a]);
     }
 
     [Fact]

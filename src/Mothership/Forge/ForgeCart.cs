@@ -118,7 +118,7 @@ namespace Mothership.Forge
                 callback();
                 return;
             }
-            IDictionaryRequest request = requestFactory.Create<IDictionaryRequest, Dictionary<uint, uint>>(new Dictionary<uint, uint>(_items));
+            azx request = requestFactory.Create<azx, Dictionary<uint, uint>>(new Dictionary<uint, uint>(_items));
             request.SetAnswer(new ServiceAnswer<BalanceRecord>(delegate(BalanceRecord record)
             {
                 RemoveAllItemsFromCart();
