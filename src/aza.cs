@@ -10,5 +10,6 @@ internal abstract class aza
         eventSender.RegisterCommand<CompressedRotation>(NetworkEvent.TeamBaseSectionComplete, commandBuilder.Build<SpawnRepeatCommand>());
         eventSender.RegisterCommand<IntPacket>(NetworkEvent.SurrenderVoteStarted, commandBuilder.Build<ProcessRequestCommand>());
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameWon, commandBuilder.Build<GameWonCommand>());
+        eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameLost, commandBuilder.Build<DefeatCommand>());
     }
 }

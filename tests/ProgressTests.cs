@@ -264,23 +264,46 @@ public class ProgressTests : IDisposable
         Assert.Equal(1, GameCache.aimState.Value.TargetId);
     }
 
+    private static NetworkEventDispatcher StartTeamBattleUntilTheServerConnectionIsTried(out MainSimulationTeamDeathMatchMode battle)
+    {
+        battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
+        EngineLoop.Run(30);
+        return (NetworkEventDispatcher)battle.container.Build<NetworkEventSender>();
+    }
+
     [Fact]
-    public void P4_AVictoryInATeamBattleSetsTheResultSendsTheStatsAndShowsTheVictoryLabel()
+    public void P4_TheBattleServersGameWonEventSetsTheVictoryAndShowsTheBattleStats()
     {
         using GameServer server = Serve();
-        MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
-        GameObject prefab = new GameObject("victory");
-        prefab.AddComponent<VictoryLabelSetter>().label = prefab.AddComponent<UILabel>();
-        prefab.AddComponent<Animation>();
-        EngineLoop.AddResource(StringResolver.ResolveString(1518504835), prefab);
-        EngineLoop.Run(30);
-        ClientCache.isReady = false;
+        MainSimulationTeamDeathMatchMode battle;
+        NetworkEventDispatcher events = StartTeamBattleUntilTheServerConnectionIsTried(out battle);
 
-        battle.container.Build<CommandBuilder>().Build<VictoryCommand>().Execute();
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.GameWon, UnityEngine.Network.player, new ByteValueSerializer(1).Serialize());
         EngineLoop.Run(3);
 
         Assert.Equal((int)Simulation.GameStateResult.Won, battle.container.Build<GameStateService>().ryn());
-        Assert.True(ClientCache.isReady);
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<VictoryLabelSetter>(), setter => setter.label.text == StringResolver.ResolveString(1518504797));
+        Assert.Equal(GuiScreens.BattleStatsScreen, ((GuiScreenManager)battle.container.Build<IGuiNavigator>()).GetCurrentScreen());
+    }
+
+    [Fact]
+    public void P4_TheBattleServersGameLostEventSetsTheDefeatSendsTheStatsAndNamesTheWinnerOnTheDefeatLabel()
+    {
+        using GameServer server = Serve();
+        MainSimulationTeamDeathMatchMode battle;
+        NetworkEventDispatcher events = StartTeamBattleUntilTheServerConnectionIsTried(out battle);
+        GameObject prefab = new GameObject("defeat");
+        prefab.AddComponent<VictoryLabelSetter>().label = prefab.AddComponent<UILabel>();
+        prefab.AddComponent<Animation>();
+        EngineLoop.AddResource(StringResolver.ResolveString(1518504835), prefab);
+        battle.container.Build<ITargetRegistry>().RegisterTarget(TargetType.Player, 4, 1);
+        battle.container.Build<IMatchState>().RegisterPlayer(4, "Rival", false);
+        ClientCache.isReady = true;
+
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.GameLost, UnityEngine.Network.player, new ByteValueSerializer(1).Serialize());
+        EngineLoop.Run(3);
+
+        Assert.Equal((int)Simulation.GameStateResult.Lost, battle.container.Build<GameStateService>().ryn());
+        Assert.False(ClientCache.isReady);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<VictoryLabelSetter>(), setter => setter.label.text == string.Format(StringResolver.ResolveString(1518504826), "Rival"));
     }
 }
