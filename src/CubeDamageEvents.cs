@@ -4,10 +4,7 @@ using Svelto.DataStructures;
 internal sealed class CubeDamageEvents
 {
     private Action<int, int> _machineDestroyed;
-    private Action _machineDestroyedNoArgs;
-    private Action<int, int> _playerDestroyed;
     private Action _localPlayerDestroyed;
-    private Action<int, int> _playerKilled;
     private Action<int, int> _targetDestroyed;
     private Action<int> _targetRemoved;
     private Action<int, int> _cubeDamaged;
@@ -36,12 +33,12 @@ internal sealed class CubeDamageEvents
 
     public void AddMachineDestroyedListener(Action listener)
     {
-        _machineDestroyedNoArgs += listener;
+        _localPlayerDestroyed += listener;
     }
 
     public void RemoveMachineDestroyedListener(Action listener)
     {
-        _machineDestroyedNoArgs -= listener;
+        _localPlayerDestroyed -= listener;
     }
 
     public void NotifyMachineDestroyed(int destroyedId, int destroyerId)
@@ -50,28 +47,16 @@ internal sealed class CubeDamageEvents
         {
             _machineDestroyed(destroyedId, destroyerId);
         }
-        if (_machineDestroyedNoArgs != null)
-        {
-            _machineDestroyedNoArgs();
-        }
     }
 
     public void AddPlayerDestroyedListener(Action<int, int> listener)
     {
-        _playerDestroyed += listener;
+        _machineDestroyed += listener;
     }
 
     public void RemovePlayerDestroyedListener(Action<int, int> listener)
     {
-        _playerDestroyed -= listener;
-    }
-
-    public void NotifyPlayerDestroyed(int destroyedId, int destroyerId)
-    {
-        if (_playerDestroyed != null)
-        {
-            _playerDestroyed(destroyedId, destroyerId);
-        }
+        _machineDestroyed -= listener;
     }
 
     public void AddLocalPlayerDestroyedListener(Action listener)
@@ -94,30 +79,22 @@ internal sealed class CubeDamageEvents
 
     public void AddKillListener(Action<int, int> listener)
     {
-        _playerKilled += listener;
+        _machineDestroyed += listener;
     }
 
     public void RemoveKillListener(Action<int, int> listener)
     {
-        _playerKilled -= listener;
+        _machineDestroyed -= listener;
     }
 
     public void AddPlayerKilledListener(Action<int, int> listener)
     {
-        _playerKilled += listener;
+        _machineDestroyed += listener;
     }
 
     public void RemovePlayerKilledListener(Action<int, int> listener)
     {
-        _playerKilled -= listener;
-    }
-
-    public void NotifyPlayerKilled(int victimId, int shooterId)
-    {
-        if (_playerKilled != null)
-        {
-            _playerKilled(victimId, shooterId);
-        }
+        _machineDestroyed -= listener;
     }
 
     public void tjw(Action<int, int> listener)

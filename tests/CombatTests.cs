@@ -6,10 +6,11 @@ using Svelto.IoC;
 using Svelto.IoC.Extensions.Context;
 using Svelto.ServiceLayer;
 using Svelto.Ticker;
+using UdpKit;
 using UnityEngine;
 using Xunit;
 
-public class CombatTests
+public class CombatTests : System.IDisposable
 {
     readonly ContextNotifier _notifier = new ContextNotifier();
     readonly IContainer _container;
@@ -28,6 +29,11 @@ public class CombatTests
         _container.BindSelf<ParentChildIndex>();
         _container.BindSelf<LockOnNotifierEngine>();
         _container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
+    }
+
+    public void Dispose()
+    {
+        BoltLauncher.Shutdown();
     }
 
     [Fact]
@@ -56,6 +62,31 @@ public class CombatTests
         Assert.Equal(new[] { second.itemDescriptor }, repaired);
         Enable(first);
         Assert.Single(repaired);
+    }
+
+    [Fact]
+    public void K1_AMachinesDestructionReachesTheKillFeedTheDestroyedSoundAndTheKillersBonus()
+    {
+        Assert.True(Program.Load("singleplayer"));
+        EngineLoop.Run(3);
+        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        targets.RegisterTarget(TargetType.Player, 7, 0);
+        targets.SetLocalPlayerId(7);
+        EventRouterClientBolt router = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
+        BoltLauncher.StartServer(27004);
+        BoltLauncher.StartClient();
+        BoltNetwork.Connect(UdpEndPoint.Parse("127.0.0.1:27004"));
+        List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.PostedEvents;
+        posted.Clear();
+
+        battle.Build<CubeDamageEvents>().NotifyMachineDestroyed(7, 8);
+
+        Assert.Equal(new KeyValuePair<string, string>("8", "7"), Assert.Single(battle.Build<KillFeedController>().entries));
+        Assert.Equal(StringResolver.ResolveString(1518594943), Assert.Single(posted).EventName);
+        EventRouterClientBolt.OutgoingEvent[] sent = router.outgoing.ToArray();
+        Assert.Equal(new[] { NetworkEvents.NetworkEvent.AwardClockCyclesRequest, NetworkEvents.NetworkEvent.KillBonusRequest }, System.Array.ConvertAll(sent, e => e.networkEvent));
+        Assert.Equal(8, new IntSerializable(sent[1].data).Value);
     }
 
     [Fact]
