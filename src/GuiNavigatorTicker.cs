@@ -16,14 +16,14 @@ internal sealed class GuiNavigatorTicker : ITickable
         {
             return;
         }
-        GuiScreenManager screenManager = _guiNavigator as GuiScreenManager;
-        if (screenManager != null)
-        {
-            screenManager.HandleBackInput();
-        }
-        else
+        GuiControllerBase screens = _guiNavigator as GuiControllerBase;
+        if (screens == null)
         {
             _guiNavigator.HideCurrentScreen();
+        }
+        else if (screens.GetShortCutMode() != ShortCutMode.NoKeyboardInputAllowed)
+        {
+            screens.ToggleScreen(GuiScreens.PauseMenu);
         }
     }
 }

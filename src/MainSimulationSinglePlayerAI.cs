@@ -76,11 +76,14 @@ public sealed class MainSimulationSinglePlayerAI :
         container.Bind<NetworkEventDispatcher3>().AsSingle<LocalNetworkEventDispatcher>();
         container.Bind<SpawnPointPoolBase>().AsSingle<SpawnPointPool>();
         container.Bind<IServerTimeClient>().AsSingle<UnityServerTimeClient>();
+        container.BindSelf<BuildModeService>();
         container.Inject<AvatarAtlasLoader>(new AvatarAtlasLoader());
     }
 
     public override void SetupTickablesForContext()
-    {}
+    {
+        _tickEngine.Add(container.Build<BattleStatusSource>());
+    }
 
     public override void SetUpEntitySystemForContext()
     {}

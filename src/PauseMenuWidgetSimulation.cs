@@ -1,7 +1,9 @@
+using System;
 using Svelto.IoC;
+using Svelto.SignalChain;
 using UnityEngine;
 
-internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget, IDependencyInjectable
+internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidget, IDependencyInjectable, IChainListener
 {
     public enum MenuType
     {
@@ -46,8 +48,11 @@ internal sealed class PauseMenuWidgetSimulation : MonoBehaviour, IPauseMenuWidge
         }
     }
 
-    public void OnButtonClicked(ButtonType button)
+    public void Listen(object message)
     {
-        Controller.Clicked(button);
+        if (message is ButtonType || message is int)
+        {
+            Controller.Clicked((ButtonType)Convert.ToInt32(message));
+        }
     }
 }

@@ -98,6 +98,62 @@ public class UiTests
     }
 
     [Fact]
+    public void U2_EscapeOpensTheBattlesPauseMenuAndItsQuitChoicesAct()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        MainSimulationSinglePlayerAI battle = StartBattle();
+        PauseMenuWidgetSimulation widget = PauseMenuWidget(battle);
+        GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
+        LocalPlayerEntersTheBattle(battle, 7);
+
+        Press("key Escape");
+        Assert.True(widget.IsActive());
+        Assert.Equal(GuiScreens.PauseMenu, screens.GetCurrentScreen());
+        Assert.Equal(ShortCutMode.OnlyEsc, screens.GetShortCutMode());
+        Press("click QuitButton");
+        Assert.True(widget.confirmQuitDialog.activeSelf);
+        Press("click CancelButton");
+        Assert.False(widget.IsActive());
+        Assert.Equal(ShortCutMode.AllShortCuts, screens.GetShortCutMode());
+
+        Press("key Escape");
+        Press("key Escape");
+        Assert.False(widget.IsActive());
+        Press("key Escape");
+        Press("click QuitButton");
+        Press("click ConfirmButton");
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
+    }
+
+    [Fact]
+    public void U2_EscapeLeavesThePauseMenuShutWhileKeysAreBlockedOrBeforeTheBattleStarts()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        MainSimulationSinglePlayerAI battle = StartBattle();
+        PauseMenuWidgetSimulation widget = PauseMenuWidget(battle);
+        GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
+        List<GuiScreens> rejected = new List<GuiScreens>();
+        screens.ScreenRequestRejected += rejected.Add;
+
+        Press("key Escape");
+        Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
+        Assert.Empty(rejected);
+        screens.SetShortCutMode(ShortCutMode.AllShortCuts);
+        Press("key Escape");
+        Assert.Equal(new[] { GuiScreens.PauseMenu }, rejected);
+        LocalPlayerEntersTheBattle(battle, 7);
+        battle.container.Build<PlacementRules>().Remove(TargetType.Player, 7);
+        Press("key Escape");
+
+        Assert.Equal(new[] { GuiScreens.PauseMenu, GuiScreens.PauseMenu }, rejected);
+        Assert.False(widget.IsActive());
+    }
+
+    [Fact]
     public void U3_MovementAndEditingKeysReachTheMothershipsInputComponents()
     {
         using GameServer server = new GameServer();
@@ -222,6 +278,64 @@ public class UiTests
         MainLevel level = StartTests.SceneRoot<MainLevel>();
         SceneObject<RobotShopMainView>(level, "RobotShopMainView", view => view.gameObject.SetActive(false));
         return level;
+    }
+
+    private sealed class HudPowerBar : Simulation.IPowerBarDataComponent
+    {
+        public float powerValue { get; set; }
+        public float fillAmount { get; set; }
+        public bool progressiveIncrementActive { get; set; }
+
+        public void PlayNotEnoughPowerAnimation()
+        {
+        }
+    }
+
+    static MainSimulationSinglePlayerAI StartBattle()
+    {
+        Assert.True(Program.Load("singleplayer"));
+        EngineLoop.Run(3);
+        return StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
+    }
+
+    static PauseMenuWidgetSimulation PauseMenuWidget(MainSimulationSinglePlayerAI battle)
+    {
+        GameObject holder = new GameObject("PauseMenuWidgetSimulation");
+        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>().transform);
+        holder.SetActive(false);
+        PauseMenuWidgetSimulation widget = holder.AddComponent<PauseMenuWidgetSimulation>();
+        widget.confirmQuitDialog = new GameObject("confirmQuitDialog");
+        widget.confirmQuitDialog.transform.SetParent(holder.transform);
+        foreach (ButtonType button in new[] { ButtonType.QuitGame, ButtonType.Cancel, ButtonType.Confirm })
+        {
+            GameObject buttonHolder = new GameObject(button == ButtonType.QuitGame ? "QuitButton" : button + "Button");
+            buttonHolder.transform.SetParent(button == ButtonType.Confirm ? widget.confirmQuitDialog.transform : holder.transform);
+            UIButtonBroadcasterInt broadcaster = buttonHolder.AddComponent<UIButtonBroadcasterInt>();
+            broadcaster.listener = holder.transform;
+            broadcaster.sendValue = (int)button;
+        }
+        battle.container.Inject(widget);
+        return widget;
+    }
+
+    static void LocalPlayerEntersTheBattle(MainSimulationSinglePlayerAI battle, int player)
+    {
+        ITargetRegistry targets = battle.container.Build<ITargetRegistry>();
+        targets.RegisterTarget(TargetType.Player, player, 0);
+        targets.SetLocalPlayerId(player);
+        battle.container.Build<PlacementRules>().AddTarget(TargetType.Player, player);
+        battle.container.Build<IGuiNavigator>().SetShortCutMode(ShortCutMode.AllShortCuts);
+        battle.container.Build<Svelto.ES.IEntityFactory>().BuildEntity(player, new Simulation.PowerBarEntityDescriptor(new object[] { new HudPowerBar() }));
+        EngineLoop.Run(1);
+        battle.container.Build<CubeDamageEvents>().NotifyWorldConstructed();
+        EngineLoop.Run(1);
+    }
+
+    static void Press(string input)
+    {
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(input.StartsWith("key") ? new[] { (frame + 1) + " " + input + " down", (frame + 2) + " " + input + " up" } : new[] { (frame + 1) + " " + input });
+        EngineLoop.Run(3);
     }
 
     static void RunUntil(Func<bool> done)
