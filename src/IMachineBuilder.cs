@@ -25,10 +25,14 @@ internal sealed class IMachineBuilder
     [Inject]
     internal MachineEvents MachineEvents { private get; set; }
 
+    [Inject]
+    internal MachineSpawner LocalMachineSpawner { private get; set; }
+
     public void BuildLocalMachine(ref MachineContext machine, Vector3 position, Quaternion rotation, bool isActive, out MachineGraph graph, out RigidbodyStripper rig)
     {
         Build(machine, position, rotation, out graph, out rig);
         rig.rootObject.SetActive(isActive);
+        LocalMachineSpawner.SpawnMachine(rig, machine.info, isActive);
     }
 
     public void BuildRemoteMachine(ref MachineContext machine, Vector3 position, Quaternion rotation, out MachineGraph graph, out RigidbodyStripper rig)

@@ -25,11 +25,13 @@ public class MovementTests : IDisposable
         EngineLoop.Reset();
         Program.AddPlaceholderArt();
         Authentication.User.Initialize("me", "token", "me@example.com", false, null);
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         _server.Start();
     }
 
     public void Dispose()
     {
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         _server.Dispose();
     }
 
@@ -54,6 +56,31 @@ public class MovementTests : IDisposable
             Assert.Equal(new[] { Center(10, 0, 10) }, Positions(mine));
             Assert.False(mine.trackedItems[0].primaryRigidbody.isKinematic);
         }
+    }
+
+    [Fact]
+    public void M5_TheSpawnedMachinesLegsStandItOnTheGroundAndWalkItWhileTheForwardKeyIsHeld()
+    {
+        Assert.True(Program.Load("singleplayer"));
+        LegCubeArt();
+        MachineSpawner3 spawner = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>();
+        for (int frame = 0; frame < 600 && spawner.GetMachines().Count == 0; frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Rigidbody rb = spawner.GetMachine("Player").trackedItems[0].primaryRigidbody;
+        Ground(rb.worldCenterOfMass + Vector3.down * 1.5f);
+
+        EngineLoop.Run(20);
+        Vector3 standing = rb.velocity;
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis VERTICAL 1" });
+        EngineLoop.Run(20);
+
+        Assert.Equal(1f, rb.GetComponent<MachineInputWrapper>().forwardAxis);
+        Assert.True(standing.y > 0f);
+        Assert.Equal(0f, standing.z);
+        Assert.True(Mathf.Abs(rb.velocity.z) > 1f);
     }
 
     [Fact]
@@ -193,30 +220,24 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M5_LegsAndMechLegsOnTheGroundHoldTheMachineUpAndWalkItForward()
+    public void MechLegsOnTheGroundWalkTheMachineAndNoLegHoldsUpAMachineWithNoGroundBeneath()
     {
         Battle battle = new Battle();
-        Machine walker = new Machine(50f);
         Machine mech = new Machine(50f);
         mech.root.transform.position = Vector3.right * 20f;
         Machine high = new Machine(50f);
         high.root.transform.position = Vector3.up * 200f;
         Ground(Vector3.down * 1.5f);
-        walker.Legs(battle);
         mech.MechLegs(battle);
         high.Legs(battle);
 
         EngineLoop.Run(20);
-        Vector3 walkerStanding = walker.rb.velocity;
         Vector3 mechStanding = mech.rb.velocity;
-        walker.input.forwardAxis = 1f;
         mech.input.forwardAxis = 1f;
         high.input.forwardAxis = 1f;
         EngineLoop.Run(20);
 
-        Assert.True(walkerStanding.y > 0f);
         Assert.True(mechStanding.y > 0f);
-        Assert.True(walker.rb.velocity.z > 0.05f);
         Assert.True(mech.rb.velocity.z > 0.05f);
         Assert.True(high.rb.velocity.y <= 0f);
         Assert.Equal(0f, high.rb.velocity.z, 3);
@@ -315,6 +336,11 @@ public class MovementTests : IDisposable
         EngineLoop.AddResource("7", prefab);
     }
 
+    static void LegCubeArt()
+    {
+        ((GameObject)Resources.Load("7")).GetComponent<CubeInstance>().editorCube.AddComponent<CubeLeg>().movement = Machine.Settings();
+    }
+
     static void CubeType(IContainer container)
     {
         CubePrefab();
@@ -387,12 +413,8 @@ public class MovementTests : IDisposable
 
         public void Legs(Battle battle)
         {
-            CubeLeg leg = Part("leg", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeLeg>();
-            leg.legData.SetFace(CubeFace.Front);
-            leg.movement = Settings();
-            CubeLegController legs = new CubeLegController(root, input, LayerMasks.LayerMask04, battle.container.Build<CameraAngleTracker>());
-            legs.AddLeg(leg);
-            battle.ticker.Add(new LegTicker(legs));
+            Part("leg", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeLeg>().movement = Settings();
+            new CubeLegManager().InitialiseComponent(rb, input, battle.ticker);
         }
 
         public void MechLegs(Battle battle)
@@ -407,7 +429,7 @@ public class MovementTests : IDisposable
             battle.ticker.Add(new MechTicker(legs));
         }
 
-        static LegMovementSettings Settings()
+        public static LegMovementSettings Settings()
         {
             return new LegMovementSettings { moveForce = 40f, lateralForce = 20f, longitudinalForce = 20f, haltingForce = 10f, brakingForce = 10f,
                 gain = 20f, gearbox = 1f, grindStrength = 1f, maxSpeed = 10f, maxStutter = 1f, maxStutterSpeed = 5f, maxJumpDistance = 1f,
@@ -472,6 +494,11 @@ public class MovementTests : IDisposable
             container.BindSelf<VisibleOnScreenManager>();
             container.BindSelf<PlayerRosterService>();
             container.BindSelf<MachineSpawner3>();
+            container.BindSelf<MachineSpawner>();
+            container.BindSelf<ServiceLocator>();
+            container.BindSelf<GroundHeight>();
+            container.BindSelf<FrameworkEvents>();
+            container.BindSelf<CrosshairView>();
         }
 
         public Dictionary<string, object> Build(INodeBuilder[] builders, params object[] namesAndValues)
@@ -527,22 +554,6 @@ public class MovementTests : IDisposable
         static Quaternion CubeFaceRotation(CubeFace facing)
         {
             return facing == CubeFace.Back ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
-        }
-    }
-
-    sealed class LegTicker : IPhysicallyTickable
-    {
-        readonly LegSolver _legs;
-
-        public LegTicker(LegSolver legs)
-        {
-            _legs = legs;
-        }
-
-        public void PhysicsTick(float dt)
-        {
-            _legs.UpdateLegTargets(dt);
-            _legs.SimulateLegs(dt);
         }
     }
 
