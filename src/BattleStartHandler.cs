@@ -8,6 +8,9 @@ internal sealed class BattleStartHandler : IDependencyInjectable
     [Inject]
     internal GameTimer BattleTimer { private get; set; }
 
+    [Inject]
+    internal CoordinatorBase Coordinator { private get; set; }
+
     public bool hasStarted { get; private set; }
 
     void IDependencyInjectable.OnDependenciesInjected()
@@ -15,6 +18,10 @@ internal sealed class BattleStartHandler : IDependencyInjectable
         if (DamageEvents != null)
         {
             DamageEvents.tkk(OnWorldConstructed);
+        }
+        if (Coordinator != null)
+        {
+            Coordinator.AddReadyListener(OnWorldConstructed);
         }
     }
 

@@ -280,6 +280,22 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void N5_TheSinglePlayerBattleStartsOnceItsMachinesAreLoaded()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
+        BattleStatusSource status = container.Build<BattleStatusSource>();
+        RunUntil(() => status.IsBattleActive());
+        float elapsed = container.Build<GameTimer>().GetElapsedTime();
+        EngineLoop.Run(5);
+
+        Assert.True(status.IsBattleActive());
+        Assert.True(container.Build<MachineSpawner3>().GetMachine("Player").machineObject != null);
+        Assert.True(container.Build<GameTimer>().GetElapsedTime() > elapsed);
+    }
+
+    [Fact]
     public void N6_RequestsSendTheirOperationToTheServerAndParseTheAnswer()
     {
         using (GameServer server = new GameServer())
