@@ -264,12 +264,12 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 			ChatChannels.ChannelType channelType = (ChatChannels.ChannelType)((int)eventData.Parameters[1]);
 			if (channelType == ChatChannels.ChannelType.Mothership)
 			{
-				this.DispatchMothershipMessage(senderName, message2, sendersRankType2, soloUpgradeState, muteState2, isWhisper, snub, snubRankType);
+				this.DispatchMothershipMessage(eventData.Parameters.ContainsKey(3) ? (string)eventData.Parameters[3] : ChatChannels.ChannelType.Mothership.ToString(), senderName, message2, sendersRankType2, soloUpgradeState, muteState2, isWhisper, snub, snubRankType);
 			}
 			else
 			{
-				// Only non-Mothership events are read for keys 14, 19 and 3. A Mothership event
-				// need not carry them.
+				// Only non-Mothership events are read for keys 14 and 19 and must carry key 3. A
+				// Mothership event need not carry them; its key 3, when present, names its channel.
 				bool reassembled = (bool)eventData.Parameters[14];
 				bool isImportant = (bool)eventData.Parameters[19];
 				string text2 = (string)eventData.Parameters[3];
@@ -428,13 +428,13 @@ internal sealed class ChatPeer : PhotonBaseClient, ConnectionConfig
 	}
 
 	/// <summary>
-	/// Uses the enum name as the subscription key, so a module must subscribe with
-	/// ChatChannels.ChannelType.Mothership.ToString() to receive these messages. The important and
-	/// reassembled flags are always false here.
+	/// Uses the channel name that the event carries under key 3 as the subscription key, or the
+	/// enum name ChatChannels.ChannelType.Mothership.ToString() when it carries none. The important
+	/// and reassembled flags are always false here.
 	/// </summary>
-	private void DispatchMothershipMessage(string senderName, string message, int sendersRankType, bool soloUpgradeState, bool muteState, bool isWhisper, AbilityKind snub, int eSnubRankType)
+	private void DispatchMothershipMessage(string channelName, string senderName, string message, int sendersRankType, bool soloUpgradeState, bool muteState, bool isWhisper, AbilityKind snub, int eSnubRankType)
 	{
-		this.DispatchChannelMessage(ChatChannels.ChannelType.Mothership.ToString(), senderName, message, sendersRankType, soloUpgradeState, muteState, isWhisper, snub, eSnubRankType, false, false);
+		this.DispatchChannelMessage(channelName, senderName, message, sendersRankType, soloUpgradeState, muteState, isWhisper, snub, eSnubRankType, false, false);
 	}
 
 	/// <summary>

@@ -71,6 +71,29 @@ public class SocialTests : IDisposable
         }
     }
 
+    private static HUDChatWidget ChatWidget(IContainer container)
+    {
+        GameObject holder = new GameObject("HUDChatWidget");
+        holder.SetActive(false);
+        HUDChatWidget widget = holder.AddComponent<HUDChatWidget>();
+        foreach (FieldInfo field in typeof(HUDChatWidget).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(field => typeof(Component).IsAssignableFrom(field.FieldType)))
+        {
+            field.SetValue(widget, new GameObject(field.Name).AddComponent(field.FieldType));
+        }
+        widget.toggles = Enum.GetNames(typeof(HUDChatWidget.ToggleType)).Select(name => new GameObject(name).AddComponent<BoxCollider>().gameObject.AddComponent<ChatFlasher>().gameObject.AddComponent<UIToggle>()).ToList();
+        widget.editText.label = new GameObject("label").AddComponent<UILabel>();
+        container.Inject(widget);
+        holder.SetActive(true);
+        return widget;
+    }
+
+    private static ChatPeer FreshChatPeer()
+    {
+        ChatPeer peer = new ChatPeer();
+        typeof(SingletonBase).GetField("sceneContext", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SharedContext.GetInstance(), peer);
+        return peer;
+    }
+
     private static string[] Sorted(params string[] names)
     {
         string[] sorted = (string[])names.Clone();
@@ -200,15 +223,14 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void C3_TheFirstChatMessageConnectsTheChatAndIsReportedUnsentTheNextIsSentAndTheServersSanctionShowsItsWindow()
+    public void C3_TheFirstChatMessageConnectsTheChatAndIsReportedUnsentTheNextComesBackFromTheServerIntoTheChatAndTheServersSanctionShowsItsWindow()
     {
         const string chatServer = "1518577838";
-        using GameServer server = StartServer(chatServer, "{\"50\": {}, \"1\": {}, \"2\": {\"0\": {\"request\": 0}},"
-            + "\"50 events\": {\"3\": {\"2\": \"spam\", \"10\": " + (int)ModerationAction.Mute + ", \"9\": \"2030-01-01T00:00:00Z\"}}}");
+        ChatPeer peer = FreshChatPeer();
+        using GameServer server = StartServer(chatServer, "{\"50 events\": {\"3\": {\"2\": \"spam\", \"10\": " + (int)ModerationAction.Mute + ", \"9\": \"2030-01-01T00:00:00Z\"}}}");
         MainLevel level = StartMothership();
-        GarageTests.SceneObject<HUDChatWidget>(level, "HUDChatWidget");
+        HUDChatWidget widget = ChatWidget(level.container);
         ChatPresenterBase chat = level.container.Build<ChatPresenterBase>();
-        ChatPeer peer = (ChatPeer)SharedContext.GetInstance().GetItems();
         bool levelKnown = false;
         level.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
         Assert.True(RunUntil(() => levelKnown));
@@ -222,11 +244,40 @@ public class SocialTests : IDisposable
         Assert.Equal(muteTitle, ErrorWindow.currentMessage.title);
         Assert.True(RunUntil(() => peer.IsConnected() && chat.IsConnected()));
         chat.SendChat("hello again");
-        Assert.True(RunUntil(() => chat.GetChannelMessages(null).Any(message => message.GetText().Contains("hello again"))));
+        Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("hello again"))));
+        Assert.Contains("hello again", widget.GetDisplayedLog());
 
         string[] log = chat.GetChannelMessages(null).Select(message => message.GetText()).ToArray();
         Assert.Contains(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578413)), log);
         Assert.DoesNotContain(log, text => text.Contains("hello") && !text.Contains("hello again"));
+    }
+
+    [Fact]
+    public void C3_TeamChatInTheBattleGoesOutOnTheMatchsChannelAndComesBackFromTheServerIntoIt()
+    {
+        FreshChatPeer();
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        EngineLoop.Run(3);
+        MainSimulationTeamDeathMatchMode root = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>();
+        ITargetRegistry targets = root.container.Build<ITargetRegistry>();
+        targets.RegisterTarget(TargetType.Player, 0, 1);
+        targets.SetLocalPlayerId(0);
+        ChatWidget(root.container);
+        ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
+        bool levelKnown = false;
+        root.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
+        Assert.True(RunUntil(() => levelKnown));
+
+        chat.SendChat("gg");
+        Assert.True(RunUntil(() => chat.IsChatFocused()));
+        chat.SendChat("push mid");
+        Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("push mid"))));
+
+        Assert.Equal(ChatTargetKind.Simulation, chat.GetChannelMode());
+        Assert.Equal(1, chat.CountChannelsOfType(ChatChannels.ChannelType.Simulation));
+        ((ICompositionRoot)root).OnContextDestroyed();
     }
 
     private static FriendsManager StartFriends(MainLevel level, out FriendLayout layout, params Friend[] list)

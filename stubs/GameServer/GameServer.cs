@@ -164,7 +164,7 @@ public sealed class GameServer : IDisposable
                     case MessageKind.OperationRequest:
                         byte operationCode = (byte)message[1];
                         Protocol.WriteFrame(stream, new object[] { (byte)MessageKind.OperationResponse, operationCode, (short)0, null, responses.AnswerTo(operationCode, (Dictionary<byte, object>)message[2]) });
-                        foreach (KeyValuePair<byte, Dictionary<byte, object>> sent in responses.EventsAfter(operationCode))
+                        foreach (KeyValuePair<byte, Dictionary<byte, object>> sent in responses.EventsAfter(operationCode, (Dictionary<byte, object>)message[2]))
                         {
                             Protocol.WriteFrame(stream, new object[] { (byte)MessageKind.Event, sent.Key, sent.Value });
                         }

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>).
+// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>, in an answer or in an event sent after it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,20 +95,33 @@ internal sealed class ResponseTable
 
     public Dictionary<byte, object> AnswerTo(byte operationCode, Dictionary<byte, object> request)
     {
-        Dictionary<byte, object> answer = new Dictionary<byte, object>();
-        foreach (KeyValuePair<byte, object> parameter in ParametersFor(operationCode))
+        return Resolve(ParametersFor(operationCode), request);
+    }
+
+    public Dictionary<byte, Dictionary<byte, object>> EventsAfter(byte operationCode, Dictionary<byte, object> request)
+    {
+        Dictionary<byte, Dictionary<byte, object>> sent = new Dictionary<byte, Dictionary<byte, object>>();
+        Dictionary<byte, Dictionary<byte, object>> events;
+        if (_events.TryGetValue(operationCode, out events))
+        {
+            foreach (KeyValuePair<byte, Dictionary<byte, object>> entry in events)
+            {
+                sent[entry.Key] = Resolve(entry.Value, request);
+            }
+        }
+        return sent;
+    }
+
+    private static Dictionary<byte, object> Resolve(Dictionary<byte, object> parameters, Dictionary<byte, object> request)
+    {
+        Dictionary<byte, object> resolved = new Dictionary<byte, object>();
+        foreach (KeyValuePair<byte, object> parameter in parameters)
         {
             RequestParameter echoed = parameter.Value as RequestParameter;
             object value;
-            answer[parameter.Key] = echoed == null ? parameter.Value : request != null && request.TryGetValue(echoed.Code, out value) ? value : null;
+            resolved[parameter.Key] = echoed == null ? parameter.Value : request != null && request.TryGetValue(echoed.Code, out value) ? value : null;
         }
-        return answer;
-    }
-
-    public Dictionary<byte, Dictionary<byte, object>> EventsAfter(byte operationCode)
-    {
-        Dictionary<byte, Dictionary<byte, object>> events;
-        return _events.TryGetValue(operationCode, out events) ? events : new Dictionary<byte, Dictionary<byte, object>>();
+        return resolved;
     }
 
     private static byte ParseCode(string text, string where)
