@@ -47,9 +47,10 @@ public class GarageTests
         EngineLoop.AddResource(id.ToString(), prefab);
     }
 
-    internal static T SceneObject<T>(MainLevel level, string name) where T : Component
+    internal static T SceneObject<T>(MainLevel level, string name, Action<T> setUp = null) where T : Component
     {
         GameObject holder = new GameObject(name);
+        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform);
         T component = holder.AddComponent<T>();
         foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
@@ -59,6 +60,10 @@ public class GarageTests
                 part.transform.SetParent(holder.transform);
                 field.SetValue(component, part.AddComponent(field.FieldType));
             }
+        }
+        if (setUp != null)
+        {
+            setUp(component);
         }
         level.container.Inject(component);
         return component;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,10 +16,10 @@ public class UiTests
         using GameServer server = new GameServer();
         server.Start();
         MainLevel level = StartMothership();
-        GenericErrorDialogue dialog = SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
+        GenericErrorDialogue dialog = GarageTests.SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
         dialog.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(dialog.OnButtonClicked));
-        Mothership.TopBar topBar = SceneObject<Mothership.TopBar>(level, "TopBar", null);
-        SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode", null);
+        Mothership.TopBar topBar = GarageTests.SceneObject<Mothership.TopBar>(level, "TopBar");
+        GarageTests.SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode");
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         bool? skipped = null;
 
@@ -46,7 +45,7 @@ public class UiTests
         using GameServer server = new GameServer();
         server.Start();
         MainLevel level = StartMothership();
-        GenericErrorDialogue dialog = SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
+        GenericErrorDialogue dialog = GarageTests.SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         List<GuiScreens> rejected = new List<GuiScreens>();
         screens.ScreenRequestRejected += rejected.Add;
@@ -251,9 +250,9 @@ public class UiTests
         server.Start();
         MainLevel level = StartMothership();
         HintSystemWidget widget = HintWidget(level);
-        SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
-        SceneObject<Mothership.TopBar>(level, "TopBar", null);
-        SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode", null);
+        GarageTests.SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
+        GarageTests.SceneObject<Mothership.TopBar>(level, "TopBar");
+        GarageTests.SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode");
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         HintController hints = level.container.Build<HintController>();
         level.container.Build<InfoDialogPresenter>().ShowError(new GenericErrorData("title", "body", "ok"));
@@ -276,7 +275,7 @@ public class UiTests
         Assert.True(Program.Load("mothership"));
         EngineLoop.Run(3);
         MainLevel level = StartTests.SceneRoot<MainLevel>();
-        SceneObject<RobotShopMainView>(level, "RobotShopMainView", view => view.gameObject.SetActive(false));
+        GarageTests.SceneObject<RobotShopMainView>(level, "RobotShopMainView", view => view.gameObject.SetActive(false));
         return level;
     }
 
@@ -347,31 +346,9 @@ public class UiTests
         }
     }
 
-    static T SceneObject<T>(MainLevel level, string name, Action<T> setUp) where T : Component
-    {
-        GameObject holder = new GameObject(name);
-        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform);
-        T component = holder.AddComponent<T>();
-        foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (typeof(Component).IsAssignableFrom(field.FieldType) && field.GetValue(component) == null)
-            {
-                GameObject part = new GameObject(field.Name);
-                part.transform.SetParent(holder.transform);
-                field.SetValue(component, part.AddComponent(field.FieldType));
-            }
-        }
-        if (setUp != null)
-        {
-            setUp(component);
-        }
-        level.container.Inject(component);
-        return component;
-    }
-
     static HintSystemWidget HintWidget(MainLevel level)
     {
-        return SceneObject<HintSystemWidget>(level, "HintSystemWidget", widget =>
+        return GarageTests.SceneObject<HintSystemWidget>(level, "HintSystemWidget", widget =>
         {
             widget.HintDuration = 100f;
             widget.hints.Add(new Hint
