@@ -160,7 +160,9 @@ public static class Program
     public static void JoinLobby()
     {
         bool cubeTypesLoaded = false;
-        ((CubeTypesRequest)new CubeTypesRequest().OnComplete(loaded => cubeTypesLoaded = loaded)).Execute();
+        CubeTypesRequest cubeTypes = new CubeTypesRequest();
+        cubeTypes.OnComplete(loaded => cubeTypesLoaded = loaded);
+        cubeTypes.Execute();
         PhotonLobbyClient lobby = new PhotonLobbyClient();
         LobbyRoomEventHandler roomEvent = new LobbyRoomEventHandler();
         bool joined = false;
