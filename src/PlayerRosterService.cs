@@ -31,7 +31,7 @@ internal class PlayerRosterService : IDependencyInjectable
             return false;
         }
         _records.Add(playerName, record);
-        _ids.Add(playerName, _ids.Count);
+        _ids.Add(playerName, (int)record.userId);
         return true;
     }
 

@@ -121,20 +121,22 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M2_AHoveringRotorLiftsItsMachineAndRisesFasterWhileRiseIsHeld()
+    public void M2_ARotorOnTheSpawnedMachineLiftsItAndRisesFasterWhileJumpIsHeld()
     {
-        Battle battle = new Battle();
-        battle.Add(new RotorMachineEngine());
-        Machine machine = new Machine(100f);
-        Dictionary<string, object> state = battle.Rotor(machine, 1000f);
+        Assert.True(Program.Load("singleplayer"));
+        MachineContext mine = SpawnedPlayer();
+        Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
+        IEntityFactory entities = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<IEntityFactory>();
+        Dictionary<string, object> state = Rotor(entities, 900001, rb, rb.GetComponent<MachineInputWrapper>(), 1000f);
 
         EngineLoop.Run(4);
-        float hovering = machine.rb.velocity.y;
-        machine.input.moveUpwards = true;
+        float hovering = rb.velocity.y;
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis JUMP 1" });
         EngineLoop.Run(4);
 
+        Assert.True(rb.GetComponent<MachineInputWrapper>().moveUpwards);
         Assert.True(hovering > 0f);
-        Assert.True(machine.rb.velocity.y - hovering > 4 * 9.81f * Time.fixedDeltaTime);
+        Assert.True(rb.velocity.y - hovering > 4 * 9.81f * Time.fixedDeltaTime);
         Assert.Equal(1000f, (float)state["IAverageMovementValuesComponent.maxCarryingMass"]);
     }
 
@@ -291,6 +293,17 @@ public class MovementTests : IDisposable
 
         Assert.True(grounded);
         Assert.False((bool)state["IMachineGroundedComponent.grounded"]);
+    }
+
+    static MachineContext SpawnedPlayer()
+    {
+        MachineSpawner3 spawner = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>();
+        for (int frame = 0; frame < 600 && spawner.GetMachines().Count == 0; frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        return spawner.GetMachine("Player");
     }
 
     static void Ground(Vector3 top)
@@ -508,25 +521,7 @@ public class MovementTests : IDisposable
 
         public Dictionary<string, object> Build(int id, INodeBuilder[] builders, params object[] namesAndValues)
         {
-            Dictionary<string, object> state = new Dictionary<string, object>();
-            for (int i = 0; i < namesAndValues.Length; i += 2)
-            {
-                state[(string)namesAndValues[i]] = namesAndValues[i + 1];
-            }
-            List<object> implementors = new List<object>();
-            foreach (INodeBuilder builder in builders)
-            {
-                foreach (FieldInfo field in builder.GetType().GetGenericArguments()[0].GetFields(BindingFlags.Public | BindingFlags.Instance))
-                {
-                    if (implementors.Exists(field.FieldType.IsInstanceOfType) == false)
-                    {
-                        implementors.Add(Part.Create(field.FieldType, state));
-                    }
-                }
-            }
-            state["id"] = id;
-            root.BuildEntity(id, new Entity(builders, implementors.ToArray()));
-            return state;
+            return MovementTests.Build(root, id, builders, namesAndValues);
         }
 
         public Dictionary<string, object> Thruster(Machine machine, CubeFace facing)
@@ -541,20 +536,53 @@ public class MovementTests : IDisposable
 
         public Dictionary<string, object> Rotor(Machine machine, float carryMass)
         {
-            Dictionary<string, object> state = Build(new INodeBuilder[] { new NodeBuilder<MachineRotorNode>() },
-                "rb", machine.rb, "ownedByMe", true, "isEnabled", true, "inputWrapper", machine.input, "updateRequired", true);
-            Build(new INodeBuilder[] { new NodeBuilder<RotorBladeNode>() },
-                "T", machine.Part("rotor", Vector3.up, Quaternion.identity), "machineId", state["id"], "ownedByMe", true,
-                "rotorData", new RotorData { facingDirection = CubeFace.Up }, "diminishingReturnsValue", new[] { 1f, 1f, 1f },
-                "maxCarryMass", carryMass, "heightMaxChangeSpeed", 10f, "heightAcceleration", 10f, "forcePointScale", 1f, "ceilingHeightModifier", 1f,
-                "dragStartSpeed", 50f, "driftMaxSpeedAngle", 10f, "levelAcceleration", 5f, "levelMaxRate", 30f);
-            return state;
+            _nextId += 2;
+            return MovementTests.Rotor(root, _nextId - 2, machine.rb, machine.input, carryMass);
         }
 
         static Quaternion CubeFaceRotation(CubeFace facing)
         {
             return facing == CubeFace.Back ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
         }
+    }
+
+    static Dictionary<string, object> Build(IEntityFactory entities, int id, INodeBuilder[] builders, params object[] namesAndValues)
+    {
+        Dictionary<string, object> state = new Dictionary<string, object>();
+        for (int i = 0; i < namesAndValues.Length; i += 2)
+        {
+            state[(string)namesAndValues[i]] = namesAndValues[i + 1];
+        }
+        List<object> implementors = new List<object>();
+        foreach (INodeBuilder builder in builders)
+        {
+            foreach (FieldInfo field in builder.GetType().GetGenericArguments()[0].GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (implementors.Exists(field.FieldType.IsInstanceOfType) == false)
+                {
+                    implementors.Add(Part.Create(field.FieldType, state));
+                }
+            }
+        }
+        state["id"] = id;
+        entities.BuildEntity(id, new Entity(builders, implementors.ToArray()));
+        return state;
+    }
+
+    static Dictionary<string, object> Rotor(IEntityFactory entities, int id, Rigidbody rb, MachineInputWrapper input, float carryMass)
+    {
+        Dictionary<string, object> state = Build(entities, id, new INodeBuilder[] { new NodeBuilder<MachineRotorNode>() },
+            "rb", rb, "ownedByMe", true, "isEnabled", true, "inputWrapper", input, "updateRequired", true);
+        Transform rotor = new GameObject("rotor").transform;
+        rotor.parent = rb.transform;
+        rotor.localPosition = Vector3.up;
+        rotor.localRotation = Quaternion.identity;
+        Build(entities, id + 1, new INodeBuilder[] { new NodeBuilder<RotorBladeNode>() },
+            "T", rotor, "machineId", id, "ownedByMe", true,
+            "rotorData", new RotorData { facingDirection = CubeFace.Up }, "diminishingReturnsValue", new[] { 1f, 1f, 1f },
+            "maxCarryMass", carryMass, "heightMaxChangeSpeed", 10f, "heightAcceleration", 10f, "forcePointScale", 1f, "ceilingHeightModifier", 1f,
+            "dragStartSpeed", 50f, "driftMaxSpeedAngle", 10f, "levelAcceleration", 5f, "levelMaxRate", 30f);
+        return state;
     }
 
     sealed class MechTicker : IPhysicallyTickable, ITickable

@@ -34,13 +34,19 @@ public class SharedTypesTests
     }
 
     [Fact]
-    public void PlayerRosterRefusesASecondRecordForTheSameName()
+    public void PlayerRosterRefusesASecondRecordForTheSameNameAndCountsTeamsOnce()
     {
         PlayerRosterService roster = new PlayerRosterService();
 
-        Assert.True(roster.TryAddRecord(null, "Pilot"));
-        Assert.False(roster.TryAddRecord(null, "pilot"));
-        Assert.Single(roster.GetDistinctIds());
+        Assert.True(roster.TryAddRecord(Record(1u), "Pilot"));
+        Assert.False(roster.TryAddRecord(Record(0u), "pilot"));
+        Assert.True(roster.TryAddRecord(Record(1u), "Ace"));
+        Assert.Equal(new[] { 1 }, roster.GetDistinctIds());
+    }
+
+    private static MachineData Record(uint team)
+    {
+        return new MachineData("Pilot", "Pilot", null, 0, team, false, string.Empty, 0, null, null, ControlType.NotSet);
     }
 
     [Fact]
