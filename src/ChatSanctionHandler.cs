@@ -20,6 +20,6 @@ internal sealed class ChatSanctionHandler : ChatEventListener<FriendRequestData>
 
 	internal void AddListener(System.Action<FriendRequestData> sanctionMessageReceivedAction)
 	{
-		this.AddListener(sanctionMessageReceivedAction);
+		base.AddListener(sanctionMessageReceivedAction);
 	}
 }

@@ -198,13 +198,13 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void C2_ThePlatoonJoinedAtStartFollowsTheServersEventsAndTheLocalInviteAndLeave()
+    public void C2_ThePlatoonJoinedAtStartFollowsTheServersEventsTheLocalInviteAndLeaveAndIsDisbanded()
     {
         const string me = "Player";
         using GameServer server = StartServer("SocialServer", "{"
             + "\"18 events\": {\"11\": {\"16\": \"p1\", \"17\": \"" + me + "\", \"7\": {\"string[]\": [\"" + me + "\", \"ann\", \"bob\"]}, \"18\": {\"int[]\": [1, 0, 0]}},"
             + " \"17\": {\"1\": \"ann\", \"3\": " + (int)auj.auk.Ready + "}, \"16\": {\"17\": \"ann\"}, \"13\": {\"1\": \"bob\"}},"
-            + "\"10\": {\"16\": \"p1\", \"1\": {\"request\": 1}}, \"13\": {}}");
+            + "\"10\": {\"16\": \"p2\", \"1\": {\"request\": 1}}, \"10 events\": {\"15\": {\"16\": \"p2\"}}, \"13\": {}}");
         MainLevel level = StartMothership();
         PlatoonController platoons = level.container.Build<PlatoonController>();
         PlatoonLayout layout = UnityEngine.Object.FindObjectOfType<PlatoonLayout>();
@@ -220,10 +220,14 @@ public class SocialTests : IDisposable
 
         platoons.LeavePlatoon();
         Assert.True(RunUntil(() => !InviteRegistry.currentPlatoon.IsCustom()));
+
+        platoons.InvitePlayer("dan");
+        Assert.True(RunUntil(() => layout.GetMembers().Length == 0));
+        Assert.False(InviteRegistry.currentPlatoon.IsCustom());
     }
 
     [Fact]
-    public void C3_TheFirstChatMessageConnectsTheChatAndIsReportedUnsentTheNextComesBackFromTheServerIntoTheChatAndTheServersSanctionShowsItsWindow()
+    public void C3_TheFirstChatMessageConnectsTheChatAndIsReportedUnsentTheNextAndOneTypedComeBackFromTheServerABlankOneIsNotSentAndTheServersSanctionShowsItsWindow()
     {
         const string chatServer = "1518577838";
         ChatPeer peer = FreshChatPeer();
@@ -246,6 +250,14 @@ public class SocialTests : IDisposable
         chat.SendChat("hello again");
         Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("hello again"))));
         Assert.Contains("hello again", widget.GetDisplayedLog());
+
+        widget.editText.isSelected = true;
+        widget.editText.value = "   ";
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(new[] { (frame + 1) + " key Return down", (frame + 2) + " key Return up", (frame + 3) + " text bye", (frame + 4) + " key Return down", (frame + 5) + " key Return up" });
+        Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("bye"))));
+        Assert.Equal(2, chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Count());
+        Assert.Contains("bye", widget.GetDisplayedLog());
 
         string[] log = chat.GetChannelMessages(null).Select(message => message.GetText()).ToArray();
         Assert.Contains(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578413)), log);
