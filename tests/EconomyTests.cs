@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using Mothership;
@@ -116,8 +117,14 @@ public class EconomyTests
         layout.confirmEmptyCartDialog = new GameObject("confirmEmptyCartDialog");
         layout.confirmEmptyCartDialog.SetActive(false);
         layout.itemCountLabel = new GameObject("itemCount").AddComponent<UILabel>();
+        layout.confirmTotalLabel = new GameObject("confirmTotal").AddComponent<UILabel>();
         level.container.Inject(layout);
         level.container.Inject(forge.AddComponent<ForgeCartListener>());
+        ForgeCartTotalWidget total = forge.AddComponent<ForgeCartTotalWidget>();
+        total.totalRobits = new GameObject("totalRobits").AddComponent<UILabel>();
+        total.balanceExceededColour = Color.red;
+        total.withinBalanceColour = Color.green;
+        level.container.Inject(forge.AddComponent<ForgeCartTotalListener>());
         foreach (ForgeActionType action in buttons)
         {
             GameObject button = new GameObject(action.ToString());
@@ -128,30 +135,55 @@ public class EconomyTests
     }
 
     [Fact]
-    public void E2_ClickingForgeSendsTheCartsItemsAndEmptiesItWhenTheServerAnswers()
+    public void E2_TheForgeCartTotalsItsCubesAgainstTheBalanceAndForgingEmptiesItWhenTheServerAnswers()
     {
-        using GameServer server = new GameServer();
+        string responses = Responses("(\"2\": \\{\\s*\"1\": \\{\\s*\"Dictionary<string,Hashtable>\": \\{\\s*\"7\": \\{)", "${1} \"price\": 40,");
+        using GameServer server = new GameServer(null, responses);
         server.Start();
+        Dictionary<CubeTypeID, CubeDefinition> cachedTypes = GameCache.cubeTypeLookup;
+        GameCache.cubeTypeLookup = null;
         MainLevel level = GarageTests.StartMothership();
         ForgeCart cart = level.container.Build<ForgeCart>();
-        ForgeCartLayout layout = ForgeScreen(level, ForgeActionType.ForgeItemsConfirmed);
         cart.AddItemToCart("cube", 7);
         cart.AddItemToCart("cube", 7);
+        ForgeCartLayout layout = ForgeScreen(level, ForgeActionType.ForgeItemsInitiate, ForgeActionType.ForgeItemsConfirmed);
+        UILabel total = layout.GetComponent<ForgeCartTotalWidget>().totalRobits;
+        for (int i = 0; i < 400 && (total.text != "80" || total.color != Color.red); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        File.Delete(responses);
+        Color totalColour = total.color;
+        layout.confirmDialog.SetActive(false);
         GameCache.mappingTable = null;
 
-        EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " click ForgeItemsConfirmed" });
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " click ForgeItemsInitiate" });
         EngineLoop.Run(3);
+        bool asked = layout.confirmDialog.activeSelf;
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ForgeItemsConfirmed" });
+        EngineLoop.Run(2);
         bool closed = !layout.confirmDialog.activeSelf;
         for (int i = 0; i < 400 && cart.itemCount > 0; i++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
+        for (int i = 0; i < 400 && total.color != Color.green; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        GameCache.cubeTypeLookup = cachedTypes;
 
+        Assert.Equal(Color.red, totalColour);
+        Assert.True(asked);
+        Assert.Equal("80", layout.confirmTotalLabel.text);
         Assert.True(closed);
         Assert.Equal(0u, cart.itemCount);
         Assert.Equal("0", layout.itemCountLabel.text);
-        Assert.Equal(250L, GameCache.cachedTicks);
+        Assert.Equal("0", total.text);
+        Assert.Equal(Color.green, total.color);
         Assert.Equal(3u, GameCache.mappingTable[0x1a]);
     }
 
@@ -403,6 +435,60 @@ public class EconomyTests
         Assert.True(loaded);
         Assert.True(owned.Contains(laser));
         Assert.False(owned.Contains(new WeaponDescriptor(ItemCategory.PlasmaCannon, ItemSize.Small)));
+    }
+
+    [Fact]
+    public void E6_TeleportingFromTheBattlesPauseMenuDropsTheLocalMachinesItems()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        Assert.True(Program.Load("teamdeathmatch"));
+        MainSimulationTeamDeathMatchMode root = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>();
+        MachineSpawner3 spawner = root.container.Build<MachineSpawner3>();
+        for (int i = 0; i < 600 && spawner.GetMachines().Count == 0; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Transform context = Object.FindObjectOfType<MainSimulationTeamDeathMatchModeContext>().transform;
+        GameObject effects = new GameObject("DeadCubeEffectData");
+        effects.transform.SetParent(context);
+        DeadCubeEffectData effectData = effects.AddComponent<DeadCubeEffectData>();
+        effectData.debrisPrefabPlayer = new GameObject("debris");
+        root.container.Inject(effectData);
+        GameObject menu = new GameObject("PauseMenuWidgetSimulation");
+        menu.transform.SetParent(context);
+        menu.SetActive(false);
+        PauseMenuWidgetSimulation widget = menu.AddComponent<PauseMenuWidgetSimulation>();
+        GameObject teleport = new GameObject("TeleportButton");
+        teleport.transform.SetParent(menu.transform);
+        UIButtonBroadcasterInt button = teleport.AddComponent<UIButtonBroadcasterInt>();
+        button.listener = menu.transform;
+        button.sendValue = (int)ButtonType.Teleport;
+        root.container.Inject(widget);
+        MachineContext machine = spawner.GetMachine("Player");
+        machine.machineObject.SetActive(true);
+        root.container.Build<CommandBuilder>().Build<awt>().syo(7, 0, "Player", machine).Execute();
+        root.container.Build<ITargetRegistry>().SetLocalPlayerId(7);
+        root.container.Build<IGuiNavigator>().SetShortCutMode(ShortCutMode.AllShortCuts);
+        root.container.Build<Svelto.ES.IEntityFactory>().BuildEntity(7, new PowerBarEntityDescriptor(new object[] { new HudPowerBar() }));
+        EngineLoop.Run(1);
+        root.container.Build<CubeDamageEvents>().NotifyWorldConstructed();
+        EngineLoop.Run(1);
+        int cubes = machine.healthState.GetPlayers().Count;
+
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(new[] { (frame + 1) + " key Escape down", (frame + 2) + " key Escape up", (frame + 4) + " click TeleportButton" });
+        EngineLoop.Run(3);
+        bool menuOpen = widget.IsActive();
+        EngineLoop.Run(3);
+
+        Assert.True(menuOpen);
+        Assert.True(cubes > 0);
+        Assert.False(machine.trackedItems[0].primaryRigidbody.gameObject.activeInHierarchy);
+        Assert.Equal(cubes, Object.FindObjectsOfType<Transform>().Count(t => t.name == "debris7"));
+        Assert.False(widget.IsActive());
     }
 
     [Fact]

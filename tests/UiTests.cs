@@ -34,6 +34,7 @@ public class UiTests
         Assert.True(skipped);
         screens.HideCurrentScreen();
         Assert.False(dialog.isOpen);
+        Assert.True(topBar.IsActive());
         Assert.Equal(GuiScreens.PlayerHUD, screens.GetCurrentScreen());
         Assert.True(screens.IsAtBaseScreen());
         Assert.Equal(ShortCutMode.AllShortCuts, screens.GetShortCutMode());
@@ -50,15 +51,42 @@ public class UiTests
         List<GuiScreens> rejected = new List<GuiScreens>();
         screens.ScreenRequestRejected += rejected.Add;
 
-        screens.ShowScreen(GuiScreens.Info);
+        GarageTests.SceneObject<Mothership.TopBar>(level, "TopBar");
+        GarageTests.SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode");
+        EnterCodeScreen enterCode = GarageTests.SceneObject<EnterCodeScreen>(level, "EnterCodeScreen", screen => screen.gameObject.SetActive(false));
 
-        Assert.Equal(new[] { GuiScreens.Info }, rejected);
+        screens.ShowScreen(GuiScreens.Info);
+        screens.ShowScreen(GuiScreens.EnterCodeScreen);
+        bool enterCodeShown = enterCode.IsActive();
+        screens.HideCurrentScreen();
+
+        Assert.Equal(new[] { GuiScreens.Info, GuiScreens.EnterCodeScreen }, rejected);
         Assert.False(dialog.isOpen);
+        Assert.True(enterCodeShown);
+        Assert.False(enterCode.IsActive());
         Assert.Equal(GuiScreens.PlayerHUD, screens.GetCurrentScreen());
     }
 
     [Fact]
-    public void U2_VolumesSetInTheMothershipAreKeptForItsNextStart()
+    public void U1_TheMothershipShowsALoadingScreenWhileItsGarageRobotLoads()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("mothership"));
+        GuiScreenManager screens = (GuiScreenManager)StartTests.SceneRoot<MainLevel>().container.Build<GameStateStore>();
+
+        RunUntil(() => GameObject.Find("1518550554") != null);
+        GenericLoadingScreen loading = GameObject.Find("1518550554").GetComponent<GenericLoadingScreen>();
+        Assert.Equal("1518551012", loading.text);
+        Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
+        RunUntil(() => screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
+
+        Assert.True(GameObject.Find("1518550554") == null);
+        Assert.Equal(GuiScreens.PlayerHUD, screens.GetCurrentScreen());
+    }
+
+    [Fact]
+    public void U2_VolumesSetInTheMothershipAreKeptAndAppliedToTheBattlesSoundGroups()
     {
         using GameServer server = new GameServer();
         server.Start();
@@ -79,6 +107,41 @@ public class UiTests
         Assert.True(reloaded.HasStoredValues());
         Assert.Equal(0.3f, reloaded.GetMasterVolume());
         Assert.Equal(0.6f, reloaded.GetMusicVolume());
+
+        UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<MainLevelContext>().gameObject);
+        EngineLoop.Run(1);
+        MainSimulationSinglePlayerAI battle = StartBattle();
+        Fabric.GroupComponent[] groups = { new GameObject("master").AddComponent<Fabric.GroupComponent>(), new GameObject("music").AddComponent<Fabric.GroupComponent>(), new GameObject("effects").AddComponent<Fabric.GroupComponent>() };
+        battle.container.Build<IFabricVolumeSettings>().InitializeAndSet(groups[0], groups[1], groups[2]);
+        Assert.Equal(new[] { 0.3f, 0.6f, 1f }, new[] { groups[0].Volume, groups[1].Volume, groups[2].Volume });
+        battle.container.Build<AudioSettings>().SetEffectsVolume(0.2f);
+        Assert.Equal(0.2f, groups[2].Volume);
+    }
+
+    [Fact]
+    public void U2_AChangedLanguageSwapsTheMothershipsLocalisedTexture()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        MainLevel level = StartMothership();
+        Texture2D english = new Texture2D(4, 4, TextureFormat.ARGB32, false);
+        Texture2D french = new Texture2D(4, 4, TextureFormat.ARGB32, false);
+        LocalizeTexture localized = GarageTests.SceneObject<LocalizeTexture>(level, "LocalizeTexture", view =>
+        {
+            view.localeTextures.Add(new LocaleTexture(Localization.language, english));
+            view.localeTextures.Add(new LocaleTexture("French", french));
+        });
+        string before = Localization.language;
+        EngineLoop.Run(1);
+        Texture atStart = localized.texture.mainTexture;
+
+        Localization.language = "French";
+        Texture afterChange = localized.texture.mainTexture;
+        Localization.language = before;
+
+        Assert.Same(english, atStart);
+        Assert.Same(french, afterChange);
+        Assert.Same(english, localized.texture.mainTexture);
     }
 
     [Fact]
