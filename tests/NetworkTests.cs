@@ -231,6 +231,31 @@ public class NetworkTests : IDisposable
         }
     }
 
+    [Fact]
+    public void N4_APingKeyShowsAPingOnTheMiniMapWhereTheCameraLooksAndItIsCleanedUp()
+    {
+        using (GameServer server = new GameServer())
+        {
+            server.Start();
+            StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
+            Simulation.MiniMapView map = UnityEngine.Object.FindObjectOfType<Simulation.MiniMapView>();
+            GameObject ground = new GameObject("ground");
+            ground.AddComponent<BoxCollider>();
+            ground.transform.position = Camera.main.transform.position + Camera.main.transform.forward * 20f;
+
+            EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis MAP_PING_DANGER 1", (Time.frameCount + 4) + " axis MAP_PING_DANGER 0" });
+            EngineLoop.Run(6);
+            Transform ping = map.transform.Find("dangerPing(Clone)");
+            Assert.NotNull(ping);
+            Assert.Equal(19.5f, Vector3.Distance(Camera.main.transform.position, ping.position), 3);
+            EngineLoop.Run(540);
+            Assert.True(ping != null);
+            EngineLoop.Run(100);
+
+            Assert.True(ping == null);
+        }
+    }
+
     static List<MMode> Record(MapModeController mapMode)
     {
         List<MMode> modes = new List<MMode>();
@@ -280,6 +305,31 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void N5_ARobotTheLobbyRoomSendsJoinsTheRosterAndSpawnsAnAiMindOnAFreePath()
+    {
+        string responses = Responses(table => table["10 events"] = new JsonObject { ["3"] = new JsonObject { ["2"] = "owner", ["4"] = new JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new JsonObject { ["byte[]"] = "" } } });
+        using (GameServer server = new GameServer(null, responses))
+        {
+            server.Start();
+            IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
+            Simulation.SinglePlayer.PathController path = AiPath(container, false, new Vector3(0f, 0f, 100f));
+            AIMindSpawner spawner = container.Build<AIMindSpawner>();
+            container.Build<MachineSpawner>().NotifyLevel(1);
+            RunUntil(() => spawner.GetActiveMindCount() > 0);
+
+            Simulation.SinglePlayer.AIMind mind = GameObject.Find("Bot").GetComponent<Simulation.SinglePlayer.AIMind>();
+            Assert.Equal(new[] { "Player", "Bot" }, container.Build<PlayerRosterService>().GetAllMachineData().ConvertAll(machine => machine.playerName));
+            Assert.Equal(1, spawner.GetActiveMindCount());
+            Assert.InRange(mind.aiIndex, 2, 100);
+            Assert.True(spawner.HasMindWithIndex(mind.aiIndex));
+            Assert.Same(path, mind.nextPathNode.Controller);
+            Assert.Null(spawner.PickRandomPathNode(false));
+            Assert.True(container.Build<ITargetRegistry>().IsRegistered(TargetType.Player, mind.aiIndex));
+        }
+        File.Delete(responses);
+    }
+
+    [Fact]
     public void N5_TheSinglePlayerBattleStartsOnceItsMachinesAreLoaded()
     {
         using GameServer server = new GameServer();
@@ -301,10 +351,18 @@ public class NetworkTests : IDisposable
         using (GameServer server = new GameServer())
         {
             server.Start();
-            IServiceRequestFactory requests = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container.Build<IServiceRequestFactory>();
+            IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
+            IServiceRequestFactory requests = container.Build<IServiceRequestFactory>();
             bool? confirmed = null;
             BalanceRecord record = null;
             DateTime? serverTime = null;
+            List<string> answered = new List<string>();
+            IOperationRequest release = ((IServiceRequestFactory)container.Build<IFactoryRegistry>()).Create<IOperationRequest>();
+            release.Inject(new LabelInfo("Bot", false));
+            release.SetAnswer(new ServiceAnswer(() => answered.Add("release"))).Execute();
+            ((IAnswerOnComplete)((IServiceRequestFactory)container.Build<DataServiceFactory>()).Create<IOperationRequest2>()).SetAnswer(new ServiceAnswer(() => answered.Add("progress"))).Execute();
+            ((IServiceRequestFactory)container.Build<IFactoryRegistry>()).Create<IPhotonRequest>().SetAnswer(new ServiceAnswer(() => answered.Add("leave"))).Execute();
+            RunUntil(() => answered.Count == 3);
             requests.Create<ConfirmRequest>().SetAnswer(new ServiceAnswer<bool>(value => confirmed = value)).Execute();
             IDictionaryRequest balance = requests.Create<IDictionaryRequest>();
             balance.Inject(new Dictionary<uint, uint> { { 7u, 1u } });
@@ -312,6 +370,7 @@ public class NetworkTests : IDisposable
             requests.Create<ServerTimeRequest>().SetAnswer(new ServiceAnswer<DateTime>(value => serverTime = value)).Execute();
             RunUntil(() => confirmed != null && record != null && serverTime != null);
 
+            Assert.Equal(new[] { "release", "progress", "leave" }, answered);
             Assert.True(confirmed);
             Assert.Equal(900u, record.Balance.softCurrency);
             Assert.Equal(3u, record.UpgradeLevels[7u]);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Simulation
 {
-    internal sealed class MiniMapView : MonoBehaviour, IMiniMapViewComponent
+    internal sealed class MiniMapView : MonoBehaviour, IMiniMapViewComponent, PingPrefabProvider
     {
         public Vector2 pixelOffset;
         public float halfMapSize = 100f;
@@ -10,6 +10,9 @@ namespace Simulation
         public float closeTime = 0.5f;
         public Texture2D pingMouseCursor;
         public Texture2D defaultMouseCursor;
+        public GameObject moveHerePing;
+        public GameObject goingHerePing;
+        public GameObject dangerPing;
 
         private bool _isPingContextActive;
         private bool _isMinimapZoomed;
@@ -68,6 +71,26 @@ namespace Simulation
         public void ToggleMinimap()
         {
             _isMinimapZoomed = !_isMinimapZoomed;
+        }
+
+        public GameObject GetPingPrefabOfType(PingType pingType)
+        {
+            switch (pingType)
+            {
+                case PingType.MOVE_HERE:
+                    return moveHerePing;
+                case PingType.GOING_HERE:
+                    return goingHerePing;
+                case PingType.DANGER:
+                    return dangerPing;
+                default:
+                    return null;
+            }
+        }
+
+        public GameObject GetPingParent()
+        {
+            return gameObject;
         }
     }
 }
