@@ -11,5 +11,6 @@ internal abstract class aza
         eventSender.RegisterCommand<IntPacket>(NetworkEvent.SurrenderVoteStarted, commandBuilder.Build<ProcessRequestCommand>());
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameWon, commandBuilder.Build<GameWonCommand>());
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameLost, commandBuilder.Build<DefeatCommand>());
+        eventSender.RegisterCommand<MechSpawnData>(NetworkEvent.FreeRespawnPoint, commandBuilder.Build<PlayerHealthCommand>());
     }
 }
