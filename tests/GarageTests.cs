@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Mothership;
 using Mothership.GUI;
 using UnityEngine;
@@ -323,6 +325,49 @@ public class GarageTests
         Assert.Equal(0u, level.container.Build<GarageSlotPresenter>().GetMaxSlotCount());
         Assert.True(shown);
         Assert.False(view.tooManySlotsDialog.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BuyingARobotAtFullCostAsksToConfirmThenSendsThePurchaseAndReloadsTheGarage()
+    {
+        string table = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName));
+        string responses = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(responses, Regex.Replace(table, "(\"66\": \\{\\s*\"74\": \\{\\s*\"long\": )0", "${1}1000"));
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        MainLevel level = StartMothershipReady();
+        File.Delete(responses);
+        GameObject confirm = new GameObject("fullCostDialog");
+        RobotShopTransactionView view = SceneObject<RobotShopTransactionView>(level, "robotShopTransaction", v => v.fullCostDialog = confirm);
+        confirm.SetActive(false);
+        RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
+        LoadingIconPresenter loading = level.container.Build<LoadingIconPresenter>();
+        List<RobotShopTransactionType> bought = new List<RobotShopTransactionType>();
+        presenter.AddTransactionListener((info, result) => bought.Add(result.transactionType));
+        int reloaded = 0;
+        level.container.Build<GarageSlotPresenter>().SubscribeSlotReloaded(() => reloaded++);
+
+        presenter.StartPurchase(new PendingTransaction(RobotShopTransactionType.FULL_COST, new RobotShopItem(new TransactionInfo(4), 200, 100, new List<SunkCube>()), default(DateTime)));
+        for (int i = 0; i < 200 && !confirm.activeSelf; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        bool asked = confirm.activeSelf;
+        view.Confirm();
+        bool loadingWhileBuying = loading.isLoading;
+        for (int i = 0; i < 200 && reloaded == 0; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+
+        Assert.True(asked);
+        Assert.Equal("200", view.costLabel.text);
+        Assert.True(loadingWhileBuying);
+        Assert.False(confirm.activeSelf);
+        Assert.Equal(new[] { RobotShopTransactionType.FULL_COST }, bought);
+        Assert.Equal(1, reloaded);
     }
 
     [Fact]
