@@ -33,6 +33,7 @@ public class CombatTests : System.IDisposable
 
     public void Dispose()
     {
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         BoltLauncher.Shutdown();
     }
 
@@ -154,35 +155,62 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_ACloakTogglesOnAndOffBeforeItsCooldown_AndABrokenModuleIsNeverReady()
+    public void K3_ACloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDown_AndABrokenModuleIsNeverReady()
     {
-        AddModuleCooldownEngine();
-        WeaponsTests.Machine machine = BuildModules(out ModuleMonoBehaviour cloak, ItemCategory.CloakModule);
-        PowerAccounting power = _container.Build<PowerAccounting>();
+        GameCache.weaponStats = null;
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using (GameServer server = new GameServer())
+        {
+            server.Start();
+            Assert.True(Program.Load("singleplayer"));
+            EngineLoop.Run(3);
+            IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+            IEntityFactory entities = battle.Build<IEntityFactory>();
+            WeaponsTests.Machine machine = new WeaponsTests.Machine();
+            entities.BuildEntity(1, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<PowerBarNode>() }, machine));
+            GameObject go = new GameObject("module");
+            ModuleMonoBehaviour cloak = go.AddComponent<ModuleMonoBehaviour>();
+            cloak.SetModuleDescriptor(new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium));
+            cloak.SetOwner(1, 0, 1, true, false, false);
+            entities.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { cloak, new Remover() }));
+            for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
+            {
+                EngineLoop.Frame();
+                System.Threading.Thread.Sleep(5);
+            }
+            EngineLoop.Run(5);
+            PowerAccounting power = battle.Build<PowerAccounting>();
+            machine.powerValue = 100f;
+
+            PressSlot(1);
+            Assert.Equal(20f, machine.powerValue);
+            Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
+            Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
+
+            PressSlot(1);
+            Assert.Equal(20f, machine.powerValue);
+            Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
+            Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
+
+            machine.powerValue = 100f;
+            go.SetActive(false);
+            EngineLoop.Run(240);
+            Assert.False(power.IsModuleEnabled(ItemCategory.CloakModule));
+            PressSlot(1);
+            Assert.Equal(100f, machine.powerValue);
+
+            go.SetActive(true);
+            EngineLoop.Run(2);
+            Assert.True(power.IsModuleEnabled(ItemCategory.CloakModule));
+            PressSlot(1);
+            Assert.Equal(20f, machine.powerValue);
+        }
+    }
+
+    static void PressSlot(int slot)
+    {
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis SELECT_LOADOUT_SLOT_" + slot + " 1", (Time.frameCount + 2) + " axis SELECT_LOADOUT_SLOT_" + slot + " 0" });
         EngineLoop.Run(2);
-
-        Select(ItemCategory.CloakModule);
-        Assert.Equal(20f, machine.powerValue);
-        Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
-        Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
-
-        Select(ItemCategory.CloakModule);
-        Assert.Equal(20f, machine.powerValue);
-        Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
-        Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
-
-        machine.powerValue = 100f;
-        cloak.gameObject.SetActive(false);
-        EngineLoop.Run(240);
-        Assert.False(power.IsModuleEnabled(ItemCategory.CloakModule));
-        Select(ItemCategory.CloakModule);
-        Assert.Equal(100f, machine.powerValue);
-
-        cloak.gameObject.SetActive(true);
-        EngineLoop.Run(2);
-        Assert.True(power.IsModuleEnabled(ItemCategory.CloakModule));
-        Select(ItemCategory.CloakModule);
-        Assert.Equal(20f, machine.powerValue);
     }
 
     ModuleCooldownEngine AddModuleCooldownEngine()

@@ -24,6 +24,7 @@ public class WeaponsTests : IDisposable
 
     public void Dispose()
     {
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         EngineLoop.Reset();
     }
 
@@ -245,6 +246,39 @@ public class WeaponsTests : IDisposable
         }
     }
 
+    [Fact]
+    public void W4_AWeaponsStatsLoadFromTheServersAnswerAndApplyToItsCostTimingMisfireAndProjectile()
+    {
+        EngineLoop.Reset();
+        GameCache.weaponStats = null;
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using (GameServer server = new GameServer())
+        {
+            server.Start();
+            Assert.True(Program.Load("singleplayer"));
+            EngineLoop.Run(3);
+            IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+            Weapon weapon = new Weapon(10, Vector3.zero);
+            List<ItemDescriptor> loaded = new List<ItemDescriptor>();
+            weapon.timingsLoaded.subscribers += (c, item) => loaded.Add(item);
+            battle.Build<IEntityFactory>().BuildEntity(10, new Descriptor(new INodeBuilder[] { new NodeBuilder<LoadLaserWeaponStatsNode>() }, weapon));
+            for (int i = 0; i < 200 && loaded.Count == 0; i++)
+            {
+                EngineLoop.Frame();
+                System.Threading.Thread.Sleep(5);
+            }
+
+            Assert.Equal(new[] { weapon.itemDescriptor }, loaded);
+            Assert.Equal(2f, weapon.weaponFireCost);
+            Assert.Equal(0.5f, weapon.delayBetweenShots);
+            Assert.Equal(0.25f, weapon.coolDownPenalty);
+            Assert.Equal(3, weapon.misfireDebuffMaxStacks);
+            Assert.Equal(40, weapon.damage);
+            Assert.Equal(300f, weapon.speed);
+            Assert.Equal(500f, weapon.maxRange);
+        }
+    }
+
     Machine BuildMachine()
     {
         Machine machine = new Machine();
@@ -320,7 +354,7 @@ public class WeaponsTests : IDisposable
     internal sealed class Weapon : IItemDescriptorComponent, IWeaponOwnerComponent, IFireTimingComponent, IWeaponFireCostComponent, IWeaponHealthStatusComponent,
         IWeaponCooldownComponent, ICubePositionComponent, IFireOrderComponent, IMisfireComponent, IShootingComponent, IAimingVariablesComponent, IWeaponMuzzleFlash,
         IProjectileCreationComponent, IWeaponAccuracyModifierComponent, IWeaponRotatationTransformsComponent, IWeaponCategoryComponent, IWeaponAccuracyStatsComponent,
-        IWeaponMovementComponent, ITransformComponent, IWeaponActiveComponent, IProjectileDamageStatsComponent
+        IWeaponMovementComponent, ITransformComponent, IWeaponActiveComponent, IProjectileDamageStatsComponent, IProjectileSpeedStatsComponent, IProjectileRangeComponent
     {
         public readonly int id;
 
@@ -424,6 +458,8 @@ public class WeaponsTests : IDisposable
         public float overclockBoost { get; set; }
         public float initialProtonivity { get; set; }
         public float shieldDamageScale { get; set; }
+        public float speed { get; set; }
+        public float maxRange { get; set; }
     }
 
     internal sealed class Projectile : ITransformComponent, IItemDescriptorComponent, IWeaponIdComponent, IProjectileOwnerComponent, IProjectileMovementStatsComponent,
