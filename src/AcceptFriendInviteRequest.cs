@@ -11,10 +11,10 @@ internal sealed class AcceptFriendInviteRequest : FriendNameRequest, AcceptInvit
 
     protected override IList<Friend> ParseResponse(OperationResponse response)
     {
-        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == _friendName);
+        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == _userName);
         if (friend == null)
         {
-            friend = new Friend(_friendName, FriendStatus.Accepted);
+            friend = new Friend(_userName, FriendStatus.Accepted);
             InviteRegistry.roe.Add(friend);
         }
         friend.SetPresence(FriendStatus.Accepted);

@@ -1,31 +1,15 @@
-using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class AcceptPlatoonInviteRequest : DefaultAlternativeService<TaggedAsset>, cez
+internal sealed class AcceptPlatoonInviteRequest : SocialNameRequest<TaggedAsset>, cez
 {
-    private string _inviter;
-
-    public AcceptPlatoonInviteRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518517737), 0)
+    public AcceptPlatoonInviteRequest() : base(StringResolver.ResolveString(1518517737))
     {
-    }
-
-    public void Inject(string inviter)
-    {
-        _inviter = inviter;
     }
 
     protected override byte GetOperationCode()
     {
         return (byte)SocialOperationCode.AcceptPlatoonInvite;
-    }
-
-    protected override OperationRequest CreateRequest()
-    {
-        OperationRequest request = new OperationRequest();
-        request.OperationCode = GetOperationCode();
-        request.Parameters = new Dictionary<byte, object> { { (byte)SocialParameterCode.UserName, _inviter } };
-        return request;
     }
 
     protected override TaggedAsset ParseResponse(OperationResponse response)

@@ -1,46 +1,19 @@
 using System;
 
-internal sealed class ArrayNode : CopyableBase
+internal sealed class ArrayNode : CopyableValue<ArrayNode, Array>
 {
-    private Array _value;
-
-    public Array GetValue()
-    {
-        return _value;
-    }
-
-    public void SetValue(Array value)
-    {
-        _value = value;
-    }
-
-    public override object GetBoxedValue()
-    {
-        return _value;
-    }
-
-    public override void SetBoxedValue(object value)
-    {
-        SetValue((Array)value);
-    }
-
     public override DataType GetKind()
     {
         return DataType.Array;
     }
 
-    public override CopyableBase CopyFrom(CopyableBase source)
+    protected override Array ConvertValue(object value)
     {
-        uoc(source.uob());
-        SetBoxedValue(source.GetBoxedValue());
-        return this;
+        return (Array)value;
     }
 
-    public override CopyableBase Clone()
+    protected override Array CopyValue(Array value)
     {
-        ArrayNode copy = new ArrayNode();
-        copy._value = _value == null ? null : (Array)_value.Clone();
-        copy.uoc(uob());
-        return copy;
+        return value == null ? null : (Array)value.Clone();
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class AvatarInfoRequest : QuitOnFailureRequest<AvatarInfo>, AvatarSelectionRequest, IServiceRequest, IAnswerOnComplete<AvatarInfo>
+internal sealed class AvatarInfoRequest : CachedRequest<AvatarInfo>, AvatarSelectionRequest, IServiceRequest, IAnswerOnComplete<AvatarInfo>
 {
     private const byte PresetIndexParameter = 129;
     private const byte UseCustomParameter = 130;
@@ -19,28 +19,10 @@ internal sealed class AvatarInfoRequest : QuitOnFailureRequest<AvatarInfo>, Avat
         return (byte)Services.Web.Photon.WebServicesOperationCode.GetAvatarInfo;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override bool TryGetCached(out AvatarInfo cached)
     {
-        return new OperationRequest
-        {
-            Parameters = new Dictionary<byte, object>(),
-            OperationCode = GetOperationCode()
-        };
-    }
-
-    public override void Execute()
-    {
-        if (GameCache.aimState.HasValue)
-        {
-            if (GetAnswer() != null && GetAnswer().succeed != null)
-            {
-                GetAnswer().succeed(new AvatarInfo(GameCache.aimState.Value, GameCache.syncRequest));
-            }
-        }
-        else
-        {
-            base.Execute();
-        }
+        cached = GameCache.aimState.HasValue ? new AvatarInfo(GameCache.aimState.Value, GameCache.syncRequest) : null;
+        return GameCache.aimState.HasValue;
     }
 
     protected override AvatarInfo ParseResponse(OperationResponse response)

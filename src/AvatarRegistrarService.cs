@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-internal sealed class AvatarRegistrarService : GuiScreenBase
+internal sealed class AvatarRegistrarService : OverlayScreen
 {
     private readonly Dictionary<int, Dictionary<int, int>> _tiersByLevel = new Dictionary<int, Dictionary<int, int>>();
     private Texture2D _avatarAtlas;
     private Dictionary<string, Rect> _avatarRects;
     private bool _isActive;
-    private bool _backgroundEnabled;
 
     public void SetUpMultiplayerAvatars(Texture2D avatarAtlas, Dictionary<string, Rect> avatarRects)
     {
@@ -26,50 +25,25 @@ internal sealed class AvatarRegistrarService : GuiScreenBase
         tiers[rankId] = tier;
     }
 
-    public GuiScreens GetScreenType()
+    public override GuiScreens GetScreenType()
     {
         return GuiScreens.BattleStatsScreen;
     }
 
-    public TopBarStyle GetTopBarStyle()
-    {
-        return TopBarStyle.OffScreen;
-    }
-
-    public ShortCutMode GetShortCutMode()
-    {
-        return ShortCutMode.OnlyEsc;
-    }
-
-    public bool HasBackground()
-    {
-        return _backgroundEnabled;
-    }
-
-    public bool RequiresCursorUnlock()
-    {
-        return true;
-    }
-
-    public ScreenOpenResult GetOpenResult()
+    public override ScreenOpenResult GetOpenResult()
     {
         _isActive = true;
         return ScreenOpenResult.Show;
     }
 
-    public bool Hide()
+    public override bool Hide()
     {
         bool wasActive = _isActive;
         _isActive = false;
         return wasActive;
     }
 
-    public void EnableBackground(bool enable)
-    {
-        _backgroundEnabled = enable;
-    }
-
-    public bool IsActive()
+    public override bool IsActive()
     {
         return _isActive;
     }

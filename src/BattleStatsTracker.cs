@@ -13,7 +13,7 @@ internal sealed class BattleStatsTracker : IDependencyInjectable
     {
         if (DeathEvents != null)
         {
-            DeathEvents.AddDeathListener(OnDeath);
+            DeathEvents.AddListener(OnDeath);
         }
     }
 

@@ -1,46 +1,14 @@
 using System;
 
-internal sealed class BoolNode : CopyableBase
+internal sealed class BoolNode : CopyableValue<BoolNode, bool>
 {
-    private bool _value;
-
-    public bool GetValue()
-    {
-        return _value;
-    }
-
-    public void SetValue(bool value)
-    {
-        _value = value;
-    }
-
-    public override object GetBoxedValue()
-    {
-        return GetValue();
-    }
-
-    public override void SetBoxedValue(object value)
-    {
-        SetValue(Convert.ToBoolean(value));
-    }
-
-    public override CopyableBase Clone()
-    {
-        BoolNode copy = new BoolNode();
-        copy.SetValue(_value);
-        copy.uoc(uob());
-        return copy;
-    }
-
     public override DataType GetKind()
     {
         return DataType.Bool;
     }
 
-    public override CopyableBase CopyFrom(CopyableBase other)
+    protected override bool ConvertValue(object value)
     {
-        uoc(other.uob());
-        SetBoxedValue(other.GetBoxedValue());
-        return this;
+        return Convert.ToBoolean(value);
     }
 }

@@ -1,12 +1,7 @@
 using UnityEngine;
 
-internal sealed class BoxShape : ColliderShape
+internal sealed class BoxShape : FixedColliderShape
 {
-    private const float SHRINK = 0.95f;
-
-    private readonly Vector3 _extents;
-    private readonly Vector3 _center;
-
     public BoxShape(Collider collider)
     {
         BoxCollider box = (BoxCollider)collider;
@@ -14,17 +9,6 @@ internal sealed class BoxShape : ColliderShape
         Transform root = GameObjectResolver.GetRoot(transform);
         Vector3 scale = transform.lossyScale;
         Vector3 halfSize = transform.rotation * (Vector3.Scale(box.size, scale) * (0.5f * SHRINK));
-        _extents = new Vector3(Mathf.Abs(halfSize.x), Mathf.Abs(halfSize.y), Mathf.Abs(halfSize.z));
-        _center = transform.position - root.position + transform.rotation * Vector3.Scale(box.center, scale);
-    }
-
-    public Vector3 Extents()
-    {
-        return _extents;
-    }
-
-    public Vector3 Center()
-    {
-        return _center;
+        SetBounds(new Vector3(Mathf.Abs(halfSize.x), Mathf.Abs(halfSize.y), Mathf.Abs(halfSize.z)), transform.position - root.position + transform.rotation * Vector3.Scale(box.center, scale));
     }
 }

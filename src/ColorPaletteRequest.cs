@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using UnityEngine;
 
-internal sealed class ColorPaletteRequest : QuitOnFailureRequest<ColorPaletteData>, bli, IServiceRequest, IAnswerOnComplete<ColorPaletteData>
+internal sealed class ColorPaletteRequest : CachedRequest<ColorPaletteData>, bli, IServiceRequest, IAnswerOnComplete<ColorPaletteData>
 {
 	private const int FloatsPerColor = 8;
 
@@ -16,28 +16,10 @@ internal sealed class ColorPaletteRequest : QuitOnFailureRequest<ColorPaletteDat
 		return 14;
 	}
 
-	protected override OperationRequest CreateRequest()
+	protected override bool TryGetCached(out ColorPaletteData cached)
 	{
-		return new OperationRequest
-		{
-			Parameters = new Dictionary<byte, object>(),
-			OperationCode = GetOperationCode()
-		};
-	}
-
-	public override void Execute()
-	{
-		if (GameCache.colorPalette != null)
-		{
-			if (GetAnswer() != null && GetAnswer().succeed != null)
-			{
-				GetAnswer().succeed(GameCache.colorPalette);
-			}
-		}
-		else
-		{
-			base.Execute();
-		}
+		cached = GameCache.colorPalette;
+		return cached != null;
 	}
 
 	protected override ColorPaletteData ParseResponse(OperationResponse response)

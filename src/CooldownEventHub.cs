@@ -1,24 +1,19 @@
 using System;
 
-internal sealed class CooldownEventHub
+internal sealed class CooldownEventHub : EventChannel<ItemCategory, int>
 {
-    private Action<ItemCategory, int> _useModuleCallbacks;
-
     public void registerUseModuleCallback(Action<ItemCategory, int> callback)
     {
-        _useModuleCallbacks += callback;
+        AddListener(callback);
     }
 
     public void unregisterUseModuleCallback(Action<ItemCategory, int> callback)
     {
-        _useModuleCallbacks -= callback;
+        RemoveListener(callback);
     }
 
     public void CancelCooldown(ItemCategory category, int ownerId)
     {
-        if (_useModuleCallbacks != null)
-        {
-            _useModuleCallbacks(category, ownerId);
-        }
+        Notify(category, ownerId);
     }
 }

@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 using Svelto.DataStructures;
 using Svelto.ServiceLayer;
 
-internal sealed class CubeRarityListRequest : QuitOnFailureRequest<ReadOnlyDictionary<uint, CubeRarityData>>, CubeRarityRequest, IServiceRequest, IAnswerOnComplete<ReadOnlyDictionary<uint, CubeRarityData>>
+internal sealed class CubeRarityListRequest : CachedRequest<ReadOnlyDictionary<uint, CubeRarityData>>, CubeRarityRequest, IServiceRequest, IAnswerOnComplete<ReadOnlyDictionary<uint, CubeRarityData>>
 {
     private const byte RaritiesParameter = 1;
 
@@ -17,28 +17,10 @@ internal sealed class CubeRarityListRequest : QuitOnFailureRequest<ReadOnlyDicti
         return (byte)Services.Web.Photon.WebServicesOperationCode.CubeRarityData;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override bool TryGetCached(out ReadOnlyDictionary<uint, CubeRarityData> cached)
     {
-        return new OperationRequest
-        {
-            Parameters = new Dictionary<byte, object>(),
-            OperationCode = GetOperationCode()
-        };
-    }
-
-    public override void Execute()
-    {
-        if (GameCache.cubeRarities != null)
-        {
-            if (GetAnswer() != null && GetAnswer().succeed != null)
-            {
-                GetAnswer().succeed(new ReadOnlyDictionary<uint, CubeRarityData>(GameCache.cubeRarities));
-            }
-        }
-        else
-        {
-            base.Execute();
-        }
+        cached = GameCache.cubeRarities != null ? new ReadOnlyDictionary<uint, CubeRarityData>(GameCache.cubeRarities) : default(ReadOnlyDictionary<uint, CubeRarityData>);
+        return GameCache.cubeRarities != null;
     }
 
     protected override ReadOnlyDictionary<uint, CubeRarityData> ParseResponse(OperationResponse response)

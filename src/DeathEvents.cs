@@ -1,24 +1,3 @@
-using System;
-
-internal sealed class DeathEvents
+internal sealed class DeathEvents : EventChannel<int, int>
 {
-    private Action<int, int> _machineDied;
-
-    public void AddDeathListener(Action<int, int> listener)
-    {
-        _machineDied += listener;
-    }
-
-    public void RemoveDeathListener(Action<int, int> listener)
-    {
-        _machineDied -= listener;
-    }
-
-    public void NotifyDeath(int victimId, int killerId)
-    {
-        if (_machineDied != null)
-        {
-            _machineDied(victimId, killerId);
-        }
-    }
 }

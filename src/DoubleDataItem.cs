@@ -1,45 +1,15 @@
 using System;
 
-internal sealed class DoubleDataItem : CopyableBase
+internal sealed class DoubleDataItem : CopyableValue<DoubleDataItem, double>
 {
-    private double _value;
-
     public DoubleDataItem()
     {
     }
 
     public DoubleDataItem(Enum value)
     {
-        _value = Convert.ToDouble(value);
-        uoc(value.GetType());
-    }
-
-    public double GetValue()
-    {
-        return _value;
-    }
-
-    public void SetValue(double value)
-    {
-        _value = value;
-    }
-
-    public override object GetBoxedValue()
-    {
-        return GetValue();
-    }
-
-    public override void SetBoxedValue(object value)
-    {
         SetValue(Convert.ToDouble(value));
-    }
-
-    public override CopyableBase Clone()
-    {
-        DoubleDataItem copy = new DoubleDataItem();
-        copy.SetValue(_value);
-        copy.uoc(uob());
-        return copy;
+        uoc(value.GetType());
     }
 
     public override DataType GetKind()
@@ -47,10 +17,8 @@ internal sealed class DoubleDataItem : CopyableBase
         return DataType.Double;
     }
 
-    public override CopyableBase CopyFrom(CopyableBase other)
+    protected override double ConvertValue(object value)
     {
-        uoc(other.uob());
-        SetBoxedValue(other.GetBoxedValue());
-        return this;
+        return Convert.ToDouble(value);
     }
 }

@@ -1,20 +1,8 @@
-internal sealed class EnumDataItem : CopyableBase
+internal sealed class EnumDataItem : CopyableValue<EnumDataItem, object>
 {
-    private object _value;
-
     public object ysc()
     {
-        return _value;
-    }
-
-    public override object GetBoxedValue()
-    {
-        return _value;
-    }
-
-    public override void SetBoxedValue(object value)
-    {
-        _value = value;
+        return GetValue();
     }
 
     public override DataType GetKind()
@@ -22,18 +10,8 @@ internal sealed class EnumDataItem : CopyableBase
         return DataType.Enum;
     }
 
-    public override CopyableBase CopyFrom(CopyableBase source)
+    protected override object ConvertValue(object value)
     {
-        uoc(source.uob());
-        _value = source.GetBoxedValue();
-        return this;
-    }
-
-    public override CopyableBase Clone()
-    {
-        EnumDataItem copy = new EnumDataItem();
-        copy._value = _value;
-        copy.uoc(uob());
-        return copy;
+        return value;
     }
 }

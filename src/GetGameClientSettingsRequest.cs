@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class GetGameClientSettingsRequest : QuitOnFailureRequest<ServerInfoResponse>, GetServerInfoRequest, IServiceRequest, IAnswerOnComplete<ServerInfoResponse>
+internal sealed class GetGameClientSettingsRequest : CachedRequest<ServerInfoResponse>, GetServerInfoRequest, IServiceRequest, IAnswerOnComplete<ServerInfoResponse>
 {
     private const byte CpuDesignNoiseRatioParameter = 1;
     private const byte ObjectPhysicsLimitParameter = 2;
@@ -18,28 +18,10 @@ internal sealed class GetGameClientSettingsRequest : QuitOnFailureRequest<Server
         return (byte)Services.Web.Photon.WebServicesOperationCode.GetGameClientSettings;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override bool TryGetCached(out ServerInfoResponse cached)
     {
-        return new OperationRequest
-        {
-            Parameters = new Dictionary<byte, object>(),
-            OperationCode = GetOperationCode()
-        };
-    }
-
-    public override void Execute()
-    {
-        if (GameCache.serverInfo != null)
-        {
-            if (GetAnswer() != null && GetAnswer().succeed != null)
-            {
-                GetAnswer().succeed(GameCache.serverInfo);
-            }
-        }
-        else
-        {
-            base.Execute();
-        }
+        cached = GameCache.serverInfo;
+        return cached != null;
     }
 
     protected override ServerInfoResponse ParseResponse(OperationResponse response)

@@ -19,7 +19,7 @@ internal sealed class KillFeedController : IDependencyInjectable
     {
         if (DeathEvents != null)
         {
-            DeathEvents.AddDeathListener(OnDeath);
+            DeathEvents.AddListener(OnDeath);
         }
     }
 

@@ -1,9 +1,8 @@
 using Mothership;
 
-internal sealed class LeanController : GuiScreenBase
+internal sealed class LeanController : OverlayScreen
 {
     private LeagueRewardBadgeUnlockScreen _screen;
-    private bool _background;
 
     private int _awardedBadge;
     private bool _hasAward;
@@ -38,32 +37,12 @@ internal sealed class LeanController : GuiScreenBase
         _screen = screen;
     }
 
-    public GuiScreens GetScreenType()
+    public override GuiScreens GetScreenType()
     {
         return GuiScreens.LeagueBadgeRewardsScreen;
     }
 
-    public TopBarStyle GetTopBarStyle()
-    {
-        return TopBarStyle.OffScreen;
-    }
-
-    public ShortCutMode GetShortCutMode()
-    {
-        return ShortCutMode.OnlyEsc;
-    }
-
-    public bool HasBackground()
-    {
-        return _background;
-    }
-
-    public bool RequiresCursorUnlock()
-    {
-        return true;
-    }
-
-    public ScreenOpenResult GetOpenResult()
+    public override ScreenOpenResult GetOpenResult()
     {
         if (_screen == null)
         {
@@ -74,7 +53,7 @@ internal sealed class LeanController : GuiScreenBase
         return ScreenOpenResult.Show;
     }
 
-    public bool Hide()
+    public override bool Hide()
     {
         if (!IsActive())
         {
@@ -84,12 +63,7 @@ internal sealed class LeanController : GuiScreenBase
         return true;
     }
 
-    public void EnableBackground(bool enable)
-    {
-        _background = enable;
-    }
-
-    public bool IsActive()
+    public override bool IsActive()
     {
         return _screen != null && _screen.IsActive();
     }

@@ -5,7 +5,7 @@ using ExitGames.Client.Photon;
 using Svelto.DataStructures;
 using Svelto.ServiceLayer;
 
-internal sealed class LoadBoosterStatsRequest : QuitOnFailureRequest<ReadOnlyDictionary<ItemCategory, BoosterStatsData>>, RetrieveBoosterStatsFromServer, IServiceRequest, IAnswerOnComplete<ReadOnlyDictionary<ItemCategory, BoosterStatsData>>
+internal sealed class LoadBoosterStatsRequest : CachedRequest<ReadOnlyDictionary<ItemCategory, BoosterStatsData>>, RetrieveBoosterStatsFromServer, IServiceRequest, IAnswerOnComplete<ReadOnlyDictionary<ItemCategory, BoosterStatsData>>
 {
     private const byte BoosterStatsParameter = 1;
 
@@ -18,28 +18,10 @@ internal sealed class LoadBoosterStatsRequest : QuitOnFailureRequest<ReadOnlyDic
         return (byte)Services.Web.Photon.WebServicesOperationCode.LoadBoosterStatsData;
     }
 
-    protected override OperationRequest CreateRequest()
+    protected override bool TryGetCached(out ReadOnlyDictionary<ItemCategory, BoosterStatsData> cached)
     {
-        return new OperationRequest
-        {
-            Parameters = new Dictionary<byte, object>(),
-            OperationCode = GetOperationCode()
-        };
-    }
-
-    public override void Execute()
-    {
-        if (GameCache.boosterStats != null)
-        {
-            if (GetAnswer() != null && GetAnswer().succeed != null)
-            {
-                GetAnswer().succeed(new ReadOnlyDictionary<ItemCategory, BoosterStatsData>(GameCache.boosterStats));
-            }
-        }
-        else
-        {
-            base.Execute();
-        }
+        cached = GameCache.boosterStats != null ? new ReadOnlyDictionary<ItemCategory, BoosterStatsData>(GameCache.boosterStats) : default(ReadOnlyDictionary<ItemCategory, BoosterStatsData>);
+        return GameCache.boosterStats != null;
     }
 
     protected override ReadOnlyDictionary<ItemCategory, BoosterStatsData> ParseResponse(OperationResponse response)

@@ -35,6 +35,6 @@ internal sealed class MachineDestroyedHandler : IDependencyInjectable
         {
             killerPlayer = destroyerId;
         }
-        DeathEvents.NotifyDeath(victimPlayer, killerPlayer);
+        DeathEvents.Notify(victimPlayer, killerPlayer);
     }
 }

@@ -1,30 +1,16 @@
 using System;
 using System.Collections.Generic;
 using Simulation;
-using Svelto.Context;
 using Svelto.ES.Legacy;
 using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class MapPingEngine : IDependencyInjectable, IWaitForFrameworkDestruction, IEngine
+internal sealed class MapPingEngine : PingListenerEngine, IEngine
 {
     private readonly List<IMapPingView> _views = new List<IMapPingView>();
 
     [Inject]
-    internal PingRelay SpawnedPings { private get; set; }
-
-    [Inject]
     internal IMatchState PlayerNames { private get; set; }
-
-    public void OnDependenciesInjected()
-    {
-        SpawnedPings.AddPingListener(OnPingSpawned);
-    }
-
-    public void OnFrameworkDestroyed()
-    {
-        SpawnedPings.RemovePingListener(OnPingSpawned);
-    }
 
     public Type[] AcceptedComponents()
     {
@@ -44,7 +30,7 @@ internal sealed class MapPingEngine : IDependencyInjectable, IWaitForFrameworkDe
         _views.Remove(component as IMapPingView);
     }
 
-    private void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
+    protected override void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
     {
         for (int i = 0; i < _views.Count; i++)
         {

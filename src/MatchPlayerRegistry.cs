@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Svelto.Context;
 using Svelto.IoC;
 
-internal sealed class MatchPlayerRegistry : IDependencyInjectable, IWaitForFrameworkDestruction
+internal class MatchPlayerRegistry : IDependencyInjectable, IWaitForFrameworkDestruction
 {
     private readonly Dictionary<int, string> _names = new Dictionary<int, string>();
     private Action<int> _registered = delegate { };

@@ -1,30 +1,16 @@
 using System;
 using System.Collections.Generic;
 using Simulation;
-using Svelto.Context;
 using Svelto.ES.Legacy;
 using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class MessageDispatcherEngine : IDependencyInjectable, IWaitForFrameworkDestruction, IEngine
+internal sealed class MessageDispatcherEngine : PingListenerEngine, IEngine
 {
     private readonly List<IPingMessageDisplayerComponent> _displayers = new List<IPingMessageDisplayerComponent>();
 
     [Inject]
-    internal PingRelay SpawnedPings { private get; set; }
-
-    [Inject]
     internal IMatchState PlayerNames { private get; set; }
-
-    public void OnDependenciesInjected()
-    {
-        SpawnedPings.AddPingListener(OnPingSpawned);
-    }
-
-    public void OnFrameworkDestroyed()
-    {
-        SpawnedPings.RemovePingListener(OnPingSpawned);
-    }
 
     public Type[] AcceptedComponents()
     {
@@ -41,7 +27,7 @@ internal sealed class MessageDispatcherEngine : IDependencyInjectable, IWaitForF
         _displayers.Remove(component as IPingMessageDisplayerComponent);
     }
 
-    private void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
+    protected override void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
     {
         string senderName = PlayerNames.GetPlayerName(senderId);
         for (int i = 0; i < _displayers.Count; i++)

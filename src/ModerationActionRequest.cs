@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using ChatServiceLayer.Photon;
 using ExitGames.Client.Photon;
 
-internal sealed class ModerationActionRequest : AnswerableServiceRequest, ModerationRequest
+internal sealed class ModerationActionRequest : ChatAnswerableRequest, ModerationRequest
 {
     private ModerationParameters _parameters;
-
-    public ModerationActionRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518578258), 0)
-    {
-    }
 
     public void Inject(ModerationParameters parameters)
     {
@@ -18,11 +14,6 @@ internal sealed class ModerationActionRequest : AnswerableServiceRequest, Modera
     protected override byte GetOperationCode()
     {
         return (byte)ChatOperationCode.AddOrUpdateSanction;
-    }
-
-    protected override byte GetDefaultKind()
-    {
-        return (byte)PhotonApplicationType.Chat;
     }
 
     protected override OperationRequest CreateRequest()
@@ -52,10 +43,5 @@ internal sealed class ModerationActionRequest : AnswerableServiceRequest, Modera
             serviceBehaviour.errorCode = response.ReturnCode;
             throw new System.Exception(response.DebugMessage);
         }
-    }
-
-    public override void Execute()
-    {
-        SharedContext.GetInstance().AddItem(new RequestHandler(this));
     }
 }

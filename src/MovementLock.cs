@@ -1,22 +1,10 @@
-using Svelto.IoC;
-using Svelto.Ticker;
 using UnityEngine;
 
-internal sealed class MovementLock : ITickable
+internal sealed class MovementLock : LocalMachineImpulse
 {
     private const float JumpSpeed = 8f;
 
     private bool _locked;
-    private bool _jumpRequested;
-
-    [Inject]
-    internal ITargetRegistry PlayerQuery { private get; set; }
-
-    [Inject]
-    internal ParentChildIndex EntityIds { private get; set; }
-
-    [Inject]
-    internal TargetRigidbodyRegistry Rigidbodies { private get; set; }
 
     public void SetLocked(bool locked)
     {
@@ -25,23 +13,18 @@ internal sealed class MovementLock : ITickable
 
     public void Jump()
     {
-        _jumpRequested = true;
+        Request();
     }
 
-    public void Tick(float deltaSec)
+    protected override bool IsBlocked()
     {
-        if (_locked || !_jumpRequested)
-        {
-            return;
-        }
-        _jumpRequested = false;
-        int machineEntityId = EntityIds.GetValue(TargetType.Player, PlayerQuery.GetMyMachineId());
-        Rigidbody body = Rigidbodies.GetRigidbody(TargetType.Player, machineEntityId);
-        if (body != null)
-        {
-            Vector3 velocity = body.velocity;
-            velocity.y = Mathf.Max(velocity.y, JumpSpeed);
-            body.velocity = velocity;
-        }
+        return _locked;
+    }
+
+    protected override void Apply(Rigidbody body)
+    {
+        Vector3 velocity = body.velocity;
+        velocity.y = Mathf.Max(velocity.y, JumpSpeed);
+        body.velocity = velocity;
     }
 }

@@ -1,32 +1,13 @@
-using System;
 using ExitGames.Client.Photon;
 
-internal abstract class ObservableBase
+internal abstract class ObservableBase : GuardedEventHandler
 {
-    private Action<Exception> _onError;
-
     public abstract LoginResult GetState();
 
     protected abstract void HandleRoomEvent(EventData eventData);
 
-    public void SetErrorHandler(Action<Exception> onError)
+    protected sealed override void HandleEvent(EventData eventData)
     {
-        _onError = onError;
-    }
-
-    public void Dispatch(EventData eventData)
-    {
-        try
-        {
-            HandleRoomEvent(eventData);
-        }
-        catch (Exception exception)
-        {
-            if (_onError == null)
-            {
-                throw;
-            }
-            _onError(exception);
-        }
+        HandleRoomEvent(eventData);
     }
 }

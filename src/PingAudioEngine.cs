@@ -2,28 +2,13 @@ using System;
 using System.Collections.Generic;
 using Fabric;
 using Simulation;
-using Svelto.Context;
 using Svelto.ES.Legacy;
-using Svelto.IoC;
 using Svelto.Ticker;
 using UnityEngine;
 
-internal sealed class PingAudioEngine : IDependencyInjectable, IWaitForFrameworkDestruction, IEngine, ITickable
+internal sealed class PingAudioEngine : PingListenerEngine, IEngine, ITickable
 {
     private readonly Queue<GameObject> _spawned = new Queue<GameObject>();
-
-    [Inject]
-    internal PingRelay SpawnedPings { private get; set; }
-
-    public void OnDependenciesInjected()
-    {
-        SpawnedPings.AddPingListener(OnPingSpawned);
-    }
-
-    public void OnFrameworkDestroyed()
-    {
-        SpawnedPings.RemovePingListener(OnPingSpawned);
-    }
 
     public Type[] AcceptedComponents()
     {
@@ -56,7 +41,7 @@ internal sealed class PingAudioEngine : IDependencyInjectable, IWaitForFramework
         }
     }
 
-    private void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
+    protected override void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
     {
         _spawned.Enqueue(pingObject);
     }

@@ -1,30 +1,15 @@
 using System;
 using System.Collections.Generic;
 using Simulation;
-using Svelto.Context;
 using Svelto.ES.Legacy;
-using Svelto.IoC;
 using Svelto.Ticker;
 using UnityEngine;
 
-internal sealed class PingIndicatorEngine : IDependencyInjectable, IWaitForFrameworkDestruction, IEngine, ITickable
+internal sealed class PingIndicatorEngine : PingListenerEngine, IEngine, ITickable
 {
     private readonly Dictionary<IMapPingView, float> _viewAges = new Dictionary<IMapPingView, float>();
     private readonly List<IMapPingView> _views = new List<IMapPingView>();
     private ICamPingIndicatorSpawnerComponent _indicatorSpawner;
-
-    [Inject]
-    internal PingRelay SpawnedPings { private get; set; }
-
-    public void OnDependenciesInjected()
-    {
-        SpawnedPings.AddPingListener(OnPingSpawned);
-    }
-
-    public void OnFrameworkDestroyed()
-    {
-        SpawnedPings.RemovePingListener(OnPingSpawned);
-    }
 
     public Type[] AcceptedComponents()
     {
@@ -74,7 +59,7 @@ internal sealed class PingIndicatorEngine : IDependencyInjectable, IWaitForFrame
         }
     }
 
-    private void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
+    protected override void OnPingSpawned(GameObject pingObject, PingType pingType, int senderId)
     {
         if (_indicatorSpawner == null)
         {

@@ -1,24 +1,3 @@
-using System;
-
-internal sealed class PowerEvents
+internal sealed class PowerEvents : EventChannel<int, float>
 {
-    private Action<int, float> _powerChanged;
-
-    public void AddPowerChangedListener(Action<int, float> listener)
-    {
-        _powerChanged += listener;
-    }
-
-    public void RemovePowerChangedListener(Action<int, float> listener)
-    {
-        _powerChanged -= listener;
-    }
-
-    public void NotifyPowerChanged(int machineId, float power)
-    {
-        if (_powerChanged != null)
-        {
-            _powerChanged(machineId, power);
-        }
-    }
 }

@@ -1,43 +1,17 @@
 using System.Collections.Generic;
 
-internal sealed class SaveService : GuiScreenBase
+internal sealed class SaveService : OverlayScreen
 {
     private Dictionary<string, object> _awardedItems;
-    private bool _background;
 
-    public GuiScreens GetScreenType()
+    public override GuiScreens GetScreenType()
     {
         return GuiScreens.PromoCodeItemsAwardedScreen;
     }
 
-    public TopBarStyle GetTopBarStyle()
-    {
-        return TopBarStyle.OffScreen;
-    }
-
-    public ShortCutMode GetShortCutMode()
-    {
-        return ShortCutMode.OnlyEsc;
-    }
-
-    public bool HasBackground()
-    {
-        return _background;
-    }
-
-    public bool RequiresCursorUnlock()
-    {
-        return true;
-    }
-
-    public ScreenOpenResult GetOpenResult()
+    public override ScreenOpenResult GetOpenResult()
     {
         return IsActive() ? ScreenOpenResult.Show : ScreenOpenResult.DoNotOpen;
-    }
-
-    public void EnableBackground(bool enable)
-    {
-        _background = enable;
     }
 
     public void vbr(Dictionary<string, object> awardedItems)
@@ -45,12 +19,12 @@ internal sealed class SaveService : GuiScreenBase
         _awardedItems = awardedItems;
     }
 
-    public bool IsActive()
+    public override bool IsActive()
     {
         return _awardedItems != null;
     }
 
-    public bool Hide()
+    public override bool Hide()
     {
         bool wasActive = IsActive();
         _awardedItems = null;

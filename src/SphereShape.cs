@@ -1,12 +1,7 @@
 using UnityEngine;
 
-internal sealed class SphereShape : ColliderShape
+internal sealed class SphereShape : FixedColliderShape
 {
-    private const float SHRINK = 0.95f;
-
-    private readonly Vector3 _extents;
-    private readonly Vector3 _center;
-
     public SphereShape(Collider collider)
     {
         SphereCollider sphere = (SphereCollider)collider;
@@ -14,17 +9,6 @@ internal sealed class SphereShape : ColliderShape
         Transform root = GameObjectResolver.GetRoot(transform);
         Vector3 scale = transform.lossyScale;
         float maxScale = Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-        _extents = Vector3.one * (sphere.radius * maxScale * SHRINK);
-        _center = transform.position - root.position + transform.rotation * Vector3.Scale(sphere.center, scale);
-    }
-
-    public Vector3 Extents()
-    {
-        return _extents;
-    }
-
-    public Vector3 Center()
-    {
-        return _center;
+        SetBounds(Vector3.one * (sphere.radius * maxScale * SHRINK), transform.position - root.position + transform.rotation * Vector3.Scale(sphere.center, scale));
     }
 }

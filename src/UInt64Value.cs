@@ -1,46 +1,14 @@
 using System;
 
-internal sealed class UInt64Value : CopyableBase
+internal sealed class UInt64Value : CopyableValue<UInt64Value, ulong>
 {
-    private ulong _value;
-
-    public ulong GetValue()
-    {
-        return _value;
-    }
-
-    public void SetValue(ulong value)
-    {
-        _value = value;
-    }
-
-    public override object GetBoxedValue()
-    {
-        return GetValue();
-    }
-
-    public override void SetBoxedValue(object value)
-    {
-        SetValue(Convert.ToUInt64(value));
-    }
-
-    public override CopyableBase Clone()
-    {
-        UInt64Value copy = new UInt64Value();
-        copy.SetValue(_value);
-        copy.uoc(uob());
-        return copy;
-    }
-
     public override DataType GetKind()
     {
         return DataType.ULong;
     }
 
-    public override CopyableBase CopyFrom(CopyableBase other)
+    protected override ulong ConvertValue(object value)
     {
-        uoc(other.uob());
-        SetBoxedValue(other.GetBoxedValue());
-        return this;
+        return Convert.ToUInt64(value);
     }
 }

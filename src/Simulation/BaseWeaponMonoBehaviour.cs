@@ -1,43 +1,10 @@
-using UnityEngine;
-
 namespace Simulation
 {
-    internal class BaseWeaponMonoBehaviour : MonoBehaviour, IWeaponOwnerComponent, IItemDescriptorComponent
+    internal class BaseWeaponMonoBehaviour : OwnedItemMonoBehaviour
     {
-        private int _ownerId;
-        private int _ownerTeam;
-        private int _machineId;
-        private bool _weaponOwnedByMe;
-        private bool _isEnemy;
-        private bool _ownedByAi;
-        private ItemDescriptor _itemDescriptor;
         private Byte3 _gridPos;
 
-        public int ownerId { get { return _ownerId; } }
-
-        public int ownerTeam { get { return _ownerTeam; } }
-
-        public int machineId { get { return _machineId; } }
-
-        public bool weaponOwnedByMe { get { return _weaponOwnedByMe; } }
-
-        public bool isEnemy { get { return _isEnemy; } }
-
-        public bool ownedByAi { get { return _ownedByAi; } }
-
-        public ItemDescriptor itemDescriptor { get { return _itemDescriptor; } }
-
         public Byte3 gridPos { get { return _gridPos; } }
-
-        internal void SetOwner(int ownerId, int ownerTeam, int machineId, bool weaponOwnedByMe, bool isEnemy, bool ownedByAi)
-        {
-            _ownerId = ownerId;
-            _ownerTeam = ownerTeam;
-            _machineId = machineId;
-            _weaponOwnedByMe = weaponOwnedByMe;
-            _isEnemy = isEnemy;
-            _ownedByAi = ownedByAi;
-        }
 
         internal void SetGridPos(Byte3 gridPos)
         {
@@ -46,7 +13,7 @@ namespace Simulation
 
         internal void SetWeaponDescriptor(ItemDescriptor itemDescriptor)
         {
-            _itemDescriptor = itemDescriptor;
+            SetItemDescriptor(itemDescriptor);
         }
     }
 }

@@ -2,37 +2,24 @@ using UnityEngine;
 
 namespace Simulation
 {
-    internal sealed class CubeMechLeg : MonoBehaviour
+    internal sealed class CubeMechLeg : CubeLegBase
     {
         private const int FOOT_COLLIDER_COUNT = 3;
 
         public Transform footIKTransform;
         public SphereCollider[] colliders = new SphereCollider[0];
-        public float validLegRadius = 1f;
-        public float maxLegLength = 2f;
         public float supportRadius = 0.5f;
         public float startOfDropTime = 0.15f;
         public float percentageOfForwardStride = 1f;
         public float blockDetectionTime = 0.1f;
         public int tier;
-        public bool isHidden;
-        public LegMovementSettings movement = new LegMovementSettings();
 
         public Vector3 footPosition;
         public Vector3 updatedForcePoint;
 
-        public Transform T { get; private set; }
         public ProjectileState legData { get; private set; }
         public BipedCubeGraphics legGraphics { get; private set; }
         public MechLegEffects legEffects { get; private set; }
-        public Vector3 position { get; private set; }
-        public Vector3 forward { get; private set; }
-        public Vector3 back { get; private set; }
-        public Vector3 right { get; private set; }
-        public Vector3 left { get; private set; }
-        public Vector3 up { get; private set; }
-        public Vector3 down { get; private set; }
-        public Vector3 forcePoint { get; private set; }
 
         private void Awake()
         {
@@ -67,18 +54,6 @@ namespace Simulation
             }
             footPosition = footIKTransform.position;
             UpdateCachedValues();
-        }
-
-        public void UpdateCachedValues()
-        {
-            position = T.position;
-            forward = T.forward;
-            back = -forward;
-            right = T.right;
-            left = -right;
-            up = T.up;
-            down = -up;
-            forcePoint = position;
         }
     }
 }

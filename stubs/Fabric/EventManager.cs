@@ -4,45 +4,13 @@ using UnityEngine;
 
 namespace Fabric
 {
-    public class EventManager : MonoBehaviour
+    public class EventManager : FabricSingleton<EventManager>
     {
-        private static EventManager _instance;
-
         private readonly List<PostedEvent> _postedEvents = new List<PostedEvent>();
-
-        public static EventManager Instance
-        {
-            get
-            {
-                if (_instance == null)
-                {
-                    GameObject holder = new GameObject("Fabric EventManager");
-                    Object.DontDestroyOnLoad(holder);
-                    _instance = holder.AddComponent<EventManager>();
-                }
-                return _instance;
-            }
-        }
 
         public List<PostedEvent> PostedEvents
         {
             get { return _postedEvents; }
-        }
-
-        private void Awake()
-        {
-            if (_instance == null)
-            {
-                _instance = this;
-            }
-        }
-
-        private void OnDestroy()
-        {
-            if (_instance == this)
-            {
-                _instance = null;
-            }
         }
 
         public bool PostEvent(string eventName)
