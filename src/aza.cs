@@ -12,5 +12,19 @@ internal abstract class aza
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameWon, commandBuilder.Build<GameWonCommand>());
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameLost, commandBuilder.Build<DefeatCommand>());
         eventSender.RegisterCommand<MechSpawnData>(NetworkEvent.FreeRespawnPoint, commandBuilder.Build<PlayerHealthCommand>());
+        eventSender.RegisterCommand<MachineStateMessage>(NetworkEvent.FireWeaponEffect, commandBuilder.Build<FireWeaponCommand>());
+        eventSender.RegisterCommand<FireActionMessage>(NetworkEvent.FireMiss, commandBuilder.Build<MachineHitCommand>());
+        eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.RemoteEnemySpotted, commandBuilder.Build<PlayerStatsCommand>());
+        eventSender.RegisterCommand<LockStateChangedCommand>(NetworkEvent.LockOnNotificationBroadcast, commandBuilder.Build<PlayerLockAlertCommand>());
+        eventSender.RegisterCommand<TeleportMessage>(NetworkEvent.ActivateTeleportEffect, commandBuilder.Build<DispatchCommand>());
+        eventSender.RegisterCommand<NetworkMessageBuilder>(NetworkEvent.ActivateReadyEffect, commandBuilder.Build<PayloadDispatchCommand>());
+        eventSender.RegisterCommand<ClockCycleAward>(NetworkEvent.AwardedClockCyclesConfirmed, commandBuilder.Build<ApplyCubeRotationCommand>());
+        eventSender.RegisterCommand<CubeBatchData>(NetworkEvent.AwardedClockCyclesPerPlayerList, commandBuilder.Build<ApplyCubeSettingsCommand>());
+        eventSender.RegisterCommand<ItemStatsPacket>(NetworkEvent.GetClientPings, commandBuilder.Build<SetClientPingCommand>());
+        eventSender.RegisterCommand<ItemStatsPacket>(NetworkEvent.SetClientPing, commandBuilder.Build<UpdatePingCommand>());
+        eventSender.RegisterCommand<ImpactStateSerializer>(NetworkEvent.OnServerReceivedInputChange, commandBuilder.Build<ItemCommand>());
+        eventSender.RegisterCommand<PlayerBuffsPacket>(NetworkEvent.SendPlayerBuffs, commandBuilder.Build<ForwardCommand>());
+        eventSender.RegisterCommand<BoolPairData>(NetworkEvent.SetShieldStates, commandBuilder.Build<DispatchPayloadCommand>());
+        eventSender.RegisterCommand<WeaponCommandData>(NetworkEvent.SetRespawnWaitingTime, commandBuilder.Build<ForwardingCommand>());
     }
 }

@@ -246,24 +246,50 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K4_AnEnemysLockOnAlertsThePlayerOnlyWhileTheSendersMachineIsKnown()
+    public void K4_TheBattleServersLockOnBroadcastAlertsThePlayerOnlyWhileTheSendersMachineIsKnown()
     {
-        Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
-        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        EngineLoop.Run(30);
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ParentChildIndex index = battle.Build<ParentChildIndex>();
         index.SetValue(TargetType.Player, 5, 50);
         index.Link(TargetType.Player, 5, 50);
         List<string> alerts = new List<string>();
         battle.Build<LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
-        CommandBuilder commands = battle.Build<CommandBuilder>();
 
-        commands.Build<PlayerLockAlertCommand>().Inject(new LockStateChangedCommand(5, 1, 3, new Byte3(1, 2, 3), ItemCategory.RocketLauncher)).Execute();
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.LockOnNotificationBroadcast, UnityEngine.Network.player, new LockStateChangedCommand(5, 1, 3, new Byte3(1, 2, 3), ItemCategory.RocketLauncher).Serialize());
         Assert.Equal(new[] { "1 5 3 RocketLauncher" }, alerts);
 
         index.Unlink(TargetType.Player, 5);
-        commands.Build<PlayerLockAlertCommand>().Inject(new LockStateChangedCommand(5, 1, 0, new Byte3(1, 2, 3), ItemCategory.RocketLauncher)).Execute();
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.LockOnNotificationBroadcast, UnityEngine.Network.player, new LockStateChangedCommand(5, 1, 0, new Byte3(1, 2, 3), ItemCategory.RocketLauncher).Serialize());
         Assert.Single(alerts);
+    }
+
+    [Fact]
+    public void K4_ATeamMatesSpottingRelayedByTheBattleServerMarksTheEnemyButNotAnAlly()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        EngineLoop.Run(30);
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        targets.RegisterTarget(TargetType.Player, 1, 0);
+        targets.RegisterTarget(TargetType.Player, 2, 0);
+        targets.RegisterTarget(TargetType.Player, 3, 1);
+        targets.SetLocalPlayerId(1);
+        battle.Build<IMatchState>().RegisterPlayer(3, "Rival", false);
+        List<int> spotted = new List<int>();
+        battle.Build<SpottedEnemyTracker>().AddSpottedListener(id => spotted.Add(id));
+
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.RemoteEnemySpotted, UnityEngine.Network.player, new ByteValueSerializer(3).Serialize());
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.RemoteEnemySpotted, UnityEngine.Network.player, new ByteValueSerializer(2).Serialize());
+
+        Assert.Equal(new[] { 3 }, spotted);
     }
 
     T Add<T>(T engine, bool tick = false) where T : IEngine

@@ -188,6 +188,37 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void N3_TheBattleServersEchoedPingSetsHalfTheRoundTripOnThePingedPlayersMachineUpdater()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        PingRecorder updater = new PingRecorder();
+        battle.Build<MachineUpdaterRegistry>().SetUpdater(3, updater);
+
+        events.ReceiveEvent(NetworkEvent.SetClientPing, Network.player, new ItemStatsPacket(Time.time - 0.4f, 3).Serialize());
+        events.ReceiveEvent(NetworkEvent.SetClientPing, Network.player, new ItemStatsPacket(Time.time, 4).Serialize());
+
+        Assert.Equal(new[] { 0.2f }, updater.pings.ConvertAll(ping => (float)Math.Round(ping, 3)));
+    }
+
+    sealed class PingRecorder : IMachineUpdater
+    {
+        public readonly List<float> pings = new List<float>();
+
+        public float GetCurrentTime() { return 0f; }
+
+        public void SetPing(float ping) { pings.Add(ping); }
+
+        public void FixedTick(float deltaTime) { }
+
+        public void Tick(float deltaTime) { }
+
+        public void OnEnable() { }
+    }
+
+    [Fact]
     public void N4_HoldingTheMapKeyOpensTheMiniMapForPingingAndReleasingItClosesIt()
     {
         using (GameServer server = new GameServer())

@@ -117,6 +117,41 @@ public class WeaponsTests : IDisposable
     }
 
     [Fact]
+    public void W1_AnotherPlayersShotRelayedByTheBattleServerFiresFromItsWeaponCube_TheLocalPlayersOwnIsNotReplayed()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        EngineLoop.Run(30);
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        targets.RegisterTarget(TargetType.Player, 1, 0);
+        targets.RegisterTarget(TargetType.Player, 5, 1);
+        targets.SetLocalPlayerId(1);
+        battle.Build<ParentChildIndex>().Link(TargetType.Player, 5, 50);
+        battle.Build<PlacementRules>().AddTarget(TargetType.Player, 5);
+        GameSettings map = new GameSettings();
+        GameObject weaponCube = new GameObject("remote laser");
+        InventoryItem laser = GarageTests.Cube(battle.Build<ICubeList>(), 1, 1, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small));
+        laser.health = 100;
+        map.SetCubeOwner(new Byte3(1, 2, 3), laser, weaponCube);
+        battle.Build<MachineRegistry>().Register(TargetType.Player, 50, map);
+        List<FiringInfo> shots = new List<FiringInfo>();
+        new FiringObserver(battle.Build<ObserverContext>()).AddAction((ref FiringInfo shot) => shots.Add(shot));
+        MachineStateMessage message = new MachineStateMessage();
+
+        message.SetState(new Vector3(10f, 1f, 10f), Vector3.forward, 50, 5, new Byte3(1, 2, 3));
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireWeaponEffect, Network.player, message.Serialize());
+        message.SetState(new Vector3(10f, 1f, 10f), Vector3.forward, 50, 1, new Byte3(1, 2, 3));
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireWeaponEffect, Network.player, message.Serialize());
+
+        Assert.Single(shots);
+        Assert.Equal(weaponCube.GetInstanceID(), shots[0].weaponId);
+        Assert.True(Vector3.Distance(new Vector3(10f, 1f, 11f), shots[0].targetPoint) < 0.1f);
+    }
+
+    [Fact]
     public void W2_AProjectileFliesAlongItsVelocityAndIsResetBeyondItsRange()
     {
         Rigidbody body = new GameObject("machine").AddComponent<Rigidbody>();
@@ -152,6 +187,37 @@ public class WeaponsTests : IDisposable
         Assert.False(projectile.active);
         Assert.False(projectile.T.gameObject.activeSelf);
         Assert.True(projectile.T.position.z <= 31.5f);
+    }
+
+    [Fact]
+    public void W2_AnotherPlayersMissRelayedByTheBattleServerReachesTheImpactEffectsOnlyForAKnownLiveMachine()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        EngineLoop.Run(30);
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        targets.RegisterTarget(TargetType.Player, 1, 0);
+        targets.RegisterTarget(TargetType.Player, 5, 1);
+        targets.SetLocalPlayerId(1);
+        battle.Build<ParentChildIndex>().Link(TargetType.Player, 5, 50);
+        battle.Build<PlacementRules>().AddTarget(TargetType.Player, 5);
+        List<HitInfo> hits = new List<HitInfo>();
+        new HitInfoSubject(battle.Build<HitInfoObservable>()).AddAction((ref HitInfo hit) => hits.Add(hit));
+        FireActionMessage miss = new FireActionMessage();
+
+        miss.SetFireState(50, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small), new Vector3(4f, 0f, 2f), Vector3.up, true, false, 1f, TargetType.Environment);
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireMiss, Network.player, miss.Serialize());
+        miss.SetFireState(60, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small), new Vector3(4f, 0f, 2f), Vector3.up, true, false, 1f, TargetType.Environment);
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireMiss, Network.player, miss.Serialize());
+
+        Assert.Single(hits);
+        Assert.True(Vector3.Distance(new Vector3(4f, 0f, 2f), hits[0].hitPos) < 0.1f);
+        Assert.Equal(TargetType.Environment, hits[0].targetType);
+        Assert.Equal(ItemCategory.LaserCannon, hits[0].itemDescriptor.itemCategory);
+        Assert.True(hits[0].isEnemy);
     }
 
     [Fact]
@@ -244,6 +310,26 @@ public class WeaponsTests : IDisposable
         {
             GameCache.overclockerLevels = null;
         }
+    }
+
+    [Fact]
+    public void W4_TheBattleServersConfirmedClockCyclesSetTheOverclockOfOneMachineOrOfEachListedMachine()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        EngineLoop.Run(30);
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        ClockCalculator clock = battle.Build<ClockCalculator>();
+        CubeBatchData list = new CubeBatchData();
+        list._machineIDs.AddRange(new[] { 4, 5 });
+        list._boundaryRadiuses.AddRange(new[] { 40f, 260f });
+
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed, Network.player, new ClockCycleAward(3, 150f).Serialize());
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.AwardedClockCyclesPerPlayerList, Network.player, list.Serialize());
+
+        Assert.Equal(new[] { 150f, 40f, 260f }, new[] { clock.ClockCyclesOfMachine(3), clock.ClockCyclesOfMachine(4), clock.ClockCyclesOfMachine(5) });
     }
 
     [Fact]
