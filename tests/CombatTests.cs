@@ -250,9 +250,7 @@ public class CombatTests : System.IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        Assert.True(Program.Load("teamdeathmatch"));
-        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        EngineLoop.Run(30);
+        IContainer battle = StartTests.TeamBattle();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ParentChildIndex index = battle.Build<ParentChildIndex>();
         index.SetValue(TargetType.Player, 5, 50);
@@ -273,9 +271,7 @@ public class CombatTests : System.IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        Assert.True(Program.Load("teamdeathmatch"));
-        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        EngineLoop.Run(30);
+        IContainer battle = StartTests.TeamBattle();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 1, 0);

@@ -83,6 +83,14 @@ public class StartTests : IDisposable
         return (TRoot)typeof(UnityContext<TRoot>).GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(context);
     }
 
+    internal static Svelto.IoC.IContainer TeamBattle()
+    {
+        Assert.True(Program.Load("teamdeathmatch"));
+        Svelto.IoC.IContainer battle = SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        EngineLoop.Run(30);
+        return battle;
+    }
+
     private static void RunUntil(Func<bool> done)
     {
         for (int frame = 0; frame < 600 && !done(); frame++)

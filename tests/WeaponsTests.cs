@@ -121,9 +121,7 @@ public class WeaponsTests : IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        Assert.True(Program.Load("teamdeathmatch"));
-        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        EngineLoop.Run(30);
+        IContainer battle = StartTests.TeamBattle();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 1, 0);
@@ -194,9 +192,7 @@ public class WeaponsTests : IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        Assert.True(Program.Load("teamdeathmatch"));
-        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        EngineLoop.Run(30);
+        IContainer battle = StartTests.TeamBattle();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 1, 0);
@@ -317,9 +313,7 @@ public class WeaponsTests : IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        Assert.True(Program.Load("teamdeathmatch"));
-        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        EngineLoop.Run(30);
+        IContainer battle = StartTests.TeamBattle();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ClockCalculator clock = battle.Build<ClockCalculator>();
         CubeBatchData list = new CubeBatchData();
