@@ -26,11 +26,13 @@ public static class Program
         { "login", new[] { new[] { "LoginButton", "Login.LoginButton", "OnClickLoginButton" } } }
     };
 
+    static readonly string[] PauseMenu = { "PauseMenuWidgetSimulation", "PauseMenuWidgetSimulation", "inactive", "button:QuitButton:QuitGame", "button:CancelButton:Cancel", "button:TeleportButton:Teleport", "button:confirmQuitDialog/ConfirmButton:Confirm" };
+
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
         { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" } } },
-        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" } } },
-        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" } } }
+        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } },
+        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } }
     };
 
     const int FrameMilliseconds = 16;
@@ -128,6 +130,16 @@ public static class Program
                     if (part[0] == "tag")
                     {
                         holder.tag = part[1];
+                        continue;
+                    }
+                    if (part[0] == "button")
+                    {
+                        int buttonSlash = part[1].LastIndexOf('/');
+                        GameObject button = new GameObject(part[1].Substring(buttonSlash + 1));
+                        button.transform.SetParent(buttonSlash < 0 ? holder.transform : holder.transform.Find(part[1].Substring(0, buttonSlash)));
+                        UIButtonBroadcasterInt broadcaster = button.AddComponent<UIButtonBroadcasterInt>();
+                        broadcaster.listener = holder.transform;
+                        broadcaster.sendValue = (int)Enum.Parse(typeof(ButtonType), part[2]);
                         continue;
                     }
                     ((Component)view.GetType().GetField(part[0]).GetValue(view)).gameObject.AddComponent(Type.GetType(part[1] + ", NGUI"));

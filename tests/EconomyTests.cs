@@ -451,22 +451,7 @@ public class EconomyTests
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
-        Transform context = Object.FindObjectOfType<MainSimulationTeamDeathMatchModeContext>().transform;
-        GameObject effects = new GameObject("DeadCubeEffectData");
-        effects.transform.SetParent(context);
-        DeadCubeEffectData effectData = effects.AddComponent<DeadCubeEffectData>();
-        effectData.debrisPrefabPlayer = new GameObject("debris");
-        root.container.Inject(effectData);
-        GameObject menu = new GameObject("PauseMenuWidgetSimulation");
-        menu.transform.SetParent(context);
-        menu.SetActive(false);
-        PauseMenuWidgetSimulation widget = menu.AddComponent<PauseMenuWidgetSimulation>();
-        GameObject teleport = new GameObject("TeleportButton");
-        teleport.transform.SetParent(menu.transform);
-        UIButtonBroadcasterInt button = teleport.AddComponent<UIButtonBroadcasterInt>();
-        button.listener = menu.transform;
-        button.sendValue = (int)ButtonType.Teleport;
-        root.container.Inject(widget);
+        PauseMenuWidgetSimulation widget = Object.FindObjectOfType<MainSimulationTeamDeathMatchModeContext>().GetComponentsInChildren<PauseMenuWidgetSimulation>(true)[0];
         MachineContext machine = spawner.GetMachine("Player");
         machine.machineObject.SetActive(true);
         root.container.Build<CommandBuilder>().Build<awt>().syo(7, 0, "Player", machine).Execute();
@@ -487,7 +472,7 @@ public class EconomyTests
         Assert.True(menuOpen);
         Assert.True(cubes > 0);
         Assert.False(machine.trackedItems[0].primaryRigidbody.gameObject.activeInHierarchy);
-        Assert.Equal(cubes, Object.FindObjectsOfType<Transform>().Count(t => t.name == "debris7"));
+        Assert.Equal(cubes, Object.FindObjectsOfType<Transform>().Count(t => t.name == "debrisPrefabPlayer7"));
         Assert.False(widget.IsActive());
     }
 

@@ -165,7 +165,7 @@ public class UiTests
         using GameServer server = new GameServer();
         server.Start();
         MainSimulationSinglePlayerAI battle = StartBattle();
-        PauseMenuWidgetSimulation widget = PauseMenuWidget(battle);
+        PauseMenuWidgetSimulation widget = PauseMenuWidget();
         GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
         LocalPlayerEntersTheBattle(battle, 7);
 
@@ -196,7 +196,7 @@ public class UiTests
         using GameServer server = new GameServer();
         server.Start();
         MainSimulationSinglePlayerAI battle = StartBattle();
-        PauseMenuWidgetSimulation widget = PauseMenuWidget(battle);
+        PauseMenuWidgetSimulation widget = PauseMenuWidget();
         GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
         List<GuiScreens> rejected = new List<GuiScreens>();
         screens.ScreenRequestRejected += rejected.Add;
@@ -360,24 +360,9 @@ public class UiTests
         return StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
     }
 
-    static PauseMenuWidgetSimulation PauseMenuWidget(MainSimulationSinglePlayerAI battle)
+    static PauseMenuWidgetSimulation PauseMenuWidget()
     {
-        GameObject holder = new GameObject("PauseMenuWidgetSimulation");
-        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>().transform);
-        holder.SetActive(false);
-        PauseMenuWidgetSimulation widget = holder.AddComponent<PauseMenuWidgetSimulation>();
-        widget.confirmQuitDialog = new GameObject("confirmQuitDialog");
-        widget.confirmQuitDialog.transform.SetParent(holder.transform);
-        foreach (ButtonType button in new[] { ButtonType.QuitGame, ButtonType.Cancel, ButtonType.Confirm })
-        {
-            GameObject buttonHolder = new GameObject(button == ButtonType.QuitGame ? "QuitButton" : button + "Button");
-            buttonHolder.transform.SetParent(button == ButtonType.Confirm ? widget.confirmQuitDialog.transform : holder.transform);
-            UIButtonBroadcasterInt broadcaster = buttonHolder.AddComponent<UIButtonBroadcasterInt>();
-            broadcaster.listener = holder.transform;
-            broadcaster.sendValue = (int)button;
-        }
-        battle.container.Inject(widget);
-        return widget;
+        return UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>().GetComponentsInChildren<PauseMenuWidgetSimulation>(true)[0];
     }
 
     static void LocalPlayerEntersTheBattle(MainSimulationSinglePlayerAI battle, int player)
