@@ -116,19 +116,25 @@ public class WeaponsTests : IDisposable
         Assert.Equal(shots[0], shots[2]);
     }
 
-    [Fact]
-    public void W1_AnotherPlayersShotRelayedByTheBattleServerFiresFromItsWeaponCube_TheLocalPlayersOwnIsNotReplayed()
+    static IContainer TeamBattleWithEnemy5Against1()
     {
-        using GameServer server = new GameServer();
-        server.Start();
         IContainer battle = StartTests.TeamBattle();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 1, 0);
         targets.RegisterTarget(TargetType.Player, 5, 1);
         targets.SetLocalPlayerId(1);
         battle.Build<ParentChildIndex>().Link(TargetType.Player, 5, 50);
         battle.Build<PlacementRules>().AddTarget(TargetType.Player, 5);
+        return battle;
+    }
+
+    [Fact]
+    public void W1_AnotherPlayersShotRelayedByTheBattleServerFiresFromItsWeaponCube_TheLocalPlayersOwnIsNotReplayed()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer battle = TeamBattleWithEnemy5Against1();
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         GameSettings map = new GameSettings();
         GameObject weaponCube = new GameObject("remote laser");
         InventoryItem laser = GarageTests.Cube(battle.Build<ICubeList>(), 1, 1, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small));
@@ -192,14 +198,8 @@ public class WeaponsTests : IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        IContainer battle = StartTests.TeamBattle();
+        IContainer battle = TeamBattleWithEnemy5Against1();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
-        ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 1, 0);
-        targets.RegisterTarget(TargetType.Player, 5, 1);
-        targets.SetLocalPlayerId(1);
-        battle.Build<ParentChildIndex>().Link(TargetType.Player, 5, 50);
-        battle.Build<PlacementRules>().AddTarget(TargetType.Player, 5);
         List<HitInfo> hits = new List<HitInfo>();
         new HitInfoSubject(battle.Build<HitInfoObservable>()).AddAction((ref HitInfo hit) => hits.Add(hit));
         FireActionMessage miss = new FireActionMessage();
