@@ -57,8 +57,13 @@ public static class Program
             }
         }
         using (GameServer server = new GameServer())
+        using (BattleServer battleServer = new BattleServer())
         {
             server.Start();
+            if (args[0] == "teamdeathmatch")
+            {
+                battleServer.Start();
+            }
             if (!Load(args[0]))
             {
                 return 1;

@@ -14,15 +14,29 @@ using Xunit;
 
 public class NetworkTests : IDisposable
 {
+    readonly List<string> _log = new List<string>();
+
     public NetworkTests()
     {
         EngineLoop.Reset();
         BoltLauncher.Shutdown();
+        Application.logMessageReceivedThreaded += Record;
     }
 
     public void Dispose()
     {
+        Application.logMessageReceivedThreaded -= Record;
         BoltLauncher.Shutdown();
+    }
+
+    void Record(string message, string stackTrace, LogType type)
+    {
+        lock (_log) _log.Add(message);
+    }
+
+    bool Logged(string message)
+    {
+        lock (_log) return _log.Contains(message);
     }
 
     [Fact]
@@ -81,26 +95,38 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedAndReportsTheFailure()
+    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedTakesItsMachineDataAndRunsTheDisconnection()
     {
-        List<string> log = new List<string>();
-        Application.LogCallback record = (message, stackTrace, type) => { lock (log) log.Add(message); };
-        Application.logMessageReceivedThreaded += record;
-        try
-        {
-            using GameServer server = new GameServer();
-            server.Start();
-            IEffectsPool battleServer = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<IEffectsPool>();
-            RunUntil(() => { lock (log) return log.Contains("127.0.0.1:27010 ConnectionFailed"); });
+        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"machine\": [{\"short[]\": [0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {\"float\": 1}, {\"float\": 3.5}, {\"byte\": 255}]}]}");
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
+        MachineSyncHandler machineSync = battle.Build<MachineSyncHandler>();
+        RunUntil(() => machineSync.LastSnapshot != null);
 
-            Assert.Equal("7d3f2a1c-5b60-4e8a-9c21-0f4b6d8e1a35", battleServer.jvx());
-            Assert.Contains("[Network] Connecting to 127.0.0.1:27010", log);
-            Assert.Contains("127.0.0.1:27010 ConnectionFailed", log);
-        }
-        finally
-        {
-            Application.logMessageReceivedThreaded -= record;
-        }
+        Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
+        Assert.Equal(42, machineSync.LastSnapshot.frameIndex);
+        Assert.Equal(3.5f, machineSync.LastSnapshot.speed);
+
+        battleServer.Stop();
+        RunUntil(() => Logged("Disconnected"));
+
+        Assert.Contains("Disconnected", _log);
+        Assert.DoesNotContain(_log, message => message.Contains("Exception"));
+    }
+
+    [Fact]
+    public void N2_AConnectionToTheBattleServerThatTheLobbyNamedFailsWhereNothingListens()
+    {
+        Environment.SetEnvironmentVariable(BattleServerSetting.VariableName, "127.0.0.1:" + StartTests.FreePort());
+        using GameServer server = new GameServer();
+        server.Start();
+        IEffectsPool battleServer = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<IEffectsPool>();
+        RunUntil(() => Logged(BattleServerSetting.Address + " ConnectionFailed"));
+
+        Assert.Equal("7d3f2a1c-5b60-4e8a-9c21-0f4b6d8e1a35", battleServer.jvx());
+        Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
+        Assert.Contains(BattleServerSetting.Address + " ConnectionFailed", _log);
     }
 
     [Fact]
@@ -188,28 +214,52 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N3_TheBattleServersEchoedPingSetsHalfTheRoundTripOnThePingedPlayersMachineUpdater()
+    public void N3_TheClientsPingAnswerReachesTheBattleServerWhoseEventsReachTheirCommandsThroughTheTeamBattlesTable()
     {
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [{""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [
+                {""event"": 26, ""data"": [1, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [5, 0, 5, 0, 0, 0, 0, 0, 0]}]},
+                {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 50}, {""byte"": 5}, {""byte[]"": ""AQID""}]},
+                {""event"": 133, ""data"": [1, 1, {""byte"": 3}, {""byte[]"": ""AQID""}, 700]}]}");
         using GameServer server = new GameServer();
         server.Start();
         IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        string received = StringResolver.ResolveString(1518542985);
+        RunUntil(() => Logged(received + typeof(LockStateChangedCommand)));
+
+        Assert.Contains(received + typeof(ItemStatsPacket), _log);
+        Assert.Contains(received + typeof(MechSpawnData), _log);
+        Assert.Equal(2, battle.Build<ParentChildIndex>().GetValue(TargetType.Player, 1));
+        Assert.Contains(received + typeof(MachineStateMessage), _log);
+        Assert.Contains(received + typeof(LockStateChangedCommand), _log);
+    }
+
+    [Fact]
+    public void N3_TheBattleServersEchoedPingSetsHalfTheRoundTripOnThePingedPlayersMachineUpdater()
+    {
+        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 64, \"data\": [{\"byte\": 3}, {\"byte\": 0}, {\"float\": 0.4}]}, {\"event\": 64, \"data\": [{\"byte\": 4}, {\"byte\": 0}, {\"float\": 0}]}]}");
+        using GameServer server = new GameServer();
+        server.Start();
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
         PingRecorder updater = new PingRecorder();
         battle.Build<MachineUpdaterRegistry>().SetUpdater(3, updater);
+        RunUntil(() => updater.pings.Count > 0);
+        EngineLoop.Run(3);
 
-        events.ReceiveEvent(NetworkEvent.SetClientPing, Network.player, new ItemStatsPacket(Time.time - 0.4f, 3).Serialize());
-        events.ReceiveEvent(NetworkEvent.SetClientPing, Network.player, new ItemStatsPacket(Time.time, 4).Serialize());
-
-        Assert.Equal(new[] { 0.2f }, updater.pings.ConvertAll(ping => (float)Math.Round(ping, 3)));
+        Assert.Single(updater.pings);
+        Assert.Equal((float)Math.Round((updater.times[0] - 0.4f) * 0.5f, 3), (float)Math.Round(updater.pings[0], 3));
     }
 
     sealed class PingRecorder : IMachineUpdater
     {
         public readonly List<float> pings = new List<float>();
+        public readonly List<float> times = new List<float>();
 
         public float GetCurrentTime() { return 0f; }
 
-        public void SetPing(float ping) { pings.Add(ping); }
+        public void SetPing(float ping) { pings.Add(ping); times.Add(Time.time); }
 
         public void FixedTick(float deltaTime) { }
 

@@ -264,21 +264,13 @@ public class ProgressTests : IDisposable
         Assert.Equal(1, GameCache.aimState.Value.TargetId);
     }
 
-    private static NetworkEventDispatcher StartTeamBattleUntilTheServerConnectionIsTried(out MainSimulationTeamDeathMatchMode battle)
-    {
-        battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
-        EngineLoop.Run(30);
-        return (NetworkEventDispatcher)battle.container.Build<NetworkEventSender>();
-    }
-
     [Fact]
     public void P4_TheBattleServersGameWonEventSetsTheVictoryAndShowsTheBattleStats()
     {
+        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 47, \"data\": [{\"byte\": 1}]}]}");
         using GameServer server = Serve();
-        MainSimulationTeamDeathMatchMode battle;
-        NetworkEventDispatcher events = StartTeamBattleUntilTheServerConnectionIsTried(out battle);
-
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.GameWon, UnityEngine.Network.player, new ByteValueSerializer(1).Serialize());
+        MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
+        RunUntil(() => battle.container.Build<GameStateService>().ryn() >= 0);
         EngineLoop.Run(3);
 
         Assert.Equal((int)Simulation.GameStateResult.Won, battle.container.Build<GameStateService>().ryn());
@@ -288,9 +280,9 @@ public class ProgressTests : IDisposable
     [Fact]
     public void P4_TheBattleServersGameLostEventSetsTheDefeatSendsTheStatsAndNamesTheWinnerOnTheDefeatLabel()
     {
+        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 48, \"data\": [{\"byte\": 1}]}]}");
         using GameServer server = Serve();
-        MainSimulationTeamDeathMatchMode battle;
-        NetworkEventDispatcher events = StartTeamBattleUntilTheServerConnectionIsTried(out battle);
+        MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
         GameObject prefab = new GameObject("defeat");
         prefab.AddComponent<VictoryLabelSetter>().label = prefab.AddComponent<UILabel>();
         prefab.AddComponent<Animation>();
@@ -298,8 +290,7 @@ public class ProgressTests : IDisposable
         battle.container.Build<ITargetRegistry>().RegisterTarget(TargetType.Player, 4, 1);
         battle.container.Build<IMatchState>().RegisterPlayer(4, "Rival", false);
         ClientCache.isReady = true;
-
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.GameLost, UnityEngine.Network.player, new ByteValueSerializer(1).Serialize());
+        RunUntil(() => battle.container.Build<GameStateService>().ryn() >= 0);
         EngineLoop.Run(3);
 
         Assert.Equal((int)Simulation.GameStateResult.Lost, battle.container.Build<GameStateService>().ryn());

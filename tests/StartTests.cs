@@ -35,6 +35,7 @@ public class StartTests : IDisposable
         };
         start.Environment["TMPDIR"] = temp;
         start.Environment["GAME_SERVER_ADDRESS"] = "127.0.0.1:" + port;
+        start.Environment[BattleServerSetting.VariableName] = "127.0.0.1:" + FreePort();
         using (Process process = Process.Start(start))
         {
             string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
@@ -75,6 +76,26 @@ public class StartTests : IDisposable
         Assert.Contains("scene singleplayer started", output);
         Assert.DoesNotContain("Exception", output);
         Assert.Contains("ran 300 frames", output);
+    }
+
+    internal static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    internal static BattleServer StartBattleServer(string data)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, data);
+        Environment.SetEnvironmentVariable(BattleServerSetting.VariableName, "127.0.0.1:" + FreePort());
+        BattleServer server = new BattleServer(null, path);
+        server.Start();
+        File.Delete(path);
+        return server;
     }
 
     internal static TRoot SceneRoot<TRoot>() where TRoot : class, ICompositionRoot, new()

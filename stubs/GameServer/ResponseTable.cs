@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>, in an answer or in an event sent after it).
+// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>, in an answer or in an event sent after it; {"host of": "BATTLE_SERVER_ADDRESS"} and {"port of": ...} for the parts of that setting).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,6 +12,10 @@ internal sealed class ResponseTable
     private const string CustomTypePrefix = "custom ";
 
     private const string RequestParameterName = "request";
+
+    private const string SettingHostName = "host of";
+
+    private const string SettingPortName = "port of";
 
     private static readonly Dictionary<byte, object> _noParameters = new Dictionary<byte, object>();
 
@@ -182,7 +186,7 @@ internal sealed class ResponseTable
         throw new InvalidDataException(where + ": cannot make a " + type.Name + ".");
     }
 
-    private static object ToPlainValue(JsonElement element, string where)
+    internal static object ToPlainValue(JsonElement element, string where)
     {
         switch (element.ValueKind)
         {
@@ -222,6 +226,10 @@ internal sealed class ResponseTable
                 {
                     return new RequestParameter(ParseCode(typed.Value.GetRawText(), where + " (" + typed.Name + ")"));
                 }
+                if (typed.Name == SettingHostName || typed.Name == SettingPortName)
+                {
+                    return ToSettingPart(typed, where);
+                }
                 if (typed.Name.StartsWith(CustomTypePrefix, StringComparison.Ordinal))
                 {
                     return ToCustomValue(typed, where);
@@ -229,6 +237,16 @@ internal sealed class ResponseTable
                 return ToValue(typed.Value, TypeExpression.Parse(typed.Name, where), where + " (" + typed.Name + ")");
         }
         throw new InvalidDataException(where + ": an untyped array; write it as {\"int[]\": [...]} or {\"object[]\": [...]}.");
+    }
+
+    private static object ToSettingPart(JsonProperty typed, string where)
+    {
+        if (typed.Value.ValueKind != JsonValueKind.String || typed.Value.GetString() != BattleServerSetting.VariableName)
+        {
+            throw new InvalidDataException(where + ": no setting " + typed.Value.GetRawText() + "; the data names " + BattleServerSetting.VariableName + ".");
+        }
+        System.Net.IPEndPoint endPoint = BattleServerSetting.EndPoint;
+        return typed.Name == SettingHostName ? (object)endPoint.Address.ToString() : endPoint.Port;
     }
 
     private static object ToCustomValue(JsonProperty typed, string where)

@@ -4,6 +4,7 @@ namespace UnityEngine
     public enum NetworkPeerType
     {
         Disconnected = 0,
+        Client = 2,
         Connecting = 3
     }
 }
