@@ -64,6 +64,7 @@ public class StartTests : IDisposable
 
         Assert.Contains("lobby joined", output);
         Assert.Contains("scene teamdeathmatch started", output);
+        Assert.DoesNotContain("ConnectionFailed", output);
         Assert.DoesNotContain("Exception", output);
         Assert.Contains("ran 300 frames", output);
     }
