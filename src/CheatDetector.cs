@@ -14,6 +14,11 @@ internal sealed class CheatDetector : ITickable
         _controller = controller;
     }
 
+    public void SelectSlot(uint slotId)
+    {
+        _controller.SetActiveLoadout(slotId);
+    }
+
     public void jap(uint slotId, GarageSlotDependency slot)
     {
         _slots[slotId] = slot;

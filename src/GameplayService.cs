@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Svelto.IoC;
+using UnityEngine;
 
 internal sealed class GameplayService : IGameplayService, IDependencyInjectable
 {
@@ -11,6 +12,9 @@ internal sealed class GameplayService : IGameplayService, IDependencyInjectable
 
     [Inject]
     internal BadgeEventSource MachineGrid { private get; set; }
+
+    [Inject]
+    internal GameObjectPool CubePool { private get; set; }
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
@@ -27,7 +31,9 @@ internal sealed class GameplayService : IGameplayService, IDependencyInjectable
     {
         foreach (InventoryItem item in new List<InventoryItem>(MachineGrid.GetPlayers()))
         {
-            _onItemAdded(item);
+            GameObject cube = MachineGrid.GetCubeObject(item.GridPos);
+            MachineGrid.RemoveCube(item.GridPos);
+            CubePool.Recycle(cube);
         }
     }
 

@@ -67,6 +67,7 @@ internal sealed partial class MachineLoader
 			{
 				return;
 			}
+			cubeObject.GetComponent<Mothership.CubeColorUpdater>().ApplyColor(owner._colorPalette[currentCube.paletteIndex]);
 			cubeList.PlaceCube(currentCube.cubeGridPosition, currentCubeType, cubeObject);
 			colliders = cubeObject.GetComponentsInChildren<Collider>();
 			for (colliderIndex = 0; colliderIndex < colliders.Length; colliderIndex++)

@@ -46,6 +46,8 @@ internal class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<CubeRarityRequest, CubeRarityListRequest>();
         AddRelation<IRewardSource2, RewardTableRequest>();
         AddRelation<acn, GarageSlotsRequest>();
+        AddRelation<GarageSlotRequest, AddNewGarageSlotRequest>();
+        AddRelation<azl, SetSelectedRobotRequest, st>();
         AddRelation<cbp, FetchCounterRequest>();
         AddRelation<bzj, LoadCurrentMachineRequest>();
         AddRelation<afp, RobotColorDataRequest, NameIdPair>();

@@ -20,6 +20,11 @@ internal sealed class VibrationFeedback
         _onRefreshed -= listener;
     }
 
+    public List<uint> GetSlotOrder()
+    {
+        return _slotOrder;
+    }
+
     public void rsg(FasterList<int> slotIds)
     {
         _slotOrder.Clear();

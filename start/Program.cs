@@ -30,7 +30,7 @@ public static class Program
 
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
-        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" } } },
+        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView", "button:NewGarageButton:Purchase" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" }, new[] { "GarageSlotList", "Mothership.GarageSlotListView" } } },
         { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } },
         { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } }
     };
@@ -237,6 +237,9 @@ public static class Program
             GameObject editorCube = new GameObject("cube");
             editorCube.AddComponent<BoxCollider>();
             prefab.AddComponent<CubeInstance>().editorCube = editorCube;
+            Material paint = editorCube.AddComponent<MeshRenderer>().material;
+            paint.SetColor("_DiffColor", Color.white);
+            paint.SetColor("_SpecColor", Color.white);
             EngineLoop.AddResource(cube, prefab);
         }
     }

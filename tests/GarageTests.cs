@@ -308,6 +308,80 @@ public class GarageTests
         Assert.Equal(1, grid.GetCubeCount());
     }
 
+    internal static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(done());
+    }
+
+    internal static Dictionary<string, PaletteColor> CubeColours(BadgeEventSource grid)
+    {
+        Dictionary<string, PaletteColor> colours = new Dictionary<string, PaletteColor>();
+        foreach (InventoryItem cube in grid.GetPlayers())
+        {
+            GameObject cubeObject = grid.GetCubeObject(cube.GridPos);
+            Material paint = cubeObject.GetComponent<Renderer>().material;
+            colours[cubeObject.name] = new PaletteColor(paint.GetColor("_DiffColor"), paint.GetColor("_SpecColor"));
+        }
+        return colours;
+    }
+
+    [Fact]
+    public void G4_ANewSlotBoughtByItsButtonIsListedAndAClickOnASlotLoadsItsRobotInItsPaletteColours()
+    {
+        using GameServer server = new GameServer();
+        server.Start();
+        MainLevel level = StartMothershipReady();
+        GarageSlotPresenter slots = level.container.Build<GarageSlotPresenter>();
+        BadgeEventSource grid = level.container.Build<BadgeEventSource>();
+        List<uint> loaded = new List<uint>();
+        level.container.Build<MachineLoader>().AddOnLoaded(loaded.Add);
+        RunUntil(() => loaded.Count > 0);
+        Dictionary<string, PaletteColor> started = CubeColours(grid);
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click NewGarageButton" });
+        RunUntil(() => loaded.Count > 1);
+        Dictionary<string, PaletteColor> bought = CubeColours(grid);
+        bool listed = GameObject.Find("GarageSlot1") != null;
+        uint boughtSlot = slots.GetCurrentSlotId();
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click GarageSlot0" });
+        RunUntil(() => loaded.Count > 2);
+
+        ColorPaletteData palette = GameCache.colorPalette;
+        Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] } }, started);
+        Assert.True(listed);
+        Assert.Equal(1u, boughtSlot);
+        Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "9", palette[2] } }, bought);
+        Assert.Equal(new uint[] { 0, 1, 0 }, loaded);
+        Assert.Equal(0u, slots.GetCurrentSlotId());
+        Assert.Equal(started, CubeColours(grid));
+    }
+
+    [Fact]
+    public void AGarageSlotPurchaseThatTheServerRefusesShowsItsDialogAndAddsNoSlot()
+    {
+        string table = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName));
+        string responses = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(responses, Regex.Replace(table, "\"38\": \\{[^}]*\\}", "\"38\": {}"));
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        MainLevel level = StartMothershipReady();
+        File.Delete(responses);
+        RunUntil(() => GameObject.Find("GarageSlot0") != null);
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click NewGarageButton" });
+        RunUntil(() => ErrorWindow.currentMessage != null);
+
+        Assert.Equal("1518578298", ErrorWindow.currentMessage.title);
+        Assert.Equal("1518517737", ErrorWindow.currentMessage.body);
+        Assert.Equal(1, level.container.Build<GarageSlotPresenter>().GetSlotCount());
+        Assert.Null(GameObject.Find("GarageSlot1"));
+    }
+
     [Fact]
     public void BuyingARobotBeyondTheGarageSlotLimitShowsTheTooManySlotsDialog()
     {

@@ -110,6 +110,11 @@ public class MovementTests : IDisposable
         ((Svelto.Context.Legacy.GameObjectFactory)level.container.Build<IGameObjectFactory>()).RegisterPrefab(loadingScreen, StringResolver.ResolveString(1518591048));
         MachineLoader loader = level.container.Build<MachineLoader>();
         bool loaded = false;
+        for (int frame = 0; frame < 600 && GameCache.colorPalette == null; frame++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
 
         loader.LoadMachine(new MachineModel(Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10))), () => loaded = true, 3u);
         GenericLoadingScreen shown = UnityEngine.Object.FindObjectOfType<GenericLoadingScreen>();

@@ -1,9 +1,10 @@
 using Svelto.IoC;
+using Svelto.SignalChain;
 using UnityEngine;
 
 namespace Mothership
 {
-    internal sealed class GarageView : MonoBehaviour, IDependencyInjectable
+    internal sealed class GarageView : MonoBehaviour, IDependencyInjectable, IChainListener
     {
         internal GaragePurchasePresenter garagePurchase;
 
@@ -13,6 +14,14 @@ namespace Mothership
         void IDependencyInjectable.OnDependenciesInjected()
         {
             GarageSlots.SetGarageView(this);
+        }
+
+        public void Listen(object message)
+        {
+            if ((message is ButtonType || message is int) && (ButtonType)(int)message == ButtonType.Purchase)
+            {
+                garagePurchase.TryPurchase();
+            }
         }
 
         public bool IsActive()
