@@ -383,6 +383,30 @@ public class GarageTests
     }
 
     [Fact]
+    public void ACubeColourIndexPastThePaletteStopsTheGarageRobotsLoadAtThePalettesIndexer()
+    {
+        string table = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName));
+        string responses = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(responses, table.Replace("\"byte[]\": \"AQI=\"", "\"byte[]\": \"BA==\""));
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        List<string> logs = new List<string>();
+        Application.LogCallback log = (message, stack, type) => { lock (logs) { logs.Add(message); } };
+        Application.logMessageReceivedThreaded += log;
+        MainLevel level = StartMothershipReady();
+        File.Delete(responses);
+        List<uint> loaded = new List<uint>();
+        level.container.Build<MachineLoader>().AddOnLoaded(loaded.Add);
+
+        RunUntil(() => { lock (logs) { return logs.Exists(message => message.Contains("ArgumentOutOfRangeException")); } });
+        EngineLoop.Run(10);
+        Application.logMessageReceivedThreaded -= log;
+
+        Assert.Empty(loaded);
+        Assert.Equal(0, level.container.Build<BadgeEventSource>().GetCubeCount());
+    }
+
+    [Fact]
     public void BuyingARobotBeyondTheGarageSlotLimitShowsTheTooManySlotsDialog()
     {
         MainLevel level = StartMothership();
