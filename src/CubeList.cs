@@ -137,6 +137,13 @@ internal sealed class CubeList : ICubeList, IDependencyInjectable
         cubeData.cubeType = cubeId;
         CubeTypeData data = new CubeTypeData();
         data.prefab = Resources.Load(resourceName) as GameObject;
+        if (data.prefab != null)
+        {
+            foreach (CubeConnectionPoint point in data.prefab.GetComponents<CubeConnectionPoint>())
+            {
+                cubeData.connectionPoints.Add(new ConnectionPoint(point.offset, point.direction));
+            }
+        }
         data.nameStrKey = resourceName;
         data.spriteName = resourceName;
         data.cubeData = cubeData;

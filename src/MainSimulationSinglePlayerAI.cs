@@ -72,7 +72,7 @@ public sealed class MainSimulationSinglePlayerAI :
 
     public override void SetupNetworkContainerForContext()
     {
-        container.Bind<NetworkEventSender>().AsSingle<NetworkEventBridge>();
+        container.Bind<NetworkEventSender>().AsSingle<LocalNetworkEventSender>();
         container.Bind<NetworkEventDispatcher3>().AsSingle<LocalNetworkEventDispatcher>();
         container.Bind<SpawnPointPoolBase>().AsSingle<SpawnPointPool>();
         container.Bind<IServerTimeClient>().AsSingle<UnityServerTimeClient>();

@@ -32,6 +32,7 @@ internal sealed class awt : ICommand
         ParentChildIndex.Link(TargetType.Player, _playerId, _playerId);
         ParentChildIndex.SetValue(TargetType.Player, _playerId, _playerId);
         ColliderLookup.RegisterLayout(TargetType.Player, _playerId, _machine.partsLayout);
+        ColliderLookup.RegisterOwner(TargetType.Player, _playerId, _machine.damageModel);
         GameObjectMap.Register(TargetType.Player, _playerId, _machine.machineObject);
         RigidbodyRegistry.SetRigidbody(TargetType.Player, _playerId, _machine.trackedItems[0].primaryRigidbody);
         MachineRegistry.Register(TargetType.Player, _playerId, _machine.healthState);

@@ -31,8 +31,8 @@ public static class Program
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
         { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" } } },
-        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } },
-        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } }
+        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" } } },
+        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" } } }
     };
 
     const int FrameMilliseconds = 16;
@@ -146,6 +146,10 @@ public static class Program
                 }
             }
         }
+        if (scene == "singleplayer")
+        {
+            AddAiPath(root.transform);
+        }
         string[][] buttons;
         if (SceneButtons.TryGetValue(scene, out buttons))
         {
@@ -222,6 +226,21 @@ public static class Program
         }
     }
 
+    static void AddAiPath(Transform parent)
+    {
+        GameObject path = new GameObject("AiPath");
+        path.transform.SetParent(parent);
+        List<Simulation.SinglePlayer.PathNode> nodes = new List<Simulation.SinglePlayer.PathNode>();
+        foreach (Vector3 position in new[] { new Vector3(0f, 0f, 100f), new Vector3(100f, 0f, 100f) })
+        {
+            Simulation.SinglePlayer.PathNode node = new GameObject("PathNode").AddComponent<Simulation.SinglePlayer.PathNode>();
+            node.transform.SetParent(path.transform);
+            node.transform.position = position;
+            nodes.Add(node);
+        }
+        path.AddComponent<Simulation.SinglePlayer.PathController>().nodes = nodes.ToArray();
+    }
+
     public static void AddPlaceholderArt()
     {
         PresetAvatarMap avatars = new PresetAvatarMap();
@@ -233,12 +252,22 @@ public static class Program
         EngineLoop.AddResource("1518591048", loadingScreen);
         foreach (string cube in new[] { "7", "8", "9" })
         {
-            GameObject prefab = new GameObject(cube);
-            GameObject editorCube = new GameObject("cube");
-            editorCube.AddComponent<BoxCollider>();
-            prefab.AddComponent<CubeInstance>().editorCube = editorCube;
-            EngineLoop.AddResource(cube, prefab);
+            PlaceholderCube(cube);
         }
+    }
+
+    public static GameObject PlaceholderCube(string cube)
+    {
+        GameObject prefab = new GameObject(cube);
+        GameObject editorCube = new GameObject("cube");
+        editorCube.AddComponent<BoxCollider>();
+        prefab.AddComponent<CubeInstance>().editorCube = editorCube;
+        foreach (Vector3 face in new[] { Vector3.up, Vector3.down, Vector3.forward, Vector3.back, Vector3.right, Vector3.left })
+        {
+            prefab.AddComponent<CubeConnectionPoint>().direction = face;
+        }
+        EngineLoop.AddResource(cube, prefab);
+        return prefab;
     }
 
     static void InstallClientConfig()

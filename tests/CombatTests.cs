@@ -74,10 +74,10 @@ public class CombatTests : System.IDisposable
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 7, 0);
         targets.SetLocalPlayerId(7);
-        EventRouterClientBolt router = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
-        BoltLauncher.StartServer(27004);
-        BoltLauncher.StartClient();
-        BoltNetwork.Connect(UdpEndPoint.Parse("127.0.0.1:27004"));
+        SentEvent clockCycles = new SentEvent();
+        SentEvent killBonus = new SentEvent();
+        battle.Build<NetworkEventSender>().RegisterCommand(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, clockCycles);
+        battle.Build<NetworkEventSender>().RegisterCommand(NetworkEvents.NetworkEvent.KillBonusRequest, killBonus);
         List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.PostedEvents;
         posted.Clear();
 
@@ -85,9 +85,25 @@ public class CombatTests : System.IDisposable
 
         Assert.Equal(new KeyValuePair<string, string>("8", "7"), Assert.Single(battle.Build<KillFeedController>().entries));
         Assert.Equal(StringResolver.ResolveString(1518594943), Assert.Single(posted).EventName);
-        EventRouterClientBolt.OutgoingEvent[] sent = router.outgoing.ToArray();
-        Assert.Equal(new[] { NetworkEvents.NetworkEvent.AwardClockCyclesRequest, NetworkEvents.NetworkEvent.KillBonusRequest }, System.Array.ConvertAll(sent, e => e.networkEvent));
-        Assert.Equal(8, new IntSerializable(sent[1].data).Value);
+        Assert.Single(clockCycles.sent);
+        Assert.Equal(8, ((IntSerializable)Assert.Single(killBonus.sent)).Value);
+    }
+
+    sealed class SentEvent : Svelto.Command.IInjectableCommand<object>
+    {
+        public readonly List<object> sent = new List<object>();
+        object _data;
+
+        public Svelto.Command.ICommand Inject(object data)
+        {
+            _data = data;
+            return this;
+        }
+
+        public void Execute()
+        {
+            sent.Add(_data);
+        }
     }
 
     [Fact]
@@ -166,8 +182,12 @@ public class CombatTests : System.IDisposable
             EngineLoop.Run(3);
             IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
             IEntityFactory entities = battle.Build<IEntityFactory>();
-            WeaponsTests.Machine machine = new WeaponsTests.Machine();
-            entities.BuildEntity(1, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<PowerBarNode>() }, machine));
+            for (int i = 0; i < 600 && !battle.Build<ITargetRegistry>().HasLocalPlayer(); i++)
+            {
+                EngineLoop.Frame();
+                System.Threading.Thread.Sleep(5);
+            }
+            HUDPowerBar machine = Object.FindObjectOfType<HUDPowerBar>();
             GameObject go = new GameObject("module");
             ModuleMonoBehaviour cloak = go.AddComponent<ModuleMonoBehaviour>();
             cloak.SetModuleDescriptor(new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium));

@@ -28,17 +28,6 @@ public class EconomyTests
         }
     }
 
-    private sealed class HudPowerBar : IPowerBarDataComponent
-    {
-        public float powerValue { get; set; }
-        public float fillAmount { get; set; }
-        public bool progressiveIncrementActive { get; set; }
-
-        public void PlayNotEnoughPowerAnimation()
-        {
-        }
-    }
-
     [Fact]
     public void E1_TheInventoryHoldsTheServersCountsAndTheCubeSelectorPicksByCategory()
     {
@@ -457,7 +446,6 @@ public class EconomyTests
         root.container.Build<CommandBuilder>().Build<awt>().syo(7, 0, "Player", machine).Execute();
         root.container.Build<ITargetRegistry>().SetLocalPlayerId(7);
         root.container.Build<IGuiNavigator>().SetShortCutMode(ShortCutMode.AllShortCuts);
-        root.container.Build<Svelto.ES.IEntityFactory>().BuildEntity(7, new PowerBarEntityDescriptor(new object[] { new HudPowerBar() }));
         EngineLoop.Run(1);
         root.container.Build<CubeDamageEvents>().NotifyWorldConstructed();
         EngineLoop.Run(1);
@@ -493,8 +481,12 @@ public class EconomyTests
         GameObject mainCamera = new GameObject("Main Camera");
         mainCamera.tag = "MainCamera";
         mainCamera.AddComponent<Camera>();
-        HudPowerBar bar = new HudPowerBar();
-        root.container.Build<Svelto.ES.IEntityFactory>().BuildEntity(1, new PowerBarEntityDescriptor(new object[] { bar }));
+        HUDPowerBar bar = Object.FindObjectOfType<HUDPowerBar>();
+        for (int i = 0; i < 600 && !root.container.Build<ITargetRegistry>().HasLocalPlayer(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
         EngineLoop.Frame();
         GameObject booster = new GameObject("booster");
         booster.AddComponent<PowerModuleEntity>().SetBoosterDescriptor(new BoosterDescriptor(ItemCategory.PowerBooster, ItemSize.NotAWeapon));

@@ -36,25 +36,28 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M1_TheSinglePlayerBattleSpawnsThePlayersCurrentMachineFromTheServersAnswer()
+    public void M1_TheSinglePlayerBattleSpawnsThePlayersCurrentMachineWithAllItsCubesAtTheSpawnPointSwitchedOn()
     {
         _server.Dispose();
-        using (GameServer server = new GameServer(null, CurrentMachine(Model(Cell(7, 10, 0, 10)))))
+        using (GameServer server = new GameServer(null, CurrentMachine(Model(Cell(7, 10, 0, 10), Cell(8, 10, 1, 10), Cell(9, 11, 0, 10)))))
         {
             server.Start();
-            CubePrefab();
             Assert.True(Program.Load("singleplayer"));
-            MachineSpawner3 spawner = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>();
-            for (int frame = 0; frame < 600 && spawner.GetMachines().Count == 0; frame++)
-            {
-                EngineLoop.Frame();
-                System.Threading.Thread.Sleep(5);
-            }
+            IContainer container = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+            GameObject.Find("SpawnPoint").transform.position = new Vector3(30f, 0f, 40f);
+            MachineContext mine = SpawnedPlayer();
+            Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
+            EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis VERTICAL 1" });
+            EngineLoop.Run(3);
 
-            MachineContext mine = spawner.GetMachine("Player");
-            Assert.Single(spawner.GetMachines());
-            Assert.Equal(new[] { Center(10, 0, 10) }, Positions(mine));
-            Assert.False(mine.trackedItems[0].primaryRigidbody.isKinematic);
+            ITargetRegistry targets = container.Build<ITargetRegistry>();
+            Assert.Single(container.Build<MachineSpawner3>().GetMachines());
+            Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10), Center(10, 1, 10) }, Positions(mine));
+            Assert.True(targets.HasLocalPlayer());
+            Assert.Equal(targets.GetLocalPlayerId(), mine.ownerIndex);
+            Assert.True(mine.machineObject.activeSelf);
+            Assert.True(Vector3.Distance(new Vector3(30f, 0f, 40f), rb.position) < 5f);
+            Assert.Equal(1f, rb.GetComponent<MachineInputWrapper>().forwardAxis);
         }
     }
 
@@ -79,13 +82,7 @@ public class MovementTests : IDisposable
     {
         Assert.True(Program.Load("singleplayer"));
         LegCubeArt();
-        MachineSpawner3 spawner = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>();
-        for (int frame = 0; frame < 600 && spawner.GetMachines().Count == 0; frame++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
-        Rigidbody rb = spawner.GetMachine("Player").trackedItems[0].primaryRigidbody;
+        Rigidbody rb = SpawnedPlayer().trackedItems[0].primaryRigidbody;
         Ground(rb.worldCenterOfMass + Vector3.down * 1.5f);
 
         EngineLoop.Run(20);
@@ -314,10 +311,14 @@ public class MovementTests : IDisposable
     static MachineContext SpawnedPlayer()
     {
         MachineSpawner3 spawner = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>();
-        for (int frame = 0; frame < 600 && spawner.GetMachines().Count == 0; frame++)
+        for (int frame = 0; frame < 600 && (spawner.GetMachines().Count == 0 || !spawner.GetMachine("Player").machineObject.activeSelf); frame++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
+        }
+        for (int frame = 0; frame < 600 && spawner.GetMachine("Player").trackedItems[0].primaryRigidbody.isKinematic; frame++)
+        {
+            EngineLoop.Frame();
         }
         return spawner.GetMachine("Player");
     }

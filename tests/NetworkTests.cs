@@ -18,6 +18,7 @@ public class NetworkTests : IDisposable
     {
         EngineLoop.Reset();
         BoltLauncher.Shutdown();
+        ((List<IMessageListener>)typeof(PhotonBaseClient).GetField("_observers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(PhotonRequestQueue.GetInstance().GetDispatcher())).Clear();
     }
 
     public void Dispose()
@@ -46,8 +47,7 @@ public class NetworkTests : IDisposable
         using (GameServer server = new GameServer(null, responses))
         {
             server.Start();
-            MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
-            root.container.Build<MachineSpawner>().NotifyLevel(1);
+            StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             RunUntil(() => ErrorWindow.currentMessage != null);
 
             Assert.Equal((float)new System.Random(12345).NextDouble(), RandomSource.dsr());
@@ -149,7 +149,7 @@ public class NetworkTests : IDisposable
         using GameServer server = new GameServer();
         server.Start();
         IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
-        NetworkEventSender sender = container.Build<NetworkEventSender>();
+        NetworkEventSender sender = container.Inject<NetworkEventSender>(new NetworkEventBridge());
         TextCommand command = new TextCommand();
         sender.RegisterCommand<SpawnPointRequest>(NetworkEvent.OnConnectedToRoom, command);
         EventRouterClientBolt router = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
@@ -178,7 +178,7 @@ public class NetworkTests : IDisposable
     {
         using GameServer server = new GameServer();
         server.Start();
-        NetworkEventSender sender = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container.Build<NetworkEventSender>();
+        NetworkEventSender sender = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container.Inject<NetworkEventSender>(new NetworkEventBridge());
         EventRouterClientBolt router = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
         router.outgoing.Clear();
 
@@ -249,6 +249,7 @@ public class NetworkTests : IDisposable
             server.Start();
             MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             List<MMode> modes = Record(root.container.Build<MapModeController>());
+            RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer());
             int localPlayer = root.container.Build<ITargetRegistry>().jzv();
 
             EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis SHOW_MAP 1" });
@@ -308,7 +309,7 @@ public class NetworkTests : IDisposable
         server.Start();
         IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
         AIMindSpawner spawner = container.Build<AIMindSpawner>();
-        Simulation.SinglePlayer.PathController small = AiPath(container, false, new Vector3(0f, 0f, 100f));
+        Simulation.SinglePlayer.PathController small = GameObject.Find("AiPath").GetComponent<Simulation.SinglePlayer.PathController>();
         AiPath(container, true, new Vector3(50f, 0f, 0f));
         EngineLoop.Run(1);
 
@@ -322,7 +323,7 @@ public class NetworkTests : IDisposable
         Assert.Equal(10f, mind.maxSpeed);
         Assert.True(mind.largeMachine);
         Assert.Equal(60f, mind.GetComponent<Simulation.SinglePlayer.RemoveAIAfterDelay>().totalLifeTime);
-        Assert.Same(small.nodes[0], mind.nextPathNode);
+        Assert.Same(small, mind.nextPathNode.Controller);
         Assert.True(mind.transform.position.z > 0f);
         Assert.Null(spawner.PickRandomPathNode(false));
         Assert.NotNull(spawner.PickRandomPathNode(true));
@@ -343,9 +344,7 @@ public class NetworkTests : IDisposable
         {
             server.Start();
             IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
-            Simulation.SinglePlayer.PathController path = AiPath(container, false, new Vector3(0f, 0f, 100f));
             AIMindSpawner spawner = container.Build<AIMindSpawner>();
-            container.Build<MachineSpawner>().NotifyLevel(1);
             RunUntil(() => spawner.GetActiveMindCount() > 0);
 
             Simulation.SinglePlayer.AIMind mind = GameObject.Find("Bot").GetComponent<Simulation.SinglePlayer.AIMind>();
@@ -353,7 +352,7 @@ public class NetworkTests : IDisposable
             Assert.Equal(1, spawner.GetActiveMindCount());
             Assert.InRange(mind.aiIndex, 2, 100);
             Assert.True(spawner.HasMindWithIndex(mind.aiIndex));
-            Assert.Same(path, mind.nextPathNode.Controller);
+            Assert.Same(GameObject.Find("AiPath").GetComponent<Simulation.SinglePlayer.PathController>(), mind.nextPathNode.Controller);
             Assert.Null(spawner.PickRandomPathNode(false));
             Assert.True(container.Build<ITargetRegistry>().IsRegistered(TargetType.Player, mind.aiIndex));
         }

@@ -101,7 +101,7 @@ public class StartTests : IDisposable
     }
 
     [Fact]
-    public void S4_TheWorldSwitchesFromTheMothershipToABattleAndBack()
+    public void S4_TheWorldSwitchesFromTheMothershipToABattleAndBackThroughThePauseMenu()
     {
         using (GameServer server = new GameServer())
         {
@@ -117,8 +117,11 @@ public class StartTests : IDisposable
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
             Assert.Equal(WorldSwitchMode.SimulationSP, mothershipWorlds.CurrentWorld);
 
-            GameModeProvider battleWorlds = (GameModeProvider)SceneRoot<MainSimulationSinglePlayerAI>().container.Build<IDispatchWorldSwitching>();
-            battleWorlds.siv(true);
+            Svelto.IoC.IContainer battle = SceneRoot<MainSimulationSinglePlayerAI>().container;
+            GameModeProvider battleWorlds = (GameModeProvider)battle.Build<IDispatchWorldSwitching>();
+            RunUntil(() => battle.Build<BattleStatusSource>().IsBattleActive() && ((GuiScreenManager)battle.Build<IGuiNavigator>()).GetShortCutMode() == ShortCutMode.AllShortCuts);
+            int frame = Time.frameCount;
+            EngineLoop.LoadInput(new[] { (frame + 1) + " key Escape down", (frame + 2) + " key Escape up", (frame + 4) + " click QuitButton", (frame + 6) + " click ConfirmButton" });
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>() == null);
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());

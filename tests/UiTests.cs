@@ -167,7 +167,7 @@ public class UiTests
         MainSimulationSinglePlayerAI battle = StartBattle();
         PauseMenuWidgetSimulation widget = PauseMenuWidget();
         GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
-        LocalPlayerEntersTheBattle(battle, 7);
+        LocalPlayerEntersTheBattle(battle);
 
         Press("key Escape");
         Assert.True(widget.IsActive());
@@ -207,8 +207,8 @@ public class UiTests
         screens.SetShortCutMode(ShortCutMode.AllShortCuts);
         Press("key Escape");
         Assert.Equal(new[] { GuiScreens.PauseMenu }, rejected);
-        LocalPlayerEntersTheBattle(battle, 7);
-        battle.container.Build<PlacementRules>().Remove(TargetType.Player, 7);
+        LocalPlayerEntersTheBattle(battle);
+        battle.container.Build<PlacementRules>().Remove(TargetType.Player, battle.container.Build<ITargetRegistry>().GetLocalPlayerId());
         Press("key Escape");
 
         Assert.Equal(new[] { GuiScreens.PauseMenu, GuiScreens.PauseMenu }, rejected);
@@ -342,17 +342,6 @@ public class UiTests
         return level;
     }
 
-    private sealed class HudPowerBar : Simulation.IPowerBarDataComponent
-    {
-        public float powerValue { get; set; }
-        public float fillAmount { get; set; }
-        public bool progressiveIncrementActive { get; set; }
-
-        public void PlayNotEnoughPowerAnimation()
-        {
-        }
-    }
-
     static MainSimulationSinglePlayerAI StartBattle()
     {
         Assert.True(Program.Load("singleplayer"));
@@ -365,17 +354,13 @@ public class UiTests
         return UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>().GetComponentsInChildren<PauseMenuWidgetSimulation>(true)[0];
     }
 
-    static void LocalPlayerEntersTheBattle(MainSimulationSinglePlayerAI battle, int player)
+    static void LocalPlayerEntersTheBattle(MainSimulationSinglePlayerAI battle)
     {
         ITargetRegistry targets = battle.container.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, player, 0);
-        targets.SetLocalPlayerId(player);
-        battle.container.Build<PlacementRules>().AddTarget(TargetType.Player, player);
-        battle.container.Build<IGuiNavigator>().SetShortCutMode(ShortCutMode.AllShortCuts);
-        battle.container.Build<Svelto.ES.IEntityFactory>().BuildEntity(player, new Simulation.PowerBarEntityDescriptor(new object[] { new HudPowerBar() }));
-        EngineLoop.Run(1);
-        battle.container.Build<CubeDamageEvents>().NotifyWorldConstructed();
-        EngineLoop.Run(1);
+        PlacementRules placement = battle.container.Build<PlacementRules>();
+        BattleStatusSource status = battle.container.Build<BattleStatusSource>();
+        GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
+        RunUntil(() => status.IsBattleActive() && placement.wmt(TargetType.Player, targets.GetLocalPlayerId()) && screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
     }
 
     static void Press(string input)
