@@ -121,6 +121,7 @@ internal sealed class CubeList : ICubeList, IDependencyInjectable
         {
             CubeEntry entry = GetOrAddEntry(definition.Key);
             entry.data.cubeData.cpuRating = definition.Value.cpuRating;
+            entry.data.cubeData.itemDescriptor = definition.Value.itemDescriptor;
             entry.health = definition.Value.health;
         }
     }

@@ -8,6 +8,7 @@ internal static class CubeTypeParser
     public const string PriceKey = "price";
     public const string CpuKey = "cpu";
     public const string HealthKey = "health";
+    public const string ItemKey = "item";
 
     public static Dictionary<CubeTypeID, CubeDefinition> Parse(Dictionary<string, Hashtable> cubeData)
     {
@@ -20,7 +21,15 @@ internal static class CubeTypeParser
             long price = fields.ContainsKey(PriceKey) ? Convert.ToInt64(fields[PriceKey]) : 0L;
             uint cpuRating = fields.ContainsKey(CpuKey) ? Convert.ToUInt32(fields[CpuKey]) : 0u;
             int health = fields.ContainsKey(HealthKey) ? Convert.ToInt32(fields[HealthKey]) : 0;
-            definitions[cubeType] = new CubeDefinition(cubeType, kind, price, cpuRating, health);
+            ItemDescriptor itemDescriptor = null;
+            if (fields.ContainsKey(ItemKey))
+            {
+                int itemCategory;
+                int itemSize;
+                ItemDescriptorKey.GetItemInfoFromKey(Convert.ToInt32(fields[ItemKey]), out itemCategory, out itemSize);
+                itemDescriptor = new WeaponDescriptor((ItemCategory)itemCategory, (ItemSize)itemSize);
+            }
+            definitions[cubeType] = new CubeDefinition(cubeType, kind, price, cpuRating, health, itemDescriptor);
         }
         return definitions;
     }

@@ -36,9 +36,17 @@ sealed class FirePressedEngine : SingleNodeEngine<MachineInputNode>, IWaitForFra
         _inputNodes.Clear();
     }
 
-    void OnFirePressed(IMachineInputComponent machineInput, int machineId)
+    void OnFirePressed(IMachineInputComponent machineInput, int fireAxis)
     {
-        _firePressedObservable.Dispatch(ref machineId);
+        foreach (MachineInputNode node in _inputNodes.Values)
+        {
+            if (node.machineInput == machineInput)
+            {
+                int machineId = node.ID;
+                _firePressedObservable.Dispatch(ref machineId);
+                return;
+            }
+        }
     }
 
     readonly FirePressedObservable _firePressedObservable;

@@ -12,6 +12,9 @@ internal sealed class IProjectileSpawner
     [Inject]
     internal GameObjectPool Pool { private get; set; }
 
+    [Inject]
+    internal Svelto.ES.IEntityFactory EntityFactory { private get; set; }
+
     public void hpr(GameObject prefab, ItemCategory category)
     {
         if (prefab == null)
@@ -64,16 +67,48 @@ internal sealed class IProjectileSpawner
         Transform transform = projectile.transform;
         transform.position = position;
         transform.rotation = Quaternion.LookRotation(launchDirection);
-        Launch(projectile, owner, position, launchDirection);
+        Launch(projectile, weapon, position, launchDirection);
         projectile.SetActive(true);
         return projectile;
     }
 
-    private static void Launch(GameObject projectile, IWeaponOwnerComponent owner, Vector3 position, Vector3 direction)
+    private static void Launch(GameObject projectile, WeaponShootingNode weapon, Vector3 position, Vector3 direction)
     {
+        IWeaponOwnerComponent owner = weapon.weaponOwner;
+        GameObject weaponObject = weapon.transformComponent.T.gameObject;
+        BaseProjectileMonoBehaviour projectileParts = projectile.GetComponent<BaseProjectileMonoBehaviour>();
+        if (projectileParts != null)
+        {
+            projectileParts.weaponId = weapon.ID;
+            projectileParts.SetItemDescriptor(weapon.itemDescriptorComponent.itemDescriptor);
+        }
+        IProjectileDamageStatsComponent weaponDamage = weaponObject.GetComponent<IProjectileDamageStatsComponent>();
+        IProjectileDamageStatsComponent damage = projectile.GetComponent<IProjectileDamageStatsComponent>();
+        if (weaponDamage != null && damage != null)
+        {
+            damage.damage = weaponDamage.damage;
+            damage.damageRatioPassedToChassis = weaponDamage.damageRatioPassedToChassis;
+            damage.damageRatioConducted = weaponDamage.damageRatioConducted;
+            damage.protoniumDamageScale = weaponDamage.protoniumDamageScale;
+            damage.damageBuff = weaponDamage.damageBuff;
+            damage.overclockBoost = weaponDamage.overclockBoost;
+            damage.initialProtonivity = weaponDamage.initialProtonivity;
+            damage.shieldDamageScale = weaponDamage.shieldDamageScale;
+        }
+        IProjectileRangeComponent weaponRange = weaponObject.GetComponent<IProjectileRangeComponent>();
+        IProjectileRangeComponent range = projectile.GetComponent<IProjectileRangeComponent>();
+        if (weaponRange != null && range != null)
+        {
+            range.maxRange = weaponRange.maxRange;
+        }
+        IProjectileSpeedStatsComponent weaponSpeed = weaponObject.GetComponent<IProjectileSpeedStatsComponent>();
         IProjectileMovementStatsComponent movement = projectile.GetComponent<IProjectileMovementStatsComponent>();
         if (movement != null)
         {
+            if (weaponSpeed != null)
+            {
+                movement.speed = weaponSpeed.speed;
+            }
             movement.startPosition = position;
             movement.startDirection = direction;
             movement.startVelocity = direction * movement.speed;
@@ -102,10 +137,16 @@ internal sealed class IProjectileSpawner
         }
     }
 
-    private static GameObject CreateProjectile(GameObject prefab)
+    private GameObject CreateProjectile(GameObject prefab)
     {
         GameObject projectile = GameObjectPool.CreateGameObjectFromPrefab(prefab);
+        projectile.AddComponent<PooledGameObject>().recycleOnDisable = true;
         projectile.SetActive(false);
+        Svelto.ES.IEntityDescriptorHolder holder = projectile.GetComponent<Svelto.ES.IEntityDescriptorHolder>();
+        if (holder != null)
+        {
+            EntityFactory.BuildEntity(projectile.GetInstanceID(), holder.BuildDescriptorType());
+        }
         return projectile;
     }
 }

@@ -9,9 +9,6 @@ internal sealed class ITargetRegistry
         public int team;
         public bool cloaked;
         public bool isProtected;
-        public int databaseId;
-        public bool usingAIC;
-        public bool m3AutoExplosion;
         public readonly Dictionary<InventoryItem, int> damageByItem = new Dictionary<InventoryItem, int>();
     }
 
@@ -60,14 +57,6 @@ internal sealed class ITargetRegistry
     public void SetProtected(TargetType targetType, int id, bool isProtected)
     {
         Find(targetType, id).isProtected = isProtected;
-    }
-
-    public void SetLoadout(TargetType targetType, int id, int databaseId, bool usingAIC, bool m3AutoExplosion)
-    {
-        Target target = Find(targetType, id);
-        target.databaseId = databaseId;
-        target.usingAIC = usingAIC;
-        target.m3AutoExplosion = m3AutoExplosion;
     }
 
     public bool HasEntity(TargetType targetType, int id)
@@ -329,21 +318,6 @@ internal sealed class ITargetRegistry
     {
         Target target = TryFind(targetType, id);
         return target != null && target.isProtected;
-    }
-
-    public int GetDatabaseID(TargetType targetType, int id)
-    {
-        return Find(targetType, id).databaseId;
-    }
-
-    public bool IsUsingAIC(TargetType targetType, int id)
-    {
-        return Find(targetType, id).usingAIC;
-    }
-
-    public bool GetM3AutoExplosion(TargetType targetType, int id)
-    {
-        return Find(targetType, id).m3AutoExplosion;
     }
 
     public void spb(TargetType targetType, int id, InventoryItem item, int damage, ref Dictionary<InventoryItem, int> damageByItem)

@@ -63,7 +63,7 @@ internal sealed class ItemEntityBuilder : IDependencyInjectable, Svelto.Context.
 	{
 		MachineContext parts = data.parts;
 		int owner = data.owner;
-		int databaseID = this.ItemRegistry.GetDatabaseID(TargetType.Player, owner);
+		int databaseID = this.ItemRegistry.GetTeam(TargetType.Player, owner);
 		int ownerIndex = parts.ownerIndex;
 		for (int i = parts.colliders.Count - 1; i >= 0; i--)
 		{
@@ -73,8 +73,8 @@ internal sealed class ItemEntityBuilder : IDependencyInjectable, Svelto.Context.
 			{
 				UnityEngine.Transform transform = parts.healthState.GetCubeObject(cube.GridPos).transform;
 				bool destroy = data.destroy;
-				bool m3AutoExplosion = this.ItemRegistry.GetM3AutoExplosion(TargetType.Player, owner);
-				bool useAICModule = !this.ItemRegistry.IsUsingAIC(TargetType.Player, owner);
+				bool m3AutoExplosion = this.ItemRegistry.IsLocal(TargetType.Player, owner);
+				bool useAICModule = !this.ItemRegistry.IsOnMyTeam(TargetType.Player, owner);
 				if (itemDescriptor is ModuleDescriptor)
 				{
 					if (itemDescriptor.itemCategory == ItemCategory.ShieldModule || itemDescriptor.itemCategory == ItemCategory.CloakModule)
@@ -126,7 +126,7 @@ internal sealed class ItemEntityBuilder : IDependencyInjectable, Svelto.Context.
 				if (component6 != null)
 				{
 					bool isleavesCollision = data.destroy;
-					bool isTB = this.ItemRegistry.GetM3AutoExplosion(TargetType.Player, owner);
+					bool isTB = this.ItemRegistry.IsLocal(TargetType.Player, owner);
 					component6.SetOwner(ownerIndex, isTB, isleavesCollision);
 					this.EntityFactory.BuildEntity(transform2.gameObject.GetInstanceID(), transform2.GetComponent<Svelto.ES.IEntityDescriptorHolder>().BuildDescriptorType());
 				}

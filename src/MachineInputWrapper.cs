@@ -1,3 +1,4 @@
+using Simulation;
 using Svelto.ES.Legacy;
 using UnityEngine;
 
@@ -18,5 +19,17 @@ internal sealed class MachineInputWrapper : MonoBehaviour, IMachineControl, Comp
         moveDown = input.data[(int)CharacterInputAxis.CROUCH] != 0f;
         pulseAR = input.data[(int)CharacterInputAxis.PULSE_AR] != 0f;
         toggleLight = input.data[(int)CharacterInputAxis.TOGGLE_LIGHT] != 0f;
+        IMachineInputComponent machineInput = GetComponent<IMachineInputComponent>();
+        if (machineInput != null)
+        {
+            bool wasFiring = machineInput.fire1 > 0f;
+            machineInput.fire1 = input.data[(int)CharacterInputAxis.FIRE_1];
+            machineInput.fire2 = input.data[(int)CharacterInputAxis.FIRE_2];
+            if (machineInput.fire1 > 0f && !wasFiring && machineInput.firePressed != null)
+            {
+                int fireAxis = (int)CharacterInputAxis.FIRE_1;
+                machineInput.firePressed.Dispatch(ref fireAxis);
+            }
+        }
     }
 }

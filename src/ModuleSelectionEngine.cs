@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Simulation;
 using Svelto.Context;
 using Svelto.ES;
+using Svelto.IoC;
 
 sealed class ModuleSelectionEngine : INodesEngine, IWaitForFrameworkDestruction, ComponentBase2
 {
@@ -24,6 +25,9 @@ sealed class ModuleSelectionEngine : INodesEngine, IWaitForFrameworkDestruction,
         _itemObserver.AddAction(OnItemEnabled);
     }
 
+    [Inject]
+    internal ItemEventHub ItemEvents { private get; set; }
+
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
         _itemUnequippedObservable.RemoveAction(OnItemDisabled);
@@ -41,6 +45,12 @@ sealed class ModuleSelectionEngine : INodesEngine, IWaitForFrameworkDestruction,
         if (IsLocalItem(node, out itemDescriptor) && !_slots.Contains(itemDescriptor))
         {
             _slots.Add(itemDescriptor);
+            WeaponSwitchNode weaponNode = node as WeaponSwitchNode;
+            if (weaponNode != null && _selectedWeapon == null)
+            {
+                _machineId = weaponNode.weaponOwnerComponent.machineId;
+                SelectWeapon(itemDescriptor);
+            }
         }
     }
 
@@ -85,6 +95,16 @@ sealed class ModuleSelectionEngine : INodesEngine, IWaitForFrameworkDestruction,
             ItemCategory category = itemDescriptor.itemCategory;
             _moduleSelectedObservable.Dispatch(ref category);
         }
+        else if (itemDescriptor is WeaponDescriptor && !itemDescriptor.Equals(_selectedWeapon))
+        {
+            SelectWeapon(itemDescriptor);
+        }
+    }
+
+    void SelectWeapon(ItemDescriptor itemDescriptor)
+    {
+        _selectedWeapon = itemDescriptor;
+        ItemEvents.RaiseItemHandler(_machineId, itemDescriptor);
     }
 
     static bool IsLocalItem(INode node, out ItemDescriptor itemDescriptor)
@@ -117,4 +137,6 @@ sealed class ModuleSelectionEngine : INodesEngine, IWaitForFrameworkDestruction,
     readonly List<ItemDescriptor> _slots = new List<ItemDescriptor>();
     readonly HashSet<ItemDescriptor> _disabledItems = new HashSet<ItemDescriptor>();
     int _pressedSlots;
+    int _machineId;
+    ItemDescriptor _selectedWeapon;
 }
