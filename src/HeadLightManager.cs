@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Simulation;
+using Svelto.ES;
 using Svelto.Ticker;
 using UnityEngine;
 
-internal sealed class HeadLightManager : IMachineExtraInputComponent, ITickable
+internal sealed class HeadLightManager : IMachineExtraInputComponent, IGroundState, IQueryableNodeEngine, ITickable
 {
     private readonly Dictionary<HeadLightSwitch, Action<bool>> _lights = new Dictionary<HeadLightSwitch, Action<bool>>();
     private Rigidbody _rigidbody;
@@ -12,6 +13,9 @@ internal sealed class HeadLightManager : IMachineExtraInputComponent, ITickable
     private ITicker _ticker;
     private bool _toggleHeld;
     private bool _lightsOn;
+    private IEngineNodeDB _nodesDB;
+
+    public IEngineNodeDB nodesDB { set { _nodesDB = value; } }
 
     public void InitialiseMachineExtraInput(Rigidbody rigidbody, MachineInputWrapper input, ITicker ticker)
     {
@@ -22,6 +26,12 @@ internal sealed class HeadLightManager : IMachineExtraInputComponent, ITickable
         _rigidbody = rigidbody;
         _input = input;
         _ticker = ticker;
+    }
+
+    public bool IsGrounded(int playerId)
+    {
+        MachineGroundedNode node;
+        return _nodesDB.QueryNode(playerId, out node) && node.machineGroundedComponent.grounded;
     }
 
     public void Connect(HeadLightSwitch headLight, Action<bool> setLight)

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using Simulation;
+using Simulation.Hardware.Movement.Rotors;
+using Simulation.Hardware.Movement.Thruster;
 using Svelto.DataStructures;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
@@ -33,6 +36,7 @@ internal sealed class IMachineBuilder
         Build(machine, position, rotation, out graph, out rig);
         rig.rootObject.SetActive(isActive);
         LocalMachineSpawner.SpawnMachine(rig, machine.info, isActive);
+        AddMachineRootComponents(rig.primaryRigidbody.gameObject);
     }
 
     public void BuildRemoteMachine(ref MachineContext machine, Vector3 position, Quaternion rotation, out MachineGraph graph, out RigidbodyStripper rig)
@@ -79,5 +83,18 @@ internal sealed class IMachineBuilder
 
         machine.renderers = new FasterList<Renderer>();
         machine.renderers.AddRange(root.GetComponentsInChildren<Renderer>(true));
+    }
+
+    internal static void AddMachineRootComponents(GameObject machineRoot)
+    {
+        machineRoot.AddComponent<MachineOwnerMonoBehaviour>();
+        machineRoot.AddComponent<MachineInputMonoBehaviour>();
+        machineRoot.AddComponent<MachineGroundedMonoBehaviour>();
+        machineRoot.AddComponent<MachineDataComponentImplementor>();
+        machineRoot.AddComponent<MachineStateComponentImplementor>();
+        machineRoot.AddComponent<ThrusterAudioComponentImplementor>();
+        machineRoot.AddComponent<MachineRotorComponentImplementor>();
+        machineRoot.AddComponent<MachineRotorAudioComponentImplementor>();
+        machineRoot.AddComponent<MachineEntityDescriptorHolder>();
     }
 }

@@ -113,6 +113,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
     context.partsLayout = graph.lzm;
     context.damageModel = graph.lzn;
     context.machineObject = body.rootObject;
+    IMachineBuilder.AddMachineRootComponents(machineRigidbody.gameObject);
     context.machineObject.SetActive(false);
     context.machineObject.SetActive(true);
 

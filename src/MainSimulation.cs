@@ -197,6 +197,7 @@ public abstract class MainSimulation :
         container.BindSelf<CubeList>();
         container.BindSelf<ShaderRegistry>();
         container.BindSelf<ServiceLocator>();
+        container.Bind<IGroundState>().AsSingle((IGroundState)container.Build<ServiceLocator>().Resolve(typeof(IMachineExtraInputComponent)));
         container.BindSelf<HintController>();
         container.BindSelf<MachineSpawner>();
         container.BindSelf<PowerGridResolver>();
@@ -636,6 +637,7 @@ public abstract class MainSimulation :
         var machineGroundedEngine = container.Inject(new MachineGroundedEngine());
         _nodeEnginesRoot.AddEngine(machineGroundedEngine);
         _tickEngine.Add(machineGroundedEngine);
+        _nodeEnginesRoot.AddEngine((HeadLightManager)container.Build<IGroundState>());
 
         var weaponCooldownEngine = container.Inject(new WeaponCooldownEngine(new ModuleSelectedObserver(_moduleSelectedObservable)));
         _nodeEnginesRoot.AddEngine(weaponCooldownEngine);

@@ -1,5 +1,9 @@
+using Simulation;
+using Simulation.Hardware.Movement.Thruster;
 using Svelto.Command;
+using Svelto.ES;
 using Svelto.IoC;
+using UnityEngine;
 
 internal sealed class awt : ICommand
 {
@@ -16,6 +20,7 @@ internal sealed class awt : ICommand
     [Inject] internal PlacementRules PlacementRules { private get; set; }
     [Inject] internal IMatchState MatchState { private get; set; }
     [Inject] internal ITargetRegistry TargetRegistry { private get; set; }
+    [Inject] internal IEntityFactory EntityFactory { private get; set; }
 
     public awt syo(int playerId, int teamId, string playerName, MachineContext machine)
     {
@@ -39,5 +44,14 @@ internal sealed class awt : ICommand
         PlacementRules.AddTarget(TargetType.Player, _playerId);
         MatchState.RegisterPlayer(_playerId, _playerName, false);
         TargetRegistry.RegisterTarget(TargetType.Player, _playerId, _teamId);
+        BuildMachineEntity(_machine.trackedItems[0].primaryRigidbody.gameObject);
+    }
+
+    private void BuildMachineEntity(GameObject machineRoot)
+    {
+        machineRoot.GetComponent<MachineOwnerMonoBehaviour>().SetOwnedByMe(TargetRegistry.IsMyMachine(TargetType.Player, _playerId));
+        machineRoot.GetComponent<ThrusterAudioComponentImplementor>().Initialise(_playerId, machineRoot);
+        IEntityDescriptorHolder descriptorHolder = machineRoot.GetComponent<MachineEntityDescriptorHolder>();
+        EntityFactory.BuildEntity(_playerId, descriptorHolder.BuildDescriptorType());
     }
 }

@@ -499,6 +499,7 @@ public class EconomyTests
         GameObject robot = new GameObject("robot");
         machine.machineObject = robot;
         machine.trackedItems = new List<RigidbodyStripper> { new RigidbodyStripper(new Svelto.DataStructures.FasterList<Transform>(), robot) { primaryRigidbody = robot.AddComponent<Rigidbody>() } };
+        IMachineBuilder.AddMachineRootComponents(robot);
         root.container.Build<CommandBuilder>().Build<awt>().syo(5, 0, "Player", machine).Execute();
         root.container.Build<ITargetRegistry>().SetLocalPlayerId(5);
 

@@ -45,6 +45,7 @@ public class MovementTests : IDisposable
             Assert.True(Program.Load("singleplayer"));
             IContainer container = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
             GameObject.Find("SpawnPoint").transform.position = new Vector3(30f, 0f, 40f);
+            Ground(new Vector3(30f, 0f, 40f));
             MachineContext mine = SpawnedPlayer();
             Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
             EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis VERTICAL 1" });
@@ -58,6 +59,10 @@ public class MovementTests : IDisposable
             Assert.True(mine.machineObject.activeSelf);
             Assert.True(Vector3.Distance(new Vector3(30f, 0f, 40f), rb.position) < 5f);
             Assert.Equal(1f, rb.GetComponent<MachineInputWrapper>().forwardAxis);
+            Assert.True(rb.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
+            Assert.True(rb.GetComponent<MachineState>().IsVisible());
+            Assert.Equal(1f, rb.GetComponent<Simulation.IMachineInputComponent>().machineInput.forwardAxis);
+            Assert.True(container.Build<IGroundState>().IsGrounded(mine.ownerIndex));
         }
     }
 

@@ -398,6 +398,8 @@ public class NetworkTests : IDisposable
             RunUntil(() => spawner.GetActiveMindCount() > 0);
 
             Simulation.SinglePlayer.AIMind mind = GameObject.Find("Bot").GetComponent<Simulation.SinglePlayer.AIMind>();
+            Assert.False(mind.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
+            Assert.True(mind.GetComponent<MachineState>().IsVisible());
             Assert.Equal(new[] { "Player", "Bot" }, container.Build<PlayerRosterService>().GetAllMachineData().ConvertAll(machine => machine.playerName));
             Assert.Equal(1, spawner.GetActiveMindCount());
             Assert.InRange(mind.aiIndex, 2, 100);
