@@ -3,5 +3,5 @@ using UnityEngine;
 
 internal interface IMachineComponent
 {
-    void InitialiseComponent(Rigidbody rigidbody, MachineInputWrapper input, ITicker ticker);
+    void InitialiseComponent(Rigidbody rigidbody, MachineInputWrapper input, ITicker ticker, CameraAngleTracker cameraTracker, MachineRegistry machines);
 }

@@ -34,6 +34,8 @@ internal sealed class MachineSpawner
 
     private CameraAngleTracker playerLifecycle;
 
+    private MachineRegistry machines;
+
     private static Action<RigidbodyStripper> defaultPlayerSpawnedHandler;
 
     private static Action<PlayerWeaponRaycast> defaultWeaponRaycastHandler;
@@ -228,6 +230,19 @@ internal sealed class MachineSpawner
         }
     }
 
+    [Svelto.IoC.Inject]
+    public MachineRegistry Machines
+    {
+        private get
+        {
+            return this.machines;
+        }
+        set
+        {
+            this.machines = value;
+        }
+    }
+
     public void SpawnMachine(RigidbodyStripper a, MachineInfo b, bool g)
     {
         SpawnContext context = new SpawnContext();
@@ -238,7 +253,7 @@ internal sealed class MachineSpawner
         context.machineObject.AddComponent<CollisionAudio>();
         MachineInputWrapper machineInputWrapper = this.MonoFactory.Build<MachineInputWrapper>(new Func<MachineInputWrapper>(context.CreateInputWrapper));
         IMachineComponent machineComponent = this.TypeResolver.Resolve(typeof(IMachineComponent)) as IMachineComponent;
-        machineComponent.InitialiseComponent(context.rigidbody, machineInputWrapper, this.Ticker);
+        machineComponent.InitialiseComponent(context.rigidbody, machineInputWrapper, this.Ticker, this.PlayerLifecycle, this.Machines);
         IMachineExtraInputComponent machineExtraInputComponent = this.TypeResolver.Resolve(typeof(IMachineExtraInputComponent)) as IMachineExtraInputComponent;
         machineExtraInputComponent.InitialiseMachineExtraInput(context.rigidbody, machineInputWrapper, this.Ticker);
         HoverBladeManager hoverBladeManager = this.TypeResolver.Resolve(typeof(HoverBladeManager)) as HoverBladeManager;

@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Simulation;
+using Simulation.Hardware.Movement;
+using Simulation.Hardware.Movement.Rotors;
+using Simulation.Hardware.Movement.Thruster;
 using UnityEngine;
 
 public static class Program
@@ -149,6 +153,7 @@ public static class Program
         if (scene == "singleplayer")
         {
             AddAiPath(root.transform);
+            AddGround(root.transform);
         }
         string[][] buttons;
         if (SceneButtons.TryGetValue(scene, out buttons))
@@ -254,6 +259,7 @@ public static class Program
         {
             PlaceholderCube(cube);
         }
+        AddMovementCubes();
     }
 
     public static GameObject PlaceholderCube(string cube)
@@ -268,6 +274,51 @@ public static class Program
         }
         EngineLoop.AddResource(cube, prefab);
         return prefab;
+    }
+
+    static void AddGround(Transform parent)
+    {
+        GameObject ground = new GameObject("Ground");
+        ground.transform.SetParent(parent);
+        ground.layer = LayerMasks.LayerIndex12;
+        ground.AddComponent<BoxCollider>().size = new Vector3(1000f, 1f, 1000f);
+        ground.transform.position = Vector3.down * 0.5f;
+    }
+
+    static void AddMovementCubes()
+    {
+        GameObject rotor = MovementCube("80", typeof(MovementPartOwnerComponentImplementor), typeof(RotorBladeEntityDescriptorHolder), typeof(MovementPartComponentImplementor), typeof(MovementDiminishingReturnsComponentImplementor), typeof(RotorBladeComponentImplementor));
+        rotor.GetComponent<MovementDiminishingReturnsComponentImplementor>().diminishingReturns = new[] { new SerializableDiminishingReturnsParams(), new SerializableDiminishingReturnsParams(), new SerializableDiminishingReturnsParams() };
+        GameObject thruster = MovementCube("81", typeof(MovementPartOwnerComponentImplementor), typeof(ThrusterEntityDescriptorHolder), typeof(MovementPartComponentImplementor), typeof(MovementDiminishingReturnsComponentImplementor), typeof(ThrusterComponentImplementor), typeof(CubeInput));
+        thruster.GetComponent<MovementDiminishingReturnsComponentImplementor>().diminishingReturns = new[] { new SerializableDiminishingReturnsParams() };
+        CubeHoverBlade hoverBlade = MovementCube("82", typeof(CubeHoverBlade)).GetComponent<CubeHoverBlade>();
+        hoverBlade.thrustTransform = hoverBlade.transform;
+        hoverBlade.diminishingReturns = new DiminishingReturnsScalar();
+        MovementCube("83", typeof(CubeLeg)).GetComponent<CubeLeg>().movement = LegMovement();
+        MovementCube("84", typeof(CubeMechLeg)).GetComponent<CubeMechLeg>().movement = LegMovement();
+        GameObject wheelCube = MovementCube("85", typeof(WheelColliderCreator), typeof(CubeWheel));
+        GameObject wheel = new GameObject("wheel");
+        wheel.transform.SetParent(wheelCube.transform);
+        wheelCube.GetComponent<WheelColliderCreator>().wheels = new[] { wheel.transform };
+        wheelCube.GetComponent<CubeWheel>().maxRPM = 60f;
+    }
+
+    static GameObject MovementCube(string cube, params Type[] parts)
+    {
+        GameObject editorCube = PlaceholderCube(cube).GetComponent<CubeInstance>().editorCube;
+        editorCube.SetActive(false);
+        foreach (Type part in parts)
+        {
+            editorCube.AddComponent(part);
+        }
+        return editorCube;
+    }
+
+    static LegMovementSettings LegMovement()
+    {
+        return new LegMovementSettings { moveForce = 40f, lateralForce = 20f, longitudinalForce = 20f, haltingForce = 10f, brakingForce = 10f,
+            gain = 20f, gearbox = 1f, grindStrength = 1f, maxSpeed = 10f, maxStutter = 1f, maxStutterSpeed = 5f, maxJumpDistance = 1f,
+            jumpHeight = 2f, groundingHeight = 1f, flyingHeight = 3f };
     }
 
     static void InstallClientConfig()

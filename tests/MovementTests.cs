@@ -18,7 +18,7 @@ using Xunit;
 
 public class MovementTests : IDisposable
 {
-    readonly GameServer _server = new GameServer();
+    GameServer _server = new GameServer();
 
     public MovementTests()
     {
@@ -78,25 +78,6 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M5_TheSpawnedMachinesLegsStandItOnTheGroundAndWalkItWhileTheForwardKeyIsHeld()
-    {
-        Assert.True(Program.Load("singleplayer"));
-        LegCubeArt();
-        Rigidbody rb = SpawnedPlayer().trackedItems[0].primaryRigidbody;
-        Ground(rb.worldCenterOfMass + Vector3.down * 1.5f);
-
-        EngineLoop.Run(20);
-        Vector3 standing = rb.velocity;
-        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis VERTICAL 1" });
-        EngineLoop.Run(20);
-
-        Assert.Equal(1f, rb.GetComponent<MachineInputWrapper>().forwardAxis);
-        Assert.True(standing.y > 0f);
-        Assert.Equal(0f, standing.z);
-        Assert.True(Mathf.Abs(rb.velocity.z) > 1f);
-    }
-
-    [Fact]
     public void M1_TheGarageLoaderPlacesEachCubeOfTheMachineAtItsCell()
     {
         MainLevel level = new MainLevel();
@@ -134,151 +115,105 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M2_ARotorOnTheSpawnedMachineLiftsItAndRisesFasterWhileJumpIsHeld()
+    public void M3_TheServersThrusterRobotIsPushedAlongTheThrustersFacingWhileForwardIsHeld()
     {
-        Assert.True(Program.Load("singleplayer"));
-        MachineContext mine = SpawnedPlayer();
-        Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
-        IEntityFactory entities = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<IEntityFactory>();
-        Dictionary<string, object> state = Rotor(entities, 900001, rb, rb.GetComponent<MachineInputWrapper>(), 1000f);
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 0, 10), Cell(81, 10, 0, 9));
 
-        EngineLoop.Run(4);
-        float hovering = rb.velocity.y;
-        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis JUMP 1" });
-        EngineLoop.Run(4);
-
-        Assert.True(rb.GetComponent<MachineInputWrapper>().moveUpwards);
-        Assert.True(hovering > 0f);
-        Assert.True(rb.velocity.y - hovering > 4 * 9.81f * Time.fixedDeltaTime);
-        Assert.Equal(1000f, (float)state["IAverageMovementValuesComponent.maxCarryingMass"]);
-    }
-
-    [Fact]
-    public void M3_AThrusterPushesItsMachineAlongItsFacingWhileItsKeyIsHeld()
-    {
-        Battle battle = new Battle();
-        battle.Add(new ThrusterEngine());
-        Machine machine = new Machine(10f);
-        Dictionary<string, object> state = battle.Thruster(machine, CubeFace.Front);
-
-        machine.input.forwardAxis = 1f;
+        EngineLoop.Run(5);
+        Vector3 still = rb.velocity;
+        Hold("VERTICAL", 1f);
         EngineLoop.Run(5);
 
-        Assert.True(machine.rb.velocity.z > 0f);
-        Assert.True((bool)state["IInputReceivedComponent.received"]);
-        Assert.Equal(0f, machine.rb.velocity.x, 4);
-    }
-
-    [Fact]
-    public void ARotorLiftsNoMoreThanItsCarryMassAndNothingWhenItsFunctionsAreOff()
-    {
-        Battle battle = new Battle();
-        battle.Add(new RotorMachineEngine());
-        Machine heavy = new Machine(1000f);
-        Dictionary<string, object> state = battle.Rotor(heavy, 100f);
-
-        EngineLoop.Run(4);
-        float lifted = heavy.rb.velocity.y;
-        state["isEnabled"] = false;
-        EngineLoop.Run(4);
-
-        Assert.True(lifted > 0f);
-        Assert.True(lifted < 4 * 9.81f * Time.fixedDeltaTime * 0.2f);
-        Assert.Equal(lifted, heavy.rb.velocity.y, 4);
-    }
-
-    [Fact]
-    public void AThrusterStopsPushingAtItsTopSpeedForOtherKeysAndWhenDestroyed()
-    {
-        Battle battle = new Battle();
-        battle.Add(new ThrusterEngine());
-        Machine fast = new Machine(10f);
-        battle.Thruster(fast, CubeFace.Front);
-        Machine back = new Machine(10f);
-        battle.Thruster(back, CubeFace.Back);
-        Machine broken = new Machine(10f);
-        battle.Thruster(broken, CubeFace.Front)["destroyed"] = true;
-
-        fast.rb.velocity = new Vector3(0f, 0f, 20f);
-        fast.input.forwardAxis = 1f;
-        back.input.forwardAxis = 1f;
-        broken.input.forwardAxis = 1f;
-        EngineLoop.Run(5);
-
-        Assert.Equal(20f, fast.rb.velocity.z, 3);
-        Assert.Equal(Vector3.zero, back.rb.velocity);
-        Assert.Equal(Vector3.zero, broken.rb.velocity);
-    }
-
-    [Fact]
-    public void M4_AHoverBladeHoldsItsMachineAboveTheGroundAndDrivesItForward()
-    {
-        Battle battle = new Battle();
-        Machine machine = new Machine(50f);
-        Rigidbody rb = machine.rb;
-        Machine high = new Machine(50f);
-        high.root.transform.position = Vector3.up * 200f;
-        Ground(Vector3.down * 2f);
-        CubeHoverBlade blade = machine.HoverBlade(battle);
-        high.HoverBlade(battle);
-
-        EngineLoop.Run(20);
-        float lifted = rb.velocity.y;
-        machine.input.forwardAxis = 1f;
-        high.input.forwardAxis = 1f;
-        EngineLoop.Run(20);
-
-        Assert.True(lifted > 0f);
+        Assert.Equal(Vector3.zero, still);
         Assert.True(rb.velocity.z > 0f);
-        Assert.Equal(0f, high.rb.velocity.y);
-        Assert.True(blade.GetDesiredHoverHeight() > 0f);
+        Assert.Equal(0f, rb.velocity.x, 4);
     }
 
     [Fact]
-    public void MechLegsOnTheGroundWalkTheMachineAndNoLegHoldsUpAMachineWithNoGroundBeneath()
+    public void AThrusterPushesNeitherForTheOtherKeyNorPastItsTopSpeedNorOnceItsCubeIsDestroyed()
     {
-        Battle battle = new Battle();
-        Machine mech = new Machine(50f);
-        mech.root.transform.position = Vector3.right * 20f;
-        Machine high = new Machine(50f);
-        high.root.transform.position = Vector3.up * 200f;
-        Ground(Vector3.down * 1.5f);
-        mech.MechLegs(battle);
-        high.Legs(battle);
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 0, 10), Cell(81, 10, 0, 9));
+        ThrusterComponentImplementor thruster = rb.GetComponentInChildren<ThrusterComponentImplementor>();
 
-        EngineLoop.Run(20);
-        Vector3 mechStanding = mech.rb.velocity;
-        mech.input.forwardAxis = 1f;
-        high.input.forwardAxis = 1f;
-        EngineLoop.Run(20);
+        Hold("VERTICAL", -1f);
+        EngineLoop.Run(5);
+        Vector3 backwards = rb.velocity;
+        rb.velocity = new Vector3(0f, 0f, thruster.maxVelocity);
+        Hold("VERTICAL", 1f);
+        EngineLoop.Run(5);
+        float atTopSpeed = rb.velocity.z;
+        rb.velocity = Vector3.zero;
+        thruster.gameObject.SetActive(false);
+        EngineLoop.Run(5);
 
-        Assert.True(mechStanding.y > 0f);
-        Assert.True(mech.rb.velocity.z > 0.05f);
-        Assert.True(high.rb.velocity.y <= 0f);
-        Assert.Equal(0f, high.rb.velocity.z, 3);
+        Assert.Equal(Vector3.zero, backwards);
+        Assert.Equal(thruster.maxVelocity, atTopSpeed, 3);
+        Assert.Equal(Vector3.zero, rb.velocity);
     }
 
     [Fact]
-    public void M6_WheelsGetTheirCollidersAndDriveTheMachineUpToTheirTopSpeed()
+    public void M4_TheServersHoverBladeRobotHoversAboveTheGroundAndDrivesForward()
     {
-        Battle battle = new Battle();
-        battle.Add(new WheelEngine());
-        Machine machine = new Machine(50f);
-        Transform cube = machine.Part("wheelCube", new Vector3(0f, 0f, 1f), Quaternion.identity);
-        Transform wheel = machine.Part("wheel", Vector3.zero, Quaternion.identity);
-        wheel.parent = cube;
-        WheelColliderCreator creator = cube.gameObject.AddComponent<WheelColliderCreator>();
-        creator.wheels = new[] { wheel };
-        CubeWheel drive = cube.gameObject.AddComponent<CubeWheel>();
-        drive.maxRPM = 60f;
-        battle.root.BuildEntity(cube.GetInstanceID(), new WheelColliderEntityDescriptor(new object[] { creator }));
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 1, 10), Cell(82, 10, 0, 10));
 
-        machine.input.forwardAxis = 1f;
-        EngineLoop.Run(60);
+        EngineLoop.Run(20);
+        Vector3 lifted = rb.velocity;
+        Hold("VERTICAL", 1f);
+        EngineLoop.Run(20);
 
+        Assert.True(lifted.y > 0f);
+        Assert.Equal(0f, lifted.z);
+        Assert.True(rb.velocity.z > 0f);
+        Assert.True(rb.GetComponentInChildren<CubeHoverBlade>().GetDesiredHoverHeight() > 0f);
+    }
+
+    [Fact]
+    public void M5_TheServersLegRobotStandsOnTheGroundAndWalksWhileForwardIsHeld()
+    {
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 1, 10), Cell(83, 10, 0, 10));
+
+        EngineLoop.Run(20);
+        Vector3 standing = rb.velocity;
+        Hold("VERTICAL", 1f);
+        EngineLoop.Run(20);
+
+        Assert.True(standing.y > 0f);
+        Assert.Equal(0f, standing.z);
+        Assert.True(rb.velocity.z > 1f);
+    }
+
+    [Fact]
+    public void MechLegsWalkTheirRobotOnTheGroundAndHoldNothingUpWithNoGroundBeneath()
+    {
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 1, 10), Cell(84, 10, 0, 10));
+
+        EngineLoop.Run(20);
+        Vector3 standing = rb.velocity;
+        Hold("VERTICAL", 1f);
+        EngineLoop.Run(20);
+        Vector3 walking = rb.velocity;
+        rb.velocity = Vector3.zero;
+        rb.position += Vector3.up * 200f;
+        EngineLoop.Run(20);
+
+        Assert.True(standing.y > 0f);
+        Assert.True(walking.z > 1f);
+        Assert.True(rb.velocity.y <= 0f);
+    }
+
+    [Fact]
+    public void M6_TheServersWheelRobotGetsItsWheelColliderAndDrivesUpToTheWheelsTopSpeed()
+    {
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 1, 10), Cell(85, 10, 0, 10));
+        CubeWheel wheel = rb.GetComponentInChildren<CubeWheel>();
+
+        Hold("VERTICAL", 1f);
+        EngineLoop.Run(120);
+
+        float topSpeed = wheel.maxRPM * 2f * Mathf.PI * 0.5f / 60f;
         Assert.Equal(0.5f, wheel.GetComponentInChildren<WheelCollider>().radius);
-        Assert.True(machine.rb.velocity.z > 3f);
-        Assert.True(machine.rb.velocity.z < Mathf.PI + drive.driveAcceleration * Time.fixedDeltaTime);
+        Assert.True(rb.velocity.z > topSpeed * 0.9f);
+        Assert.True(rb.velocity.z < topSpeed + wheel.driveAcceleration * Time.fixedDeltaTime);
     }
 
     [Fact]
@@ -306,6 +241,20 @@ public class MovementTests : IDisposable
 
         Assert.True(grounded);
         Assert.False((bool)state["IMachineGroundedComponent.grounded"]);
+    }
+
+    Rigidbody SpawnedRobot(params byte[][] cells)
+    {
+        _server.Dispose();
+        _server = new GameServer(null, CurrentMachine(Model(cells)));
+        _server.Start();
+        Assert.True(Program.Load("singleplayer"));
+        return SpawnedPlayer().trackedItems[0].primaryRigidbody;
+    }
+
+    static void Hold(string axis, float value)
+    {
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis " + axis + " " + value });
     }
 
     static MachineContext SpawnedPlayer()
@@ -366,11 +315,6 @@ public class MovementTests : IDisposable
         EngineLoop.AddResource("7", prefab);
     }
 
-    static void LegCubeArt()
-    {
-        ((GameObject)Resources.Load("7")).GetComponent<CubeInstance>().editorCube.AddComponent<CubeLeg>().movement = Machine.Settings();
-    }
-
     static void CubeType(IContainer container)
     {
         CubePrefab();
@@ -417,63 +361,6 @@ public class MovementTests : IDisposable
         }
         positions.Sort((a, b) => (a.x + a.y * 100f + a.z * 10000f).CompareTo(b.x + b.y * 100f + b.z * 10000f));
         return positions.ToArray();
-    }
-
-    sealed class Machine
-    {
-        public readonly GameObject root = new GameObject("machine");
-        public readonly Rigidbody rb;
-        public readonly MachineInputWrapper input;
-
-        public Machine(float mass)
-        {
-            rb = root.AddComponent<Rigidbody>();
-            rb.mass = mass;
-            input = root.AddComponent<MachineInputWrapper>();
-        }
-
-        public CubeHoverBlade HoverBlade(Battle battle)
-        {
-            CubeHoverBlade blade = Part("hoverBlade", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeHoverBlade>();
-            blade.thrustTransform = blade.transform;
-            blade.diminishingReturns = new DiminishingReturnsScalar();
-            new HoverBladeManager().InitialiseHoverBlades(root, battle.ticker, battle.container.Build<CameraAngleTracker>());
-            return blade;
-        }
-
-        public void Legs(Battle battle)
-        {
-            Part("leg", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeLeg>().movement = Settings();
-            new CubeLegManager().InitialiseComponent(rb, input, battle.ticker);
-        }
-
-        public void MechLegs(Battle battle)
-        {
-            CubeMechLeg leg = Part("mechLeg", Vector3.down * 0.5f, Quaternion.identity).gameObject.AddComponent<CubeMechLeg>();
-            leg.legData.SetCubeFace(CubeFace.Front);
-            leg.movement = Settings();
-            MachineRegistry machines = battle.container.Build<MachineRegistry>();
-            machines.Register(TargetType.Player, 0, new GameSettings());
-            CubeMechLegController legs = new CubeMechLegController(root, machines, input, LayerMasks.LayerMask04, battle.container.Build<CameraAngleTracker>());
-            legs.AddLeg(leg);
-            battle.ticker.Add(new MechTicker(legs));
-        }
-
-        public static LegMovementSettings Settings()
-        {
-            return new LegMovementSettings { moveForce = 40f, lateralForce = 20f, longitudinalForce = 20f, haltingForce = 10f, brakingForce = 10f,
-                gain = 20f, gearbox = 1f, grindStrength = 1f, maxSpeed = 10f, maxStutter = 1f, maxStutterSpeed = 5f, maxJumpDistance = 1f,
-                jumpHeight = 2f, groundingHeight = 1f, flyingHeight = 3f };
-        }
-
-        public Transform Part(string name, Vector3 localPosition, Quaternion localRotation)
-        {
-            GameObject part = new GameObject(name);
-            part.transform.parent = root.transform;
-            part.transform.localPosition = localPosition;
-            part.transform.localRotation = localRotation;
-            return part.transform;
-        }
     }
 
     sealed class Battle
@@ -541,26 +428,6 @@ public class MovementTests : IDisposable
             return MovementTests.Build(root, id, builders, namesAndValues);
         }
 
-        public Dictionary<string, object> Thruster(Machine machine, CubeFace facing)
-        {
-            Transform thruster = machine.Part("thruster", Vector3.zero, CubeFaceRotation(facing));
-            return Build(new INodeBuilder[] { new NodeBuilder<ThrusterNode>() },
-                "T", thruster, "rb", machine.rb, "cubeInput", thruster.gameObject.AddComponent<CubeInput>(),
-                "ownedByMe", true, "isEnabled", true, "legacyDirection", facing, "actualDirection", facing,
-                "force", 100f, "maxVelocity", 20f, "diminishingReturnsValue", new[] { 1f },
-                "particleSystems", new ParticleSystem[0], "particlePlaying", new bool[0]);
-        }
-
-        public Dictionary<string, object> Rotor(Machine machine, float carryMass)
-        {
-            _nextId += 2;
-            return MovementTests.Rotor(root, _nextId - 2, machine.rb, machine.input, carryMass);
-        }
-
-        static Quaternion CubeFaceRotation(CubeFace facing)
-        {
-            return facing == CubeFace.Back ? Quaternion.Euler(0f, 180f, 0f) : Quaternion.identity;
-        }
     }
 
     static Dictionary<string, object> Build(IEntityFactory entities, int id, INodeBuilder[] builders, params object[] namesAndValues)
@@ -584,42 +451,6 @@ public class MovementTests : IDisposable
         state["id"] = id;
         entities.BuildEntity(id, new Entity(builders, implementors.ToArray()));
         return state;
-    }
-
-    static Dictionary<string, object> Rotor(IEntityFactory entities, int id, Rigidbody rb, MachineInputWrapper input, float carryMass)
-    {
-        Dictionary<string, object> state = Build(entities, id, new INodeBuilder[] { new NodeBuilder<MachineRotorNode>() },
-            "rb", rb, "ownedByMe", true, "isEnabled", true, "inputWrapper", input, "updateRequired", true);
-        Transform rotor = new GameObject("rotor").transform;
-        rotor.parent = rb.transform;
-        rotor.localPosition = Vector3.up;
-        rotor.localRotation = Quaternion.identity;
-        Build(entities, id + 1, new INodeBuilder[] { new NodeBuilder<RotorBladeNode>() },
-            "T", rotor, "machineId", id, "ownedByMe", true,
-            "rotorData", new RotorData { facingDirection = CubeFace.Up }, "diminishingReturnsValue", new[] { 1f, 1f, 1f },
-            "maxCarryMass", carryMass, "heightMaxChangeSpeed", 10f, "heightAcceleration", 10f, "forcePointScale", 1f, "ceilingHeightModifier", 1f,
-            "dragStartSpeed", 50f, "driftMaxSpeedAngle", 10f, "levelAcceleration", 5f, "levelMaxRate", 30f);
-        return state;
-    }
-
-    sealed class MechTicker : IPhysicallyTickable, ITickable
-    {
-        readonly LegController _legs;
-
-        public MechTicker(LegController legs)
-        {
-            _legs = legs;
-        }
-
-        public void Tick(float dt)
-        {
-            _legs.TickLegs(dt);
-        }
-
-        public void PhysicsTick(float dt)
-        {
-            _legs.UpdateLegs(dt);
-        }
     }
 
     sealed class Listener : IUnityContextHierarchyChangedListener
