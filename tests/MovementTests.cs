@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json.Nodes;
-using System.Reflection;
 using Simulation;
-using Simulation.Hardware.Movement.Rotors;
 using Simulation.Hardware.Movement.Thruster;
 using Svelto.Context;
 using Svelto.Context.Legacy;
@@ -125,6 +123,20 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
+    public void M2_TheServersRotorRobotHoversAndRisesFasterWhileJumpIsHeld()
+    {
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 0, 10), Cell(80, 10, 1, 10));
+
+        EngineLoop.Run(10);
+        float hovering = rb.velocity.y;
+        Hold("JUMP", 1f);
+        EngineLoop.Run(10);
+
+        Assert.True(hovering > 0f);
+        Assert.True(rb.velocity.y - hovering > 10 * 9.81f * Time.fixedDeltaTime);
+    }
+
+    [Fact]
     public void M3_TheServersThrusterRobotIsPushedAlongTheThrustersFacingWhileForwardIsHeld()
     {
         Rigidbody rb = SpawnedRobot(Cell(7, 10, 0, 10), Cell(81, 10, 0, 9));
@@ -229,28 +241,16 @@ public class MovementTests : IDisposable
     [Fact]
     public void TheLocalMachineIsGroundedOnlyWhileGroundIsCloseBeneathIt()
     {
-        Battle battle = new Battle();
-        battle.BindSpawning();
-        MachineSpawner3 spawner = Players(battle.container, "me", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10)));
-        Authentication.User.Initialize("me", "token", "me@example.com", false, null);
-        battle.notifier.NotifyFrameworkInitialized();
-        EngineLoop.Run(3);
-        Authentication.User.Logout();
-        MachineContext mine = spawner.GetMachine("me");
-        Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
-        Ground(rb.worldCenterOfMass + Vector3.down);
-        battle.Add(new MachineGroundedEngine());
-        mine.ownerIndex = 100;
-        battle.container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, 100, rb);
-        Dictionary<string, object> state = battle.Build(100, new INodeBuilder[] { new NodeBuilder<MachineGroundedNode>() }, "ownedByMe", true);
+        Rigidbody rb = SpawnedRobot(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10));
+        IMachineGroundedComponent machine = rb.GetComponent<MachineGroundedMonoBehaviour>();
 
         EngineLoop.Run(3);
-        bool grounded = (bool)state["IMachineGroundedComponent.grounded"];
+        bool grounded = machine.grounded;
         rb.position += Vector3.up * 20f;
         EngineLoop.Run(2);
 
         Assert.True(grounded);
-        Assert.False((bool)state["IMachineGroundedComponent.grounded"]);
+        Assert.False(machine.grounded);
     }
 
     Rigidbody SpawnedRobot(params byte[][] cells)
@@ -378,13 +378,10 @@ public class MovementTests : IDisposable
         public readonly ContextNotifier notifier = new ContextNotifier();
         public readonly IContainer container;
         public readonly FrameTicker ticker = new FrameTicker();
-        public readonly EnginesRoot root;
-        int _nextId = 1;
 
         public Battle()
         {
             container = new ContextContainer(notifier);
-            root = new EnginesRoot(ticker);
             container.Bind<ITicker>().AsSingle(ticker);
             container.BindSelf<CeilingInfo>();
             container.BindSelf<CubeEventsRegistry>();
@@ -392,17 +389,6 @@ public class MovementTests : IDisposable
             container.BindSelf<ITargetRegistry>();
             container.BindSelf<CameraAngleTracker>();
             container.BindSelf<MachineRegistry>();
-        }
-
-        public T Add<T>(T engine) where T : IEngine
-        {
-            container.Inject(engine);
-            root.AddEngine(engine);
-            if (engine is ITickableBase)
-            {
-                ticker.Add((ITickableBase)engine);
-            }
-            return engine;
         }
 
         public void BindSpawning()
@@ -427,40 +413,6 @@ public class MovementTests : IDisposable
             container.BindSelf<FrameworkEvents>();
             container.BindSelf<CrosshairView>();
         }
-
-        public Dictionary<string, object> Build(INodeBuilder[] builders, params object[] namesAndValues)
-        {
-            return Build(_nextId++, builders, namesAndValues);
-        }
-
-        public Dictionary<string, object> Build(int id, INodeBuilder[] builders, params object[] namesAndValues)
-        {
-            return MovementTests.Build(root, id, builders, namesAndValues);
-        }
-
-    }
-
-    static Dictionary<string, object> Build(IEntityFactory entities, int id, INodeBuilder[] builders, params object[] namesAndValues)
-    {
-        Dictionary<string, object> state = new Dictionary<string, object>();
-        for (int i = 0; i < namesAndValues.Length; i += 2)
-        {
-            state[(string)namesAndValues[i]] = namesAndValues[i + 1];
-        }
-        List<object> implementors = new List<object>();
-        foreach (INodeBuilder builder in builders)
-        {
-            foreach (FieldInfo field in builder.GetType().GetGenericArguments()[0].GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (implementors.Exists(field.FieldType.IsInstanceOfType) == false)
-                {
-                    implementors.Add(Part.Create(field.FieldType, state));
-                }
-            }
-        }
-        state["id"] = id;
-        entities.BuildEntity(id, new Entity(builders, implementors.ToArray()));
-        return state;
     }
 
     sealed class Listener : IUnityContextHierarchyChangedListener
@@ -471,66 +423,6 @@ public class MovementTests : IDisposable
 
         public void OnMonobehaviourRemoved(MonoBehaviour component)
         {
-        }
-    }
-
-    sealed class Entity : EntityDescriptor
-    {
-        public Entity(INodeBuilder[] builders, object[] implementors) : base(builders, implementors)
-        {
-        }
-    }
-
-    public class Part : DispatchProxy
-    {
-        Dictionary<string, object> _state;
-        Type _face;
-
-        public static object Create(Type face, Dictionary<string, object> state)
-        {
-            Part part = (Part)DispatchProxy.Create(face, typeof(Part));
-            part._face = face;
-            part._state = state;
-            return part;
-        }
-
-        protected override object Invoke(MethodInfo method, object[] args)
-        {
-            string key = method.Name.Length > 4 ? method.Name.Substring(4) : method.Name;
-            object value;
-            if (method.Name.StartsWith("set_"))
-            {
-                _state[_face.Name + "." + key] = args[0];
-                return null;
-            }
-            if (method.Name.StartsWith("get_") == false)
-            {
-                return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
-            }
-            if (_state.TryGetValue(_face.Name + "." + key, out value) || _state.TryGetValue(key, out value))
-            {
-                return value;
-            }
-            value = Default(method.ReturnType);
-            _state[_face.Name + "." + key] = value;
-            return value;
-        }
-
-        object Default(Type type)
-        {
-            if (type.IsValueType)
-            {
-                return Activator.CreateInstance(type);
-            }
-            if (type.IsArray)
-            {
-                return Array.CreateInstance(type.GetElementType(), 1);
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dispatcher<,>))
-            {
-                return Activator.CreateInstance(type, new object[] { this });
-            }
-            return null;
         }
     }
 }
