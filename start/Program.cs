@@ -254,6 +254,39 @@ public static class Program
         {
             PlaceholderCube(cube);
         }
+        WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder));
+    }
+
+    static readonly Type[] WeaponParts = { typeof(Simulation.BaseWeaponMonoBehaviour), typeof(Simulation.WeaponProjectileMonoBehaviour), typeof(Simulation.WeaponFireTimingMonoBehaviour), typeof(Simulation.WeaponHealthStatusMonoBehaviour), typeof(Simulation.WeaponShootingMonoBehaviour), typeof(Simulation.WeaponAimMonoBehaviour), typeof(Simulation.WeaponAccuracyMonoBehaviour), typeof(Simulation.WeaponDamageStatsMonoBehaviour), typeof(Simulation.WeaponAfterEffectsMonoBehaviour), typeof(Simulation.WeaponImpactEffectsMonoBehaviour) };
+
+    static void WeaponCube(string cube, Type descriptorHolder)
+    {
+        GameObject projectile = new GameObject(cube + " projectile");
+        projectile.AddComponent<Simulation.LaserProjectileMonoBehaviour>();
+        GameObject trail = new GameObject("trail");
+        trail.AddComponent<TrailRenderer>();
+        trail.transform.SetParent(projectile.transform);
+        projectile.AddComponent<LaserProjectileTrailMonoBehaviour>().trailRendererObject = trail;
+        projectile.AddComponent<Simulation.LaserProjectileEntityDescriptorHolder>();
+        GameObject editorCube = PlaceholderCube(cube).GetComponent<CubeInstance>().editorCube;
+        editorCube.AddComponent(descriptorHolder);
+        foreach (Type part in WeaponParts)
+        {
+            Component added = editorCube.AddComponent(part);
+            if (added is Simulation.WeaponProjectileMonoBehaviour)
+            {
+                ((Simulation.WeaponProjectileMonoBehaviour)added).projectilePrefab = projectile;
+                ((Simulation.WeaponProjectileMonoBehaviour)added).projectilePrefabEnemy = projectile;
+            }
+            if (added is Simulation.WeaponShootingMonoBehaviour)
+            {
+                GameObject muzzle = new GameObject("muzzle");
+                muzzle.transform.SetParent(editorCube.transform);
+                muzzle.transform.localPosition = Vector3.forward * 0.6f;
+                ((Simulation.WeaponShootingMonoBehaviour)added).muzzles.Add(muzzle.transform);
+            }
+            Fill(added, editorCube.transform, 1);
+        }
     }
 
     public static GameObject PlaceholderCube(string cube)

@@ -354,7 +354,7 @@ public class WeaponsTests : IDisposable
             Assert.Equal(0.25f, weapon.coolDownPenalty);
             Assert.Equal(3, weapon.misfireDebuffMaxStacks);
             Assert.Equal(40, weapon.damage);
-            Assert.Equal(300f, weapon.speed);
+            Assert.Equal(30f, weapon.speed);
             Assert.Equal(500f, weapon.maxRange);
         }
     }

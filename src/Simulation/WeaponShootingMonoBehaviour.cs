@@ -44,10 +44,6 @@ namespace Simulation
             _applyCamShake = new Dispatcher<IPlayAfterEffectsComponent, int>(this);
             _playMuzzleFlash = new Dispatcher<IPlayAfterEffectsComponent, int>(this);
             _playFiringSound = new Dispatcher<IPlayAfterEffectsComponent, int>(this);
-            if (muzzles.Count == 0)
-            {
-                muzzles.Add(transform);
-            }
         }
     }
 }
