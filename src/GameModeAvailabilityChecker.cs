@@ -1,4 +1,4 @@
-internal sealed class GameModeAvailabilityChecker
+internal sealed class GameModeAvailabilityChecker : INormalBattleAvailability
 {
 	private global::IPlayerLevel profileProvider;
 

@@ -5,9 +5,9 @@ using UnityEngine.SceneManagement;
 
 internal sealed class GameModeProvider : IDispatchWorldSwitching
 {
-    private static WorldSwitchMode _currentWorld = WorldSwitchMode.Mothership;
-    private static WorldSwitchMode _switchingTo = WorldSwitchMode.Mothership;
-    private static WorldSwitchMode _switchingFrom = WorldSwitchMode.Mothership;
+    private static WorldSwitchMode _currentWorld;
+    private static WorldSwitchMode _switchingTo;
+    private static WorldSwitchMode _switchingFrom;
     private static LevelLaunchData _launchData;
 
     private readonly ParallelTaskCollection _onWorldIsSwitching = new ParallelTaskCollection();
@@ -93,7 +93,7 @@ internal sealed class GameModeProvider : IDispatchWorldSwitching
 
     public void siv(bool wasPlayerInitiated)
     {
-        BeginSwitch(WorldSwitchMode.Mothership);
+        BeginSwitch(default(WorldSwitchMode));
     }
 
     public void SwitchToMenu(bool fromBuildMode)
@@ -107,7 +107,7 @@ internal sealed class GameModeProvider : IDispatchWorldSwitching
     {
         _switchingFrom = _currentWorld;
         _switchingTo = target;
-        if (_currentWorld == WorldSwitchMode.Mothership && OnStopMenu != null)
+        if (!IsSimulation(_currentWorld) && OnStopMenu != null)
         {
             OnStopMenu();
         }
@@ -118,7 +118,7 @@ internal sealed class GameModeProvider : IDispatchWorldSwitching
     {
         yield return _onWorldIsSwitching;
         _currentWorld = _switchingTo;
-        SceneManager.LoadScene(_switchingTo.ToString());
+        SceneManager.LoadScene((IsSimulation(_switchingTo) ? _switchingTo : WorldSwitchMode.Mothership).ToString());
     }
 
     private static bool IsSimulation(WorldSwitchMode world)

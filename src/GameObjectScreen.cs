@@ -41,7 +41,7 @@ internal abstract class GameObjectScreen : GuiScreenBase
         return ScreenOpenResult.Show;
     }
 
-    public bool Hide()
+    public virtual bool Hide()
     {
         _root.SetActive(false);
         return true;

@@ -1,4 +1,8 @@
 internal interface IGameModeSelector
 {
     void ChangeMode(GameModeType value);
+
+    GameModeType GetMode();
+
+    bool IsModeSet();
 }

@@ -157,6 +157,7 @@ public sealed class MainLevel : ICompositionRoot, IUnityContextHierarchyChangedL
 		container.Bind<IStorage> ().AsSingle<CubeRarityService> ();
 		container.Bind<EarningsClaimService> ().AsSingle<ServerDataLoader> ();
 		container.Bind<IGameModeSelector> ().AsSingle<GameModeHolder> ();
+		container.Bind<INormalBattleAvailability> ().AsSingle<GameModeAvailabilityChecker> ();
 		container.Bind<IDispatchWorldSwitching> ().AsSingle<GameModeProvider> ();
 		container.Bind<GameSystemBase> ().AsSingle<NullEventHandler> ();
 		container.Bind<IPlayerLevel> ().AsSingle<PlayerLevelProvider> ();

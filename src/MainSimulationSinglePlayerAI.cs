@@ -64,6 +64,7 @@ public sealed class MainSimulationSinglePlayerAI :
         container.Bind<IFactoryRegistry>().AsSingle<ServiceRequestRelations>();
         container.Bind<ServiceHostContext>().AsSingle<DependencyBindings>();
         container.Bind<ChatPresenterBase>().AsSingle<TeamChatChannel>();
+        container.Bind<GuiInputController>().AsSingle<GuiInputController>(new GuiInputController());
         container.Bind<IEffectsPool>().AsSingle<EffectsPool>();
         container.BindSelf<PracticeCrateAwardBarPresenter>();
         container.BindSelf<RespawnHealEffects>();

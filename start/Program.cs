@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -28,11 +29,15 @@ public static class Program
 
     static readonly string[] PauseMenu = { "PauseMenuWidgetSimulation", "PauseMenuWidgetSimulation", "inactive", "button:QuitButton:QuitGame", "button:CancelButton:Cancel", "button:TeleportButton:Teleport", "button:confirmQuitDialog/ConfirmButton:Confirm" };
 
+    static readonly string[] ChatWidget = { "HUDChatWidget", "HUDChatWidget", "editText:UnityEngine.BoxCollider, UnityEngine" };
+
+    static readonly string[][] MothershipViews = { new[] { "TopBar", "Mothership.TopBar" }, new[] { "TopBarBuildMode", "Mothership.TopBarBuildMode" }, new[] { "LevelUpMothershipWidget", "Mothership.LevelUpMothershipWidget", "add:UnityEngine.Animation, UnityEngine", "child:CubeAnimation:Mothership.LevelUpMothershipCubeAnimation" }, new[] { "HUDPlayerLevelProgress", "HUDPlayerLevelProgress" }, new[] { "HUDPlayerLevelUpdater", "HUDPlayerLevelUpdater" }, new[] { "AvatarViewLocalPlayer", "AvatarViewLocalPlayer", "button:AvatarButton:ShowAPanel" }, new[] { "AvatarSelectionView", "Mothership.AvatarSelectionView", "inactive", "button:AvatarConfirmButton:Confirm", "button:AvatarCancelButton:Cancel" }, ChatWidget, new[] { "BuyItemButton", "Mothership.BuyItemButton", "button:PurchaseCrateButton:PurchaseCrate", "button:PurchasePremiumButton:PurchasePremium" }, new[] { "PopupMessageData", "Mothership.PopupMessageData" }, new[] { "ErrorDialogue", "GenericErrorDialogue", "inactive", "click:ErrorDialogueButton:OnButtonClicked" }, new[] { "BattleButton", "UIButton, NGUI", "open:TestMode" }, new[] { "TestModeButton", "Mothership.TestModeButton" }, new[] { "BattleOnlineButton", "Mothership.BattleOnlineButton" }, new[] { "TeamDeathMatchButton", "Mothership.TeamDeathMatchButton" }, new[] { "SuddenDeathButton", "Mothership.SuddenDeathButton" }, new[] { "PitModeButton", "Mothership.PitModeButton" } };
+
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
-        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" } } },
-        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } },
-        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" } } }
+        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener", "button:InviteButton:InviteUser", "submit:_friendSearchEdit:OnInviteUserSubmitted" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView", "click:ShopConfirmButton:Confirm", "click:ShopCancelButton:Cancel", "click:ShopCloseButton:Close", "click:ShopPurchaseButton:Purchase" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" } }.Concat(MothershipViews).ToArray() },
+        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, ChatWidget } },
+        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, ChatWidget } }
     };
 
     const int FrameMilliseconds = 16;
@@ -118,6 +123,7 @@ public static class Program
                 GameObject holder = new GameObject(sceneObject[0].Substring(slash + 1));
                 holder.transform.SetParent(slash < 0 ? root.transform : root.transform.Find(sceneObject[0].Substring(0, slash)));
                 Component view = holder.AddComponent(Type.GetType(sceneObject[1].Contains(",") ? sceneObject[1] : sceneObject[1] + ", Assembly-CSharp"));
+                SetUp(view);
                 Fill(view, holder.transform, 3);
                 for (int i = 2; i < sceneObject.Length; i++)
                 {
@@ -134,15 +140,43 @@ public static class Program
                     }
                     if (part[0] == "button")
                     {
-                        int buttonSlash = part[1].LastIndexOf('/');
-                        GameObject button = new GameObject(part[1].Substring(buttonSlash + 1));
-                        button.transform.SetParent(buttonSlash < 0 ? holder.transform : holder.transform.Find(part[1].Substring(0, buttonSlash)));
-                        UIButtonBroadcasterInt broadcaster = button.AddComponent<UIButtonBroadcasterInt>();
-                        broadcaster.listener = holder.transform;
-                        broadcaster.sendValue = (int)Enum.Parse(typeof(ButtonType), part[2]);
+                        ButtonType sent = (ButtonType)Enum.Parse(typeof(ButtonType), part[2]);
+                        Button(holder.transform, part[1], () => new Svelto.SignalChain.SignalChain(holder.transform).Send(sent));
                         continue;
                     }
-                    ((Component)view.GetType().GetField(part[0]).GetValue(view)).gameObject.AddComponent(Type.GetType(part[1] + ", NGUI"));
+                    if (part[0] == "click" || part[0] == "submit")
+                    {
+                        MethodInfo handler = view.GetType().GetMethod(part[2]);
+                        if (part[0] == "click")
+                        {
+                            Button(holder.transform, part[1], () => handler.Invoke(view, null));
+                        }
+                        else
+                        {
+                            ((UIInput)view.GetType().GetField(part[1]).GetValue(view)).onSubmit.Add(new EventDelegate(() => handler.Invoke(view, null)));
+                        }
+                        continue;
+                    }
+                    if (part[0] == "open")
+                    {
+                        GuiScreens screen = (GuiScreens)Enum.Parse(typeof(GuiScreens), part[1]);
+                        FieldInfo compositionRoot = type.BaseType.GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance);
+                        ((UIButton)view).onClick.Add(new EventDelegate(() => ((MainLevel)compositionRoot.GetValue(sceneComponent)).container.Build<GuiInputController>().OpenScreen(screen)));
+                        continue;
+                    }
+                    if (part[0] == "add")
+                    {
+                        holder.AddComponent(Type.GetType(part[1]));
+                        continue;
+                    }
+                    if (part[0] == "child")
+                    {
+                        GameObject child = new GameObject(part[1]);
+                        child.transform.SetParent(holder.transform);
+                        child.AddComponent(Type.GetType(part[2] + ", Assembly-CSharp"));
+                        continue;
+                    }
+                    ((Component)view.GetType().GetField(part[0]).GetValue(view)).gameObject.AddComponent(Type.GetType(part[1].Contains(",") ? part[1] : part[1] + ", NGUI"));
                 }
             }
         }
@@ -189,6 +223,59 @@ public static class Program
         Console.WriteLine(joined ? "lobby joined" : "lobby not joined");
     }
 
+    static void Button(Transform parent, string path, Action onClick)
+    {
+        int slash = path.LastIndexOf('/');
+        GameObject button = new GameObject(path.Substring(slash + 1));
+        button.transform.SetParent(slash < 0 ? parent : parent.Find(path.Substring(0, slash)));
+        button.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => onClick()));
+    }
+
+    static void SetUp(Component view)
+    {
+        HUDChatWidget chat = view as HUDChatWidget;
+        if (chat != null)
+        {
+            chat.toggles = new List<UIToggle>();
+            foreach (string name in Enum.GetNames(typeof(HUDChatWidget.ToggleType)))
+            {
+                GameObject toggle = new GameObject("ChatToggle" + name);
+                toggle.transform.SetParent(chat.transform);
+                toggle.AddComponent<BoxCollider>();
+                toggle.AddComponent<ChatFlasher>();
+                UIToggle chatToggle = toggle.AddComponent<UIToggle>();
+                chatToggle.group = 14;
+                chatToggle.onChange.Add(new EventDelegate(chat.WidgetToggleChanged));
+                chat.toggles.Add(chatToggle);
+            }
+        }
+        Mothership.PopupMessageData popups = view as Mothership.PopupMessageData;
+        if (popups != null)
+        {
+            Array types = Enum.GetValues(typeof(Mothership.InvalidPlacementType));
+            popups.data = new Mothership.PopupMessageInfo[types.Length];
+            for (int i = 0; i < types.Length; i++)
+            {
+                popups.data[i] = new Mothership.PopupMessageInfo { type = (Mothership.InvalidPlacementType)types.GetValue(i) };
+            }
+        }
+        Mothership.AvatarSelectionView avatars = view as Mothership.AvatarSelectionView;
+        if (avatars != null)
+        {
+            avatars.PresetAvatarGameObjects = new[] { AvatarSlot(avatars.transform, "AvatarPreset0"), AvatarSlot(avatars.transform, "AvatarPreset1") };
+            avatars.CustomAvatarGameObjectHasUploaded = AvatarSlot(avatars.transform, "AvatarCustom");
+        }
+    }
+
+    static GameObject AvatarSlot(Transform parent, string name)
+    {
+        GameObject slot = new GameObject(name);
+        slot.transform.SetParent(parent);
+        new GameObject(StringResolver.ResolveString(1518538739)).AddComponent<UITexture>().transform.SetParent(slot.transform);
+        new GameObject(StringResolver.ResolveString(1518538735)).transform.SetParent(slot.transform);
+        return slot;
+    }
+
     static void Fill(Component component, Transform parent, int depth)
     {
         if (depth == 0)
@@ -225,7 +312,7 @@ public static class Program
     public static void AddPlaceholderArt()
     {
         PresetAvatarMap avatars = new PresetAvatarMap();
-        avatars.Avatars = new[] { new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(64, 64, TextureFormat.ARGB32, false) } };
+        avatars.Avatars = new[] { new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(64, 64, TextureFormat.ARGB32, false) }, new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(64, 64, TextureFormat.ARGB32, false) } };
         EngineLoop.AddResource("1518580663", avatars);
         GameObject loadingScreen = new GameObject("1518591048");
         loadingScreen.SetActive(false);

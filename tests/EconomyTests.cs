@@ -242,14 +242,12 @@ public class EconomyTests
     public void BuyingPremiumWithoutTheStoreOverlayShowsAnErrorAndOpensNothing()
     {
         MainLevel level = GarageTests.StartMothership();
-        GameObject button = new GameObject("buyPremium");
-        BuyItemButton buy = button.AddComponent<BuyItemButton>();
-        level.container.Inject(buy);
         GameStateStore screens = level.container.Build<GameStateStore>();
         ShortCutMode before = screens.GetShortCutMode();
         ErrorWindow.ClearAllMessages();
 
-        ((IChainListener)buy).Listen(ButtonType.PurchasePremium);
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click PurchasePremiumButton" });
+        EngineLoop.Run(2);
 
         Assert.NotNull(ErrorWindow.currentMessage);
         Assert.Equal(before, screens.GetShortCutMode());
@@ -366,6 +364,11 @@ public class EconomyTests
         Assert.True(display.stateMachine.enabled);
         Assert.Equal(GuiScreens.OpenSalvageCrateScreen, level.container.Build<GameStateStore>().GetCurrentScreen());
         Assert.Equal(new[] { "3 Common", "2 Rare" }, awarded);
+
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(new[] { (frame + 1) + " click editText", (frame + 2) + " text gg", (frame + 3) + " key Return down", (frame + 4) + " key Return up" });
+        EngineLoop.Run(6);
+        Assert.False(display.IsActive());
     }
 
     [Fact]

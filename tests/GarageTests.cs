@@ -104,19 +104,14 @@ public class GarageTests
 
     internal static RobotShopMainView AddScreenViews(MainLevel level)
     {
-        SceneObject<TopBar>(level, "TopBar");
-        SceneObject<TopBarBuildMode>(level, "TopBarBuildMode");
-        RobotShopMainView shop = SceneObject<RobotShopMainView>(level, "RobotShopMainView");
-        shop.gameObject.SetActive(false);
-        return shop;
+        return UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("RobotShopMainView").GetComponent<RobotShopMainView>();
     }
 
     internal static GuiScreenManager OpenBuildMode(MainLevel level, out PopupMessageView popup)
     {
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         AddScreenViews(level);
-        popup = SceneObject<PopupMessageView>(level, "popupMessage");
-        popup.gameObject.SetActive(false);
+        popup = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("PopupMessageView").GetComponent<PopupMessageView>();
         screens.ShowScreen(GuiScreens.BuildMode);
         return screens;
     }
@@ -130,8 +125,6 @@ public class GarageTests
         MainLevel level = StartMothershipReady();
         MothershipPropActivator props = UnityEngine.Object.FindObjectOfType<MothershipPropActivator>();
         UnityEngine.Object.FindObjectOfType<GarageView>().transform.SetParent(props.garageProp.transform);
-        PopupMessageData popupData = SceneObject<PopupMessageData>(level, "popupMessageData");
-        popupData.data = new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } };
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         MachineEditorBuilder builder = level.container.Build<MachineEditorBuilder>();
         GridPosition cell = new GridPosition { x = 3, y = 0, z = 3 };
@@ -159,6 +152,22 @@ public class GarageTests
         Assert.Equal(GuiScreens.Garage, screens.GetCurrentScreen());
         Assert.False(props.mothershipProp.activeSelf);
         Assert.True(props.garageProp.activeSelf);
+    }
+
+    [Fact]
+    public void G1_MirrorModeTogglesByItsKeyInTheMothershipsBuildModeWorld()
+    {
+        MainLevel level = StartMothership();
+        MirrorModeInput mirror = level.container.Build<MirrorModeInput>();
+        string key = ActionNames.For(EditingInputAxis.MIRROR_MODE);
+        bool before = mirror.IsMirrorOn();
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis " + key + " 1", (Time.frameCount + 2) + " axis " + key + " 0" });
+        EngineLoop.Run(3);
+
+        Assert.Equal(WorldSwitchMode.BuildMode, level.container.Build<IDispatchWorldSwitching>().CurrentWorld);
+        Assert.False(before);
+        Assert.True(mirror.IsMirrorOn());
     }
 
     [Fact]
@@ -200,9 +209,8 @@ public class GarageTests
     public void PlacementIsRefusedWithoutAFaceOnOverlapWhenNoneIsLeftAndBeforeTheCpuBudgetIsKnown()
     {
         MainLevel level = StartMothership();
-        PopupMessageView popup = SceneObject<PopupMessageView>(level, "popupMessage");
-        popup.gameObject.SetActive(false);
-        level.container.Build<PopupMessagePresenter>().RegisterPopupInfos(new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } });
+        PopupMessageView popup = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("PopupMessageView").GetComponent<PopupMessageView>();
+        EngineLoop.Run(1);
         CubePlacementHandler handler = level.container.Build<CubePlacementHandler>();
         CubeTypeID cube = new CubeTypeID(7);
         List<CubeTypeID> depleted = new List<CubeTypeID>();

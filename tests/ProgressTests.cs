@@ -60,25 +60,6 @@ public class ProgressTests : IDisposable
         return StartTests.SceneRoot<TRoot>();
     }
 
-    private static GameObject SceneHolder(string name)
-    {
-        GameObject holder = new GameObject(name);
-        holder.transform.SetParent(UnityEngine.Object.FindObjectOfType<UnityContext>().transform);
-        return holder;
-    }
-
-    private static T SceneObject<T>(ICompositionRoot root, GameObject holder) where T : MonoBehaviour
-    {
-        T component = holder.GetComponent<T>() ?? holder.AddComponent<T>();
-        ((IUnityContextHierarchyChangedListener)root).OnMonobehaviourAdded(component);
-        return component;
-    }
-
-    private static T SceneObject<T>(ICompositionRoot root, string name) where T : MonoBehaviour
-    {
-        return SceneObject<T>(root, SceneHolder(name));
-    }
-
     private static void RunUntil(Func<bool> done)
     {
         for (int frame = 0; frame < 900 && !done(); frame++)
@@ -91,18 +72,9 @@ public class ProgressTests : IDisposable
     private static UISlider StartMothershipWithLevelHud(out MainLevel level, out LevelUpMothershipWidget widget, out UILabel levelLabel)
     {
         level = Start<MainLevel>("mothership");
-        GameObject hud = SceneHolder("HUDPlayerLevel");
-        hud.AddComponent<HUDPlayerLevelProgress>().playerLevelProgressBar = hud.AddComponent<UISlider>();
-        hud.AddComponent<HUDPlayerLevelUpdater>().playerLevelValueLabel = levelLabel = hud.AddComponent<UILabel>();
-        SceneObject<HUDPlayerLevelProgress>(level, hud);
-        SceneObject<HUDPlayerLevelUpdater>(level, hud);
-        GameObject holder = SceneHolder("LevelUpMothershipWidget");
-        holder.AddComponent<Animation>();
-        new GameObject("cube").AddComponent<LevelUpMothershipCubeAnimation>().transform.SetParent(holder.transform);
-        holder.AddComponent<LevelUpMothershipWidget>().levelNumberLabel = new GameObject("level").AddComponent<UILabel>();
-        holder.GetComponent<LevelUpMothershipWidget>().cpuLabel = new GameObject("cpu").AddComponent<UILabel>();
-        widget = SceneObject<LevelUpMothershipWidget>(level, holder);
-        return hud.GetComponent<UISlider>();
+        levelLabel = UnityEngine.Object.FindObjectOfType<HUDPlayerLevelUpdater>().playerLevelValueLabel;
+        widget = UnityEngine.Object.FindObjectOfType<LevelUpMothershipWidget>();
+        return UnityEngine.Object.FindObjectOfType<HUDPlayerLevelProgress>().playerLevelProgressBar;
     }
 
     [Fact]
@@ -124,6 +96,14 @@ public class ProgressTests : IDisposable
         Assert.Equal(1u, level.container.Build<IPlayerLevel>().GetPlayerLevel());
         Assert.Equal("1", levelLabel.text);
         Assert.Equal(0.5f, progress.value, 3);
+
+        EngineLoop.Run(150);
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(new[] { (frame + 1) + " click editText", (frame + 3) + " text gg", (frame + 4) + " key Return down", (frame + 5) + " key Return up" });
+        RunUntil(() => !widget.IsActive());
+        Assert.False(widget.IsActive());
+        RunUntil(() => screens.GetCurrentScreen() != GuiScreens.LevelUpScreen);
+        Assert.Equal(GuiScreens.BuildMode, screens.GetCurrentScreen());
     }
 
     [Fact]
@@ -212,55 +192,44 @@ public class ProgressTests : IDisposable
         }
     }
 
-    private static GameObject AvatarSlot(string name, Transform parent)
+    private static void Click(params string[] names)
     {
-        GameObject slot = new GameObject(name);
-        slot.transform.SetParent(parent);
-        new GameObject(StringResolver.ResolveString(1518538739)).AddComponent<UITexture>().transform.SetParent(slot.transform);
-        new GameObject(StringResolver.ResolveString(1518538735)).transform.SetParent(slot.transform);
-        return slot;
+        int frame = Time.frameCount;
+        List<string> clicks = new List<string>();
+        foreach (string name in names)
+        {
+            clicks.Add((++frame) + " click " + name);
+        }
+        EngineLoop.LoadInput(clicks);
+        EngineLoop.Run(names.Length + 1);
     }
 
     [Fact]
     public void P3_ThePlayerOpensTheAvatarPanelPicksAPresetAndConfirmsIt()
     {
         using GameServer server = Serve();
-        MainLevel level = Start<MainLevel>("mothership");
-        PresetAvatarMap presets = new PresetAvatarMap();
-        presets.Avatars = new[] { new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(8, 8, TextureFormat.ARGB32, false) }, new PresetAvatarMap.PresetAvatar { Texture = new Texture2D(16, 16, TextureFormat.ARGB32, false) } };
-        EngineLoop.AddResource(StringResolver.ResolveString(1518580663), presets);
-        GameObject avatarHolder = SceneHolder("AvatarViewLocalPlayer");
-        avatarHolder.AddComponent<AvatarViewLocalPlayer>().Texture = avatarHolder.AddComponent<UITexture>();
-        AvatarViewLocalPlayer avatar = SceneObject<AvatarViewLocalPlayer>(level, avatarHolder);
-        GameObject panelHolder = SceneHolder("AvatarSelectionView");
-        AvatarSelectionView panel = panelHolder.AddComponent<AvatarSelectionView>();
-        panel.PresetAvatarGameObjects = new[] { AvatarSlot("preset0", panelHolder.transform), AvatarSlot("preset1", panelHolder.transform) };
-        panel.CustomAvatarGameObjectHasUploaded = AvatarSlot("custom", panelHolder.transform);
-        panel.CustomAvatarGameObjectNotUploadedHasPremium = new GameObject("premium");
-        panel.CustomAvatarGameObjectNotUploadedNoPremium = new GameObject("noPremium");
-        panel.UploadButtonGameObject = new GameObject("upload");
-        panel.BuyPremiumButtonGameObject = new GameObject("buyPremium");
-        panel.CustomAvatarPreviewTextures = new UITexture[0];
-        SceneObject<AvatarSelectionView>(level, panelHolder);
+        Start<MainLevel>("mothership");
+        PresetAvatarMap presets = (PresetAvatarMap)Resources.Load(StringResolver.ResolveString(1518580663));
+        AvatarViewLocalPlayer avatar = UnityEngine.Object.FindObjectOfType<AvatarViewLocalPlayer>();
+        AvatarSelectionView panel = avatar.transform.parent.Find("AvatarSelectionView").GetComponent<AvatarSelectionView>();
 
         RunUntil(() => avatar.Texture.mainTexture != null);
         Assert.Same(presets.Avatars[0].Texture, avatar.Texture.mainTexture);
-        Assert.False(panelHolder.activeSelf);
+        Assert.False(panel.gameObject.activeSelf);
 
-        new SignalChain(avatarHolder.transform).Send(ButtonType.ShowAPanel);
-        RunUntil(() => panelHolder.activeSelf);
-        Assert.True(panelHolder.activeSelf);
+        Click("AvatarButton");
+        RunUntil(() => panel.gameObject.activeSelf);
+        Assert.True(panel.gameObject.activeSelf);
 
-        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click preset1" });
-        EngineLoop.Run(3);
+        Click("AvatarPreset1");
         Assert.True(panel.PresetAvatarGameObjects[1].transform.Find(StringResolver.ResolveString(1518538735)).gameObject.activeSelf);
         Assert.False(panel.PresetAvatarGameObjects[0].transform.Find(StringResolver.ResolveString(1518538735)).gameObject.activeSelf);
 
-        new SignalChain(panelHolder.transform).Send(ButtonType.Confirm);
+        Click("AvatarConfirmButton");
         RunUntil(() => avatar.Texture.mainTexture == presets.Avatars[1].Texture);
 
         Assert.Same(presets.Avatars[1].Texture, avatar.Texture.mainTexture);
-        Assert.False(panelHolder.activeSelf);
+        Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(1, GameCache.aimState.Value.TargetId);
     }
 

@@ -71,22 +71,6 @@ public class SocialTests : IDisposable
         }
     }
 
-    private static HUDChatWidget ChatWidget(IContainer container)
-    {
-        GameObject holder = new GameObject("HUDChatWidget");
-        holder.SetActive(false);
-        HUDChatWidget widget = holder.AddComponent<HUDChatWidget>();
-        foreach (FieldInfo field in typeof(HUDChatWidget).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(field => typeof(Component).IsAssignableFrom(field.FieldType)))
-        {
-            field.SetValue(widget, new GameObject(field.Name).AddComponent(field.FieldType));
-        }
-        widget.toggles = Enum.GetNames(typeof(HUDChatWidget.ToggleType)).Select(name => new GameObject(name).AddComponent<BoxCollider>().gameObject.AddComponent<ChatFlasher>().gameObject.AddComponent<UIToggle>()).ToList();
-        widget.editText.label = new GameObject("label").AddComponent<UILabel>();
-        container.Inject(widget);
-        holder.SetActive(true);
-        return widget;
-    }
-
     private static ChatPeer FreshChatPeer()
     {
         ChatPeer peer = new ChatPeer();
@@ -157,6 +141,13 @@ public class SocialTests : IDisposable
         return _level = StartTests.SceneRoot<MainLevel>();
     }
 
+    private static void Input(params string[] events)
+    {
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(events.Select(line => (++frame) + " " + line).ToArray());
+        EngineLoop.Run(events.Length + 1);
+    }
+
     private static bool RunUntil(Func<bool> done)
     {
         for (int frame = 0; frame < 600 && !done(); frame++)
@@ -184,13 +175,11 @@ public class SocialTests : IDisposable
         Assert.True(RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
         Assert.Equal(new[] { "bob", "ann", "dan" }, list.GetPlayerNames());
 
-        Assert.True(list.SelectCommand("bob", FriendsConstants.POPUP_ITEM_ACCEPT));
+        Input("click bob" + FriendsConstants.POPUP_ITEM_ACCEPT);
         Assert.True(RunUntil(() => friends.IsFriendOnline("bob")));
-        layout._friendSearchEdit.value = "eve";
-        layout.OnInviteUserSubmitted();
+        Input("click _friendSearchEdit", "text eve", "key Return down", "key Return up");
         Assert.True(RunUntil(() => list.GetPlayerNames().Contains("eve")));
-        Assert.True(list.SelectCommand("dan", FriendsConstants.POPUP_ITEM_CANCEL));
-        Assert.True(list.SelectCommand("ann", FriendsConstants.POPUP_ITEM_REMOVE));
+        Input("click dan" + FriendsConstants.POPUP_ITEM_CANCEL, "click ann" + FriendsConstants.POPUP_ITEM_REMOVE);
         Assert.True(RunUntil(() => list.GetPlayerNames().Length == 2));
 
         Assert.False(friends.IsFriendOnline("ann"));
@@ -233,7 +222,7 @@ public class SocialTests : IDisposable
         ChatPeer peer = FreshChatPeer();
         using GameServer server = StartServer(chatServer, "{\"50 events\": {\"3\": {\"2\": \"spam\", \"10\": " + (int)ModerationAction.Mute + ", \"9\": \"2030-01-01T00:00:00Z\"}}}");
         MainLevel level = StartMothership();
-        HUDChatWidget widget = ChatWidget(level.container);
+        HUDChatWidget widget = UnityEngine.Object.FindObjectOfType<HUDChatWidget>();
         ChatPresenterBase chat = level.container.Build<ChatPresenterBase>();
         bool levelKnown = false;
         level.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
@@ -251,7 +240,7 @@ public class SocialTests : IDisposable
         Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("hello again"))));
         Assert.Contains("hello again", widget.GetDisplayedLog());
 
-        widget.editText.isSelected = true;
+        Input("click editText");
         widget.editText.value = "   ";
         int frame = Time.frameCount;
         EngineLoop.LoadInput(new[] { (frame + 1) + " key Return down", (frame + 2) + " key Return up", (frame + 3) + " text bye", (frame + 4) + " key Return down", (frame + 5) + " key Return up" });
@@ -276,7 +265,6 @@ public class SocialTests : IDisposable
         ITargetRegistry targets = root.container.Build<ITargetRegistry>();
         targets.RegisterTarget(TargetType.Player, 0, 1);
         targets.SetLocalPlayerId(0);
-        ChatWidget(root.container);
         ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
         bool levelKnown = false;
         root.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);

@@ -110,7 +110,7 @@ public class StartTests : IDisposable
             EngineLoop.Run(30);
 
             GameModeProvider mothershipWorlds = (GameModeProvider)SceneRoot<MainLevel>().container.Build<IDispatchWorldSwitching>();
-            mothershipWorlds.sjj(new LevelLaunchData("practice", false, GameModeType.PraticeMode));
+            EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click BattleButton", (Time.frameCount + 2) + " click TestModeButton" });
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() == null);
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
@@ -123,7 +123,7 @@ public class StartTests : IDisposable
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
-            Assert.Equal(WorldSwitchMode.Mothership, battleWorlds.CurrentWorld);
+            Assert.Equal(WorldSwitchMode.BuildMode, battleWorlds.CurrentWorld);
         }
     }
 }

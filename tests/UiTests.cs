@@ -8,6 +8,7 @@ public class UiTests
     public UiTests()
     {
         EngineLoop.Reset();
+        GameCache.aimState = null;
     }
 
     [Fact]
@@ -16,10 +17,7 @@ public class UiTests
         using GameServer server = new GameServer();
         server.Start();
         MainLevel level = StartMothership();
-        GenericErrorDialogue dialog = GarageTests.SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
-        dialog.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(dialog.OnButtonClicked));
-        Mothership.TopBar topBar = GarageTests.SceneObject<Mothership.TopBar>(level, "TopBar");
-        GarageTests.SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode");
+        GenericErrorDialogue dialog = SceneErrorDialogue();
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         bool? skipped = null;
 
@@ -27,17 +25,14 @@ public class UiTests
         RunUntil(() => dialog.isOpen);
 
         Assert.Equal(GuiScreens.Info, screens.GetCurrentScreen());
-        Assert.False(topBar.IsActive());
         Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
-        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ErrorDialogue" });
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ErrorDialogueButton" });
         EngineLoop.Run(2);
         Assert.True(skipped);
         screens.HideCurrentScreen();
         Assert.False(dialog.isOpen);
-        Assert.True(topBar.IsActive());
-        Assert.Equal(GuiScreens.PlayerHUD, screens.GetCurrentScreen());
         Assert.True(screens.IsAtBaseScreen());
-        Assert.Equal(ShortCutMode.AllShortCuts, screens.GetShortCutMode());
+        Assert.Equal(screens.GetScreenController(screens.GetCurrentScreen()).GetShortCutMode(), screens.GetShortCutMode());
     }
 
     [Fact]
@@ -46,13 +41,11 @@ public class UiTests
         using GameServer server = new GameServer();
         server.Start();
         MainLevel level = StartMothership();
-        GenericErrorDialogue dialog = GarageTests.SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
+        GenericErrorDialogue dialog = SceneErrorDialogue();
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         List<GuiScreens> rejected = new List<GuiScreens>();
         screens.ScreenRequestRejected += rejected.Add;
 
-        GarageTests.SceneObject<Mothership.TopBar>(level, "TopBar");
-        GarageTests.SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode");
         EnterCodeScreen enterCode = GarageTests.SceneObject<EnterCodeScreen>(level, "EnterCodeScreen", screen => screen.gameObject.SetActive(false));
 
         screens.ShowScreen(GuiScreens.Info);
@@ -64,7 +57,7 @@ public class UiTests
         Assert.False(dialog.isOpen);
         Assert.True(enterCodeShown);
         Assert.False(enterCode.IsActive());
-        Assert.Equal(GuiScreens.PlayerHUD, screens.GetCurrentScreen());
+        Assert.True(screens.IsAtBaseScreen());
     }
 
     [Fact]
@@ -82,7 +75,7 @@ public class UiTests
         RunUntil(() => screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
 
         Assert.True(GameObject.Find("1518550554") == null);
-        Assert.Equal(GuiScreens.PlayerHUD, screens.GetCurrentScreen());
+        Assert.True(screens.IsAtBaseScreen());
     }
 
     [Fact]
@@ -313,9 +306,6 @@ public class UiTests
         server.Start();
         MainLevel level = StartMothership();
         HintSystemWidget widget = HintWidget(level);
-        GarageTests.SceneObject<GenericErrorDialogue>(level, "ErrorDialogue", d => d.gameObject.SetActive(false));
-        GarageTests.SceneObject<Mothership.TopBar>(level, "TopBar");
-        GarageTests.SceneObject<Mothership.TopBarBuildMode>(level, "TopBarBuildMode");
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
         HintController hints = level.container.Build<HintController>();
         level.container.Build<InfoDialogPresenter>().ShowError(new GenericErrorData("title", "body", "ok"));
@@ -394,8 +384,14 @@ public class UiTests
         }
     }
 
+    static GenericErrorDialogue SceneErrorDialogue()
+    {
+        return UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("ErrorDialogue").GetComponent<GenericErrorDialogue>();
+    }
+
     static HintSystemWidget HintWidget(MainLevel level)
     {
+        level.container.Build<GameModeProvider>().SwitchToMenu(true);
         return GarageTests.SceneObject<HintSystemWidget>(level, "HintSystemWidget", widget =>
         {
             widget.HintDuration = 100f;

@@ -13,6 +13,7 @@ namespace Mothership
             public FriendStatus status;
             public Dictionary<string, string> commands;
             public Action<string, string> onItemClicked;
+            public GameObject row;
         }
 
         private readonly List<Entry> _entries = new List<Entry>();
@@ -20,6 +21,10 @@ namespace Mothership
 
         public void ClearList()
         {
+            foreach (Entry entry in _entries)
+            {
+                DestroyImmediate(entry.row);
+            }
             _entries.Clear();
         }
 
@@ -32,6 +37,7 @@ namespace Mothership
             entry.commands = commands;
             entry.onItemClicked = onItemClicked;
             _entries.Add(entry);
+            AddCommandButtons(entry);
         }
 
         public void UpdateCommands(string playerName, Dictionary<string, string> commands)
@@ -40,6 +46,7 @@ namespace Mothership
             if (entry != null)
             {
                 entry.commands = commands;
+                AddCommandButtons(entry);
             }
         }
 
@@ -63,15 +70,28 @@ namespace Mothership
             return names;
         }
 
-        public bool SelectCommand(string playerName, string command)
+        private void AddCommandButtons(Entry entry)
         {
-            Entry entry = Find(playerName);
-            if (entry == null || entry.commands == null || !entry.commands.ContainsKey(command))
+            if (entry.row == null)
             {
-                return false;
+                entry.row = new GameObject(entry.name);
+                entry.row.transform.SetParent(transform);
             }
-            entry.onItemClicked(playerName, command);
-            return true;
+            for (int i = 0; i < entry.row.transform.childCount; i++)
+            {
+                GameObject button = entry.row.transform.GetChild(i).gameObject;
+                button.SetActive(entry.commands.ContainsKey(button.name.Substring(entry.name.Length)));
+            }
+            foreach (string command in entry.commands.Keys)
+            {
+                if (entry.row.transform.Find(entry.name + command) == null)
+                {
+                    GameObject button = new GameObject(entry.name + command);
+                    button.transform.SetParent(entry.row.transform);
+                    string chosen = command;
+                    button.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => entry.onItemClicked(entry.name, chosen)));
+                }
+            }
         }
 
         private Entry Find(string playerName)

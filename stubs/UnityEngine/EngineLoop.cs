@@ -140,7 +140,7 @@ namespace UnityEngine
 
         internal static void Unregister(GameObject gameObject)
         {
-            _gameObjects.Remove(gameObject);
+            _gameObjects.RemoveAll(item => ReferenceEquals(item, gameObject));
         }
 
         internal static List<GameObject> LiveGameObjects()

@@ -146,7 +146,7 @@ namespace UnityEngine
 
         internal void RemoveChild(Transform child)
         {
-            _children.Remove(child);
+            _children.RemoveAll(item => ReferenceEquals(item, child));
             child._parent = null;
         }
 
