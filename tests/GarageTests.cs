@@ -320,15 +320,15 @@ public class GarageTests
     public void BuyingARobotBeyondTheGarageSlotLimitShowsTheTooManySlotsDialog()
     {
         MainLevel level = StartMothership();
-        RobotShopTransactionView view = SceneObject<RobotShopTransactionView>(level, "robotShopTransaction");
-        view.tooManySlotsDialog.Message = new GameObject("message").AddComponent<UILabel>();
+        RobotShopTransactionView view = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
         view.tooManySlotsDialog.gameObject.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
         RobotShopItem robot = new RobotShopItem(new TransactionInfo(4), 1000, 600, new List<SunkCube>());
 
         presenter.StartPurchase(new PendingTransaction(RobotShopTransactionType.FULL_COST, robot, default(DateTime)));
         bool shown = view.tooManySlotsDialog.gameObject.activeSelf;
-        view.Close();
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopCloseButton" });
+        EngineLoop.Run(2);
 
         Assert.Equal(0u, level.container.Build<GarageSlotPresenter>().GetMaxSlotCount());
         Assert.True(shown);
@@ -345,8 +345,8 @@ public class GarageTests
         server.Start();
         MainLevel level = StartMothershipReady();
         File.Delete(responses);
-        GameObject confirm = new GameObject("fullCostDialog");
-        RobotShopTransactionView view = SceneObject<RobotShopTransactionView>(level, "robotShopTransaction", v => v.fullCostDialog = confirm);
+        RobotShopTransactionView view = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
+        GameObject confirm = view.fullCostDialog;
         confirm.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
         LoadingIconPresenter loading = level.container.Build<LoadingIconPresenter>();
@@ -362,7 +362,8 @@ public class GarageTests
             System.Threading.Thread.Sleep(5);
         }
         bool asked = confirm.activeSelf;
-        view.Confirm();
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopConfirmButton" });
+        EngineLoop.Run(2);
         bool loadingWhileBuying = loading.isLoading;
         for (int i = 0; i < 200 && reloaded == 0; i++)
         {
