@@ -102,7 +102,7 @@ public class GarageTests
         Assert.True(slots.IsReadyForInteraction());
     }
 
-    internal static RobotShopMainView AddScreenViews(MainLevel level)
+    internal static RobotShopMainView SceneRobotShopView()
     {
         return UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("RobotShopMainView").GetComponent<RobotShopMainView>();
     }
@@ -110,7 +110,6 @@ public class GarageTests
     internal static GuiScreenManager OpenBuildMode(MainLevel level, out PopupMessageView popup)
     {
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
-        AddScreenViews(level);
         popup = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("PopupMessageView").GetComponent<PopupMessageView>();
         screens.ShowScreen(GuiScreens.BuildMode);
         return screens;
@@ -363,7 +362,7 @@ public class GarageTests
         }
         bool asked = confirm.activeSelf;
         EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopConfirmButton" });
-        EngineLoop.Run(2);
+        EngineLoop.Run(1);
         bool loadingWhileBuying = loading.isLoading;
         for (int i = 0; i < 200 && reloaded == 0; i++)
         {
@@ -383,7 +382,7 @@ public class GarageTests
     public void G5_TheRobotShopOpensAndShowsTheRobotChosenForTheModelView()
     {
         MainLevel level = StartMothership();
-        RobotShopMainView view = AddScreenViews(level);
+        RobotShopMainView view = SceneRobotShopView();
         MothershipPropActivator props = UnityEngine.Object.FindObjectOfType<MothershipPropActivator>();
         props.roboshopProp.SetActive(false);
         GameStateStore screens = level.container.Build<GameStateStore>();

@@ -328,7 +328,6 @@ public class UiTests
         Assert.True(Program.Load("mothership"));
         EngineLoop.Run(3);
         MainLevel level = StartTests.SceneRoot<MainLevel>();
-        GarageTests.SceneObject<RobotShopMainView>(level, "RobotShopMainView", view => view.gameObject.SetActive(false));
         return level;
     }
 
