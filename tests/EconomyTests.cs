@@ -51,8 +51,7 @@ public class EconomyTests
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
-        CubeSelector selector = GarageTests.SceneObject<CubeSelector>(level, "cubeSelector");
-        selector.buildConfirmPopup = new GameObject("buildConfirmPopup");
+        CubeSelector selector = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("CubeSelector").GetComponent<CubeSelector>();
         CubeCategorySelector categories = level.container.Build<CubeCategorySelector>();
         List<CubeCategory> selected = new List<CubeCategory>();
         categories.Changed = selected.Add;

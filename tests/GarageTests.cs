@@ -178,7 +178,7 @@ public class GarageTests
         AddCubePrefab(7);
         AddCubePrefab(9);
         MainLevel level = StartMothership();
-        HUDCPUPowerGauge gauge = SceneObject<HUDCPUPowerGauge>(level, "gauge");
+        HUDCPUPowerGauge gauge = UnityEngine.Object.FindObjectOfType<HUDCPUPowerGauge>();
         WaitForCpuBudget(level);
         WaitForGarageSlots(level);
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
