@@ -40,8 +40,7 @@ public class EconomyTests
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
-        CubeSelector selector = GarageTests.SceneObject<CubeSelector>(level, "cubeSelector");
-        selector.buildConfirmPopup = new GameObject("buildConfirmPopup");
+        CubeSelector selector = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("CubeSelector").GetComponent<CubeSelector>();
         CubeCategorySelector categories = level.container.Build<CubeCategorySelector>();
         List<CubeCategory> selected = new List<CubeCategory>();
         categories.Changed = selected.Add;
@@ -231,14 +230,12 @@ public class EconomyTests
     public void BuyingPremiumWithoutTheStoreOverlayShowsAnErrorAndOpensNothing()
     {
         MainLevel level = GarageTests.StartMothership();
-        GameObject button = new GameObject("buyPremium");
-        BuyItemButton buy = button.AddComponent<BuyItemButton>();
-        level.container.Inject(buy);
         GameStateStore screens = level.container.Build<GameStateStore>();
         ShortCutMode before = screens.GetShortCutMode();
         ErrorWindow.ClearAllMessages();
 
-        ((IChainListener)buy).Listen(ButtonType.PurchasePremium);
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click PurchasePremiumButton" });
+        EngineLoop.Run(2);
 
         Assert.NotNull(ErrorWindow.currentMessage);
         Assert.Equal(before, screens.GetShortCutMode());
@@ -355,6 +352,11 @@ public class EconomyTests
         Assert.True(display.stateMachine.enabled);
         Assert.Equal(GuiScreens.OpenSalvageCrateScreen, level.container.Build<GameStateStore>().GetCurrentScreen());
         Assert.Equal(new[] { "3 Common", "2 Rare" }, awarded);
+
+        int frame = Time.frameCount;
+        EngineLoop.LoadInput(new[] { (frame + 1) + " click editText", (frame + 2) + " text gg", (frame + 3) + " key Return down", (frame + 4) + " key Return up" });
+        EngineLoop.Run(6);
+        Assert.False(display.IsActive());
     }
 
     [Fact]

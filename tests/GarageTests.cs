@@ -102,21 +102,15 @@ public class GarageTests
         Assert.True(slots.IsReadyForInteraction());
     }
 
-    internal static RobotShopMainView AddScreenViews(MainLevel level)
+    internal static RobotShopMainView SceneRobotShopView()
     {
-        SceneObject<TopBar>(level, "TopBar");
-        SceneObject<TopBarBuildMode>(level, "TopBarBuildMode");
-        RobotShopMainView shop = SceneObject<RobotShopMainView>(level, "RobotShopMainView");
-        shop.gameObject.SetActive(false);
-        return shop;
+        return UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("RobotShopMainView").GetComponent<RobotShopMainView>();
     }
 
     internal static GuiScreenManager OpenBuildMode(MainLevel level, out PopupMessageView popup)
     {
         GuiScreenManager screens = (GuiScreenManager)level.container.Build<GameStateStore>();
-        AddScreenViews(level);
-        popup = SceneObject<PopupMessageView>(level, "popupMessage");
-        popup.gameObject.SetActive(false);
+        popup = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("PopupMessageView").GetComponent<PopupMessageView>();
         screens.ShowScreen(GuiScreens.BuildMode);
         return screens;
     }
@@ -130,8 +124,6 @@ public class GarageTests
         MainLevel level = StartMothershipReady();
         MothershipPropActivator props = UnityEngine.Object.FindObjectOfType<MothershipPropActivator>();
         UnityEngine.Object.FindObjectOfType<GarageView>().transform.SetParent(props.garageProp.transform);
-        PopupMessageData popupData = SceneObject<PopupMessageData>(level, "popupMessageData");
-        popupData.data = new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } };
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         MachineEditorBuilder builder = level.container.Build<MachineEditorBuilder>();
         GridPosition cell = new GridPosition { x = 3, y = 0, z = 3 };
@@ -162,6 +154,22 @@ public class GarageTests
     }
 
     [Fact]
+    public void G1_MirrorModeTogglesByItsKeyInTheMothershipsBuildModeWorld()
+    {
+        MainLevel level = StartMothership();
+        MirrorModeInput mirror = level.container.Build<MirrorModeInput>();
+        string key = ActionNames.For(EditingInputAxis.MIRROR_MODE);
+        bool before = mirror.IsMirrorOn();
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis " + key + " 1", (Time.frameCount + 2) + " axis " + key + " 0" });
+        EngineLoop.Run(3);
+
+        Assert.Equal(WorldSwitchMode.BuildMode, level.container.Build<IDispatchWorldSwitching>().CurrentWorld);
+        Assert.False(before);
+        Assert.True(mirror.IsMirrorOn());
+    }
+
+    [Fact]
     public void G2_CpuLoadFollowsTheServersCubeRatingsAsCubesArePlacedAndACubeOverTheBudgetIsRefused()
     {
         using GameServer server = new GameServer();
@@ -170,7 +178,7 @@ public class GarageTests
         AddCubePrefab(7);
         AddCubePrefab(9);
         MainLevel level = StartMothership();
-        HUDCPUPowerGauge gauge = SceneObject<HUDCPUPowerGauge>(level, "gauge");
+        HUDCPUPowerGauge gauge = UnityEngine.Object.FindObjectOfType<HUDCPUPowerGauge>();
         WaitForCpuBudget(level);
         WaitForGarageSlots(level);
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
@@ -200,9 +208,8 @@ public class GarageTests
     public void PlacementIsRefusedWithoutAFaceOnOverlapWhenNoneIsLeftAndBeforeTheCpuBudgetIsKnown()
     {
         MainLevel level = StartMothership();
-        PopupMessageView popup = SceneObject<PopupMessageView>(level, "popupMessage");
-        popup.gameObject.SetActive(false);
-        level.container.Build<PopupMessagePresenter>().RegisterPopupInfos(new[] { new PopupMessageInfo { Text = "overlap", type = InvalidPlacementType.AttemptPlaceCube_OverlappingCubes } });
+        PopupMessageView popup = UnityEngine.Object.FindObjectOfType<MainLevelContext>().transform.Find("PopupMessageView").GetComponent<PopupMessageView>();
+        EngineLoop.Run(1);
         CubePlacementHandler handler = level.container.Build<CubePlacementHandler>();
         CubeTypeID cube = new CubeTypeID(7);
         List<CubeTypeID> depleted = new List<CubeTypeID>();
@@ -410,15 +417,15 @@ public class GarageTests
     public void BuyingARobotBeyondTheGarageSlotLimitShowsTheTooManySlotsDialog()
     {
         MainLevel level = StartMothership();
-        RobotShopTransactionView view = SceneObject<RobotShopTransactionView>(level, "robotShopTransaction");
-        view.tooManySlotsDialog.Message = new GameObject("message").AddComponent<UILabel>();
+        RobotShopTransactionView view = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
         view.tooManySlotsDialog.gameObject.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
         RobotShopItem robot = new RobotShopItem(new TransactionInfo(4), 1000, 600, new List<SunkCube>());
 
         presenter.StartPurchase(new PendingTransaction(RobotShopTransactionType.FULL_COST, robot, default(DateTime)));
         bool shown = view.tooManySlotsDialog.gameObject.activeSelf;
-        view.Close();
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopCloseButton" });
+        EngineLoop.Run(2);
 
         Assert.Equal(0u, level.container.Build<GarageSlotPresenter>().GetMaxSlotCount());
         Assert.True(shown);
@@ -435,8 +442,8 @@ public class GarageTests
         server.Start();
         MainLevel level = StartMothershipReady();
         File.Delete(responses);
-        GameObject confirm = new GameObject("fullCostDialog");
-        RobotShopTransactionView view = SceneObject<RobotShopTransactionView>(level, "robotShopTransaction", v => v.fullCostDialog = confirm);
+        RobotShopTransactionView view = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
+        GameObject confirm = view.fullCostDialog;
         confirm.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
         LoadingIconPresenter loading = level.container.Build<LoadingIconPresenter>();
@@ -452,7 +459,8 @@ public class GarageTests
             System.Threading.Thread.Sleep(5);
         }
         bool asked = confirm.activeSelf;
-        view.Confirm();
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopConfirmButton" });
+        EngineLoop.Run(1);
         bool loadingWhileBuying = loading.isLoading;
         for (int i = 0; i < 200 && reloaded == 0; i++)
         {
@@ -472,7 +480,7 @@ public class GarageTests
     public void G5_TheRobotShopOpensAndShowsTheRobotChosenForTheModelView()
     {
         MainLevel level = StartMothership();
-        RobotShopMainView view = AddScreenViews(level);
+        RobotShopMainView view = SceneRobotShopView();
         MothershipPropActivator props = UnityEngine.Object.FindObjectOfType<MothershipPropActivator>();
         props.roboshopProp.SetActive(false);
         GameStateStore screens = level.container.Build<GameStateStore>();
