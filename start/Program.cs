@@ -266,6 +266,7 @@ public static class Program
         }
         AddMovementCubes();
         WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder));
+        WeaponCube("11", typeof(Simulation.LaserWeaponEntityDescriptorHolder));
     }
 
     static readonly Type[] WeaponParts = { typeof(Simulation.BaseWeaponMonoBehaviour), typeof(Simulation.WeaponProjectileMonoBehaviour), typeof(Simulation.WeaponFireTimingMonoBehaviour), typeof(Simulation.WeaponHealthStatusMonoBehaviour), typeof(Simulation.WeaponShootingMonoBehaviour), typeof(Simulation.WeaponAimMonoBehaviour), typeof(Simulation.WeaponAccuracyMonoBehaviour), typeof(Simulation.WeaponDamageStatsMonoBehaviour), typeof(Simulation.WeaponAfterEffectsMonoBehaviour), typeof(Simulation.WeaponImpactEffectsMonoBehaviour) };

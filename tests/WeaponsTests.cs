@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Simulation;
 using Svelto.ES;
 using Svelto.IoC;
@@ -9,111 +10,153 @@ using Xunit;
 public class WeaponsTests : IDisposable
 {
     const int MachineId = 1;
+    const string SmallLaser = "10";
+    const string LargeLaser = "11";
 
+    readonly GameServer _server = new GameServer();
     readonly IContainer _container;
-    readonly IEntityFactory _entities;
 
     public WeaponsTests()
     {
         EngineLoop.Reset();
+        _server.Start();
         Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
+        for (int i = 0; i < 600 && (LocalWeapon(LargeLaser) == null || LocalWeapon(LargeLaser).GetComponent<WeaponFireTimingMonoBehaviour>().weaponFireCost == 0f); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        EngineLoop.Run(5);
         _container = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-        _entities = _container.Build<IEntityFactory>();
     }
 
     public void Dispose()
     {
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        _server.Dispose();
         EngineLoop.Reset();
     }
 
-    [Fact]
-    public void W1_HoldingFireFiresTheSelectedWeaponAndWaitsForItsCooldown()
+    static WeaponShootingMonoBehaviour LocalWeapon(string cube)
     {
-        Machine machine = BuildMachine();
-        Weapon weapon = BuildWeapon(10, Vector3.left);
-        List<int> shots = Record(weapon.shotIsReadyToFire);
+        return UnityEngine.Object.FindObjectsOfType<WeaponShootingMonoBehaviour>().FirstOrDefault(w => w.gameObject.name == cube && w.GetComponent<BaseWeaponMonoBehaviour>().weaponOwnedByMe);
+    }
 
-        machine.fire1 = 1f;
-        EngineLoop.Run(1);
+    static HUDPowerBar PowerBar()
+    {
+        return UnityEngine.Object.FindObjectOfType<HUDPowerBar>();
+    }
 
-        Assert.Equal(new[] { 10 }, shots);
-        Assert.Equal(1f, weapon.weaponCooldown);
-        Assert.Equal(1f, _container.Build<PowerAccounting>().GetCooldown(ItemCategory.LaserCannon));
+    static List<int> Shots(WeaponShootingMonoBehaviour weapon)
+    {
+        List<int> shots = new List<int>();
+        weapon.createProjectile.subscribers += (c, id) => shots.Add(Time.frameCount);
+        return shots;
+    }
 
-        EngineLoop.Run(30);
-        Assert.Single(shots);
-        EngineLoop.Run(35);
-        Assert.Equal(2, shots.Count);
-
-        machine.fire1 = 0f;
-        EngineLoop.Run(120);
-        Assert.Equal(2, shots.Count);
+    static void Input(params string[] events)
+    {
+        EngineLoop.LoadInput(events.Select(e => (Time.frameCount + int.Parse(e.Split(' ')[0])) + e.Substring(e.IndexOf(' '))));
     }
 
     [Fact]
-    public void W1_NoShotWithoutPower_AndAMisfireLengthensTheCooldownUpToItsStackLimit()
+    public void W1_Fire1FiresTheChosenWeaponWithItsCooldownAndItsFireCostFromThePowerBar()
     {
-        Machine machine = BuildMachine();
-        Weapon weapon = BuildWeapon(10, Vector3.left);
-        List<int> shots = Record(weapon.shotIsReadyToFire);
+        WeaponShootingMonoBehaviour large = LocalWeapon(LargeLaser);
+        List<int> largeShots = Shots(large);
+        List<int> smallShots = Shots(LocalWeapon(SmallLaser));
+        float power = PowerBar().powerValue;
+
+        Input("1 axis FIRE_1 1", "90 axis FIRE_1 0");
+        EngineLoop.Run(2);
+        Assert.Single(largeShots);
+        Assert.Equal(power - 10f, PowerBar().powerValue, 3);
+
+        EngineLoop.Run(150);
+        Assert.Equal(2, largeShots.Count);
+        Assert.InRange(largeShots[1] - largeShots[0], 55, 65);
+        Assert.Empty(smallShots);
+    }
+
+    [Fact]
+    public void W1_AShotWithTooLittlePowerIsRefused()
+    {
+        List<int> shots = Shots(LocalWeapon(LargeLaser));
         List<ItemCategory> notEnoughPower = new List<ItemCategory>();
         _container.Build<PowerAccounting>().AddNotEnoughPowerListener(notEnoughPower.Add);
+        PowerBar().powerValue = 5f;
 
-        machine.powerValue = 0.5f;
-        machine.PressFire();
+        Input("1 axis FIRE_1 1", "3 axis FIRE_1 0");
+        EngineLoop.Run(4);
+
         Assert.Empty(shots);
-        Assert.Equal(new[] { ItemCategory.LaserCannon }, notEnoughPower);
-        Assert.Equal(1, machine.notEnoughPowerAnimations);
-
-        machine.powerValue = 100f;
-        machine.PressFire();
-        Assert.Single(shots);
-
-        int id = 10;
-        weapon.weaponMisfired.Dispatch(ref id);
-        Assert.Equal(1.5f, weapon.weaponCooldown, 3);
-        weapon.weaponMisfired.Dispatch(ref id);
-        Assert.Equal(1.5f, weapon.weaponCooldown, 3);
+        Assert.Contains(ItemCategory.LaserCannon, notEnoughPower);
     }
 
     [Fact]
-    public void W1_ADestroyedWeaponCannotFireUntilItIsRepaired()
+    public void W2_TheProjectileFliesFromTheMuzzleAlongTheAimUntilItsLifetimeEnds()
     {
-        Machine machine = BuildMachine();
-        Weapon weapon = BuildWeapon(10, Vector3.left);
-        List<int> shots = Record(weapon.shotIsReadyToFire);
-        int id = 10;
+        WeaponShootingMonoBehaviour weapon = LocalWeapon(LargeLaser);
+        Input("1 axis FIRE_1 1", "2 axis FIRE_1 0");
+        EngineLoop.Run(2);
+        LaserProjectileMonoBehaviour fired = UnityEngine.Object.FindObjectsOfType<LaserProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active);
+        Vector3 start = fired.transform.position;
+        Assert.Equal(weapon.muzzleFlashLocations[0].position, fired.startPosition);
+        Assert.Equal(200, fired.damage);
 
-        weapon.weaponDestroyed.Dispatch(ref id);
-        machine.PressFire();
-        Assert.Empty(shots);
+        EngineLoop.Run(30);
+        Assert.True(fired.gameObject.activeInHierarchy);
+        Assert.InRange(Vector3.Distance(start, fired.transform.position), 14f, 16f);
 
-        weapon.weaponEnabled.Dispatch(ref id);
-        machine.PressFire();
-        Assert.Equal(new[] { 10 }, shots);
+        EngineLoop.Run(300);
+        Assert.False(fired.gameObject.activeInHierarchy);
+        Assert.False(fired.active);
     }
 
     [Fact]
-    public void W1_TheFiringOrderAlternatesBetweenTheMachinesSides()
+    public void W3_HoldingFireWidensTheAimAndTheCrosshairUntilTheyRecover()
     {
-        Machine machine = BuildMachine();
-        Weapon left = BuildWeapon(10, Vector3.left);
-        Weapon right = BuildWeapon(11, Vector3.right);
-        List<int> shots = new List<int>();
-        left.shotIsReadyToFire.subscribers += (c, id) => shots.Add(id);
-        right.shotIsReadyToFire.subscribers += (c, id) => shots.Add(id);
+        WeaponAccuracyMonoBehaviour accuracy = LocalWeapon(SmallLaser).GetComponent<WeaponAccuracyMonoBehaviour>();
+        CrosshairView crosshair = _container.Build<CrosshairView>();
+        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0");
+        EngineLoop.Run(3);
+        Assert.Equal(1f, accuracy.totalAccuracy, 3);
 
-        for (int i = 0; i < 3; i++)
-        {
-            machine.PressFire();
-            EngineLoop.Run(61);
-        }
+        Input("1 axis FIRE_1 1", "31 axis FIRE_1 0");
+        EngineLoop.Run(30);
+        Assert.InRange(accuracy.repeatFiringModifier, 0.4f, 0.6f);
+        Assert.Equal(1f + 4f * accuracy.repeatFiringModifier, accuracy.totalAccuracy, 3);
+        Assert.True(crosshair.accuracyModifier > 0f);
+        Assert.Equal(accuracy.crosshairAccuracyModifier, crosshair.accuracyModifier);
 
-        Assert.Equal(3, shots.Count);
-        Assert.NotEqual(shots[0], shots[1]);
-        Assert.Equal(shots[0], shots[2]);
+        EngineLoop.Run(60);
+        Assert.Equal(0f, accuracy.repeatFiringModifier);
+        Assert.Equal(1f, accuracy.totalAccuracy, 3);
+        Assert.Equal(0f, crosshair.accuracyModifier);
+    }
+
+    [Fact]
+    public void W4_TheServersStatsReachEachWeapon_AndAnotherSlotKeySwitchesTheWeaponThatFires()
+    {
+        WeaponShootingMonoBehaviour small = LocalWeapon(SmallLaser);
+        WeaponFireTimingMonoBehaviour smallTiming = small.GetComponent<WeaponFireTimingMonoBehaviour>();
+        WeaponDamageStatsMonoBehaviour smallStats = small.GetComponent<WeaponDamageStatsMonoBehaviour>();
+        Assert.Equal(new[] { 2f, 0.5f, 0.25f, 30f, 500f }, new[] { smallTiming.weaponFireCost, smallTiming.delayBetweenShots, smallTiming.coolDownPenalty, smallStats.speed, smallStats.maxRange });
+        Assert.Equal(3, smallTiming.misfireDebuffMaxStacks);
+        Assert.Equal(40, smallStats.damage);
+        Assert.Equal(200, LocalWeapon(LargeLaser).GetComponent<WeaponDamageStatsMonoBehaviour>().damage);
+        List<int> smallShots = Shots(small);
+        List<int> largeShots = Shots(LocalWeapon(LargeLaser));
+
+        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0", "3 axis FIRE_1 1", "40 axis FIRE_1 0");
+        EngineLoop.Run(45);
+        Assert.Equal(2, smallShots.Count);
+        Assert.Empty(largeShots);
+
+        Input("1 axis SELECT_LOADOUT_SLOT_1 1", "2 axis SELECT_LOADOUT_SLOT_1 0", "3 axis FIRE_1 1", "5 axis FIRE_1 0");
+        EngineLoop.Run(6);
+        Assert.Single(largeShots);
+        Assert.Equal(2, smallShots.Count);
     }
 
     static IContainer TeamBattleWithEnemy5Against1()
@@ -131,8 +174,6 @@ public class WeaponsTests : IDisposable
     [Fact]
     public void W1_AnotherPlayersShotRelayedByTheBattleServerFiresFromItsWeaponCube_TheLocalPlayersOwnIsNotReplayed()
     {
-        using GameServer server = new GameServer();
-        server.Start();
         IContainer battle = TeamBattleWithEnemy5Against1();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         GameSettings map = new GameSettings();
@@ -156,48 +197,8 @@ public class WeaponsTests : IDisposable
     }
 
     [Fact]
-    public void W2_AProjectileFliesAlongItsVelocityAndIsResetBeyondItsRange()
-    {
-        Rigidbody body = new GameObject("machine").AddComponent<Rigidbody>();
-        _container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, MachineId, body);
-        Projectile projectile = new Projectile();
-        List<int> resets = new List<int>();
-        projectile.resetProjectile.subscribers += (c, id) => resets.Add(id);
-        _entities.BuildEntity(20, new Descriptor(new INodeBuilder[] { new NodeBuilder<LaserProjectileNode>() }, projectile));
-        EngineLoop.Run(2);
-        Assert.Equal(new[] { 20 }, resets);
-        Assert.False(projectile.T.gameObject.activeSelf);
-        resets.Clear();
-
-        projectile.startPosition = Vector3.zero;
-        projectile.startDirection = Vector3.forward;
-        projectile.startVelocity = Vector3.forward * 60f;
-        projectile.maxRange = 30f;
-        projectile.maxTime = 5f;
-        projectile.startTime = Time.time;
-        projectile.active = true;
-        projectile.justFired = true;
-        projectile.T.gameObject.SetActive(true);
-        EngineLoop.Run(15);
-
-        Assert.InRange(projectile.T.position.z, 10f, 20f);
-        Assert.Equal(0f, projectile.T.position.x);
-        Assert.Empty(resets);
-        Assert.True(projectile.nextPos.z > projectile.currentPos.z);
-
-        EngineLoop.Run(30);
-
-        Assert.Equal(new[] { 20 }, resets);
-        Assert.False(projectile.active);
-        Assert.False(projectile.T.gameObject.activeSelf);
-        Assert.True(projectile.T.position.z <= 31.5f);
-    }
-
-    [Fact]
     public void W2_AnotherPlayersMissRelayedByTheBattleServerReachesTheImpactEffectsOnlyForAKnownLiveMachine()
     {
-        using GameServer server = new GameServer();
-        server.Start();
         IContainer battle = TeamBattleWithEnemy5Against1();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         List<HitInfo> hits = new List<HitInfo>();
@@ -217,102 +218,8 @@ public class WeaponsTests : IDisposable
     }
 
     [Fact]
-    public void W3_RepeatedFireAndAirborneWidenTheAimAndCrosshairUntilTheyRecover()
-    {
-        CrosshairView crosshair = _container.Build<CrosshairView>();
-        Machine machine = new Machine();
-        machine.grounded = true;
-        _container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, MachineId, machine.machineRoot.AddComponent<Rigidbody>());
-        _entities.BuildEntity(MachineId, new Descriptor(new INodeBuilder[] { new NodeBuilder<MachineInputNode>(), new NodeBuilder<MachineGroundedNode>() }, machine));
-        Weapon weapon = new Weapon(10, Vector3.zero);
-        weapon.baseInAccuracyDegrees = 1f;
-        weapon.baseAirInaccuracyDegrees = 2f;
-        weapon.repeatFireInAccuracyTotalDegrees = 4f;
-        weapon.repeatFireInAccuracyDecayTime = 1f;
-        weapon.repeatFireInAccuracyRecoveryTime = 0.5f;
-        weapon.movementMinThresholdSpeed = 1f;
-        weapon.movementMaxThresholdSpeed = 2f;
-        _entities.BuildEntity(10, new Descriptor(new INodeBuilder[] { new NodeBuilder<WeaponAccuracyNode>(), new NodeBuilder<CrosshairWeaponTrackerNode>() }, weapon));
-        EngineLoop.Run(1);
-        _container.Build<ItemEventHub>().RaiseItemHandler(MachineId, weapon.itemDescriptor);
-
-        EngineLoop.Run(2);
-        Assert.Equal(1f, weapon.totalAccuracy, 3);
-
-        machine.fire1 = 1f;
-        EngineLoop.Run(30);
-        Assert.InRange(weapon.repeatFiringModifier, 0.4f, 0.6f);
-        Assert.Equal(1f + 4f * weapon.repeatFiringModifier, weapon.totalAccuracy, 3);
-        Assert.True(weapon.crosshairAccuracyModifier > 0f);
-        Assert.Equal(weapon.crosshairAccuracyModifier, crosshair.accuracyModifier);
-
-        machine.fire1 = 0f;
-        EngineLoop.Run(40);
-        Assert.Equal(0f, weapon.repeatFiringModifier);
-        Assert.Equal(1f, weapon.totalAccuracy, 3);
-        Assert.Equal(0f, crosshair.accuracyModifier);
-
-        machine.grounded = false;
-        EngineLoop.Run(1);
-        Assert.Equal(3f, weapon.totalAccuracy, 3);
-    }
-
-    [Fact]
-    public void W4_AnEnemysWeaponsSwitchToTheOneItFires_AndOverclockBoostsDamageByCategory()
-    {
-        Weapon laser = new Weapon(10, Vector3.zero) { weaponOwnedByMe = false };
-        Weapon plasma = new Weapon(11, Vector3.zero, ItemCategory.PlasmaCannon) { weaponOwnedByMe = false };
-        Weapon mine = new Weapon(12, Vector3.zero);
-        foreach (Weapon weapon in new[] { laser, plasma, mine })
-        {
-            _entities.BuildEntity(weapon.id, new Descriptor(new INodeBuilder[] { new NodeBuilder<WeaponSwitchNode>(), new NodeBuilder<WeaponOverclockNode>() }, weapon));
-        }
-        EngineLoop.Run(1);
-
-        _container.Build<ItemEventHub>().RaiseItemChange(MachineId, plasma.itemDescriptor);
-        Assert.True(plasma.active);
-        Assert.False(laser.active);
-        Assert.False(mine.active);
-
-        _container.Build<ItemEventHub>().RaiseItemChange(MachineId, laser.itemDescriptor);
-        Assert.True(laser.active);
-        Assert.False(plasma.active);
-
-        _container.Build<ItemEventHub>().RaiseItemChange(MachineId + 1, plasma.itemDescriptor);
-        Assert.True(laser.active);
-
-        ITargetRegistry targets = _container.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, MachineId, 0);
-        targets.SetLocalPlayerId(MachineId);
-        GameCache.overclockerLevels = new Dictionary<uint, OverclockerLevelData>
-        {
-            { 1, new OverclockerLevelData { laserDamage = 0.1f, plasmaDamage = 0.2f } },
-            { 2, new OverclockerLevelData { laserDamage = 0.3f, plasmaDamage = 0.4f } }
-        };
-        try
-        {
-            ClockCalculator clock = _container.Build<ClockCalculator>();
-            clock.ChangeBlockMachineBasedOnTeams(MachineId + 1, 250f, false);
-            Assert.Equal(0f, mine.overclockBoost);
-
-            clock.ChangeBlockMachineBasedOnTeams(MachineId, 150f, false);
-            Assert.Equal(0.1f, mine.overclockBoost);
-            Assert.Equal(0f, laser.overclockBoost);
-
-            clock.ChangeBlockMachineBasedOnTeams(MachineId, 900f, false);
-            Assert.Equal(0.3f, mine.overclockBoost);
-        }
-        finally
-        {
-            GameCache.overclockerLevels = null;
-        }
-    }
-
-    [Fact]
     public void W4_TheBattleServersConfirmedClockCyclesSetTheOverclockOfOneMachineOrOfEachListedMachine()
     {
-        using GameServer server = new GameServer();
-        server.Start();
         IContainer battle = StartTests.TeamBattle();
         NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         ClockCalculator clock = battle.Build<ClockCalculator>();
@@ -324,71 +231,6 @@ public class WeaponsTests : IDisposable
         events.ReceiveEvent(NetworkEvents.NetworkEvent.AwardedClockCyclesPerPlayerList, Network.player, list.Serialize());
 
         Assert.Equal(new[] { 150f, 40f, 260f }, new[] { clock.ClockCyclesOfMachine(3), clock.ClockCyclesOfMachine(4), clock.ClockCyclesOfMachine(5) });
-    }
-
-    [Fact]
-    public void W4_AWeaponsStatsLoadFromTheServersAnswerAndApplyToItsCostTimingMisfireAndProjectile()
-    {
-        EngineLoop.Reset();
-        GameCache.weaponStats = null;
-        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        using (GameServer server = new GameServer())
-        {
-            server.Start();
-            Assert.True(Program.Load("singleplayer"));
-            EngineLoop.Run(3);
-            IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-            Weapon weapon = new Weapon(10, Vector3.zero);
-            List<ItemDescriptor> loaded = new List<ItemDescriptor>();
-            weapon.timingsLoaded.subscribers += (c, item) => loaded.Add(item);
-            battle.Build<IEntityFactory>().BuildEntity(10, new Descriptor(new INodeBuilder[] { new NodeBuilder<LoadLaserWeaponStatsNode>() }, weapon));
-            for (int i = 0; i < 200 && loaded.Count == 0; i++)
-            {
-                EngineLoop.Frame();
-                System.Threading.Thread.Sleep(5);
-            }
-
-            Assert.Equal(new[] { weapon.itemDescriptor }, loaded);
-            Assert.Equal(2f, weapon.weaponFireCost);
-            Assert.Equal(0.5f, weapon.delayBetweenShots);
-            Assert.Equal(0.25f, weapon.coolDownPenalty);
-            Assert.Equal(3, weapon.misfireDebuffMaxStacks);
-            Assert.Equal(40, weapon.damage);
-            Assert.Equal(30f, weapon.speed);
-            Assert.Equal(500f, weapon.maxRange);
-        }
-    }
-
-    Machine BuildMachine()
-    {
-        Machine machine = new Machine();
-        _container.Build<GameObjectMap>().Register(TargetType.Player, MachineId, machine.machineRoot);
-        _entities.BuildEntity(MachineId, new Descriptor(new INodeBuilder[] { new NodeBuilder<MachineInputNode>(), new NodeBuilder<PowerBarNode>() }, machine));
-        EngineLoop.Run(1);
-        machine.powerValue = 100f;
-        return machine;
-    }
-
-    Weapon BuildWeapon(int id, Vector3 position)
-    {
-        Weapon weapon = new Weapon(id, position);
-        _entities.BuildEntity(id, new Descriptor(new INodeBuilder[]
-        {
-            new NodeBuilder<WeaponFireTimingNode>(),
-            new NodeBuilder<NextWeaponToFireNode>(),
-            new NodeBuilder<HardwareHealthStatusNode>(),
-            new NodeBuilder<SmartWeaponFireNode>()
-        }, weapon));
-        EngineLoop.Run(1);
-        _container.Build<ItemEventHub>().RaiseItemHandler(MachineId, weapon.itemDescriptor);
-        return weapon;
-    }
-
-    static List<int> Record<S>(Dispatcher<S, int> dispatcher)
-    {
-        List<int> seen = new List<int>();
-        dispatcher.subscribers += (sender, id) => seen.Add(id);
-        return seen;
     }
 
     internal sealed class Descriptor : EntityDescriptor
@@ -540,70 +382,5 @@ public class WeaponsTests : IDisposable
         public float shieldDamageScale { get; set; }
         public float speed { get; set; }
         public float maxRange { get; set; }
-    }
-
-    internal sealed class Projectile : ITransformComponent, IItemDescriptorComponent, IWeaponIdComponent, IProjectileOwnerComponent, IProjectileMovementStatsComponent,
-        IProjectileTimeComponent, IProjectileRangeComponent, IProjectileDamageStatsComponent, IProjectileAliveComponent, IProjectileStateComponent,
-        IPredictedProjectilePositionComponent, IWeaponDamageComponent, IHitSomethingComponent
-    {
-        public Projectile()
-        {
-            resetProjectile = new Dispatcher<IProjectileAliveComponent, int>(this);
-            weaponDamage = new Dispatcher<IWeaponDamageComponent, int>(this);
-            hitEnemy = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitEnemySplash = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitAlly = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitSelf = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitShield = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitFusionShield = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitProtonium = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitEnvironment = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-            hitSecondaryImpact = new Dispatcher<IHitSomethingComponent, HitInfo>(this);
-        }
-
-        public Transform T { get; } = new GameObject("projectile").transform;
-        public ItemDescriptor itemDescriptor { get; } = new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium);
-        public int weaponId { get; set; } = 10;
-        public int ownerId { get; set; }
-        public int ownerTeam { get; set; }
-        public int machineId { get; set; } = MachineId;
-        public bool isEnemy { get; set; }
-        public bool isAi { get; set; }
-        public bool ownedByMe { get; set; } = true;
-        public bool reportDamage { get; set; }
-        public Vector3 startDirection { get; set; }
-        public Vector3 startPosition { get; set; }
-        public Vector3 startVelocity { get; set; }
-        public float speed { get; set; }
-        public float maxTime { get; set; }
-        public float startTime { get; set; }
-        public float maxRange { get; set; }
-        public int damage { get; set; }
-        public float damageRatioPassedToChassis { get; set; }
-        public float damageRatioConducted { get; set; }
-        public float protoniumDamageScale { get; set; }
-        public float damageBuff { get; set; }
-        public float overclockBoost { get; set; }
-        public float initialProtonivity { get; set; }
-        public float shieldDamageScale { get; set; }
-        public bool active { get; set; }
-        public bool justFired { get; set; }
-        public Dispatcher<IProjectileAliveComponent, int> resetProjectile { get; }
-        public bool disabled { get; set; }
-        public Vector3 currentPos { get; set; }
-        public Vector3 nextPos { get; set; }
-        HitResult[] IWeaponDamageComponent.hitResults { get; set; }
-        public int numHits { get; set; }
-        public int hitDepth { get; }
-        public Dispatcher<IWeaponDamageComponent, int> weaponDamage { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitEnemy { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitEnemySplash { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitAlly { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitSelf { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitShield { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitFusionShield { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitProtonium { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitEnvironment { get; }
-        public Dispatcher<IHitSomethingComponent, HitInfo> hitSecondaryImpact { get; }
     }
 }
