@@ -265,13 +265,12 @@ public static class Program
             PlaceholderCube(cube);
         }
         AddMovementCubes();
-        WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder));
-        WeaponCube("11", typeof(Simulation.LaserWeaponEntityDescriptorHolder));
+        WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("10"));
+        WeaponCube("11", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("11"));
+        WeaponCube("12", typeof(Simulation.RailWeaponEntityDescriptorHolder), RailProjectile("12"));
     }
 
-    static readonly Type[] WeaponParts = { typeof(Simulation.BaseWeaponMonoBehaviour), typeof(Simulation.WeaponProjectileMonoBehaviour), typeof(Simulation.WeaponFireTimingMonoBehaviour), typeof(Simulation.WeaponHealthStatusMonoBehaviour), typeof(Simulation.WeaponShootingMonoBehaviour), typeof(Simulation.WeaponAimMonoBehaviour), typeof(Simulation.WeaponAccuracyMonoBehaviour), typeof(Simulation.WeaponDamageStatsMonoBehaviour), typeof(Simulation.WeaponAfterEffectsMonoBehaviour), typeof(Simulation.WeaponImpactEffectsMonoBehaviour) };
-
-    static void WeaponCube(string cube, Type descriptorHolder)
+    static GameObject LaserProjectile(string cube)
     {
         GameObject projectile = new GameObject(cube + " projectile");
         projectile.AddComponent<Simulation.LaserProjectileMonoBehaviour>();
@@ -280,6 +279,25 @@ public static class Program
         trail.transform.SetParent(projectile.transform);
         projectile.AddComponent<LaserProjectileTrailMonoBehaviour>().trailRendererObject = trail;
         projectile.AddComponent<Simulation.LaserProjectileEntityDescriptorHolder>();
+        return projectile;
+    }
+
+    static GameObject RailProjectile(string cube)
+    {
+        GameObject projectile = new GameObject(cube + " projectile");
+        projectile.AddComponent<Simulation.RailProjectileMonoBehaviour>();
+        Simulation.RailProjectileTrailMonoBehaviour trail = projectile.AddComponent<Simulation.RailProjectileTrailMonoBehaviour>();
+        Fill(trail, projectile.transform, 1);
+        trail.trail.AddComponent<TrailRenderer>();
+        trail.smokeObject.AddComponent<MeshRenderer>();
+        projectile.AddComponent<Simulation.RailProjectileEntityDescriptorHolder>();
+        return projectile;
+    }
+
+    static readonly Type[] WeaponParts = { typeof(Simulation.BaseWeaponMonoBehaviour), typeof(Simulation.WeaponProjectileMonoBehaviour), typeof(Simulation.WeaponFireTimingMonoBehaviour), typeof(Simulation.WeaponHealthStatusMonoBehaviour), typeof(Simulation.WeaponShootingMonoBehaviour), typeof(Simulation.WeaponAimMonoBehaviour), typeof(Simulation.WeaponAccuracyMonoBehaviour), typeof(Simulation.WeaponDamageStatsMonoBehaviour), typeof(Simulation.WeaponAfterEffectsMonoBehaviour), typeof(Simulation.WeaponImpactEffectsMonoBehaviour) };
+
+    static void WeaponCube(string cube, Type descriptorHolder, GameObject projectile)
+    {
         GameObject editorCube = PlaceholderCube(cube).GetComponent<CubeInstance>().editorCube;
         editorCube.AddComponent(descriptorHolder);
         foreach (Type part in WeaponParts)

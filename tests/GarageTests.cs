@@ -352,7 +352,7 @@ public class GarageTests
         RunUntil(() => loaded.Count > 2);
 
         ColorPaletteData palette = GameCache.colorPalette;
-        Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "10", palette[2] }, { "11", palette[0] } }, started);
+        Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "12", palette[2] }, { "10", palette[0] }, { "11", palette[0] } }, started);
         Assert.True(listed);
         Assert.Equal(1u, boughtSlot);
         Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "9", palette[2] } }, bought);

@@ -12,6 +12,7 @@ public class WeaponsTests : IDisposable
     const int MachineId = 1;
     const string SmallLaser = "10";
     const string LargeLaser = "11";
+    const string RailGun = "12";
 
     readonly GameServer _server = new GameServer();
     readonly IContainer _container;
@@ -118,7 +119,7 @@ public class WeaponsTests : IDisposable
     {
         WeaponAccuracyMonoBehaviour accuracy = LocalWeapon(SmallLaser).GetComponent<WeaponAccuracyMonoBehaviour>();
         CrosshairView crosshair = _container.Build<CrosshairView>();
-        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0");
+        Input("1 axis SELECT_LOADOUT_SLOT_3 1", "2 axis SELECT_LOADOUT_SLOT_3 0");
         EngineLoop.Run(3);
         Assert.Equal(1f, accuracy.totalAccuracy, 3);
 
@@ -148,7 +149,7 @@ public class WeaponsTests : IDisposable
         List<int> smallShots = Shots(small);
         List<int> largeShots = Shots(LocalWeapon(LargeLaser));
 
-        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0", "3 axis FIRE_1 1", "40 axis FIRE_1 0");
+        Input("1 axis SELECT_LOADOUT_SLOT_3 1", "2 axis SELECT_LOADOUT_SLOT_3 0", "3 axis FIRE_1 1", "40 axis FIRE_1 0");
         EngineLoop.Run(45);
         Assert.Equal(2, smallShots.Count);
         Assert.Empty(largeShots);
@@ -157,6 +158,26 @@ public class WeaponsTests : IDisposable
         EngineLoop.Run(6);
         Assert.Single(largeShots);
         Assert.Equal(2, smallShots.Count);
+    }
+
+    [Fact]
+    public void W2_ARailGunsShotFliesAsARailProjectileAndCollapsesItsBeamWhenItEnds()
+    {
+        List<int> railShots = Shots(LocalWeapon(RailGun));
+        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0", "3 axis FIRE_1 1", "4 axis FIRE_1 0");
+        EngineLoop.Run(5);
+        RailProjectileMonoBehaviour fired = UnityEngine.Object.FindObjectsOfType<RailProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active);
+        RailProjectileTrailMonoBehaviour trail = fired.GetComponent<RailProjectileTrailMonoBehaviour>();
+        Assert.Single(railShots);
+        Assert.Equal(400, fired.damage);
+
+        EngineLoop.Run(30);
+        Assert.InRange(trail.smoke.localScale.z, 14f, 16f);
+
+        EngineLoop.Run(300);
+        Assert.False(fired.active);
+        Assert.False(trail.projectileMesh.activeSelf);
+        Assert.True(trail.allowFadeSmoke);
     }
 
     static IContainer TeamBattleWithEnemy5Against1()

@@ -1,0 +1,6 @@
+namespace Simulation
+{
+    public sealed class RailProjectileMonoBehaviour : BaseProjectileMonoBehaviour
+    {
+    }
+}
