@@ -27,7 +27,19 @@ internal static class CubeTypeParser
                 int itemCategory;
                 int itemSize;
                 ItemDescriptorKey.GetItemInfoFromKey(Convert.ToInt32(fields[ItemKey]), out itemCategory, out itemSize);
-                itemDescriptor = new WeaponDescriptor((ItemCategory)itemCategory, (ItemSize)itemSize);
+                ItemCategory category = (ItemCategory)itemCategory;
+                if (category == ItemCategory.PowerBooster)
+                {
+                    itemDescriptor = new BoosterDescriptor(category, (ItemSize)itemSize);
+                }
+                else if (category >= ItemCategory.ShieldModule)
+                {
+                    itemDescriptor = new ModuleDescriptor(category, (ItemSize)itemSize);
+                }
+                else
+                {
+                    itemDescriptor = new WeaponDescriptor(category, (ItemSize)itemSize);
+                }
             }
             definitions[cubeType] = new CubeDefinition(cubeType, kind, price, cpuRating, health, itemDescriptor);
         }
