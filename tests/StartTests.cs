@@ -142,6 +142,7 @@ public class StartTests : IDisposable
             Svelto.IoC.IContainer battle = SceneRoot<MainSimulationSinglePlayerAI>().container;
             GameModeProvider battleWorlds = (GameModeProvider)battle.Build<IDispatchWorldSwitching>();
             RunUntil(() => battle.Build<BattleStatusSource>().IsBattleActive() && ((GuiScreenManager)battle.Build<IGuiNavigator>()).GetShortCutMode() == ShortCutMode.AllShortCuts);
+            Assert.True(battle.Build<CameraAngleTracker>().IsCameraControlActive());
             int frame = Time.frameCount;
             EngineLoop.LoadInput(new[] { (frame + 1) + " key Escape down", (frame + 2) + " key Escape up", (frame + 4) + " click QuitButton", (frame + 6) + " click ConfirmButton" });
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>() == null);

@@ -8,7 +8,7 @@ public class UiTests
     public UiTests()
     {
         EngineLoop.Reset();
-        GameCache.aimState = null;
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
     }
 
     [Fact]
