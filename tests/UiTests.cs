@@ -188,19 +188,22 @@ public class UiTests
     {
         using GameServer server = new GameServer();
         server.Start();
-        MainSimulationSinglePlayerAI battle = StartBattle();
+        Assert.True(Program.Load("singleplayer"));
+        MainSimulationSinglePlayerAI battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
         PauseMenuWidgetSimulation widget = PauseMenuWidget();
         GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
         List<GuiScreens> rejected = new List<GuiScreens>();
         screens.ScreenRequestRejected += rejected.Add;
 
-        Press("key Escape");
         Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
-        Assert.Empty(rejected);
         screens.SetShortCutMode(ShortCutMode.AllShortCuts);
         Press("key Escape");
         Assert.Equal(new[] { GuiScreens.PauseMenu }, rejected);
         LocalPlayerEntersTheBattle(battle);
+        screens.SetShortCutMode(ShortCutMode.NoKeyboardInputAllowed);
+        Press("key Escape");
+        Assert.Equal(new[] { GuiScreens.PauseMenu }, rejected);
+        screens.SetShortCutMode(ShortCutMode.AllShortCuts);
         battle.container.Build<PlacementRules>().Remove(TargetType.Player, battle.container.Build<ITargetRegistry>().GetLocalPlayerId());
         Press("key Escape");
 
@@ -345,11 +348,10 @@ public class UiTests
 
     static void LocalPlayerEntersTheBattle(MainSimulationSinglePlayerAI battle)
     {
-        ITargetRegistry targets = battle.container.Build<ITargetRegistry>();
-        PlacementRules placement = battle.container.Build<PlacementRules>();
+        MachineSpawner3 machines = battle.container.Build<MachineSpawner3>();
         BattleStatusSource status = battle.container.Build<BattleStatusSource>();
         GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
-        RunUntil(() => status.IsBattleActive() && placement.wmt(TargetType.Player, targets.GetLocalPlayerId()) && screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
+        RunUntil(() => status.IsBattleActive() && machines.GetMachines().Exists(machine => machine.machineObject.activeSelf) && screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
     }
 
     static void Press(string input)
