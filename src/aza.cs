@@ -25,6 +25,7 @@ internal abstract class aza
         eventSender.RegisterCommand<ImpactStateSerializer>(NetworkEvent.OnServerReceivedInputChange, commandBuilder.Build<ItemCommand>());
         eventSender.RegisterCommand<PlayerBuffsPacket>(NetworkEvent.SendPlayerBuffs, commandBuilder.Build<ForwardCommand>());
         eventSender.RegisterCommand<BoolPairData>(NetworkEvent.SetShieldStates, commandBuilder.Build<DispatchPayloadCommand>());
+        eventSender.RegisterCommand<CommandPayload>(NetworkEvent.SpawnShield, commandBuilder.Build<ShieldSpawnCommand>());
         eventSender.RegisterCommand<WeaponCommandData>(NetworkEvent.SetRespawnWaitingTime, commandBuilder.Build<ForwardingCommand>());
     }
 }

@@ -239,6 +239,13 @@ public static class Program
             prefab.AddComponent<CubeInstance>().editorCube = editorCube;
             EngineLoop.AddResource(cube, prefab);
         }
+        foreach (string shield in new[] { "1518559304", "1518560417" })
+        {
+            GameObject prefab = new GameObject(shield);
+            prefab.SetActive(false);
+            prefab.AddComponent<Simulation.ShieldEntity>();
+            EngineLoop.AddResource(shield, prefab);
+        }
     }
 
     static void InstallClientConfig()

@@ -91,38 +91,41 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K2_AShieldRunsItsDurationWarnsExpiresAndRechargesBackIntoThePool()
+    public void K2_TheBattleServersShieldSpawnMountsAShieldThatRunsItsStatsLifetimeWarnsExpiresAndRechargesBackIntoThePool()
     {
-        Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
-        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-        Shield local = BuildShield(battle, 30, true);
-        Shield remote = BuildShield(battle, 31, false);
-        EngineLoop.Run(1);
+        using GameServer server = new GameServer();
+        server.Start();
+        GameCache.weaponStats = null;
+        IContainer battle = StartTests.TeamBattle();
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
 
-        local.activationRequested = true;
-        remote.activationRequested = true;
-        EngineLoop.Run(1);
-        Assert.Equal(new[] { 30 }, local.activated);
-        Assert.False(local.activationRequested);
-        Assert.Equal(Time.time - Time.deltaTime, local.activationTime, 3);
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.SpawnShield, UnityEngine.Network.player, new CommandPayload(5, new Vector3(4f, 2f, 8f), Quaternion.identity).Serialize());
+        ShieldEntity shield = Object.FindObjectOfType<ShieldEntity>();
+        Assert.Equal(5, shield.ownerId);
+        Assert.False(shield.ownedByLocalPlayer);
+        Assert.True(Vector3.Distance(new Vector3(4f, 2f, 8f), shield.transform.position) < 0.1f);
+        HealthComponent health = shield;
+        List<string> states = new List<string>();
+        health.onShieldActivated.subscribers += (c, id) => states.Add("activated");
+        health.onShieldExpiring.subscribers += (c, id) => states.Add("expiring");
+        health.onShieldDeactivated.subscribers += (c, id) => states.Add("deactivated");
 
-        EngineLoop.Run(62);
-        Assert.Equal(new[] { 30 }, local.expiring);
-        Assert.Empty(local.deactivated);
+        EngineLoop.Run(2);
+        Assert.Equal(new[] { "activated", "expiring" }, states);
+        Assert.False(shield.justSpawned);
+        EngineLoop.Run(470);
+        Assert.Equal(2, states.Count);
+        Assert.True(((TargetingComponent)shield).shieldActive);
 
-        EngineLoop.Run(63);
-        Assert.Equal(new[] { 30 }, local.deactivated);
-        Assert.True(local.shieldActive);
-
-        EngineLoop.Run(125);
-        Assert.False(local.shieldActive);
-        Assert.False(remote.shieldActive);
-        Assert.Equal(0f, local.GetValue());
-        ShieldEntityPool pool = battle.Build<ShieldEntityPool>();
-        Assert.Same(local.shieldEntity, pool.Use(StringResolver.ResolveString(1518559304), () => null));
-        Assert.Same(remote.shieldEntity, pool.Use(StringResolver.ResolveString(1518560417), () => null));
-        Assert.Single(local.activated);
+        EngineLoop.Run(20);
+        Assert.Equal(new[] { "activated", "expiring", "deactivated" }, states);
+        Assert.False(((TargetingComponent)shield).shieldActive);
+        Assert.Same(shield, battle.Build<ShieldEntityPool>().Use(StringResolver.ResolveString(1518560417), () => null));
     }
 
     [Fact]
@@ -317,55 +320,6 @@ public class CombatTests : System.IDisposable
         int id = weapon.id;
         weapon.isDestroyed = false;
         weapon.weaponEnabled.Dispatch(ref id);
-    }
-
-    static Shield BuildShield(IContainer battle, int id, bool isLocal)
-    {
-        Shield shield = new Shield(isLocal);
-        battle.Build<IEntityFactory>().BuildEntity(id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<VehicleNode>() }, shield));
-        return shield;
-    }
-
-    sealed class Shield : MovementComponent, SteeringComponent, HealthComponent, SpeedComponent, TargetingComponent, InputComponent, RechargeTimer
-    {
-        public readonly List<int> activated = new List<int>();
-        public readonly List<int> expiring = new List<int>();
-        public readonly List<int> deactivated = new List<int>();
-        float _recharge;
-
-        public Shield(bool isLocal)
-        {
-            this.isLocal = isLocal;
-            onShieldActivated = new Dispatcher<HealthComponent, int>(this);
-            onShieldExpiring = new Dispatcher<HealthComponent, int>(this);
-            onShieldDeactivated = new Dispatcher<HealthComponent, int>(this);
-            onShieldActivated.subscribers += (c, id) => activated.Add(id);
-            onShieldExpiring.subscribers += (c, id) => expiring.Add(id);
-            onShieldDeactivated.subscribers += (c, id) => deactivated.Add(id);
-            shieldEntity = new GameObject("shield").AddComponent<ShieldEntity>();
-        }
-
-        public bool isLocal { get; }
-        public bool activationRequested { get; set; }
-        public float warningTime { get; } = 1f;
-        public float rechargeTime { get; } = 2f;
-        public Dispatcher<HealthComponent, int> onShieldActivated { get; }
-        public Dispatcher<HealthComponent, int> onShieldExpiring { get; }
-        public Dispatcher<HealthComponent, int> onShieldDeactivated { get; }
-        public float activationTime { get; set; }
-        public bool shieldActive { get; set; } = true;
-        public ShieldEntity shieldEntity { get; }
-        public float activeDuration { get; } = 2f;
-
-        public float GetValue()
-        {
-            return _recharge;
-        }
-
-        public void SetValue(float value)
-        {
-            _recharge = value;
-        }
     }
 
     sealed class Remover : IRemoveEntityComponent

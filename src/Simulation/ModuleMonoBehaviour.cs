@@ -11,7 +11,7 @@ using System;
 
 namespace Simulation
 {
-    internal sealed class ModuleMonoBehaviour : MonoBehaviour, TeleportModuleItem, IAlignmentRectifierListener, IVolumeControl2, ITransformProvider, IItemDescriptorComponent, IWeaponHealthStatusComponent, IWeaponOwnerComponent, Svelto.ES.Legacy.IComponent
+    internal sealed class ModuleMonoBehaviour : BaseModuleMonoBehaviour, TeleportModuleItem, IAlignmentRectifierListener, IVolumeControl2, ITransformProvider, IItemDescriptorComponent, IWeaponHealthStatusComponent, IWeaponOwnerComponent, Svelto.ES.Legacy.IComponent
     {
         #region Events Handling
 
@@ -38,13 +38,11 @@ namespace Simulation
             // Converts by name: the descriptor's category is turned into a string and parsed as
             // ItemCategory. Enum.Parse throws if ItemCategory has no member of that name, and a
             // descriptor that was never set fails earlier on the null access.
-            ItemCategory weaponEquipmentType = (ItemCategory)Enum.Parse(typeof(ItemCategory), this._itemDescriptor.itemCategory.ToString());
+            ItemCategory weaponEquipmentType = (ItemCategory)Enum.Parse(typeof(ItemCategory), this.itemDescriptor.itemCategory.ToString());
             return weaponEquipmentType;
         }
 
-        ItemDescriptor TeleportModuleItem.GetModule() { return _itemDescriptor; }
-
-        ItemDescriptor IItemDescriptorComponent.itemDescriptor { get { return _itemDescriptor; } }
+        ItemDescriptor TeleportModuleItem.GetModule() { return itemDescriptor; }
 
         void TeleportModuleItem.SetLastShootTime(float value) { _lastShotTime = value; }
 
@@ -66,11 +64,6 @@ namespace Simulation
         bool TeleportModuleItem.IsNetworkShieldConsumed() { return this._fired; }
 
         void TeleportModuleItem.SetCloakOrShieldActive(bool value) { this._fired = value; }
-
-        public void SetModuleDescriptor(ItemDescriptor itemDescriptor)
-        {
-            _itemDescriptor = itemDescriptor;
-        }
 
         void TeleportModuleItem.SetReady(bool value)
         {
@@ -163,43 +156,6 @@ namespace Simulation
 
         #endregion
 
-        #region IWeaponOwnerComponent
-
-        int IWeaponOwnerComponent.ownerId { get { return _ownerId; } }
-
-        int IWeaponOwnerComponent.ownerTeam { get { return _ownerTeam; } }
-
-        int IWeaponOwnerComponent.machineId { get { return _machineId; } }
-
-        bool IWeaponOwnerComponent.weaponOwnedByMe { get { return _weaponOwnedByMe; } }
-
-        bool IWeaponOwnerComponent.isEnemy { get { return _isEnemy; } }
-
-        bool IWeaponOwnerComponent.ownedByAi { get { return _ownedByAi; } }
-
-        /// <summary>
-        /// Sets all owner fields in one call. Until it runs they keep their defaults of zero and
-        /// false, so the owner is reported as id 0 and not owned by me.
-        /// </summary>
-        internal void SetOwner(int ownerId, int ownerTeam, int machineId, bool weaponOwnedByMe, bool isEnemy, bool ownedByAi)
-        {
-            _ownerId = ownerId;
-            _ownerTeam = ownerTeam;
-            _machineId = machineId;
-            _weaponOwnedByMe = weaponOwnedByMe;
-            _isEnemy = isEnemy;
-            _ownedByAi = ownedByAi;
-        }
-
-        int _ownerId;
-        int _ownerTeam;
-        int _machineId;
-        bool _weaponOwnedByMe;
-        bool _isEnemy;
-        bool _ownedByAi;
-        
-        #endregion
-
         #region IVolumeControl2
 
         /// <summary>
@@ -239,7 +195,5 @@ namespace Simulation
         bool _alignmentRectifierActive;
 
         bool _previousDisabled;
-
-        ItemDescriptor _itemDescriptor;
     }
 }
