@@ -175,7 +175,7 @@ public class CombatTests : System.IDisposable
             ModuleMonoBehaviour cloak = go.AddComponent<ModuleMonoBehaviour>();
             cloak.SetModuleDescriptor(new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium));
             cloak.SetOwner(1, 0, 1, true, false, false);
-            entities.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { cloak, new Remover() }));
+            entities.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { cloak }));
             for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
             {
                 EngineLoop.Frame();
@@ -239,7 +239,7 @@ public class CombatTests : System.IDisposable
         module = go.AddComponent<ModuleMonoBehaviour>();
         module.SetModuleDescriptor(new ModuleDescriptor(category, ItemSize.Medium));
         module.SetOwner(1, 0, 1, true, false, false);
-        _root.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { module, new Remover() }));
+        _root.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { module }));
         return machine;
     }
 
@@ -320,11 +320,6 @@ public class CombatTests : System.IDisposable
         int id = weapon.id;
         weapon.isDestroyed = false;
         weapon.weaponEnabled.Dispatch(ref id);
-    }
-
-    sealed class Remover : IRemoveEntityComponent
-    {
-        public System.Action removeEntity { get; set; }
     }
 
     sealed class StatsAnswer : IServiceRequestFactory, WeaponStatsRequest
