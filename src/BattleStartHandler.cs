@@ -11,6 +11,9 @@ internal sealed class BattleStartHandler : IDependencyInjectable
     [Inject]
     internal CoordinatorBase Coordinator { private get; set; }
 
+    [Inject]
+    internal CommandBuilder Commands { private get; set; }
+
     public bool hasStarted { get; private set; }
 
     void IDependencyInjectable.OnDependenciesInjected()
@@ -32,9 +35,6 @@ internal sealed class BattleStartHandler : IDependencyInjectable
             return;
         }
         hasStarted = true;
-        if (BattleTimer != null)
-        {
-            BattleTimer.Begin();
-        }
+        Commands.Build<ResetSessionCommand>().Inject(new SessionData { remainingTime = BattleTimer.GetRemainingTime() }).Execute();
     }
 }
