@@ -27,7 +27,8 @@ internal static class CubeTypeParser
                 int itemCategory;
                 int itemSize;
                 ItemDescriptorKey.GetItemInfoFromKey(Convert.ToInt32(fields[ItemKey]), out itemCategory, out itemSize);
-                itemDescriptor = new WeaponDescriptor((ItemCategory)itemCategory, (ItemSize)itemSize);
+                ItemCategory category = (ItemCategory)itemCategory;
+                itemDescriptor = category >= ItemCategory.ShieldModule && category <= ItemCategory.TeleportModule ? (ItemDescriptor)new ModuleDescriptor(category, (ItemSize)itemSize) : new WeaponDescriptor(category, (ItemSize)itemSize);
             }
             definitions[cubeType] = new CubeDefinition(cubeType, kind, price, cpuRating, health, itemDescriptor);
         }
