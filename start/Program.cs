@@ -254,6 +254,12 @@ public static class Program
         {
             PlaceholderCube(cube);
         }
+        foreach (string module in new[] { "27", "28" })
+        {
+            GameObject cube = PlaceholderCube(module).GetComponent<CubeInstance>().editorCube;
+            cube.AddComponent<Simulation.ModuleMonoBehaviour>();
+            cube.AddComponent<Simulation.ModuleEntityDescriptorHolder>();
+        }
         foreach (string shield in new[] { "1518559304", "1518560417" })
         {
             GameObject prefab = new GameObject(shield);

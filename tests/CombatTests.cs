@@ -174,7 +174,7 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_ACloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDown_AndABrokenModuleIsNeverReady()
+    public void K3_TheRobotsCloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDownAgainstThePowerBar_AnEmptySlotChangesNothing_AndABrokenCloakIsNeverReady()
     {
         GameCache.weaponStats = null;
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
@@ -182,53 +182,49 @@ public class CombatTests : System.IDisposable
         {
             server.Start();
             Assert.True(Program.Load("singleplayer"));
-            EngineLoop.Run(3);
             IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-            IEntityFactory entities = battle.Build<IEntityFactory>();
-            for (int i = 0; i < 600 && !battle.Build<ITargetRegistry>().HasLocalPlayer(); i++)
+            ModuleMonoBehaviour cloak = null;
+            for (int i = 0; i < 600 && (cloak == null || GameCache.weaponStats == null); i++)
             {
                 EngineLoop.Frame();
                 System.Threading.Thread.Sleep(5);
-            }
-            HUDPowerBar machine = Object.FindObjectOfType<HUDPowerBar>();
-            GameObject go = new GameObject("module");
-            ModuleMonoBehaviour cloak = go.AddComponent<ModuleMonoBehaviour>();
-            cloak.SetModuleDescriptor(new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium));
-            cloak.SetOwner(1, 0, 1, true, false, false);
-            entities.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { cloak }));
-            for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
-            {
-                EngineLoop.Frame();
-                System.Threading.Thread.Sleep(5);
+                cloak = System.Array.Find(Object.FindObjectsOfType<ModuleMonoBehaviour>(), m => m.itemDescriptor != null && m.itemDescriptor.itemCategory == ItemCategory.CloakModule);
             }
             EngineLoop.Run(5);
+            HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
             PowerAccounting power = battle.Build<PowerAccounting>();
-            machine.powerValue = 100f;
+            float full = powerBar.powerValue;
 
-            PressSlot(1);
-            Assert.Equal(20f, machine.powerValue);
+            PressSlot(5);
+            Assert.Equal(full, powerBar.powerValue);
+            Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
+
+            PressSlot(CloakSlot);
+            Assert.Equal(full - 80f, powerBar.powerValue);
             Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
 
-            PressSlot(1);
-            Assert.Equal(20f, machine.powerValue);
+            PressSlot(CloakSlot);
+            Assert.Equal(full - 80f, powerBar.powerValue);
             Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
 
-            machine.powerValue = 100f;
-            go.SetActive(false);
+            cloak.gameObject.SetActive(false);
             EngineLoop.Run(240);
+            float charged = powerBar.powerValue;
             Assert.False(power.IsModuleEnabled(ItemCategory.CloakModule));
-            PressSlot(1);
-            Assert.Equal(100f, machine.powerValue);
+            PressSlot(CloakSlot);
+            Assert.Equal(charged, powerBar.powerValue);
 
-            go.SetActive(true);
+            cloak.gameObject.SetActive(true);
             EngineLoop.Run(2);
             Assert.True(power.IsModuleEnabled(ItemCategory.CloakModule));
-            PressSlot(1);
-            Assert.Equal(20f, machine.powerValue);
+            PressSlot(CloakSlot);
+            Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
         }
     }
+
+    const int CloakSlot = 2;
 
     static void PressSlot(int slot)
     {
