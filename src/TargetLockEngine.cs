@@ -211,7 +211,7 @@ sealed class TargetLockEngine : INodeEngine<INode>, INodesEngine, IDependencyInj
             int potentialId = GetIdFromColliderTransform(potentialTarget);
             foreach (var targetNodeKvp in _lockOnNodes)
             {
-                intersectingWithOwnShip = LockablesIncludesTarget(potentialId);
+                intersectingWithOwnShip = targetNodeKvp.Value.owner.machineId == potentialId && LockablesIncludesTarget(potentialId);
             }
         }
 

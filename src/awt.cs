@@ -38,7 +38,7 @@ internal sealed class awt : ICommand
         ParentChildIndex.SetValue(TargetType.Player, _playerId, _playerId);
         ColliderLookup.RegisterLayout(TargetType.Player, _playerId, _machine.partsLayout);
         ColliderLookup.RegisterOwner(TargetType.Player, _playerId, _machine.damageModel);
-        GameObjectMap.Register(TargetType.Player, _playerId, _machine.machineObject);
+        GameObjectMap.Register(TargetType.Player, _playerId, _machine.trackedItems[0].primaryRigidbody.gameObject);
         RigidbodyRegistry.SetRigidbody(TargetType.Player, _playerId, _machine.trackedItems[0].primaryRigidbody);
         MachineRegistry.Register(TargetType.Player, _playerId, _machine.healthState);
         PlacementRules.AddTarget(TargetType.Player, _playerId);

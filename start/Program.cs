@@ -270,6 +270,10 @@ public static class Program
             cube.AddComponent<Simulation.ModuleMonoBehaviour>();
             cube.AddComponent<Simulation.ModuleEntityDescriptorHolder>();
         }
+        WeaponCube("29", typeof(Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherEntityDescriptorHolder));
+        GameObject rocketLauncher = ((GameObject)Resources.Load("29")).GetComponent<CubeInstance>().editorCube;
+        rocketLauncher.AddComponent<Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherProjectileStatsMonoBehaviour>();
+        rocketLauncher.AddComponent<Simulation.Hardware.Weapons.RocketLauncher.LockOnTargetingParametersImplementor>();
         foreach (string shield in new[] { "1518559304", "1518560417" })
         {
             GameObject prefab = new GameObject(shield);

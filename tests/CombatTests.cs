@@ -368,3 +368,49 @@ public class CombatTests : System.IDisposable
         }
     }
 }
+
+public class CombatLockOnTests
+{
+    [Fact]
+    public void K4_TheRocketLauncherLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
+    {
+        string responses = NetworkTests.Responses(table => table["10 events"] = new System.Text.Json.Nodes.JsonObject { ["3"] = new System.Text.Json.Nodes.JsonObject { ["2"] = "owner", ["4"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "" } } });
+        ErrorWindow.ClearAllMessages();
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        Assert.True(Program.Load("singleplayer"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        GameObject bot = null;
+        for (int i = 0; i < 600 && (bot == null || !targets.HasLocalPlayer()); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+            Rigidbody botBody = System.Array.Find(Object.FindObjectsOfType<Rigidbody>(), body => body.name == "Bot" && battle.Build<GameObjectMap>().ContainsObject(TargetType.Player, body.gameObject));
+            bot = botBody == null ? null : botBody.gameObject;
+        }
+        EngineLoop.Run(60);
+        System.IO.File.Delete(responses);
+        GameObjectMap machines = battle.Build<GameObjectMap>();
+        int botId = machines.GetId(TargetType.Player, bot);
+        CrosshairView crosshair = battle.Build<CrosshairView>();
+        Transform camera = Camera.main.transform;
+
+        Assert.True(targets.IsRegistered(TargetType.Player, targets.GetLocalPlayerId()));
+        Assert.True(targets.IsRegistered(TargetType.Player, botId));
+        Assert.False(targets.IsOnMyTeam(TargetType.Player, botId));
+        Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botId));
+        Assert.Equal(0, crosshair.lockState);
+
+        camera.rotation = Quaternion.LookRotation(bot.GetComponentInChildren<Collider>().bounds.center - camera.position);
+        EngineLoop.Run(20);
+        Assert.Equal(1, crosshair.lockState);
+        EngineLoop.Run(60);
+        Assert.Equal(3, crosshair.lockState);
+
+        camera.rotation = Quaternion.Euler(-90f, 0f, 0f);
+        EngineLoop.Run(60);
+        Assert.Equal(0, crosshair.lockState);
+    }
+}

@@ -352,7 +352,7 @@ public class GarageTests
         RunUntil(() => loaded.Count > 2);
 
         ColorPaletteData palette = GameCache.colorPalette;
-        Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "27", palette[2] }, { "28", palette[0] } }, started);
+        Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "27", palette[2] }, { "28", palette[0] }, { "29", palette[0] } }, started);
         Assert.True(listed);
         Assert.Equal(1u, boughtSlot);
         Assert.Equal(new Dictionary<string, PaletteColor> { { "7", palette[1] }, { "9", palette[2] } }, bought);

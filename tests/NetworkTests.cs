@@ -502,7 +502,7 @@ public class NetworkTests : IDisposable
         }
     }
 
-    static string Responses(Action<JsonObject> change)
+    internal static string Responses(Action<JsonObject> change)
     {
         JsonObject table = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName))).AsObject();
         change(table);
