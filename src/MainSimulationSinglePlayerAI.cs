@@ -68,6 +68,7 @@ public sealed class MainSimulationSinglePlayerAI :
         container.BindSelf<PracticeCrateAwardBarPresenter>();
         container.BindSelf<RespawnHealEffects>();
         container.BindSelf<ItemService>();
+        container.BindSelf<AimPointTicker>();
     }
 
     public override void SetupNetworkContainerForContext()

@@ -68,12 +68,18 @@ public class CombatTests : System.IDisposable
     [Fact]
     public void K1_AMachinesDestructionReachesTheKillFeedTheDestroyedSoundAndTheKillersBonus()
     {
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using GameServer server = new GameServer();
+        server.Start();
         Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
         IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 7, 0);
-        targets.SetLocalPlayerId(7);
+        for (int i = 0; i < 600 && !targets.HasLocalPlayer(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        int player = targets.GetLocalPlayerId();
         SentEvent clockCycles = new SentEvent();
         SentEvent killBonus = new SentEvent();
         battle.Build<NetworkEventSender>().RegisterCommand(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, clockCycles);
@@ -81,9 +87,9 @@ public class CombatTests : System.IDisposable
         List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.PostedEvents;
         posted.Clear();
 
-        battle.Build<CubeDamageEvents>().NotifyMachineDestroyed(7, 8);
+        battle.Build<CubeDamageEvents>().NotifyMachineDestroyed(player, 8);
 
-        Assert.Equal(new KeyValuePair<string, string>("8", "7"), Assert.Single(battle.Build<KillFeedController>().entries));
+        Assert.Equal(new KeyValuePair<string, string>("8", player.ToString()), Assert.Single(battle.Build<KillFeedController>().entries));
         Assert.Equal(StringResolver.ResolveString(1518594943), Assert.Single(posted).EventName);
         Assert.Single(clockCycles.sent);
         Assert.Equal(8, ((IntSerializable)Assert.Single(killBonus.sent)).Value);

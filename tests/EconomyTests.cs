@@ -427,28 +427,24 @@ public class EconomyTests
     }
 
     [Fact]
-    public void E6_TeleportingFromTheBattlesPauseMenuDropsTheLocalMachinesItems()
+    public void E6_TeleportingFromTheSinglePlayerBattlesPauseMenuDropsTheLocalMachinesItems()
     {
         using GameServer server = new GameServer();
         server.Start();
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        Assert.True(Program.Load("teamdeathmatch"));
-        MainSimulationTeamDeathMatchMode root = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>();
-        MachineSpawner3 spawner = root.container.Build<MachineSpawner3>();
-        for (int i = 0; i < 600 && spawner.GetMachines().Count == 0; i++)
+        Assert.True(Program.Load("singleplayer"));
+        MainSimulationSinglePlayerAI root = StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
+        BattleStatusSource status = root.container.Build<BattleStatusSource>();
+        for (int i = 0; i < 600 && !status.IsBattleActive(); i++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
-        PauseMenuWidgetSimulation widget = Object.FindObjectOfType<MainSimulationTeamDeathMatchModeContext>().GetComponentsInChildren<PauseMenuWidgetSimulation>(true)[0];
-        MachineContext machine = spawner.GetMachine("Player");
-        machine.machineObject.SetActive(true);
-        root.container.Build<CommandBuilder>().Build<awt>().syo(7, 0, "Player", machine).Execute();
-        root.container.Build<ITargetRegistry>().SetLocalPlayerId(7);
-        root.container.Build<IGuiNavigator>().SetShortCutMode(ShortCutMode.AllShortCuts);
-        EngineLoop.Run(1);
-        root.container.Build<CubeDamageEvents>().NotifyWorldConstructed();
-        EngineLoop.Run(1);
+        EngineLoop.Run(5);
+        PauseMenuWidgetSimulation widget = Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>().GetComponentsInChildren<PauseMenuWidgetSimulation>(true)[0];
+        ITargetRegistry targets = root.container.Build<ITargetRegistry>();
+        int player = targets.GetLocalPlayerId();
+        MachineContext machine = root.container.Build<MachineSpawner3>().GetMachine("Player");
         int cubes = machine.healthState.GetPlayers().Count;
 
         int frame = Time.frameCount;
@@ -458,9 +454,9 @@ public class EconomyTests
         EngineLoop.Run(3);
 
         Assert.True(menuOpen);
-        Assert.True(cubes > 0);
+        Assert.True(cubes > 1);
         Assert.False(machine.trackedItems[0].primaryRigidbody.gameObject.activeInHierarchy);
-        Assert.Equal(cubes, Object.FindObjectsOfType<Transform>().Count(t => t.name == "debrisPrefabPlayer7"));
+        Assert.Equal(cubes, Object.FindObjectsOfType<Transform>().Count(t => t.name == "debrisPrefabPlayer" + player));
         Assert.False(widget.IsActive());
     }
 
