@@ -180,11 +180,12 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_TheRobotsCloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDownAgainstThePowerBar_AnEmptySlotChangesNothing_AndABrokenCloakIsNeverReady()
+    public void K3_ARobotsCloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDownAgainstThePowerBar_AnEmptySlotChangesNothing_AndABrokenCloakIsNeverReady()
     {
         GameCache.weaponStats = null;
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        using (GameServer server = new GameServer())
+        string responses = NetworkTests.Responses(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABGwAAAAoACQAA" });
+        using (GameServer server = new GameServer(null, responses))
         {
             server.Start();
             Assert.True(Program.Load("singleplayer"));
@@ -197,6 +198,7 @@ public class CombatTests : System.IDisposable
                 cloak = System.Array.Find(Object.FindObjectsOfType<ModuleMonoBehaviour>(), m => m.itemDescriptor != null && m.itemDescriptor.itemCategory == ItemCategory.CloakModule);
             }
             EngineLoop.Run(5);
+            System.IO.File.Delete(responses);
             HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
             PowerAccounting power = battle.Build<PowerAccounting>();
             float full = powerBar.powerValue;
@@ -230,7 +232,7 @@ public class CombatTests : System.IDisposable
         }
     }
 
-    const int CloakSlot = 2;
+    const int CloakSlot = 1;
 
     static void PressSlot(int slot)
     {
@@ -378,7 +380,7 @@ public class CombatTests : System.IDisposable
 public class CombatLockOnTests
 {
     [Fact]
-    public void K4_TheRocketLauncherLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
+    public void K4_TheRocketLauncherOnItsSlotKeyLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
     {
         string responses = NetworkTests.Responses(table => table["10 events"] = new System.Text.Json.Nodes.JsonObject { ["3"] = new System.Text.Json.Nodes.JsonObject { ["2"] = "owner", ["4"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "" } } });
         ErrorWindow.ClearAllMessages();
@@ -409,6 +411,8 @@ public class CombatLockOnTests
         Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botId));
         Assert.Equal(0, crosshair.lockState);
 
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis SELECT_LOADOUT_SLOT_4 1", (Time.frameCount + 2) + " axis SELECT_LOADOUT_SLOT_4 0" });
+        EngineLoop.Run(2);
         camera.rotation = Quaternion.LookRotation(bot.GetComponentInChildren<Collider>().bounds.center - camera.position);
         EngineLoop.Run(20);
         Assert.Equal(1, crosshair.lockState);
