@@ -14,12 +14,17 @@ public class WeaponsTests : IDisposable
     const string LargeLaser = "11";
     const string RailGun = "12";
 
-    readonly GameServer _server = new GameServer();
-    readonly IContainer _container;
+    GameServer _server = new GameServer();
+    IContainer _container;
 
     public WeaponsTests()
     {
         EngineLoop.Reset();
+        Start();
+    }
+
+    void Start()
+    {
         _server.Start();
         Assert.True(Program.Load("singleplayer"));
         for (int i = 0; i < 600 && (LocalWeapon(LargeLaser) == null || LocalWeapon(LargeLaser).GetComponent<WeaponFireTimingMonoBehaviour>().weaponFireCost == 0f); i++)
@@ -38,7 +43,16 @@ public class WeaponsTests : IDisposable
         EngineLoop.Reset();
     }
 
-    static WeaponShootingMonoBehaviour LocalWeapon(string cube)
+    void Restart(Action<System.Text.Json.Nodes.JsonObject> change)
+    {
+        Dispose();
+        string responses = NetworkTests.Responses(change);
+        _server = new GameServer(null, responses);
+        Start();
+        System.IO.File.Delete(responses);
+    }
+
+    internal static WeaponShootingMonoBehaviour LocalWeapon(string cube)
     {
         return UnityEngine.Object.FindObjectsOfType<WeaponShootingMonoBehaviour>().FirstOrDefault(w => w.gameObject.name == cube && w.GetComponent<BaseWeaponMonoBehaviour>().weaponOwnedByMe);
     }
@@ -55,7 +69,7 @@ public class WeaponsTests : IDisposable
         return shots;
     }
 
-    static void Input(params string[] events)
+    internal static void Input(params string[] events)
     {
         EngineLoop.LoadInput(events.Select(e => (Time.frameCount + int.Parse(e.Split(' ')[0])) + e.Substring(e.IndexOf(' '))));
     }
@@ -119,7 +133,7 @@ public class WeaponsTests : IDisposable
     {
         WeaponAccuracyMonoBehaviour accuracy = LocalWeapon(SmallLaser).GetComponent<WeaponAccuracyMonoBehaviour>();
         CrosshairView crosshair = _container.Build<CrosshairView>();
-        Input("1 axis SELECT_LOADOUT_SLOT_3 1", "2 axis SELECT_LOADOUT_SLOT_3 0");
+        Input("1 axis SELECT_LOADOUT_SLOT_5 1", "2 axis SELECT_LOADOUT_SLOT_5 0");
         EngineLoop.Run(3);
         Assert.Equal(1f, accuracy.totalAccuracy, 3);
 
@@ -149,12 +163,12 @@ public class WeaponsTests : IDisposable
         List<int> smallShots = Shots(small);
         List<int> largeShots = Shots(LocalWeapon(LargeLaser));
 
-        Input("1 axis SELECT_LOADOUT_SLOT_3 1", "2 axis SELECT_LOADOUT_SLOT_3 0", "3 axis FIRE_1 1", "40 axis FIRE_1 0");
+        Input("1 axis SELECT_LOADOUT_SLOT_5 1", "2 axis SELECT_LOADOUT_SLOT_5 0", "3 axis FIRE_1 1", "40 axis FIRE_1 0");
         EngineLoop.Run(45);
         Assert.Equal(2, smallShots.Count);
         Assert.Empty(largeShots);
 
-        Input("1 axis SELECT_LOADOUT_SLOT_1 1", "2 axis SELECT_LOADOUT_SLOT_1 0", "3 axis FIRE_1 1", "5 axis FIRE_1 0");
+        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0", "3 axis FIRE_1 1", "5 axis FIRE_1 0");
         EngineLoop.Run(6);
         Assert.Single(largeShots);
         Assert.Equal(2, smallShots.Count);
@@ -163,6 +177,7 @@ public class WeaponsTests : IDisposable
     [Fact]
     public void W2_ARailGunsShotFliesAsARailProjectileAndCollapsesItsBeamWhenItEnds()
     {
+        Restart(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABDAAAAAoACQAACgAAAAoBCgAACwAAAAsACgAA" });
         List<int> railShots = Shots(LocalWeapon(RailGun));
         Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0", "3 axis FIRE_1 1", "4 axis FIRE_1 0");
         EngineLoop.Run(5);
@@ -403,5 +418,33 @@ public class WeaponsTests : IDisposable
         public float shieldDamageScale { get; set; }
         public float speed { get; set; }
         public float maxRange { get; set; }
+    }
+}
+
+public class WeaponsHitTests
+{
+    [Fact]
+    public void W2_TheProjectileHitsTheAiMachineInFront_AndTheClientSideOfTheHitRecordsIt()
+    {
+        string responses = NetworkTests.Responses(CombatLockOnTests.AiMachine);
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        Assert.True(Program.Load("singleplayer"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        GameObject bot = CombatLockOnTests.AiMachineBody(battle);
+        System.IO.File.Delete(responses);
+        bot.transform.position += new Vector3(0.2f, 0.7f, 15f) - bot.GetComponentInChildren<Collider>().bounds.center;
+        List<HitInfo> hits = new List<HitInfo>();
+        WeaponsTests.LocalWeapon("11").createProjectile.subscribers += (c, id) => UnityEngine.Object.FindObjectsOfType<BaseProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active).hitEnemy.subscribers += (h, hit) => hits.Add(hit);
+
+        WeaponsTests.Input("1 axis FIRE_1 1", "2 axis FIRE_1 0");
+        EngineLoop.Run(60);
+
+        HitInfo hit = Assert.Single(hits);
+        Bounds body = bot.GetComponentInChildren<Collider>().bounds;
+        Assert.True(Vector3.Distance(body.center, hit.hitPos) <= body.extents.magnitude + 0.01f);
+        Dictionary<TargetType, Dictionary<int, float>> recentHits = (Dictionary<TargetType, Dictionary<int, float>>)typeof(TowerNetworkService).GetField("_lastHitTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battle.Build<TowerNetworkService>());
+        Assert.Equal(new[] { WeaponsTests.LocalWeapon("11").GetComponent<BaseWeaponMonoBehaviour>().machineId }, recentHits[TargetType.Player].Keys);
     }
 }
