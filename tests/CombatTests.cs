@@ -380,9 +380,13 @@ public class CombatTests : System.IDisposable
 public class CombatLockOnTests
 {
     [Fact]
-    public void K4_TheRocketLauncherOnItsSlotKeyLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
+    public void K4_ARobotsRocketLauncherLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
     {
-        string responses = NetworkTests.Responses(table => table["10 events"] = new System.Text.Json.Nodes.JsonObject { ["3"] = new System.Text.Json.Nodes.JsonObject { ["2"] = "owner", ["4"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "" } } });
+        string responses = NetworkTests.Responses(table =>
+        {
+            table["10 events"] = new System.Text.Json.Nodes.JsonObject { ["3"] = new System.Text.Json.Nodes.JsonObject { ["2"] = "owner", ["4"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "" } } };
+            table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABHQAAAAoACwAA" };
+        });
         ErrorWindow.ClearAllMessages();
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         using GameServer server = new GameServer(null, responses);
@@ -411,8 +415,6 @@ public class CombatLockOnTests
         Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botId));
         Assert.Equal(0, crosshair.lockState);
 
-        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis SELECT_LOADOUT_SLOT_4 1", (Time.frameCount + 2) + " axis SELECT_LOADOUT_SLOT_4 0" });
-        EngineLoop.Run(2);
         camera.rotation = Quaternion.LookRotation(bot.GetComponentInChildren<Collider>().bounds.center - camera.position);
         EngineLoop.Run(20);
         Assert.Equal(1, crosshair.lockState);
