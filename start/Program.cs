@@ -351,6 +351,23 @@ public static class Program
         {
             PlaceholderCube(cube);
         }
+        foreach (string module in new[] { "27", "28" })
+        {
+            GameObject cube = PlaceholderCube(module).GetComponent<CubeInstance>().editorCube;
+            cube.AddComponent<Simulation.ModuleMonoBehaviour>();
+            cube.AddComponent<Simulation.ModuleEntityDescriptorHolder>();
+        }
+        WeaponCube("29", typeof(Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherEntityDescriptorHolder), LaserProjectile("29"));
+        GameObject rocketLauncher = ((GameObject)Resources.Load("29")).GetComponent<CubeInstance>().editorCube;
+        rocketLauncher.AddComponent<Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherProjectileStatsMonoBehaviour>();
+        rocketLauncher.AddComponent<Simulation.Hardware.Weapons.RocketLauncher.LockOnTargetingParametersImplementor>();
+        foreach (string shield in new[] { "1518559304", "1518560417" })
+        {
+            GameObject prefab = new GameObject(shield);
+            prefab.SetActive(false);
+            prefab.AddComponent<Simulation.ShieldEntity>();
+            EngineLoop.AddResource(shield, prefab);
+        }
         AddMovementCubes();
         WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("10"));
         WeaponCube("11", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("11"));

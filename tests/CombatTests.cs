@@ -68,12 +68,18 @@ public class CombatTests : System.IDisposable
     [Fact]
     public void K1_AMachinesDestructionReachesTheKillFeedTheDestroyedSoundAndTheKillersBonus()
     {
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using GameServer server = new GameServer();
+        server.Start();
         Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
         IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 7, 0);
-        targets.SetLocalPlayerId(7);
+        for (int i = 0; i < 600 && !targets.HasLocalPlayer(); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
+        int player = targets.GetLocalPlayerId();
         SentEvent clockCycles = new SentEvent();
         SentEvent killBonus = new SentEvent();
         battle.Build<NetworkEventSender>().RegisterCommand(NetworkEvents.NetworkEvent.AwardClockCyclesRequest, clockCycles);
@@ -81,9 +87,9 @@ public class CombatTests : System.IDisposable
         List<Fabric.PostedEvent> posted = Fabric.EventManager.Instance.PostedEvents;
         posted.Clear();
 
-        battle.Build<CubeDamageEvents>().NotifyMachineDestroyed(7, 8);
+        battle.Build<CubeDamageEvents>().NotifyMachineDestroyed(player, 8);
 
-        Assert.Equal(new KeyValuePair<string, string>("8", "7"), Assert.Single(battle.Build<KillFeedController>().entries));
+        Assert.Equal(new KeyValuePair<string, string>("8", player.ToString()), Assert.Single(battle.Build<KillFeedController>().entries));
         Assert.Equal(StringResolver.ResolveString(1518594943), Assert.Single(posted).EventName);
         Assert.Single(clockCycles.sent);
         Assert.Equal(8, ((IntSerializable)Assert.Single(killBonus.sent)).Value);
@@ -107,38 +113,41 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K2_AShieldRunsItsDurationWarnsExpiresAndRechargesBackIntoThePool()
+    public void K2_TheBattleServersShieldSpawnMountsAShieldThatRunsItsStatsLifetimeWarnsExpiresAndRechargesBackIntoThePool()
     {
-        Assert.True(Program.Load("singleplayer"));
-        EngineLoop.Run(3);
-        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-        Shield local = BuildShield(battle, 30, true);
-        Shield remote = BuildShield(battle, 31, false);
-        EngineLoop.Run(1);
+        using GameServer server = new GameServer();
+        server.Start();
+        GameCache.weaponStats = null;
+        IContainer battle = StartTests.TeamBattle();
+        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
+        for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+        }
 
-        local.activationRequested = true;
-        remote.activationRequested = true;
-        EngineLoop.Run(1);
-        Assert.Equal(new[] { 30 }, local.activated);
-        Assert.False(local.activationRequested);
-        Assert.Equal(Time.time - Time.deltaTime, local.activationTime, 3);
+        events.ReceiveEvent(NetworkEvents.NetworkEvent.SpawnShield, UnityEngine.Network.player, new CommandPayload(5, new Vector3(4f, 2f, 8f), Quaternion.identity).Serialize());
+        ShieldEntity shield = Object.FindObjectOfType<ShieldEntity>();
+        Assert.Equal(5, shield.ownerId);
+        Assert.False(shield.ownedByLocalPlayer);
+        Assert.True(Vector3.Distance(new Vector3(4f, 2f, 8f), shield.transform.position) < 0.1f);
+        HealthComponent health = shield;
+        List<string> states = new List<string>();
+        health.onShieldActivated.subscribers += (c, id) => states.Add("activated");
+        health.onShieldExpiring.subscribers += (c, id) => states.Add("expiring");
+        health.onShieldDeactivated.subscribers += (c, id) => states.Add("deactivated");
 
-        EngineLoop.Run(62);
-        Assert.Equal(new[] { 30 }, local.expiring);
-        Assert.Empty(local.deactivated);
+        EngineLoop.Run(2);
+        Assert.Equal(new[] { "activated", "expiring" }, states);
+        Assert.False(shield.justSpawned);
+        EngineLoop.Run(470);
+        Assert.Equal(2, states.Count);
+        Assert.True(((TargetingComponent)shield).shieldActive);
 
-        EngineLoop.Run(63);
-        Assert.Equal(new[] { 30 }, local.deactivated);
-        Assert.True(local.shieldActive);
-
-        EngineLoop.Run(125);
-        Assert.False(local.shieldActive);
-        Assert.False(remote.shieldActive);
-        Assert.Equal(0f, local.GetValue());
-        ShieldEntityPool pool = battle.Build<ShieldEntityPool>();
-        Assert.Same(local.shieldEntity, pool.Use(StringResolver.ResolveString(1518559304), () => null));
-        Assert.Same(remote.shieldEntity, pool.Use(StringResolver.ResolveString(1518560417), () => null));
-        Assert.Single(local.activated);
+        EngineLoop.Run(20);
+        Assert.Equal(new[] { "activated", "expiring", "deactivated" }, states);
+        Assert.False(((TargetingComponent)shield).shieldActive);
+        Assert.Same(shield, battle.Build<ShieldEntityPool>().Use(StringResolver.ResolveString(1518560417), () => null));
     }
 
     [Fact]
@@ -171,61 +180,59 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_ACloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDown_AndABrokenModuleIsNeverReady()
+    public void K3_ARobotsCloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDownAgainstThePowerBar_AnEmptySlotChangesNothing_AndABrokenCloakIsNeverReady()
     {
         GameCache.weaponStats = null;
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        using (GameServer server = new GameServer())
+        string responses = NetworkTests.Responses(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABGwAAAAoACQAA" });
+        using (GameServer server = new GameServer(null, responses))
         {
             server.Start();
             Assert.True(Program.Load("singleplayer"));
-            EngineLoop.Run(3);
             IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-            IEntityFactory entities = battle.Build<IEntityFactory>();
-            for (int i = 0; i < 600 && !battle.Build<ITargetRegistry>().HasLocalPlayer(); i++)
+            ModuleMonoBehaviour cloak = null;
+            for (int i = 0; i < 600 && (cloak == null || GameCache.weaponStats == null); i++)
             {
                 EngineLoop.Frame();
                 System.Threading.Thread.Sleep(5);
-            }
-            HUDPowerBar machine = Object.FindObjectOfType<HUDPowerBar>();
-            GameObject go = new GameObject("module");
-            ModuleMonoBehaviour cloak = go.AddComponent<ModuleMonoBehaviour>();
-            cloak.SetModuleDescriptor(new ModuleDescriptor(ItemCategory.CloakModule, ItemSize.Medium));
-            cloak.SetOwner(1, 0, 1, true, false, false);
-            entities.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { cloak, new Remover() }));
-            for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
-            {
-                EngineLoop.Frame();
-                System.Threading.Thread.Sleep(5);
+                cloak = System.Array.Find(Object.FindObjectsOfType<ModuleMonoBehaviour>(), m => m.itemDescriptor != null && m.itemDescriptor.itemCategory == ItemCategory.CloakModule);
             }
             EngineLoop.Run(5);
+            System.IO.File.Delete(responses);
+            HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
             PowerAccounting power = battle.Build<PowerAccounting>();
-            machine.powerValue = 100f;
+            float full = powerBar.powerValue;
 
-            PressSlot(1);
-            Assert.Equal(20f, machine.powerValue);
+            PressSlot(5);
+            Assert.Equal(full, powerBar.powerValue);
+            Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
+
+            PressSlot(CloakSlot);
+            Assert.Equal(full - 80f, powerBar.powerValue);
             Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
 
-            PressSlot(1);
-            Assert.Equal(20f, machine.powerValue);
+            PressSlot(CloakSlot);
+            Assert.Equal(full - 80f, powerBar.powerValue);
             Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
 
-            machine.powerValue = 100f;
-            go.SetActive(false);
+            cloak.gameObject.SetActive(false);
             EngineLoop.Run(240);
+            float charged = powerBar.powerValue;
             Assert.False(power.IsModuleEnabled(ItemCategory.CloakModule));
-            PressSlot(1);
-            Assert.Equal(100f, machine.powerValue);
+            PressSlot(CloakSlot);
+            Assert.Equal(charged, powerBar.powerValue);
 
-            go.SetActive(true);
+            cloak.gameObject.SetActive(true);
             EngineLoop.Run(2);
             Assert.True(power.IsModuleEnabled(ItemCategory.CloakModule));
-            PressSlot(1);
-            Assert.Equal(20f, machine.powerValue);
+            PressSlot(CloakSlot);
+            Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
         }
     }
+
+    const int CloakSlot = 1;
 
     static void PressSlot(int slot)
     {
@@ -256,7 +263,7 @@ public class CombatTests : System.IDisposable
         module = go.AddComponent<ModuleMonoBehaviour>();
         module.SetModuleDescriptor(new ModuleDescriptor(category, ItemSize.Medium));
         module.SetOwner(1, 0, 1, true, false, false);
-        _root.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { module, new Remover() }));
+        _root.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { module }));
         return machine;
     }
 
@@ -339,60 +346,6 @@ public class CombatTests : System.IDisposable
         weapon.weaponEnabled.Dispatch(ref id);
     }
 
-    static Shield BuildShield(IContainer battle, int id, bool isLocal)
-    {
-        Shield shield = new Shield(isLocal);
-        battle.Build<IEntityFactory>().BuildEntity(id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<VehicleNode>() }, shield));
-        return shield;
-    }
-
-    sealed class Shield : MovementComponent, SteeringComponent, HealthComponent, SpeedComponent, TargetingComponent, InputComponent, RechargeTimer
-    {
-        public readonly List<int> activated = new List<int>();
-        public readonly List<int> expiring = new List<int>();
-        public readonly List<int> deactivated = new List<int>();
-        float _recharge;
-
-        public Shield(bool isLocal)
-        {
-            this.isLocal = isLocal;
-            onShieldActivated = new Dispatcher<HealthComponent, int>(this);
-            onShieldExpiring = new Dispatcher<HealthComponent, int>(this);
-            onShieldDeactivated = new Dispatcher<HealthComponent, int>(this);
-            onShieldActivated.subscribers += (c, id) => activated.Add(id);
-            onShieldExpiring.subscribers += (c, id) => expiring.Add(id);
-            onShieldDeactivated.subscribers += (c, id) => deactivated.Add(id);
-            shieldEntity = new GameObject("shield").AddComponent<ShieldEntity>();
-        }
-
-        public bool isLocal { get; }
-        public bool activationRequested { get; set; }
-        public float warningTime { get; } = 1f;
-        public float rechargeTime { get; } = 2f;
-        public Dispatcher<HealthComponent, int> onShieldActivated { get; }
-        public Dispatcher<HealthComponent, int> onShieldExpiring { get; }
-        public Dispatcher<HealthComponent, int> onShieldDeactivated { get; }
-        public float activationTime { get; set; }
-        public bool shieldActive { get; set; } = true;
-        public ShieldEntity shieldEntity { get; }
-        public float activeDuration { get; } = 2f;
-
-        public float GetValue()
-        {
-            return _recharge;
-        }
-
-        public void SetValue(float value)
-        {
-            _recharge = value;
-        }
-    }
-
-    sealed class Remover : IRemoveEntityComponent
-    {
-        public System.Action removeEntity { get; set; }
-    }
-
     sealed class StatsAnswer : IServiceRequestFactory, WeaponStatsRequest
     {
         IServiceAnswer<IDictionary<int, WeaponStatsData>> _answer;
@@ -421,5 +374,67 @@ public class CombatTests : System.IDisposable
             stats[ItemDescriptorKey.GenerateKey(ItemCategory.TeleportModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 40f, cooldownBetweenShots = 4f };
             _answer.succeed(stats);
         }
+    }
+}
+
+public class CombatLockOnTests
+{
+    [Fact]
+    public void K4_ARobotsRocketLauncherLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
+    {
+        string responses = NetworkTests.Responses(table =>
+        {
+            AiMachine(table);
+            table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABHQAAAAoACwAA" };
+        });
+        ErrorWindow.ClearAllMessages();
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
+        Assert.True(Program.Load("singleplayer"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        GameObject bot = AiMachineBody(battle);
+        System.IO.File.Delete(responses);
+        GameObjectMap machines = battle.Build<GameObjectMap>();
+        int botId = machines.GetId(TargetType.Player, bot);
+        CrosshairView crosshair = battle.Build<CrosshairView>();
+        Transform camera = Camera.main.transform;
+
+        Assert.True(targets.IsRegistered(TargetType.Player, targets.GetLocalPlayerId()));
+        Assert.True(targets.IsRegistered(TargetType.Player, botId));
+        Assert.False(targets.IsOnMyTeam(TargetType.Player, botId));
+        Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botId));
+        Assert.Equal(0, crosshair.lockState);
+
+        camera.rotation = Quaternion.LookRotation(bot.GetComponentInChildren<Collider>().bounds.center - camera.position);
+        EngineLoop.Run(20);
+        Assert.Equal(1, crosshair.lockState);
+        EngineLoop.Run(60);
+        Assert.Equal(3, crosshair.lockState);
+
+        camera.rotation = Quaternion.Euler(-90f, 0f, 0f);
+        EngineLoop.Run(60);
+        Assert.Equal(0, crosshair.lockState);
+    }
+
+    internal static void AiMachine(System.Text.Json.Nodes.JsonObject table)
+    {
+        table["10 events"] = new System.Text.Json.Nodes.JsonObject { ["3"] = new System.Text.Json.Nodes.JsonObject { ["2"] = "owner", ["4"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "" } } };
+    }
+
+    internal static GameObject AiMachineBody(IContainer battle)
+    {
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        GameObject bot = null;
+        for (int i = 0; i < 600 && (bot == null || !targets.HasLocalPlayer()); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+            Rigidbody botBody = System.Array.Find(Object.FindObjectsOfType<Rigidbody>(), body => body.name == "Bot" && battle.Build<GameObjectMap>().ContainsObject(TargetType.Player, body.gameObject));
+            bot = botBody == null ? null : botBody.gameObject;
+        }
+        EngineLoop.Run(60);
+        return bot;
     }
 }
