@@ -5,7 +5,7 @@ using System.IO;
 using System.Text;
 using System.Text.Json;
 
-internal sealed class BattleData
+public sealed class BattleData
 {
     public const string ConnectKey = "connect";
 

@@ -7,7 +7,7 @@ using System.Text.Json;
 using ExitGames.Client.Photon;
 using Photon.Enums;
 
-internal sealed class ResponseTable
+public sealed class ResponseTable
 {
     private const string CustomTypePrefix = "custom ";
 
