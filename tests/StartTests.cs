@@ -129,9 +129,10 @@ public class StartTests : IDisposable
         {
             server.Start();
             Assert.True(Program.Load("mothership"));
-            EngineLoop.Run(30);
+            Svelto.IoC.IContainer mothership = SceneRoot<MainLevel>().container;
+            RunUntil(() => mothership.Build<GameStateStore>().GetShortCutMode() == ShortCutMode.AllShortCuts);
 
-            GameModeProvider mothershipWorlds = (GameModeProvider)SceneRoot<MainLevel>().container.Build<IDispatchWorldSwitching>();
+            GameModeProvider mothershipWorlds = (GameModeProvider)mothership.Build<IDispatchWorldSwitching>();
             EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click BattleButton", (Time.frameCount + 2) + " click TestModeButton" });
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() == null);
 
