@@ -43,6 +43,7 @@ internal sealed class IMachineBuilder
     {
         Build(machine, position, rotation, out graph, out rig);
         rig.primaryRigidbody.isKinematic = true;
+        AddMachineRootComponents(rig.primaryRigidbody.gameObject);
     }
 
     private void Build(MachineContext machine, Vector3 position, Quaternion rotation, out MachineGraph graph, out RigidbodyStripper rig)

@@ -244,6 +244,7 @@ public abstract class MainSimulation :
         container.BindSelf<EmoticonComponent>();
         container.BindSelf<CloakEffects>();
         container.BindSelf<MovementLock>();
+        container.Bind<IMovementState>().AsSingle<MovementLock>();
         container.BindSelf<CubeHealthTracker>();
         container.BindSelf<MachineSpawner3>();
         container.BindSelf<MachineDestroyedHandler>();

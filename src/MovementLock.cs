@@ -1,10 +1,12 @@
 using UnityEngine;
 
-internal sealed class MovementLock : LocalMachineImpulse
+internal sealed class MovementLock : LocalMachineImpulse, IMovementState
 {
     private const float JumpSpeed = 8f;
 
     private bool _locked;
+
+    private bool _jumpRequested;
 
     public void SetLocked(bool locked)
     {
@@ -13,7 +15,18 @@ internal sealed class MovementLock : LocalMachineImpulse
 
     public void Jump()
     {
+        _jumpRequested = true;
         Request();
+    }
+
+    public bool IsJumpRequested()
+    {
+        return _jumpRequested;
+    }
+
+    public void ResetJumpRequest()
+    {
+        _jumpRequested = false;
     }
 
     protected override bool IsBlocked()

@@ -12,6 +12,9 @@ internal abstract class aza
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameWon, commandBuilder.Build<GameWonCommand>());
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.GameLost, commandBuilder.Build<DefeatCommand>());
         eventSender.RegisterCommand<MechSpawnData>(NetworkEvent.FreeRespawnPoint, commandBuilder.Build<PlayerHealthCommand>());
+        eventSender.RegisterCommand<PlayerRegistrationData>(NetworkEvent.RegisterNewMachine, commandBuilder.Build<PlayerRegistrationCommand>());
+        eventSender.RegisterCommand<PlayerRegistrationData>(NetworkEvent.RegisterExistingMachine, commandBuilder.Build<PlayerRegistrationCommand>());
+        eventSender.RegisterCommand<IntSerializable>(NetworkEvent.ClientUnregistered, commandBuilder.Build<PlayerRemovalCommand>());
         eventSender.RegisterCommand<MachineStateMessage>(NetworkEvent.FireWeaponEffect, commandBuilder.Build<FireWeaponCommand>());
         eventSender.RegisterCommand<FireActionMessage>(NetworkEvent.FireMiss, commandBuilder.Build<MachineHitCommand>());
         eventSender.RegisterCommand<ByteValueSerializer>(NetworkEvent.RemoteEnemySpotted, commandBuilder.Build<PlayerStatsCommand>());

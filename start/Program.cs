@@ -368,6 +368,10 @@ public static class Program
             prefab.AddComponent<Simulation.ShieldEntity>();
             EngineLoop.AddResource(shield, prefab);
         }
+        GameObject defeatScreen = new GameObject("1518504835");
+        defeatScreen.AddComponent<VictoryLabelSetter>().label = defeatScreen.AddComponent<UILabel>();
+        defeatScreen.AddComponent<Animation>();
+        EngineLoop.AddResource("1518504835", defeatScreen);
         AddMovementCubes();
         WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("10"));
         WeaponCube("11", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("11"));

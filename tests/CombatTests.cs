@@ -113,23 +113,24 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K2_TheBattleServersShieldSpawnMountsAShieldThatRunsItsStatsLifetimeWarnsExpiresAndRechargesBackIntoThePool()
+    public void K2_TheBattleServersShieldSpawnForTheLocalPlayerMountsItsShieldWhichRunsItsStatsLifetimeWarnsExpiresAndRechargesBackIntoThePool()
     {
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [{""event"": 135, ""data"": [0, {""short[]"": [64, 32, 128, 0, 0, 0]}]}]}");
         using GameServer server = new GameServer();
         server.Start();
-        GameCache.weaponStats = null;
-        IContainer battle = StartTests.TeamBattle();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
-        for (int i = 0; i < 200 && GameCache.weaponStats == null; i++)
+        Assert.True(Program.Load("teamdeathmatch"));
+        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
+        ShieldEntity shield = null;
+        for (int i = 0; i < 600 && shield == null; i++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
+            shield = Object.FindObjectOfType<ShieldEntity>();
         }
-
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.SpawnShield, UnityEngine.Network.player, new CommandPayload(5, new Vector3(4f, 2f, 8f), Quaternion.identity).Serialize());
-        ShieldEntity shield = Object.FindObjectOfType<ShieldEntity>();
-        Assert.Equal(5, shield.ownerId);
-        Assert.False(shield.ownedByLocalPlayer);
+        Assert.Equal(0, shield.ownerId);
+        Assert.True(shield.ownedByLocalPlayer);
         Assert.True(Vector3.Distance(new Vector3(4f, 2f, 8f), shield.transform.position) < 0.1f);
         HealthComponent health = shield;
         List<string> states = new List<string>();
@@ -147,7 +148,7 @@ public class CombatTests : System.IDisposable
         EngineLoop.Run(20);
         Assert.Equal(new[] { "activated", "expiring", "deactivated" }, states);
         Assert.False(((TargetingComponent)shield).shieldActive);
-        Assert.Same(shield, battle.Build<ShieldEntityPool>().Use(StringResolver.ResolveString(1518560417), () => null));
+        Assert.Same(shield, battle.Build<ShieldEntityPool>().Use(StringResolver.ResolveString(1518559304), () => null));
     }
 
     [Fact]

@@ -49,8 +49,8 @@ public class NetworkTests : IDisposable
             PlayerRosterService roster = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<PlayerRosterService>();
             RunUntil(() => roster.GetAllMachineData().Count > 0);
 
-            Assert.Equal(new[] { "Player" }, ConfigurationHub.Machines.Keys);
-            Assert.Equal(new[] { "Player" }, roster.GetAllMachineData().ConvertAll(machine => machine.playerName));
+            Assert.Equal(new[] { "Player", "Rival" }, ConfigurationHub.Machines.Keys);
+            Assert.Equal(new[] { "Player", "Rival" }, roster.GetAllMachineData().ConvertAll(machine => machine.playerName));
         }
     }
 
@@ -95,16 +95,28 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedTakesItsMachineDataAndRunsTheDisconnection()
+    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedWhichRegistersAndSpawnsTheLocalMachineSendsItsMachineDataAndDisconnects()
     {
-        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"machine\": [{\"short[]\": [0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {\"float\": 1}, {\"float\": 3.5}, {\"byte\": 255}]}]}");
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [
+                {""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [5, 0, 5, 0, 0, 0, 0, 0, 0]}]},
+                {""machine"": [{""short[]"": [0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {""float"": 1}, {""float"": 3.5}, {""byte"": 255}]}]}");
         using GameServer server = new GameServer();
         server.Start();
         IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
         MachineSyncHandler machineSync = battle.Build<MachineSyncHandler>();
-        RunUntil(() => machineSync.LastSnapshot != null);
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        RunUntil(() => machineSync.LastSnapshot != null && targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf);
 
+        MachineContext machine = battle.Build<MachineSpawner3>().GetMachine("Player");
         Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
+        Assert.True(targets.IsEntityLocalPlayer(TargetType.Player, 0));
+        Assert.Equal(0, machine.ownerIndex);
+        Assert.True(machine.machineObject.activeSelf);
+        Assert.True(machine.trackedItems[0].primaryRigidbody.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
+        Assert.Equal(5f, machine.trackedItems[0].primaryRigidbody.position.x + machine.trackedItems[0].primaryRigidbody.centerOfMass.x, 1);
+        Assert.Equal(5f, machine.trackedItems[0].primaryRigidbody.position.z + machine.trackedItems[0].primaryRigidbody.centerOfMass.z, 1);
         Assert.Equal(42, machineSync.LastSnapshot.frameIndex);
         Assert.Equal(3.5f, machineSync.LastSnapshot.speed);
 
@@ -214,25 +226,29 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N3_TheClientsPingAnswerReachesTheBattleServerWhoseEventsReachTheirCommandsThroughTheTeamBattlesTable()
+    public void N3_TheClientsPingAnswerReachesTheBattleServerWhoseRelayedShotAndLockOnAlertFromAnotherRegisteredMachineReachTheirResults()
     {
         using BattleServer battleServer = StartTests.StartBattleServer(@"{
-            ""connect"": [{""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""connect"": [
+                {""event"": 27, ""data"": [0, 0, ""Player""]},
+                {""event"": 28, ""data"": [1, 1, ""Rival""]},
+                {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
             ""64"": [
-                {""event"": 26, ""data"": [1, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [5, 0, 5, 0, 0, 0, 0, 0, 0]}]},
-                {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 50}, {""byte"": 5}, {""byte[]"": ""AQID""}]},
-                {""event"": 133, ""data"": [1, 1, {""byte"": 3}, {""byte[]"": ""AQID""}, 700]}]}");
+                {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 1}, {""byte"": 1}, {""byte[]"": ""CgAK""}]},
+                {""event"": 133, ""data"": [1, 0, {""byte"": 3}, {""byte[]"": ""AQID""}, 700]}]}");
         using GameServer server = new GameServer();
         server.Start();
         IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
+        List<int> shots = new List<int>();
+        new FiringObserver(battle.Build<ObserverContext>()).AddAction((ref Simulation.FiringInfo info) => shots.Add(info.weaponId));
+        List<string> alerts = new List<string>();
+        battle.Build<Simulation.LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
         string received = StringResolver.ResolveString(1518542985);
         RunUntil(() => Logged(received + typeof(LockStateChangedCommand)));
 
-        Assert.Contains(received + typeof(ItemStatsPacket), _log);
-        Assert.Contains(received + typeof(MechSpawnData), _log);
-        Assert.Equal(2, battle.Build<ParentChildIndex>().GetValue(TargetType.Player, 1));
-        Assert.Contains(received + typeof(MachineStateMessage), _log);
-        Assert.Contains(received + typeof(LockStateChangedCommand), _log);
+        Assert.Equal(new[] { battle.Build<MachineSpawner3>().GetMachine("Rival").healthState.GetCubeObject(new Byte3(10, 0, 10)).GetInstanceID() }, shots);
+        Assert.Equal(new[] { "0 1 3 RocketLauncher" }, alerts);
+        Assert.DoesNotContain(_log, message => message.Contains("Exception"));
     }
 
     [Fact]

@@ -249,15 +249,9 @@ public class ProgressTests : IDisposable
     [Fact]
     public void P4_TheBattleServersGameLostEventSetsTheDefeatSendsTheStatsAndNamesTheWinnerOnTheDefeatLabel()
     {
-        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 48, \"data\": [{\"byte\": 1}]}]}");
+        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 27, \"data\": [0, 0, \"Player\"]}, {\"event\": 28, \"data\": [1, 1, \"Rival\"]}, {\"event\": 48, \"data\": [{\"byte\": 1}]}]}");
         using GameServer server = Serve();
         MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
-        GameObject prefab = new GameObject("defeat");
-        prefab.AddComponent<VictoryLabelSetter>().label = prefab.AddComponent<UILabel>();
-        prefab.AddComponent<Animation>();
-        EngineLoop.AddResource(StringResolver.ResolveString(1518504835), prefab);
-        battle.container.Build<ITargetRegistry>().RegisterTarget(TargetType.Player, 4, 1);
-        battle.container.Build<IMatchState>().RegisterPlayer(4, "Rival", false);
         ClientCache.isReady = true;
         RunUntil(() => battle.container.Build<GameStateService>().ryn() >= 0);
         EngineLoop.Run(3);

@@ -1,0 +1,26 @@
+using Svelto.Command;
+using Svelto.IoC;
+
+sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, ICommand
+{
+    PlayerRegistrationData _registration;
+
+    [Inject] public ITargetRegistry TargetRegistry  { private get; set; }
+    [Inject] public MachineSpawner3 MachineSpawner  { private get; set; }
+    [Inject] public CommandBuilder  CommandBuilder  { private get; set; }
+
+    public ICommand Inject(object data)
+    {
+        _registration = data as PlayerRegistrationData;
+
+        return this;
+    }
+
+    public void Execute()
+    {
+        if (_registration.playerName == Authentication.User.Instance().Username)
+            TargetRegistry.SetLocalPlayerId(_registration.playerId);
+
+        CommandBuilder.Build<awt>().syo(_registration.playerId, _registration.team, _registration.playerName, MachineSpawner.GetMachine(_registration.playerName)).Execute();
+    }
+}
