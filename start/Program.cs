@@ -351,12 +351,13 @@ public static class Program
         {
             PlaceholderCube(cube);
         }
-        foreach (string module in new[] { "27", "28" })
+        foreach (string module in new[] { "27", "28", "30" })
         {
             GameObject cube = PlaceholderCube(module).GetComponent<CubeInstance>().editorCube;
             cube.AddComponent<Simulation.ModuleMonoBehaviour>();
             cube.AddComponent<Simulation.ModuleEntityDescriptorHolder>();
         }
+        TeleportEffect(((GameObject)Resources.Load("30")).GetComponent<CubeInstance>().editorCube);
         WeaponCube("29", typeof(Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherEntityDescriptorHolder), LaserProjectile("29"));
         GameObject rocketLauncher = ((GameObject)Resources.Load("29")).GetComponent<CubeInstance>().editorCube;
         rocketLauncher.AddComponent<Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherProjectileStatsMonoBehaviour>();
@@ -372,6 +373,17 @@ public static class Program
         WeaponCube("10", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("10"));
         WeaponCube("11", typeof(Simulation.LaserWeaponEntityDescriptorHolder), LaserProjectile("11"));
         WeaponCube("12", typeof(Simulation.RailWeaponEntityDescriptorHolder), RailProjectile("12"));
+    }
+
+    static void TeleportEffect(GameObject cube)
+    {
+        GameObject effect = new GameObject("teleport effect");
+        effect.transform.SetParent(cube.transform);
+        Fill(effect.AddComponent<TeleportEffect>(), effect.transform, 2);
+        foreach (string field in new[] { "particleShotEffect", "particleShotEffectEnemy" })
+        {
+            typeof(Simulation.ModuleMonoBehaviour).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cube.GetComponent<Simulation.ModuleMonoBehaviour>(), effect);
+        }
     }
 
     static GameObject LaserProjectile(string cube)

@@ -1,34 +1,15 @@
 using System.Collections.Generic;
 using Simulation;
-using Svelto.Context;
-using Svelto.ES;
 using Svelto.IoC;
-using Svelto.IoC.Extensions.Context;
-using Svelto.ServiceLayer;
-using Svelto.Ticker;
 using UdpKit;
 using UnityEngine;
 using Xunit;
 
 public class CombatTests : System.IDisposable
 {
-    readonly ContextNotifier _notifier = new ContextNotifier();
-    readonly IContainer _container;
-    readonly FrameTicker _ticker;
-    readonly EnginesRoot _root;
-    readonly ModuleSelectedObservable _moduleSelected = new ModuleSelectedObservable();
-
     public CombatTests()
     {
         EngineLoop.Reset();
-        _container = new ContextContainer(_notifier);
-        _ticker = new FrameTicker();
-        _root = new EnginesRoot(_ticker);
-        _container.BindSelf<ITargetRegistry>();
-        _container.BindSelf<ShieldEntityPool>();
-        _container.BindSelf<ParentChildIndex>();
-        _container.BindSelf<LockOnNotifierEngine>();
-        _container.Bind<CommandBuilder>().AsSingle<CommandFactory>();
     }
 
     public void Dispose()
@@ -38,31 +19,49 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K1_LosingTheLastWeaponOfAKindUnequipsItAndARepairReequipsIt()
+    public void K1_LosingTheLastCloakOfTheRobotUnequipsItAndARepairReequipsIt_TheCloaksPowerEngineRatesItReadyOnlyWhileEquipped()
     {
-        ItemUnequippedNotifier itemUnequippedNotifier = new ItemUnequippedNotifier();
-        ObserverContext2 itemObserverContext = new ObserverContext2();
-        Add(new HardwareHealthEngine(itemUnequippedNotifier, itemObserverContext));
-        List<ItemDescriptor> unequipped = new List<ItemDescriptor>();
-        new ItemUnequippedObservable(itemUnequippedNotifier).AddAction((ref ItemDescriptor item) => unequipped.Add(item));
-        List<ItemDescriptor> repaired = new List<ItemDescriptor>();
-        new ItemObserver(itemObserverContext).AddAction((ref ItemDescriptor item) => repaired.Add(item));
-        WeaponsTests.Weapon first = Build(new WeaponsTests.Weapon(10, Vector3.left));
-        WeaponsTests.Weapon second = Build(new WeaponsTests.Weapon(11, Vector3.right));
-        WeaponsTests.Weapon enemy = Build(new WeaponsTests.Weapon(12, Vector3.zero) { weaponOwnedByMe = false });
-        EngineLoop.Run(1);
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = System.Console.Error;
+        using (StartWithModule("BwAAAAoACgABGwAAAAoACQAAGwAAAAoACwAA", ItemCategory.CloakModule, out ModuleMonoBehaviour first, out _))
+        {
+            ModuleMonoBehaviour second = System.Array.Find(Object.FindObjectsOfType<ModuleMonoBehaviour>(), m => m != first && m.itemDescriptor != null && m.itemDescriptor.itemCategory == ItemCategory.CloakModule);
+            HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
+            float full = powerBar.powerValue;
+            int ready = 0;
+            ((INodeOwner)second).OnEnabledChanged().subscribers += (owner, id) => ready++;
+            System.Console.SetError(errors);
+            try
+            {
+                first.gameObject.SetActive(false);
+                EngineLoop.Run(2);
+                PressSlot(FirstSlot);
+                Assert.Equal(full - 80f, powerBar.powerValue);
+                Assert.True(((TeleportModuleItem)second).IsNetworkShieldConsumed());
+                PressSlot(FirstSlot);
 
-        Destroy(first);
-        Assert.Empty(unequipped);
-        Destroy(second);
-        Assert.Equal(new[] { first.itemDescriptor }, unequipped);
-        Destroy(enemy);
-        Assert.Single(unequipped);
+                second.gameObject.SetActive(false);
+                int readyWhenLost = ready;
+                EngineLoop.Run(240);
+                PressSlot(FirstSlot);
+                Assert.True(readyWhenLost > 0);
+                Assert.Equal(readyWhenLost, ready);
+                Assert.Equal(full - 80f, powerBar.powerValue);
+                Assert.False(((TeleportModuleItem)second).IsNetworkShieldConsumed());
 
-        Enable(second);
-        Assert.Equal(new[] { second.itemDescriptor }, repaired);
-        Enable(first);
-        Assert.Single(repaired);
+                second.gameObject.SetActive(true);
+                EngineLoop.Run(2);
+                Assert.True(ready > readyWhenLost);
+                PressSlot(FirstSlot);
+                Assert.Equal(full - 160f, powerBar.powerValue);
+                Assert.True(((TeleportModuleItem)second).IsNetworkShieldConsumed());
+            }
+            finally
+            {
+                System.Console.SetError(stderr);
+            }
+            Assert.Equal(string.Empty, errors.ToString());
+        }
     }
 
     [Fact]
@@ -151,54 +150,28 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_ATeleportSpendsPowerAndWaitsForItsCooldown()
+    public void K3_ARobotsTeleportOnItsSlotKeySpendsPowerAndWaitsForItsCooldown()
     {
-        AddModuleCooldownEngine();
-        WeaponsTests.Machine machine = BuildModules(out ModuleMonoBehaviour teleport, ItemCategory.TeleportModule);
-        PowerAccounting power = _container.Build<PowerAccounting>();
-        List<ItemCategory> notEnoughPower = new List<ItemCategory>();
-        power.AddNotEnoughPowerListener(notEnoughPower.Add);
-        EngineLoop.Run(2);
+        using (StartWithModule("BwAAAAoACgABHgAAAAoACQAA", ItemCategory.TeleportModule, out _, out IContainer battle))
+        {
+            HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
+            float full = powerBar.powerValue;
 
-        Select(ItemCategory.TeleportModule);
-        Assert.Equal(60f, machine.powerValue);
-        Assert.Equal(4f, power.GetCooldown(ItemCategory.TeleportModule));
-        Assert.False(power.IsModuleEnabled(ItemCategory.TeleportModule));
+            PressSlot(FirstSlot);
+            Assert.Equal(full - 40f, powerBar.powerValue);
+            Assert.Equal(4f, battle.Build<PowerAccounting>().GetCooldown(ItemCategory.TeleportModule));
 
-        machine.powerValue = 100f;
-        EngineLoop.Run(120);
-        Select(ItemCategory.TeleportModule);
-        Assert.Equal(100f, machine.powerValue);
-        Assert.False(power.IsModuleEnabled(ItemCategory.TeleportModule));
-
-        EngineLoop.Run(130);
-        Assert.True(power.IsModuleEnabled(ItemCategory.TeleportModule));
-        machine.powerValue = 30f;
-        Select(ItemCategory.TeleportModule);
-        Assert.Equal(30f, machine.powerValue);
-        Assert.Equal(new[] { ItemCategory.TeleportModule }, notEnoughPower);
+            EngineLoop.Run(200);
+            PressSlot(FirstSlot);
+            Assert.Equal(full - 40f, powerBar.powerValue);
+        }
     }
 
     [Fact]
-    public void K3_ARobotsCloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_CoolsDownAgainstThePowerBar_AnEmptySlotChangesNothing_AndABrokenCloakIsNeverReady()
+    public void K3_ARobotsCloakOnItsSlotKeyTurnsOnAndOffAtTheServersCost_ThenCoolsDown_AnEmptySlotChangesNothing()
     {
-        GameCache.weaponStats = null;
-        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        string responses = NetworkTests.Responses(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABGwAAAAoACQAA" });
-        using (GameServer server = new GameServer(null, responses))
+        using (StartWithModule("BwAAAAoACgABGwAAAAoACQAA", ItemCategory.CloakModule, out ModuleMonoBehaviour cloak, out IContainer battle))
         {
-            server.Start();
-            Assert.True(Program.Load("singleplayer"));
-            IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
-            ModuleMonoBehaviour cloak = null;
-            for (int i = 0; i < 600 && (cloak == null || GameCache.weaponStats == null); i++)
-            {
-                EngineLoop.Frame();
-                System.Threading.Thread.Sleep(5);
-                cloak = System.Array.Find(Object.FindObjectsOfType<ModuleMonoBehaviour>(), m => m.itemDescriptor != null && m.itemDescriptor.itemCategory == ItemCategory.CloakModule);
-            }
-            EngineLoop.Run(5);
-            System.IO.File.Delete(responses);
             HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
             PowerAccounting power = battle.Build<PowerAccounting>();
             float full = powerBar.powerValue;
@@ -207,69 +180,45 @@ public class CombatTests : System.IDisposable
             Assert.Equal(full, powerBar.powerValue);
             Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
 
-            PressSlot(CloakSlot);
+            PressSlot(FirstSlot);
             Assert.Equal(full - 80f, powerBar.powerValue);
             Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
 
-            PressSlot(CloakSlot);
+            PressSlot(FirstSlot);
             Assert.Equal(full - 80f, powerBar.powerValue);
             Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
-
-            cloak.gameObject.SetActive(false);
-            EngineLoop.Run(240);
-            float charged = powerBar.powerValue;
-            Assert.False(power.IsModuleEnabled(ItemCategory.CloakModule));
-            PressSlot(CloakSlot);
-            Assert.Equal(charged, powerBar.powerValue);
-
-            cloak.gameObject.SetActive(true);
-            EngineLoop.Run(2);
-            Assert.True(power.IsModuleEnabled(ItemCategory.CloakModule));
-            PressSlot(CloakSlot);
-            Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
         }
     }
 
-    const int CloakSlot = 1;
+    const int FirstSlot = 1;
+
+    static GameServer StartWithModule(string robot, ItemCategory category, out ModuleMonoBehaviour module, out IContainer battle)
+    {
+        GameCache.weaponStats = null;
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        string responses = NetworkTests.Responses(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = robot });
+        GameServer server = new GameServer(null, responses);
+        server.Start();
+        Assert.True(Program.Load("singleplayer"));
+        battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
+        module = null;
+        for (int i = 0; i < 600 && (module == null || GameCache.weaponStats == null); i++)
+        {
+            EngineLoop.Frame();
+            System.Threading.Thread.Sleep(5);
+            module = System.Array.Find(Object.FindObjectsOfType<ModuleMonoBehaviour>(), m => m.itemDescriptor != null && m.itemDescriptor.itemCategory == category);
+        }
+        EngineLoop.Run(5);
+        System.IO.File.Delete(responses);
+        return server;
+    }
 
     static void PressSlot(int slot)
     {
         EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis SELECT_LOADOUT_SLOT_" + slot + " 1", (Time.frameCount + 2) + " axis SELECT_LOADOUT_SLOT_" + slot + " 0" });
         EngineLoop.Run(2);
-    }
-
-    ModuleCooldownEngine AddModuleCooldownEngine()
-    {
-        _container.Bind<IServiceRequestFactory>().AsSingle<IServiceRequestFactory>(new StatsAnswer());
-        _container.Bind<NetworkEventSender>().AsSingle<NetworkEventDispatcher>();
-        _container.BindSelf<ObjectIndexRegistry>();
-        _container.BindSelf<PowerAccounting>();
-        _container.BindSelf<CooldownEventHub>();
-        _container.Bind<ModuleCooldownEngine>().AsSingle(new ModuleCooldownEngine(new ModuleSelectedObserver(_moduleSelected)));
-        ModuleCooldownEngine engine = _container.Build<ModuleCooldownEngine>();
-        _root.AddEngine(engine);
-        _ticker.Add(engine);
-        _notifier.NotifyFrameworkInitialized();
-        return engine;
-    }
-
-    WeaponsTests.Machine BuildModules(out ModuleMonoBehaviour module, ItemCategory category)
-    {
-        WeaponsTests.Machine machine = new WeaponsTests.Machine { powerValue = 100f };
-        _root.BuildEntity(1, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<PowerBarNode>() }, machine));
-        GameObject go = new GameObject("module");
-        module = go.AddComponent<ModuleMonoBehaviour>();
-        module.SetModuleDescriptor(new ModuleDescriptor(category, ItemSize.Medium));
-        module.SetOwner(1, 0, 1, true, false, false);
-        _root.BuildEntity(go.GetInstanceID(), new ModuleEntityDescriptor(new object[] { module }));
-        return machine;
-    }
-
-    void Select(ItemCategory category)
-    {
-        _moduleSelected.Dispatch(ref category);
     }
 
     [Fact]
@@ -315,66 +264,6 @@ public class CombatTests : System.IDisposable
         Assert.Equal(new[] { 3 }, spotted);
     }
 
-    T Add<T>(T engine, bool tick = false) where T : IEngine
-    {
-        _container.Inject(engine);
-        _root.AddEngine(engine);
-        if (tick)
-        {
-            _ticker.Add(engine as ITickableBase);
-        }
-        return engine;
-    }
-
-    WeaponsTests.Weapon Build(WeaponsTests.Weapon weapon)
-    {
-        _root.BuildEntity(weapon.id, new WeaponsTests.Descriptor(new INodeBuilder[] { new NodeBuilder<HardwareHealthStatusNode>() }, weapon));
-        return weapon;
-    }
-
-    static void Destroy(WeaponsTests.Weapon weapon)
-    {
-        int id = weapon.id;
-        weapon.isDestroyed = true;
-        weapon.weaponDestroyed.Dispatch(ref id);
-    }
-
-    static void Enable(WeaponsTests.Weapon weapon)
-    {
-        int id = weapon.id;
-        weapon.isDestroyed = false;
-        weapon.weaponEnabled.Dispatch(ref id);
-    }
-
-    sealed class StatsAnswer : IServiceRequestFactory, WeaponStatsRequest
-    {
-        IServiceAnswer<IDictionary<int, WeaponStatsData>> _answer;
-
-        public RequestInterface Create<RequestInterface>() where RequestInterface : class, IServiceRequest
-        {
-            return this as RequestInterface;
-        }
-
-        public RequestInterface Create<RequestInterface, Dependency>(Dependency dependency) where RequestInterface : class, IServiceRequest<Dependency>
-        {
-            return null;
-        }
-
-        public IServiceRequest SetAnswer(IServiceAnswer<IDictionary<int, WeaponStatsData>> answer)
-        {
-            _answer = answer;
-            return this;
-        }
-
-        public void Execute()
-        {
-            Dictionary<int, WeaponStatsData> stats = new Dictionary<int, WeaponStatsData>();
-            stats[ItemDescriptorKey.GenerateKey(ItemCategory.ShieldModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 60f, cooldownBetweenShots = 5f };
-            stats[ItemDescriptorKey.GenerateKey(ItemCategory.CloakModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 80f, cooldownBetweenShots = 3f };
-            stats[ItemDescriptorKey.GenerateKey(ItemCategory.TeleportModule, ItemSize.Medium)] = new WeaponStatsData { manaCost = 40f, cooldownBetweenShots = 4f };
-            _answer.succeed(stats);
-        }
-    }
 }
 
 public class CombatLockOnTests

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Simulation;
-using Svelto.ES;
 using Svelto.IoC;
 using UnityEngine;
 using Xunit;
 
 public class WeaponsTests : IDisposable
 {
-    const int MachineId = 1;
     const string SmallLaser = "10";
     const string LargeLaser = "11";
     const string RailGun = "12";
@@ -267,157 +265,6 @@ public class WeaponsTests : IDisposable
         events.ReceiveEvent(NetworkEvents.NetworkEvent.AwardedClockCyclesPerPlayerList, Network.player, list.Serialize());
 
         Assert.Equal(new[] { 150f, 40f, 260f }, new[] { clock.ClockCyclesOfMachine(3), clock.ClockCyclesOfMachine(4), clock.ClockCyclesOfMachine(5) });
-    }
-
-    internal sealed class Descriptor : EntityDescriptor
-    {
-        public Descriptor(INodeBuilder[] nodes, params object[] implementors) : base(nodes, implementors)
-        {
-        }
-    }
-
-    internal sealed class Machine : IMachineInputComponent, IMachineRootComponent, IMachineOwnerComponent, IPowerBarDataComponent, IMachineGroundedComponent
-    {
-        public Machine()
-        {
-            firePressed = new Dispatcher<IMachineInputComponent, int>(this);
-            zoomPressed = new DispatcherOnChange<IMachineInputComponent, int>(this);
-        }
-
-        public void PressFire()
-        {
-            int id = MachineId;
-            firePressed.Dispatch(ref id);
-        }
-
-        public int notEnoughPowerAnimations;
-        public IMachineControl machineInput { get; set; }
-        public float fire1 { get; set; }
-        public float fire2 { get; set; }
-        public Dispatcher<IMachineInputComponent, int> firePressed { get; }
-        public DispatcherOnChange<IMachineInputComponent, int> zoomPressed { get; }
-        public GameObject machineRoot { get; } = new GameObject("root");
-        public bool ownedByMe { get; set; } = true;
-        public float powerValue { get; set; }
-        public float fillAmount { get; set; }
-        public bool progressiveIncrementActive { get; set; }
-        public bool grounded { get; set; }
-
-        public void PlayNotEnoughPowerAnimation()
-        {
-            notEnoughPowerAnimations++;
-        }
-    }
-
-    internal sealed class Weapon : IItemDescriptorComponent, IWeaponOwnerComponent, IFireTimingComponent, IWeaponFireCostComponent, IWeaponHealthStatusComponent,
-        IWeaponCooldownComponent, ICubePositionComponent, IFireOrderComponent, IMisfireComponent, IShootingComponent, IAimingVariablesComponent, IWeaponMuzzleFlash,
-        IProjectileCreationComponent, IWeaponAccuracyModifierComponent, IWeaponRotatationTransformsComponent, IWeaponCategoryComponent, IWeaponAccuracyStatsComponent,
-        IWeaponMovementComponent, ITransformComponent, IWeaponActiveComponent, IProjectileDamageStatsComponent, IProjectileSpeedStatsComponent, IProjectileRangeComponent
-    {
-        public readonly int id;
-
-        public Weapon(int id, Vector3 position, ItemCategory category = ItemCategory.LaserCannon)
-        {
-            this.id = id;
-            this.position = position;
-            itemDescriptor = new WeaponDescriptor(category, ItemSize.Medium);
-            timingsLoaded = new Dispatcher<IFireTimingComponent, ItemDescriptor>(this);
-            weaponDestroyed = new Dispatcher<IWeaponHealthStatusComponent, int>(this);
-            weaponEnabled = new Dispatcher<IWeaponHealthStatusComponent, int>(this);
-            nextElegibleWeaponToFire = new Dispatcher<IWeaponOwnerComponent, int>(this);
-            weaponMisfired = new Dispatcher<IMisfireComponent, int>(this);
-            shotIsGoingToBeFired = new Dispatcher<IShootingComponent, int>(this);
-            shotIsReadyToFire = new Dispatcher<IShootingComponent, int>(this);
-            createProjectile = new Dispatcher<IProjectileCreationComponent, int>(this);
-            T = new GameObject("weapon" + id).transform;
-            muzzleFlashLocations = new List<Transform> { T };
-        }
-
-        public ItemDescriptor itemDescriptor { get; }
-        public ItemCategory itemCategory { get { return itemDescriptor.itemCategory; } }
-        public int ownerId { get; set; }
-        public int ownerTeam { get; set; }
-        public int machineId { get; set; } = MachineId;
-        public bool weaponOwnedByMe { get; set; } = true;
-        public bool isEnemy { get; set; }
-        public bool ownedByAi { get; set; }
-        public float delayBetweenShots { get; set; } = 1f;
-        public float[] groupFirePeriod { get; set; }
-        public Dispatcher<IFireTimingComponent, ItemDescriptor> timingsLoaded { get; }
-        public float weaponFireCost { get; set; } = 1f;
-        public bool isDestroyed { get; set; }
-        public Dispatcher<IWeaponHealthStatusComponent, int> weaponDestroyed { get; }
-        public Dispatcher<IWeaponHealthStatusComponent, int> weaponEnabled { get; }
-        public float weaponCooldown { get; set; }
-        public Vector3 position { get; }
-        public Byte3 gridPos { get; }
-        public Dispatcher<IWeaponOwnerComponent, int> nextElegibleWeaponToFire { get; }
-        public float coolDownPenalty { get; set; } = 0.5f;
-        public float misfireDebuffDuration { get; set; } = 2f;
-        public int misfireDebuffMaxStacks { get; set; } = 1;
-        public Dispatcher<IMisfireComponent, int> weaponMisfired { get; }
-        public Dispatcher<IShootingComponent, int> shotIsGoingToBeFired { get; }
-        public Dispatcher<IShootingComponent, int> shotIsReadyToFire { get; }
-        public bool justFired { get; set; }
-        public float lastFireTime { get; set; } = -100f;
-        public Vector3 targetPoint { get; set; }
-        public Vector3 direction { get; set; }
-        public Vector3 autoAimPoint { get; set; }
-        public bool autoAimEnabled { get; set; }
-        public bool changingAimQuickly { get; set; }
-        public bool largeAimOffset { get; set; }
-        public bool isBlocked { get; set; }
-        public float sqrRotationVelocity { get; set; }
-        public float currHorizAngle { get; set; }
-        public float currVertAngle { get; set; }
-        public float targetHorizAngle { get; set; }
-        public float targetVertAngle { get; set; }
-        public Quaternion initialHorizRot { get; set; }
-        public Quaternion initialVertRot { get; set; }
-        public GameObject muzzleFlashPrefab { get; }
-        public GameObject muzzleFlashPrefabEnemy { get; }
-        public List<Transform> muzzleFlashLocations { get; }
-        public int activeMuzzleFlash { get; set; }
-        public Dispatcher<IProjectileCreationComponent, int> createProjectile { get; }
-        public Vector3 launchDirection { get; set; }
-        public float movementAccuracyModifier { get; set; }
-        public float repeatFiringModifier { get; set; }
-        public float crosshairAccuracyModifier { get; set; }
-        public float totalAccuracy { get; set; }
-        public Transform horizontalTransform { get { return T; } }
-        public Transform verticalTransform { get { return T; } }
-        public float baseInAccuracyDegrees { get; set; }
-        public float baseAirInaccuracyDegrees { get; set; }
-        public float movementInAccuracyDegrees { get; set; }
-        public float movementMinThresholdSpeed { get; set; }
-        public float movementMaxThresholdSpeed { get; set; }
-        public float gunRotationThresholdSlow { get; set; }
-        public float movementInAccuracyDecayTime { get; set; }
-        public float slowRotationInAccuracyDecayTime { get; set; }
-        public float quickRotationInAccuracyDecayTime { get; set; }
-        public float movementInAccuracyRecoveryTime { get; set; }
-        public float repeatFireInAccuracyTotalDegrees { get; set; }
-        public float repeatFireInAccuracyDecayTime { get; set; }
-        public float repeatFireInAccuracyRecoveryTime { get; set; }
-        public float fireInstantAccuracyDecayDegrees { get; set; }
-        public float accuracyNonRecoverTime { get; set; }
-        public float accuracyDecayTime { get; set; }
-        public Vector3 velocity { get; set; }
-        public Vector3 rotationVelocity { get; set; }
-        public Vector3 lastPosition { get; set; }
-        public Vector3 lastRotation { get; set; }
-        public Transform T { get; }
-        public bool active { get; set; }
-        public int damage { get; set; } = 100;
-        public float damageRatioPassedToChassis { get; set; }
-        public float damageRatioConducted { get; set; }
-        public float protoniumDamageScale { get; set; }
-        public float damageBuff { get; set; }
-        public float overclockBoost { get; set; }
-        public float initialProtonivity { get; set; }
-        public float shieldDamageScale { get; set; }
-        public float speed { get; set; }
-        public float maxRange { get; set; }
     }
 }
 

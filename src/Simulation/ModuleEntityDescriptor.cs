@@ -1,5 +1,5 @@
 /*
- * Lists the three node types a module entity is built from and passes them, with the given
+ * Lists the four node types a module entity is built from and passes them, with the given
  * implementors, to the base descriptor.
  */
 using Svelto.ES;
@@ -11,6 +11,7 @@ namespace Simulation
         static readonly INodeBuilder[] _nodeBuilders = {
             new NodeBuilder<RemoveEntityNode>(),
             new NodeBuilder<WeaponOwnerNode2>(),
+            new NodeBuilder<WeaponOwnerNode>(),
             new NodeBuilder<HardwareHealthStatusNode>()
         };
         
