@@ -257,14 +257,14 @@ public class SocialTests : IDisposable
     public void C3_TeamChatInTheBattleGoesOutOnTheMatchsChannelAndComesBackFromTheServerIntoIt()
     {
         FreshChatPeer();
+        Environment.SetEnvironmentVariable(BattleServerSetting.VariableName, "127.0.0.1:" + StartTests.FreePort());
+        using BattleServer battleServer = new BattleServer();
+        battleServer.Start();
         using GameServer server = new GameServer();
         server.Start();
         Assert.True(Program.Load("teamdeathmatch"));
-        EngineLoop.Run(3);
         MainSimulationTeamDeathMatchMode root = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>();
-        ITargetRegistry targets = root.container.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 0, 1);
-        targets.SetLocalPlayerId(0);
+        Assert.True(RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer()));
         ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
         bool levelKnown = false;
         root.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
