@@ -33,14 +33,15 @@ internal sealed class awt : ICommand
 
     public void Execute()
     {
-        _machine.ownerIndex = _playerId;
-        ParentChildIndex.Link(TargetType.Player, _playerId, _playerId);
-        ParentChildIndex.SetValue(TargetType.Player, _playerId, _playerId);
-        ColliderLookup.RegisterLayout(TargetType.Player, _playerId, _machine.partsLayout);
-        ColliderLookup.RegisterOwner(TargetType.Player, _playerId, _machine.damageModel);
-        GameObjectMap.Register(TargetType.Player, _playerId, _machine.trackedItems[0].primaryRigidbody.gameObject);
-        RigidbodyRegistry.SetRigidbody(TargetType.Player, _playerId, _machine.trackedItems[0].primaryRigidbody);
-        MachineRegistry.Register(TargetType.Player, _playerId, _machine.healthState);
+        int machineId = ParentChildIndex.LeftChild(_playerId);
+        _machine.ownerIndex = machineId;
+        ParentChildIndex.Link(TargetType.Player, _playerId, machineId);
+        ParentChildIndex.SetValue(TargetType.Player, _playerId, machineId);
+        ColliderLookup.RegisterLayout(TargetType.Player, machineId, _machine.partsLayout);
+        ColliderLookup.RegisterOwner(TargetType.Player, machineId, _machine.damageModel);
+        GameObjectMap.Register(TargetType.Player, machineId, _machine.trackedItems[0].primaryRigidbody.gameObject);
+        RigidbodyRegistry.SetRigidbody(TargetType.Player, machineId, _machine.trackedItems[0].primaryRigidbody);
+        MachineRegistry.Register(TargetType.Player, machineId, _machine.healthState);
         PlacementRules.AddTarget(TargetType.Player, _playerId);
         MatchState.RegisterPlayer(_playerId, _playerName, false);
         TargetRegistry.RegisterTarget(TargetType.Player, _playerId, _teamId);
@@ -50,8 +51,8 @@ internal sealed class awt : ICommand
     private void BuildMachineEntity(GameObject machineRoot)
     {
         machineRoot.GetComponent<MachineOwnerMonoBehaviour>().SetOwnedByMe(TargetRegistry.IsMyMachine(TargetType.Player, _playerId));
-        machineRoot.GetComponent<ThrusterAudioComponentImplementor>().Initialise(_playerId, machineRoot);
+        machineRoot.GetComponent<ThrusterAudioComponentImplementor>().Initialise(_machine.ownerIndex, machineRoot);
         IEntityDescriptorHolder descriptorHolder = machineRoot.GetComponent<MachineEntityDescriptorHolder>();
-        EntityFactory.BuildEntity(_playerId, descriptorHolder.BuildDescriptorType());
+        EntityFactory.BuildEntity(_machine.ownerIndex, descriptorHolder.BuildDescriptorType());
     }
 }

@@ -287,14 +287,15 @@ public class CombatLockOnTests
         GameObject bot = AiMachineBody(battle);
         System.IO.File.Delete(responses);
         GameObjectMap machines = battle.Build<GameObjectMap>();
-        int botId = machines.GetId(TargetType.Player, bot);
+        int botMachineId = machines.GetId(TargetType.Player, bot);
+        int botId = battle.Build<ParentChildIndex>().GetParent(TargetType.Player, botMachineId);
         CrosshairView crosshair = battle.Build<CrosshairView>();
         Transform camera = Camera.main.transform;
 
         Assert.True(targets.IsRegistered(TargetType.Player, targets.GetLocalPlayerId()));
         Assert.True(targets.IsRegistered(TargetType.Player, botId));
         Assert.False(targets.IsOnMyTeam(TargetType.Player, botId));
-        Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botId));
+        Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botMachineId));
         Assert.Equal(0, crosshair.lockState);
 
         camera.rotation = Quaternion.LookRotation(bot.GetComponentInChildren<Collider>().bounds.center - camera.position);

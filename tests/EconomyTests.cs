@@ -500,6 +500,7 @@ public class EconomyTests
         IMachineBuilder.AddMachineRootComponents(robot);
         root.container.Build<CommandBuilder>().Build<awt>().syo(5, 0, "Player", machine).Execute();
         root.container.Build<ITargetRegistry>().SetLocalPlayerId(5);
+        root.container.Build<TargetRigidbodyRegistry>().SetRigidbody(TargetType.Player, 5, machine.trackedItems[0].primaryRigidbody);
 
         root.container.Build<CubeEventsRegistry>().pvu(new CubeChangedData(5, "Player", 0, true, machine, false) { isLocalPlayer = true });
         EngineLoop.Frame();

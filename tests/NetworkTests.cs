@@ -234,7 +234,7 @@ public class NetworkTests : IDisposable
                 {""event"": 28, ""data"": [1, 1, ""Rival""]},
                 {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
             ""64"": [
-                {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 1}, {""byte"": 1}, {""byte[]"": ""CgAK""}]},
+                {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 2}, {""byte"": 1}, {""byte[]"": ""CgAK""}]},
                 {""event"": 133, ""data"": [1, 0, {""byte"": 3}, {""byte[]"": ""AQID""}, 700]}]}");
         using GameServer server = new GameServer();
         server.Start();
@@ -425,6 +425,41 @@ public class NetworkTests : IDisposable
             Assert.True(container.Build<ITargetRegistry>().IsRegistered(TargetType.Player, mind.aiIndex));
         }
         File.Delete(responses);
+    }
+
+    [Fact]
+    public void N5_TheBattleServerSpawnsTheRemoteMachineSwitchedOnUnderItsPlayersChildIdAndItsUnregistrationRemovesIt()
+    {
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 28, ""data"": [1, 1, ""Rival""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [
+                {""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [0, 0, 0, 0, 0, 0, 0, 0, 0]}]},
+                {""event"": 26, ""data"": [1, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [10, 0, 10, 0, 0, 0, 0, 0, 0]}]}],
+            ""31"": [{""event"": 33, ""data"": [1]}]}");
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
+        MachineContext rival = battle.Build<MachineSpawner3>().GetMachine("Rival");
+        Rigidbody body = rival.trackedItems[0].primaryRigidbody;
+        ITargetRegistry targets = battle.Build<ITargetRegistry>();
+        RunUntil(() => rival.machineObject.activeSelf && targets.HasLocalPlayer());
+
+        Assert.Equal(2, rival.ownerIndex);
+        Assert.Equal(2, battle.Build<ParentChildIndex>().GetValue(TargetType.Player, 1));
+        Assert.Same(body, battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, 2));
+        Assert.False(body.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
+        Assert.Equal(10f, body.position.x + body.centerOfMass.x, 1);
+        Assert.NotNull(battle.Build<ClientRegistry>().GetInputHistory(1));
+
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis VERTICAL 1" });
+        RunUntil(() => !targets.IsRegistered(TargetType.Player, 1));
+
+        Assert.False(targets.IsRegistered(TargetType.Player, 1));
+        Assert.False(battle.Build<ParentChildIndex>().HasParent(TargetType.Player, 2));
+        Assert.False(battle.Build<GameObjectMap>().ContainsObject(TargetType.Player, body.gameObject));
+        Assert.Null(battle.Build<ClientRegistry>().GetInputHistory(1));
+        Assert.True(targets.HasLocalPlayer());
+        Assert.DoesNotContain(_log, message => message.Contains("Exception"));
     }
 
     [Fact]
