@@ -115,7 +115,7 @@ namespace UnityEngine
                 return;
             }
             object[] frame;
-            while (_received.TryDequeue(out frame))
+            for (int count = _received.Count; count > 0 && _received.TryDequeue(out frame); count--)
             {
                 NetworkView.Deliver((string)frame[0], frame[1..]);
             }
