@@ -21,6 +21,7 @@ internal sealed class awt : ICommand
     [Inject] internal IMatchState MatchState { private get; set; }
     [Inject] internal ITargetRegistry TargetRegistry { private get; set; }
     [Inject] internal IEntityFactory EntityFactory { private get; set; }
+    [Inject] internal SceneEvents SceneEvents { private get; set; }
 
     public awt syo(int playerId, int teamId, string playerName, MachineContext machine)
     {
@@ -45,6 +46,7 @@ internal sealed class awt : ICommand
         MatchState.RegisterPlayer(_playerId, _playerName, false);
         TargetRegistry.RegisterTarget(TargetType.Player, _playerId, _teamId);
         BuildMachineEntity(_machine.trackedItems[0].primaryRigidbody.gameObject);
+        SceneEvents.MachineRegistered(_playerName, _playerId);
     }
 
     private void BuildMachineEntity(GameObject machineRoot)

@@ -383,7 +383,10 @@ public static class Program
     {
         GameObject effect = new GameObject("teleport effect");
         effect.transform.SetParent(cube.transform);
-        Fill(effect.AddComponent<TeleportEffect>(), effect.transform, 2);
+        TeleportEffect parts = effect.AddComponent<TeleportEffect>();
+        Fill(parts, effect.transform, 2);
+        parts.startEffect.AddComponent<ParticleSystem>();
+        parts.endEffect.AddComponent<ParticleSystem>();
         foreach (string field in new[] { "particleShotEffect", "particleShotEffectEnemy" })
         {
             typeof(Simulation.ModuleMonoBehaviour).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cube.GetComponent<Simulation.ModuleMonoBehaviour>(), effect);
