@@ -33,6 +33,8 @@ public static class Program
 
     static readonly string[] PauseMenu = { "PauseMenuWidgetSimulation", "PauseMenuWidgetSimulation", "inactive", "button:QuitButton:QuitGame", "button:CancelButton:Cancel", "button:TeleportButton:Teleport", "button:confirmQuitDialog/ConfirmButton:Confirm" };
 
+    static readonly string[] MainCamera = { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera", "add:BattleCameraController, Assembly-CSharp", "add:CloakCameraEffect, Assembly-CSharp", "add:UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration, UnityStandardAssets.ImageEffects" };
+
     static readonly string[] ChatWidget = { "HUDChatWidget", "HUDChatWidget", "editText:UnityEngine.BoxCollider, UnityEngine" };
 
     static readonly string[][] MothershipViews = { new[] { "TopBar", "Mothership.TopBar" }, new[] { "TopBarBuildMode", "Mothership.TopBarBuildMode" }, new[] { "LevelUpMothershipWidget", "Mothership.LevelUpMothershipWidget", "add:UnityEngine.Animation, UnityEngine", "child:CubeAnimation:Mothership.LevelUpMothershipCubeAnimation" }, new[] { "HUDPlayerLevelProgress", "HUDPlayerLevelProgress" }, new[] { "HUDPlayerLevelUpdater", "HUDPlayerLevelUpdater" }, new[] { "AvatarViewLocalPlayer", "AvatarViewLocalPlayer", "button:AvatarButton:ShowAPanel" }, new[] { "AvatarSelectionView", "Mothership.AvatarSelectionView", "inactive", "button:AvatarConfirmButton:Confirm", "button:AvatarCancelButton:Cancel" }, ChatWidget, new[] { "BuyItemButton", "Mothership.BuyItemButton", "button:PurchaseCrateButton:PurchaseCrate", "button:PurchasePremiumButton:PurchasePremium" }, new[] { "PopupMessageData", "Mothership.PopupMessageData" }, new[] { "ErrorDialogue", "GenericErrorDialogue", "inactive", "click:ErrorDialogueButton:OnButtonClicked" }, new[] { "BattleButton", "UIButton, NGUI", "open:TestMode" }, new[] { "TestModeButton", "Mothership.TestModeButton" }, new[] { "BattleOnlineButton", "Mothership.BattleOnlineButton" }, new[] { "TeamDeathMatchButton", "Mothership.TeamDeathMatchButton" }, new[] { "SuddenDeathButton", "Mothership.SuddenDeathButton" }, new[] { "PitModeButton", "Mothership.PitModeButton" } };
@@ -40,8 +42,8 @@ public static class Program
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
         { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView", "button:NewGarageButton:Purchase" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener", "button:InviteButton:InviteUser", "submit:_friendSearchEdit:OnInviteUserSubmitted" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView", "click:ShopConfirmButton:Confirm", "click:ShopCancelButton:Cancel", "click:ShopCloseButton:Close", "click:ShopPurchaseButton:Purchase" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" }, new[] { "GarageSlotList", "Mothership.GarageSlotListView" } }.Concat(MothershipViews).ToArray() },
-        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } },
-        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, new[] { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera" }, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } }
+        { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, MainCamera, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } },
+        { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, MainCamera, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } }
     };
 
     const int FrameMilliseconds = 16;
@@ -175,7 +177,7 @@ public static class Program
                     }
                     if (part[0] == "add")
                     {
-                        holder.AddComponent(Type.GetType(part[1]));
+                        Fill(holder.AddComponent(Type.GetType(part[1])), holder.transform, 1);
                         continue;
                     }
                     if (part[0] == "child")
@@ -358,6 +360,9 @@ public static class Program
             cube.AddComponent<Simulation.ModuleEntityDescriptorHolder>();
         }
         TeleportEffect(((GameObject)Resources.Load("30")).GetComponent<CubeInstance>().editorCube);
+        GameObject booster = PlaceholderCube("31").GetComponent<CubeInstance>().editorCube;
+        booster.AddComponent<Simulation.PowerModuleEntity>();
+        booster.AddComponent<Simulation.PowerModuleEntityDescriptorHolder>();
         WeaponCube("29", typeof(Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherEntityDescriptorHolder), LaserProjectile("29"));
         GameObject rocketLauncher = ((GameObject)Resources.Load("29")).GetComponent<CubeInstance>().editorCube;
         rocketLauncher.AddComponent<Simulation.Hardware.Weapons.RocketLauncher.RocketLauncherProjectileStatsMonoBehaviour>();

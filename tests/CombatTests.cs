@@ -151,20 +151,34 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_ARobotsTeleportOnItsSlotKeySpendsPowerAndWaitsForItsCooldown()
+    public void K3_ARobotsTeleportOnItsSlotKeyMovesItWhereTheCameraPoints_SpendsPowerAndWaitsForItsCooldown()
     {
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = System.Console.Error;
         using (StartWithModule("BwAAAAoACgABHgAAAAoACQAA", ItemCategory.TeleportModule, out _, out IContainer battle))
         {
             HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
+            Rigidbody body = battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, battle.Build<ITargetRegistry>().GetLocalPlayerId());
+            Vector3 target = Camera.main.transform.position + Camera.main.transform.forward * 30f;
             float full = powerBar.powerValue;
+            System.Console.SetError(errors);
+            try
+            {
+                PressSlot(FirstSlot);
+                Assert.Equal(full - 40f, powerBar.powerValue);
+                Assert.Equal(4f, battle.Build<PowerAccounting>().GetCooldown(ItemCategory.TeleportModule));
 
-            PressSlot(FirstSlot);
-            Assert.Equal(full - 40f, powerBar.powerValue);
-            Assert.Equal(4f, battle.Build<PowerAccounting>().GetCooldown(ItemCategory.TeleportModule));
-
-            EngineLoop.Run(200);
-            PressSlot(FirstSlot);
-            Assert.Equal(full - 40f, powerBar.powerValue);
+                EngineLoop.Run(200);
+                Assert.True(Vector3.Distance(target, body.position) < 1f);
+                Assert.All(body.GetComponentsInChildren<Renderer>(), renderer => Assert.True(renderer.enabled));
+                PressSlot(FirstSlot);
+                Assert.Equal(full - 40f, powerBar.powerValue);
+            }
+            finally
+            {
+                System.Console.SetError(stderr);
+            }
+            Assert.Equal(string.Empty, errors.ToString());
         }
     }
 

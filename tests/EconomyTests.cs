@@ -465,54 +465,34 @@ public class EconomyTests
     [Fact]
     public void E6_ALocalRobotsActiveBoosterRefillsThePowerBarAtItsBonusUntilItIsOff()
     {
-        using GameServer server = new GameServer();
-        server.Start();
         GameCache.boosterStats = null;
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
+        string responses = NetworkTests.Responses(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABHwAAAAoACQAA" });
+        using GameServer server = new GameServer(null, responses);
+        server.Start();
         Assert.True(Program.Load("singleplayer"));
-        for (int i = 0; i < 400 && GameCache.boosterStats == null; i++)
+        PowerModuleEntity booster = null;
+        for (int i = 0; i < 600 && (booster == null || GameCache.boosterStats == null); i++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
+            booster = System.Array.Find(Object.FindObjectsOfType<PowerModuleEntity>(), b => ((IPowerModuleOwnerComponent)b).ownerId >= 0);
         }
         EngineLoop.Run(5);
-        MainSimulationSinglePlayerAI root = StartTests.SceneRoot<MainSimulationSinglePlayerAI>();
-        GameObject mainCamera = new GameObject("Main Camera");
-        mainCamera.tag = "MainCamera";
-        mainCamera.AddComponent<Camera>();
+        File.Delete(responses);
         HUDPowerBar bar = Object.FindObjectOfType<HUDPowerBar>();
-        for (int i = 0; i < 600 && !root.container.Build<ITargetRegistry>().HasLocalPlayer(); i++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
-        EngineLoop.Frame();
-        GameObject booster = new GameObject("booster");
-        booster.AddComponent<PowerModuleEntity>().SetBoosterDescriptor(new BoosterDescriptor(ItemCategory.PowerBooster, ItemSize.NotAWeapon));
-        booster.AddComponent<PowerModuleEntityDescriptorHolder>();
-        InventoryItem cube = GarageTests.Cube(root.container.Build<ICubeList>(), 40, 100, new BoosterDescriptor(ItemCategory.PowerBooster, ItemSize.NotAWeapon));
-        GameSettings cells = new GameSettings();
-        cells.PlaceCube(cube.GridPos, cube, booster);
-        MachineContext machine = new MachineContext { colliders = new Svelto.DataStructures.FasterList<InventoryItem>(), healthState = cells, ownerIndex = 0, shieldState = new WeaponSlotOrder(new int[0]) };
-        machine.colliders.Add(cube);
-        GameObject robot = new GameObject("robot");
-        machine.machineObject = robot;
-        machine.trackedItems = new List<RigidbodyStripper> { new RigidbodyStripper(new Svelto.DataStructures.FasterList<Transform>(), robot) { primaryRigidbody = robot.AddComponent<Rigidbody>() } };
-        IMachineBuilder.AddMachineRootComponents(robot);
-        root.container.Build<CommandBuilder>().Build<awt>().syo(5, 0, "Player", machine).Execute();
-        root.container.Build<ITargetRegistry>().SetLocalPlayerId(5);
+        float full = bar.powerValue;
 
-        root.container.Build<CubeEventsRegistry>().pvu(new CubeChangedData(5, "Player", 0, true, machine, false) { isLocalPlayer = true });
-        EngineLoop.Frame();
         bar.powerValue = 0f;
         bar.progressiveIncrementActive = true;
         EngineLoop.Frame();
         float boosted = bar.powerValue;
-        booster.SetActive(false);
+        booster.gameObject.SetActive(false);
         bar.powerValue = 0f;
         EngineLoop.Frame();
         float unboosted = bar.powerValue;
 
-        Assert.Equal(1100f * (0.1f + 5f) * Time.deltaTime, boosted, 2);
-        Assert.Equal(1100f * 0.1f * Time.deltaTime, unboosted, 2);
+        Assert.Equal(full * (0.1f + 5f) * Time.deltaTime, boosted, 2);
+        Assert.Equal(full * 0.1f * Time.deltaTime, unboosted, 2);
     }
 }
