@@ -290,6 +290,8 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 		int machineEntityId = EntityIds.GetValue(TargetType.Player, machineId);
 		var rigidbody = Rigidbodies.GetRigidbody(TargetType.Player, machineEntityId);
 		MachineContext machine = MachineRenderers.GetMachine(machineEntityId);
+		if (machine == null)
+			return;
 
 		_defaultRenderers.Add(machineEntityId, machine.renderers);
 

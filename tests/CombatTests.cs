@@ -295,10 +295,14 @@ public class CombatLockOnTests
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         using GameServer server = new GameServer(null, responses);
         server.Start();
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.Console.SetError(errors);
         Assert.True(Program.Load("singleplayer"));
         IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         GameObject bot = AiMachineBody(battle);
+        System.Console.SetError(stderr);
         System.IO.File.Delete(responses);
         GameObjectMap machines = battle.Build<GameObjectMap>();
         int botId = machines.GetId(TargetType.Player, bot);
@@ -309,6 +313,7 @@ public class CombatLockOnTests
         Assert.True(targets.IsRegistered(TargetType.Player, botId));
         Assert.False(targets.IsOnMyTeam(TargetType.Player, botId));
         Assert.Same(bot.GetComponent<Rigidbody>(), battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, botId));
+        Assert.Equal(string.Empty, errors.ToString());
         Assert.Equal(0, crosshair.lockState);
 
         camera.rotation = Quaternion.LookRotation(bot.GetComponentInChildren<Collider>().bounds.center - camera.position);
