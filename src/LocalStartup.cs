@@ -24,6 +24,7 @@ internal sealed class LocalStartup : INetworkInitialisation
         string playerName = Authentication.User.Instance().Username;
         _container.Build<ITargetRegistry>().SetLocalPlayerId(LocalPlayerId);
         commandBuilder.Build<awt>().syo(LocalPlayerId, LocalTeam, playerName, _container.Build<MachineSpawner3>().GetMachine(playerName)).Execute();
+        _container.Build<SceneEvents>().MachineRegistered(playerName, LocalPlayerId);
         _container.Build<MachineSpawner>().NotifyLevel(LocalPlayerId);
         _container.Build<RespawnPlayerController>().SendLogin();
     }

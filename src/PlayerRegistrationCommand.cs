@@ -8,6 +8,7 @@ sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Comm
     [Inject] public ITargetRegistry TargetRegistry  { private get; set; }
     [Inject] public MachineSpawner3 MachineSpawner  { private get; set; }
     [Inject] public CommandBuilder  CommandBuilder  { private get; set; }
+    [Inject] public SceneEvents     SceneEvents     { private get; set; }
 
     public ICommand Inject(object data)
     {
@@ -22,5 +23,6 @@ sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Comm
             TargetRegistry.SetLocalPlayerId(_registration.playerId);
 
         CommandBuilder.Build<awt>().syo(_registration.playerId, _registration.team, _registration.playerName, MachineSpawner.GetMachine(_registration.playerName)).Execute();
+        SceneEvents.MachineRegistered(_registration.playerName, _registration.playerId);
     }
 }
