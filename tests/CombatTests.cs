@@ -239,46 +239,57 @@ public class CombatTests : System.IDisposable
     [Fact]
     public void K4_TheBattleServersLockOnBroadcastAlertsThePlayerOnlyWhileTheSendersMachineIsKnown()
     {
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 28, ""data"": [1, 1, ""Rival""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [
+                {""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [0, 0, 0, 0, 0, 0, 0, 0, 0]}]},
+                {""event"": 26, ""data"": [1, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [10, 0, 10, 0, 0, 0, 0, 0, 0]}]},
+                {""event"": 133, ""data"": [1, 0, {""byte"": 3}, {""byte[]"": ""AQID""}, 700]}],
+            ""31"": [{""event"": 33, ""data"": [1]}, {""event"": 133, ""data"": [1, 0, {""byte"": 0}, {""byte[]"": ""AQID""}, 700]}]}");
         using GameServer server = new GameServer();
         server.Start();
         IContainer battle = StartTests.TeamBattle();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
-        ParentChildIndex index = battle.Build<ParentChildIndex>();
-        index.SetValue(TargetType.Player, 5, 50);
-        index.Link(TargetType.Player, 5, 50);
         List<string> alerts = new List<string>();
         battle.Build<LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
 
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.LockOnNotificationBroadcast, UnityEngine.Network.player, new LockStateChangedCommand(5, 1, 3, new Byte3(1, 2, 3), ItemCategory.RocketLauncher).Serialize());
-        Assert.Equal(new[] { "1 5 3 RocketLauncher" }, alerts);
+        StartTests.RunUntil(() => alerts.Count > 0 && battle.Build<MachineSpawner3>().GetMachine("Rival").machineObject.activeSelf);
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis VERTICAL 1" });
+        StartTests.RunUntilReceived(typeof(LockStateChangedCommand), 1);
 
-        index.Unlink(TargetType.Player, 5);
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.LockOnNotificationBroadcast, UnityEngine.Network.player, new LockStateChangedCommand(5, 1, 0, new Byte3(1, 2, 3), ItemCategory.RocketLauncher).Serialize());
-        Assert.Single(alerts);
+        Assert.False(battle.Build<ITargetRegistry>().IsRegistered(TargetType.Player, 1));
+        Assert.Equal(new[] { "0 1 3 RocketLauncher" }, alerts);
     }
 
     [Fact]
     public void K4_ATeamMatesSpottingRelayedByTheBattleServerMarksTheEnemyButNotAnAlly()
     {
-        using GameServer server = new GameServer();
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [
+                {""event"": 27, ""data"": [0, 0, ""Player""]},
+                {""event"": 28, ""data"": [1, 1, ""Rival""]},
+                {""event"": 28, ""data"": [2, 0, ""Mate""]},
+                {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [{""event"": 67, ""data"": [{""byte"": 1}]}, {""event"": 67, ""data"": [{""byte"": 2}]}]}");
+        string responses = NetworkTests.Responses(table =>
+        {
+            System.Text.Json.Nodes.JsonArray players = table["1518516750"]["50 events"]["1"]["5"]["Hashtable[]"].AsArray();
+            System.Text.Json.Nodes.JsonNode mate = players[0].DeepClone();
+            mate["1518595342"] = "Mate";
+            mate["1518592753"] = "Mate";
+            players.Add(mate);
+        });
+        using GameServer server = new GameServer(null, responses);
         server.Start();
         IContainer battle = StartTests.TeamBattle();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
-        ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 1, 0);
-        targets.RegisterTarget(TargetType.Player, 2, 0);
-        targets.RegisterTarget(TargetType.Player, 3, 1);
-        targets.SetLocalPlayerId(1);
-        battle.Build<IMatchState>().RegisterPlayer(3, "Rival", false);
         List<int> spotted = new List<int>();
-        battle.Build<SpottedEnemyTracker>().AddSpottedListener(id => spotted.Add(id));
+        battle.Build<SpottedEnemyTracker>().AddSpottedListener(spotted.Add);
 
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.RemoteEnemySpotted, UnityEngine.Network.player, new ByteValueSerializer(3).Serialize());
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.RemoteEnemySpotted, UnityEngine.Network.player, new ByteValueSerializer(2).Serialize());
+        StartTests.RunUntilReceived(typeof(ByteValueSerializer), 2);
+        System.IO.File.Delete(responses);
 
-        Assert.Equal(new[] { 3 }, spotted);
+        Assert.True(battle.Build<ITargetRegistry>().IsOnMyTeam(TargetType.Player, 2));
+        Assert.Equal(new[] { 1 }, spotted);
     }
-
 }
 
 public class CombatLockOnTests

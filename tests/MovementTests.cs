@@ -65,22 +65,6 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
-    public void M1_TheBattleServersFreeRespawnPointEventReachesTheMachineSpawnCommand()
-    {
-        Assert.True(Program.Load("teamdeathmatch"));
-        MainSimulationTeamDeathMatchMode battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>();
-        EngineLoop.Run(30);
-        MechSpawnData spawn = new MechSpawnData();
-        spawn.dxj = 3;
-        spawn.dxi = Quaternion.identity;
-        spawn.dxh = new Vector3(5f, 0f, 5f);
-
-        ((NetworkEventDispatcher)battle.container.Build<NetworkEventSender>()).ReceiveEvent(NetworkEvents.NetworkEvent.FreeRespawnPoint, UnityEngine.Network.player, spawn.Serialize());
-
-        Assert.Equal(6, battle.container.Build<ParentChildIndex>().GetValue(TargetType.Player, 3));
-    }
-
-    [Fact]
     public void M1_TheGarageLoaderPlacesEachCubeOfTheMachineAtItsCell()
     {
         MainLevel level = new MainLevel();

@@ -226,7 +226,7 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N3_TheClientsPingAnswerReachesTheBattleServerWhoseRelayedShotAndLockOnAlertFromAnotherRegisteredMachineReachTheirResults()
+    public void N3_TheClientsPingAnswerReachesTheBattleServerWhoseRelayedShotAndLockOnAlertFromAnotherRegisteredMachineReachTheirResults_TheLocalPlayersOwnShotIsNotReplayed()
     {
         using BattleServer battleServer = StartTests.StartBattleServer(@"{
             ""connect"": [
@@ -234,6 +234,7 @@ public class NetworkTests : IDisposable
                 {""event"": 28, ""data"": [1, 1, ""Rival""]},
                 {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
             ""64"": [
+                {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 0}, {""byte"": 0}, {""byte[]"": ""CgAK""}]},
                 {""event"": 38, ""data"": [{""short[]"": [160, 16, 160, 0, 0, 16]}, {""byte"": 2}, {""byte"": 1}, {""byte[]"": ""CgAK""}]},
                 {""event"": 133, ""data"": [1, 0, {""byte"": 3}, {""byte[]"": ""AQID""}, 700]}]}");
         using GameServer server = new GameServer();

@@ -107,13 +107,22 @@ public class StartTests : IDisposable
 
     internal static Svelto.IoC.IContainer TeamBattle()
     {
+        ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         Assert.True(Program.Load("teamdeathmatch"));
-        Svelto.IoC.IContainer battle = SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        EngineLoop.Run(30);
-        return battle;
+        return SceneRoot<MainSimulationTeamDeathMatchMode>().container;
     }
 
-    private static void RunUntil(Func<bool> done)
+    internal static void RunUntilReceived(Type payload, int count)
+    {
+        string receipt = StringResolver.ResolveString(1518542985) + payload;
+        int received = 0;
+        Application.LogCallback counter = (message, stackTrace, type) => { if (message == receipt) received++; };
+        Application.logMessageReceivedThreaded += counter;
+        RunUntil(() => received == count);
+        Application.logMessageReceivedThreaded -= counter;
+    }
+
+    internal static void RunUntil(Func<bool> done)
     {
         for (int frame = 0; frame < 600 && !done(); frame++)
         {

@@ -192,79 +192,64 @@ public class WeaponsTests : IDisposable
         Assert.False(trail.projectileMesh.activeSelf);
         Assert.True(trail.allowFadeSmoke);
     }
+}
 
-    static IContainer TeamBattleWithEnemy5Against1()
+public class WeaponsTeamBattleTests
+{
+    public WeaponsTeamBattleTests()
     {
+        EngineLoop.Reset();
+    }
+
+    [Fact]
+    public void W2_AnotherPlayersMissRelayedByTheBattleServerReachesTheImpactEffectsOnlyWhileItsMachineIsKnown()
+    {
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 28, ""data"": [1, 1, ""Rival""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [
+                {""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [0, 0, 0, 0, 0, 0, 0, 0, 0]}]},
+                {""event"": 26, ""data"": [1, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [10, 0, 10, 0, 0, 0, 0, 0, 0]}]},
+                {""event"": 43, ""data"": [{""byte"": 2}, {""short[]"": [64, 0, 32, 0, 32767, 0]}, {""float"": 1}, {""byte"": 1}, {""byte"": 1}, 100, 200]}],
+            ""31"": [
+                {""event"": 33, ""data"": [1]},
+                {""event"": 43, ""data"": [{""byte"": 2}, {""short[]"": [64, 0, 32, 0, 32767, 0]}, {""float"": 1}, {""byte"": 1}, {""byte"": 1}, 100, 200]}]}");
+        using GameServer server = new GameServer();
+        server.Start();
         IContainer battle = StartTests.TeamBattle();
-        ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        targets.RegisterTarget(TargetType.Player, 1, 0);
-        targets.RegisterTarget(TargetType.Player, 5, 1);
-        targets.SetLocalPlayerId(1);
-        battle.Build<ParentChildIndex>().Link(TargetType.Player, 5, 50);
-        battle.Build<PlacementRules>().AddTarget(TargetType.Player, 5);
-        return battle;
-    }
-
-    [Fact]
-    public void W1_AnotherPlayersShotRelayedByTheBattleServerFiresFromItsWeaponCube_TheLocalPlayersOwnIsNotReplayed()
-    {
-        IContainer battle = TeamBattleWithEnemy5Against1();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
-        GameSettings map = new GameSettings();
-        GameObject weaponCube = new GameObject("remote laser");
-        InventoryItem laser = GarageTests.Cube(battle.Build<ICubeList>(), 1, 1, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small));
-        laser.health = 100;
-        map.SetCubeOwner(new Byte3(1, 2, 3), laser, weaponCube);
-        battle.Build<MachineRegistry>().Register(TargetType.Player, 50, map);
-        List<FiringInfo> shots = new List<FiringInfo>();
-        new FiringObserver(battle.Build<ObserverContext>()).AddAction((ref FiringInfo shot) => shots.Add(shot));
-        MachineStateMessage message = new MachineStateMessage();
-
-        message.SetState(new Vector3(10f, 1f, 10f), Vector3.forward, 50, 5, new Byte3(1, 2, 3));
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireWeaponEffect, Network.player, message.Serialize());
-        message.SetState(new Vector3(10f, 1f, 10f), Vector3.forward, 50, 1, new Byte3(1, 2, 3));
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireWeaponEffect, Network.player, message.Serialize());
-
-        Assert.Single(shots);
-        Assert.Equal(weaponCube.GetInstanceID(), shots[0].weaponId);
-        Assert.True(Vector3.Distance(new Vector3(10f, 1f, 11f), shots[0].targetPoint) < 0.1f);
-    }
-
-    [Fact]
-    public void W2_AnotherPlayersMissRelayedByTheBattleServerReachesTheImpactEffectsOnlyForAKnownLiveMachine()
-    {
-        IContainer battle = TeamBattleWithEnemy5Against1();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
         List<HitInfo> hits = new List<HitInfo>();
         new HitInfoSubject(battle.Build<HitInfoObservable>()).AddAction((ref HitInfo hit) => hits.Add(hit));
-        FireActionMessage miss = new FireActionMessage();
 
-        miss.SetFireState(50, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small), new Vector3(4f, 0f, 2f), Vector3.up, true, false, 1f, TargetType.Environment);
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireMiss, Network.player, miss.Serialize());
-        miss.SetFireState(60, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Small), new Vector3(4f, 0f, 2f), Vector3.up, true, false, 1f, TargetType.Environment);
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.FireMiss, Network.player, miss.Serialize());
+        StartTests.RunUntil(() => hits.Count > 0 && battle.Build<MachineSpawner3>().GetMachine("Rival").machineObject.activeSelf);
+        WeaponsTests.Input("2 axis VERTICAL 1");
+        StartTests.RunUntilReceived(typeof(FireActionMessage), 1);
 
-        Assert.Single(hits);
-        Assert.True(Vector3.Distance(new Vector3(4f, 0f, 2f), hits[0].hitPos) < 0.1f);
-        Assert.Equal(TargetType.Environment, hits[0].targetType);
-        Assert.Equal(ItemCategory.LaserCannon, hits[0].itemDescriptor.itemCategory);
-        Assert.True(hits[0].isEnemy);
+        Assert.False(battle.Build<ITargetRegistry>().IsRegistered(TargetType.Player, 1));
+        HitInfo miss = Assert.Single(hits);
+        Assert.True(Vector3.Distance(new Vector3(4f, 0f, 2f), miss.hitPos) < 0.1f);
+        Assert.Equal(TargetType.Environment, miss.targetType);
+        Assert.Equal(ItemCategory.LaserCannon, miss.itemDescriptor.itemCategory);
+        Assert.True(miss.isEnemy);
     }
 
     [Fact]
     public void W4_TheBattleServersConfirmedClockCyclesSetTheOverclockOfOneMachineOrOfEachListedMachine()
     {
-        IContainer battle = StartTests.TeamBattle();
-        NetworkEventDispatcher events = (NetworkEventDispatcher)battle.Build<NetworkEventSender>();
-        ClockCalculator clock = battle.Build<ClockCalculator>();
-        CubeBatchData list = new CubeBatchData();
-        list._machineIDs.AddRange(new[] { 4, 5 });
-        list._boundaryRadiuses.AddRange(new[] { 40f, 260f });
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{
+            ""connect"": [
+                {""event"": 27, ""data"": [0, 0, ""Player""]},
+                {""event"": 28, ""data"": [1, 1, ""Rival""]},
+                {""event"": 88, ""data"": [2, {""float"": 150}]},
+                {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [{""event"": 95, ""data"": [2, 0, {""float"": 40}, 2, {""float"": 260}]}]}");
+        using GameServer server = new GameServer();
+        server.Start();
+        ClockCalculator clock = StartTests.TeamBattle().Build<ClockCalculator>();
 
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.AwardedClockCyclesConfirmed, Network.player, new ClockCycleAward(3, 150f).Serialize());
-        events.ReceiveEvent(NetworkEvents.NetworkEvent.AwardedClockCyclesPerPlayerList, Network.player, list.Serialize());
+        StartTests.RunUntil(() => clock.ClockCyclesOfMachine(2) > 0f);
+        Assert.Equal(new[] { 0f, 150f }, new[] { clock.ClockCyclesOfMachine(0), clock.ClockCyclesOfMachine(2) });
 
-        Assert.Equal(new[] { 150f, 40f, 260f }, new[] { clock.ClockCyclesOfMachine(3), clock.ClockCyclesOfMachine(4), clock.ClockCyclesOfMachine(5) });
+        StartTests.RunUntil(() => clock.ClockCyclesOfMachine(0) > 0f);
+        Assert.Equal(new[] { 40f, 260f }, new[] { clock.ClockCyclesOfMachine(0), clock.ClockCyclesOfMachine(2) });
     }
 }
 
