@@ -121,10 +121,10 @@ public class LoginTests
         int frame = Time.frameCount;
 
         EngineLoop.LoadInput(new[] { (frame + 1) + " click codeInput", (frame + 2) + " text CODE-1", (frame + 3) + " click SubmitButton" });
-        RunUntil(() => screen.confirmPanel.activeSelf);
+        StartTests.RunUntil(() => screen.confirmPanel.activeSelf);
         string confirmText = screen.confirmLabel.text;
         EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ConfirmButton" });
-        RunUntil(() => { lock (logs) { return logs.Contains("1518547126"); } });
+        StartTests.RunUntil(() => { lock (logs) { return logs.Contains("1518547126"); } });
         Application.logMessageReceivedThreaded -= log;
 
         Assert.Equal("CODE-1", screen.codeInput.value);
@@ -149,9 +149,9 @@ public class LoginTests
         int frame = Time.frameCount;
 
         EngineLoop.LoadInput(new[] { (frame + 1) + " click codeInput", (frame + 2) + " text CODE-2", (frame + 3) + " click SubmitButton" });
-        RunUntil(() => GameObject.Find("1518591011") != null);
+        StartTests.RunUntil(() => GameObject.Find("1518591011") != null);
         bool loadingShown = GameObject.Find("1518591011") != null;
-        RunUntil(() => ErrorWindow.currentMessage != null);
+        StartTests.RunUntil(() => ErrorWindow.currentMessage != null);
         EngineLoop.Run(5);
         File.Delete(responses);
 
@@ -182,14 +182,5 @@ public class LoginTests
         GameObject part = new GameObject(name);
         part.transform.SetParent(parent.transform);
         return part.AddComponent<T>();
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int frame = 0; frame < 600 && !done(); frame++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
     }
 }

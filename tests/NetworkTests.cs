@@ -47,7 +47,7 @@ public class NetworkTests : IDisposable
         {
             server.Start();
             PlayerRosterService roster = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<PlayerRosterService>();
-            RunUntil(() => roster.GetAllMachineData().Count > 0);
+            StartTests.RunUntil(() => roster.GetAllMachineData().Count > 0);
 
             Assert.Equal(new[] { "Player", "Rival" }, ConfigurationHub.Machines.Keys);
             Assert.Equal(new[] { "Player", "Rival" }, roster.GetAllMachineData().ConvertAll(machine => machine.playerName));
@@ -62,12 +62,12 @@ public class NetworkTests : IDisposable
         {
             server.Start();
             StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
-            RunUntil(() => ErrorWindow.currentMessage != null);
+            StartTests.RunUntil(() => ErrorWindow.currentMessage != null);
 
             Assert.Equal((float)new System.Random(12345).NextDouble(), RandomSource.dsr());
             Assert.NotNull(ErrorWindow.currentMessage);
             ErrorWindow.Close(false);
-            RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
+            StartTests.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
         }
@@ -107,7 +107,7 @@ public class NetworkTests : IDisposable
         IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
         MachineSyncHandler machineSync = battle.Build<MachineSyncHandler>();
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        RunUntil(() => machineSync.LastSnapshot != null && targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf);
+        StartTests.RunUntil(() => machineSync.LastSnapshot != null && targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf);
 
         MachineContext machine = battle.Build<MachineSpawner3>().GetMachine("Player");
         Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
@@ -121,7 +121,7 @@ public class NetworkTests : IDisposable
         Assert.Equal(3.5f, machineSync.LastSnapshot.speed);
 
         battleServer.Stop();
-        RunUntil(() => Logged("Disconnected"));
+        StartTests.RunUntil(() => Logged("Disconnected"));
 
         Assert.Contains("Disconnected", _log);
         Assert.DoesNotContain(_log, message => message.Contains("Exception"));
@@ -134,7 +134,7 @@ public class NetworkTests : IDisposable
         using GameServer server = new GameServer();
         server.Start();
         IEffectsPool battleServer = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<IEffectsPool>();
-        RunUntil(() => Logged(BattleServerSetting.Address + " ConnectionFailed"));
+        StartTests.RunUntil(() => Logged(BattleServerSetting.Address + " ConnectionFailed"));
 
         Assert.Equal("7d3f2a1c-5b60-4e8a-9c21-0f4b6d8e1a35", battleServer.jvx());
         Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
@@ -245,7 +245,7 @@ public class NetworkTests : IDisposable
         List<string> alerts = new List<string>();
         battle.Build<Simulation.LockOnNotifierEngine>().AddLockAlertListener((target, sender, state, category) => alerts.Add(target + " " + sender + " " + state + " " + category));
         string received = StringResolver.ResolveString(1518542985);
-        RunUntil(() => Logged(received + typeof(LockStateChangedCommand)));
+        StartTests.RunUntil(() => Logged(received + typeof(LockStateChangedCommand)));
 
         Assert.Equal(new[] { battle.Build<MachineSpawner3>().GetMachine("Rival").healthState.GetCubeObject(new Byte3(10, 0, 10)).GetInstanceID() }, shots);
         Assert.Equal(new[] { "0 1 3 RocketLauncher" }, alerts);
@@ -262,7 +262,7 @@ public class NetworkTests : IDisposable
         IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
         PingRecorder updater = new PingRecorder();
         battle.Build<MachineUpdaterRegistry>().SetUpdater(3, updater);
-        RunUntil(() => updater.pings.Count > 0);
+        StartTests.RunUntil(() => updater.pings.Count > 0);
         EngineLoop.Run(3);
 
         Assert.Single(updater.pings);
@@ -316,7 +316,7 @@ public class NetworkTests : IDisposable
             server.Start();
             MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             List<MMode> modes = Record(root.container.Build<MapModeController>());
-            RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer());
+            StartTests.RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer());
             int localPlayer = root.container.Build<ITargetRegistry>().jzv();
 
             EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis SHOW_MAP 1" });
@@ -412,7 +412,7 @@ public class NetworkTests : IDisposable
             server.Start();
             IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
             AIMindSpawner spawner = container.Build<AIMindSpawner>();
-            RunUntil(() => spawner.GetActiveMindCount() > 0);
+            StartTests.RunUntil(() => spawner.GetActiveMindCount() > 0);
 
             Simulation.SinglePlayer.AIMind mind = GameObject.Find("Bot").GetComponent<Simulation.SinglePlayer.AIMind>();
             Assert.False(mind.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
@@ -443,7 +443,7 @@ public class NetworkTests : IDisposable
         MachineContext rival = battle.Build<MachineSpawner3>().GetMachine("Rival");
         Rigidbody body = rival.trackedItems[0].primaryRigidbody;
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        RunUntil(() => rival.machineObject.activeSelf && targets.HasLocalPlayer());
+        StartTests.RunUntil(() => rival.machineObject.activeSelf && targets.HasLocalPlayer());
 
         Assert.Equal(2, rival.ownerIndex);
         Assert.Equal(2, battle.Build<ParentChildIndex>().GetValue(TargetType.Player, 1));
@@ -453,7 +453,7 @@ public class NetworkTests : IDisposable
         Assert.NotNull(battle.Build<ClientRegistry>().GetInputHistory(1));
 
         EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis VERTICAL 1" });
-        RunUntil(() => !targets.IsRegistered(TargetType.Player, 1));
+        StartTests.RunUntil(() => !targets.IsRegistered(TargetType.Player, 1));
 
         Assert.False(targets.IsRegistered(TargetType.Player, 1));
         Assert.False(battle.Build<ParentChildIndex>().HasParent(TargetType.Player, 2));
@@ -470,7 +470,7 @@ public class NetworkTests : IDisposable
         server.Start();
         IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
         BattleStatusSource status = container.Build<BattleStatusSource>();
-        RunUntil(() => status.IsBattleActive());
+        StartTests.RunUntil(() => status.IsBattleActive());
         float elapsed = container.Build<GameTimer>().GetElapsedTime();
         EngineLoop.Run(5);
 
@@ -496,13 +496,13 @@ public class NetworkTests : IDisposable
             release.SetAnswer(new ServiceAnswer(() => answered.Add("release"))).Execute();
             ((IAnswerOnComplete)((IServiceRequestFactory)container.Build<DataServiceFactory>()).Create<IOperationRequest2>()).SetAnswer(new ServiceAnswer(() => answered.Add("progress"))).Execute();
             ((IServiceRequestFactory)container.Build<IFactoryRegistry>()).Create<IPhotonRequest>().SetAnswer(new ServiceAnswer(() => answered.Add("leave"))).Execute();
-            RunUntil(() => answered.Count == 3);
+            StartTests.RunUntil(() => answered.Count == 3);
             requests.Create<ConfirmRequest>().SetAnswer(new ServiceAnswer<bool>(value => confirmed = value)).Execute();
             IDictionaryRequest balance = requests.Create<IDictionaryRequest>();
             balance.Inject(new Dictionary<uint, uint> { { 7u, 1u } });
             balance.SetAnswer(new ServiceAnswer<BalanceRecord>(value => record = value)).Execute();
             requests.Create<ServerTimeRequest>().SetAnswer(new ServiceAnswer<DateTime>(value => serverTime = value)).Execute();
-            RunUntil(() => confirmed != null && record != null && serverTime != null);
+            StartTests.RunUntil(() => confirmed != null && record != null && serverTime != null);
 
             Assert.Equal(new[] { "release", "progress", "leave" }, answered);
             Assert.True(confirmed);
@@ -523,7 +523,7 @@ public class NetworkTests : IDisposable
             List<ServiceBehaviour> failures = new List<ServiceBehaviour>();
             bool succeeded = false;
             requests.Create<ConfirmRequest>().SetAnswer(new ServiceAnswer<bool>(value => succeeded = true, failures.Add)).Execute();
-            RunUntil(() => failures.Count > 0);
+            StartTests.RunUntil(() => failures.Count > 0);
             ConfirmRequest lost = requests.Create<ConfirmRequest>();
             lost.SetAnswer(new ServiceAnswer<bool>(value => succeeded = true, failures.Add));
             ((IPhotonOperation)lost).HandleError(new Exception("lost"));
@@ -543,15 +543,6 @@ public class NetworkTests : IDisposable
         Assert.True(Program.Load(scene));
         EngineLoop.Run(3);
         return StartTests.SceneRoot<TRoot>();
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int frame = 0; frame < 600 && !done(); frame++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
     }
 
     internal static string Responses(Action<JsonObject> change)

@@ -22,7 +22,7 @@ public class UiTests
         bool? skipped = null;
 
         level.container.Build<ReplaceErrorPopup>().Show(3, skip => skipped = skip);
-        RunUntil(() => dialog.isOpen);
+        StartTests.RunUntil(() => dialog.isOpen);
 
         Assert.Equal(GuiScreens.Info, screens.GetCurrentScreen());
         Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
@@ -68,11 +68,11 @@ public class UiTests
         Assert.True(Program.Load("mothership"));
         GuiScreenManager screens = (GuiScreenManager)StartTests.SceneRoot<MainLevel>().container.Build<GameStateStore>();
 
-        RunUntil(() => GameObject.Find("1518550554") != null);
+        StartTests.RunUntil(() => GameObject.Find("1518550554") != null);
         GenericLoadingScreen loading = GameObject.Find("1518550554").GetComponent<GenericLoadingScreen>();
         Assert.Equal("1518551012", loading.text);
         Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
-        RunUntil(() => screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
+        StartTests.RunUntil(() => screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
 
         Assert.True(GameObject.Find("1518550554") == null);
         Assert.True(screens.IsAtBaseScreen());
@@ -178,7 +178,7 @@ public class UiTests
         Press("key Escape");
         Press("click QuitButton");
         Press("click ConfirmButton");
-        RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
+        StartTests.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
         Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
     }
@@ -267,7 +267,7 @@ public class UiTests
         CameraAngleTracker tracker = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<CameraAngleTracker>();
         bool atStart = tracker.IsCameraControlActive();
 
-        RunUntil(() => tracker.IsCameraControlActive());
+        StartTests.RunUntil(() => tracker.IsCameraControlActive());
 
         Assert.False(atStart);
         Assert.True(tracker.IsCameraControlActive());
@@ -283,7 +283,7 @@ public class UiTests
         HintController hints = level.container.Build<HintController>();
 
         hints.DispatchActionOccured(HintType.EnterBuildMode);
-        RunUntil(() => widget.ShowingHint);
+        StartTests.RunUntil(() => widget.ShowingHint);
 
         Assert.Equal("place a cube", widget.hintLabel.text);
         hints.DispatchActionOccured(HintType.PlaceAnyCube);
@@ -318,7 +318,7 @@ public class UiTests
         Assert.False(widget.ShowingHint);
 
         screens.HideCurrentScreen();
-        RunUntil(() => widget.ShowingHint);
+        StartTests.RunUntil(() => widget.ShowingHint);
         Assert.True(widget.ShowingHint);
         hints.DispatchActionOccured(HintType.OpenGarage);
         Assert.False(widget.ShowingHint);
@@ -351,7 +351,7 @@ public class UiTests
         MachineSpawner3 machines = battle.container.Build<MachineSpawner3>();
         BattleStatusSource status = battle.container.Build<BattleStatusSource>();
         GuiScreenManager screens = (GuiScreenManager)battle.container.Build<IGuiNavigator>();
-        RunUntil(() => status.IsBattleActive() && machines.GetMachines().Exists(machine => machine.machineObject.activeSelf) && screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
+        StartTests.RunUntil(() => status.IsBattleActive() && machines.GetMachines().Exists(machine => machine.machineObject.activeSelf) && screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
     }
 
     static void Press(string input)
@@ -359,15 +359,6 @@ public class UiTests
         int frame = Time.frameCount;
         EngineLoop.LoadInput(input.StartsWith("key") ? new[] { (frame + 1) + " " + input + " down", (frame + 2) + " " + input + " up" } : new[] { (frame + 1) + " " + input });
         EngineLoop.Run(3);
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int frame = 0; frame < 600 && !done(); frame++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
     }
 
     static GenericErrorDialogue SceneErrorDialogue()
