@@ -21,10 +21,8 @@ internal sealed class LocalStartup : INetworkInitialisation
         CommandBuilder commandBuilder = _container.Build<CommandBuilder>();
         _container.Build<NetworkEventSender>().RegisterCommand<MechSpawnData>(NetworkEvent.FreeRespawnPoint, commandBuilder.Build<PlayerHealthCommand>());
         _container.Build<SpawnPointPoolBase>().SetSpawnPoints(LocalTeam, Object.FindObjectsOfType<SpawningPoint>());
-        string playerName = Authentication.User.Instance().Username;
-        _container.Build<ITargetRegistry>().SetLocalPlayerId(LocalPlayerId);
-        commandBuilder.Build<awt>().syo(LocalPlayerId, LocalTeam, playerName, _container.Build<MachineSpawner3>().GetMachine(playerName)).Execute();
-        _container.Build<SceneEvents>().MachineRegistered(playerName, LocalPlayerId);
+        PlayerRegistrationData registration = new PlayerRegistrationData { playerId = LocalPlayerId, team = LocalTeam, playerName = Authentication.User.Instance().Username };
+        commandBuilder.Build<PlayerRegistrationCommand>().Inject(registration).Execute();
         _container.Build<MachineSpawner>().NotifyLevel(LocalPlayerId);
         _container.Build<RespawnPlayerController>().SendLogin();
     }
