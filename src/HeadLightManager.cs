@@ -31,7 +31,7 @@ internal sealed class HeadLightManager : IMachineExtraInputComponent, IGroundSta
     public bool IsGrounded(int playerId)
     {
         MachineGroundedNode node;
-        return _nodesDB.QueryNode(playerId, out node) && node.machineGroundedComponent.grounded;
+        return _nodesDB.QueryNode(ParentChildIndex.LeftChild(playerId), out node) && node.machineGroundedComponent.grounded;
     }
 
     public void Connect(HeadLightSwitch headLight, Action<bool> setLight)

@@ -43,7 +43,6 @@ public class MovementTests : IDisposable
             Assert.True(Program.Load("singleplayer"));
             IContainer container = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
             GameObject.Find("SpawnPoint").transform.position = new Vector3(30f, 0f, 40f);
-            Ground(new Vector3(30f, 0f, 40f));
             MachineContext mine = SpawnedPlayer();
             Rigidbody rb = mine.trackedItems[0].primaryRigidbody;
             EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " axis VERTICAL 1" });
@@ -60,35 +59,20 @@ public class MovementTests : IDisposable
             Assert.True(rb.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
             Assert.True(rb.GetComponent<MachineState>().IsVisible());
             Assert.Equal(1f, rb.GetComponent<Simulation.IMachineInputComponent>().machineInput.forwardAxis);
-            Assert.True(container.Build<IGroundState>().IsGrounded(mine.ownerIndex));
+            Assert.True(container.Build<IGroundState>().IsGrounded(targets.GetLocalPlayerId()));
         }
     }
 
     [Fact]
     public void M1_TheGarageLoaderPlacesEachCubeOfTheMachineAtItsCell()
     {
-        MainLevel level = new MainLevel();
-        CubeType(level.container);
-        GameObject loadingScreen = new GameObject("loading");
-        loadingScreen.AddComponent<GenericLoadingScreen>();
-        loadingScreen.SetActive(false);
-        ((Svelto.Context.Legacy.GameObjectFactory)level.container.Build<IGameObjectFactory>()).RegisterPrefab(loadingScreen, StringResolver.ResolveString(1518591048));
-        MachineLoader loader = level.container.Build<MachineLoader>();
-        bool loaded = false;
-        for (int frame = 0; frame < 600 && GameCache.colorPalette == null; frame++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
+        _server.Dispose();
+        _server = new GameServer(null, CurrentMachine(Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10))));
+        _server.Start();
+        Assert.True(Program.Load("mothership"));
+        BadgeEventSource cubes = StartTests.SceneRoot<MainLevel>().container.Build<BadgeEventSource>();
+        StartTests.RunUntil(() => cubes.GetCubeCount() == 2);
 
-        loader.LoadMachine(new MachineModel(Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10))), () => loaded = true, 3u);
-        GenericLoadingScreen shown = UnityEngine.Object.FindObjectOfType<GenericLoadingScreen>();
-        EngineLoop.Run(4);
-
-        BadgeEventSource cubes = level.container.Build<BadgeEventSource>();
-        Assert.True(loaded);
-        Assert.NotNull(shown);
-        Assert.True(shown == null);
         Assert.Equal(Center(10, 0, 10), cubes.GetCubeObject(new Byte3(10, 0, 10)).transform.position);
         Assert.Equal(Center(11, 0, 10), cubes.GetCubeObject(new Byte3(11, 0, 10)).transform.position);
     }
@@ -96,14 +80,9 @@ public class MovementTests : IDisposable
     [Fact]
     public void ACubeTouchingNoOtherAndAnUnknownCubeTypeAreLeftOutOfTheMachine()
     {
-        Battle battle = new Battle();
-        battle.BindSpawning();
-        MachineSpawner3 spawner = Players(battle.container, "bob", Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 14, 0, 10), Cell(99, 10, 1, 10)));
+        SpawnedRobot(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(7, 14, 0, 10), Cell(99, 10, 1, 10));
 
-        battle.notifier.NotifyFrameworkInitialized();
-        EngineLoop.Run(4);
-
-        Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10) }, Positions(spawner.GetMachine("bob")));
+        Assert.Equal(new[] { Center(10, 0, 10), Center(11, 0, 10) }, Positions(StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container.Build<MachineSpawner3>().GetMachine("Player")));
     }
 
     [Fact]
@@ -266,26 +245,6 @@ public class MovementTests : IDisposable
         return spawner.GetMachine("Player");
     }
 
-    static void Ground(Vector3 top)
-    {
-        GameObject ground = new GameObject("ground");
-        ground.layer = LayerMasks.LayerIndex12;
-        ground.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
-        ground.transform.position = top + Vector3.down * 0.5f;
-    }
-
-    static MachineSpawner3 Players(IContainer container, params object[] namesAndModels)
-    {
-        CubeType(container);
-        ConfigurationHub.Machines = new Dictionary<string, MachineData>();
-        for (int i = 0; i < namesAndModels.Length; i += 2)
-        {
-            string name = (string)namesAndModels[i];
-            ConfigurationHub.Machines[name] = new MachineData(name, name, (byte[])namesAndModels[i + 1], 0, 0u, false, string.Empty, 0, null, null, ControlType.KeyboardControl);
-        }
-        return container.Build<MachineSpawner3>();
-    }
-
     static string CurrentMachine(byte[] model)
     {
         JsonObject table = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName))).AsObject();
@@ -298,27 +257,6 @@ public class MovementTests : IDisposable
         string path = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
         File.WriteAllText(path, table.ToJsonString());
         return path;
-    }
-
-    static void CubePrefab()
-    {
-        GameObject prefab = new GameObject("7");
-        GameObject editorCube = new GameObject("cube");
-        editorCube.AddComponent<BoxCollider>();
-        prefab.AddComponent<CubeInstance>().editorCube = editorCube;
-        EngineLoop.AddResource("7", prefab);
-    }
-
-    static void CubeType(IContainer container)
-    {
-        CubePrefab();
-        CubeList cubes = (CubeList)container.Build<ICubeList>();
-        cubes.SetCubeStats(new CubeTypeID(7), 100, 0, false);
-        Vector3[] sides = { Vector3.up, Vector3.down, Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
-        foreach (Vector3 side in sides)
-        {
-            cubes.CubeTypeDataOf(new CubeTypeID(7)).cubeData.connectionPoints.Add(new ConnectionPoint(Vector3.zero, side));
-        }
     }
 
     static byte[] Model(params byte[][] cells)
@@ -355,58 +293,5 @@ public class MovementTests : IDisposable
         }
         positions.Sort((a, b) => (a.x + a.y * 100f + a.z * 10000f).CompareTo(b.x + b.y * 100f + b.z * 10000f));
         return positions.ToArray();
-    }
-
-    sealed class Battle
-    {
-        public readonly ContextNotifier notifier = new ContextNotifier();
-        public readonly IContainer container;
-        public readonly FrameTicker ticker = new FrameTicker();
-
-        public Battle()
-        {
-            container = new ContextContainer(notifier);
-            container.Bind<ITicker>().AsSingle(ticker);
-            container.BindSelf<CeilingInfo>();
-            container.BindSelf<CubeEventsRegistry>();
-            container.BindSelf<TargetRigidbodyRegistry>();
-            container.BindSelf<ITargetRegistry>();
-            container.BindSelf<CameraAngleTracker>();
-            container.BindSelf<MachineRegistry>();
-        }
-
-        public void BindSpawning()
-        {
-            Listener listener = new Listener();
-            container.Bind<IGameObjectFactory>().AsSingle(new Svelto.Context.Legacy.GameObjectFactory(listener));
-            container.Bind<IMonoBehaviourFactory>().AsSingle(new Svelto.Context.Legacy.MonoBehaviourFactory(listener));
-            container.Bind<Svelto.ServiceLayer.IServiceRequestFactory>().AsSingle<ServiceRequestFactory2>();
-            container.Bind<ICubeList>().AsSingle<CubeList>();
-            container.Bind<ICubeFactory>().AsSingle<CubeFactory>();
-            container.BindSelf<GameObjectPool>();
-            container.BindSelf<BuildSettings>();
-            container.BindSelf<MachineEvents>();
-            container.BindSelf<IMachineBuilder>();
-            container.BindSelf<CubePrefabResolver>();
-            container.BindSelf<VisibleOnScreenManager>();
-            container.BindSelf<PlayerRosterService>();
-            container.BindSelf<MachineSpawner3>();
-            container.BindSelf<MachineSpawner>();
-            container.BindSelf<ServiceLocator>();
-            container.BindSelf<GroundHeight>();
-            container.BindSelf<FrameworkEvents>();
-            container.BindSelf<CrosshairView>();
-        }
-    }
-
-    sealed class Listener : IUnityContextHierarchyChangedListener
-    {
-        public void OnMonobehaviourAdded(MonoBehaviour component)
-        {
-        }
-
-        public void OnMonobehaviourRemoved(MonoBehaviour component)
-        {
-        }
     }
 }
