@@ -76,7 +76,7 @@ public sealed class MainSimulationSinglePlayerAI :
     {
         container.Bind<NetworkEventSender>().AsSingle<LocalNetworkEventSender>();
         container.Bind<NetworkEventDispatcher3>().AsSingle<LocalNetworkEventDispatcher>();
-        container.Bind<SpawnPointPoolBase>().AsSingle<SpawnPointPool>();
+        container.Bind<SpawnPointPoolBase>().AsSingle<LocalSpawnPointPool>();
         container.Bind<IServerTimeClient>().AsSingle<UnityServerTimeClient>();
         container.BindSelf<BuildModeService>();
         container.Inject<AvatarAtlasLoader>(new AvatarAtlasLoader());

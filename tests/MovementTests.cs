@@ -100,6 +100,21 @@ public class MovementTests : IDisposable
     }
 
     [Fact]
+    public void ARotorRobotOfKeyboardControlTurnsOnTheHorizontalAxis()
+    {
+        _server.Dispose();
+        _server = new GameServer(null, CurrentMachine(Model(Cell(7, 10, 0, 10), Cell(7, 11, 0, 10), Cell(80, 10, 1, 10), Cell(80, 11, 1, 10)), ControlType.KeyboardControl));
+        _server.Start();
+        Assert.True(Program.Load("singleplayer"));
+        Rigidbody rb = SpawnedPlayer().trackedItems[0].primaryRigidbody;
+
+        Hold("HORIZONTAL", 1f);
+        EngineLoop.Run(10);
+
+        Assert.True(rb.angularVelocity.y > 0f);
+    }
+
+    [Fact]
     public void M3_TheServersThrusterRobotIsPushedAlongTheThrustersFacingWhileForwardIsHeld()
     {
         Rigidbody rb = SpawnedRobot(Cell(7, 10, 0, 10), Cell(81, 10, 0, 9));
@@ -245,7 +260,7 @@ public class MovementTests : IDisposable
         return spawner.GetMachine("Player");
     }
 
-    static string CurrentMachine(byte[] model)
+    static string CurrentMachine(byte[] model, ControlType control = ControlType.CameraControl)
     {
         JsonObject table = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName))).AsObject();
         JsonArray bytes = new JsonArray();
@@ -254,6 +269,7 @@ public class MovementTests : IDisposable
             bytes.Add(b);
         }
         table["42"]["49"] = new JsonObject { ["byte[]"] = bytes };
+        table["42"]["59"] = (int)control;
         string path = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
         File.WriteAllText(path, table.ToJsonString());
         return path;

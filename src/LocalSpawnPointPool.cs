@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Svelto.IoC;
 
-internal sealed class SpawnPointPool : SpawnPointPoolBase
+internal sealed class LocalSpawnPointPool : SpawnPointPoolBase
 {
 	[Inject]
 	public MachineRegistry SpawnPointSource
