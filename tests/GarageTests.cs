@@ -299,7 +299,6 @@ public class GarageTests
         server.Start();
         AddCubePrefab(7);
         MainLevel level = StartMothershipReady();
-        SceneObject<CentreRobotButton>(level, "CentreRobotButton");
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         PopupMessageView popup;
         OpenBuildMode(level, out popup);
@@ -347,7 +346,7 @@ public class GarageTests
         BadgeEventSource grid = level.container.Build<BadgeEventSource>();
         List<uint> loaded = new List<uint>();
         level.container.Build<MachineLoader>().AddOnLoaded(loaded.Add);
-        RunUntil(() => loaded.Count > 0);
+        RunUntil(() => loaded.Count > 0 && level.container.Build<GameStateStore>().GetShortCutMode() != ShortCutMode.NoKeyboardInputAllowed);
         Dictionary<string, PaletteColor> started = CubeColours(grid);
 
         EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click NewGarageButton" });
