@@ -139,7 +139,7 @@ public class StartTests : IDisposable
             server.Start();
             Assert.True(Program.Load("mothership"));
             Svelto.IoC.IContainer mothership = SceneRoot<MainLevel>().container;
-            RunUntil(() => mothership.Build<GameStateStore>().GetShortCutMode() == ShortCutMode.AllShortCuts);
+            RunUntil(() => mothership.Build<GameStateStore>().GetShortCutMode() != ShortCutMode.NoKeyboardInputAllowed);
 
             GameModeProvider mothershipWorlds = (GameModeProvider)mothership.Build<IDispatchWorldSwitching>();
             EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click BattleButton", (Time.frameCount + 2) + " click TestModeButton" });

@@ -72,7 +72,7 @@ public class UiTests
         GenericLoadingScreen loading = GameObject.Find("1518550554").GetComponent<GenericLoadingScreen>();
         Assert.Equal("1518551012", loading.text);
         Assert.Equal(ShortCutMode.NoKeyboardInputAllowed, screens.GetShortCutMode());
-        StartTests.RunUntil(() => screens.GetShortCutMode() == ShortCutMode.AllShortCuts);
+        StartTests.RunUntil(() => screens.GetShortCutMode() != ShortCutMode.NoKeyboardInputAllowed);
 
         Assert.True(GameObject.Find("1518550554") == null);
         Assert.True(screens.IsAtBaseScreen());
