@@ -297,11 +297,7 @@ public class CombatLockOnTests
     [Fact]
     public void K4_ARobotsRocketLauncherLocksOnTheAiMachineInItsSightsAndLosesTheLockWhenItLeavesThem_TheRegistriesHoldTheBattlesMachines()
     {
-        string responses = NetworkTests.Responses(table =>
-        {
-            AiMachine(table);
-            table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABHQAAAAoACwAA" };
-        });
+        string responses = NetworkTests.Responses(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABHQAAAAoACwAA" });
         ErrorWindow.ClearAllMessages();
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
         using GameServer server = new GameServer(null, responses);
@@ -337,11 +333,6 @@ public class CombatLockOnTests
         camera.rotation = Quaternion.Euler(-90f, 0f, 0f);
         EngineLoop.Run(60);
         Assert.Equal(0, crosshair.lockState);
-    }
-
-    internal static void AiMachine(System.Text.Json.Nodes.JsonObject table)
-    {
-        table["10 events"] = new System.Text.Json.Nodes.JsonObject { ["3"] = new System.Text.Json.Nodes.JsonObject { ["2"] = "owner", ["4"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "" } } };
     }
 
     internal static GameObject AiMachineBody(IContainer battle)

@@ -406,8 +406,7 @@ public class NetworkTests : IDisposable
     [Fact]
     public void N5_ARobotTheLobbyRoomSendsJoinsTheRosterAndSpawnsAnAiMindOnAFreePath()
     {
-        string responses = Responses(table => table["10 events"] = new JsonObject { ["3"] = new JsonObject { ["2"] = "owner", ["4"] = new JsonObject { ["byte[]"] = "BwAAAAoACgAB" }, ["6"] = "Bot", ["9"] = new JsonObject { ["byte[]"] = "" } } });
-        using (GameServer server = new GameServer(null, responses))
+        using (GameServer server = new GameServer())
         {
             server.Start();
             IContainer container = StartBattle<MainSimulationSinglePlayerAI>("singleplayer").container;
@@ -425,7 +424,6 @@ public class NetworkTests : IDisposable
             Assert.Null(spawner.PickRandomPathNode(false));
             Assert.True(container.Build<ITargetRegistry>().IsRegistered(TargetType.Player, mind.aiIndex));
         }
-        File.Delete(responses);
     }
 
     [Fact]

@@ -258,14 +258,12 @@ public class WeaponsHitTests
     [Fact]
     public void W2_TheProjectileHitsTheAiMachineInFront_AndTheClientSideOfTheHitRecordsIt()
     {
-        string responses = NetworkTests.Responses(CombatLockOnTests.AiMachine);
         ((PhotonBaseClient)PhotonRequestQueue.GetInstance().GetDispatcher()).Disconnect();
-        using GameServer server = new GameServer(null, responses);
+        using GameServer server = new GameServer();
         server.Start();
         Assert.True(Program.Load("singleplayer"));
         IContainer battle = StartTests.SceneRoot<MainSimulationSinglePlayerAI>().container;
         GameObject bot = CombatLockOnTests.AiMachineBody(battle);
-        System.IO.File.Delete(responses);
         bot.transform.position += new Vector3(0.2f, 0.7f, 15f) - bot.GetComponentInChildren<Collider>().bounds.center;
         List<HitInfo> hits = new List<HitInfo>();
         WeaponsTests.LocalWeapon("11").createProjectile.subscribers += (c, id) => UnityEngine.Object.FindObjectsOfType<BaseProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active).hitEnemy.subscribers += (h, hit) => hits.Add(hit);
