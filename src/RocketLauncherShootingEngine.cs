@@ -7,7 +7,7 @@ using Simulation;
 using UnityEngine;
 using System.Collections.Generic;
 
-sealed class RocketLauncherShootingEngine : SingleNodeEngine<RocketLauncherShootingNode>, ITickable
+sealed class RocketLauncherShootingEngine : SingleNodeEngine<RocketLauncherShootingNode>, ITickable, IQueryableNodeEngine
 {
     Dictionary<int, LockOnData> _shooterId2LockOnData = new Dictionary<int, LockOnData>(30);
 

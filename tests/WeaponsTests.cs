@@ -173,6 +173,33 @@ public class WeaponsTests : IDisposable
     }
 
     [Fact]
+    public void W1_TheRocketLaunchersSlotKeyAndFire1LaunchItsProjectileFromTheMuzzleAtItsFireCost()
+    {
+        WeaponShootingMonoBehaviour rocketLauncher = LocalWeapon("29");
+        List<int> shots = Shots(rocketLauncher);
+        BaseProjectileMonoBehaviour fired = null;
+        rocketLauncher.createProjectile.subscribers += (c, id) => fired = UnityEngine.Object.FindObjectsOfType<BaseProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active);
+        float power = PowerBar().powerValue;
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = Console.Error;
+        Console.SetError(errors);
+        try
+        {
+            Input("1 axis SELECT_LOADOUT_SLOT_4 1", "2 axis SELECT_LOADOUT_SLOT_4 0", "3 axis FIRE_1 1", "4 axis FIRE_1 0");
+            EngineLoop.Run(4);
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+
+        Assert.Equal(string.Empty, errors.ToString());
+        Assert.Single(shots);
+        Assert.Equal(power - 20f, PowerBar().powerValue, 3);
+        Assert.Equal(rocketLauncher.muzzleFlashLocations[0].position, fired.startPosition);
+    }
+
+    [Fact]
     public void W2_ARailGunsShotFliesAsARailProjectileAndCollapsesItsBeamWhenItEnds()
     {
         Restart(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABDAAAAAoACQAACgAAAAoBCgAACwAAAAsACgAA" });
