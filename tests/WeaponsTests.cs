@@ -132,7 +132,7 @@ public class WeaponsTests : IDisposable
         WeaponAccuracyMonoBehaviour accuracy = LocalWeapon(SmallLaser).GetComponent<WeaponAccuracyMonoBehaviour>();
         CrosshairView crosshair = _container.Build<CrosshairView>();
         Input("1 axis SELECT_LOADOUT_SLOT_5 1", "2 axis SELECT_LOADOUT_SLOT_5 0");
-        EngineLoop.Run(3);
+        EngineLoop.Run(120);
         Assert.Equal(1f, accuracy.totalAccuracy, 3);
 
         Input("1 axis FIRE_1 1", "31 axis FIRE_1 0");
@@ -144,6 +144,31 @@ public class WeaponsTests : IDisposable
 
         EngineLoop.Run(60);
         Assert.Equal(0f, accuracy.repeatFiringModifier);
+        Assert.Equal(1f, accuracy.totalAccuracy, 3);
+        Assert.Equal(0f, crosshair.accuracyModifier);
+    }
+
+    [Fact]
+    public void W3_MovingTheMachineByItsTeleportWidensTheAimAndTheCrosshairUntilTheyRecover()
+    {
+        Restart(table => table["42"]["49"] = new System.Text.Json.Nodes.JsonObject { ["byte[]"] = "BwAAAAoACgABHgAAAAoACQAACgAAAAoBCgAACwAAAAsACgAA" });
+        WeaponAccuracyMonoBehaviour accuracy = LocalWeapon(SmallLaser).GetComponent<WeaponAccuracyMonoBehaviour>();
+        CrosshairView crosshair = _container.Build<CrosshairView>();
+        Input("1 axis SELECT_LOADOUT_SLOT_3 1", "2 axis SELECT_LOADOUT_SLOT_3 0");
+        EngineLoop.Run(120);
+        Assert.Equal(1f, accuracy.totalAccuracy, 3);
+        Vector3 start = accuracy.transform.position;
+
+        Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0");
+        EngineLoop.Run(20);
+        Assert.True(Vector3.Distance(start, accuracy.transform.position) > 15f);
+        Assert.InRange(accuracy.movementAccuracyModifier, 0.5f, 0.7f);
+        Assert.Equal(1f + 2f * accuracy.movementAccuracyModifier, accuracy.totalAccuracy, 3);
+        Assert.True(crosshair.accuracyModifier > 0f);
+        Assert.Equal(accuracy.crosshairAccuracyModifier, crosshair.accuracyModifier);
+
+        EngineLoop.Run(120);
+        Assert.True(Vector3.Distance(start, accuracy.transform.position) > 25f);
         Assert.Equal(1f, accuracy.totalAccuracy, 3);
         Assert.Equal(0f, crosshair.accuracyModifier);
     }
