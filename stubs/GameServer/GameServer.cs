@@ -1,4 +1,4 @@
-// Stand-in for the game's server: listens on 127.0.0.1 at the GAME_SERVER_ADDRESS setting and answers each operation with success and the parameters that responses.json beside it keeps for the operation code, in the table of the application that the client names on connecting when the file has one, then sends the events that the file keeps under "<code> events" for that operation.
+// Stand-in for the game's server: listens on 127.0.0.1 at the GAME_SERVER_ADDRESS setting and answers each operation with success (or the return code kept for it) and the parameters that responses.json beside it keeps for the operation code, in the table of the application that the client names on connecting when the file has one, then sends the events that the file keeps under "<code> events" for that operation.
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -38,7 +38,7 @@ public sealed class GameServer : LoopbackServer<ResponseTable>
             {
                 case MessageKind.OperationRequest:
                     byte operationCode = (byte)message[1];
-                    Protocol.WriteFrame(stream, new object[] { (byte)MessageKind.OperationResponse, operationCode, (short)0, null, responses.AnswerTo(operationCode, (Dictionary<byte, object>)message[2]) });
+                    Protocol.WriteFrame(stream, new object[] { (byte)MessageKind.OperationResponse, operationCode, responses.ReturnCodeFor(operationCode), null, responses.AnswerTo(operationCode, (Dictionary<byte, object>)message[2]) });
                     foreach (KeyValuePair<byte, Dictionary<byte, object>> sent in responses.EventsAfter(operationCode, (Dictionary<byte, object>)message[2]))
                     {
                         Protocol.WriteFrame(stream, new object[] { (byte)MessageKind.Event, sent.Key, sent.Value });

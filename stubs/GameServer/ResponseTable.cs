@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>, in an answer or in an event sent after it; {"host of": "BATTLE_SERVER_ADDRESS"} and {"port of": ...} for the parts of that setting).
+// Stand-in for the game's server: the response parameters kept per operation code in responses.json, read into the typed values that the client's parsers cast to (a custom type as {"custom <code>": base64} or {"custom <code>[]": [base64, ...]}; {"request": <code>} for the value of the request's own parameter <code>, in an answer or in an event sent after it; "return": <code> in an operation's entry for the return code of its answer, success (0) when there is none; {"host of": "BATTLE_SERVER_ADDRESS"} and {"port of": ...} for the parts of that setting).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +17,8 @@ public sealed class ResponseTable
 
     private const string SettingPortName = "port of";
 
+    private const string ReturnCodeName = "return";
+
     private static readonly Dictionary<byte, object> _noParameters = new Dictionary<byte, object>();
 
     private readonly Dictionary<byte, Dictionary<byte, object>> _responses;
@@ -25,11 +27,14 @@ public sealed class ResponseTable
 
     private readonly Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> _events;
 
-    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses, Dictionary<string, ResponseTable> applications, Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> events)
+    private readonly Dictionary<byte, short> _returnCodes;
+
+    private ResponseTable(Dictionary<byte, Dictionary<byte, object>> responses, Dictionary<string, ResponseTable> applications, Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> events, Dictionary<byte, short> returnCodes)
     {
         _responses = responses;
         _applications = applications;
         _events = events;
+        _returnCodes = returnCodes;
     }
 
     public IEnumerable<byte> OperationCodes
@@ -54,6 +59,7 @@ public sealed class ResponseTable
         Dictionary<byte, Dictionary<byte, object>> responses = new Dictionary<byte, Dictionary<byte, object>>();
         Dictionary<string, ResponseTable> applications = new Dictionary<string, ResponseTable>();
         Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>> events = new Dictionary<byte, Dictionary<byte, Dictionary<byte, object>>>();
+        Dictionary<byte, short> returnCodes = new Dictionary<byte, short>();
         foreach (JsonProperty operation in root.EnumerateObject())
         {
             byte ignored;
@@ -77,12 +83,17 @@ public sealed class ResponseTable
             Dictionary<byte, object> parameters = new Dictionary<byte, object>();
             foreach (JsonProperty parameter in operation.Value.EnumerateObject())
             {
+                if (parameter.Name == ReturnCodeName)
+                {
+                    returnCodes[code] = (short)ParseScalar(parameter.Value.GetRawText(), typeof(short));
+                    continue;
+                }
                 string parameterWhere = where + ", parameter " + parameter.Name;
                 parameters[ParseCode(parameter.Name, parameterWhere)] = ToValue(parameter.Value, typeof(object), parameterWhere);
             }
             responses[code] = parameters;
         }
-        return new ResponseTable(responses, applications, events);
+        return new ResponseTable(responses, applications, events, returnCodes);
     }
 
     public ResponseTable For(string application)
@@ -95,6 +106,12 @@ public sealed class ResponseTable
     {
         Dictionary<byte, object> parameters;
         return _responses.TryGetValue(operationCode, out parameters) ? parameters : _noParameters;
+    }
+
+    public short ReturnCodeFor(byte operationCode)
+    {
+        short returnCode;
+        return _returnCodes.TryGetValue(operationCode, out returnCode) ? returnCode : (short)0;
     }
 
     public Dictionary<byte, object> AnswerTo(byte operationCode, Dictionary<byte, object> request)
