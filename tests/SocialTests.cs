@@ -38,17 +38,7 @@ public class SocialTests : IDisposable
         EngineLoop.Reset();
     }
 
-    private static void Push(SocialEventCode code, params object[] parameters)
-    {
-        Dictionary<byte, object> values = new Dictionary<byte, object>();
-        for (int i = 0; i < parameters.Length; i += 2)
-        {
-            values[(byte)(SocialParameterCode)parameters[i]] = parameters[i + 1];
-        }
-        SocialSession.DispatchEvent(new EventData { Code = (byte)code, Parameters = values });
-    }
-
-    internal static List<OperationRequest> Serve(object router, Func<OperationRequest, Dictionary<byte, object>> answer, short returnCode = 0)
+    internal static List<OperationRequest> Serve(object router, Func<OperationRequest, Dictionary<byte, object>> answer)
     {
         Queue<IPhotonOperation> queued = (Queue<IPhotonOperation>)typeof(PhotonBaseClient).GetField("_queued", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(router);
         List<OperationRequest> sent = new List<OperationRequest>();
@@ -57,7 +47,7 @@ public class SocialTests : IDisposable
             IPhotonOperation operation = queued.Dequeue();
             OperationRequest request = operation.CreateRequest();
             sent.Add(request);
-            operation.HandleResponse(new OperationResponse { OperationCode = request.OperationCode, ReturnCode = returnCode, Parameters = answer(request) });
+            operation.HandleResponse(new OperationResponse { OperationCode = request.OperationCode, ReturnCode = 0, Parameters = answer(request) });
         }
         return sent;
     }
@@ -88,19 +78,6 @@ public class SocialTests : IDisposable
     private static Dictionary<byte, object> Echo(OperationRequest request)
     {
         return new Dictionary<byte, object>(request.Parameters);
-    }
-
-    private static FriendLayout BuildFriendLayout(IContainer container)
-    {
-        GameObject holder = new GameObject("FriendLayout");
-        FriendLayout layout = holder.AddComponent<FriendLayout>();
-        layout._friendSearchEdit = new GameObject("search").AddComponent<UIInput>();
-        layout._friendSearchEdit.gameObject.AddComponent<UIEventListener>();
-        layout._friendNotFoundPanel = new GameObject("notFound").AddComponent<PanelFlasher>();
-        layout._friendPlayerList = new GameObject("players").AddComponent<FriendPlayerList>();
-        layout.friendButton = new GameObject("friendButton").AddComponent<UIToggle>();
-        container.Inject(layout);
-        return layout;
     }
 
     private static GameServer StartServer(string application, string table)
@@ -148,16 +125,6 @@ public class SocialTests : IDisposable
         EngineLoop.Run(events.Length + 1);
     }
 
-    private static bool RunUntil(Func<bool> done)
-    {
-        for (int frame = 0; frame < 600 && !done(); frame++)
-        {
-            EngineLoop.Frame();
-            System.Threading.Thread.Sleep(5);
-        }
-        return done();
-    }
-
     [Fact]
     public void C1_TheServersFriendListReachesTheFriendPanelWhereInvitesAreAcceptedSentWithdrawnAndFriendsRemoved()
     {
@@ -170,17 +137,17 @@ public class SocialTests : IDisposable
         FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
         FriendPlayerList list = layout._friendPlayerList;
 
-        Assert.True(RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
         EngineLoop.Run(20);
-        Assert.True(RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
         Assert.Equal(new[] { "bob", "ann", "dan" }, list.GetPlayerNames());
 
         Input("click bob" + FriendsConstants.POPUP_ITEM_ACCEPT);
-        Assert.True(RunUntil(() => friends.IsFriendOnline("bob")));
+        Assert.True(StartTests.RunUntil(() => friends.IsFriendOnline("bob")));
         Input("click _friendSearchEdit", "text eve", "key Return down", "key Return up");
-        Assert.True(RunUntil(() => list.GetPlayerNames().Contains("eve")));
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Contains("eve")));
         Input("click dan" + FriendsConstants.POPUP_ITEM_CANCEL, "click ann" + FriendsConstants.POPUP_ITEM_REMOVE);
-        Assert.True(RunUntil(() => list.GetPlayerNames().Length == 2));
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 2));
 
         Assert.False(friends.IsFriendOnline("ann"));
         Assert.Equal(new[] { "bob", "eve" }, list.GetPlayerNames());
@@ -198,20 +165,20 @@ public class SocialTests : IDisposable
         PlatoonController platoons = level.container.Build<PlatoonController>();
         PlatoonLayout layout = UnityEngine.Object.FindObjectOfType<PlatoonLayout>();
 
-        Assert.True(RunUntil(() => layout.GetLeader() == "ann" && layout.GetMembers().Length == 2));
+        Assert.True(StartTests.RunUntil(() => layout.GetLeader() == "ann" && layout.GetMembers().Length == 2));
         Assert.Equal(Sorted("ann", me), Sorted(layout.GetMembers()));
         Assert.False(layout.IsLocalLeader());
         Assert.Equal(auj.auk.Ready, InviteRegistry.currentPlatoon.FindItem("ann").ryc);
 
         platoons.InvitePlayer("cid");
-        Assert.True(RunUntil(() => layout.GetMembers().Contains("cid")));
+        Assert.True(StartTests.RunUntil(() => layout.GetMembers().Contains("cid")));
         Assert.Equal(auj.auk.Invited, InviteRegistry.currentPlatoon.FindItem("cid").ryc);
 
         platoons.LeavePlatoon();
-        Assert.True(RunUntil(() => !InviteRegistry.currentPlatoon.IsCustom()));
+        Assert.True(StartTests.RunUntil(() => !InviteRegistry.currentPlatoon.IsCustom()));
 
         platoons.InvitePlayer("dan");
-        Assert.True(RunUntil(() => layout.GetMembers().Length == 0));
+        Assert.True(StartTests.RunUntil(() => layout.GetMembers().Length == 0));
         Assert.False(InviteRegistry.currentPlatoon.IsCustom());
     }
 
@@ -226,25 +193,25 @@ public class SocialTests : IDisposable
         ChatPresenterBase chat = level.container.Build<ChatPresenterBase>();
         bool levelKnown = false;
         level.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
-        Assert.True(RunUntil(() => levelKnown));
+        Assert.True(StartTests.RunUntil(() => levelKnown));
         Assert.False(peer.IsConnected());
 
         ErrorWindow.ClearAllMessages();
         string muteTitle = StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518571825));
 
         chat.SendChat("hello");
-        Assert.True(RunUntil(() => ErrorWindow.currentMessage != null));
+        Assert.True(StartTests.RunUntil(() => ErrorWindow.currentMessage != null));
         Assert.Equal(muteTitle, ErrorWindow.currentMessage.title);
-        Assert.True(RunUntil(() => peer.IsConnected() && chat.IsConnected()));
+        Assert.True(StartTests.RunUntil(() => peer.IsConnected() && chat.IsConnected()));
         chat.SendChat("hello again");
-        Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("hello again"))));
+        Assert.True(StartTests.RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("hello again"))));
         Assert.Contains("hello again", widget.GetDisplayedLog());
 
         Input("click editText");
         widget.editText.value = "   ";
         int frame = Time.frameCount;
         EngineLoop.LoadInput(new[] { (frame + 1) + " key Return down", (frame + 2) + " key Return up", (frame + 3) + " text bye", (frame + 4) + " key Return down", (frame + 5) + " key Return up" });
-        Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("bye"))));
+        Assert.True(StartTests.RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("bye"))));
         Assert.Equal(2, chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Count());
         Assert.Contains("bye", widget.GetDisplayedLog());
 
@@ -264,112 +231,111 @@ public class SocialTests : IDisposable
         server.Start();
         Assert.True(Program.Load("teamdeathmatch"));
         MainSimulationTeamDeathMatchMode root = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>();
-        Assert.True(RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer()));
+        Assert.True(StartTests.RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer()));
         ChatPresenterBase chat = root.container.Build<ChatPresenterBase>();
         bool levelKnown = false;
         root.container.Build<IPlayerLevel>().OnPlayerLevelChanged(playerLevel => levelKnown = true);
-        Assert.True(RunUntil(() => levelKnown));
+        Assert.True(StartTests.RunUntil(() => levelKnown));
 
         chat.SendChat("gg");
-        Assert.True(RunUntil(() => chat.IsChatFocused()));
+        Assert.True(StartTests.RunUntil(() => chat.IsChatFocused()));
         chat.SendChat("push mid");
-        Assert.True(RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("push mid"))));
+        Assert.True(StartTests.RunUntil(() => chat.GetChannelMessages(null).OfType<PlayerChatMessage>().Any(message => message.GetText().Contains("push mid"))));
 
         Assert.Equal(ChatTargetKind.Simulation, chat.GetChannelMode());
         Assert.Equal(1, chat.CountChannelsOfType(ChatChannels.ChannelType.Simulation));
         ((ICompositionRoot)root).OnContextDestroyed();
     }
 
-    private static FriendsManager StartFriends(MainLevel level, out FriendLayout layout, params Friend[] list)
+    private static void InviteFriend(FriendLayout layout, string name)
     {
-        FriendsManager friends = level.container.Build<FriendsManager>();
-        layout = BuildFriendLayout(level.container);
-        ((IWaitForFrameworkInitialization)friends).OnFrameworkInitialized();
-        Serve(CubeDataSingleton.GetInstance().GetManager(), request => new Dictionary<byte, object> { { (byte)SocialParameterCode.FriendList, list } });
-        return friends;
+        Input("click _friendSearchEdit", "text " + new string('\b', layout._friendSearchEdit.value.Length) + name, "key Return down", "key Return up");
+    }
+
+    private static void InSameFrame(params string[] events)
+    {
+        int frame = Time.frameCount + 1;
+        EngineLoop.LoadInput(events.Select(line => frame + " " + line).ToArray());
+        EngineLoop.Run(2);
+    }
+
+    private static string FriendList(int count)
+    {
+        return "{\"custom 0[]\": [" + string.Join(", ", Enumerable.Range(0, count).Select(i => FriendBytes("f" + i, FriendStatus.Accepted, false))) + "]}";
     }
 
     [Fact]
     public void FriendRequestsAreCheckedBeforeSendingAndASentInviteCanBeWithdrawn()
     {
-        FriendLayout layout;
-        FriendsManager friends = StartFriends(_level = new MainLevel(), out layout, new Friend("ann", FriendStatus.Accepted));
-        object social = CubeDataSingleton.GetInstance().GetManager();
+        using GameServer server = StartServer("SocialServer", "{\"4\": {\"5\": {\"custom 0[]\": [" + FriendBytes("ann", FriendStatus.Accepted, false) + "]}}, \"0\": {\"1\": {\"request\": 1}}, \"5\": {}}");
+        StartMothership();
+        FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Length == 1));
 
-        friends.SendFriendRequest("bad" + StringResolver.ResolveString(1518546456));
+        InviteFriend(layout, "bad" + StringResolver.ResolveString(1518546456));
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_INVALID_USERNAME.ToString(), layout._friendNotFoundPanel.GetMessage());
-        friends.SendFriendRequest("ME");
+        InviteFriend(layout, "PLAYER");
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_USER_IS_SELF.ToString(), layout._friendNotFoundPanel.GetMessage());
-        friends.SendFriendRequest("ann");
+        InviteFriend(layout, "ann");
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_USER_ALREADY_FRIENDS.ToString(), layout._friendNotFoundPanel.GetMessage());
-        Assert.Empty(Serve(social, Echo));
 
-        friends.SendFriendRequest("cid");
-        Assert.Equal((byte)SocialOperationCode.InviteFriend, Serve(social, Echo)[0].OperationCode);
-        friends.SendFriendRequest("cid");
+        InviteFriend(layout, "cid");
+        Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Contains("cid")));
+        // The answers come in order: none of the refused three was sent (ann, sent, would be listed as invited, before cid).
+        Assert.Equal(new[] { "cid", "ann" }, layout._friendPlayerList.GetPlayerNames());
+        InviteFriend(layout, "cid");
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_INVITE_ALREADY_SENT.ToString(), layout._friendNotFoundPanel.GetMessage());
 
-        friends.WithdrawInvite("cid");
-        List<OperationRequest> sent = Serve(social, Echo);
-        Assert.Equal((byte)SocialOperationCode.CancelInvite, sent[0].OperationCode);
+        Input("click cid" + FriendsConstants.POPUP_ITEM_CANCEL);
+        Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Length == 1));
         Assert.Equal(new[] { "ann" }, layout._friendPlayerList.GetPlayerNames());
     }
 
     [Fact]
     public void ARefusedOrFullFriendRequestShowsTheReason()
     {
-        FriendLayout layout;
-        List<Friend> many = new List<Friend>();
-        for (int i = 0; i < 200; i++)
-        {
-            many.Add(new Friend("f" + i, FriendStatus.Accepted));
-        }
-        FriendsManager friends = StartFriends(_level = new MainLevel(), out layout);
-        object social = CubeDataSingleton.GetInstance().GetManager();
+        using GameServer server = StartServer("SocialServer", "{\"4\": {\"5\": " + FriendList(200) + "}, \"0\": {\"return\": " + (int)SocialErrorCode.STR_SOCIAL_REASON_USER_DOES_NOT_EXIST + "}, \"3\": {}}");
+        StartMothership();
+        FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Length == 200));
 
-        friends.SendFriendRequest("zed");
-        Serve(social, Echo, (short)SocialErrorCode.STR_SOCIAL_REASON_USER_DOES_NOT_EXIST);
-        Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_USER_DOES_NOT_EXIST.ToString(), layout._friendNotFoundPanel.GetMessage());
-        Assert.Empty(layout._friendPlayerList.GetPlayerNames());
-
-        Push(SocialEventCode.FriendListChanged, SocialParameterCode.FriendList, many.ToArray());
-        friends.SendFriendRequest("newcomer");
+        InviteFriend(layout, "newcomer");
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_MAX_FRIENDS.ToString(), layout._friendNotFoundPanel.GetMessage());
-        Assert.Empty(Serve(social, Echo));
+        Input("click f0" + FriendsConstants.POPUP_ITEM_REMOVE);
+        Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Length == 199));
+        // Had the invite been sent, the server's refusal would have come before the removal's answer.
+        Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_MAX_FRIENDS.ToString(), layout._friendNotFoundPanel.GetMessage());
+
+        InviteFriend(layout, "zed");
+        Assert.True(StartTests.RunUntil(() => layout._friendNotFoundPanel.GetMessage() == SocialErrorCode.STR_SOCIAL_REASON_USER_DOES_NOT_EXIST.ToString()));
+        Assert.Equal(199, layout._friendPlayerList.GetPlayerNames().Length);
+        Assert.DoesNotContain("zed", layout._friendPlayerList.GetPlayerNames());
     }
 
     [Fact]
     public void PlatoonInvitesAreCheckedAndOnlyOneIsSentAtATime()
     {
-        MainLevel level = _level = new MainLevel();
-        PlatoonController platoons = level.container.Build<PlatoonController>();
-        PlatoonLayout layout = new GameObject("PlatoonLayout").AddComponent<PlatoonLayout>();
-        platoons.SetPlatoonLayout(layout);
-        ((IWaitForFrameworkInitialization)platoons).OnFrameworkInitialized();
-        object social = CubeDataSingleton.GetInstance().GetManager();
-        string me = PlatoonController.GetLocalUsername();
-        Func<OperationRequest, Dictionary<byte, object>> server = request => request.OperationCode == (byte)SocialOperationCode.InviteToPlatoon
-            ? new Dictionary<byte, object> { { (byte)SocialParameterCode.PlatoonId, "p1" }, { (byte)SocialParameterCode.UserName, "bob" } }
-            : new Dictionary<byte, object> { { (byte)SocialParameterCode.PlatoonId, "p1" }, { (byte)SocialParameterCode.PlatoonLeader, me }, { (byte)SocialParameterCode.UserList, new[] { me, "ann" } }, { (byte)SocialParameterCode.StatusList, new[] { 1, 1 } } };
-        Serve(social, server);
+        const string me = "Player";
+        using GameServer server = StartServer("SocialServer", "{\"4\": {\"5\": {\"custom 0[]\": [" + string.Join(", ", new[] { me, "ann", "bob", "cid", "dan" }.Select(name => FriendBytes(name, FriendStatus.Accepted, true))) + "]}},"
+            + "\"18\": {\"16\": \"p1\", \"17\": \"" + me + "\", \"7\": {\"string[]\": [\"" + me + "\", \"ann\"]}, \"18\": {\"int[]\": [1, 1]}},"
+            + "\"10\": {\"16\": \"p1\", \"1\": {\"request\": 1}}}");
+        StartMothership();
+        FriendLayout friends = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        PlatoonLayout layout = UnityEngine.Object.FindObjectOfType<PlatoonLayout>();
+        Assert.True(StartTests.RunUntil(() => friends._friendPlayerList.GetPlayerNames().Length == 5 && layout.GetMembers().Length == 2));
 
-        platoons.InvitePlayer(me);
-        Serve(social, server);
+        Input("click " + me + FriendsConstants.POPUP_ITEM_INVITE);
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_USER_IS_SELF.ToString(), layout.GetLastError());
-        platoons.InvitePlayer("ann");
-        Serve(social, server);
+        Input("click ann" + FriendsConstants.POPUP_ITEM_INVITE);
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_ALREADY_INVITED.ToString(), layout.GetLastError());
 
-        platoons.InvitePlayer("bob");
-        platoons.InvitePlayer("cid");
+        InSameFrame("click bob" + FriendsConstants.POPUP_ITEM_INVITE, "click cid" + FriendsConstants.POPUP_ITEM_INVITE);
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_WAITING_FOR_INVITE_RESPONSE.ToString(), layout.GetLastError());
-        List<OperationRequest> sent = Serve(social, server);
-        Assert.Equal((byte)SocialOperationCode.InviteToPlatoon, Assert.Single(sent).OperationCode);
-        Assert.Equal("bob", sent[0].Parameters[(byte)SocialParameterCode.UserName]);
+        Assert.True(StartTests.RunUntil(() => layout.GetMembers().Contains("bob")));
 
-        platoons.InvitePlayer("dan");
+        // A sent invite would leave the second click waiting for its answer.
+        InSameFrame("click dan" + FriendsConstants.POPUP_ITEM_INVITE, "click dan" + FriendsConstants.POPUP_ITEM_INVITE);
         Assert.Equal(SocialErrorCode.STR_SOCIAL_REASON_PLATOON_IS_FULL.ToString(), layout.GetLastError());
-        Assert.Empty(Serve(social, server));
         Assert.Equal(Sorted("ann", "bob", me), Sorted(layout.GetMembers()));
     }
 

@@ -122,13 +122,14 @@ public class StartTests : IDisposable
         Application.logMessageReceivedThreaded -= counter;
     }
 
-    internal static void RunUntil(Func<bool> done)
+    internal static bool RunUntil(Func<bool> done)
     {
         for (int frame = 0; frame < 600 && !done(); frame++)
         {
             EngineLoop.Frame();
             System.Threading.Thread.Sleep(5);
         }
+        return done();
     }
 
     [Fact]
