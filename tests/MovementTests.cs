@@ -262,17 +262,16 @@ public class MovementTests : IDisposable
 
     static string CurrentMachine(byte[] model, ControlType control = ControlType.CameraControl)
     {
-        JsonObject table = JsonNode.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName))).AsObject();
-        JsonArray bytes = new JsonArray();
-        foreach (byte b in model)
+        return NetworkTests.Responses(table =>
         {
-            bytes.Add(b);
-        }
-        table["42"]["49"] = new JsonObject { ["byte[]"] = bytes };
-        table["42"]["59"] = (int)control;
-        string path = Path.Combine(Path.GetTempPath(), "responses-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(path, table.ToJsonString());
-        return path;
+            JsonArray bytes = new JsonArray();
+            foreach (byte b in model)
+            {
+                bytes.Add(b);
+            }
+            table["42"]["49"] = new JsonObject { ["byte[]"] = bytes };
+            table["42"]["59"] = (int)control;
+        });
     }
 
     static byte[] Model(params byte[][] cells)

@@ -39,14 +39,13 @@ public class ProgressTests : IDisposable
 
     private GameServer Serve(params string[] operationsAndAnswers)
     {
-        string defaults = Path.Combine(Path.GetDirectoryName(typeof(GameServer).Assembly.Location), GameServer.ResponsesFileName);
-        JsonObject table = JsonNode.Parse(File.ReadAllText(defaults)).AsObject();
-        for (int i = 0; i + 1 < operationsAndAnswers.Length; i += 2)
+        string path = NetworkTests.Responses(table =>
         {
-            table[operationsAndAnswers[i]] = JsonNode.Parse(operationsAndAnswers[i + 1]);
-        }
-        string path = Path.Combine(Path.GetTempPath(), "progress-responses-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(path, table.ToJsonString());
+            for (int i = 0; i + 1 < operationsAndAnswers.Length; i += 2)
+            {
+                table[operationsAndAnswers[i]] = JsonNode.Parse(operationsAndAnswers[i + 1]);
+            }
+        });
         _responseFiles.Add(path);
         GameServer server = new GameServer(null, path);
         server.Start();

@@ -82,19 +82,19 @@ public class SocialTests : IDisposable
 
     private static GameServer StartServer(string application, string table)
     {
-        JsonObject root = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, GameServer.ResponsesFileName))).AsObject();
-        JsonObject section = root[application] as JsonObject;
-        if (section == null)
+        string path = NetworkTests.Responses(root =>
         {
-            section = new JsonObject();
-            root[application] = section;
-        }
-        foreach (KeyValuePair<string, JsonNode> entry in JsonNode.Parse(table).AsObject().ToArray())
-        {
-            section[entry.Key] = entry.Value.DeepClone();
-        }
-        string path = Path.Combine(Path.GetTempPath(), "social-responses-" + Guid.NewGuid().ToString("N") + ".json");
-        File.WriteAllText(path, root.ToJsonString());
+            JsonObject section = root[application] as JsonObject;
+            if (section == null)
+            {
+                section = new JsonObject();
+                root[application] = section;
+            }
+            foreach (KeyValuePair<string, JsonNode> entry in JsonNode.Parse(table).AsObject().ToArray())
+            {
+                section[entry.Key] = entry.Value.DeepClone();
+            }
+        });
         GameServer server = new GameServer(null, path);
         server.Start();
         File.Delete(path);
