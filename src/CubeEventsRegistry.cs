@@ -174,9 +174,8 @@ internal sealed class CubeEventsRegistry
 
     public void UnregisterPlayer(int playerId, string playerName)
     {
-        _spawnedTargets.Remove(playerId);
         _pendingRespawns.Remove(playerId);
-        if (_removed != null)
+        if (_spawnedTargets.Remove(playerId) && _removed != null)
         {
             _removed(new ItemRecord(playerId, playerName, null, null, null));
         }

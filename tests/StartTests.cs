@@ -155,12 +155,17 @@ public class StartTests : IDisposable
             RunUntil(() => battle.Build<BattleStatusSource>().IsBattleActive() && ((GuiScreenManager)battle.Build<IGuiNavigator>()).GetShortCutMode() == ShortCutMode.AllShortCuts);
             Assert.True(battle.Build<CameraAngleTracker>().IsCameraControlActive());
             int frame = Time.frameCount;
+            string errors = "";
+            Application.LogCallback logged = (message, stackTrace, type) => { if (type == LogType.Error || type == LogType.Exception) errors += message + "\n"; };
+            Application.logMessageReceivedThreaded += logged;
             EngineLoop.LoadInput(new[] { (frame + 1) + " key Escape down", (frame + 2) + " key Escape up", (frame + 4) + " click QuitButton", (frame + 6) + " click ConfirmButton" });
             RunUntil(() => UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>() == null);
+            Application.logMessageReceivedThreaded -= logged;
 
             Assert.Null(UnityEngine.Object.FindObjectOfType<MainSimulationSinglePlayerAIContext>());
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<MainLevelContext>());
             Assert.Equal(WorldSwitchMode.BuildMode, battleWorlds.CurrentWorld);
+            Assert.Equal("", errors);
         }
     }
 }
