@@ -1,7 +1,16 @@
+using Svelto.IoC;
 using UnityEngine;
 
-internal sealed class Social : MonoBehaviour
+internal sealed class Social : MonoBehaviour, IDependencyInjectable
 {
+    [Inject]
+    internal SocialScreen Screen { private get; set; }
+
+    void IDependencyInjectable.OnDependenciesInjected()
+    {
+        Screen.Social = this;
+    }
+
     public void Show()
     {
         gameObject.SetActive(true);

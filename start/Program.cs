@@ -41,7 +41,7 @@ public static class Program
 
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
-        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView", "button:/NewGarageButton:Purchase" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener", "button:InviteButton:InviteUser", "submit:_friendSearchEdit:OnInviteUserSubmitted" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView", "click:ShopConfirmButton:Confirm", "click:ShopCancelButton:Cancel", "click:ShopCloseButton:Close", "click:ShopPurchaseButton:Purchase" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" }, new[] { "GarageSlotList", "Mothership.GarageSlotListView" } }.Concat(MothershipViews).ToArray() },
+        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView", "button:/NewGarageButton:Purchase" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "Social", "Social", "inactive" }, new[] { "SocialButton", "UIButton, NGUI", "toggle:Social" }, new[] { "Social/FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener", "button:InviteButton:InviteUser", "submit:_friendSearchEdit:OnInviteUserSubmitted" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView", "click:ShopConfirmButton:Confirm", "click:ShopCancelButton:Cancel", "click:ShopCloseButton:Close", "click:ShopPurchaseButton:Purchase" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" }, new[] { "GarageSlotList", "Mothership.GarageSlotListView" } }.Concat(MothershipViews).ToArray() },
         { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, MainCamera, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } },
         { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, MainCamera, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } }
     };
@@ -168,11 +168,23 @@ public static class Program
                         }
                         continue;
                     }
-                    if (part[0] == "open")
+                    if (part[0] == "open" || part[0] == "toggle")
                     {
                         GuiScreens screen = (GuiScreens)Enum.Parse(typeof(GuiScreens), part[1]);
                         FieldInfo compositionRoot = type.BaseType.GetField("_applicationRoot", BindingFlags.NonPublic | BindingFlags.Instance);
-                        ((UIButton)view).onClick.Add(new EventDelegate(() => ((MainLevel)compositionRoot.GetValue(sceneComponent)).container.Build<GuiInputController>().OpenScreen(screen)));
+                        bool toggles = part[0] == "toggle";
+                        ((UIButton)view).onClick.Add(new EventDelegate(() =>
+                        {
+                            GuiInputController screens = ((MainLevel)compositionRoot.GetValue(sceneComponent)).container.Build<GuiInputController>();
+                            if (toggles && screens.GetCurrentScreen() == screen)
+                            {
+                                screens.CloseScreen(screen);
+                            }
+                            else
+                            {
+                                screens.OpenScreen(screen);
+                            }
+                        }));
                         continue;
                     }
                     if (part[0] == "add")

@@ -118,6 +118,20 @@ public class SocialTests : IDisposable
         return _level = StartTests.SceneRoot<MainLevel>();
     }
 
+    private static Func<bool> StartUpEnded(MainLevel level)
+    {
+        bool ended = false;
+        level.container.Build<GameBootstrapper>().AddInitializedListener(() => ended = true);
+        return () => ended;
+    }
+
+    private FriendLayout OpenFriendPanel()
+    {
+        Assert.True(StartTests.RunUntil(StartUpEnded(_level)));
+        Input("click SocialButton");
+        return UnityEngine.Object.FindObjectOfType<FriendLayout>();
+    }
+
     private static void Input(params string[] events)
     {
         int frame = Time.frameCount;
@@ -129,28 +143,32 @@ public class SocialTests : IDisposable
     public void C1_TheServersFriendListReachesTheFriendPanelWhereInvitesAreAcceptedSentWithdrawnAndFriendsRemoved()
     {
         using GameServer server = StartServer("SocialServer", "{"
-            + "\"4\": {\"5\": {\"custom 0[]\": [" + FriendBytes("ann", FriendStatus.Accepted, false) + ", " + FriendBytes("dan", FriendStatus.InviteSent, false) + "]}},"
+            + "\"4\": {\"5\": {\"custom 0[]\": [" + FriendBytes("ann", FriendStatus.Accepted, false) + ", " + FriendBytes("cid", FriendStatus.InvitePending, false) + ", " + FriendBytes("dan", FriendStatus.InviteSent, false) + "]}},"
             + "\"4 events\": {\"5\": {\"1\": \"ann\", \"2\": true}, \"0\": {\"1\": \"bob\"}},"
             + "\"1\": {\"2\": true}, \"0\": {\"1\": {\"request\": 1}}, \"5\": {}, \"3\": {}}");
         MainLevel level = StartMothership();
+        Func<bool> started = StartUpEnded(level);
         FriendsManager friends = level.container.Build<FriendsManager>();
-        FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
-        FriendPlayerList list = layout._friendPlayerList;
+        Assert.True(StartTests.RunUntil(() => UnityEngine.Object.FindObjectOfType<FriendLayout>() != null));
+        FriendPlayerList list = UnityEngine.Object.FindObjectOfType<FriendLayout>()._friendPlayerList;
 
-        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 4 && friends.IsFriendOnline("ann")));
         EngineLoop.Run(20);
-        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 3 && friends.IsFriendOnline("ann")));
-        Assert.Equal(new[] { "bob", "ann", "dan" }, list.GetPlayerNames());
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 4 && friends.IsFriendOnline("ann")));
+        Assert.Equal(new[] { "bob", "cid", "ann", "dan" }, list.GetPlayerNames());
 
-        Input("click bob" + FriendsConstants.POPUP_ITEM_ACCEPT);
-        Assert.True(StartTests.RunUntil(() => friends.IsFriendOnline("bob")));
+        Input("click bob" + FriendsConstants.POPUP_ITEM_ACCEPT, "click cid" + FriendsConstants.POPUP_ITEM_ACCEPT);
+        Assert.True(StartTests.RunUntil(() => friends.IsFriendOnline("bob") && friends.IsFriendOnline("cid")));
         Input("click _friendSearchEdit", "text eve", "key Return down", "key Return up");
         Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Contains("eve")));
         Input("click dan" + FriendsConstants.POPUP_ITEM_CANCEL, "click ann" + FriendsConstants.POPUP_ITEM_REMOVE);
-        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 2));
+        Assert.True(StartTests.RunUntil(() => list.GetPlayerNames().Length == 3));
 
         Assert.False(friends.IsFriendOnline("ann"));
-        Assert.Equal(new[] { "bob", "eve" }, list.GetPlayerNames());
+        Assert.Equal(new[] { "bob", "cid", "eve" }, list.GetPlayerNames());
+        Assert.False(started());
+        Input("click SocialButton");
+        Assert.True(StartTests.RunUntil(started));
     }
 
     [Fact]
@@ -269,7 +287,7 @@ public class SocialTests : IDisposable
     {
         using GameServer server = StartServer("SocialServer", "{\"4\": {\"5\": {\"custom 0[]\": [" + FriendBytes("ann", FriendStatus.Accepted, false) + "]}}, \"0\": {\"1\": {\"request\": 1}}, \"5\": {}}");
         StartMothership();
-        FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        FriendLayout layout = OpenFriendPanel();
         Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Length == 1));
 
         InviteFriend(layout, "bad" + StringResolver.ResolveString(1518546456));
@@ -296,7 +314,7 @@ public class SocialTests : IDisposable
     {
         using GameServer server = StartServer("SocialServer", "{\"4\": {\"5\": " + FriendList(200) + "}, \"0\": {\"return\": " + (int)SocialErrorCode.STR_SOCIAL_REASON_USER_DOES_NOT_EXIST + "}, \"3\": {}}");
         StartMothership();
-        FriendLayout layout = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        FriendLayout layout = OpenFriendPanel();
         Assert.True(StartTests.RunUntil(() => layout._friendPlayerList.GetPlayerNames().Length == 200));
 
         InviteFriend(layout, "newcomer");
@@ -320,7 +338,7 @@ public class SocialTests : IDisposable
             + "\"18\": {\"16\": \"p1\", \"17\": \"" + me + "\", \"7\": {\"string[]\": [\"" + me + "\", \"ann\"]}, \"18\": {\"int[]\": [1, 1]}},"
             + "\"10\": {\"16\": \"p1\", \"1\": {\"request\": 1}}}");
         StartMothership();
-        FriendLayout friends = UnityEngine.Object.FindObjectOfType<FriendLayout>();
+        FriendLayout friends = OpenFriendPanel();
         PlatoonLayout layout = UnityEngine.Object.FindObjectOfType<PlatoonLayout>();
         Assert.True(StartTests.RunUntil(() => friends._friendPlayerList.GetPlayerNames().Length == 5 && layout.GetMembers().Length == 2));
 
