@@ -33,7 +33,9 @@ public static class Program
 
     static readonly string[] PauseMenu = { "PauseMenuWidgetSimulation", "PauseMenuWidgetSimulation", "inactive", "button:QuitButton:QuitGame", "button:CancelButton:Cancel", "button:TeleportButton:Teleport", "button:confirmQuitDialog/ConfirmButton:Confirm" };
 
-    static readonly string[] MainCamera = { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera", "add:BattleCameraController, Assembly-CSharp", "add:CloakCameraEffect, Assembly-CSharp", "add:UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration, UnityStandardAssets.ImageEffects" };
+    static readonly string[] MainCamera = { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera", "look:0,5,-10:0,0,10", "add:BattleCameraController, Assembly-CSharp", "add:CloakCameraEffect, Assembly-CSharp", "add:UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration, UnityStandardAssets.ImageEffects" };
+
+    static readonly string[] ShopTransactionView = { "RobotShopTransactionView", "Mothership.RobotShopTransactionView", "click:fullCostDialog/ShopConfirmButton:Confirm", "click:fullCostDialog/ShopCancelButton:Cancel", "click:sunkCostDialog/ShopConfirmButton:Confirm", "click:sunkCostDialog/ShopCancelButton:Cancel", "click:notEnoughMoneyDialog/ShopPurchaseButton:Purchase", "click:notEnoughMoneyDialog/ShopCloseButton:Close", "click:tooManySlotsDialog/ShopCloseButton:Close", "click:illegalUploadDialog/ShopCloseButton:Close", "inactive:fullCostDialog:sunkCostDialog:notEnoughMoneyDialog:tooManySlotsDialog:illegalUploadDialog" };
 
     static readonly string[] ChatWidget = { "HUDChatWidget", "HUDChatWidget", "editText:UnityEngine.BoxCollider, UnityEngine" };
 
@@ -41,7 +43,7 @@ public static class Program
 
     static readonly Dictionary<string, string[][]> SceneObjects = new Dictionary<string, string[][]>
     {
-        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView", "button:/NewGarageButton:Purchase" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener", "button:InviteButton:InviteUser", "submit:_friendSearchEdit:OnInviteUserSubmitted" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, new[] { "RobotShopTransactionView", "Mothership.RobotShopTransactionView", "click:ShopConfirmButton:Confirm", "click:ShopCancelButton:Cancel", "click:ShopCloseButton:Close", "click:ShopPurchaseButton:Purchase" }, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" }, new[] { "GarageSlotList", "Mothership.GarageSlotListView" } }.Concat(MothershipViews).ToArray() },
+        { "mothership", new[] { new[] { "MothershipPropActivator", "Mothership.MothershipPropActivator" }, new[] { "MothershipPropActivator/garageProp/GarageView", "Mothership.GarageView", "button:/NewGarageButton:Purchase" }, new[] { "LeagueRewardBadgeUnlockScreen", "Mothership.LeagueRewardBadgeUnlockScreen" }, new[] { "OpenSalvageCrateDisplay", "OpenSalvageCrateDisplay" }, new[] { "PlatoonLayout", "PlatoonLayout" }, new[] { "LeagueScreen", "Mothership.LeagueScreen" }, new[] { "FriendLayout", "Mothership.FriendLayout", "_friendSearchEdit:UIEventListener", "button:InviteButton:InviteUser", "submit:_friendSearchEdit:OnInviteUserSubmitted" }, new[] { "CentreRobotButton", "Mothership.CentreRobotButton" }, new[] { "PopupMessageView", "PopupMessageView", "inactive" }, new[] { "RobotShopMainView", "RobotShopMainView", "inactive" }, new[] { "HUDCPUPowerGauge", "Mothership.GUI.HUDCPUPowerGauge" }, ShopTransactionView, new[] { "CubeSelector", "Mothership.Inventory.CubeSelector" }, new[] { "RateYourRobotPopup", "RateYourRobotPopup", "inactive" }, new[] { "GarageSlotList", "Mothership.GarageSlotListView" } }.Concat(MothershipViews).ToArray() },
         { "teamdeathmatch", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, MainCamera, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } },
         { "singleplayer", new[] { new[] { "MiniMap", "Simulation.MiniMapView" }, MainCamera, PauseMenu, new[] { "DeadCubeEffectData", "DeadCubeEffectData" }, new[] { "SpawnPoint", "SpawningPoint" }, new[] { "HUDPowerBar", "Simulation.HUDPowerBar" }, ChatWidget } }
     };
@@ -144,6 +146,21 @@ public static class Program
                         continue;
                     }
                     string[] part = sceneObject[i].Split(':');
+                    if (part[0] == "inactive")
+                    {
+                        foreach (string child in part.Skip(1))
+                        {
+                            holder.transform.Find(child).gameObject.SetActive(false);
+                        }
+                        continue;
+                    }
+                    if (part[0] == "look")
+                    {
+                        float[] at = Array.ConvertAll((part[1] + "," + part[2]).Split(','), value => float.Parse(value, System.Globalization.CultureInfo.InvariantCulture));
+                        holder.transform.position = new Vector3(at[0], at[1], at[2]);
+                        holder.transform.LookAt(new Vector3(at[3], at[4], at[5]));
+                        continue;
+                    }
                     if (part[0] == "tag")
                     {
                         holder.tag = part[1];

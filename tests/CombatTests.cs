@@ -159,7 +159,8 @@ public class CombatTests : System.IDisposable
         {
             HUDPowerBar powerBar = Object.FindObjectOfType<HUDPowerBar>();
             Rigidbody body = battle.Build<TargetRigidbodyRegistry>().GetRigidbody(TargetType.Player, battle.Build<ITargetRegistry>().GetLocalPlayerId());
-            Vector3 target = Camera.main.transform.position + Camera.main.transform.forward * 30f;
+            Transform camera = Camera.main.transform;
+            Vector3 target = camera.position - camera.forward * (camera.position.y / camera.forward.y);
             float full = powerBar.powerValue;
             System.Console.SetError(errors);
             try
@@ -169,7 +170,7 @@ public class CombatTests : System.IDisposable
                 Assert.Equal(4f, battle.Build<PowerAccounting>().GetCooldown(ItemCategory.TeleportModule));
 
                 EngineLoop.Run(200);
-                Assert.True(Vector3.Distance(target, body.position) < 1f);
+                Assert.True(Vector3.Distance(target, body.worldCenterOfMass) < 1f);
                 Assert.All(body.GetComponentsInChildren<Renderer>(), renderer => Assert.True(renderer.enabled));
                 PressSlot(FirstSlot);
                 Assert.Equal(full - 40f, powerBar.powerValue);

@@ -417,16 +417,19 @@ public class GarageTests
     {
         MainLevel level = StartMothership();
         RobotShopTransactionView view = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
-        view.tooManySlotsDialog.gameObject.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
         RobotShopItem robot = new RobotShopItem(new TransactionInfo(4), 1000, 600, new List<SunkCube>());
+        bool hidden = !view.tooManySlotsDialog.gameObject.activeSelf;
 
         presenter.StartPurchase(new PendingTransaction(RobotShopTransactionType.FULL_COST, robot, default(DateTime)));
+        EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopConfirmButton", (Time.frameCount + 1) + " click ShopPurchaseButton" });
+        EngineLoop.Run(2);
         bool shown = view.tooManySlotsDialog.gameObject.activeSelf;
         EngineLoop.LoadInput(new[] { (Time.frameCount + 1) + " click ShopCloseButton" });
         EngineLoop.Run(2);
 
         Assert.Equal(0u, level.container.Build<GarageSlotPresenter>().GetMaxSlotCount());
+        Assert.True(hidden);
         Assert.True(shown);
         Assert.False(view.tooManySlotsDialog.gameObject.activeSelf);
     }
@@ -443,7 +446,6 @@ public class GarageTests
         File.Delete(responses);
         RobotShopTransactionView view = UnityEngine.Object.FindObjectOfType<RobotShopTransactionView>();
         GameObject confirm = view.fullCostDialog;
-        confirm.SetActive(false);
         RobotShopTransactionPresenter presenter = level.container.Build<RobotShopTransactionPresenter>();
         LoadingIconPresenter loading = level.container.Build<LoadingIconPresenter>();
         List<RobotShopTransactionType> bought = new List<RobotShopTransactionType>();

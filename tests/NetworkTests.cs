@@ -338,15 +338,13 @@ public class NetworkTests : IDisposable
             server.Start();
             StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             Simulation.MiniMapView map = UnityEngine.Object.FindObjectOfType<Simulation.MiniMapView>();
-            GameObject ground = new GameObject("ground");
-            ground.AddComponent<BoxCollider>();
-            ground.transform.position = Camera.main.transform.position + Camera.main.transform.forward * 20f;
 
             EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis MAP_PING_DANGER 1", (Time.frameCount + 4) + " axis MAP_PING_DANGER 0" });
             EngineLoop.Run(6);
             Transform ping = map.transform.Find("dangerPing(Clone)");
             Assert.NotNull(ping);
-            Assert.Equal(19.5f, Vector3.Distance(Camera.main.transform.position, ping.position), 3);
+            Assert.Equal(0f, ping.position.y, 3);
+            Assert.Equal(0f, Vector3.Angle(Camera.main.transform.forward, ping.position - Camera.main.transform.position), 1);
             EngineLoop.Run(540);
             Assert.True(ping != null);
             EngineLoop.Run(100);

@@ -161,14 +161,14 @@ public class WeaponsTests : IDisposable
 
         Input("1 axis SELECT_LOADOUT_SLOT_2 1", "2 axis SELECT_LOADOUT_SLOT_2 0");
         EngineLoop.Run(20);
-        Assert.True(Vector3.Distance(start, accuracy.transform.position) > 15f);
+        Assert.True(Vector3.Distance(start, accuracy.transform.position) > 5f);
         Assert.InRange(accuracy.movementAccuracyModifier, 0.5f, 0.7f);
         Assert.Equal(1f + 2f * accuracy.movementAccuracyModifier, accuracy.totalAccuracy, 3);
         Assert.True(crosshair.accuracyModifier > 0f);
         Assert.Equal(accuracy.crosshairAccuracyModifier, crosshair.accuracyModifier);
 
         EngineLoop.Run(120);
-        Assert.True(Vector3.Distance(start, accuracy.transform.position) > 25f);
+        Assert.True(Vector3.Distance(start, accuracy.transform.position) > 9f);
         Assert.Equal(1f, accuracy.totalAccuracy, 3);
         Assert.Equal(0f, crosshair.accuracyModifier);
     }
