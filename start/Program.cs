@@ -275,12 +275,40 @@ public static class Program
                 popups.data[i] = new Mothership.PopupMessageInfo { type = (Mothership.InvalidPlacementType)types.GetValue(i) };
             }
         }
+        Mothership.LeagueScreen league = view as Mothership.LeagueScreen;
+        if (league != null)
+        {
+            league.stars = Children(league.transform, "Star", 3);
+            league.leagues = Children(league.transform, "League", 4);
+        }
         Mothership.AvatarSelectionView avatars = view as Mothership.AvatarSelectionView;
         if (avatars != null)
         {
             avatars.PresetAvatarGameObjects = new[] { AvatarSlot(avatars.transform, "AvatarPreset0"), AvatarSlot(avatars.transform, "AvatarPreset1") };
-            avatars.CustomAvatarGameObjectHasUploaded = AvatarSlot(avatars.transform, "AvatarCustom");
+            avatars.CustomAvatarGameObjectHasUploaded = SignalButton(avatars, AvatarSlot(avatars.transform, "AvatarCustom"), ButtonType.SelectCustomAvatar);
+            avatars.UploadButtonGameObject = SignalButton(avatars, new GameObject("UploadButtonGameObject"), ButtonType.Upload);
+            avatars.BuyPremiumButtonGameObject = SignalButton(avatars, new GameObject("BuyPremiumButtonGameObject"), ButtonType.PurchasePremium);
+            avatars.CustomAvatarGameObjectNotUploadedHasPremium = SignalButton(avatars, new GameObject("CustomAvatarGameObjectNotUploadedHasPremium"), ButtonType.Upload);
+            avatars.gameObject.AddComponent<FileBrowser>();
         }
+    }
+
+    static GameObject SignalButton(Component listener, GameObject button, ButtonType sent)
+    {
+        button.transform.SetParent(listener.transform);
+        button.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => new Svelto.SignalChain.SignalChain(listener.transform).Send(sent)));
+        return button;
+    }
+
+    static GameObject[] Children(Transform parent, string name, int count)
+    {
+        GameObject[] children = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            children[i] = new GameObject(name + i);
+            children[i].transform.SetParent(parent);
+        }
+        return children;
     }
 
     static GameObject AvatarSlot(Transform parent, string name)

@@ -35,7 +35,10 @@ public class ProgressTests : IDisposable
         {
             File.Delete(file);
         }
+        Directory.SetCurrentDirectory(_directory);
     }
+
+    private readonly string _directory = Directory.GetCurrentDirectory();
 
     private GameServer Serve(params string[] operationsAndAnswers)
     {
@@ -139,10 +142,7 @@ public class ProgressTests : IDisposable
 
     private static LeagueScreen LeagueSceneObject()
     {
-        LeagueScreen screen = UnityEngine.Object.FindObjectOfType<UnityContext>().transform.Find("LeagueScreen").GetComponent<LeagueScreen>();
-        screen.stars = new[] { new GameObject("s0"), new GameObject("s1"), new GameObject("s2") };
-        screen.leagues = new[] { new GameObject("l0"), new GameObject("l1"), new GameObject("l2"), new GameObject("l3") };
-        return screen;
+        return UnityEngine.Object.FindObjectOfType<UnityContext>().transform.Find("LeagueScreen").GetComponent<LeagueScreen>();
     }
 
     [Fact]
@@ -230,6 +230,94 @@ public class ProgressTests : IDisposable
         Assert.Same(presets.Avatars[1].Texture, avatar.Texture.mainTexture);
         Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(1, GameCache.aimState.Value.TargetId);
+    }
+
+    private static AvatarSelectionView StartInAFolderAndOpenTheAvatarPanel(GameServer server, out AvatarViewLocalPlayer avatar)
+    {
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        Texture2D image = new Texture2D(300, 200, TextureFormat.ARGB32, false);
+        File.WriteAllBytes(Path.Combine(folder, "avatar.png"), image.EncodeToPNG());
+        File.WriteAllText(Path.Combine(folder, "notes.txt"), "no image");
+        Directory.SetCurrentDirectory(folder);
+        Start<MainLevel>("mothership");
+        avatar = UnityEngine.Object.FindObjectOfType<AvatarViewLocalPlayer>();
+        AvatarSelectionView panel = avatar.transform.parent.Find("AvatarSelectionView").GetComponent<AvatarSelectionView>();
+        AvatarViewLocalPlayer shown = avatar;
+        RunUntil(() => shown.Texture.mainTexture != null);
+        Click("AvatarButton");
+        RunUntil(() => panel.gameObject.activeSelf);
+        return panel;
+    }
+
+    private GameServer ServeWithPremium()
+    {
+        return Serve("15", "{\"8\": 30, \"13\": 0, \"14\": 0, \"15\": 0}");
+    }
+
+    [Fact]
+    public void P3_APremiumPlayerUploadsAnImageSeesItAsTheCustomAvatarAndConfirmsIt()
+    {
+        using GameServer server = ServeWithPremium();
+        AvatarViewLocalPlayer avatar;
+        AvatarSelectionView panel = StartInAFolderAndOpenTheAvatarPanel(server, out avatar);
+        Assert.True(panel.UploadButtonGameObject.activeSelf);
+        Assert.False(panel.BuyPremiumButtonGameObject.activeSelf);
+        Assert.False(panel.CustomAvatarGameObjectHasUploaded.activeSelf);
+
+        Click("UploadButtonGameObject", "avatar.png");
+        Assert.True(panel.CustomAvatarGameObjectHasUploaded.activeSelf);
+        Texture custom = panel.CustomAvatarGameObjectHasUploaded.GetComponentInChildren<UITexture>().mainTexture;
+        Assert.Equal(100, custom.width);
+
+        EngineLoop.Run(30);
+        Click("AvatarConfirmButton");
+        RunUntil(() => GameCache.aimState != null && GameCache.aimState.Value.HasTarget);
+
+        Assert.NotNull(GameCache.syncRequest.wfd);
+        Assert.True(GameCache.aimState.Value.HasTarget);
+        Assert.Equal(100, avatar.Texture.mainTexture.width);
+        Assert.NotSame(PresetTexture(0), avatar.Texture.mainTexture);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    private static Texture2D PresetTexture(int index)
+    {
+        return ((PresetAvatarMap)Resources.Load(StringResolver.ResolveString(1518580663))).Avatars[index].Texture;
+    }
+
+    [Fact]
+    public void WithoutPremiumOnlyTheBuyPremiumButtonShowsAndTheStoreRefuses()
+    {
+        using GameServer server = Serve();
+        AvatarViewLocalPlayer avatar;
+        AvatarSelectionView panel = StartInAFolderAndOpenTheAvatarPanel(server, out avatar);
+        ErrorWindow.ClearAllMessages();
+
+        Assert.True(panel.BuyPremiumButtonGameObject.activeSelf);
+        Assert.False(panel.UploadButtonGameObject.activeSelf);
+        Assert.False(panel.CustomAvatarGameObjectNotUploadedHasPremium.activeSelf);
+        Click("BuyPremiumButtonGameObject");
+        Assert.NotNull(ErrorWindow.currentMessage);
+    }
+
+    [Fact]
+    public void AFileThatIsNoImageEndsInTheCodesErrorAndLeavingTheBrowserPicksNothing()
+    {
+        using GameServer server = ServeWithPremium();
+        AvatarViewLocalPlayer avatar;
+        AvatarSelectionView panel = StartInAFolderAndOpenTheAvatarPanel(server, out avatar);
+        List<string> errors = new List<string>();
+        Application.LogCallback record = (message, stackTrace, type) => errors.Add(message);
+        Application.logMessageReceivedThreaded += record;
+
+        Click("CustomAvatarGameObjectNotUploadedHasPremium", "notes.txt");
+        EngineLoop.Run(30);
+        Click("UploadButtonGameObject", "FileBrowserClose");
+        Application.logMessageReceivedThreaded -= record;
+
+        Assert.Single(errors, message => message.Contains(StringResolver.ResolveString(1518538593)));
+        Assert.False(panel.CustomAvatarGameObjectHasUploaded.activeSelf);
+        Assert.Null(GameObject.Find("FileBrowserWindow"));
     }
 
     [Fact]
