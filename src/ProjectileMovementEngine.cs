@@ -100,7 +100,7 @@ sealed class ProjectileMovementEngine : INodeEngine<INode>, INodesEngine, IDepen
         IProjectileTimeComponent timeComponent = projectile.projectileTimeComponent;
         IPredictedProjectilePositionComponent predictedProjectilePosition = projectile.predictedProjectilePosition;
 
-        float previousTime = time - Time.deltaTime;
+        float previousTime = Mathf.Max(time - Time.deltaTime, 0f);
         predictedProjectilePosition.currentPos = CalculatePosition(previousTime, movementStats.startPosition, movementStats.startVelocity);
         predictedProjectilePosition.nextPos = CalculatePosition(Time.time - timeComponent.startTime + Time.deltaTime, movementStats.startPosition, movementStats.startVelocity);
 

@@ -33,7 +33,7 @@ public static class Program
 
     static readonly string[] PauseMenu = { "PauseMenuWidgetSimulation", "PauseMenuWidgetSimulation", "inactive", "button:QuitButton:QuitGame", "button:CancelButton:Cancel", "button:TeleportButton:Teleport", "button:confirmQuitDialog/ConfirmButton:Confirm" };
 
-    static readonly string[] MainCamera = { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera", "add:BattleCameraController, Assembly-CSharp", "add:CloakCameraEffect, Assembly-CSharp", "add:UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration, UnityStandardAssets.ImageEffects" };
+    static readonly string[] MainCamera = { "Main Camera", "UnityEngine.Camera, UnityEngine", "tag:MainCamera", "up:2", "add:BattleCameraController, Assembly-CSharp", "add:CloakCameraEffect, Assembly-CSharp", "add:UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration, UnityStandardAssets.ImageEffects" };
 
     static readonly string[] ChatWidget = { "HUDChatWidget", "HUDChatWidget", "editText:UnityEngine.BoxCollider, UnityEngine" };
 
@@ -147,6 +147,11 @@ public static class Program
                     if (part[0] == "tag")
                     {
                         holder.tag = part[1];
+                        continue;
+                    }
+                    if (part[0] == "up")
+                    {
+                        holder.transform.position = Vector3.up * float.Parse(part[1]);
                         continue;
                     }
                     if (part[0] == "button")

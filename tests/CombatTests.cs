@@ -36,7 +36,7 @@ public class CombatTests : System.IDisposable
                 first.gameObject.SetActive(false);
                 EngineLoop.Run(2);
                 PressSlot(FirstSlot);
-                Assert.Equal(full - 80f, powerBar.powerValue);
+                Assert.Equal(full - 80f + Refill(full, 2), powerBar.powerValue, 3);
                 Assert.True(((TeleportModuleItem)second).IsNetworkShieldConsumed());
                 PressSlot(FirstSlot);
 
@@ -46,14 +46,14 @@ public class CombatTests : System.IDisposable
                 PressSlot(FirstSlot);
                 Assert.True(readyWhenLost > 0);
                 Assert.Equal(readyWhenLost, ready);
-                Assert.Equal(full - 80f, powerBar.powerValue);
+                Assert.Equal(full, powerBar.powerValue);
                 Assert.False(((TeleportModuleItem)second).IsNetworkShieldConsumed());
 
                 second.gameObject.SetActive(true);
                 EngineLoop.Run(2);
                 Assert.True(ready > readyWhenLost);
                 PressSlot(FirstSlot);
-                Assert.Equal(full - 160f, powerBar.powerValue);
+                Assert.Equal(full - 80f + Refill(full, 2), powerBar.powerValue, 3);
                 Assert.True(((TeleportModuleItem)second).IsNetworkShieldConsumed());
             }
             finally
@@ -151,7 +151,7 @@ public class CombatTests : System.IDisposable
     }
 
     [Fact]
-    public void K3_ARobotsTeleportOnItsSlotKeyMovesItWhereTheCameraPoints_SpendsPowerAndWaitsForItsCooldown()
+    public void K3_ARobotsTeleportOnItsSlotKeyMovesItWhereTheCameraPoints_SpendsPowerAndWaitsForItsCooldown_ThenTeleportsAgain()
     {
         System.IO.StringWriter errors = new System.IO.StringWriter();
         System.IO.TextWriter stderr = System.Console.Error;
@@ -165,14 +165,21 @@ public class CombatTests : System.IDisposable
             try
             {
                 PressSlot(FirstSlot);
-                Assert.Equal(full - 40f, powerBar.powerValue);
+                Assert.Equal(full - 40f + Refill(full, 2), powerBar.powerValue, 3);
                 Assert.Equal(4f, battle.Build<PowerAccounting>().GetCooldown(ItemCategory.TeleportModule));
 
                 EngineLoop.Run(200);
                 Assert.True(Vector3.Distance(target, body.position) < 1f);
                 Assert.All(body.GetComponentsInChildren<Renderer>(), renderer => Assert.True(renderer.enabled));
                 PressSlot(FirstSlot);
-                Assert.Equal(full - 40f, powerBar.powerValue);
+                Assert.Equal(full, powerBar.powerValue);
+
+                EngineLoop.Run(60);
+                target = Camera.main.transform.position + Camera.main.transform.forward * 30f;
+                PressSlot(FirstSlot);
+                Assert.Equal(full - 40f + Refill(full, 2), powerBar.powerValue, 3);
+                EngineLoop.Run(200);
+                Assert.True(Vector3.Distance(target, body.position) < 1f);
             }
             finally
             {
@@ -196,12 +203,12 @@ public class CombatTests : System.IDisposable
             Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
 
             PressSlot(FirstSlot);
-            Assert.Equal(full - 80f, powerBar.powerValue);
+            Assert.Equal(full - 80f + Refill(full, 2), powerBar.powerValue, 3);
             Assert.True(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(0f, power.GetCooldown(ItemCategory.CloakModule));
 
             PressSlot(FirstSlot);
-            Assert.Equal(full - 80f, powerBar.powerValue);
+            Assert.Equal(full - 80f + Refill(full, 4), powerBar.powerValue, 3);
             Assert.False(((TeleportModuleItem)cloak).IsNetworkShieldConsumed());
             Assert.Equal(3f, power.GetCooldown(ItemCategory.CloakModule));
         }
@@ -228,6 +235,11 @@ public class CombatTests : System.IDisposable
         EngineLoop.Run(5);
         System.IO.File.Delete(responses);
         return server;
+    }
+
+    static float Refill(float full, int frames)
+    {
+        return full * 0.1f * Time.deltaTime * frames;
     }
 
     static void PressSlot(int slot)

@@ -484,7 +484,6 @@ public class EconomyTests
         float full = bar.powerValue;
 
         bar.powerValue = 0f;
-        bar.progressiveIncrementActive = true;
         EngineLoop.Frame();
         float boosted = bar.powerValue;
         booster.gameObject.SetActive(false);

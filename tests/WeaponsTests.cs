@@ -83,7 +83,7 @@ public class WeaponsTests : IDisposable
         Input("1 axis FIRE_1 1", "90 axis FIRE_1 0");
         EngineLoop.Run(2);
         Assert.Single(largeShots);
-        Assert.Equal(power - 10f, PowerBar().powerValue, 3);
+        Assert.Equal(power - 10f + 2 * power * 0.1f * Time.deltaTime, PowerBar().powerValue, 3);
 
         EngineLoop.Run(150);
         Assert.Equal(2, largeShots.Count);
@@ -97,7 +97,7 @@ public class WeaponsTests : IDisposable
         List<int> shots = Shots(LocalWeapon(LargeLaser));
         List<ItemCategory> notEnoughPower = new List<ItemCategory>();
         _container.Build<PowerAccounting>().AddNotEnoughPowerListener(notEnoughPower.Add);
-        PowerBar().powerValue = 5f;
+        PowerBar().powerValue = 0f;
 
         Input("1 axis FIRE_1 1", "3 axis FIRE_1 0");
         EngineLoop.Run(4);
@@ -198,7 +198,7 @@ public class WeaponsTests : IDisposable
     }
 
     [Fact]
-    public void W1_TheRocketLaunchersSlotKeyAndFire1LaunchItsProjectileFromTheMuzzleAtItsFireCost()
+    public void W1_TheRocketLaunchersSlotKeyAndFire1LaunchItsProjectileFromTheMuzzleAtItsFireCost_ItFliesOn()
     {
         WeaponShootingMonoBehaviour rocketLauncher = LocalWeapon("29");
         List<int> shots = Shots(rocketLauncher);
@@ -220,8 +220,12 @@ public class WeaponsTests : IDisposable
 
         Assert.Equal(string.Empty, errors.ToString());
         Assert.Single(shots);
-        Assert.Equal(power - 20f, PowerBar().powerValue, 3);
+        Assert.Equal(power - 20f + 2 * power * 0.1f * Time.deltaTime, PowerBar().powerValue, 3);
         Assert.Equal(rocketLauncher.muzzleFlashLocations[0].position, fired.startPosition);
+
+        EngineLoop.Run(10);
+        Assert.True(fired.active);
+        Assert.InRange(Vector3.Distance(fired.startPosition, fired.transform.position), 15f, 20f);
     }
 
     [Fact]

@@ -17,7 +17,7 @@ namespace Simulation
             set { fillSprite.fillAmount = value; }
         }
 
-        public bool progressiveIncrementActive { get; set; }
+        public bool progressiveIncrementActive { get; set; } = true;
 
         [Inject]
         internal IEntityFactory EntityFactory { private get; set; }
