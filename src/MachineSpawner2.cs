@@ -35,6 +35,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
   [Inject] internal CommandBuilder AwtFactory { private get; set; }
   [Inject] internal IMonoBehaviourFactory MonoFactory { private get; set; }
   [Inject] internal ITicker Ticker { private get; set; }
+  [Inject] internal aeb Movement { private get; set; }
   [Inject] internal ccm Placement { private get; set; }
   [Inject] internal IServiceRequestFactory ServiceRequests { private get; set; }
   [Inject] internal BuildSettings ControllerFactory { private get; set; }

@@ -1,18 +1,16 @@
 using System;
+using Svelto.IoC;
 
 internal sealed class MachineSyncHandler
 {
-    public event Action<MachineTransformSnapshot> SnapshotReceived;
-
-    public MachineTransformSnapshot LastSnapshot { get; private set; }
+    [Inject] internal MachineUpdaterRegistry MachineUpdaters { private get; set; }
 
     public void ssn(byte[] data)
     {
-        MachineTransformSnapshot snapshot = new MachineTransformSnapshot(data);
-        LastSnapshot = snapshot;
-        if (SnapshotReceived != null)
+        RemoteMachineUpdater updater = MachineUpdaters.GetUpdater(BitConverter.ToInt32(data, 0)) as RemoteMachineUpdater;
+        if (updater != null)
         {
-            SnapshotReceived(snapshot);
+            updater.AddSnapshot(new MachineTransformSnapshot(data[4..]));
         }
     }
 }

@@ -9,6 +9,8 @@ sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Comm
     [Inject] public MachineSpawner3 MachineSpawner  { private get; set; }
     [Inject] public CommandBuilder  CommandBuilder  { private get; set; }
     [Inject] public SceneEvents     SceneEvents     { private get; set; }
+    [Inject] public SyncTicker      SyncTicker      { private get; set; }
+    [Inject] public MachineUpdaterRegistry MachineUpdaters { private get; set; }
 
     public ICommand Inject(object data)
     {
@@ -24,5 +26,12 @@ sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Comm
 
         CommandBuilder.Build<awt>().syo(_registration.playerId, _registration.team, _registration.playerName, MachineSpawner.GetMachine(_registration.playerName)).Execute();
         SceneEvents.MachineRegistered(_registration.playerName, _registration.playerId);
+
+        if (_registration.playerName != Authentication.User.Instance().Username)
+        {
+            RemoteMachineUpdater updater = new RemoteMachineUpdater(MachineSpawner.GetMachine(_registration.playerName).trackedItems[0].primaryRigidbody);
+            MachineUpdaters.SetUpdater(_registration.playerId, updater);
+            SyncTicker.Add(updater);
+        }
     }
 }

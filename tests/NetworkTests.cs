@@ -6,7 +6,6 @@ using NetworkEvents;
 using Svelto.Command;
 using Svelto.Context;
 using Svelto.IoC;
-using Svelto.IoC.Extensions.Context;
 using Svelto.ServiceLayer;
 using UdpKit;
 using UnityEngine;
@@ -95,19 +94,19 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedWhichRegistersAndSpawnsTheLocalMachineSendsItsMachineDataAndDisconnects()
+    public void N2_TheTeamBattleConnectsToTheBattleServerThatTheLobbyNamedWhichRegistersAndSpawnsTheLocalMachineMovesTheRivalsToItsMachineDataAndDisconnects()
     {
         using BattleServer battleServer = StartTests.StartBattleServer(@"{
-            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 28, ""data"": [1, 1, ""Rival""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
             ""64"": [
                 {""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [5, 0, 5, 0, 0, 0, 0, 0, 0]}]},
-                {""machine"": [{""short[]"": [0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {""float"": 1}, {""float"": 3.5}, {""byte"": 255}]}]}");
+                {""machine"": [1, {""short[]"": [256, 0, 512, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {""float"": 1}, {""float"": 3.5}, {""byte"": 255}]}]}");
         using GameServer server = new GameServer();
         server.Start();
         IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
-        MachineSyncHandler machineSync = battle.Build<MachineSyncHandler>();
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
-        StartTests.RunUntil(() => machineSync.LastSnapshot != null && targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf);
+        Func<Rigidbody> rival = () => battle.Build<MachineSpawner3>().GetMachine("Rival").trackedItems[0].primaryRigidbody;
+        StartTests.RunUntil(() => targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf && rival().position.z > 1f);
 
         MachineContext machine = battle.Build<MachineSpawner3>().GetMachine("Player");
         Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
@@ -117,8 +116,7 @@ public class NetworkTests : IDisposable
         Assert.True(machine.trackedItems[0].primaryRigidbody.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
         Assert.Equal(5f, machine.trackedItems[0].primaryRigidbody.position.x + machine.trackedItems[0].primaryRigidbody.centerOfMass.x, 1);
         Assert.Equal(5f, machine.trackedItems[0].primaryRigidbody.position.z + machine.trackedItems[0].primaryRigidbody.centerOfMass.z, 1);
-        Assert.Equal(42, machineSync.LastSnapshot.frameIndex);
-        Assert.Equal(3.5f, machineSync.LastSnapshot.speed);
+        Assert.True(Vector3.Distance(new Vector3(16f, 0f, 32f), rival().position) < 0.01f);
 
         battleServer.Stop();
         StartTests.RunUntil(() => Logged("Disconnected"));
@@ -142,9 +140,13 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
-    public void N2_TheBoltClientConnectsSyncsAMachineAndAnnouncesTheDisconnection()
+    public void N2_TheBoltClientConnectsMovesARemoteMachineToItsStreamedMotionAndAnnouncesTheDisconnection()
     {
-        IContainer container = Battle();
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{""connect"": [{""event"": 28, ""data"": [1, 1, ""Rival""]}]}");
+        using GameServer server = new GameServer();
+        server.Start();
+        IContainer container = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
+        StartTests.RunUntil(() => container.Build<MachineUpdaterRegistry>().HasUpdater(1));
         CommandDispatcher2 dispatcher = new CommandDispatcher2();
         List<NetworkEvent> events = Record(dispatcher, NetworkEvent.OnConnectingToServer, NetworkEvent.OnConnectingToRoom, NetworkEvent.OnDisconnectingFromRoom, NetworkEvent.OnDisconnectedFromRoom, NetworkEvent.OnDisconnectingFromServer, NetworkEvent.OnDisconnectedFromServer, NetworkEvent.OnFailedToConnectToServer);
         NetworkConnectionClientBolt client = ServiceLocator.GetInstance().Resolve<NetworkConnectionClientBolt>();
@@ -156,11 +158,11 @@ public class NetworkTests : IDisposable
         client.Connect("127.0.0.1", 27000);
         client.Connect("127.0.0.1", 27000);
         Assert.True(BoltNetwork.isConnected);
-        ServiceLocator.GetInstance().Resolve<RobotStreamContainerBolt>().StreamDataReceived(RobotStreamContainerBolt.RobotMotionChannel, BoltNetwork.server, new UdpStreamData { Data = Snapshot(42, 3.5f) });
+        ServiceLocator.GetInstance().Resolve<RobotStreamContainerBolt>().StreamDataReceived(RobotStreamContainerBolt.RobotMotionChannel, BoltNetwork.server, new UdpStreamData { Data = Motion(1) });
         client.Disconnect();
+        EngineLoop.Run(2);
 
-        Assert.Equal(42, container.Build<MachineSyncHandler>().LastSnapshot.frameIndex);
-        Assert.Equal(3.5f, container.Build<MachineSyncHandler>().LastSnapshot.speed);
+        Assert.True(Vector3.Distance(new Vector3(16f, 0f, 32f), container.Build<MachineSpawner3>().GetMachine("Rival").trackedItems[0].primaryRigidbody.position) < 0.01f);
         Assert.False(BoltNetwork.isConnected);
         Assert.Equal(new[] { NetworkEvent.OnConnectingToServer, NetworkEvent.OnConnectingToRoom, NetworkEvent.OnDisconnectingFromRoom, NetworkEvent.OnDisconnectedFromRoom, NetworkEvent.OnDisconnectingFromServer, NetworkEvent.OnDisconnectedFromServer }, events);
     }
@@ -255,34 +257,16 @@ public class NetworkTests : IDisposable
     [Fact]
     public void N3_TheBattleServersEchoedPingSetsHalfTheRoundTripOnThePingedPlayersMachineUpdater()
     {
-        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 64, \"data\": [{\"byte\": 3}, {\"byte\": 0}, {\"float\": 0.4}]}, {\"event\": 64, \"data\": [{\"byte\": 4}, {\"byte\": 0}, {\"float\": 0}]}]}");
+        using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 28, \"data\": [1, 1, \"Rival\"]}, {\"event\": 64, \"data\": [{\"byte\": 1}, {\"byte\": 0}, {\"float\": 0.41}]}, {\"event\": 64, \"data\": [{\"byte\": 4}, {\"byte\": 0}, {\"float\": 0}]}]}");
         using GameServer server = new GameServer();
         server.Start();
         Assert.True(Program.Load("teamdeathmatch"));
-        IContainer battle = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container;
-        PingRecorder updater = new PingRecorder();
-        battle.Build<MachineUpdaterRegistry>().SetUpdater(3, updater);
-        StartTests.RunUntil(() => updater.pings.Count > 0);
+        MachineUpdaterRegistry updaters = StartTests.SceneRoot<MainSimulationTeamDeathMatchMode>().container.Build<MachineUpdaterRegistry>();
+        Assert.True(StartTests.RunUntil(() => updaters.HasUpdater(1) && updaters.GetUpdater(1).GetCurrentTime() != Time.time));
+        float received = Time.time;
         EngineLoop.Run(3);
 
-        Assert.Single(updater.pings);
-        Assert.Equal((float)Math.Round((updater.times[0] - 0.4f) * 0.5f, 3), (float)Math.Round(updater.pings[0], 3));
-    }
-
-    sealed class PingRecorder : IMachineUpdater
-    {
-        public readonly List<float> pings = new List<float>();
-        public readonly List<float> times = new List<float>();
-
-        public float GetCurrentTime() { return 0f; }
-
-        public void SetPing(float ping) { pings.Add(ping); times.Add(Time.time); }
-
-        public void FixedTick(float deltaTime) { }
-
-        public void Tick(float deltaTime) { }
-
-        public void OnEnable() { }
+        Assert.InRange(updaters.GetUpdater(1).GetCurrentTime() - Time.time, (received - 0.51f) * 0.5f, (received - 0.41f) * 0.5f);
     }
 
     [Fact]
@@ -573,14 +557,6 @@ public class NetworkTests : IDisposable
         return point;
     }
 
-    static IContainer Battle()
-    {
-        IContainer container = new ContextContainer(new ContextNotifier());
-        container.BindSelf<ObjectIndexRegistry>();
-        container.BindSelf<MachineSyncHandler>();
-        return container;
-    }
-
     static List<NetworkEvent> Record(CommandDispatcher2 dispatcher, params NetworkEvent[] networkEvents)
     {
         List<NetworkEvent> events = new List<NetworkEvent>();
@@ -591,19 +567,23 @@ public class NetworkTests : IDisposable
         return events;
     }
 
-    static byte[] Snapshot(int frameIndex, float speed)
+    static byte[] Motion(int playerId)
     {
         using (MemoryStream stream = new MemoryStream())
         {
             using (BinaryWriter writer = new BinaryWriter(stream))
             {
-                for (int i = 0; i < 12; i++)
+                writer.Write(playerId);
+                writer.Write((short)256);
+                writer.Write((short)0);
+                writer.Write((short)512);
+                for (int i = 0; i < 9; i++)
                 {
                     writer.Write((short)0);
                 }
-                writer.Write(frameIndex);
+                writer.Write(42);
                 writer.Write(1f);
-                writer.Write(speed);
+                writer.Write(3.5f);
                 writer.Write((byte)255);
             }
             return stream.ToArray();
