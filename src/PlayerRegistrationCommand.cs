@@ -21,15 +21,17 @@ sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Comm
 
     public void Execute()
     {
-        if (_registration.playerName == Authentication.User.Instance().Username)
+        bool isLocal = _registration.playerName == Authentication.User.Instance().Username;
+        MachineContext machine = MachineSpawner.GetMachine(_registration.playerName);
+        if (isLocal)
             TargetRegistry.SetLocalPlayerId(_registration.playerId);
 
-        CommandBuilder.Build<awt>().syo(_registration.playerId, _registration.team, _registration.playerName, MachineSpawner.GetMachine(_registration.playerName)).Execute();
+        CommandBuilder.Build<awt>().syo(_registration.playerId, _registration.team, _registration.playerName, machine).Execute();
         SceneEvents.MachineRegistered(_registration.playerName, _registration.playerId);
 
-        if (_registration.playerName != Authentication.User.Instance().Username)
+        if (!isLocal)
         {
-            RemoteMachineUpdater updater = new RemoteMachineUpdater(MachineSpawner.GetMachine(_registration.playerName).trackedItems[0].primaryRigidbody);
+            RemoteMachineUpdater updater = new RemoteMachineUpdater(machine.trackedItems[0].primaryRigidbody);
             MachineUpdaters.SetUpdater(_registration.playerId, updater);
             SyncTicker.Add(updater);
         }
