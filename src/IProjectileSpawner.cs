@@ -129,6 +129,17 @@ internal sealed class IProjectileSpawner
             projectileOwner.ownedByMe = owner.weaponOwnedByMe;
             projectileOwner.reportDamage = owner.weaponOwnedByMe || owner.ownedByAi;
         }
+        IPredictedProjectilePositionComponent predicted = projectile.GetComponent<IPredictedProjectilePositionComponent>();
+        if (predicted != null)
+        {
+            predicted.currentPos = position;
+            predicted.nextPos = position;
+        }
+        IProjectileStateComponent state = projectile.GetComponent<IProjectileStateComponent>();
+        if (state != null)
+        {
+            state.disabled = false;
+        }
         IProjectileAliveComponent alive = projectile.GetComponent<IProjectileAliveComponent>();
         if (alive != null)
         {

@@ -70,7 +70,7 @@ internal sealed class PingInputEngine : IEngine
 
         RaycastHit hit;
         Ray ray = new Ray(camera.transform.position, camera.transform.forward);
-        if (!Physics.Raycast(ray, out hit, PingRayLength, ~0))
+        if (!Physics.Raycast(ray, out hit, PingRayLength, LayerMasks.LayerMask04))
         {
             return;
         }

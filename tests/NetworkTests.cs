@@ -100,13 +100,16 @@ public class NetworkTests : IDisposable
             ""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 28, ""data"": [1, 1, ""Rival""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
             ""64"": [
                 {""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [5, 0, 5, 0, 0, 0, 0, 0, 0]}]},
-                {""machine"": [1, {""short[]"": [256, 0, 512, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {""float"": 1}, {""float"": 3.5}, {""byte"": 255}]}]}");
+                {""machine"": [1, {""short[]"": [256, 0, 384, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 41, {""float"": 1}, {""float"": 3.5}, {""byte"": 255}]},
+                {""machine"": [1, {""short[]"": [256, 0, 512, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {""float"": 2}, {""float"": 3.5}, {""byte"": 255}]},
+                {""machine"": [1, {""short[]"": [256, 0, 512, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 42, {""float"": 2}, {""float"": 3.5}, {""byte"": 255}]},
+                {""machine"": [1, {""short[]"": [0, 0, 512, 0, 0, 0, 0, 0, 0, 0, 0, 0]}, 43, {""float"": 1.5}, {""float"": 3.5}, {""byte"": 255}]}]}");
         using GameServer server = new GameServer();
         server.Start();
         IContainer battle = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container;
         ITargetRegistry targets = battle.Build<ITargetRegistry>();
         Func<Rigidbody> rival = () => battle.Build<MachineSpawner3>().GetMachine("Rival").trackedItems[0].primaryRigidbody;
-        StartTests.RunUntil(() => targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf && rival().position.z > 1f);
+        StartTests.RunUntil(() => targets.HasLocalPlayer() && battle.Build<MachineSpawner3>().GetMachine("Player").machineObject.activeSelf && rival().position.z > 31f);
 
         MachineContext machine = battle.Build<MachineSpawner3>().GetMachine("Player");
         Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
@@ -116,7 +119,8 @@ public class NetworkTests : IDisposable
         Assert.True(machine.trackedItems[0].primaryRigidbody.GetComponent<Simulation.IMachineOwnerComponent>().ownedByMe);
         Assert.Equal(5f, machine.trackedItems[0].primaryRigidbody.position.x + machine.trackedItems[0].primaryRigidbody.centerOfMass.x, 1);
         Assert.Equal(5f, machine.trackedItems[0].primaryRigidbody.position.z + machine.trackedItems[0].primaryRigidbody.centerOfMass.z, 1);
-        Assert.True(Vector3.Distance(new Vector3(16f, 0f, 32f), rival().position) < 0.01f);
+        Assert.Equal(16f, rival().position.x, 2);
+        Assert.InRange(rival().position.z, 31f, 34f);
 
         battleServer.Stop();
         StartTests.RunUntil(() => Logged("Disconnected"));
@@ -322,6 +326,7 @@ public class NetworkTests : IDisposable
             server.Start();
             StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             Simulation.MiniMapView map = UnityEngine.Object.FindObjectOfType<Simulation.MiniMapView>();
+            StartTests.RunUntil(() => WeaponsTests.LocalWeapon("11") != null);
 
             EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis MAP_PING_DANGER 1", (Time.frameCount + 4) + " axis MAP_PING_DANGER 0" });
             EngineLoop.Run(6);

@@ -322,7 +322,9 @@ public class WeaponsHitTests
         GameObject bot = CombatLockOnTests.AiMachineBody(battle);
         bot.transform.position += new Vector3(0.2f, 0.7f, 15f) - bot.GetComponentInChildren<Collider>().bounds.center;
         List<HitInfo> hits = new List<HitInfo>();
-        WeaponsTests.LocalWeapon("11").createProjectile.subscribers += (c, id) => UnityEngine.Object.FindObjectsOfType<BaseProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active).hitEnemy.subscribers += (h, hit) => hits.Add(hit);
+        List<BaseProjectileMonoBehaviour> fired = new List<BaseProjectileMonoBehaviour>();
+        WeaponsTests.LocalWeapon("11").createProjectile.subscribers += (c, id) => fired.Add(UnityEngine.Object.FindObjectsOfType<BaseProjectileMonoBehaviour>().Single(p => p.gameObject.activeInHierarchy && p.active));
+        WeaponsTests.LocalWeapon("11").createProjectile.subscribers += (c, id) => fired[fired.Count - 1].hitEnemy.subscribers += (h, hit) => hits.Add(hit);
 
         WeaponsTests.Input("1 axis FIRE_1 1", "2 axis FIRE_1 0");
         EngineLoop.Run(60);
@@ -332,5 +334,13 @@ public class WeaponsHitTests
         Assert.True(Vector3.Distance(body.center, hit.hitPos) <= body.extents.magnitude + 0.01f);
         Dictionary<TargetType, Dictionary<int, float>> recentHits = (Dictionary<TargetType, Dictionary<int, float>>)typeof(TowerNetworkService).GetField("_lastHitTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battle.Build<TowerNetworkService>());
         Assert.Equal(new[] { WeaponsTests.LocalWeapon("11").GetComponent<BaseWeaponMonoBehaviour>().machineId }, recentHits[TargetType.Player].Keys);
+
+        EngineLoop.Run(10);
+        WeaponsTests.Input("1 axis FIRE_1 1", "2 axis FIRE_1 0");
+        EngineLoop.Run(12);
+        Assert.Same(fired[0], fired[1]);
+        Assert.Single(hits);
+        Assert.True(fired[1].active);
+        Assert.InRange(Vector3.Distance(fired[1].startPosition, fired[1].transform.position), 3f, 7f);
     }
 }
