@@ -135,11 +135,6 @@ internal sealed class IProjectileSpawner
             predicted.currentPos = position;
             predicted.nextPos = position;
         }
-        IProjectileStateComponent state = projectile.GetComponent<IProjectileStateComponent>();
-        if (state != null)
-        {
-            state.disabled = false;
-        }
         IProjectileAliveComponent alive = projectile.GetComponent<IProjectileAliveComponent>();
         if (alive != null)
         {

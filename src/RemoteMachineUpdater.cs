@@ -15,12 +15,12 @@ internal sealed class RemoteMachineUpdater : IMachineUpdater
 
     public void AddSnapshot(MachineTransformSnapshot snapshot)
     {
-        if (_snapshot != null && snapshot.timeStamp <= _snapshot.timeStamp)
-        {
-            return;
-        }
         if (_snapshot != null)
         {
+            if (snapshot.timeStamp <= _snapshot.timeStamp)
+            {
+                return;
+            }
             _velocity = (snapshot.positions[0] - _snapshot.positions[0]) / (snapshot.timeStamp - _snapshot.timeStamp);
         }
         _snapshot = snapshot;
