@@ -223,6 +223,9 @@ public static class Program
         if (scene == "singleplayer")
         {
             AddAiPath(root.transform);
+        }
+        if (scene == "singleplayer" || scene == "teamdeathmatch")
+        {
             AddGround(root.transform);
         }
         string[][] buttons;

@@ -318,13 +318,24 @@ public class NetworkTests : IDisposable
         }
     }
 
-    [Fact]
-    public void N4_APingKeyShowsAPingOnTheMiniMapWhereTheCameraLooksAndItIsCleanedUp()
+    [Theory]
+    [InlineData("singleplayer")]
+    [InlineData("teamdeathmatch")]
+    public void N4_APingKeyShowsAPingOnTheMiniMapWhereTheCameraLooksAndItIsCleanedUp(string scene)
     {
+        using BattleServer battleServer = StartTests.StartBattleServer(@"{""connect"": [{""event"": 27, ""data"": [0, 0, ""Player""]}, {""event"": 63, ""data"": [{""byte"": 1}, {""byte"": 0}, {""float"": 0}]}],
+            ""64"": [{""event"": 26, ""data"": [0, {""float[]"": [0, 0, 0, 1]}, {""float[]"": [0, 0, 0, 0, 0, 0, 0, 0, 0]}]}]}");
         using (GameServer server = new GameServer())
         {
             server.Start();
-            StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
+            if (scene == "singleplayer")
+            {
+                StartBattle<MainSimulationSinglePlayerAI>(scene);
+            }
+            else
+            {
+                StartBattle<MainSimulationTeamDeathMatchMode>(scene);
+            }
             Simulation.MiniMapView map = UnityEngine.Object.FindObjectOfType<Simulation.MiniMapView>();
             StartTests.RunUntil(() => WeaponsTests.LocalWeapon("11") != null);
 
