@@ -75,7 +75,7 @@ internal static class AimMath
 
     public static Vector3 GetNodeWorldPosition(Transform root, Byte3 gridPosition, TargetType targetType)
     {
-        return root.rotation * GridToWorld(gridPosition, targetType) + GridToWorld(Vector3.one * 0.5f, targetType) + root.position;
+        return root.rotation * (GridToWorld(gridPosition, targetType) + GridToWorld(Vector3.one * 0.5f, targetType)) + root.position;
     }
 
     public static Vector3 hfc(Byte3 gridPosition, TargetType targetType)
