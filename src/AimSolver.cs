@@ -107,7 +107,7 @@ internal sealed class AimSolver
                 }
                 else if (difference == 0f)
                 {
-                    angle = 0f;
+                    angle = -UnityEngine.Mathf.Sign(product) * UnityEngine.Mathf.PI * 0.25f;
                 }
                 else
                 {
