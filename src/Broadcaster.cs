@@ -22,9 +22,10 @@ internal sealed class Broadcaster
 
     public void Notify(AvatarChangedArgs args)
     {
-        if (onSuccesses != null)
+        var handler = onSuccesses;
+        if (handler != null)
         {
-            onSuccesses(args);
+            handler(args);
         }
     }
 }
