@@ -99,12 +99,11 @@ internal sealed class ColliderPool
 			{
 				CubeTile parent = cubeSlot.GetParent();
 				cubeSlot.SetMarked(true);
-				do
+				while (parent != null)
 				{
 					parent.SetMarked(true);
 					parent = parent.GetParent();
 				}
-				while (parent != null);
 			}
 		}
 		for (int j = cubesUpdated.Count - 1; j >= 0; j--)
