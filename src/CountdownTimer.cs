@@ -72,6 +72,13 @@ internal sealed class CountdownTimer : IWaitForFrameworkDestruction
             	remainingTime = (float)(deadlineTime - DateTime.UtcNow).TotalSeconds;
             	int remainingSeconds = (int)Mathf.Floor(remainingTime);
 
+            	if (remainingSeconds <= 0)
+            	{
+                	this._timer = 0;
+                	this.OnCountdownTick(0);
+                	yield break;
+            	}
+
             	if (remainingSeconds != this._timer || this._timer == 0)
             	{
                 	this.OnCountdownTick(remainingSeconds);
