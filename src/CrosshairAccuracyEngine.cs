@@ -179,6 +179,11 @@ sealed class CrosshairAccuracyEngine : INodeEngine<INode>, IDependencyInjectable
 			RocketLauncherShootingNode rocketLauncherShootingNode = obj as RocketLauncherShootingNode;
 			WeaponNodeUnregisterHitFunctions(rocketLauncherShootingNode.hitSomethingComponent);
 		}
+		if (obj is IonDistorterShootingNode)
+		{
+			IonDistorterShootingNode ionDistorterShootingNode = obj as IonDistorterShootingNode;
+			WeaponNodeUnregisterHitFunctions(ionDistorterShootingNode.hitSomethingComponent);
+		}
 		if (obj is AeroflakProjectileNode)
 		{
 			AeroflakProjectileNode aeroflakProjectileNode = obj as AeroflakProjectileNode;
