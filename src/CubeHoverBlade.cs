@@ -483,6 +483,8 @@ public sealed class CubeHoverBlade : MonoBehaviour, IHoverBladeOwner, IHoverBlad
         //Number of blade ratio to split calculations amongst different hover blades
         _numHoverBladeRatio = 1f / numHoverBlades;
 
+        _massRatio = Mathf.Clamp01((1f / (RB.mass * _numHoverBladeRatio) * bladeCarryMass));
+
         //The hover height scale based on a raycast
         float hoverDistance = 0;
         
@@ -542,8 +544,6 @@ public sealed class CubeHoverBlade : MonoBehaviour, IHoverBladeOwner, IHoverBlad
             float hoverBoundsDistance = (maxHoverHeight * _massRatio * 2) - (maxHoverHeight * _massRatio);
             _hoverDampRatio = Mathf.Max(1 - (absToHover / (hoverBoundsDistance)), 0.1f);
         }
-
-        _massRatio = Mathf.Clamp01((1f / (RB.mass * _numHoverBladeRatio) * bladeCarryMass));
     }
 
     /// <summary>
@@ -899,7 +899,7 @@ public sealed class CubeHoverBlade : MonoBehaviour, IHoverBladeOwner, IHoverBlad
                          _numHoverBladeRatio;
         }
 
-        if (angleToStraight > ROTATION_THRESHOLD)
+        else if (angleToStraight > ROTATION_THRESHOLD)
         {
             steeringTorque = _RB_T.up * modifier * _validGroundScalar * RB.mass * inputDirection * turnTorque *
                          _numHoverBladeRatio * smallAngleTurningVelocityScale;
