@@ -382,9 +382,9 @@ internal sealed class CubeLegController : LegSolver, IAlignmentRectifierListener
         float _dot = Vector3.Dot(Vector3.up, result.normalized);
         _dot = (_dot + 1) * 0.5f;
 
-        if (_dot < 0)
+        if (_dot < 0.5f)
 		{
-            result -= result * _gravityLimitScale * Mathf.Abs(_dot);
+            result -= result * _gravityLimitScale * Mathf.Abs(_dot * 2 - 1);
         }
 
         result *= cube.diminishingReturns.diminishingReturnsValue;
