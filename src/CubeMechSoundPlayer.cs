@@ -138,6 +138,7 @@ internal sealed class CubeMechSoundPlayer
     bool triggered = false;
     bool destroyed = false;
     float tierSum = 0.0f;
+    int tierCount = 0;
     float closestDistance = float.MaxValue;
     CubeMechLeg closestLeg = (CubeMechLeg) null;
     for (int index = 0; index < legs.Count; ++index)
@@ -153,6 +154,7 @@ internal sealed class CubeMechSoundPlayer
         triggered |= legData.isTriggered;
         destroyed |= legData.isDestroyed;
         tierSum += (float) leg.tier;
+        ++tierCount;
         float sqrMagnitude = (leg.T.position - vector3).sqrMagnitude;
         if ((double) sqrMagnitude < (double) closestDistance)
         {
@@ -161,9 +163,9 @@ internal sealed class CubeMechSoundPlayer
         }
       }
     }
-    if (legs.Count > 0)
+    if (tierCount > 0)
     {
-      this.tier = Mathf.RoundToInt(tierSum / (float) legs.Count);
+      this.tier = Mathf.RoundToInt(tierSum / (float) tierCount);
       this.NormalizeTier();
     }
     if ((UnityEngine.Object) closestLeg != (UnityEngine.Object) null)
