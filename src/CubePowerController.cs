@@ -60,7 +60,7 @@ internal sealed class CubePowerController : IDependencyInjectable
 			if (newUsedCpuRating != _usedCpuRating)
 			{
 				_usedCpuRating = newUsedCpuRating;
-				if (_totalCpuRating > newUsedCpuRating)
+				if (newUsedCpuRating > _totalCpuRating)
 				{
 					InitNotActivableCubes();
 				}
@@ -91,7 +91,7 @@ internal sealed class CubePowerController : IDependencyInjectable
 	private void OnLoadingFinished(FasterList<InventoryItem> obj)
 	{
 		ClearPoweredCubes();
-		if (_totalCpuRating > _usedCpuRating)
+		if (_usedCpuRating > _totalCpuRating)
 		{
 			InitNotActivableCubes();
 		}
