@@ -123,11 +123,14 @@ public class CustomLoggerThread : MonoBehaviour
     {
         Thread.MemoryBarrier();
 
-        if (_isFlushing)
+        lock (_details)
         {
-            return;
+            if (_isFlushing)
+            {
+                return;
+            }
+            _isFlushing = true;
         }
-        _isFlushing = true;
         Thread.MemoryBarrier();
 
         var snapshot = _batchedErrorLogs.ToArray();
@@ -152,12 +155,12 @@ public class CustomLoggerThread : MonoBehaviour
             if (!string.IsNullOrEmpty(stacktrace))
                 Utility.Console.SystemLog(stacktrace);
 
-            // Entries are zeroed rather than removed, so a later repeat increments from 0 under
-            // the same key; if the key was cleared meanwhile, a default entry with count 0 is
-            // added and skipped next time.
+            // Entries are reduced by the written count rather than removed, so a later repeat
+            // increments under the same key; if the key was cleared meanwhile, a default entry
+            // with count 0 is added and skipped next time.
             _batchedErrorLogs.AddOrUpdate(pair.Key, new LogEntry(), (k, v) =>
             {
-                v._count = 0;
+                v._count = (ushort)(v._count > count ? v._count - count : 0);
                 return v;
             });
         }
