@@ -44,9 +44,9 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
 			for (int i = 0; i < connectedBackList.Count; i++)
 			{
 				var item = connectedBackList[i];
-				var offset = AimMath.Convert(item.GetConnectionCellPosition().mainCellPosition, TargetType.Player);
+				var offset = AimMath.Convert(item.GetConnectionCellPosition().mainCellPosition, targetType);
                 // Adds half a cell so the line ends at the cell's centre, not at its corner.
-                offset += AimMath.Convert(Vector3.one * 0.5f, TargetType.Player);
+                offset += AimMath.Convert(Vector3.one * 0.5f, targetType);
 
 				// Duration 0 draws the line for one frame only, and depthTest false keeps it
 				// visible through geometry.
@@ -60,8 +60,8 @@ public sealed class DebugTestConnectionPoints : MonoBehaviour
 				var connectionPointToTest = connectionPointsBackList[i];
 				// The offset and direction are rotated by the cube's primary rotation before
 				// conversion, so the lines follow how the cube is placed.
-				var pointOffset = AimMath.Convert(rotation * connectionPointToTest.offset, TargetType.Player);
-				var pointDirection = AimMath.Convert(rotation * connectionPointToTest.direction, TargetType.Player);
+				var pointOffset = AimMath.Convert(rotation * connectionPointToTest.offset, targetType);
+				var pointDirection = AimMath.Convert(rotation * connectionPointToTest.direction, targetType);
 
 				Debug.DrawLine(pos, pos + pointOffset, Color.green, 0f, false);
 				Debug.DrawLine(pos + pointOffset, pos + pointOffset + pointDirection, Color.green, 0f, false);
