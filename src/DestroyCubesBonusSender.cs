@@ -106,6 +106,7 @@ internal sealed class LevelLaunchData
     public LevelLaunchData(string name, bool isReplay)
     {
         SetName(name);
+        SetIsReplay(isReplay);
         SetIsTutorial(false);
     }
 
