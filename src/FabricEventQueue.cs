@@ -15,7 +15,7 @@ internal sealed class FabricEventQueue : Svelto.Ticker.ITickable {
 	}
 
 	public void Enqueue( string eventToPlay ) {
-		bool didPlayEvent = _TryPlayingEvent( eventToPlay );
+		bool didPlayEvent = _queuedAudioFabricEvents.Count == 0 && _TryPlayingEvent( eventToPlay );
 
 		if( !didPlayEvent ) {
 			// we couldn't play the event - store it so we can play it later
