@@ -56,7 +56,7 @@ internal sealed class FetchStatsTask : QuitOnFailureRequest<CombatStats>, IAnswe
 
 	public override void Execute()
 	{
-		if (GameCache.overclockerLevels != null)
+		if (GameCache.inputState != null)
 		{
 			if (this.GetAnswer() != null && this.GetAnswer().succeed != null)
 			{
