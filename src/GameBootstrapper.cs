@@ -552,6 +552,10 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 
 	private void ShowLoadingOverlay()
 	{
+		if (this.loadingOverlay != null)
+		{
+			return;
+		}
 		this.loadingOverlay = this.GameObjectFactory.Build(StringResolver.ResolveString(1518576713));
 		this.loadingOverlay.name = StringResolver.ResolveString(1518549682);
 		this.loadingOverlay.SetActive(true);
@@ -566,6 +570,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 	private void HideLoadingOverlay()
 	{
 		UnityEngine.Object.Destroy(this.loadingOverlay);
+		this.loadingOverlay = null;
 	}
 
 	private void OnBundlesReceived(SceneParameters response)
