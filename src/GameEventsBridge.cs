@@ -249,7 +249,7 @@ internal sealed partial class GameEventsBridge : IWaitForFrameworkDestruction, I
         OwGameEventsDllWrapper.owgame_events_begin_info_transaction(_eventsHandle);
         SetInfoKey(StringResolver.ResolveString(1518542895), StringResolver.ResolveString(1518557420), progress.ToString());
         OwGameEventsDllWrapper.owgame_events_commit_info_transaction(_eventsHandle);
-        PlayerLevelAdvancement.RemovePlayerLevelProgressChanged(OnPlayerLevelProgressLoaded);
+        PlayerLevelAdvancement.RemovePlayerLevelProgressLoaded(OnPlayerLevelProgressLoaded);
     }
 
     private void OnSessionTimeChanged(long value)
