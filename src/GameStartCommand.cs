@@ -111,6 +111,7 @@ internal sealed class GameStartCommand : ICommand
 			this.StartPracticeMatch();
 		}, delegate(ServiceBehaviour error)
 		{
+			this.LoadingIcon.NotifyLoadingDone();
 			this.ShowError(error.errorTitle, error.errorBody);
 		})).Execute();
 	}
