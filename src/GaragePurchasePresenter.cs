@@ -97,5 +97,6 @@ internal sealed class GaragePurchasePresenter
 	private void OnErrorAcknowledged()
 	{
 		this.LoadingIcon.NotifyLoading(StringResolver.ResolveString(1518599917));
+		this.LoadingIcon.NotifyLoadingDone();
 	}
 }
