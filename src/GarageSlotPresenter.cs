@@ -678,6 +678,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         {
             this.SetSavedSlotId(slot);
             this.SetCurrentSlotId(slot);
+            this.SetTargetSlotId(slot);
             this.slotChanged(this.GetCurrentSlotId());
         }
     }
