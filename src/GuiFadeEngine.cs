@@ -35,6 +35,7 @@ internal sealed class GuiFadeEngine : IEngine, ITickable, ITickableBase
 		if (component is IFadeGuiElementsComponent)
 		{
 			this.fadeElements = null;
+			this.hasFadeElements = false;
 		}
 		else if (component is Simulation.IMiniMapViewComponent)
 		{
