@@ -690,7 +690,7 @@ public sealed class HUDChatWidget : ChatWidget, IDependencyInjectable, IWaitForF
         editText.value = visible ? _queuedText : StringTableBase<StringTable>.Instance.GetString(_greyedTextEntryPrompt);
         editText.label.alpha = _goalEditAlpha;
         _queuedText = string.Empty;
-        inputController.isEditFieldInFocus = !visible;
+        inputController.isEditFieldInFocus = visible;
     }
 
 	protected override void Update()
