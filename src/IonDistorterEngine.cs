@@ -144,8 +144,8 @@ internal sealed class IonDistorterEngine : INodeEngine<INode>, INodesEngine, IEn
 		{
 			for (int index = pendingDeactivations.Count - 1; index >= 0; index--)
 			{
-				IonDistorterProjectileNode ionDistorterProjectileNode = projectiles[pendingDeactivations[index]];
-				if (ionDistorterProjectileNode.transformComponent.T.gameObject.activeInHierarchy)
+				IonDistorterProjectileNode ionDistorterProjectileNode;
+				if (projectiles.TryGetValue(pendingDeactivations[index], out ionDistorterProjectileNode) && ionDistorterProjectileNode.transformComponent.T.gameObject.activeInHierarchy)
 				{
 					ionDistorterProjectileNode.transformComponent.T.gameObject.SetActive(false);
 				}
