@@ -69,7 +69,7 @@ internal sealed class ItemCountTracker : Svelto.Context.IWaitForFrameworkInitial
     {
         // If player exceeds the number of active categories then we don't allow it
         if (activeCategoryCount >= Services.WeaponOrder.MAX_WEAPON_CATEGORY_PER_MACHINE &&
-            itemDescriptorActive[ItemDescriptorKey.GenerateKey(descriptor)] == 0)
+            !IsCategoryActive(descriptor.itemCategory))
         {
             return true;
         }
@@ -142,14 +142,24 @@ internal sealed class ItemCountTracker : Svelto.Context.IWaitForFrameworkInitial
     private void CountActiveCategories()
     {
         activeCategoryCount = 0;
-        var enumerator = itemDescriptorActive.GetEnumerator();
-        while (enumerator.MoveNext())
+        foreach (ItemCategory type in Enum.GetValues(typeof(ItemCategory)))
         {
-            var descriptor = enumerator.Current.Value;
-            if (descriptor > 0)
+            if (IsCategoryActive(type))
             {
                 activeCategoryCount++;
             }
         }
+    }
+
+    private bool IsCategoryActive(ItemCategory category)
+    {
+        foreach (ItemSize size in Enum.GetValues(typeof(ItemSize)))
+        {
+            if (itemDescriptorActive[ItemDescriptorKey.GenerateKey(category, size)] > 0)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }

@@ -82,14 +82,17 @@ public class EconomyTests
         {
             grid.PlaceCube(new Byte3((byte)i, 0, 0), GarageTests.Cube(cubes, 20u + (uint)i, 10, new WeaponDescriptor(placed[i], ItemSize.Small)), new GameObject("weapon"));
         }
+        grid.PlaceCube(new Byte3(3, 0, 0), GarageTests.Cube(cubes, 23, 10, new WeaponDescriptor(ItemCategory.LaserCannon, ItemSize.Medium)), new GameObject("weapon"));
 
         bool fourthAtLimit = items.IsAtCategoryLimit(new WeaponDescriptor(ItemCategory.TeslaRam, ItemSize.Small));
         bool placedAtLimit = items.IsAtCategoryLimit(new WeaponDescriptor(ItemCategory.RailGun, ItemSize.Small));
+        bool placedOfAnotherSizeAtLimit = items.IsAtCategoryLimit(new WeaponDescriptor(ItemCategory.PlasmaCannon, ItemSize.Medium));
         bool overAtThree = items.IsOverCategoryLimit();
         grid.PlaceCube(new Byte3(5, 0, 0), GarageTests.Cube(cubes, 30, 10, new WeaponDescriptor(ItemCategory.TeslaRam, ItemSize.Small)), new GameObject("weapon"));
 
         Assert.True(fourthAtLimit);
         Assert.False(placedAtLimit);
+        Assert.False(placedOfAnotherSizeAtLimit);
         Assert.False(overAtThree);
         Assert.True(items.IsOverCategoryLimit());
     }
