@@ -227,6 +227,7 @@ internal sealed class LevelUpScreenController : GuiScreenBase, IDependencyInject
 		{
 			this.widget.Hide();
 			this.readyToHide = false;
+			this.cpuTickingDone = false;
             return true;
 		}
 		else
