@@ -155,6 +155,8 @@ internal sealed class LobbyController : IDependencyInjectable, Svelto.Context.IW
 		if( _isActive ) {
 			var ownerId = _pendingLobbySyncInformation[ instanceId ];
 
+			_pendingReleaseRequests++;
+
 			var request = ( (Svelto.ServiceLayer.IServiceRequestFactory)RequestFactory ).Create<IOperationRequest>();
 			request.Inject( new LabelInfo( ownerId, false ) );
 			request.SetAnswer( new Svelto.ServiceLayer.ServiceAnswer( this._OnReleaseSucceeded, this._OnReleaseFailed ) ).Execute();
