@@ -98,6 +98,7 @@ internal sealed class LobbyEntryCoordinator : CoordinatorBase, IDependencyInject
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
         Lifecycle.RemoveAllMachinesLoadedCallback(OnAllMachinesLoaded);
+        EventBus.RemoveCubeChangedListener(OnCubeChanged);
         _onLocalPlayerReady = delegate { };
         _onReady = delegate { };
     }
