@@ -190,7 +190,7 @@ namespace Login
         private void SteamAvailable(bool value)
         {
             steamLogo.SetActive(value);
-            value &= PlayerPrefs.HasKey(StringUtil.Encrypt("username")) == false;
+            value &= PlayerPrefs.HasKey("username") == false;
             value &= PlayerPrefs.GetInt("RememberMe", 0) == 0;
             Show(!value);
             SteamLogin.Show(value);
@@ -252,7 +252,6 @@ namespace Login
         public void OnClickLoginButton()
         {
             Utility.Console.Log(StringTableBase<StringTable>.Login.LoginClick);
-            User.Logout();
             
             if (loadingScreen.gameObject.activeInHierarchy)
             {
@@ -263,6 +262,7 @@ namespace Login
             {
                 return;
             }
+            User.Logout();
             LoadConfidData(()=>
             {
                 if (UsernamePreAuthentication())
