@@ -282,6 +282,7 @@ sealed class MachineBuilder
 		kineData.cubeBounds = new ViewState[colliders.Length];
 
 		Vector3 centerMass = Vector3.zero;
+		float massWeight = 0f;
 		
 		var cube = kineData.GetPersistentCubeData().isGoReused;
 		if (cube)
@@ -311,7 +312,7 @@ sealed class MachineBuilder
 
 			if (kinematicsData.isActive == false && false == kinematicsData.isLocked && kinematicsData.isDirty == false && cube == false)
 			{
-				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 0)
+				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 2)
 				{
 					GameObject.Destroy(collider.gameObject);
 				}
@@ -327,15 +328,17 @@ sealed class MachineBuilder
 
 			if (kineData.isPrimaryConstructionBlock == false)
 			{
-				centerMass += kinematicsData.source.Center() * (kinematicsData.source.Extents().magnitude);
+				float weight = kinematicsData.source.Extents().magnitude;
+				centerMass += kinematicsData.source.Center() * weight;
+				massWeight += weight;
 			}
 		}
 
 		if(kineData.isPrimaryConstructionBlock == false)
 		{
-			if (colliders.Length > 0)
+			if (massWeight > 0f)
 			{
-				centerMass /= (float) colliders.Length;
+				centerMass /= massWeight;
 			}
 			kineData.centerMass = centerMass;
 		}
