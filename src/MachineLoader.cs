@@ -217,7 +217,7 @@ internal sealed partial class MachineLoader : IDependencyInjectable, IWaitForFra
 			ErrorWindow.ShowServiceErrorWindow(_colorPaletteError);
 			_colorPaletteError = null;
 		}
-		SetInitialized(false);
+		SetInitialized(true);
 	}
 
 	private void SetInitialized(bool initialized)
