@@ -172,7 +172,6 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 			if (this.engineNodeDB.QueryNode<ni>(key, out fadeNode) && this.engineNodeDB.QueryNode<lq>(key, out eventNode) && this.engineNodeDB.QueryNode<ShieldNode>(key, out shieldNode))
 			{
 				ot component = fadeNode.hez;
-				eventNode.gnr.__ne085c8f08b7d6a29c1c07ba4().Dispatch(ref key);
 				float totalTime = shieldNode.jwg.__n5bef2e630d26ca29beed37c4();
 				float offset = component.__n3931024bf0ec9dbfdf18258d();
 				Dispatcher<jd, SoundParameterData> soundDispatcher = eventNode.gnr.__n9f4c0176553221c8f83f47e9();
@@ -222,8 +221,6 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 			if (this.engineNodeDB.QueryNode<lq>(key, out eventNode) && this.engineNodeDB.QueryNode<ni>(key, out fadeNode))
 			{
 				ot component = fadeNode.hez;
-				eventNode.gnr.__ne9f4def28ccf9fbcc78a4c85().Dispatch(ref key);
-				eventNode.gnr.__nd98c52efbe9b7c7d70220483().Dispatch(ref key);
 				float elapsed = component.__n97ff0daf207285b5da95f7d5();
 				float duration = component.__n5eb5e33668da1f5796a5c8a7();
 				float num = component.__nd5c36f6251e6d0d61d8fb742().material.GetFloat(StringResolver.ResolveString(1518560449));
