@@ -43,6 +43,7 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 					miniMapView.SetCanPing(false);
 					mapMode.SwitchMode(MMode.HideMap);
 					cursorModeService.PopFreeMode();
+					UnityEngine.Cursor.SetCursor(miniMapView.GetDefaultMouseCursor(), UnityEngine.Vector2.zero, UnityEngine.CursorMode.Auto);
 					pingModeShown = false;
 				}
 			}
