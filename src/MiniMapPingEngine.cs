@@ -142,6 +142,10 @@ sealed class MiniMapPingEngine : IDependencyInjectable, IEngine, ITickable
                 isPinging = false;
             }
         }
+        else if (inputFire <= 0f && inputPing <= 0f && inputPingMove <= 0f)
+        {
+            isPinging = false;
+        }
     }
 
     bool IsOutsideMap(Vector3 mousePositionOnLookDownRelease)
