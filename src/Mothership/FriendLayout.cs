@@ -169,12 +169,14 @@ namespace Mothership
 		void Update()
 		{
 			if(_queuedShowPlatoonPanel)
+			{
+				_queuedShowPlatoonPanel = false;
 				TaskRunner.Instance.Run(ShowScreenAfterDelay(()=>
 				{
-					_queuedShowPlatoonPanel = false;
 					HideFriendPanel();
 					friendManager.ShowSocialPanel();
 				}), true);
+			}
 			
 			if( friendManager.IsReady() == false )
 				ShowError(StringTableBase<StringTable>.Instance.GetString(SocialErrorCode.STR_SOCIAL_REASON_NO_CONNECTION.ToString()));
