@@ -81,6 +81,13 @@ namespace NetworkEvents
                     this._sendEventCount[sentEvent].EndInterval();
                 }
             }
+            foreach (NetworkEvent receiveEvent in this._receiveEvents)
+            {
+                if (this._receiveEventCount.ContainsKey(receiveEvent))
+                {
+                    this._receiveEventCount[receiveEvent].EndInterval();
+                }
+            }
         }
 
         private sealed class EventCounter
