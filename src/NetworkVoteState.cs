@@ -15,7 +15,7 @@ struct NetworkVoteState
     public NetworkVoteState(NetworkVoteState newData)
     {
         this.firstValue = newData.firstValue;
-        this.secondValue = newData.firstValue;
+        this.secondValue = newData.secondValue;
         this.thirdValue = newData.thirdValue;
         this.fourthValue = newData.fourthValue;
         this.fifthValue = newData.fifthValue;
