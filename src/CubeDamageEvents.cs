@@ -192,6 +192,11 @@ internal sealed class CubeDamageEvents
         _activeFusionHit += listener;
     }
 
+    public void RemoveActiveFusionHitListener(Action<int, int, FasterList<InventoryItem>, bool> listener)
+    {
+        _activeFusionHit -= listener;
+    }
+
     public void NotifyActiveFusionHit(int attackerId, int attackedId, FasterList<InventoryItem> items, bool isFlaming)
     {
         if (_activeFusionHit != null)
@@ -205,6 +210,11 @@ internal sealed class CubeDamageEvents
         _upgradeHit += listener;
     }
 
+    public void RemoveUpgradeHitListener(Action<int, FasterList<InventoryItem>, bool> listener)
+    {
+        _upgradeHit -= listener;
+    }
+
     public void NotifyUpgradeHit(int attackerId, FasterList<InventoryItem> items, bool isFlaming)
     {
         if (_upgradeHit != null)
@@ -216,6 +226,11 @@ internal sealed class CubeDamageEvents
     public void AddHitListener(Action listener)
     {
         _hit += listener;
+    }
+
+    public void RemoveHitListener(Action listener)
+    {
+        _hit -= listener;
     }
 
     public void NotifyHit()

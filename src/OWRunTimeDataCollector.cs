@@ -429,6 +429,10 @@ public class OWRunTimeDataCollector : IDependencyInjectable, IWaitForFrameworkDe
                 for (i = playerKeys.Count - 1; i >= 0; --i)
                 {
                     enemyPlayerIndex = playerKeys[i];
+                    if (Players.GetTeam(TargetType.Player, enemyPlayerIndex) == localTeam)
+                    {
+                        continue;
+                    }
                     
                     if (PlayerState.IsAlive(TargetType.Player, enemyPlayerIndex))
                     {
@@ -705,6 +709,11 @@ public class OWRunTimeDataCollector : IDependencyInjectable, IWaitForFrameworkDe
     { 
         Health.RemoveHealthChangeListener(HandleOnPlayerHealthChanged);
         
+        CubeEvents.RemoveDestructiveHitListener(OnDestructiveHit);
+        CubeDamage.RemoveActiveFusionHitListener(OnActiveFusionHit);
+        CubeDamage.RemoveUpgradeHitListener(OnUpgradeHit);
+        CubeDamage.RemoveHitListener(OnCubeDamageEvent);
+
         PlayerLifecycle.RemoveRegisteredListener(HandleOnPlayerRegistered);
         PauseEvents.RemoveListener(OnGameStateChanged);
         Combat.RemoveIntPairListener(OnPlayerKilled);
