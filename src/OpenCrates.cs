@@ -112,7 +112,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		// Clear current guid
 		_openingCrateGUID = string.Empty;
 		
-		if (_currentCrate == null && unopenedCrates.Count > 0)
+		if (_currentCrate == null && unopenedCrates != null && unopenedCrates.Count > 0)
 		{
 			_currentCrate = unopenedCrates[0];
 		}
@@ -674,9 +674,9 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		if (crates.Count > 0)
 		{
 			nextCrate = crates[0];
-			if (nextCrate.guid.CompareTo(_openingCrateGUID) == 0 && crates.Count > 1)
+			if (nextCrate.guid.CompareTo(_openingCrateGUID) == 0)
 			{
-				nextCrate = crates[1];
+				nextCrate = crates.Count > 1 ? crates[1] : null;
 			}
 		}
 		_currentCrate = nextCrate;
