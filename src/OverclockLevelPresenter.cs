@@ -45,21 +45,28 @@ sealed class OverclockLevelPresenter : IDependencyInjectable, IHandleOverclockLe
         OverclockEvents.RemoveLevelUpListener(LevelUpOverclockLevel);
         OverclockEvents.RemoveEnergyChangedListener(UpdateSpeedometer);
         OverclockEvents.RemoveResetListener(ResetOverClockLevel);
+
+        GameEvents.RemoveListener(EnableUI);
+        ViewEvents.RemoveStatusListener(DisableUI);
     }
 
     void EnableUI()
     {
+        if (_overclockLevelView == null)
+            return;
         ((Component) _overclockLevelView).gameObject.SetActive(true);
     }
 
     void DisableUI(int stateId, bool disabled)
     {
+        if (_overclockLevelView == null)
+            return;
         ((Component) _overclockLevelView).gameObject.SetActive(!disabled);
     }
 
     void UpdateSpeedometer(int hash, float newValue, float delta, float maxEnergy)
     {
-        if (TargetFilter.IsValidLocal(TargetType.Player, hash))
+        if (_overclockLevelView != null && TargetFilter.IsValidLocal(TargetType.Player, hash))
             _overclockLevelView.UpdateClockCycles(Mathf.FloorToInt(delta), maxEnergy);
     }
 
