@@ -46,7 +46,11 @@ sealed class ParentChildIndex
 
         foreach (var childId in children[parentId])
         {
-            parents.Remove(childId);
+            int currentParentId;
+            if (parents.TryGetValue(childId, out currentParentId) && currentParentId == parentId)
+            {
+                parents.Remove(childId);
+            }
         }
 
         children.Remove(parentId);
@@ -75,7 +79,8 @@ sealed class ParentChildIndex
             RemoteLogger.LogErrorCached(StringResolver.ResolveString(1518555515), childId.ToString(), StackTraceUtility.ExtractStackTrace(), null);
         }
 
-        return parentByChild[targetType][childId];
+        int parentId;
+        return parentByChild[targetType].TryGetValue(childId, out parentId) ? parentId : everLinkedParentByChild[targetType][childId];
     }
 
     public void SetValue(TargetType targetType, int id, int value)
