@@ -91,6 +91,7 @@ internal sealed partial class RoboShopPresenter : IUiRouter,
     {
         Navigator.RemoveMessageListener(onLoadRobotToModelView);
         Navigator.RemovePauseListener(onCloseModelRequested);
+        Navigator.RemoveResumeListener(onCloseModelRequested);
     }
 
     [Inject]
