@@ -31,7 +31,10 @@ sealed class PingMonitor : IWaitForFrameworkDestruction, IWaitForFrameworkInitia
 	}
 	public void OnFrameworkDestroyed()
 	{
-		MachineSetup.ReportAveragePing(this.GetAveragePing());
+		if (this._pingCount > 0)
+		{
+			MachineSetup.ReportAveragePing(this.GetAveragePing());
+		}
 	}
 	[Svelto.IoC.Inject]
 	public IGameObjectFactory ObjectFactory
