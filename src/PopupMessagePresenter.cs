@@ -34,6 +34,7 @@ internal sealed class PopupMessagePresenter : IDependencyInjectable
 
 	private void HidePopup()
 	{
+		this.autoHideId++;
 		this.popupView.Hide();
 	}
 
@@ -51,10 +52,19 @@ internal sealed class PopupMessagePresenter : IDependencyInjectable
 
 	private IEnumerator AutoHide(float value)
 	{
+		int id = ++this.autoHideId;
 		this.popupView.PlayAnimationIn();
 		yield return new WaitForSeconds(value);
+		if (id != this.autoHideId)
+		{
+			yield break;
+		}
 		this.popupView.PlayAnimationOut();
 		yield return new WaitForSeconds(0.5f);
+		if (id != this.autoHideId)
+		{
+			yield break;
+		}
 		this.popupView.Hide();
 		yield break;
 	}
@@ -79,4 +89,6 @@ internal sealed class PopupMessagePresenter : IDependencyInjectable
 	private InvalidPlacementObserver observer;
 
 	private GameStateStore gameStateStore;
+
+	private int autoHideId;
 }
