@@ -75,6 +75,10 @@ internal sealed class PositionSnapshotBatch : SerializableBase
 					this.Kind = (int)binaryReader.ReadByte();
 					this.Timestamp = binaryReader.ReadSingle();
 				}
+				else
+				{
+					this.Entries = new FasterList<ShotParametersData>();
+				}
 				for (int i = 0; i < num; i++)
 				{
 					ShotParametersData item = new ShotParametersData();
