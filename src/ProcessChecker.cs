@@ -7,11 +7,21 @@ internal sealed class ProcessChecker
         try
         {
             Process[] processes = Process.GetProcesses();
-            foreach (Process process in processes)
+            try
             {
-                if (!process.HasExited && process.ProcessName == name)
+                foreach (Process process in processes)
                 {
-                    return true;
+                    if (process.ProcessName == name && !process.HasExited)
+                    {
+                        return true;
+                    }
+                }
+            }
+            finally
+            {
+                foreach (Process process in processes)
+                {
+                    process.Dispose();
                 }
             }
         }
