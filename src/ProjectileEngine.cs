@@ -102,7 +102,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 		float previousTime = currentTime;
 		float deltaTime = Time.deltaTime;
 		previousTime -= deltaTime;
-		currentTime -= Time.deltaTime;
+		currentTime = elapsed;
 		Vector3 currStart = this.ComputePosition(previousTime, projectileMovementStats);
 		Vector3 currEnd = this.ComputePosition(currentTime, projectileMovementStats);
 		Vector3 nextEnd = this.ComputePosition(Time.time - projectileTimeComponent.startTime + Time.deltaTime, projectileMovementStats);
@@ -417,7 +417,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 		if (reportDamage)
 		{
 			this.SendFireAction(hitPoint, normal, false, hitOwnTeam, targetType, node);
-			Quaternion hitRotation = Quaternion.FromToRotation(Vector3.zero, normal);
+			Quaternion hitRotation = Quaternion.LookRotation(normal);
 			HitInfo value = new HitInfo(targetType, node.itemDescriptorComponent.itemDescriptor, node.projectileOwnerComponent.isEnemy, false, hitOwnTeam, hitPoint, hitRotation, Vector3.up, false, false, false, false, null, true, false);
 			if (hitOwnTeam)
 			{
