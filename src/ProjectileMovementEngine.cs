@@ -131,7 +131,9 @@ sealed class ProjectileMovementEngine : INodeEngine<INode>, INodesEngine, IDepen
             {
                 int id = _resetProjectileList[i];
 
-                ProjectileNode projectile = _projectiles[id];
+                ProjectileNode projectile;
+                if (!_projectiles.TryGetValue(id, out projectile))
+                    continue;
 
                 if (projectile is NanoProjectileNode)
                 {
