@@ -137,6 +137,7 @@ internal sealed class RailProjectileTrailEngine : Svelto.ES.INodeEngine<Svelto.E
         node.transformComponent.T.gameObject.SetActive(false);
         node.trailEffects.projectileMesh.SetActive(true);
         node.trailEffects.projectileGlow.SetActive(true);
+        node.trailEffects.allowFadeSmoke = false;
         node.trailEffects.currentSmokeFadeAmount = 0;
         node.trailEffects.smokeMaterial.SetFloat(StringResolver.ResolveString(1518505294), 0f);
         node.trailEffects.smokeMaterial.SetFloat(StringResolver.ResolveString(1518505299), 0f);
