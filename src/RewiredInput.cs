@@ -11,6 +11,10 @@ internal sealed class RewiredInput
 
 	private Player player;
 
+	private readonly Dictionary<Action, List<Action<ControllerStatusChangedEventArgs>>> connectedHandlers = new Dictionary<Action, List<Action<ControllerStatusChangedEventArgs>>>();
+
+	private readonly Dictionary<Action, List<Action<ControllerStatusChangedEventArgs>>> disconnectedHandlers = new Dictionary<Action, List<Action<ControllerStatusChangedEventArgs>>>();
+
 	static RewiredInput()
 	{
 	}
@@ -131,34 +135,71 @@ internal sealed class RewiredInput
 	public void SubscribeControllerConnected(Action action)
 	{
 		Action a = action;
-		ReInput.ControllerConnectedEvent += delegate
+		Action<ControllerStatusChangedEventArgs> handler = delegate
 		{
 			a();
 		};
+		AddHandler(this.connectedHandlers, action, handler);
+		ReInput.ControllerConnectedEvent += handler;
 	}
 
 	public void SubscribeControllerDisconnected(Action action)
 	{
-		ReInput.ControllerDisconnectedEvent += new DisconnectedSubscriber
+		Action<ControllerStatusChangedEventArgs> handler = new DisconnectedSubscriber
 		{
 			Action = action
 		}.OnDisconnected;
+		AddHandler(this.disconnectedHandlers, action, handler);
+		ReInput.ControllerDisconnectedEvent += handler;
 	}
 
 	public void UnsubscribeControllerConnected(Action action)
 	{
-		ReInput.ControllerConnectedEvent -= new ConnectedRemover
+		Action<ControllerStatusChangedEventArgs> handler = TakeHandler(this.connectedHandlers, action);
+		if (handler != null)
 		{
-			Action = action
-		}.OnConnected;
+			ReInput.ControllerConnectedEvent -= handler;
+		}
 	}
 
 	public void UnsubscribeControllerDisconnected(Action action)
 	{
-		ReInput.ControllerDisconnectedEvent -= new DisconnectedRemover
+		Action<ControllerStatusChangedEventArgs> handler = TakeHandler(this.disconnectedHandlers, action);
+		if (handler != null)
 		{
-			Callback = action
-		}.OnDisconnected;
+			ReInput.ControllerDisconnectedEvent -= handler;
+		}
+	}
+
+	private static void AddHandler(Dictionary<Action, List<Action<ControllerStatusChangedEventArgs>>> map, Action action, Action<ControllerStatusChangedEventArgs> handler)
+	{
+		if (action == null)
+		{
+			return;
+		}
+		List<Action<ControllerStatusChangedEventArgs>> list;
+		if (!map.TryGetValue(action, out list))
+		{
+			list = new List<Action<ControllerStatusChangedEventArgs>>();
+			map[action] = list;
+		}
+		list.Add(handler);
+	}
+
+	private static Action<ControllerStatusChangedEventArgs> TakeHandler(Dictionary<Action, List<Action<ControllerStatusChangedEventArgs>>> map, Action action)
+	{
+		List<Action<ControllerStatusChangedEventArgs>> list;
+		if (action == null || !map.TryGetValue(action, out list))
+		{
+			return null;
+		}
+		Action<ControllerStatusChangedEventArgs> handler = list[list.Count - 1];
+		list.RemoveAt(list.Count - 1);
+		if (list.Count == 0)
+		{
+			map.Remove(action);
+		}
+		return handler;
 	}
 
 	private sealed class DisconnectedRemover
