@@ -129,6 +129,14 @@ public static class RoboAuthService
                         else if (a.responseHeaders["STATUS"].Contains("404 Not Found"))
                         {
                             var deserialized = Json.Deserialize(Encoding.UTF8.GetString(a.bytes)) as Dictionary<string, object>;
+
+                            if (deserialized == null)
+                            {
+                                RemoteLogger.LogErrorCached("RoboAuthService", "Unknown error finding Steam user: " + a.responseHeaders["STATUS"], null, null);
+
+                                onFailure(exception);
+                                return;
+                            }
                             
                             onLinkableResult(deserialized["LinkableToPlayers"] as Dictionary<string, object>, (bool)deserialized["LinkRequired"]);
                         }
@@ -338,6 +346,10 @@ public static class RoboAuthService
 
                             available(username, confirmed);
                         }
+                        else
+                        {
+                            unavailable();
+                        }
                     }
                     else
                     {
@@ -483,6 +495,13 @@ public static class RoboAuthService
 
         yield return www;
 
-        callback(www);
+        try
+        {
+            callback(www);
+        }
+        finally
+        {
+            www.Dispose();
+        }
     }
 }

@@ -43,5 +43,9 @@ namespace UnityEngine
         {
             get { return _noBytes; }
         }
+
+        public void Dispose()
+        {
+        }
     }
 }
