@@ -34,7 +34,7 @@ internal sealed class RotorGraphicsEngine : IQueryableNodeEngine, ITickable
                     UpdateBladeTilting(machine, blade, dt);
                     UpdateGroundEffect(blade);
                 }
-                else
+                else if (blade.ownerComponent.machineId == machine.ID)
                 {
                     HideGroundEffect(blade);
                 }
