@@ -292,7 +292,7 @@ sealed class RotorMachineEngine : INodesEngine, IQueryableNodeEngine, ITickable,
     {
         IMachineTiltComponent tiltComponent = machineNode.machineTiltComponent;
         float tiltScale = 1f;
-        if (LocalPlayerContext.IsCameraControlActive() || machineNode.ownerComponent.ownedByMe)
+        if (LocalPlayerContext.IsCameraControlActive() && machineNode.ownerComponent.ownedByMe)
         {
             tiltScale = 0.5f;
         }
@@ -333,7 +333,7 @@ sealed class RotorMachineEngine : INodesEngine, IQueryableNodeEngine, ITickable,
             if (anglePart > averageValuesComponent.avgFullHoverAngle && anglePart < averageValuesComponent.avgMinHoverAngle)
             {
                 float t = (anglePart-averageValuesComponent.avgFullHoverAngle) / (averageValuesComponent.avgMinHoverAngle - averageValuesComponent.avgFullHoverAngle);
-                hoverDamp = t;
+                hoverDamp = Mathf.Lerp(1f, averageValuesComponent.avgMinHoverRatio, t);
             }
         }
 
@@ -663,7 +663,7 @@ sealed class RotorMachineEngine : INodesEngine, IQueryableNodeEngine, ITickable,
         }
 
         float currentClimbSpeed = machineNodeRB.velocity.y;
-        float robotHeight = machineNode.robotHeightComponent.robotHeight * averageValuesComponent.avgCeilingHeightModifier;
+        float robotHeight = machineNode.robotHeightComponent.robotHeight;
         float clampedVelocity = RotorMathService.ClampToCeiling(averageValuesComponent.avgMaxHeightChangeSpeed, robotHeight);
         float stoppingForce = RotorMathService.GetCeilingStoppingSpeed(robotHeight);
 
