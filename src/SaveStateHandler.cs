@@ -25,7 +25,7 @@ abstract class SaveStateHandler : Svelto.Context.IWaitForFrameworkDestruction
 		this._headerPath = UnityEngine.Application.dataPath;
 		if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.WindowsPlayer)
 		{
-			this._headerPath += "/BREncoderHeader.txt";
+			this._headerPath += "/..";
 		}
 		else
 		{
@@ -96,9 +96,16 @@ abstract class SaveStateHandler : Svelto.Context.IWaitForFrameworkDestruction
 	/// </summary>
 	protected virtual void RefreshAsLoading()
 	{
+		if (!this._isEnabled)
+		{
+			return;
+		}
 		this._isLoading = true;
-		this.Save(null);
-		this._isLoading = false;
+		this.RequestSaveData(delegate (ItemGroup2 saveData)
+		{
+			this.WriteHeader(saveData);
+			this._isLoading = false;
+		});
 	}
 	protected virtual void OnWorldSwitching()
 	{
