@@ -129,7 +129,8 @@ internal sealed class MachineRegistry {
         return machinesByType[aType][anId];
     }
     public bool Contains(TargetType aType, int anId) {
-        return machinesByType[aType].ContainsKey(anId);
+        System.Collections.Generic.Dictionary<int, BadgeEventSource> machines;
+        return machinesByType.TryGetValue(aType, out machines) && machines.ContainsKey(anId);
     }
 }
 internal sealed class FusionTowerCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand {
@@ -651,6 +652,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
     void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
         mEffortKeeper.RemoveRatingListener(new System.Action<int, uint, bool>(OnEffortTotalCountChange));
         mWeaponFirewObserver.RemoveAction(OnWeaponFired);
+        mProgressiveIncrementObserver.RemoveAction(OnProgressiveIncrementChanged);
         mTickableTimer.tkl(new System.Action(OnWorldConstructed));
         mTickableTimer.tkb(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnLessonStarted));
     }
