@@ -13,6 +13,6 @@ internal sealed class ShieldEntityPool : ObjectPool<ShieldEntity>
     {
         base.Recycle(shield, poolName);
         shield.transform.rotation = Quaternion.Euler(Vector3.zero);
-        shield.gameObject.SetActive(true);
+        shield.gameObject.SetActive(false);
     }
 }
