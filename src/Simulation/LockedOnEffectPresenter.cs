@@ -89,6 +89,9 @@ namespace Simulation
                 int targeteeKey = keyEnumerator.Current;
                 if (!_targetLockEffects.ContainsKey(targeteeKey))
                 {
+                    if (_targetLockEffects.Count >= _maxNumberOfEffects)
+                        break;
+
                     //Get Reticle from pool
                     _targetLockEffects[targeteeKey] = GetReticleFromPool(targeteeKey);
                 }
