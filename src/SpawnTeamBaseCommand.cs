@@ -60,7 +60,7 @@ sealed class SpawnTeamBaseCommand : IInjectableCommand<object>
         MachineContext baseContext = gameplayFactoryService.CreateBaseObject(teamId);
         baseContext.machineObject.SetActive(true);
 
-        AssignCollisionTeam(baseContext.colliders, tuning.count);
+        AssignCollisionTeam(baseContext.colliders, teamId);
 
         InitializeBaseDataForTeam(baseContext, teamId);
 
