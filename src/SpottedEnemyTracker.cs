@@ -254,6 +254,10 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
             Vector3 toTarget = body.worldCenterOfMass - cameraPosition;
             float distanceSqr = Vector3.Dot(toTarget, toTarget);
             float alongView = Vector3.Dot(toTarget, cameraTransform.forward);
+            if (alongView <= 0f)
+            {
+                continue;
+            }
             float offsetSqr = distanceSqr - alongView * alongView;
 
             Bounds bounds = Colliders.adfc(TargetType.Player, childId).GetRoot().GetBounds();
