@@ -512,13 +512,13 @@ internal sealed class PlayerHealthBarObserver : IDependencyInjectable, Svelto.Co
 
   void OnTargetHealthChanged(int shooterId, TargetType targetType, int targetId, float health)
     {
-      if(TargetRegistry.IsLocalPlayerTarget(TargetType.Player, targetId))
+      if(_view != null && TargetRegistry.IsLocalPlayerTarget(TargetType.Player, targetId))
         _view.UpdateHealth(health);
     }
 
   void OnPlayerRatingSet(int playerId, uint rating, bool isAi)
     {
-      if(TargetRegistry.IsLocalPlayerTarget(TargetType.Player, playerId))
+      if(_view != null && TargetRegistry.IsLocalPlayerTarget(TargetType.Player, playerId))
         _view.InitializeHealth();
     }
 
