@@ -186,7 +186,12 @@ sealed class TargetLockEngine : INodeEngine<INode>, INodesEngine, IDependencyInj
         if (lockOnTargetNode.owner.weaponOwnedByMe)
         {
             _lockOnNodes.Remove(lockOnTargetNode.ID);
-            _itemDescriptorToNodeMap[lockOnTargetNode.itemDescriptorComponent.itemDescriptor].Remove(lockOnTargetNode);
+            List<LockOnTargetNode> nodes = _itemDescriptorToNodeMap[lockOnTargetNode.itemDescriptorComponent.itemDescriptor];
+            nodes.Remove(lockOnTargetNode);
+            if (nodes.Count == 0)
+            {
+                _itemDescriptorToNodeMap.Remove(lockOnTargetNode.itemDescriptorComponent.itemDescriptor);
+            }
         }
     }
 
