@@ -112,6 +112,10 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 			{
 				_teleportModules.Remove(module);
 				module.RemoveActivationListener(OnTeleportActivated);
+				_teleportEffectsDictionary.Remove(weaponNode.weaponOwner.machineId);
+				List<TeleportModuleItem> remoteModules;
+				if (_remoteTeleportModules.TryGetValue(weaponNode.weaponOwner.ownerId, out remoteModules))
+					remoteModules.Remove(module);
 			}
 		}
 		else if (node is OwnerNode)
@@ -262,7 +266,7 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 
 	void DestroyMachine(int machineId)
 	{
-		if (!_teleporting)
+		if (!_teleporting || !PlayerQuery.IsMyMachine(TargetType.Player, machineId))
 			return;
 
 		var entityId = EntityIds.GetValue(TargetType.Player, machineId);
@@ -282,6 +286,7 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 			_cameraController.SetCameraControlEnabled(true);
 			_cameraController.ActivateCloakField(false);
 			_teleporting = false;
+			_castJump = false;
 		}
 	}
 
@@ -847,6 +852,7 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 		}
 		else
 		{
+			_castJump = false;
 			Modules.CancelCooldown(ItemCategory.TeleportModule, ownerId);
 		}
 	}
