@@ -208,6 +208,10 @@ internal sealed class ThrusterEngine : IEngine, IQueryableNodeEngine, IPhysicall
                     force += GetThrustForce(node, scale);
                     node.turningThrustInputComponent.received = true;
                 }
+                else
+                {
+                    node.turningThrustInputComponent.received = false;
+                }
             }
             else
             {
