@@ -92,6 +92,10 @@ internal sealed class WeaponAccuracyEngine : INodesEngine, IQueryableNodeEngine,
 					this.weaponsByItem.Remove(itemDescriptor);
 				}
 			}
+			if (itemDescriptor.Equals(this.selectedItem))
+			{
+				this.SelectItem(weaponAccuracyNode.ownerComponent.machineId, this.selectedItem);
+			}
 		}
 		else
 		{
