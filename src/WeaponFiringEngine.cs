@@ -257,6 +257,10 @@ sealed class WeaponFiringEngine : INodeEngine<INode>,
     {
         if (GameObjectMap.Contains(TargetType.Player, machineId) == false)
         {
+            machinePlayerValues.SetCurrentWeapon(null);
+            machinePlayerValues.leftWeapons.Clear();
+            machinePlayerValues.rightWeapons.Clear();
+            machinePlayerValues.firingOrder.Clear();
             return;
         }
 
@@ -397,7 +401,7 @@ sealed class WeaponFiringEngine : INodeEngine<INode>,
     void OnWeaponReady(ref int weaponEntityID)
     {
         //to handle any stale info.
-        if (playerDatas.ContainsKey((int)weaponEntityID))
+        if (playerDatas.ContainsKey((int)weaponEntityID) && playerDatas[(int)weaponEntityID].GetCurrentWeapon() != null)
         {
             int weaponId = playerDatas[(int)weaponEntityID].GetCurrentWeapon().ID;
             playerDatas[(int)weaponEntityID].GetCurrentWeapon().shootingComponent.shotIsReadyToFire.Dispatch(ref weaponId);
