@@ -54,6 +54,7 @@ internal sealed class WeaponStatsEngine2 : INodeEngine<INode>, IDependencyInject
 	{
 		LoadWeaponStatsNode node = obj as LoadWeaponStatsNode;
 		_nodes.Remove(node.ID);
+		_pendingNodes.Remove(node.ID);
 	}
 
 	private void ApplyPendingStats()
