@@ -526,7 +526,7 @@ internal sealed class StringValueData : CopyableBase
 	}
 	public override CopyableBase CopyFrom(CopyableBase a)
 	{
-		this.uoc(a.uob());
+		this.SetDeclaredType(a.GetDeclaredType());
 		switch (a.GetKind())
 		{
 		case DataType.sta:
@@ -550,7 +550,7 @@ internal sealed class StringValueData : CopyableBase
 	{
 		StringValueData stringValueData = new StringValueData();
 		stringValueData.SetTextValue(this.value);
-		stringValueData.uoc(this.uob());
+		stringValueData.SetDeclaredType(this.GetDeclaredType());
 		return stringValueData;
 	}
 }
@@ -653,7 +653,7 @@ internal sealed class PlatoonRequestSettings : ly, FrameworkScheduler
 			this.configStore = value;
 		}
 	}
-	public override IntPtr __n47dd8b3777552ad9db63a6f0()
+	public override IntPtr GetHandle()
 	{
 		return this.handle;
 	}

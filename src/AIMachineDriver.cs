@@ -9,7 +9,7 @@ namespace Simulation.SinglePlayer
 
         private readonly AIMachineControl _control = new AIMachineControl();
 
-        public IMachineControl toy()
+        public IMachineControl GetMachineControl()
         {
             return _control;
         }

@@ -36,7 +36,7 @@ sealed class AIMindSpawner : IDependencyInjectable, IWaitForFrameworkDestruction
     
     public void OnDependenciesInjected ()
     {
-        AiEventBus.tjw(takeAICommand);
+        AiEventBus.AddTargetDestroyedListener(takeAICommand);
         
         _taskRoutine = TaskRunner.Instance.
                 AllocateNewTask().
@@ -45,7 +45,7 @@ sealed class AIMindSpawner : IDependencyInjectable, IWaitForFrameworkDestruction
 
     public void OnFrameworkDestroyed()
     {
-        AiEventBus.tjx(takeAICommand);
+        AiEventBus.RemoveTargetDestroyedListener(takeAICommand);
     }
 
     private void takeAICommand(int aiIndex, int playerId)
@@ -78,7 +78,7 @@ sealed class AIMindSpawner : IDependencyInjectable, IWaitForFrameworkDestruction
 
     public AIMind SpawnMind(GameObject mindGO, Svelto.DataStructures.FasterList<Transform> pathSet, AiSettings averagePlayerValues, float lifeTime, float respawnAfterStuck, float respawnDistance)
     {
-        return SpawnMind(mindGO, pathSet, averagePlayerValues.vcf, averagePlayerValues.vcg, averagePlayerValues.vce, averagePlayerValues.vci, lifeTime, respawnAfterStuck, respawnDistance);
+        return SpawnMind(mindGO, pathSet, averagePlayerValues.maxDriveSpeed, averagePlayerValues.maxTurningRate, averagePlayerValues.isLargeMachine, averagePlayerValues.driveSettings, lifeTime, respawnAfterStuck, respawnDistance);
     }
 
     //adds AIMind to mindGO, pre-set the AIMind and add a RemoveAIAfterDelay to it

@@ -1,11 +1,11 @@
 internal sealed class AchievementQuery
 {
-    public readonly uint keo;
+    public readonly uint queriedMachineId;
     public readonly bool useCache;
 
     public AchievementQuery(uint machineId, bool useCache)
     {
-        keo = machineId;
+        queriedMachineId = machineId;
         this.useCache = useCache;
     }
 }

@@ -1,8 +1,8 @@
 internal sealed class AiSettings
 {
-    public string vcd;
-    public bool vce;
-    public float vcf;
-    public float vcg;
-    public DriveSettings vci;
+    public string botName;
+    public bool isLargeMachine;
+    public float maxDriveSpeed;
+    public float maxTurningRate;
+    public DriveSettings driveSettings;
 }

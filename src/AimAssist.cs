@@ -14,7 +14,7 @@ internal sealed class AimAssist
         _receiver = receiver;
     }
 
-    public bool eui()
+    public bool HasReceiver()
     {
         return _receiver != null;
     }
@@ -29,7 +29,7 @@ internal sealed class AimAssist
         return _inputText;
     }
 
-    public void eun(TimedNotice message)
+    public void DisplayMessage(TimedNotice message)
     {
         if (_receiver != null)
         {
@@ -37,7 +37,7 @@ internal sealed class AimAssist
         }
     }
 
-    public void eum(TimedNotice[] messages)
+    public void DisplayMessages(TimedNotice[] messages)
     {
         if (_receiver != null)
         {
@@ -45,7 +45,7 @@ internal sealed class AimAssist
         }
     }
 
-    public void eup(ChatChannels.ChannelType channelType, TimedNotice message, int slot)
+    public void FlashChannelToggle(ChatChannels.ChannelType channelType, TimedNotice message, int slot)
     {
         if (_receiver == null)
         {
@@ -61,7 +61,7 @@ internal sealed class AimAssist
         }
     }
 
-    public void euv(bool hasPlatoonChannel, bool[] friendSlots)
+    public void UpdateEnabledToggles(bool hasPlatoonChannel, bool[] friendSlots)
     {
         if (_receiver == null)
         {
@@ -70,17 +70,17 @@ internal sealed class AimAssist
         _receiver.SetEnabledToggles(hasPlatoonChannel, IsSet(friendSlots, 0), IsSet(friendSlots, 1), IsSet(friendSlots, 2));
     }
 
-    public void evd(string text)
+    public void StoreInputText(string text)
     {
         _inputText = text ?? string.Empty;
     }
 
-    public void evg()
+    public void ClearInputText()
     {
         _inputText = string.Empty;
     }
 
-    public void evh()
+    public void SelectDefaultChatToggle()
     {
         if (_receiver != null && Presenter != null)
         {
@@ -88,7 +88,7 @@ internal sealed class AimAssist
         }
     }
 
-    public void eva(bool visible)
+    public void SetChatVisible(bool visible)
     {
         _visible = visible;
         if (_receiver != null)
@@ -97,7 +97,7 @@ internal sealed class AimAssist
         }
     }
 
-    public void evi(ChatType chatType)
+    public void SelectChatToggle(ChatType chatType)
     {
         if (_receiver != null)
         {
@@ -109,7 +109,7 @@ internal sealed class AimAssist
     {
         if (Presenter != null)
         {
-            eum(Presenter.GetChannelMessages(null));
+            DisplayMessages(Presenter.GetChannelMessages(null));
         }
     }
 

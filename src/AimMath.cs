@@ -78,7 +78,7 @@ internal static class AimMath
         return root.rotation * (GridToWorld(gridPosition, targetType) + GridToWorld(Vector3.one * 0.5f, targetType)) + root.position;
     }
 
-    public static Vector3 hfc(Byte3 gridPosition, TargetType targetType)
+    public static Vector3 GetCellCenter(Byte3 gridPosition, TargetType targetType)
     {
         return GridToWorldCenter(gridPosition, targetType);
     }
@@ -88,7 +88,7 @@ internal static class AimMath
         return GridToWorldCenter(gridPosition, targetType);
     }
 
-    public static Vector3 hfe(Vector3 gridPosition, TargetType targetType)
+    public static Vector3 GridOffsetToWorld(Vector3 gridPosition, TargetType targetType)
     {
         return GridToWorld(gridPosition, targetType);
     }

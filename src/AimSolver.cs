@@ -50,7 +50,7 @@ internal sealed class AimSolver
             InventoryItem item = array[i];
             float weight = item.fvw * item.fvx;
             totalWeight += weight;
-            UnityEngine.Vector3 position = AimMath.hfc(item.fwk, TargetType.Player) + AimMath.hfe(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
+            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.fwk, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
             center = center + weight * position;
             horizontal += item.fvy;
             vertical += item.fvz;
@@ -67,7 +67,7 @@ internal sealed class AimSolver
         for (int i = 0; i < this.items.Count; i++)
         {
             InventoryItem item = array[i];
-            UnityEngine.Vector3 position = AimMath.hfc(item.fwk, TargetType.Player) + AimMath.hfe(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
+            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.fwk, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
             this.offsets[item] = position - center;
         }
         UnityEngine.Vector3 angles = UnityEngine.Vector3.zero;
@@ -154,7 +154,7 @@ internal sealed class AimSolver
         for (int i = 0; i < this.items.Count; i++)
         {
             InventoryItem item = this.items[i];
-            UnityEngine.Vector3 position = AimMath.hfc(item.fwk, TargetType.Player) + AimMath.hfe(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
+            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.fwk, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
             UnityEngine.Vector3 offset = position - center;
             zero += this.ComputeInertia(item, offset, rotation);
         }

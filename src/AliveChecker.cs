@@ -4,7 +4,7 @@ internal sealed class AliveChecker
 {
     private readonly Dictionary<int, string> _removedPlayers = new Dictionary<int, string>();
 
-    public bool osb(int playerId)
+    public bool IsPlayerAlive(int playerId)
     {
         return !_removedPlayers.ContainsKey(playerId);
     }

@@ -40,7 +40,7 @@ internal sealed class ArrayElementReference : ItemBase
 		spawnPointHandler.SetArray(this.GetArray());
 		spawnPointHandler.SetIndices(this.GetIndices());
 		spawnPointHandler.SetItemType(this.GetItemType());
-		spawnPointHandler.uoc(this.uob());
+		spawnPointHandler.SetDeclaredType(this.GetDeclaredType());
 		return spawnPointHandler;
 	}
 
@@ -51,7 +51,7 @@ internal sealed class ArrayElementReference : ItemBase
 
 	public override CopyableBase CopyFrom(CopyableBase original)
 	{
-		this.uoc(original.uob());
+		this.SetDeclaredType(original.GetDeclaredType());
 		switch (original.GetKind())
 		{
 		case DataType.ArrayElement:

@@ -42,7 +42,7 @@ internal sealed class ArrayElementSlot : ItemBase
 
     public override CopyableBase CopyFrom(CopyableBase source)
     {
-        uoc(source.uob());
+        SetDeclaredType(source.GetDeclaredType());
         DataType kind = source.GetKind();
         if (kind == DataType.ArrayElement)
         {
@@ -64,7 +64,7 @@ internal sealed class ArrayElementSlot : ItemBase
         copy.SetArray(_array);
         copy.SetIndex(_index);
         copy.SetItemType(GetItemType());
-        copy.uoc(uob());
+        copy.SetDeclaredType(GetDeclaredType());
         return copy;
     }
 

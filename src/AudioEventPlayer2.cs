@@ -33,10 +33,10 @@ using UnityEngine;
         {
             for (int lane = 0; lane < 3; lane++)
                 lastPlayTimes[GetUnderAttackEvent(lane)] = 0f;
-            EventBus.tks(OnTowerDamaged);
+            EventBus.AddTowerDamagedListener(OnTowerDamaged);
         }
 
-        void IWaitForFrameworkDestruction.OnFrameworkDestroyed() { EventBus.tkt(OnTowerDamaged); }
+        void IWaitForFrameworkDestruction.OnFrameworkDestroyed() { EventBus.RemoveTowerDamagedListener(OnTowerDamaged); }
 
         void OnTowerDamaged(int shooterId, int targetId, FasterList<InventoryItem> items)
         {

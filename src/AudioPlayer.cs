@@ -54,14 +54,14 @@ internal sealed class AudioPlayer : CubeConfig, IWaitForFrameworkInitialization
         return Math.Max(GetCubeOwned(cubeId), GetCubeReserved(cubeId));
     }
 
-    public uint __n0e42f2e46e8c8fc16e0799db(CubeTypeID cubeId)
+    public uint GetCubeExcess(CubeTypeID cubeId)
     {
         uint owned = GetCubeOwned(cubeId);
         uint reserved = GetCubeReserved(cubeId);
         return reserved > owned ? reserved - owned : 0u;
     }
 
-    public void __n24d98cb3cd0433e43d854493(CubeTypeID cubeId)
+    public void DecrementCubeReservation(CubeTypeID cubeId)
     {
         uint reserved = GetCubeReserved(cubeId);
         if (reserved == 0u)

@@ -20,7 +20,7 @@ internal sealed class BattleStartHandler : IDependencyInjectable
     {
         if (DamageEvents != null)
         {
-            DamageEvents.tkk(OnWorldConstructed);
+            DamageEvents.AddWorldConstructedListener(OnWorldConstructed);
         }
         if (Coordinator != null)
         {

@@ -33,7 +33,7 @@ internal class BuildModeService
         amya.OnWorldIsSwitching.Add(adto());
     }
 
-    public void __n05f63e0825554b1a9c5701f8()
+    public void SendDestroyBonus()
     {
         amyk.SendDestroyBonusRequest();
     }

@@ -28,7 +28,7 @@ internal abstract class ChatChannels : ChatModule
 
     public abstract void Disconnect();
 
-    public ChannelType __n0b7d3160a2be0d6f528bc8d1()
+    public ChannelType GetChannelType()
     {
         return GetConnectionKind();
     }
@@ -71,7 +71,7 @@ internal abstract class ChatChannels : ChatModule
         return new List<TimedNotice>(channelState);
     }
 
-    public void __n402ca0fdd15d91b9bd6954ab(NamedToggle message, WeakAction<NamedToggle> onSent)
+    public void SendChannelMessage(NamedToggle message, WeakAction<NamedToggle> onSent)
     {
         connection.SendMessage(GetConnectionKind(), channelName, message, onSent, new WeakAction<ChatReasonCode>(OnSendRejected), OnSendFailed);
     }

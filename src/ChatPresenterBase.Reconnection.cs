@@ -2,9 +2,9 @@ using System;
 
 internal abstract partial class ChatPresenterBase
 {
-    protected virtual void __nc90f2270e8b7af0dc8440948(object sender, EventArgs e)
+    protected virtual void OnReconnected(object sender, EventArgs e)
     {
-        connection.OnConnectionChanged().Remove(new EventHandler(__nc90f2270e8b7af0dc8440948));
+        connection.OnConnectionChanged().Remove(new EventHandler(OnReconnected));
         OnConnected();
     }
 }

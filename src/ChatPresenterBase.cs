@@ -115,14 +115,14 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 			{
 				AddMessage(message);
 			}
-			else if (channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Friend)
+			else if (channel.GetChannelType() == ChatChannels.ChannelType.Friend)
 			{
 				int slot = FriendChannels.FindSlotIndex(((PlayerChatMessage)message).descriptor.name);
-				ChatStore.eup(channel.__n0b7d3160a2be0d6f528bc8d1(), message, slot);
+				ChatStore.FlashChannelToggle(channel.GetChannelType(), message, slot);
 			}
 			else
 			{
-				ChatStore.eup(channel.__n0b7d3160a2be0d6f528bc8d1(), message, 0);
+				ChatStore.FlashChannelToggle(channel.GetChannelType(), message, 0);
 			}
 		}
 	}
@@ -135,7 +135,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 		foreach (ChatChannels channel in ChannelCollection.ToArray())
 		{
-			ChannelCollection.rrs(channel, this);
+			ChannelCollection.ReleaseChannel(channel, this);
 		}
 
 		ChatCommands.UnregisterCommand(StringResolver.ResolveString(1518581112));
@@ -143,12 +143,12 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 		connection.OnConnectionChanged().Remove(new EventHandler(OnConnected));
 		connection.OnMessageReceived().Remove(new EventHandler(OnConnectionLost));
-		connection.OnMessageReceived().Remove(new EventHandler(__nc90f2270e8b7af0dc8440948));
+		connection.OnMessageReceived().Remove(new EventHandler(OnReconnected));
 	}
 
 	protected void Initialize()
 	{
-		ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
+		ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
 
 		connection = ChatMessageSource.yse();
 		awq.suc(connection);
@@ -214,8 +214,8 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	protected virtual void OnConnectionLost(object sender, EventArgs e)
 	{
 		currentChannel = null;
-		ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
-		connection.OnConnectionChanged().Add(new EventHandler(__nc90f2270e8b7af0dc8440948));
+		ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
+		connection.OnConnectionChanged().Add(new EventHandler(OnReconnected));
 		connection.OnMessageReceived().Remove(new EventHandler(OnConnectionLost));
 	}
 
@@ -289,15 +289,15 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	internal void SetInputText(string text)
 	{
-		ChatStore.evd(text);
+		ChatStore.StoreInputText(text);
 	}
 
 	internal void SetCurrentChannel(ChatChannels channel)
 	{
 		currentChannel = channel;
 		TimedNotice[] messages = GetChannelMessages(channel);
-		ChatStore.eum(messages);
-		ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
+		ChatStore.DisplayMessages(messages);
+		ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
 	}
 
 	internal void AddSystemMessage(string text)
@@ -322,23 +322,23 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	internal void RemoveChannel(ChatChannels channel)
 	{
 		bool wasCurrentChannel = currentChannel == channel;
-		ChannelCollection.rrr(channel, true);
+		ChannelCollection.UnregisterChannel(channel, true);
 		if (wasCurrentChannel)
 		{
-			ChatStore.evh();
+			ChatStore.SelectDefaultChatToggle();
 		}
 		else
 		{
-			currentChannel = ChannelCollection.rru(currentChannel);
-			ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
+			currentChannel = ChannelCollection.ResolveCurrentChannel(currentChannel);
+			ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
 		}
 	}
 
 	internal ChatChannels CreateChannel(ChatChannels.ChannelType channelType, string channelName, int personalSlot)
 	{
-		ChatChannels channel = ChannelCollection.rrn(channelType, channelName, personalSlot);
+		ChatChannels channel = ChannelCollection.AddChatRoomChannel(channelType, channelName, personalSlot);
 		channel.adzv(this);
-		ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
+		ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
 		return channel;
 	}
 
@@ -349,9 +349,9 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 			channel = currentChannel;
 		}
 
-		if (currentChannel == null && ChannelCollection.rrl() > 0 && channel == null)
+		if (currentChannel == null && ChannelCollection.CountChannels() > 0 && channel == null)
 		{
-			channel = ChannelCollection.rrv();
+			channel = ChannelCollection.GetFirstChannel();
 		}
 
 		if (channel != null)
@@ -373,7 +373,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	internal void UpdatePlatoonState(ItemGroup2 platoon)
 	{
-		ChatChannels platoonChannel = ChannelCollection.FirstOrDefault((ChatChannels t) => t.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Platoon);
+		ChatChannels platoonChannel = ChannelCollection.FirstOrDefault((ChatChannels t) => t.GetChannelType() == ChatChannels.ChannelType.Platoon);
 		bool isInPlatoon = platoon.IsCustom();
 		if (!connection.IsConnected())
 		{
@@ -414,14 +414,14 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	internal bool HasPlatoonChannel()
 	{
-		return ChannelCollection.Any((ChatChannels t) => t.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Platoon);
+		return ChannelCollection.Any((ChatChannels t) => t.GetChannelType() == ChatChannels.ChannelType.Platoon);
 	}
 
 	internal ChatTargetKind GetChannelMode()
 	{
 		if (currentChannel != null)
 		{
-			switch (currentChannel.__n0b7d3160a2be0d6f528bc8d1())
+			switch (currentChannel.GetChannelType())
 			{
 			case ChatChannels.ChannelType.Mothership:
 				return ChatTargetKind.Mothership;
@@ -447,12 +447,12 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	internal int CountChannelsOfType(ChatChannels.ChannelType channelType)
 	{
-		return ChannelCollection.Count((ChatChannels t) => t.__n0b7d3160a2be0d6f528bc8d1() == channelType);
+		return ChannelCollection.Count((ChatChannels t) => t.GetChannelType() == channelType);
 	}
 
 	internal bool HasChannelOfType(ChatChannels.ChannelType channelType)
 	{
-		return ChannelCollection.Any((ChatChannels t) => t.__n0b7d3160a2be0d6f528bc8d1() == channelType);
+		return ChannelCollection.Any((ChatChannels t) => t.GetChannelType() == channelType);
 	}
 
 	internal bool IsConnected()
@@ -468,7 +468,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	internal void SetVisible(bool visible)
 	{
 		isVisible = visible;
-		ChatStore.eva(isVisible && WorldChannelHandler.GetFlag());
+		ChatStore.SetChatVisible(isVisible && WorldChannelHandler.GetFlag());
 	}
 
 	internal void SetFriendChannel(int friendChannelNumber)
@@ -476,20 +476,20 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		switch (friendChannelNumber)
 		{
 		case 0:
-			ChatStore.evi(ChatType.Friend1);
+			ChatStore.SelectChatToggle(ChatType.Friend1);
 			break;
 		case 1:
-			ChatStore.evi(ChatType.Friend2);
+			ChatStore.SelectChatToggle(ChatType.Friend2);
 			break;
 		case 2:
-			ChatStore.evi(ChatType.Friend3);
+			ChatStore.SelectChatToggle(ChatType.Friend3);
 			break;
 		}
 	}
 
 	internal void RefreshIfReady()
 	{
-		if (ChatStore.eui() && IsConnected())
+		if (ChatStore.HasReceiver() && IsConnected())
 		{
 			RefreshChatState();
 		}
@@ -499,7 +499,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	{
 		pendingSend = null;
 		AddSystemMessage(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518578413)));
-		ChatStore.euv(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
+		ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
 	}
 
 	private void SendToChannel(string text, string publicText, bool isPrivate)
@@ -507,11 +507,11 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		if (currentChannel == null)
 		{
 			Utility.Console.LogWarning(StringResolver.ResolveString(1518578370));
-			currentChannel = ChannelCollection.rrv();
+			currentChannel = ChannelCollection.GetFirstChannel();
 		}
-		currentChannel.__n402ca0fdd15d91b9bd6954ab(new NamedToggle(text, publicText, isPrivate), new WeakAction<NamedToggle>((NamedToggle sent) =>
+		currentChannel.SendChannelMessage(new NamedToggle(text, publicText, isPrivate), new WeakAction<NamedToggle>((NamedToggle sent) =>
 		{
-			ChatStore.evg();
+			ChatStore.ClearInputText();
 			SendSessionInfo(sent.label, sent.isEnabled);
 		}));
 	}
@@ -526,7 +526,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		connection.OnMessageReceived().Add(new EventHandler(OnConnectionLost));
 		connection.OnConnectionChanged().Remove(new EventHandler(OnConnected));
 		SetReady(true);
-		if (ChatStore.eui() && IsConnected())
+		if (ChatStore.HasReceiver() && IsConnected())
 		{
 			RefreshChatState();
 		}
@@ -575,7 +575,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	private void SwitchToChannelType(ChatChannels.ChannelType channelType)
 	{
-		SetCurrentChannel(ChannelCollection.First((ChatChannels t) => t.__n0b7d3160a2be0d6f528bc8d1() == channelType));
+		SetCurrentChannel(ChannelCollection.First((ChatChannels t) => t.GetChannelType() == channelType));
 	}
 
 	private void OpenFriendChannel(int slot)
@@ -618,7 +618,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 
 	private void AddMessage(TimedNotice message)
 	{
-		ChatStore.eun(message);
+		ChatStore.DisplayMessage(message);
 	}
 
 	private void RequestToggleState(Action<ToggleState> onAnswer)

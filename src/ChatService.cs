@@ -19,21 +19,21 @@ internal sealed class ChatService : IEnumerable<ChatChannels>
         return GetEnumerator();
     }
 
-    public ChatChannels rrn(ChatChannels.ChannelType type, string name, int subscriptionId)
+    public ChatChannels AddChatRoomChannel(ChatChannels.ChannelType type, string name, int subscriptionId)
     {
         ChatChannels channel = new ChatRoomChannel(ConnectionSource.yse(), type, name, subscriptionId);
         _channels.Add(channel);
         return channel;
     }
 
-    public ChatChannels rrm(string channelId)
+    public ChatChannels AddMothershipChannel(string channelId)
     {
         ChatChannels channel = new MothershipConnectTask(ConnectionSource.yse(), null, channelId);
         _channels.Add(channel);
         return channel;
     }
 
-    public void rrr(ChatChannels channel, bool disconnect)
+    public void UnregisterChannel(ChatChannels channel, bool disconnect)
     {
         if (channel == null || !_channels.Remove(channel))
         {
@@ -45,26 +45,26 @@ internal sealed class ChatService : IEnumerable<ChatChannels>
         }
     }
 
-    public void rrs(ChatChannels channel, ChatPresenterBase presenter)
+    public void ReleaseChannel(ChatChannels channel, ChatPresenterBase presenter)
     {
-        rrr(channel, true);
+        UnregisterChannel(channel, true);
     }
 
-    public ChatChannels rru(ChatChannels current)
+    public ChatChannels ResolveCurrentChannel(ChatChannels current)
     {
         if (current != null && _channels.Contains(current))
         {
             return current;
         }
-        return rrv();
+        return GetFirstChannel();
     }
 
-    public int rrl()
+    public int CountChannels()
     {
         return _channels.Count;
     }
 
-    public ChatChannels rrv()
+    public ChatChannels GetFirstChannel()
     {
         return _channels.Count > 0 ? _channels[0] : null;
     }

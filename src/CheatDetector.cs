@@ -9,7 +9,7 @@ internal sealed class CheatDetector : ITickable
     private bool _garageActive;
     private float _activeTime;
 
-    public void jad(GarageController controller)
+    public void RegisterGarageController(GarageController controller)
     {
         _controller = controller;
     }
@@ -19,13 +19,13 @@ internal sealed class CheatDetector : ITickable
         _controller.SetActiveLoadout(slotId);
     }
 
-    public void jap(uint slotId, GarageSlotDependency slot)
+    public void SetShownSlot(uint slotId, GarageSlotDependency slot)
     {
         _slots[slotId] = slot;
         _shownSlot = slotId;
     }
 
-    public uint jbe()
+    public uint GetShownBayNumber()
     {
         return _shownSlot + 1;
     }

@@ -10,7 +10,7 @@ internal sealed class ClientConfig
 
 	public string inn;
 
-	public bool ino;
+	public bool IsRobotLocked;
 
-	public bool inp;
+	public bool IsRobotHidden;
 }

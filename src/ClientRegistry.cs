@@ -7,7 +7,7 @@ internal sealed class ClientRegistry
     private readonly Dictionary<int, PlayerHistoryBuffer<RemoteInputData>> _inputHistoryByPlayer = new Dictionary<int, PlayerHistoryBuffer<RemoteInputData>>();
     private const int InputHistoryCapacity = 32;
 
-    public void wnh(int playerId, int machineId, List<RigidbodyStripper> bodies)
+    public void RegisterPlayerMachine(int playerId, int machineId, List<RigidbodyStripper> bodies)
     {
         _machineByPlayer[playerId] = machineId;
         _bodiesByPlayer[playerId] = bodies;

@@ -11,7 +11,7 @@ internal sealed class ContactRegistry
     [Inject]
     internal MachineRegistry Machines { private get; set; }
 
-    public void iah(TargetType targetType, int machineId)
+    public void MarkMachineSpawning(TargetType targetType, int machineId)
     {
         HashSet<int> machines;
         if (!_spawningMachines.TryGetValue(targetType, out machines))
@@ -22,7 +22,7 @@ internal sealed class ContactRegistry
         machines.Add(machineId);
     }
 
-    public void iai(List<InventoryItem> items, TargetType targetType, int machineId)
+    public void RestoreSpawningItems(List<InventoryItem> items, TargetType targetType, int machineId)
     {
         BadgeEventSource grid = FindGrid(targetType, machineId);
         int count = Mathf.Min(RESTORES_PER_FRAME, items.Count);
@@ -47,7 +47,7 @@ internal sealed class ContactRegistry
         RestoreCells(positions, machineId, targetType);
     }
 
-    public bool iae(List<RayHitInfo> contributions, int machineId, TargetType targetType)
+    public bool TryRestoreContributions(List<RayHitInfo> contributions, int machineId, TargetType targetType)
     {
         return RestoreCells(contributions, machineId, targetType);
     }

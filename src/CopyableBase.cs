@@ -4,12 +4,12 @@ internal abstract class CopyableBase
 {
     private Type _declaredType;
 
-    public Type uob()
+    public Type GetDeclaredType()
     {
         return _declaredType;
     }
 
-    public void uoc(Type declaredType)
+    public void SetDeclaredType(Type declaredType)
     {
         _declaredType = declaredType;
     }

@@ -24,7 +24,7 @@ internal abstract class CopyableValue<TSelf, TValue> : CopyableBase where TSelf 
 
     public override CopyableBase CopyFrom(CopyableBase source)
     {
-        uoc(source.uob());
+        SetDeclaredType(source.GetDeclaredType());
         SetBoxedValue(source.GetBoxedValue());
         return this;
     }
@@ -33,7 +33,7 @@ internal abstract class CopyableValue<TSelf, TValue> : CopyableBase where TSelf 
     {
         CopyableValue<TSelf, TValue> copy = new TSelf();
         copy._value = CopyValue(_value);
-        copy.uoc(uob());
+        copy.SetDeclaredType(GetDeclaredType());
         return copy;
     }
 

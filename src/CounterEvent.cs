@@ -1,7 +1,7 @@
 internal sealed class CounterEvent : bxi<int>, hv, RandomSeedMessage, IEventHandler<int> {
     public CounterEvent() : base() {}
 
-    public override int __n0f055daeda7817085c4ff74c() => 5;
+    public override int GetHandledEventCode() => 5;
 
     protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData) {
         int value = (int)eventData.Parameters[(byte)8];

@@ -35,7 +35,7 @@ internal sealed class CrosshairView
         }
     }
 
-    public void xxz(bool shieldHit, bool enemyHit)
+    public void TriggerHitMarker(bool shieldHit, bool enemyHit)
     {
         ShowHitMarker(shieldHit, enemyHit);
     }

@@ -7,17 +7,17 @@ internal sealed class CrouchController : GameObjectScreen
         return GuiScreens.LeagueRewardsScreen;
     }
 
-    public bool hgj()
+    public bool IsScreenReady()
     {
         return true;
     }
 
-    public bool hgm()
+    public bool HasPendingScreen()
     {
         return _pending;
     }
 
-    public void hgn()
+    public void ShowPendingScreen()
     {
         _pending = false;
         GetOpenResult();

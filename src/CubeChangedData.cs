@@ -23,7 +23,7 @@ internal sealed class CubeChangedData
         get { return targetID; }
     }
 
-    public int tbd
+    public int playerTargetId
     {
         get { return targetID; }
     }
@@ -48,7 +48,7 @@ internal sealed class CubeChangedData
         get { return this; }
     }
 
-    public MachineContext tbg
+    public MachineContext machineParts
     {
         get { return parts; }
     }

@@ -18,8 +18,8 @@ internal interface CubeConfig
     uint GetCubeReserved(CubeTypeID cubeId);
     uint GetCubeAvailable(CubeTypeID cubeId);
     uint GetCubeCapacity(CubeTypeID cubeId);
-    uint __n0e42f2e46e8c8fc16e0799db(CubeTypeID cubeId);
-    void __n24d98cb3cd0433e43d854493(CubeTypeID cubeId);
+    uint GetCubeExcess(CubeTypeID cubeId);
+    void DecrementCubeReservation(CubeTypeID cubeId);
     void SetCompletionCallback(Action onComplete);
     void RefreshCubeCounts(Action onComplete);
     void SetCubeCount(CubeTypeID cubeId, uint count);

@@ -97,12 +97,12 @@ internal sealed class CubeDamageEvents
         _machineDestroyed -= listener;
     }
 
-    public void tjw(Action<int, int> listener)
+    public void AddTargetDestroyedListener(Action<int, int> listener)
     {
         _targetDestroyed += listener;
     }
 
-    public void tjx(Action<int, int> listener)
+    public void RemoveTargetDestroyedListener(Action<int, int> listener)
     {
         _targetDestroyed -= listener;
     }
@@ -115,12 +115,12 @@ internal sealed class CubeDamageEvents
         }
     }
 
-    public void tjy(Action<int> listener)
+    public void AddTargetRemovedListener(Action<int> listener)
     {
         _targetRemoved += listener;
     }
 
-    public void tjz(Action<int> listener)
+    public void RemoveTargetRemovedListener(Action<int> listener)
     {
         _targetRemoved -= listener;
     }
@@ -169,12 +169,12 @@ internal sealed class CubeDamageEvents
         }
     }
 
-    public void tks(Action<int, int, FasterList<InventoryItem>> listener)
+    public void AddTowerDamagedListener(Action<int, int, FasterList<InventoryItem>> listener)
     {
         _towerDamaged += listener;
     }
 
-    public void tkt(Action<int, int, FasterList<InventoryItem>> listener)
+    public void RemoveTowerDamagedListener(Action<int, int, FasterList<InventoryItem>> listener)
     {
         _towerDamaged -= listener;
     }
@@ -241,12 +241,12 @@ internal sealed class CubeDamageEvents
         }
     }
 
-    public void tkk(Action listener)
+    public void AddWorldConstructedListener(Action listener)
     {
         _worldConstructed += listener;
     }
 
-    public void tkl(Action listener)
+    public void RemoveWorldConstructedListener(Action listener)
     {
         _worldConstructed -= listener;
     }
@@ -259,12 +259,12 @@ internal sealed class CubeDamageEvents
         }
     }
 
-    public void tka(Action<int, FasterList<InventoryItem>, bool> listener)
+    public void AddGroupChangedListener(Action<int, FasterList<InventoryItem>, bool> listener)
     {
         _groupChanged += listener;
     }
 
-    public void tkb(Action<int, FasterList<InventoryItem>, bool> listener)
+    public void RemoveGroupChangedListener(Action<int, FasterList<InventoryItem>, bool> listener)
     {
         _groupChanged -= listener;
     }
@@ -349,12 +349,12 @@ internal sealed class CubeDamageEvents
         }
     }
 
-    public void tki(Action<int, int> listener)
+    public void AddHealListener(Action<int, int> listener)
     {
         _heal += listener;
     }
 
-    public void tkj(Action<int, int> listener)
+    public void RemoveHealListener(Action<int, int> listener)
     {
         _heal -= listener;
     }

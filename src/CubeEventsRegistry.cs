@@ -22,12 +22,12 @@ internal sealed class CubeEventsRegistry
         _spawned -= listener;
     }
 
-    public void pvc(Action<CubeChangedData> listener)
+    public void AddSpawnedListener(Action<CubeChangedData> listener)
     {
         _spawned += listener;
     }
 
-    public void pvd(Action<CubeChangedData> listener)
+    public void RemoveSpawnedListener(Action<CubeChangedData> listener)
     {
         _spawned -= listener;
     }
@@ -82,12 +82,12 @@ internal sealed class CubeEventsRegistry
         _respawned -= listener;
     }
 
-    public void puy(Action<CubeChangedData> listener)
+    public void AddRespawnedListener(Action<CubeChangedData> listener)
     {
         _respawned += listener;
     }
 
-    public void puz(Action<CubeChangedData> listener)
+    public void RemoveRespawnedListener(Action<CubeChangedData> listener)
     {
         _respawned -= listener;
     }
@@ -102,12 +102,12 @@ internal sealed class CubeEventsRegistry
         _registered -= listener;
     }
 
-    public void pva(Action<ItemRecord> listener)
+    public void AddPlayerRemovedListener(Action<ItemRecord> listener)
     {
         _removed += listener;
     }
 
-    public void pvb(Action<ItemRecord> listener)
+    public void RemovePlayerRemovedListener(Action<ItemRecord> listener)
     {
         _removed -= listener;
     }
@@ -127,12 +127,12 @@ internal sealed class CubeEventsRegistry
         _removed -= listener;
     }
 
-    public void pve(Action<int, int> listener)
+    public void AddRespawnScheduledListener(Action<int, int> listener)
     {
         _respawnScheduled += listener;
     }
 
-    public void pvf(Action<int, int> listener)
+    public void RemoveRespawnScheduledListener(Action<int, int> listener)
     {
         _respawnScheduled -= listener;
     }
@@ -153,7 +153,7 @@ internal sealed class CubeEventsRegistry
         }
     }
 
-    public void pvu(CubeChangedData data)
+    public void RegisterSpawnedTarget(CubeChangedData data)
     {
         if (_spawnedTargets.Add(data.targetID))
         {
@@ -181,7 +181,7 @@ internal sealed class CubeEventsRegistry
         }
     }
 
-    public void pvv(int playerId, int respawnDelay)
+    public void ScheduleRespawn(int playerId, int respawnDelay)
     {
         if (_pendingRespawns.ContainsKey(playerId))
         {
@@ -194,7 +194,7 @@ internal sealed class CubeEventsRegistry
         }
     }
 
-    public void pvy(int playerId)
+    public void CancelPendingRespawn(int playerId)
     {
         _pendingRespawns.Remove(playerId);
     }

@@ -10,7 +10,7 @@ internal sealed class CubeGroup
     public object groupData;
     public bool isVisited;
     public bool isMarked;
-    public bool myr;
+    public bool isQueued;
 
     public void SetKineticData(InventoryItem kineticData)
     {
@@ -27,7 +27,7 @@ internal sealed class CubeGroup
         return _kineticData;
     }
 
-    public InventoryItem myv()
+    public InventoryItem GetGroupItem()
     {
         return _kineticData;
     }
@@ -52,7 +52,7 @@ internal sealed class CubeGroup
         return _neighbours;
     }
 
-    public FasterList<CubeGroup> mzi()
+    public FasterList<CubeGroup> GetAdjacentGroups()
     {
         return _neighbours;
     }

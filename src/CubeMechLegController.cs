@@ -214,7 +214,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 			for (int i = 0; i < this.legs.Count; i++)
 			{
 				Simulation.CubeMechLeg otherLeg = this.legs[i];
-				if (otherLeg.legGraphics.dfy() > otherLeg.startOfDropTime && otherLeg.legGraphics.dfk)
+				if (otherLeg.legGraphics.dfy() > otherLeg.startOfDropTime && otherLeg.legGraphics.isStepping)
 				{
 					float horizontalSpeed = Vector3.Dot(legData.origin, leg.right + leg.forward);
 					if (Mathf.Abs(horizontalSpeed) > 0.1f)
@@ -876,7 +876,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		{
 			Simulation.CubeMechLeg leg = this.legs[i];
 			leg.legData.isHit = true;
-			leg.legGraphics.dfn = true;
+			leg.legGraphics.resetRequested = true;
 		}
 	}
 

@@ -5,10 +5,10 @@ internal class CubeMechLegGraphics : MonoBehaviour
     public float stepDuration = 0.3f;
 
     public float dfv;
-    public bool dfk;
-    public bool dfl = true;
-    public bool dfo;
-    public bool dfn;
+    public bool isStepping;
+    public bool hasLanded = true;
+    public bool isMovingUpwards;
+    public bool resetRequested;
     public int dfr;
     public Vector3 dft;
 
@@ -29,25 +29,25 @@ internal class CubeMechLegGraphics : MonoBehaviour
 
     private void Update()
     {
-        if (dfn)
+        if (resetRequested)
         {
-            dfn = false;
-            dfk = false;
-            dfl = true;
-            dfo = false;
+            resetRequested = false;
+            isStepping = false;
+            hasLanded = true;
+            isMovingUpwards = false;
             OnReset();
         }
         if (dfv < _lastStepTime)
         {
-            dfk = true;
-            dfl = false;
+            isStepping = true;
+            hasLanded = false;
         }
         dfv += Time.deltaTime;
-        if (dfk && !dfl && dfv >= stepDuration)
+        if (isStepping && !hasLanded && dfv >= stepDuration)
         {
-            dfl = true;
-            dfk = false;
-            dfo = false;
+            hasLanded = true;
+            isStepping = false;
+            isMovingUpwards = false;
             dfr++;
             OnStepLanded();
         }

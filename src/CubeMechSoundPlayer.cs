@@ -148,9 +148,9 @@ internal sealed class CubeMechSoundPlayer
       CubeMechLegGraphics legGraphics = leg.legGraphics;
       if (!((UnityEngine.Object) leg.T == (UnityEngine.Object) null))
       {
-        active |= !legData.isLocked || legGraphics.dfk && !legGraphics.dfl;
+        active |= !legData.isLocked || legGraphics.isStepping && !legGraphics.hasLanded;
         hit |= legData.isHit;
-        charging |= legData.IsCharging() && legGraphics.dfo;
+        charging |= legData.IsCharging() && legGraphics.isMovingUpwards;
         triggered |= legData.isTriggered;
         destroyed |= legData.isDestroyed;
         tierSum += (float) leg.tier;

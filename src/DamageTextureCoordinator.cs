@@ -22,12 +22,12 @@ sealed class DamageTextureCoordinator : IDependencyInjectable, IWaitForFramework
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
-        this.EventRegistry.pva(this.RemovePlayerBatch);
+        this.EventRegistry.AddPlayerRemovedListener(this.RemovePlayerBatch);
     }
 
     void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
     {
-        this.EventRegistry.pvb(this.RemovePlayerBatch);
+        this.EventRegistry.RemovePlayerRemovedListener(this.RemovePlayerBatch);
     }
 
     [Inject]

@@ -9,7 +9,7 @@ internal sealed class DoubleDataItem : CopyableValue<DoubleDataItem, double>
     public DoubleDataItem(Enum value)
     {
         SetValue(Convert.ToDouble(value));
-        uoc(value.GetType());
+        SetDeclaredType(value.GetType());
     }
 
     public override DataType GetKind()

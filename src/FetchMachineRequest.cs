@@ -18,7 +18,7 @@ internal sealed class FetchMachineRequest : QuitOnFailureRequest<MachineBuildDat
 
     public void Inject(AchievementQuery sync)
     {
-        m_OpponentID = sync.keo;
+        m_OpponentID = sync.queriedMachineId;
     }
 
     protected override byte GetOperationCode()

@@ -27,6 +27,6 @@ internal sealed class ForwardingCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        Match.pvv(onMachinePartClickData.dii, onMachinePartClickData.dih);
+        Match.ScheduleRespawn(onMachinePartClickData.dii, onMachinePartClickData.dih);
     }
 }

@@ -496,9 +496,9 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 			yield return null;
 		}
 		this.LevelService.SetVisible(true);
-		if (this.ProgressService.hgm())
+		if (this.ProgressService.HasPendingScreen())
 		{
-			this.ProgressService.hgn();
+			this.ProgressService.ShowPendingScreen();
 			Utility.Console.LogWarning(StringResolver.ResolveString(1518536104));
 			while (this.ProgressService.IsActive())
 			{
@@ -547,7 +547,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 
 	private bool AreServicesReady()
 	{
-		return this.SessionService.HasDisplay() && this.PlayerStatsService.IsReady() && this.ProgressService.hgj() && this.EconomyService.aafb() && this.ConnectionService.IsLoaded() && this.DispatchService.IsCatalogLoaded();
+		return this.SessionService.HasDisplay() && this.PlayerStatsService.IsReady() && this.ProgressService.IsScreenReady() && this.EconomyService.aafb() && this.ConnectionService.IsLoaded() && this.DispatchService.IsCatalogLoaded();
 	}
 
 	private void ShowLoadingOverlay()

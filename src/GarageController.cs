@@ -78,7 +78,7 @@ internal sealed class GarageController
 	public GarageController(global::Svelto.IoC.IContainer container)
 	{
 		container.Inject<global::GarageController>(this);
-		this.PresenterRegistry.jad(this);
+		this.PresenterRegistry.RegisterGarageController(this);
 	}
 
 	public void SetActiveLoadout(uint weaponId)

@@ -663,7 +663,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         this.SlotStorage.rsh(this.slots, this.GetCurrentSlotId(), this.maxSlotCount);
         this.UpdateCubeCount();
         this.nameChanged(this.GetCurrentName());
-        this.GetPropActivator().SetGarageNameAndBay(this.GetCurrentName(), this.SlotRepository.jbe());
+        this.GetPropActivator().SetGarageNameAndBay(this.GetCurrentName(), this.SlotRepository.GetShownBayNumber());
     }
 
     public void SwitchSlotAndRefresh(uint slot)
@@ -740,10 +740,10 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         this.slots[slot].name = name;
         if (result)
         {
-            this.SlotRepository.jap(this.GetCurrentSlotId(), this.slots[slot]);
+            this.SlotRepository.SetShownSlot(this.GetCurrentSlotId(), this.slots[slot]);
         }
         this.nameChanged(name);
-        this.GetPropActivator().SetGarageNameAndBay(name, this.SlotRepository.jbe());
+        this.GetPropActivator().SetGarageNameAndBay(name, this.SlotRepository.GetShownBayNumber());
         return result;
     }
 
@@ -783,7 +783,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
             this.LoadingIcon.NotifyLoadingDone();
             this.slotReloaded();
             this.RebuildAllCubes();
-            this.SlotRepository.jap(this.GetCurrentSlotId(), this.slots[(int)this.GetCurrentSlotId()]);
+            this.SlotRepository.SetShownSlot(this.GetCurrentSlotId(), this.slots[(int)this.GetCurrentSlotId()]);
             if (onSaved != null)
             {
                 onSaved();
@@ -888,7 +888,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     {
         int slot = (int)this.GetCurrentSlotId();
         this.slots[slot].numberCubes = (uint)this.CubeProvider.GetPlayers().Count;
-        this.SlotRepository.jap(this.GetCurrentSlotId(), this.slots[slot]);
+        this.SlotRepository.SetShownSlot(this.GetCurrentSlotId(), this.slots[slot]);
         this.ReapplyCurrentName();
     }
 
@@ -917,14 +917,14 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
                 }
                 garageSlotDependency.sunkCubes[cubeId] = garageSlotDependency.sunkCubes[cubeId] + 1U;
             }
-            this.SlotRepository.jap(data.Id, garageSlotDependency);
+            this.SlotRepository.SetShownSlot(data.Id, garageSlotDependency);
         }, this.OnServiceError));
         serviceRequest.Execute();
     }
 
     private void RefreshGarageNameTag()
     {
-        this.GetPropActivator().SetGarageNameAndBay(this.GetCurrentName(), this.SlotRepository.jbe());
+        this.GetPropActivator().SetGarageNameAndBay(this.GetCurrentName(), this.SlotRepository.GetShownBayNumber());
     }
 
     private void OnScreenOpened(GuiScreens screen)
@@ -963,7 +963,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     private void OnGarageOpened(st response)
     {
         this.LoadingIcon.NotifyLoadingDone();
-        this.SlotRepository.jap(this.GetCurrentSlotId(), this.slots[(int)this.GetCurrentSlotId()]);
+        this.SlotRepository.SetShownSlot(this.GetCurrentSlotId(), this.slots[(int)this.GetCurrentSlotId()]);
     }
 
     private void CreateGaragePresenters()

@@ -232,7 +232,7 @@ internal static class HitScanner
             for (i = 0; i < hitCount; i++)
             {
                 HitResult result = results[i];
-                Vector3 localOffset = AimMath.hfc(result.cellHit.Cell, targetType);
+                Vector3 localOffset = AimMath.GetCellCenter(result.cellHit.Cell, targetType);
                 Vector3 worldPoint = position + rotation * localOffset;
                 result.hitTargetMachineId = machineId;
                 result.hitPoint = worldPoint;

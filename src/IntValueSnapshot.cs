@@ -22,7 +22,7 @@ internal sealed class IntValueSnapshot : NonWritableNodeBase
 
   public override CopyableBase CopyFrom(CopyableBase source)
   {
-    this.uoc(source.uob());
+    this.SetDeclaredType(source.GetDeclaredType());
     DataType key = source.GetKind();
     if (key != DataType.NOTIFY_CAR_DESTROYED)
       throw new ArgumentOutOfRangeException();
@@ -34,7 +34,7 @@ internal sealed class IntValueSnapshot : NonWritableNodeBase
   {
     IntValueSnapshot copy = new IntValueSnapshot();
     copy.SetValue(this.value);
-    copy.uoc(this.uob());
+    copy.SetDeclaredType(this.GetDeclaredType());
     return (CopyableBase) copy;
   }
 }

@@ -245,7 +245,7 @@ internal sealed partial class MachineLoader : IDependencyInjectable, IWaitForFra
 		{
 			CubePlacement value = cubes[num];
 			uint tci = value.tci;
-			uint num2 = CubeTypeConfig.__n0e42f2e46e8c8fc16e0799db((CubeTypeID)tci);
+			uint num2 = CubeTypeConfig.GetCubeExcess((CubeTypeID)tci);
 			if (num2 <= 0)
 			{
 				continue;
@@ -265,7 +265,7 @@ internal sealed partial class MachineLoader : IDependencyInjectable, IWaitForFra
 		{
 			CubePlacement current = enumerator.Current;
 			machine.agjt().adev(current);
-			CubeTypeConfig.__n24d98cb3cd0433e43d854493((CubeTypeID)current.tci);
+			CubeTypeConfig.DecrementCubeReservation((CubeTypeID)current.tci);
 		}
 		if (cubesToRemove.Count > 0)
 		{

@@ -305,7 +305,7 @@ abstract class LegController
         float dot = Vector3.Dot(legData.origin, Vector3.up);
         if (legData.IsCharging() == false && dot < -moveUpwardsTravelSpeedThreshold)
         {
-            leg.legGraphics.dfo = true;
+            leg.legGraphics.isMovingUpwards = true;
         }
     }
 
@@ -316,7 +316,7 @@ abstract class LegController
         legData.SetCharging(true);
         legData.direction = hitInfo.normal;
 
-        bool rigAlreadyUpdating = leg.legGraphics.dfk && !leg.legGraphics.dfl;
+        bool rigAlreadyUpdating = leg.legGraphics.isStepping && !leg.legGraphics.hasLanded;
 
         bool movingTooFastThatWeDontNeedNewFootPos = IsFootStillValid(leg, hitInfo.point, leg.validLegRadius * forwardCheckPercentage, deltaSec);
 

@@ -50,8 +50,8 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
                            int    aiIndex)
   {
     AiSettings aiSettings = new AiSettings();
-    aiSettings.vci = new DriveSettings();
-    aiSettings.vcd = playerName;
+    aiSettings.driveSettings = new DriveSettings();
+    aiSettings.botName = playerName;
 
     PathNode startNode = MachineBuilder.PickRandomPathNode(false);
 
@@ -146,13 +146,13 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
       mind.aiIndex = aiIndex;
 
       aqr movementUpdater = new aqr();
-      movementUpdater.qgs(machineRigidbody, mind.moveMachine.toy(), Ticker);
+      movementUpdater.qgs(machineRigidbody, mind.moveMachine.GetMachineControl(), Ticker);
 
       SpeedometerSampler physicsUpdater = new SpeedometerSampler();
       physicsUpdater.Init(machineRigidbody, Ticker);
 
       aab steeringUpdater = new aab();
-      steeringUpdater.lfh(machineRigidbody, mind.moveMachine.toy(), Ticker);
+      steeringUpdater.lfh(machineRigidbody, mind.moveMachine.GetMachineControl(), Ticker);
 
       HoverBladeManager hoverBlades = new HoverBladeManager();
       hoverBlades.InitialiseHoverBlades(machineRigidbody.gameObject, Ticker);
@@ -237,17 +237,17 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
   private void RegisterPlayer(AiSettings aiSettings)
   {
-    Notifier.TryAddRecord(new MachineData(aiSettings.vcd,
-                                          aiSettings.vcd,
+    Notifier.TryAddRecord(new MachineData(aiSettings.botName,
+                                          aiSettings.botName,
                                           null,
                                           0,
                                           0u,
                                           false,
-                                          aiSettings.vcd,
+                                          aiSettings.botName,
                                           0,
                                           null,
                                           null,
                                           ControlType.KeyboardControl),
-                          aiSettings.vcd);
+                          aiSettings.botName);
   }
 }

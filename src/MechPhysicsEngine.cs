@@ -51,7 +51,7 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
     {
         var playerID = update.dxj;
         var entityInstanceID = IdResolver.GetValue(TargetType.Player, playerID);
-        ContactTracker.iah(TargetType.Player, entityInstanceID);
+        ContactTracker.MarkMachineSpawning(TargetType.Player, entityInstanceID);
 
         var entityIDs = NodeSelector.spj(TargetType.Player, entityInstanceID);
 
@@ -59,7 +59,7 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
 
         while (entityIDs.Count > 0)
         {
-            ContactTracker.iai(entityIDs, TargetType.Player, entityInstanceID);
+            ContactTracker.RestoreSpawningItems(entityIDs, TargetType.Player, entityInstanceID);
             yield return null;
         }
 
@@ -72,7 +72,7 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
         int groundMask = hasAI ? LayerMasks.LayerIndex02 : GameModeProvider.IsAimLocked() ? LayerMasks.LayerIndex04 : LayerMasks.LayerIndex06;
         machineHandler.Rebuild(groundMask, heightOffset, rigidBody.transform);
 
-        if (AliveGate.osb(playerID))
+        if (AliveGate.IsPlayerAlive(playerID))
         {
             var spawnData = MachineLookup.GetMachine(entityInstanceID);
             var apperance = StatusLookup.kad(TargetType.Player, playerID);
@@ -82,20 +82,20 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
 
             System.Action onAllLegsInitialized = () =>
             {
-                if (AliveGate.osb(playerID))
+                if (AliveGate.IsPlayerAlive(playerID))
                 {
                     spawnData.machineObject.SetActive(true);
                     PlaceOnGround(rigidBody, spawnData, update.dxi, update.dxh, update.dxk, update.dxl);
 
                     if (!hasAI)
-                        ModelAttacher.wnh(playerID, spawnData.ownerIndex, spawnData.trackedItems);
+                        ModelAttacher.RegisterPlayerMachine(playerID, spawnData.ownerIndex, spawnData.trackedItems);
 
                     StateSetter.wmr(TargetType.Player, playerID);
                     string patheName = NameLookup.pte(playerID);
                     CubeChangedData spawnedPlayerData =
                         new CubeChangedData(playerID, patheName, apperance, StatusLookup.kag(apperance), spawnData, false);
 
-                    EventDispatcher.pvu(spawnedPlayerData);
+                    EventDispatcher.RegisterSpawnedTarget(spawnedPlayerData);
                 }
 
             };

@@ -37,7 +37,7 @@ internal sealed class MethodBaseWrapper : CopyableBase
 
 	public override CopyableBase CopyFrom(CopyableBase _source)
 	{
-		uoc(_source.uob());
+		SetDeclaredType(_source.GetDeclaredType());
 		DataType kind = _source.GetKind();
 		if (kind == DataType.MethodBase)
 		{
@@ -54,7 +54,7 @@ internal sealed class MethodBaseWrapper : CopyableBase
 	{
 		MethodBaseWrapper methodBaseWrapper = new MethodBaseWrapper();
 		methodBaseWrapper.SetMethodBase(m_method);
-		methodBaseWrapper.uoc(uob());
+		methodBaseWrapper.SetDeclaredType(GetDeclaredType());
 		return methodBaseWrapper;
 	}
 }

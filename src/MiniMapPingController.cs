@@ -32,8 +32,8 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 {
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		cubeEvents.pvc(new System.Action<CubeChangedData>(OnCubeChanged));
-		damageEvents.tjy(new System.Action<int>((int targetId) =>
+		cubeEvents.AddSpawnedListener(new System.Action<CubeChangedData>(OnCubeChanged));
+		damageEvents.AddTargetRemovedListener(new System.Action<int>((int targetId) =>
 		{
 			if (targetId == targetRegistry.jzv())
 			{
@@ -237,7 +237,7 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 
 	private void OnCubeChanged(CubeChangedData data)
 	{
-		if (data.tbd == targetRegistry.jzv())
+		if (data.playerTargetId == targetRegistry.jzv())
 		{
 			pingAllowed = true;
 		}

@@ -51,19 +51,19 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
         base.OnConnectionLost(sender, e);
     }
 
-    protected override void __nc90f2270e8b7af0dc8440948(object sender, EventArgs e)
+    protected override void OnReconnected(object sender, EventArgs e)
     {
         SelectMothership(null);
-        base.__nc90f2270e8b7af0dc8440948(sender, e);
+        base.OnReconnected(sender, e);
     }
 
     internal void SelectMothership(string channelName)
     {
-        ChatChannels existing = ChannelCollection.FirstOrDefault(channel => channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Mothership);
+        ChatChannels existing = ChannelCollection.FirstOrDefault(channel => channel.GetChannelType() == ChatChannels.ChannelType.Mothership);
         if (existing == null)
         {
             mothershipChannelName = channelName ?? WorldChannelHandler.GetName();
-            ChatChannels channel = ChannelCollection.rrm(mothershipChannelName);
+            ChatChannels channel = ChannelCollection.AddMothershipChannel(mothershipChannelName);
             channel.adzv(this);
             mothershipChannel = channel;
         }
@@ -108,7 +108,7 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
         ChatChannels channel = ChannelCollection.FirstOrDefault(IsMothershipChannel);
         if (channel != null)
         {
-            ChannelCollection.rrr(channel, notify);
+            ChannelCollection.UnregisterChannel(channel, notify);
         }
     }
 
@@ -128,11 +128,11 @@ internal sealed class MothershipController : ChatPresenterBase, IDependencyInjec
 
     private void OnWorldStateChanged(bool active)
     {
-        ChatStore.eva(isVisible && active);
+        ChatStore.SetChatVisible(isVisible && active);
     }
 
     private static bool IsMothershipChannel(ChatChannels channel)
     {
-        return channel.__n0b7d3160a2be0d6f528bc8d1() == ChatChannels.ChannelType.Mothership;
+        return channel.GetChannelType() == ChatChannels.ChannelType.Mothership;
     }
 }

@@ -28,7 +28,7 @@ internal sealed class NumericValue : CopyableBase
     {
         var ret = new NumericValue();
         ret.WriteValue(_value);
-        ret.uoc(uob());
+        ret.SetDeclaredType(GetDeclaredType());
         return ret;
     }
 
@@ -39,7 +39,7 @@ internal sealed class NumericValue : CopyableBase
 
     public override CopyableBase CopyFrom(CopyableBase a)
     {
-        uoc(a.uob());
+        SetDeclaredType(a.GetDeclaredType());
         switch (a.GetKind())
         {
             case DataType.Double:

@@ -48,7 +48,7 @@ internal sealed class ObjectHolder : CopyableBase
 
 	public override CopyableBase CopyFrom(CopyableBase source)
 	{
-		base.uoc(source.uob());
+		base.SetDeclaredType(source.GetDeclaredType());
 		switch (source.GetKind())
 		{
 		case DataType.Object:
@@ -89,7 +89,7 @@ internal sealed class ObjectHolder : CopyableBase
 	public override CopyableBase Clone()
 	{
 		ObjectHolder copy = new ObjectHolder(this.value);
-		copy.uoc(this.uob());
+		copy.SetDeclaredType(this.GetDeclaredType());
 		return copy;
 	}
 }

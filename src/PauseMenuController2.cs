@@ -209,7 +209,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     private void OnConfirmClicked()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-        BuildModeState.__n05f63e0825554b1a9c5701f8();
+        BuildModeState.SendDestroyBonus();
         Session.Build<SendBonusFlushCommand>().Inject(true).Execute();
         _itemConstructedDispatcher.Dispatch();
         ScreenNavigator.HideCurrentScreen();

@@ -4,7 +4,7 @@ using System;
 internal abstract class PhotonEventHandler {
     event System.Action<System.Exception> errorHandler;
 
-    public abstract int __n0f055daeda7817085c4ff74c();
+    public abstract int GetHandledEventCode();
 
     public void Dispatch(ExitGames.Client.Photon.EventData eventData) {
         try {

@@ -26,7 +26,7 @@ using UnityEngine;
             {
                 GridService.igy(damagePacket, TargetType.Player);
                 weaponDescriptor.itemSize = damagePacket.itemSize;
-                bool registered = ItemResolver.iae(damagePacket.contributions, damagePacket.ownerId, damagePacket.targetType);
+                bool registered = ItemResolver.TryRestoreContributions(damagePacket.contributions, damagePacket.ownerId, damagePacket.targetType);
                 SlotService.FireShot(TargetType.Player, damagePacket.contributions[0], registered, weaponDescriptor, damagePacket.sourceMachineId, damagePacket.hitPosition, damagePacket.hitNormal);
             }
         }

@@ -8,12 +8,12 @@ internal sealed class PlayerAvailabilityWatcher : global::IDependencyInjectable,
 
 	void global::IDependencyInjectable.OnDependenciesInjected()
 	{
-		this.EventRegistry.tjy(new global::System.Action<int>(this.OnPlayerEvent));
+		this.EventRegistry.AddTargetRemovedListener(new global::System.Action<int>(this.OnPlayerEvent));
 	}
 
 	void global::Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		this.EventRegistry.tjz(new global::System.Action<int>(this.OnPlayerEvent));
+		this.EventRegistry.RemoveTargetRemovedListener(new global::System.Action<int>(this.OnPlayerEvent));
 	}
 
 	[global::Svelto.IoC.Inject]

@@ -1,7 +1,7 @@
 internal sealed class PlayerProfileEvent : bxi<MachineSpawnData>, MachineSpawnMessage, IEventHandler<MachineSpawnData> {
     public PlayerProfileEvent() : base() {}
 
-    public override int __n0f055daeda7817085c4ff74c() => 3;
+    public override int GetHandledEventCode() => 3;
 
     protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData) {
         string name = (string)eventData.Parameters[(byte)2];

@@ -2,7 +2,7 @@ using ExitGames.Client.Photon;
 
 internal sealed class PopupComponent : bxi<string>, PopupDescriptor, IEventHandler<string>
 {
-    public override int __n0f055daeda7817085c4ff74c()
+    public override int GetHandledEventCode()
     {
         return 2;
     }

@@ -470,14 +470,14 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 	private void UpdateNearestHit(Dictionary<int, ProximityHit> hits, Vector3 origin, int machineId, int damage, InventoryItem hitItem, TargetType targetType)
 	{
 		Rigidbody rigidbody = this.TargetLookup.GetRigidbody(targetType, machineId);
-		Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.hfc(hitItem.fwk, targetType);
+		Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(hitItem.fwk, targetType);
 		float distanceSqr = (itemPosition - origin).sqrMagnitude;
 		float nearestSqr = 3.40282347E+38f;
 		ProximityHit existing;
 		bool found = this.proximityHits.TryGetValue(machineId, out existing);
 		if (found)
 		{
-			Vector3 existingPosition = rigidbody.position + rigidbody.rotation * AimMath.hfc(existing.damage.fwk, targetType);
+			Vector3 existingPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(existing.damage.fwk, targetType);
 			nearestSqr = (existingPosition - origin).sqrMagnitude;
 		}
 		bool isNearer = distanceSqr < nearestSqr;

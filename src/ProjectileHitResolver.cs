@@ -55,7 +55,7 @@ internal static class ProjectileHitResolver
             HitEntry nearest = new HitEntry { hitTarget = null, sqrDistance = radiusSqr };
             foreach (InventoryItem item in machine.GetActivePlayers())
             {
-                Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.hfc(item.fwk, TargetType.Player);
+                Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(item.fwk, TargetType.Player);
                 float sqrDistance = (itemPosition - query.origin).sqrMagnitude;
                 if (sqrDistance <= nearest.sqrDistance)
                 {

@@ -16,7 +16,7 @@ internal sealed class RespawnTimer : ITickable, IDependencyInjectable
     {
         if (PlayerEvents != null)
         {
-            PlayerEvents.pve(OnRespawnScheduled);
+            PlayerEvents.AddRespawnScheduledListener(OnRespawnScheduled);
         }
     }
 
@@ -59,7 +59,7 @@ internal sealed class RespawnTimer : ITickable, IDependencyInjectable
             _remaining.Remove(playerId);
             if (PlayerEvents != null)
             {
-                PlayerEvents.pvy(playerId);
+                PlayerEvents.CancelPendingRespawn(playerId);
             }
             if (_respawnReady != null)
             {

@@ -25,7 +25,7 @@ internal sealed class RespawnTooltipPresenter : TargetBehaviour, IDependencyInje
 
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		RespawnNotifier.tjw(new Action<int, int>(OnPlayerLevelUpCallback));
+		RespawnNotifier.AddTargetDestroyedListener(new Action<int, int>(OnPlayerLevelUpCallback));
 	}
 
 	void IWaitForFrameworkInitialization.OnFrameworkInitialized()
@@ -36,7 +36,7 @@ internal sealed class RespawnTooltipPresenter : TargetBehaviour, IDependencyInje
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		RespawnNotifier.tjx(new Action<int, int>(OnPlayerLevelUpCallback));
+		RespawnNotifier.RemoveTargetDestroyedListener(new Action<int, int>(OnPlayerLevelUpCallback));
 	}
 
 	[Inject]

@@ -73,7 +73,7 @@ internal sealed class SByteDataItem : CopyableBase
     {
         SByteDataItem copy = new SByteDataItem();
         copy.SetValue(value);
-        copy.uoc(uob());
+        copy.SetDeclaredType(GetDeclaredType());
 
         return copy;
     }
@@ -86,7 +86,7 @@ internal sealed class SByteDataItem : CopyableBase
 
     public override CopyableBase CopyFrom(CopyableBase other)
     {
-        uoc(other.uob());
+        SetDeclaredType(other.GetDeclaredType());
 
         switch (other.GetKind())
         {

@@ -8,7 +8,7 @@ internal sealed class RespawnPlayerController : IDependencyInjectable, Svelto.Co
     public RespawnPlayerController() {
     }
     void IDependencyInjectable.OnDependenciesInjected() {
-        mWarehouseContextHolder.pve(new System.Action<int, int>(DisassembleScrapsInMachineOnWorldRestored));
+        mWarehouseContextHolder.AddRespawnScheduledListener(new System.Action<int, int>(DisassembleScrapsInMachineOnWorldRestored));
         disassembleScrapsInMachineCommand = mScriptingService.Build<FreeRespawnPointNotifier>();
     }
     [Svelto.IoC.Inject]
@@ -48,7 +48,7 @@ internal sealed class RespawnPlayerController : IDependencyInjectable, Svelto.Co
         }
     }
     public void OnFrameworkDestroyed() {
-        mWarehouseContextHolder.pvf(new System.Action<int, int>(DisassembleScrapsInMachineOnWorldRestored));
+        mWarehouseContextHolder.RemoveRespawnScheduledListener(new System.Action<int, int>(DisassembleScrapsInMachineOnWorldRestored));
         if (respawnTask != null) {
             respawnTask.Stop();
         }
@@ -70,7 +70,7 @@ internal sealed class RespawnPlayerController : IDependencyInjectable, Svelto.Co
             elapsed = elapsed + UnityEngine.Time.deltaTime;
             yield return null;
         }
-        mWarehouseContextHolder.pvy(playerId);
+        mWarehouseContextHolder.CancelPendingRespawn(playerId);
     }
 }
 internal sealed class GameServiceRequestFactory : Svelto.ServiceLayer.ServiceRequestFactory, IQuestLog, Svelto.ServiceLayer.IServiceRequestFactory {
@@ -207,16 +207,16 @@ internal sealed class WorldSwitchHandler : BuildModeService, IDependencyInjectab
     void IDependencyInjectable.OnDependenciesInjected() {
         worldSwitcher = adtp();
         amya.OnWorldIsSwitching.Add(adto());
-        amyc.tka(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnEffortCreated));
-        amyj.pvc(new System.Action<CubeChangedData>(OnScrapsDestroyed));
+        amyc.AddGroupChangedListener(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnEffortCreated));
+        amyj.AddSpawnedListener(new System.Action<CubeChangedData>(OnScrapsDestroyed));
     }
     void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
         worldSwitcher = null;
-        amyc.tkb(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnEffortCreated));
-        amyj.pvd(new System.Action<CubeChangedData>(OnScrapsDestroyed));
+        amyc.RemoveGroupChangedListener(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnEffortCreated));
+        amyj.RemoveSpawnedListener(new System.Action<CubeChangedData>(OnScrapsDestroyed));
     }
     private void OnScrapsDestroyed(CubeChangedData changedData) {
-        if (amyf.jzz(TargetType.Player, changedData.tbd)) {
+        if (amyf.jzz(TargetType.Player, changedData.playerTargetId)) {
             amyk.OnReset();
         }
     }
@@ -646,15 +646,15 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
             return;
         }, PowerBarEngine.alternativeCallback));
         getPowerBarDataRequest.Execute();
-        mTickableTimer.tkk(new System.Action(OnWorldConstructed));
-        mTickableTimer.tka(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnLessonStarted));
+        mTickableTimer.AddWorldConstructedListener(new System.Action(OnWorldConstructed));
+        mTickableTimer.AddGroupChangedListener(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnLessonStarted));
     }
     void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
         mEffortKeeper.RemoveRatingListener(new System.Action<int, uint, bool>(OnEffortTotalCountChange));
         mWeaponFirewObserver.RemoveAction(OnWeaponFired);
         mProgressiveIncrementObserver.RemoveAction(OnProgressiveIncrementChanged);
-        mTickableTimer.tkl(new System.Action(OnWorldConstructed));
-        mTickableTimer.tkb(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnLessonStarted));
+        mTickableTimer.RemoveWorldConstructedListener(new System.Action(OnWorldConstructed));
+        mTickableTimer.RemoveGroupChangedListener(new System.Action<int, Svelto.DataStructures.FasterList<InventoryItem>, bool>(OnLessonStarted));
     }
     [Svelto.IoC.Inject]
     internal Svelto.ServiceLayer.IServiceRequestFactory ServiceRequestFactory {

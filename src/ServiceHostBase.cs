@@ -30,7 +30,7 @@ internal abstract class ServiceHostBase : IResponseListener
         bool handled = false;
         foreach (PhotonEventHandler handler in _handlers.ToArray())
         {
-            if (handler.__n0f055daeda7817085c4ff74c() == eventData.Code)
+            if (handler.GetHandledEventCode() == eventData.Code)
             {
                 handler.Dispatch(eventData);
                 handled = true;

@@ -65,7 +65,7 @@ internal sealed class ShortDataItem : CopyableBase
     {
         ShortDataItem copy = new ShortDataItem();
         copy.SetValue(value);
-        copy.uoc(uob());
+        copy.SetDeclaredType(GetDeclaredType());
 
         return copy;
     }
@@ -78,7 +78,7 @@ internal sealed class ShortDataItem : CopyableBase
 
     public override CopyableBase CopyFrom(CopyableBase other)
     {
-        uoc(other.uob());
+        SetDeclaredType(other.GetDeclaredType());
 
         switch (other.GetKind())
         {

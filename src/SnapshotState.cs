@@ -21,7 +21,7 @@ internal sealed class SnapshotState : NonWritableNodeBase
 
 	public override CopyableBase CopyFrom(CopyableBase source)
 	{
-		uoc(source.uob());
+		SetDeclaredType(source.GetDeclaredType());
 		DataType kind = source.GetKind();
 		if (kind == DataType.Snapshot)
 		{
@@ -38,7 +38,7 @@ internal sealed class SnapshotState : NonWritableNodeBase
 	{
 		SnapshotState copy = new SnapshotState();
 		copy.SetSnapshot(GetSnapshot());
-		copy.uoc(uob());
+		copy.SetDeclaredType(GetDeclaredType());
 		return copy;
 	}
 }

@@ -182,7 +182,7 @@ internal sealed class UIntValue : CopyableBase
 	{
 		UIntValue copy = new UIntValue();
 		copy.SetValue(this.value);
-		copy.uoc(this.uob());
+		copy.SetDeclaredType(this.GetDeclaredType());
 		return copy;
 	}
 
@@ -193,7 +193,7 @@ internal sealed class UIntValue : CopyableBase
 
 	public override CopyableBase CopyFrom(CopyableBase other)
 	{
-		this.uoc(other.uob());
+		this.SetDeclaredType(other.GetDeclaredType());
 		switch (other.GetKind())
 		{
 		case DataType.Number:
@@ -265,7 +265,7 @@ internal sealed class PointerValue : CopyableBase
 	{
 		PointerValue copy = new PointerValue();
 		copy.SetValue(this.value);
-		copy.uoc(this.uob());
+		copy.SetDeclaredType(this.GetDeclaredType());
 		return copy;
 	}
 
@@ -286,7 +286,7 @@ internal sealed class PointerValue : CopyableBase
 
 	public override CopyableBase CopyFrom(CopyableBase other)
 	{
-		this.uoc(other.uob());
+		this.SetDeclaredType(other.GetDeclaredType());
 		switch (other.GetKind())
 		{
 		case DataType.Number:

@@ -73,8 +73,8 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
     void IDependencyInjectable.OnDependenciesInjected()
     {
         spottedEntries = new List<SpottedEntry>();
-        Subscriptions.pva(item => RemoveTarget(item.Id));
-        DeathFeedSource.tjy(RemoveTarget);
+        Subscriptions.AddPlayerRemovedListener(item => RemoveTarget(item.Id));
+        DeathFeedSource.AddTargetRemovedListener(RemoveTarget);
     }
 
     [Inject]

@@ -6,7 +6,7 @@ internal sealed class StringEventHandler : bxi<string>, IEventHandler<string>, I
     {
     }
 
-    public override int __n0f055daeda7817085c4ff74c()
+    public override int GetHandledEventCode()
     {
         return 6;
     }

@@ -9,7 +9,7 @@ internal sealed class StringEventListener : bxi<string>, IEventHandler<string>, 
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public override int __n0f055daeda7817085c4ff74c()
+	public override int GetHandledEventCode()
 	{
 		return 1;
 	}

@@ -13,7 +13,7 @@ internal sealed class SupplyPropagator
         _queue.Clear();
         _visited.Clear();
 
-        anchor.myr = true;
+        anchor.isQueued = true;
         _queue.Enqueue(anchor);
         _visited.Add(anchor);
 
@@ -25,7 +25,7 @@ internal sealed class SupplyPropagator
         {
             // Get the Cube out of the queue and check if it has capacity left for per point.
             dequeued = _queue.Dequeue();
-            int capCheck = dequeued.myv().fwb - dequeued.myv().fwa;
+            int capCheck = dequeued.GetGroupItem().fwb - dequeued.GetGroupItem().fwa;
 
             capCheck = Mathf.Min(capCheck, maxPerFace - totalAdded);
             if (capCheck > 0)
@@ -36,22 +36,22 @@ internal sealed class SupplyPropagator
 
                 entry = new RayHitInfo();
                 entry.vip = capCheck;
-                entry.vio = dequeued.myv().fwk;
+                entry.vio = dequeued.GetGroupItem().fwk;
                 entry.vin = per;
                 results.Add(entry);
 
             }
 
             // Enqueue all the Cubes neighbours, if they haven't already been queued or aren't full.
-            FasterList<CubeGroup> neighbours = dequeued.mzi();
+            FasterList<CubeGroup> neighbours = dequeued.GetAdjacentGroups();
             for (int j = neighbours.Count - 1; j >= 0; --j)
             {
                 CubeGroup neighbour = neighbours[j];
-                bool isFull = neighbour.myv().fwb == neighbour.myv().fwa;
-                if (!neighbour.myr && !isFull)
+                bool isFull = neighbour.GetGroupItem().fwb == neighbour.GetGroupItem().fwa;
+                if (!neighbour.isQueued && !isFull)
                 {
 
-                    neighbour.myr = true;
+                    neighbour.isQueued = true;
                     _queue.Enqueue(neighbour);
                     _visited.Add(neighbour);
 
@@ -66,11 +66,11 @@ internal sealed class SupplyPropagator
 
                 foreach (InventoryItem boardCube in connectedCubes)
                 {
-                    if (!boardCube.fxd().myr)
+                    if (!boardCube.fxd().isQueued)
                     {
 
                         anchor = boardCube.fxd();
-                        anchor.myr = true;
+                        anchor.isQueued = true;
                         _queue.Enqueue(anchor);
                         _visited.Add(anchor);
 
@@ -83,7 +83,7 @@ internal sealed class SupplyPropagator
         for (int j = _visited.Count - 1; j >= 0; --j)
         {
             CubeGroup cubeNode = _visited[j];
-            cubeNode.myr = false;
+            cubeNode.isQueued = false;
         }
     }
 }

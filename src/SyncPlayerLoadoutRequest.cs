@@ -90,8 +90,8 @@ internal sealed class SyncPlayerLoadoutRequest : global::NetworkOperation, globa
 			throw new global::System.Exception(global::StringResolver.ResolveString(1518562452));
 		}
 		global::GameCache.profileData.inn = this.robot.Name;
-		global::GameCache.profileData.ino = this.robot.IsLocked;
-		global::GameCache.profileData.inp = this.robot.IsHidden;
+		global::GameCache.profileData.IsRobotLocked = this.robot.IsLocked;
+		global::GameCache.profileData.IsRobotHidden = this.robot.IsHidden;
 	}
 
 	private void Complete()

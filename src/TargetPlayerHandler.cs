@@ -12,7 +12,7 @@ internal sealed class TargetPlayerHandler : IDependencyInjectable
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
-        __mMotherShipCubeAdder.tjy(new System.Action<int>(OnMothershipCubeAdded));
+        __mMotherShipCubeAdder.AddTargetRemovedListener(new System.Action<int>(OnMothershipCubeAdded));
     }
 
     [Inject]

@@ -12,12 +12,12 @@ internal sealed class TeamBonusTracker : IDependencyInjectable, IWaitForFramewor
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
 		WorldSwitchDispatcher.OnWorldIsSwitching.Add(this.FlushOnWorldSwitch());
-		GameEvents.tki(new Action<int, int>(this.OnHealEvent));
+		GameEvents.AddHealListener(new Action<int, int>(this.OnHealEvent));
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		GameEvents.tkj(new Action<int, int>(this.OnHealEvent));
+		GameEvents.RemoveHealListener(new Action<int, int>(this.OnHealEvent));
 	}
 
 	[Inject]

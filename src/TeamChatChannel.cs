@@ -77,7 +77,7 @@ internal sealed class TeamChatChannel : ChatPresenterBase, IDependencyInjectable
     {
         if (this.teamChannel != null)
         {
-            this.ChannelCollection.rrr(this.teamChannel, true);
+            this.ChannelCollection.UnregisterChannel(this.teamChannel, true);
             this.teamChannel = null;
         }
     }
@@ -97,7 +97,7 @@ internal sealed class TeamChatChannel : ChatPresenterBase, IDependencyInjectable
         }
         else
         {
-            this.ChatStore.euv(this.HasPlatoonChannel(), this.FriendChannels.GetSlotOccupancy());
+            this.ChatStore.UpdateEnabledToggles(this.HasPlatoonChannel(), this.FriendChannels.GetSlotOccupancy());
             return;
         }
     }
@@ -117,7 +117,7 @@ internal sealed class TeamChatChannel : ChatPresenterBase, IDependencyInjectable
         }
         else
         {
-            this.ChatStore.euv(this.HasPlatoonChannel(), this.FriendChannels.GetSlotOccupancy());
+            this.ChatStore.UpdateEnabledToggles(this.HasPlatoonChannel(), this.FriendChannels.GetSlotOccupancy());
             return;
         }
     }

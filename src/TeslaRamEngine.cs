@@ -184,14 +184,14 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 		_fireAtPlayerCommand = ServiceLocator.Build<FireWeaponAtPlayerCommand>();
 		_teamBaseHitCommand = ServiceLocator.Build<TeamBaseHitEngine>();
 		_fireAtTowerCommand = ServiceLocator.Build<FireWeaponAtTowerCommand>();
-		ShotDelayTicker.tjw(OnTargetDestroyed);
+		ShotDelayTicker.AddTargetDestroyedListener(OnTargetDestroyed);
 		ItemDescriptorEvents.AddItemHandler(OnItemDescriptorChanged);
 		ItemDescriptorEvents.AddItemChangeHandler(OnItemDescriptorChanged);
 	}
 
 	void global::Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		ShotDelayTicker.tjx(OnTargetDestroyed);
+		ShotDelayTicker.RemoveTargetDestroyedListener(OnTargetDestroyed);
 		ItemDescriptorEvents.RemoveItemHandler(OnItemDescriptorChanged);
 		ItemDescriptorEvents.RemoveItemChangeHandler(OnItemDescriptorChanged);
 		_firingObserver.RemoveAction(OnWeaponFired);
@@ -241,13 +241,13 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 	protected override void Add(global::Simulation.TeslaRamNode node)
 	{
 		node.shootingComponent.shotIsGoingToBeFired.subscribers += OnShotGoingToBeFired;
-		ShotDelayTicker.tjw(OnTargetDestroyed);
+		ShotDelayTicker.AddTargetDestroyedListener(OnTargetDestroyed);
 	}
 
 	protected override void Remove(global::Simulation.TeslaRamNode node)
 	{
 		node.shootingComponent.shotIsGoingToBeFired.subscribers -= OnShotGoingToBeFired;
-		ShotDelayTicker.tjx(OnTargetDestroyed);
+		ShotDelayTicker.RemoveTargetDestroyedListener(OnTargetDestroyed);
 	}
 
 	private void RemoveInvalidTargets(ITeslaTargetComponent targetComponent)
@@ -345,7 +345,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 			ShakeCamera(node.cameraShakeComponent);
 			float outputData = node.weaponFireCostComponent.weaponFireCost;
 			_weaponFiredObservable.Dispatch(ref outputData);
-			WeaponSoundService.xxz(false, true);
+			WeaponSoundService.TriggerHitMarker(false, true);
 		}
 	}
 
@@ -388,7 +388,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 		while (enumerator.MoveNext())
 		{
 			InventoryItem current = enumerator.Current;
-			Vector3 v = AimMath.hfc(current.fwk, targetType);
+			Vector3 v = AimMath.GetCellCenter(current.fwk, targetType);
 			v = targetBody.rotation * v;
 			v += targetBody.position;
 			float sqrMagnitude = (v - tesPosition).sqrMagnitude;

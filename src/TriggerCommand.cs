@@ -24,6 +24,6 @@ internal sealed class TriggerCommand : global::Svelto.Command.ICommand
 
 	public void Execute()
 	{
-		this.Target.__n05f63e0825554b1a9c5701f8();
+		this.Target.SendDestroyBonus();
 	}
 }

@@ -29,7 +29,7 @@ sealed class CharDataValue : CopyableBase
     override public DataType GetKind() { return DataType.Char; }
     override public CopyableBase CopyFrom(CopyableBase data)
     {
-        uoc(data.uob());
+        SetDeclaredType(data.GetDeclaredType());
         switch(data.GetKind())
         {
             case DataType.Bool: SetValue(System.Convert.ToChar(((BoolNode)data).GetValue())); break;
@@ -54,7 +54,7 @@ sealed class CharDataValue : CopyableBase
     {
         var copy = new CharDataValue();
         copy.SetValue(_value);
-        copy.uoc(uob());
+        copy.SetDeclaredType(GetDeclaredType());
         return copy;
     }
 

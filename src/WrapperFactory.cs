@@ -38,7 +38,7 @@ internal static class WrapperFactory
 			wrapper = new EnumDataItem();
 			if (value != null && value.GetType() != TypeCache.uzy)
 			{
-				((EnumDataItem)wrapper).uoc(value.GetType());
+				((EnumDataItem)wrapper).SetDeclaredType(value.GetType());
 			}
 		}
 		else if (IsOrDerivesFrom<Array>(type))
@@ -108,7 +108,7 @@ internal static class WrapperFactory
 		else if (TypeCache.vac(type))
 		{
 			EnumDataItem enumItem = new EnumDataItem();
-			enumItem.uoc(type);
+			enumItem.SetDeclaredType(type);
 			wrapper = enumItem;
 		}
 		else

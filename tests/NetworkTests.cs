@@ -378,7 +378,7 @@ public class NetworkTests : IDisposable
         AiPath(container, true, new Vector3(50f, 0f, 0f));
         EngineLoop.Run(1);
 
-        Simulation.SinglePlayer.AIMind mind = spawner.SpawnMind(new GameObject("ai"), new Svelto.DataStructures.FasterList<Transform>(), new AiSettings { vcf = 10f, vcg = 90f, vce = true }, 60f, 5f, 1f);
+        Simulation.SinglePlayer.AIMind mind = spawner.SpawnMind(new GameObject("ai"), new Svelto.DataStructures.FasterList<Transform>(), new AiSettings { maxDriveSpeed = 10f, maxTurningRate = 90f, isLargeMachine = true }, 60f, 5f, 1f);
         mind.aiIndex = 3;
         mind.nextPathNode = spawner.PickRandomPathNode(false);
         EngineLoop.Run(3);

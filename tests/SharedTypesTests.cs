@@ -86,10 +86,10 @@ public class SharedTypesTests
         registry.AddOnTargetUpdated(data => respawned++);
         CubeChangedData machine = new CubeChangedData(7, "pilot", 0, true, null, false);
 
-        registry.pvu(machine);
-        registry.pvu(machine);
+        registry.RegisterSpawnedTarget(machine);
+        registry.RegisterSpawnedTarget(machine);
         registry.UnregisterPlayer(7, "pilot");
-        registry.pvu(machine);
+        registry.RegisterSpawnedTarget(machine);
 
         Assert.Equal(2, spawned);
         Assert.Equal(1, respawned);

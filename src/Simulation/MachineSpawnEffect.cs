@@ -29,23 +29,23 @@ namespace Simulation
         {
             // Each delegate wraps the same instance method, so the ones passed at destruction
             // compare equal to these.
-            EventHub.puy(new Action<CubeChangedData>(OnPlayerSpawn));
-            EventHub.pvc(new Action<CubeChangedData>(OnPlayerSpawn));
+            EventHub.AddRespawnedListener(new Action<CubeChangedData>(OnPlayerSpawn));
+            EventHub.AddSpawnedListener(new Action<CubeChangedData>(OnPlayerSpawn));
         }
 
         void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
         {
-            EventHub.puz(new Action<CubeChangedData>(OnPlayerSpawn));
-            EventHub.pvd(new Action<CubeChangedData>(OnPlayerSpawn));
+            EventHub.RemoveRespawnedListener(new Action<CubeChangedData>(OnPlayerSpawn));
+            EventHub.RemoveSpawnedListener(new Action<CubeChangedData>(OnPlayerSpawn));
         }
 
         private void OnPlayerSpawn(CubeChangedData spawnParams)
         {
-            var rootRigidBody = spawnParams.tbg.trackedItems[0].primaryRigidbody;
-            MachineInfo machineInfo = spawnParams.tbg.info;
+            var rootRigidBody = spawnParams.machineParts.trackedItems[0].primaryRigidbody;
+            MachineInfo machineInfo = spawnParams.machineParts.info;
             // Renderers are turned off before the effect starts, and the completion callback turns
             // the same list back on.
-            SetMachineRenderer(false, spawnParams.tbg.renderers);
+            SetMachineRenderer(false, spawnParams.machineParts.renderers);
 
             var effect = EffectPool.Use(_spawnEffectPrefab.name, () =>
             {
@@ -60,7 +60,7 @@ namespace Simulation
 
             controller.StartSpawnEffect(size, () =>
                 {
-                    SetMachineRenderer(true, spawnParams.tbg.renderers);
+                    SetMachineRenderer(true, spawnParams.machineParts.renderers);
                 });
 
             // The sound event is posted with the effect object as its GameObject.
