@@ -190,7 +190,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 		string name = platoonName;
 		this.WithCurrentPlatoon(new Action<ItemGroup2>(delegate(ItemGroup2 current)
 		{
-			((IServiceRequestFactory)this.ServiceRequestFactory).Create<cez, string>(name).SetAnswer(new ServiceAnswer<TaggedAsset>(new Action<TaggedAsset>(delegate(TaggedAsset result)
+			((IServiceRequestFactory)this.ServiceRequestFactory).Create<IAcceptPlatoonInviteRequest, string>(name).SetAnswer(new ServiceAnswer<TaggedAsset>(new Action<TaggedAsset>(delegate(TaggedAsset result)
 			{
 				ItemGroup2 joined = result.group;
 				if (this.inviteAdded != null)
@@ -204,7 +204,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	}
 	public void LeavePlatoon()
 	{
-		((IServiceRequestFactory)this.ServiceRequestFactory).Create<ary>().SetAnswer(new ServiceAnswer(new Action(this.OnPlatoonLeft), new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
+		((IServiceRequestFactory)this.ServiceRequestFactory).Create<ILeavePlatoonRequest>().SetAnswer(new ServiceAnswer(new Action(this.OnPlatoonLeft), new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
 	}
 	public void RemoveInvite(string inviter)
 	{
@@ -212,7 +212,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	}
 	public void RefreshPlatoon()
 	{
-		((IServiceRequestFactory)this.ServiceRequestFactory).Create<afk>().SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonRefreshed), new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
+		((IServiceRequestFactory)this.ServiceRequestFactory).Create<IRefreshPlatoonRequest>().SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonRefreshed), new Action<ServiceBehaviour>(this.HandleServiceError))).Execute();
 	}
 	public void FetchInvites(Action<string[]> callback)
 	{
@@ -284,7 +284,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 				}
 			}
 		}));
-		((IServiceRequestFactory)this.ServiceRequestFactory).Create<ayn>().Execute();
+		((IServiceRequestFactory)this.ServiceRequestFactory).Create<IResetMachineStateRequest>().Execute();
 	}
 	private void OnPlatoonRefreshed(ItemGroup2 platoon)
 	{
@@ -308,7 +308,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 			}
 			this.platoonLayout.SetInvites(invites);
 		}));
-		((IMessageListener)this.session).Subscribe<azd, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
+		((IMessageListener)this.session).Subscribe<IKickedFromPlatoonEvent, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		}));
@@ -320,13 +320,13 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 		{
 			this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUsername(), platoon);
 		}));
-		((IMessageListener)this.session).Subscribe<cdz, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonChanged));
+		((IMessageListener)this.session).Subscribe<IPlatoonMemberJoinedHandler, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonChanged));
 		((IMessageListener)this.session).Subscribe<fc, ItemGroup2>(new Action<ItemGroup2>(delegate(ItemGroup2 platoon)
 		{
 			this.UpdatePlatoon(platoon);
 		}));
-		((IMessageListener)this.session).Subscribe<bva, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonUpdated));
-		((IResponseListener)this.session).Register<buz, string, string[]>(new Action<string, string[]>(delegate(string invite, string[] invites)
+		((IMessageListener)this.session).Subscribe<IPlatoonMemberStatusHandler, ItemGroup2>(new Action<ItemGroup2>(this.OnPlatoonUpdated));
+		((IResponseListener)this.session).Register<IPlatoonInviteReceivedHandler, string, string[]>(new Action<string, string[]>(delegate(string invite, string[] invites)
 		{
 			if (this.inviteAdded != null)
 			{
@@ -338,7 +338,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 	private void UpdatePlatoon(ItemGroup2 platoon)
 	{
 		this.platoonLayout.UpdatePlatoon(PlatoonController.GetLocalUsername(), platoon);
-		this.ViewBuilder.Build<aeu>().Inject(platoon).Execute();
+		this.ViewBuilder.Build<UpdatePlatoonStateCommand>().Inject(platoon).Execute();
 	}
 	private void OnPlatoonChanged(ItemGroup2 platoon)
 	{
@@ -425,7 +425,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 					behaviorType = 1;
 				}
 				us parameter = new us(name, (auj.auk)behaviorType);
-				((IServiceRequestFactory)this.platoonController.ServiceRequestFactory).Create<azh, us>(parameter).SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.platoonController.OnRoleUpdated), new Action<ServiceBehaviour>(this.platoonController.HandleServiceError))).Execute();
+				((IServiceRequestFactory)this.platoonController.ServiceRequestFactory).Create<ISetPlatoonMemberStatusRequest, us>(parameter).SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.platoonController.OnRoleUpdated), new Action<ServiceBehaviour>(this.platoonController.HandleServiceError))).Execute();
 			}
 		}
 	}
@@ -447,7 +447,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 			{
 				throw new Exception(StringResolver.ResolveString(1518547811));
 			}
-			((IServiceRequestFactory)this.platoonController.ServiceRequestFactory).Create<ccs, string>(this.targetName).SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.platoonController.OnLeaderChanged), new Action<ServiceBehaviour>(this.platoonController.HandleServiceError))).Execute();
+			((IServiceRequestFactory)this.platoonController.ServiceRequestFactory).Create<IKickFromPlatoonRequest, string>(this.targetName).SetAnswer(new ServiceAnswer<ItemGroup2>(new Action<ItemGroup2>(this.platoonController.OnLeaderChanged), new Action<ServiceBehaviour>(this.platoonController.HandleServiceError))).Execute();
 		}
 	}
 	private sealed class MessageForwarder
@@ -484,7 +484,7 @@ internal sealed class PlatoonController : IWaitForFrameworkDestruction, IWaitFor
 				}
 			}
 			cci inviteRequestObject = new cci(PlatoonController.GetLocalUsername(), this.targetName, this.platoonController.PlatoonSettings.tao());
-			((IServiceRequestFactory)this.platoonController.ServiceRequestFactory).Create<aus, cci>(inviteRequestObject).SetAnswer(new ServiceAnswer<ItemGroup2>(delegate(ItemGroup2 g)
+			((IServiceRequestFactory)this.platoonController.ServiceRequestFactory).Create<IGroupInviteRequest, cci>(inviteRequestObject).SetAnswer(new ServiceAnswer<ItemGroup2>(delegate(ItemGroup2 g)
 			{
 				this.platoonController.waitingForInviteResponse = false;
 				this.platoonController.UpdatePlatoon(g);
@@ -538,7 +538,7 @@ internal sealed class StringValueData : CopyableBase
 		case DataType.stz:
 		{
 			EnumDataItem enumDataItem = (EnumDataItem)((object)a);
-			this.SetTextValue((string)enumDataItem.ysc());
+			this.SetTextValue((string)enumDataItem.GetEnumValue());
 			break;
 		}
 		default:
@@ -554,7 +554,7 @@ internal sealed class StringValueData : CopyableBase
 		return stringValueData;
 	}
 }
-internal sealed class KickedFromPlatoonEvent : CallbackBase<ItemGroup2>, IEventHandler<ItemGroup2>, IEventReceiver, azd
+internal sealed class KickedFromPlatoonEvent : CallbackBase<ItemGroup2>, IEventHandler<ItemGroup2>, IEventReceiver, IKickedFromPlatoonEvent
 {
 	public override SocialEventCode GetEventCode()
 	{
@@ -562,8 +562,8 @@ internal sealed class KickedFromPlatoonEvent : CallbackBase<ItemGroup2>, IEventH
 	}
 	protected override void HandleEvent(EventData a)
 	{
-		InviteRegistry.rog = new ItemGroup2();
-		this.Invoke((ItemGroup2)InviteRegistry.rog.Clone());
+		InviteRegistry.ActivePlatoon = new ItemGroup2();
+		this.Invoke((ItemGroup2)InviteRegistry.ActivePlatoon.Clone());
 	}
 	internal void RegisterHandler(Action<ItemGroup2> a)
 	{
@@ -714,7 +714,7 @@ internal sealed class PlatoonRequestSettings : ly, FrameworkScheduler
 	}
 	void FrameworkScheduler.LoadMachines(Action<Svelto.DataStructures.ReadOnlyDictionary<string, MachineData>> onLoaded)
 	{
-		onLoaded(new Svelto.DataStructures.ReadOnlyDictionary<string, MachineData>(this.ConfigStore.xym()));
+		onLoaded(new Svelto.DataStructures.ReadOnlyDictionary<string, MachineData>(this.ConfigStore.GetRecordsByName()));
 	}
 }
 internal sealed class GetClientPingsCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand
@@ -766,12 +766,12 @@ internal sealed class RemovePendingInviteRequest : DefaultAlternativeService<ILi
 	}
 	protected override IList<Friend> ParseResponse(OperationResponse a)
 	{
-		Friend friend = InviteRegistry.roe.Find((Friend f) => f.GetName() == this.targetName);
+		Friend friend = InviteRegistry.KnownFriends.Find((Friend f) => f.GetName() == this.targetName);
 		if (friend != null)
 		{
-			InviteRegistry.roe.Remove(friend);
+			InviteRegistry.KnownFriends.Remove(friend);
 		}
-		return InviteRegistry.roe.AsReadOnly();
+		return InviteRegistry.KnownFriends.AsReadOnly();
 	}
 }
 internal sealed class PlatoonInvitePresenter : ITickable, ITickableBase
@@ -1010,7 +1010,7 @@ internal sealed class CubeCollisionResolver : IDependencyInjectable, IPhysically
 			int count = this.collisions[instanceID].Count;
 			if (count > 0)
 			{
-				this.ObjectActivator.jxp(a, false);
+				this.ObjectActivator.SetCubeCollidersEnabled(a, false);
 				return true;
 			}
 		}
@@ -1058,10 +1058,10 @@ internal sealed class CubeCollisionResolver : IDependencyInjectable, IPhysically
 				HashSet<InventoryItem> hashSet = this.CollisionService.GetPlayers();
 				foreach (InventoryItem current in hashSet)
 				{
-					GameObject gameObject = this.CollisionService.GetCubeObject(current.fwk);
+					GameObject gameObject = this.CollisionService.GetCubeObject(current.cubeGridPos);
 					if (gameObject == this.currentObject)
 					{
-						this.EntityRemover.__nd55c34bbfe39f2e32280fcd9(current);
+						this.EntityRemover.RemoveItemCube(current);
 						break;
 					}
 				}
@@ -1097,11 +1097,11 @@ internal sealed class RobotShopTransactionRequest : QuitOnFailureRequest<RobotSh
 			{
 				{
 					94,
-					(int)this.purchaseData.jyn()
+					(int)this.purchaseData.GetRobotShopTransactionType()
 				},
 				{
 					109,
-					(int)this.purchaseData.jyp()
+					(int)this.purchaseData.GetItemId()
 				},
 				{
 					99,

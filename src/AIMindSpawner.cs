@@ -50,7 +50,7 @@ sealed class AIMindSpawner : IDependencyInjectable, IWaitForFrameworkDestruction
 
     private void takeAICommand(int aiIndex, int playerId)
     {
-        if (TargetRegistry.jzz(TargetType.Player, playerId))
+        if (TargetRegistry.IsLocalPlayer(TargetType.Player, playerId))
         {
             AIMind mind = getMindFromShipId(aiIndex);
             if (mind != null)

@@ -11,11 +11,11 @@ internal sealed class AcceptFriendInviteRequest : FriendNameRequest, AcceptInvit
 
     protected override IList<Friend> ParseResponse(OperationResponse response)
     {
-        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == _userName);
+        Friend friend = InviteRegistry.KnownFriends.Find(f => f.GetName() == _userName);
         if (friend == null)
         {
             friend = new Friend(_userName, FriendStatus.Accepted);
-            InviteRegistry.roe.Add(friend);
+            InviteRegistry.KnownFriends.Add(friend);
         }
         friend.SetPresence(FriendStatus.Accepted);
         object online;
@@ -23,6 +23,6 @@ internal sealed class AcceptFriendInviteRequest : FriendNameRequest, AcceptInvit
         {
             friend.SetOnline((bool)online);
         }
-        return InviteRegistry.roe.AsReadOnly();
+        return InviteRegistry.KnownFriends.AsReadOnly();
     }
 }

@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class AcceptPlatoonInviteRequest : SocialNameRequest<TaggedAsset>, cez
+internal sealed class AcceptPlatoonInviteRequest : SocialNameRequest<TaggedAsset>, IAcceptPlatoonInviteRequest
 {
     public AcceptPlatoonInviteRequest() : base(StringResolver.ResolveString(1518517737))
     {
@@ -14,7 +14,7 @@ internal sealed class AcceptPlatoonInviteRequest : SocialNameRequest<TaggedAsset
 
     protected override TaggedAsset ParseResponse(OperationResponse response)
     {
-        InviteRegistry.rog = PlatoonDataParser.ParsePlatoon(response);
-        return new TaggedAsset((ItemGroup2)InviteRegistry.rog.Clone(), PlatoonDataParser.ParseInvites(response));
+        InviteRegistry.ActivePlatoon = PlatoonDataParser.ParsePlatoon(response);
+        return new TaggedAsset((ItemGroup2)InviteRegistry.ActivePlatoon.Clone(), PlatoonDataParser.ParseInvites(response));
     }
 }

@@ -21,6 +21,6 @@ internal sealed class ActionCommand : Svelto.Command.IInjectableCommand<pu>, Sve
     }
 
     public void Execute() {
-        Service.otu(dependency.hyf);
+        Service.ReportMachineDestroyed(dependency.machineDamagePacket);
     }
 }

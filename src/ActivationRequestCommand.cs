@@ -16,7 +16,7 @@ internal sealed class ActivationRequestCommand : IInjectableCommand<object>, Sve
 
     public void Execute()
     {
-        CubeSpawnInfo spawnInfo = new CubeSpawnInfo(snapshot.xwe, snapshot.GetValue(), 1u, ActivationKind.Activation);
+        CubeSpawnInfo spawnInfo = new CubeSpawnInfo(snapshot.senderPlayerId, snapshot.GetValue(), 1u, ActivationKind.Activation);
         CommandBuilder.Build<AwardClockCyclesCommand>().Inject(ref spawnInfo).Execute();
     }
 }

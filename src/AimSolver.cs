@@ -48,12 +48,12 @@ internal sealed class AimSolver
         for (int i = 0; i < this.items.Count; i++)
         {
             InventoryItem item = array[i];
-            float weight = item.fvw * item.fvx;
+            float weight = item.cubeMass * item.weightFactor;
             totalWeight += weight;
-            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.fwk, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
+            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.cubeGridPos, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.RotationForIndex(item.CubeRotation) * item.CenterMass, TargetType.Player);
             center = center + weight * position;
-            horizontal += item.fvy;
-            vertical += item.fvz;
+            horizontal += item.horizontalAimAngle;
+            vertical += item.verticalAimAngle;
         }
         center /= totalWeight;
         horizontal /= (float)this.items.Count;
@@ -67,7 +67,7 @@ internal sealed class AimSolver
         for (int i = 0; i < this.items.Count; i++)
         {
             InventoryItem item = array[i];
-            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.fwk, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
+            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.cubeGridPos, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.RotationForIndex(item.CubeRotation) * item.CenterMass, TargetType.Player);
             this.offsets[item] = position - center;
         }
         UnityEngine.Vector3 angles = UnityEngine.Vector3.zero;
@@ -96,8 +96,8 @@ internal sealed class AimSolver
                     {
                         u *= -1f;
                     }
-                    product += item.fvw * u * v;
-                    difference += item.fvw * (u * u - v * v);
+                    product += item.cubeMass * u * v;
+                    difference += item.cubeMass * (u * u - v * v);
                 }
                 product *= 2f;
                 float angle;
@@ -154,7 +154,7 @@ internal sealed class AimSolver
         for (int i = 0; i < this.items.Count; i++)
         {
             InventoryItem item = this.items[i];
-            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.fwk, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.tcq(item.fwo) * item.fwm, TargetType.Player);
+            UnityEngine.Vector3 position = AimMath.GetCellCenter(item.cubeGridPos, TargetType.Player) + AimMath.GridOffsetToWorld(CubePlacement.RotationForIndex(item.CubeRotation) * item.CenterMass, TargetType.Player);
             UnityEngine.Vector3 offset = position - center;
             zero += this.ComputeInertia(item, offset, rotation);
         }
@@ -164,16 +164,16 @@ internal sealed class AimSolver
     private UnityEngine.Vector3 ComputeInertia(InventoryItem item, UnityEngine.Vector3 offset, UnityEngine.Quaternion rotation)
     {
         UnityEngine.Vector3 total = UnityEngine.Vector3.zero;
-        float totalVolume = this.GetTotalVolume(item.fwt);
+        float totalVolume = this.GetTotalVolume(item.CubeBounds);
         if (totalVolume > 0f)
         {
-            int count = item.fwt.Length;
+            int count = item.CubeBounds.Length;
             for (int i = 0; i < count; i++)
             {
-                ColliderShape shape = item.fwt[i].source;
+                ColliderShape shape = item.CubeBounds[i].source;
                 UnityEngine.Vector3 size = shape.Extents();
                 float volume = UnityEngine.Mathf.Abs(size.x * size.y * size.z);
-                float mass = item.fvw * (volume / totalVolume);
+                float mass = item.cubeMass * (volume / totalVolume);
                 UnityEngine.Vector3 extent = shape.Extents();
                 float factor = mass / 12f;
                 UnityEngine.Vector3 boxInertia = UnityEngine.Vector3.zero;

@@ -1,6 +1,6 @@
 /*
  * Subclasses turn an OperationResponse into T, and the result then reaches the stored answer's
- * succeed callback; if parsing throws, the exception goes to __nff5401085165f35b04bfcb99 instead.
+ * succeed callback; if parsing throws, the exception goes to OnRequestFailed instead.
  */
 using System;
 using ExitGames.Client.Photon;
@@ -18,12 +18,12 @@ internal abstract class AnswerableRequest<T> : ServiceRequestBase2, IAnswerOnCom
     {
         // The as cast gives null rather than throwing when the stored answer is not an
         // IServiceAnswer<T>.
-        return (object)isv() as IServiceAnswer<T>;
+        return (object)GetStoredAnswer() as IServiceAnswer<T>;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer<T> answer)
     {
-        isw(answer);
+        SetStoredAnswer(answer);
         return this;
     }
 
@@ -36,7 +36,7 @@ internal abstract class AnswerableRequest<T> : ServiceRequestBase2, IAnswerOnCom
         }
         catch (Exception exception)
         {
-            __nff5401085165f35b04bfcb99(exception);
+            OnRequestFailed(exception);
             return;
         }
         // With no answer or no succeed callback, the parsed result is dropped.

@@ -18,12 +18,12 @@ internal abstract class AnswerableServiceRequest : ServiceRequestBase2, IAnswerO
     public IServiceAnswer GetAnswer()
     {
         // The as-cast yields null when the stored value is not an IServiceAnswer.
-        return (object)isv() as IServiceAnswer;
+        return (object)GetStoredAnswer() as IServiceAnswer;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer a)
     {
-        isw(a);
+        SetStoredAnswer(a);
         // Returning this lets the call be chained.
         return this;
     }
@@ -45,7 +45,7 @@ internal abstract class AnswerableServiceRequest : ServiceRequestBase2, IAnswerO
         {
             serviceBehaviour.reasonID = DisconnectReason.STR_REASON_CODE_DATA_CORRUPTED;
             serviceBehaviour.SetAlternativeBehaviour(() => Application.Quit(), StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518573296)));
-            __nff5401085165f35b04bfcb99(b);
+            OnRequestFailed(b);
             // Returning here keeps a failed parse from reporting success.
             return;
         }

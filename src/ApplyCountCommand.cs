@@ -17,7 +17,7 @@ internal sealed class ApplyCountCommand : IInjectableCommand<int>, ICommand
 
         target.Respawn(_count);
 
-        Telemetry.tvl(_count, 0u);
+        Telemetry.SetTargetState(_count, 0u);
     }
 
     public ICommand Inject(int count)

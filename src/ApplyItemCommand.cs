@@ -25,6 +25,6 @@ internal sealed class ApplyItemCommand : global::Svelto.Command.IInjectableComma
 
 	public void Execute()
 	{
-		this.ItemService.iye(this.itemData.FirstValue, this.itemData.SecondValue);
+		this.ItemService.SetAppliedValue(this.itemData.FirstValue, this.itemData.SecondValue);
 	}
 }

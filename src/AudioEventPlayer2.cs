@@ -40,7 +40,7 @@ using UnityEngine;
 
         void OnTowerDamaged(int shooterId, int targetId, FasterList<InventoryItem> items)
         {
-            if (TeamService.kaf(TargetType.FusionTower, targetId))
+            if (TeamService.IsOnLocalTeam(TargetType.FusionTower, targetId))
             {
                 AudioFabricGameEvents audioEvent = GetUnderAttackEvent(targetId);
                 PlayThrottled(audioEvent);

@@ -96,7 +96,7 @@ internal sealed class AvatarSelectionPresenter : IDependencyInjectable
 
 	private void ShowAvatarPanel()
 	{
-		ServiceLocator.Build<bzr>().Execute();
+		ServiceLocator.Build<LoadAvatarStateCommand>().Execute();
 	}
 
 	private void ShowAvatar()

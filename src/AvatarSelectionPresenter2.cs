@@ -231,7 +231,7 @@ internal sealed class AvatarSelectionPresenter2 : IDependencyInjectable, IWaitFo
 
     private void ApplyAvatar(AimState a, SyncRequestData b)
     {
-        TaskBuilder.Build<bea>().uzx(a, b).Execute();
+        TaskBuilder.Build<ApplyAvatarCommand>().InjectAvatarSelection(a, b).Execute();
         CloseView();
     }
 

@@ -1,6 +1,6 @@
 using System;
 
-internal abstract class CallbackBase<T> : bum
+internal abstract class CallbackBase<T> : SocialEventHandlerBase
 {
   private Action<T> _callback;
 

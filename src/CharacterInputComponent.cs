@@ -10,7 +10,7 @@ sealed class CharacterInputComponent : ComponentBase2, IInputComponent, Svelto.E
         {
             if (inputData[CharacterInputAxis.VERTICAL] != 0.0f || inputData[CharacterInputAxis.HORIZONTAL] != 0.0f)
             {
-                MachineSetup.gtk();
+                MachineSetup.TrackFirstMovementInput();
                 movementTriggered = true;
             }
         }

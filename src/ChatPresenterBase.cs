@@ -99,7 +99,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 		{
 			accepted = true;
 		}
-		else if (!ChannelRegistry.mxv(((BlockableMessage)message).GetName()))
+		else if (!ChannelRegistry.IsIgnored(((BlockableMessage)message).GetName()))
 		{
 			accepted = true;
 		}
@@ -150,8 +150,8 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	{
 		ChatStore.UpdateEnabledToggles(HasPlatoonChannel(), FriendChannels.GetSlotOccupancy());
 
-		connection = ChatMessageSource.yse();
-		awq.suc(connection);
+		connection = ChatMessageSource.GetOrCreateConnection();
+		ChatConnectionHolder.StoreConnection(connection);
 		if (!connection.IsConnected())
 		{
 			connection.OnConnectionChanged().Add(new EventHandler(OnConnected));
@@ -613,7 +613,7 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	private void SendWhisper(string target, string text)
 	{
 		WhisperMessage whisper = new WhisperMessage(target, text);
-		WhisperService.rxn(whisper);
+		WhisperService.SendWhisperMessage(whisper);
 	}
 
 	private void AddMessage(TimedNotice message)
@@ -639,6 +639,6 @@ internal abstract partial class ChatPresenterBase : ChatModule, IWaitForFramewor
 	private bool IsBlockedMessage(TimedNotice message)
 	{
 		PlayerChatMessage chatMessage = message as PlayerChatMessage;
-		return chatMessage != null && ChannelRegistry.mxv(chatMessage.descriptor.name);
+		return chatMessage != null && ChannelRegistry.IsIgnored(chatMessage.descriptor.name);
 	}
 }

@@ -21,14 +21,14 @@ internal sealed class ChatService : IEnumerable<ChatChannels>
 
     public ChatChannels AddChatRoomChannel(ChatChannels.ChannelType type, string name, int subscriptionId)
     {
-        ChatChannels channel = new ChatRoomChannel(ConnectionSource.yse(), type, name, subscriptionId);
+        ChatChannels channel = new ChatRoomChannel(ConnectionSource.GetOrCreateConnection(), type, name, subscriptionId);
         _channels.Add(channel);
         return channel;
     }
 
     public ChatChannels AddMothershipChannel(string channelId)
     {
-        ChatChannels channel = new MothershipConnectTask(ConnectionSource.yse(), null, channelId);
+        ChatChannels channel = new MothershipConnectTask(ConnectionSource.GetOrCreateConnection(), null, channelId);
         _channels.Add(channel);
         return channel;
     }

@@ -15,7 +15,7 @@ internal sealed class ClientPingsCommand : IInjectableCommand<object>, Svelto.Co
 	public ICommand Inject(object arg)
 	{
 		this.packet = (arg as ItemStatsPacket);
-		this.packet.Slot = this.packet.xwe;
+		this.packet.Slot = this.packet.senderPlayerId;
 		return this;
 	}
 

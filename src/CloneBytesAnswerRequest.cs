@@ -2,7 +2,7 @@ using Bolt;
 using Svelto.ServiceLayer;
 using UdpKit;
 
-internal sealed class CloneBytesAnswerRequest : IAnswerOnComplete<byte[]>, axj, IServiceRequest
+internal sealed class CloneBytesAnswerRequest : IAnswerOnComplete<byte[]>, ICloneBytesAnswerRequest, IServiceRequest
 {
 	public void Execute()
 	{

@@ -3,7 +3,7 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using UnityEngine;
 
-internal sealed class ColorPaletteRequest : CachedRequest<ColorPaletteData>, bli, IServiceRequest, IAnswerOnComplete<ColorPaletteData>
+internal sealed class ColorPaletteRequest : CachedRequest<ColorPaletteData>, IColorPaletteRequest, IServiceRequest, IAnswerOnComplete<ColorPaletteData>
 {
 	private const int FloatsPerColor = 8;
 

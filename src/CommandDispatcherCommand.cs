@@ -15,7 +15,7 @@ internal sealed class CommandDispatcherCommand : IInjectableCommand<LevelLaunchD
 
 	public void Execute()
 	{
-		this.CommandDispatcher.sjj(this.launchData);
+		this.CommandDispatcher.SwitchToSimulation(this.launchData);
 	}
 
 	[Inject]

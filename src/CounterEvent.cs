@@ -1,4 +1,4 @@
-internal sealed class CounterEvent : bxi<int>, hv, RandomSeedMessage, IEventHandler<int> {
+internal sealed class CounterEvent : PhotonCallbackEventHandler<int>, hv, RandomSeedMessage, IEventHandler<int> {
     public CounterEvent() : base() {}
 
     public override int GetHandledEventCode() => 5;

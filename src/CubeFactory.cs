@@ -3,7 +3,7 @@ using Svelto.IoC;
 using UnityEngine;
 
 
-internal sealed class CubeFactory : ape, ICubeFactory, IEditorCubeFactory
+internal sealed class CubeFactory : CubeFactoryBase, ICubeFactory, IEditorCubeFactory
 {
     public CubeFactory()
 	{
@@ -53,7 +53,7 @@ internal sealed class CubeFactory : ape, ICubeFactory, IEditorCubeFactory
 
 	public GameObject BuildDummyCube(CubeTypeID cubeType, bool keepDummyParts)
 	{
-		GameObject gameObject = base.psx(cubeType, true);
+		GameObject gameObject = base.BuildCubeInstance(cubeType, true);
 		this.RemoveDummyParts(gameObject, keepDummyParts);
 		this.SwitchToGhostColliders(gameObject);
 		return gameObject;
@@ -91,7 +91,7 @@ internal sealed class CubeFactory : ape, ICubeFactory, IEditorCubeFactory
 		CubeInstance cubeInstance = gameObject.AddComponent<CubeInstance>();
 		cubeInstance.Init(component);
 		gameObject.AddComponent<Mothership.CubeColorUpdater>();
-		gameObject.transform.parent = cfu.afan().afao();
+		gameObject.transform.parent = CubeRootProvider.afan().afao();
 		return gameObject;
 	}
 }

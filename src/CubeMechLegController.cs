@@ -207,20 +207,20 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		float targetHeight = legData.maxDistance;
 		if (legData.isTriggered)
 		{
-			targetHeight = leg.movement.sbi();
+			targetHeight = leg.movement.GetClimbHeight();
 		}
 		else
 		{
 			for (int i = 0; i < this.legs.Count; i++)
 			{
 				Simulation.CubeMechLeg otherLeg = this.legs[i];
-				if (otherLeg.legGraphics.dfy() > otherLeg.startOfDropTime && otherLeg.legGraphics.isStepping)
+				if (otherLeg.legGraphics.GetStepTime() > otherLeg.startOfDropTime && otherLeg.legGraphics.isStepping)
 				{
 					float horizontalSpeed = Vector3.Dot(legData.origin, leg.right + leg.forward);
 					if (Mathf.Abs(horizontalSpeed) > 0.1f)
 					{
-						float speedRatio = Mathf.Abs(horizontalSpeed) / leg.movement.sbs();
-						targetHeight -= leg.movement.sbz() * speedRatio;
+						float speedRatio = Mathf.Abs(horizontalSpeed) / leg.movement.GetMaxLegSpeed();
+						targetHeight -= leg.movement.GetStrideHeightDrop() * speedRatio;
 						break;
 					}
 				}
@@ -282,7 +282,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 levelingTorque = this.GetLevelingTorque(Vector3.up);
 		this.body.AddTorque(levelingTorque, ForceMode.Impulse);
 		Vector3 torque = this.GetTurnTorque(leg, localInput, deltaTime);
-		torque *= leg.movement.sca();
+		torque *= leg.movement.GetAirTurnScale();
 		torque += this.GetTurnDamping(leg, localInput);
 		this.body.AddRelativeTorque(torque, ForceMode.VelocityChange);
 	}
@@ -476,12 +476,12 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		ProjectileState legData = leg.legData;
 		if (this.inputDirection.y < 0f && legData.IsCharging())
 		{
-			legData.maxDistance = leg.movement.sbf();
+			legData.maxDistance = leg.movement.GetCrouchHeight();
 			legData.isDestroyed = true;
 		}
 		else
 		{
-			legData.maxDistance = leg.movement.sbe();
+			legData.maxDistance = leg.movement.GetStandingHeight();
 			legData.isDestroyed = false;
 		}
 	}
@@ -510,7 +510,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 result = Vector3.zero;
 		ProjectileState legData = leg.legData;
 		LegMovementSettings movement = leg.movement;
-		float heightLimit = movement.sbf() - movement.sbg() * 0.5f;
+		float heightLimit = movement.GetCrouchHeight() - movement.GetHeightTolerance() * 0.5f;
 		float downwardSpeed = Vector3.Dot(legData.origin, leg.down);
 		if (legData.IsCharging() && legData.minDistance < heightLimit && downwardSpeed > 0f)
 		{
@@ -522,7 +522,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 
 	private Vector3 GetHeightForce(Simulation.CubeMechLeg leg, Vector3 heightDirection)
 	{
-		Vector3 force = leg.movement.sbj() * heightDirection;
+		Vector3 force = leg.movement.GetHeightForceSetting() * heightDirection;
 		return force;
 	}
 
@@ -531,7 +531,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 result = Vector3.zero;
 		if (heightDirection == leg.up)
 		{
-			result = leg.movement.sbj() * heightDirection * 0.5f;
+			result = leg.movement.GetHeightForceSetting() * heightDirection * 0.5f;
 		}
 		return result;
 	}
@@ -543,7 +543,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		LegMovementSettings movement = leg.movement;
 		float upwardSpeed = Vector3.Dot(legData.origin, leg.up);
 		float heightFactor = 1f - 1f / targetHeight * Mathf.Clamp(Mathf.Abs(legData.minDistance - targetHeight), 0f, targetHeight);
-		float damping = Mathf.Clamp(movement.sbp() * upwardSpeed, -movement.sbm(), movement.sbm());
+		float damping = Mathf.Clamp(movement.GetVerticalDampingSetting() * upwardSpeed, -movement.GetMaxDampingForce(), movement.GetMaxDampingForce());
 		result = leg.down * damping * heightFactor;
 		return result;
 	}
@@ -556,8 +556,8 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		float horizontalSpeed = Vector3.Dot(legData.origin, leg.right + leg.forward);
 		if (Mathf.Abs(targetHeight - legData.minDistance) > 0.2f && Mathf.Abs(horizontalSpeed) > 0.1f)
 		{
-			float speedRatio = Mathf.Abs(horizontalSpeed) / movement.sbs();
-			result = movement.sbk() * speedRatio * heightDirection;
+			float speedRatio = Mathf.Abs(horizontalSpeed) / movement.GetMaxLegSpeed();
+			result = movement.GetSlopeForceSetting() * speedRatio * heightDirection;
 		}
 		return result;
 	}
@@ -566,21 +566,21 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 	{
 		ProjectileState legData = leg.legData;
 		LegMovementSettings movement = leg.movement;
-		if (legData.minDistance < targetHeight - movement.sbg())
+		if (legData.minDistance < targetHeight - movement.GetHeightTolerance())
 		{
 			return leg.up;
 		}
 		if (legData.minDistance < targetHeight)
 		{
-			return leg.up * (targetHeight - legData.minDistance) / movement.sbg();
+			return leg.up * (targetHeight - legData.minDistance) / movement.GetHeightTolerance();
 		}
-		if (legData.minDistance > targetHeight + movement.sbg())
+		if (legData.minDistance > targetHeight + movement.GetHeightTolerance())
 		{
 			return leg.down;
 		}
 		if (legData.minDistance > targetHeight)
 		{
-			return leg.down * (legData.minDistance - targetHeight) / movement.sbg();
+			return leg.down * (legData.minDistance - targetHeight) / movement.GetHeightTolerance();
 		}
 		return Vector3.zero;
 	}
@@ -592,13 +592,13 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		float turnStrength;
 		if (this.useLocalControls)
 		{
-			maxTurnSpeed = movement.sbu();
-			turnStrength = movement.sbv();
+			maxTurnSpeed = movement.GetMaxTurnSpeed();
+			turnStrength = movement.GetTurnStrength();
 		}
 		else
 		{
-			maxTurnSpeed = movement.sbw();
-			turnStrength = movement.sbx();
+			maxTurnSpeed = movement.GetCameraMaxTurnSpeed();
+			turnStrength = movement.GetCameraTurnStrength();
 		}
 		Vector3 turn;
 		if (Mathf.Abs(Vector3.Dot(this.body.angularVelocity, Vector3.up)) > maxTurnSpeed)
@@ -656,7 +656,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 result = Vector3.zero;
 		if (Mathf.Abs(localInput.x) < 0.1f)
 		{
-			result = this.bodyTransform.up * -yawSpeed * movement.scc() * movement.scd();
+			result = this.bodyTransform.up * -yawSpeed * movement.GetTurnDampingSetting() * movement.GetLocalTurnDampingScale();
 		}
 		return result;
 	}
@@ -667,13 +667,13 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		float relativeYaw = this.cameraTracker.GetRelativeYaw();
 		float predictedYaw = relativeYaw + yawSpeed;
 		Vector3 turnTorque;
-		if (Mathf.Abs(yawSpeed) > movement.sbw())
+		if (Mathf.Abs(yawSpeed) > movement.GetCameraMaxTurnSpeed())
 		{
-			turnTorque = this.body.angularVelocity.normalized * (movement.sbx() * -1f);
+			turnTorque = this.body.angularVelocity.normalized * (movement.GetCameraTurnStrength() * -1f);
 		}
 		else
 		{
-			turnTorque = this.GetTurnDirection(localInput, movement.sbx());
+			turnTorque = this.GetTurnDirection(localInput, movement.GetCameraTurnStrength());
 		}
 		float turnAlongUp = Vector3.Dot(turnTorque, this.bodyTransform.up);
 		predictedYaw += turnAlongUp;
@@ -684,11 +684,11 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 			float ratio = Mathf.Abs(predictedYaw) / 5f;
 			ratio = Mathf.Clamp01(ratio);
 			overshooting = true;
-			scale = movement.sce() * ratio;
+			scale = movement.GetOvershootTurnDampingScale() * ratio;
 		}
 		if (!this.isYawOutOfRange || overshooting)
 		{
-			result = this.bodyTransform.up * -yawSpeed * movement.scc() * scale;
+			result = this.bodyTransform.up * -yawSpeed * movement.GetTurnDampingSetting() * scale;
 		}
 		return result;
 	}
@@ -712,11 +712,11 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 result = Vector3.zero;
 		if (localInput.z > 0.1f)
 		{
-			result += this.GetDirectionalForce(leg, leg.back, leg.movement.sbl(), Mathf.Abs(localInput.z));
+			result += this.GetDirectionalForce(leg, leg.back, leg.movement.GetWalkForce(), Mathf.Abs(localInput.z));
 		}
 		else if (localInput.z < -0.1f)
 		{
-			result += this.GetDirectionalForce(leg, leg.forward, leg.movement.sbl(), Mathf.Abs(localInput.z));
+			result += this.GetDirectionalForce(leg, leg.forward, leg.movement.GetWalkForce(), Mathf.Abs(localInput.z));
 		}
 		return result;
 	}
@@ -728,19 +728,19 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 targetRight = this.cameraTracker.GetTargetRight();
 		if (localInput.z > 0.1f)
 		{
-			result += this.GetDirectionalForce(leg, targetForward, leg.movement.sbl(), Mathf.Abs(localInput.z));
+			result += this.GetDirectionalForce(leg, targetForward, leg.movement.GetWalkForce(), Mathf.Abs(localInput.z));
 		}
 		else if (localInput.z < -0.1f)
 		{
-			result += this.GetDirectionalForce(leg, -targetForward, leg.movement.sbl(), Mathf.Abs(localInput.z));
+			result += this.GetDirectionalForce(leg, -targetForward, leg.movement.GetWalkForce(), Mathf.Abs(localInput.z));
 		}
 		if (localInput.x > 0.1f)
 		{
-			result += this.GetDirectionalForce(leg, targetRight, leg.movement.sbl(), Mathf.Abs(localInput.x));
+			result += this.GetDirectionalForce(leg, targetRight, leg.movement.GetWalkForce(), Mathf.Abs(localInput.x));
 		}
 		else if (localInput.x < -0.1f)
 		{
-			result += this.GetDirectionalForce(leg, -targetRight, leg.movement.sbl(), Mathf.Abs(localInput.x));
+			result += this.GetDirectionalForce(leg, -targetRight, leg.movement.GetWalkForce(), Mathf.Abs(localInput.x));
 		}
 		return result;
 	}
@@ -750,11 +750,11 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		Vector3 result = Vector3.zero;
 		if (localInput.z < 0.1f && localInput.z > -0.1f)
 		{
-			result += this.GetDampingForce(leg, leg.forward, leg.movement.sbq());
+			result += this.GetDampingForce(leg, leg.forward, leg.movement.GetBrakeDamping());
 		}
 		if (localInput.x < 0.1f && localInput.x > -0.1f && !this.isYawOutOfRange)
 		{
-			result += this.GetDampingForce(leg, leg.left, leg.movement.sbq());
+			result += this.GetDampingForce(leg, leg.left, leg.movement.GetBrakeDamping());
 		}
 		return result;
 	}
@@ -762,7 +762,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 	private Vector3 GetDirectionalForce(Simulation.CubeMechLeg leg, Vector3 direction, float strength, float inputAmount)
 	{
 		float speed = Vector3.Dot(direction, leg.legData.origin);
-		float speedFactor = Mathf.Clamp(1f - speed / leg.movement.sbs(), -1f, 1f);
+		float speedFactor = Mathf.Clamp(1f - speed / leg.movement.GetMaxLegSpeed(), -1f, 1f);
 		float magnitude = speedFactor * strength * inputAmount;
 		return direction * magnitude;
 	}
@@ -771,7 +771,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 	{
 		LegMovementSettings movement = leg.movement;
 		float speed = Vector3.Dot(leg.legData.origin, direction);
-		float damping = Mathf.Clamp(strength * speed, -movement.sbm(), movement.sbm());
+		float damping = Mathf.Clamp(strength * speed, -movement.GetMaxDampingForce(), movement.GetMaxDampingForce());
 		return -direction * damping;
 	}
 
@@ -786,7 +786,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 			float rightRatio = rightOffset * inverseRadius;
 			float forwardOffset = Vector3.Dot(leg.forward, legData.normal - leg.position);
 			float forwardRatio = forwardOffset * inverseRadius;
-			force = (leg.right * rightRatio + leg.forward * forwardRatio) * leg.movement.sbn();
+			force = (leg.right * rightRatio + leg.forward * forwardRatio) * leg.movement.GetAnchorForceSetting();
 		}
 		return force;
 	}
@@ -796,19 +796,19 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 		ProjectileState legData = leg.legData;
 		LegMovementSettings movement = leg.movement;
 		Vector3 result = Vector3.zero;
-		float speedLimit = movement.sbs();
+		float speedLimit = movement.GetMaxLegSpeed();
 		if (legData.isDestroyed)
 		{
-			speedLimit *= movement.scb();
+			speedLimit *= movement.GetCrouchSpeedScale();
 		}
 		if (legData.IsCharging() && legData.lifetime > speedLimit)
 		{
 			float factor = 1f;
-			if (movement.sbt() > speedLimit)
+			if (movement.GetMaxOverSpeed() > speedLimit)
 			{
-				factor = Mathf.Clamp01((legData.lifetime - speedLimit) / (movement.sbt() - speedLimit));
+				factor = Mathf.Clamp01((legData.lifetime - speedLimit) / (movement.GetMaxOverSpeed() - speedLimit));
 			}
-			result = -1f * legData.origin.normalized * movement.sbo() * factor;
+			result = -1f * legData.origin.normalized * movement.GetOverSpeedForce() * factor;
 		}
 		return result;
 	}
@@ -832,7 +832,7 @@ internal sealed class CubeMechLegController : LegController, IAlignmentRectifier
 				float totalJumpHeight = 0f;
 				for (int j = 0; j < this.legs.Count; j++)
 				{
-					totalJumpHeight += this.legs[j].movement.sbh();
+					totalJumpHeight += this.legs[j].movement.GetJumpHeight();
 				}
 				float jumpHeight = totalJumpHeight / (float)this.legs.Count;
 				if (this.shortJumpRequested)

@@ -4,19 +4,19 @@ internal class CubeMechLegGraphics : MonoBehaviour
 {
     public float stepDuration = 0.3f;
 
-    public float dfv;
+    public float stepTime;
     public bool isStepping;
     public bool hasLanded = true;
     public bool isMovingUpwards;
     public bool resetRequested;
     public int dfr;
-    public Vector3 dft;
+    public Vector3 hiddenGroundPoint;
 
     private float _lastStepTime;
 
-    public float dfy()
+    public float GetStepTime()
     {
-        return dfv;
+        return stepTime;
     }
 
     protected virtual void OnStepLanded()
@@ -37,13 +37,13 @@ internal class CubeMechLegGraphics : MonoBehaviour
             isMovingUpwards = false;
             OnReset();
         }
-        if (dfv < _lastStepTime)
+        if (stepTime < _lastStepTime)
         {
             isStepping = true;
             hasLanded = false;
         }
-        dfv += Time.deltaTime;
-        if (isStepping && !hasLanded && dfv >= stepDuration)
+        stepTime += Time.deltaTime;
+        if (isStepping && !hasLanded && stepTime >= stepDuration)
         {
             hasLanded = true;
             isStepping = false;
@@ -51,6 +51,6 @@ internal class CubeMechLegGraphics : MonoBehaviour
             dfr++;
             OnStepLanded();
         }
-        _lastStepTime = dfv;
+        _lastStepTime = stepTime;
     }
 }

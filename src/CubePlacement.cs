@@ -50,7 +50,7 @@ internal sealed class CubePlacement
         return MatrixForRotation(rotationIndex);
     }
 
-    public static Quaternion tcq(int rotationIndex)
+    public static Quaternion RotationForIndex(int rotationIndex)
     {
         return MatrixForRotation(rotationIndex);
     }

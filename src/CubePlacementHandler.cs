@@ -125,21 +125,21 @@ internal sealed class CubePlacementHandler : IDependencyInjectable
         }
     }
 
-    public bool TryPlaceCube(CubeTypeID typeID, azp cubeErrorFlags)
+    public bool TryPlaceCube(CubeTypeID typeID, CubePlacementFlags cubeErrorFlags)
     {
-        if(cubeErrorFlags.__n990369ee14ca7ec2209394cc() && !__mGameOverWindow.IsMirrorOn())
+        if(cubeErrorFlags.IsMirrorGhostOnly() && !__mGameOverWindow.IsMirrorOn())
             return false;
 
-        if(cubeErrorFlags.__n7a4134069023673e66f09898() && !cubeErrorFlags.__n23e3bf364f6449a46b2e79df())
+        if(cubeErrorFlags.HasFace() && !cubeErrorFlags.IsPlacementBlocked())
         {
             return ReportPlacementFailure(typeID, cubeErrorFlags);
         }
-        else if (cubeErrorFlags.__nb42cc2bdc613d421a915c150())
+        else if (cubeErrorFlags.OverlapsCubes())
         {
             Mothership.InvalidPlacementType msgType = Mothership.InvalidPlacementType.AttemptPlaceCube_OverlappingCubes;
             __mDispatcher.Dispatch(ref msgType);
         }
-        else if (cubeErrorFlags.__nddcbdd96b270f74d1a1ae677())
+        else if (cubeErrorFlags.OverlapsMirrorGhost())
         {
             Mothership.InvalidPlacementType msgType = Mothership.InvalidPlacementType.AttemptPlaceCube_OverlappingMirrorGhost;
             __mDispatcher.Dispatch(ref msgType);
@@ -148,7 +148,7 @@ internal sealed class CubePlacementHandler : IDependencyInjectable
         return false;
     }
 
-    public bool ReportPlacementFailure(CubeTypeID typeID, azp cubeErrorFlags)
+    public bool ReportPlacementFailure(CubeTypeID typeID, CubePlacementFlags cubeErrorFlags)
     {
         if (__mActiveWeaponRegistry.GetCubeAvailable(typeID) > 0U)
         {

@@ -135,7 +135,7 @@ internal sealed class CubeStore
         _timerUpdatedListeners.Remove(listener);
     }
 
-    public void nbz(int voteOwner)
+    public void StartVoteTimer(int voteOwner)
     {
         InitiateVoteCountDownTimer();
         Action<int>[] snapshot = _timerStartedListeners.ToArray();

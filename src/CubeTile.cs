@@ -11,7 +11,7 @@ internal class CubeTile
     private bool _fixed;
     private float _volume;
     private double _weight;
-    private readonly List<fq> _edges = new List<fq>();
+    private readonly List<CubeTileEdge> _edges = new List<CubeTileEdge>();
 
     public BoundsHolder boundsHolder = new BoundsHolder();
     public double totalVolume;
@@ -124,12 +124,12 @@ internal class CubeTile
         _weight = weight;
     }
 
-    public void ooi(fq edge)
+    public void AddEdge(CubeTileEdge edge)
     {
         _edges.Add(edge);
     }
 
-    public List<fq> __n4b1707cd87e739061f9f19b9()
+    public List<CubeTileEdge> GetEdges()
     {
         return _edges;
     }

@@ -13,12 +13,12 @@ internal sealed class CubeTypeCounter
     for (int i = 0; i < items.Count; i++)
     {
       InventoryItem item = items[i];
-      if (!IsCounted(item.fxb().category))
+      if (!IsCounted(item.GetPartCubeData().category))
       {
         continue;
       }
 
-      CubeTypeID cubeType = item.fxb().cubeType;
+      CubeTypeID cubeType = item.GetPartCubeData().cubeType;
       if (!counts.countsByType.ContainsKey(cubeType))
       {
         counts.countsByType[cubeType] = 0;
@@ -35,12 +35,12 @@ internal sealed class CubeTypeCounter
     for (int i = 0; i < items.Count; i++)
     {
       InventoryItem item = items[i];
-      if (!IsCounted(item.fxb().category))
+      if (!IsCounted(item.GetPartCubeData().category))
       {
         continue;
       }
 
-      counts.countsByType[item.fxb().cubeType]--;
+      counts.countsByType[item.GetPartCubeData().cubeType]--;
     }
   }
 
@@ -49,12 +49,12 @@ internal sealed class CubeTypeCounter
     for (int i = 0; i < items.Count; i++)
     {
       InventoryItem item = items[i];
-      if (!IsCounted(item.fxb().category))
+      if (!IsCounted(item.GetPartCubeData().category))
       {
         continue;
       }
 
-      counts.countsByType[item.fxb().cubeType]++;
+      counts.countsByType[item.GetPartCubeData().cubeType]++;
     }
   }
 

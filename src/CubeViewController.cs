@@ -11,7 +11,7 @@ internal sealed class CubeViewController
         }
     }
 
-    public void jxp(GameObject cube, bool enabled)
+    public void SetCubeCollidersEnabled(GameObject cube, bool enabled)
     {
         SetCollidersEnabled(cube, enabled);
     }

@@ -68,12 +68,12 @@ sealed class DamageTextureCoordinator : IDependencyInjectable, IWaitForFramework
 
     public void QueueDamageUpdate(ref tx data)
     {
-        DamageBatch batch = this.GetOrCreateBatch(data.jls, data.jlr, data.jlz.gameObject);
+        DamageBatch batch = this.GetOrCreateBatch(data.damagedTargetType, data.damagedTargetId, data.damagedRigidbody.gameObject);
 
-        batch.destroyHits.AddRange(data.jlt);
-        batch.damageHits.AddRange(data.jlu);
+        batch.destroyHits.AddRange(data.destroyedItemHits);
+        batch.damageHits.AddRange(data.damagedItemHits);
 
-        RestartBatch(data.jlz, batch);
+        RestartBatch(data.damagedRigidbody, batch);
     }
 
     public void QueueTargetUpdate(Rigidbody rigidbody, FasterList<InventoryItem> pending, FasterList<InventoryItem> damaged, Int32 targetId, TargetType targetType)

@@ -139,7 +139,7 @@ internal sealed class DefeatCommand : Svelto.Command.IInjectableCommand<object>,
 
 	public void Execute()
 	{
-		this.GameStateService.ryo(Simulation.GameStateResult.Lost);
+		this.GameStateService.RecordGameResult(Simulation.GameStateResult.Lost);
 		this.HudService.Raise(false);
 		this.BattleController.ResumeAiming();
 		global::Svelto.ServiceLayer.IServiceRequest serviceRequest = this.RequestFactory.Create<global::BattleStatsRequest, bool>(false);
@@ -156,10 +156,10 @@ internal sealed class DefeatCommand : Svelto.Command.IInjectableCommand<object>,
 	private void ShowDefeatScreen()
 	{
 		global::UnityEngine.GameObject gameObject = this.GameObjectFactory.Build(global::StringResolver.ResolveString(1518504835));
-		global::System.Collections.Generic.IList<int> list = this.PlayerTargeting.kak(global::TargetType.Player, this.defeatData.transformCode);
+		global::System.Collections.Generic.IList<int> list = this.PlayerTargeting.GetTargetIdsOnTeam(global::TargetType.Player, this.defeatData.transformCode);
 		int ownID = list[0];
 		global::VictoryLabelSetter component = gameObject.GetComponent<global::VictoryLabelSetter>();
-		component.SetVictoryLabel(string.Format(global::StringTableBase<global::StringTable>.Instance.GetString(global::StringResolver.ResolveString(1518504826)), this.StatsFormatter.pte(ownID)));
+		component.SetVictoryLabel(string.Format(global::StringTableBase<global::StringTable>.Instance.GetString(global::StringResolver.ResolveString(1518504826)), this.StatsFormatter.GetPlayerNameById(ownID)));
 		global::Fabric.EventManager.Instance.PostEvent(global::AudioFabricEvent.Name(global::AudioFabricGameEvents.Pit_End_Defeated), global::Fabric.EventAction.PlaySound);
 		global::TaskRunner.Instance.Run(this.WaitForDefeatAnimation(gameObject.GetComponent<global::UnityEngine.Animation>()), true);
 	}

@@ -18,8 +18,8 @@ internal sealed class DispatchCommand : IInjectableCommand<object>
 
   void ICommand.Execute()
   {
-    Mover.PlayTeleportEffects(_teleportMessage.shc, _teleportMessage.shd, _teleportMessage.she);
-    int cachedObjectId = _teleportMessage.shd;
+    Mover.PlayTeleportEffects(_teleportMessage.teleportActive, _teleportMessage.teleportMachineId, _teleportMessage.teleportOwnerId);
+    int cachedObjectId = _teleportMessage.teleportMachineId;
     Dispatcher.Dispatch(ref cachedObjectId);
   }
   

@@ -30,12 +30,12 @@ internal class EffectsPool : IEffectsPool
         return _gameGuid;
     }
 
-    public string jvx()
+    public string GetGameGuid()
     {
         return _gameGuid;
     }
 
-    public DateTime jwd()
+    public DateTime GetServerSetTime()
     {
         return _startTime;
     }

@@ -21,7 +21,7 @@ internal sealed class EnemyWaveSystem : ITickable
         }
     }
 
-    public void tap(bool refresh)
+    public void RefreshRemainingTime(bool refresh)
     {
         if (refresh)
         {
@@ -29,12 +29,12 @@ internal sealed class EnemyWaveSystem : ITickable
         }
     }
 
-    public void szy(Action<TimeSpan> listener)
+    public void AddRemainingChangedListener(Action<TimeSpan> listener)
     {
         _onRemainingChanged += listener;
     }
 
-    public void szz(Action<TimeSpan> listener)
+    public void RemoveRemainingChangedListener(Action<TimeSpan> listener)
     {
         _onRemainingChanged -= listener;
     }

@@ -1,6 +1,6 @@
 internal sealed class EnumDataItem : CopyableValue<EnumDataItem, object>
 {
-    public object ysc()
+    public object GetEnumValue()
     {
         return GetValue();
     }

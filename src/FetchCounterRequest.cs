@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class FetchCounterRequest : QuitOnFailureRequest<uint>, IAnswerOnComplete<uint>, IFetchCounterRequest, cbp, IServiceRequest
+internal sealed class FetchCounterRequest : QuitOnFailureRequest<uint>, IAnswerOnComplete<uint>, IFetchCounterRequest, IFetchMaxGarageSlotCountRequest, IServiceRequest
 {
 	public FetchCounterRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518563456), 0)
 	{

@@ -5,7 +5,7 @@ using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 using Svelto.Tasks;
 
-internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter>, IAnswerOnComplete<TripleCounter>, bky, IServiceRequest, IAbstractTask, ITask
+internal sealed class FetchRewardCountsTask : QuitOnFailureRequest<TripleCounter>, IAnswerOnComplete<TripleCounter>, IFetchRewardCountsTask, IServiceRequest, IAbstractTask, ITask
 {
     Action<bool>            onComplete;
     bool                    _done;

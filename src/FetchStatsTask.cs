@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Svelto.ServiceLayer;
 using Svelto.Tasks;
 
-internal sealed class FetchStatsTask : QuitOnFailureRequest<CombatStats>, IAnswerOnComplete<CombatStats>, bbq, IServiceRequest, IAbstractTask, ITask
+internal sealed class FetchStatsTask : QuitOnFailureRequest<CombatStats>, IAnswerOnComplete<CombatStats>, IFetchStatsTask, IServiceRequest, IAbstractTask, ITask
 {
 	private Action<bool> onComplete;
 

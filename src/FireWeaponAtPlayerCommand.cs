@@ -20,7 +20,7 @@ sealed class FireWeaponAtPlayerCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        HitProcessor.igv(_data, TargetType.Player);
+        HitProcessor.RecordSnapshotHit(_data, TargetType.Player);
         EventSender.SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtPlayer, _data);
     }
 }

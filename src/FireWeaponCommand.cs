@@ -23,7 +23,7 @@ internal sealed class FireWeaponCommand : IInjectableCommand<object>, IInjectabl
 
 	public void Execute()
 	{
-		bool flag = this.TargetFilter.jzz(TargetType.Player, this.message.stateB);
+		bool flag = this.TargetFilter.IsLocalPlayer(TargetType.Player, this.message.stateB);
 		if (!flag)
 		{
 			try

@@ -34,7 +34,7 @@ internal sealed class FogController
             bool queued = member.ryc == auj.auk.InQueue;
             anyQueued |= queued;
             allQueued &= queued;
-            if (string.Equals(member.ryb, localName, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(member.memberUserName, localName, StringComparison.OrdinalIgnoreCase))
             {
                 localQueued = queued;
             }

@@ -27,6 +27,6 @@ internal sealed class ForwardingCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        Match.ScheduleRespawn(onMachinePartClickData.dii, onMachinePartClickData.dih);
+        Match.ScheduleRespawn(onMachinePartClickData.respawnPlayerId, onMachinePartClickData.respawnDelaySeconds);
     }
 }

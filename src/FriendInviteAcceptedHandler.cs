@@ -13,14 +13,14 @@ sealed class FriendInviteAcceptedHandler : CallbackBase<NamedItemList>, IFriendE
     {
         var friendName = (string)eventData.Parameters[1];
 
-        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == friendName);
+        Friend friend = InviteRegistry.KnownFriends.Find(f => f.GetName() == friendName);
         if (friend != null)
         {
             friend.SetPresence(FriendStatus.Accepted);
             friend.SetOnline(true);
         }
 
-        var friendList = new NamedItemList(friendName, InviteRegistry.roe.AsReadOnly());
+        var friendList = new NamedItemList(friendName, InviteRegistry.KnownFriends.AsReadOnly());
         Invoke(friendList);
     }
 

@@ -16,12 +16,12 @@ sealed class FriendInviteCancelledHandler : CallbackBase<NamedItemList>, IFriend
     protected override void HandleEvent(EventData eventData)
     {
         string friendName = (string)eventData.Parameters[1];
-        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == friendName);
+        Friend friend = InviteRegistry.KnownFriends.Find(f => f.GetName() == friendName);
         if (friend != null)
         {
-            InviteRegistry.roe.Remove(friend);
+            InviteRegistry.KnownFriends.Remove(friend);
         }
-        var invites = new NamedItemList(friendName, InviteRegistry.roe.AsReadOnly());
+        var invites = new NamedItemList(friendName, InviteRegistry.KnownFriends.AsReadOnly());
         Invoke(invites);
     }
 

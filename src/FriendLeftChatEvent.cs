@@ -20,7 +20,7 @@ internal sealed class FriendLeftChatEvent : ChatEventListener<string>, IEventHan
         return;
     }
 
-    internal void __n51240ef5afca26fd3c14b36b(System.Action<string> a)
+    internal void AddFriendLeftListener(System.Action<string> a)
     {
         AddListener(a);
         return;

@@ -10,7 +10,7 @@ internal abstract class FriendNameRequest : SocialNameRequest<IList<Friend>>
 
     protected override IList<Friend> ParseResponse(OperationResponse response)
     {
-        InviteRegistry.roe.RemoveAll(f => f.GetName() == _userName);
-        return InviteRegistry.roe.AsReadOnly();
+        InviteRegistry.KnownFriends.RemoveAll(f => f.GetName() == _userName);
+        return InviteRegistry.KnownFriends.AsReadOnly();
     }
 }

@@ -11,17 +11,17 @@ internal sealed class FriendOnlineStatusHandler : CallbackBase<IList<Friend>>, F
 
     protected override void HandleEvent(EventData eventData)
     {
-        if (InviteRegistry.roe == null)
+        if (InviteRegistry.KnownFriends == null)
         {
             return;
         }
         string friendName = (string)eventData.Parameters[(byte)SocialParameterCode.UserName];
         bool online = (bool)eventData.Parameters[(byte)SocialParameterCode.IsOnline];
-        Friend friend = InviteRegistry.roe.Find(f => f.GetName() == friendName);
+        Friend friend = InviteRegistry.KnownFriends.Find(f => f.GetName() == friendName);
         if (friend != null)
         {
             friend.SetOnline(online);
         }
-        Invoke(InviteRegistry.roe.AsReadOnly());
+        Invoke(InviteRegistry.KnownFriends.AsReadOnly());
     }
 }

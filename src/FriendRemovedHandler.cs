@@ -12,11 +12,11 @@ internal sealed class FriendRemovedHandler : CallbackBase<NamedItemList>, Invite
     protected override void HandleEvent(EventData eventData)
     {
         string friendName = (string)eventData.Parameters[(byte)SocialParameterCode.UserName];
-        if (InviteRegistry.roe != null)
+        if (InviteRegistry.KnownFriends != null)
         {
-            InviteRegistry.roe.RemoveAll(f => f.GetName() == friendName);
+            InviteRegistry.KnownFriends.RemoveAll(f => f.GetName() == friendName);
         }
-        IList<Friend> friends = InviteRegistry.roe != null ? (IList<Friend>)InviteRegistry.roe.AsReadOnly() : new List<Friend>();
+        IList<Friend> friends = InviteRegistry.KnownFriends != null ? (IList<Friend>)InviteRegistry.KnownFriends.AsReadOnly() : new List<Friend>();
         Invoke(new NamedItemList(friendName, friends));
     }
 }

@@ -197,7 +197,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
             request.SetAnswer(new ServiceAnswer<IList<Friend>>(OnFriendRequestSent, OnFriendRequestFailed));
             request.Execute();
             _requestPending = true;
-            MachineSetup.gus();
+            MachineSetup.TrackFriendInviteSent();
         }
     }
 
@@ -245,7 +245,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         request.SetAnswer(new ServiceAnswer<IList<Friend>>(context.ApplyList, new Action<ServiceBehaviour>(OnServiceError)));
         request.Execute();
         _onNotified(context.Name);
-        MachineSetup.guu();
+        MachineSetup.TrackFriendInviteDeclined();
     }
 
     public void WithdrawInvite(string name)
@@ -267,7 +267,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         WithdrawInviteRequest request = ((IServiceRequestFactory)Requests).Create<WithdrawInviteRequest, string>(context.Name);
         request.SetAnswer(new ServiceAnswer<IList<Friend>>(context.ApplyList, new Action<ServiceBehaviour>(OnServiceError)));
         request.Execute();
-        MachineSetup.guv();
+        MachineSetup.TrackFriendRemoved();
     }
 
     public void DeleteFriend(string name)
@@ -290,7 +290,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         request.SetAnswer(new ServiceAnswer<IList<Friend>>(context.ApplyList, new Action<ServiceBehaviour>(OnServiceError)));
         request.Execute();
         _onNotified(context.Name);
-        MachineSetup.guv();
+        MachineSetup.TrackFriendRemoved();
         InviteService.RemoveFriendIfPresent(context.Name);
     }
 
@@ -367,7 +367,7 @@ internal sealed partial class FriendsManager : IWaitForFrameworkInitialization, 
         RefreshView();
         UpdateNotifications();
         _onChanged();
-        MachineSetup.gvf(_friends.Count);
+        MachineSetup.TrackFriendCount(_friends.Count);
     }
 
     private void RegisterMessageListeners()

@@ -46,7 +46,7 @@ internal sealed class FusionShieldAudioEngine : IDependencyInjectable, IWaitForF
 
         EventManager.Instance.PostEvent(isOn ? fusionShieldOnSound : fusionShieldOffSound, EventAction.PlaySound, null, baseObject);
 
-        if (StatusQuery.kag(teamId))
+        if (StatusQuery.IsLocalTeam(teamId))
         {
             CommandBuilder.Build<AudioCommand>().Inject(isOn ? fusionShieldOnVoice : fusionShieldOffVoice).Execute();
         }

@@ -407,7 +407,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 	{
 		this.ShowLoadingOverlay();
 		this.TutorialService.LoadWithoutCache(null);
-		this.GuiService.tap(true);
+		this.GuiService.RefreshRemainingTime(true);
 		this.BundleLoader.RefreshCubeCounts(delegate ()
 		{
 			this.BundleService.LoadGarageSlotsThen(delegate
@@ -507,7 +507,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 		}
 		if (this.EconomyService.aaff())
 		{
-			this.EconomyService.__n1512a9f0fcfe92a4c940b5d1();
+			this.EconomyService.ShowAwardedBadge();
 			Utility.Console.LogWarning(StringResolver.ResolveString(1518536035));
 			while (this.EconomyService.IsActive())
 			{
@@ -523,10 +523,10 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 				yield return null;
 			}
 		}
-		while (this.WorldService.wqd())
+		while (this.WorldService.HasPendingResults())
 		{
 			Utility.Console.LogWarning(StringResolver.ResolveString(1518535944));
-			while (!this.WorldService.wqc())
+			while (!this.WorldService.ConsumePendingResult())
 			{
 				yield return null;
 			}
@@ -537,9 +537,9 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 		this.LocalizationService.Activate();
 		this.ShortCutService.ShowCurrentScreen();
 		this.onInitialized();
-		if (bxe.acgp)
+		if (BootstrapFlags.acgp)
 		{
-			bxe.acgp = false;
+			BootstrapFlags.acgp = false;
 			this.ApplyPlayerLevel();
 		}
 		yield break;
@@ -564,7 +564,7 @@ internal sealed class GameBootstrapper : IWaitForFrameworkInitialization
 
 	private void ApplyPlayerLevel()
 	{
-		MachineSetup.gvs(this.PlayerLevel.GetPlayerLevel());
+		MachineSetup.TrackPlayerLevel(this.PlayerLevel.GetPlayerLevel());
 	}
 
 	private void HideLoadingOverlay()

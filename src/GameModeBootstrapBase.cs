@@ -1,6 +1,6 @@
 internal abstract class GameModeBootstrapBase
 {
-    protected GameModeBootstrapBase wgx
+    protected GameModeBootstrapBase ThisBootstrap
     {
         get { return this; }
     }

@@ -66,7 +66,7 @@ internal sealed class GameModeProvider : IDispatchWorldSwitching
         return IsSimulation(_currentWorld);
     }
 
-    public static void siw(LevelLaunchData launchData)
+    public static void SetLaunchData(LevelLaunchData launchData)
     {
         _launchData = launchData;
     }
@@ -85,13 +85,13 @@ internal sealed class GameModeProvider : IDispatchWorldSwitching
         }
     }
 
-    public void sjj(LevelLaunchData launchData)
+    public void SwitchToSimulation(LevelLaunchData launchData)
     {
-        siw(launchData);
+        SetLaunchData(launchData);
         BeginSwitch(launchData.GetGameMode() == GameModeType.PraticeMode ? WorldSwitchMode.SimulationSP : WorldSwitchMode.SimulationMP);
     }
 
-    public void siv(bool wasPlayerInitiated)
+    public void SwitchToBuildMode(bool wasPlayerInitiated)
     {
         BeginSwitch(default(WorldSwitchMode));
     }

@@ -2,7 +2,7 @@ using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class GameModeRequest : Svelto.ServiceLayer.IAnswerOnComplete<GroupServiceResponse>, global::aqi, global::Svelto.ServiceLayer.IServiceRequest
+internal sealed class GameModeRequest : Svelto.ServiceLayer.IAnswerOnComplete<GroupServiceResponse>, global::IGameModeRequest, global::Svelto.ServiceLayer.IServiceRequest
 {
 	private global::Svelto.ServiceLayer.IServiceAnswer<GroupServiceResponse> answer;
 

@@ -18,7 +18,7 @@ internal static class GameObjectResolver
         return transform.root;
     }
 
-    public static Transform sec(Transform transform)
+    public static Transform GetMachineRoot(Transform transform)
     {
         return GetRoot(transform);
     }
@@ -28,24 +28,24 @@ internal static class GameObjectResolver
         return GetRoot(transform);
     }
 
-    public static GameObject sdz(Transform transform)
+    public static GameObject GetRootGameObject(Transform transform)
     {
         return GetRoot(transform).gameObject;
     }
 
-    public static GameObject sea(Transform transform)
+    public static GameObject FindRootGameObject(Transform transform)
     {
-        return sdz(transform);
+        return GetRootGameObject(transform);
     }
 
     public static GameObject GetMachineRootGameObject(Transform transform)
     {
-        return sdz(transform);
+        return GetRootGameObject(transform);
     }
 
     public static GameObject FindMachineBase(Transform transform)
     {
-        return sdz(transform);
+        return GetRootGameObject(transform);
     }
 
     public static Rigidbody AssignOrDefaultRigidbody(Transform transform)
@@ -58,14 +58,14 @@ internal static class GameObjectResolver
         return rigidbody;
     }
 
-    public static bool sei(Rigidbody rigidbody, TargetType targetType, float groundClearance, GameObjectMap targets, object machines)
+    public static bool HasGroundWithinClearance(Rigidbody rigidbody, TargetType targetType, float groundClearance, GameObjectMap targets, object machines)
     {
         Vector3 origin = rigidbody.worldCenterOfMass;
         float remaining = groundClearance;
         RaycastHit hit;
         while (remaining > 0f && Physics.Raycast(origin, Vector3.down, out hit, remaining, ~0))
         {
-            if (hit.rigidbody != rigidbody && targets.Contains(targetType, sdz(hit.transform)) == false)
+            if (hit.rigidbody != rigidbody && targets.Contains(targetType, GetRootGameObject(hit.transform)) == false)
             {
                 return true;
             }
@@ -124,7 +124,7 @@ internal static class GameObjectResolver
         return Escape(value);
     }
 
-    public static string seg(string value)
+    public static string EscapeString(string value)
     {
         return Escape(value);
     }

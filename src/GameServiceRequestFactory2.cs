@@ -8,7 +8,7 @@ internal sealed class GameServiceRequestFactory2 : ServiceRequestFactory
         this.AddRelation<iv, vt>();
         this.AddRelation<IRoomSettingsRequest, RoomSettingsRequest>();
         this.AddRelation<CheckEACValidationRequest, bnm, byte[]>();
-        this.AddRelation<QualityLevelDataRequest, bsg>();
+        this.AddRelation<QualityLevelDataRequest, GetQualityLevelDataRequest>();
         this.AddRelation<WorldDataRequest, PlayerChatRightsRequest>();
     }
 }

@@ -14,12 +14,12 @@ internal sealed class GameStateService
         }
     }
 
-    public void ryo(GameStateResult result)
+    public void RecordGameResult(GameStateResult result)
     {
         SetGameResult(result);
     }
 
-    public void ryo(bool leavingBattle)
+    public void RecordGameResult(bool leavingBattle)
     {
         if (leavingBattle)
         {
@@ -27,7 +27,7 @@ internal sealed class GameStateService
         }
     }
 
-    public bool ryl()
+    public bool HasGameResult()
     {
         return _hasResult;
     }
@@ -37,12 +37,12 @@ internal sealed class GameStateService
         return _hasResult;
     }
 
-    public bool rym()
+    public bool HasFinishedGame()
     {
         return _hasResult && _result != GameStateResult.Quit;
     }
 
-    public int ryn()
+    public int GetResultCode()
     {
         return _hasResult ? (int)_result : -1;
     }

@@ -100,16 +100,16 @@ internal sealed class GameWonCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        GameState.ryo(GameStateResult.Won);
+        GameState.RecordGameResult(GameStateResult.Won);
         Cleanup.ResumeAiming();
 
-        if (Targets.wmt(TargetType.Player, Players.jzv()))
+        if (Targets.IsLiveTarget(TargetType.Player, Players.GetLocalTargetId()))
         {
             GameOverRewardCommand send = Commands.Build<GameOverRewardCommand>();
             send.Execute();
         }
 
-        Navigator.xkh(currentGameEvent.transformCode, () =>
+        Navigator.ShowBattleResults(currentGameEvent.transformCode, () =>
         {
             ICommand leave = Commands.Build<SendBonusFlushCommand>();
             leave.Execute();

@@ -22,12 +22,12 @@ internal sealed class GameplayService : IGameplayService, IDependencyInjectable
         MachineGrid.AddCubeRemovedListener(OnCubeRemoved);
     }
 
-    public void __n44545554938efb13ffb37e55(MachineModel model)
+    public void SetMachineModel(MachineModel model)
     {
         _machineModel = model;
     }
 
-    public void __nd67cdbcbbbc98472d14303f5()
+    public void RemoveAllCubes()
     {
         foreach (InventoryItem item in new List<InventoryItem>(MachineGrid.GetPlayers()))
         {
@@ -37,37 +37,37 @@ internal sealed class GameplayService : IGameplayService, IDependencyInjectable
         }
     }
 
-    public void __nd55c34bbfe39f2e32280fcd9(InventoryItem item)
+    public void RemoveItemCube(InventoryItem item)
     {
         MachineGrid.RemoveCube(item.GridPos);
     }
 
-    public void __ncb98810fb3c1401aac1f4f01(int key)
+    public void SetSelectedItemKey(int key)
     {
         _selectedItemKey = key;
     }
 
-    public void __nfe594ee730435bd4e477bf9b(Action<InventoryItem> onItemAdded)
+    public void AddItemAddedListener(Action<InventoryItem> onItemAdded)
     {
         _onItemAdded += onItemAdded;
     }
 
-    public void __n20224c85fedeee44d9a33f3d(Action<InventoryItem> onItemRemoved)
+    public void AddItemRemovedListener(Action<InventoryItem> onItemRemoved)
     {
         _onItemRemoved += onItemRemoved;
     }
 
-    public void __n0a87e38af1b57e459d68f4a1(Action<InventoryItem> onItemAdded)
+    public void RemoveItemAddedListener(Action<InventoryItem> onItemAdded)
     {
         _onItemAdded -= onItemAdded;
     }
 
-    public void __n435875a451abf56215c52f4b(Action<InventoryItem> onItemRemoved)
+    public void RemoveItemRemovedListener(Action<InventoryItem> onItemRemoved)
     {
         _onItemRemoved -= onItemRemoved;
     }
 
-    public void __n4461579952882f55a6ea4d07()
+    public void ClearMachineModel()
     {
         _machineModel = null;
     }

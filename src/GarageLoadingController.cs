@@ -35,7 +35,7 @@ sealed class GarageLoadingController : IDependencyInjectable
     {
         PlayerState.RefreshCubeCounts(OnConfigRefreshed);
         CharacterData.LoadWithoutCache(null);
-        MothershipView.tap(true);
+        MothershipView.RefreshRemainingTime(true);
     }
 
     IEnumerator WaitForGarage()

@@ -234,7 +234,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         this.RobotStatusService.RemoveCpuRatingListener(this.OnCpuChanged);
         this.ScreenManager.ScreenRequestRejected -= this.OnScreenOpened;
         this.SlotEventBus.abjg(this.OnSlotCubesChanged);
-        this.SlotStorage.rsc(this.RefreshGarageNameTag);
+        this.SlotStorage.RemoveRefreshedListener(this.RefreshGarageNameTag);
     }
 
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()
@@ -246,7 +246,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         });
         this.SlotEventBus.abjf(this.OnSlotCubesChanged);
         this.ScreenManager.ScreenRequestRejected += this.OnScreenOpened;
-        this.SlotStorage.rsb(this.RefreshGarageNameTag);
+        this.SlotStorage.AddRefreshedListener(this.RefreshGarageNameTag);
     }
 
     [Inject]
@@ -562,7 +562,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
             }
             this.UpdateCubeCount();
             this.slotChanged(this.GetTargetSlotId());
-            MachineSetup.guo();
+            MachineSetup.TrackGarageSlotActivated();
             return ScreenOpenResult.Open;
         }
         return ScreenOpenResult.DoNotOpen;
@@ -584,7 +584,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
             if (switched && !this.MothershipService.IsRoboShopVisible())
             {
                 this.slotChanged(this.GetTargetSlotId());
-                this.ColorDataManager.__nd67cdbcbbbc98472d14303f5();
+                this.ColorDataManager.RemoveAllCubes();
                 this.SaveActiveSlot();
                 this.ReapplyCurrentName();
             }
@@ -613,7 +613,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     public void LoadGarageSlots()
     {
         this.slotsLoaded = false;
-        acn serviceRequest = this.ServiceRequestFactory.Create<acn>();
+        IGarageSlotsRequest serviceRequest = this.ServiceRequestFactory.Create<IGarageSlotsRequest>();
         serviceRequest.SetAnswer(new ServiceAnswer<GarageSnapshot>(delegate (GarageSnapshot snapshot)
         {
             this.SetCurrentSlotId(snapshot.CubeCount);
@@ -627,7 +627,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
             this.RebuildAllCubes();
             this.RobotStatusService.AddCpuRatingListener(this.OnCpuChanged);
             this.slotsLoaded = true;
-            this.SlotStorage.rsg(snapshot.SlotIds);
+            this.SlotStorage.SetSlotOrder(snapshot.SlotIds);
             this.SlotCatalog.LoadControlSettings(snapshot.Slots);
             this.NotifyGarageInitialized();
         }, this.OnServiceError));
@@ -638,7 +638,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
     {
         Action callback = onLoaded;
         this.LoadingIcon.NotifyLoading(StringResolver.ResolveString(1518598414));
-        acn serviceRequest = this.ServiceRequestFactory.Create<acn>();
+        IGarageSlotsRequest serviceRequest = this.ServiceRequestFactory.Create<IGarageSlotsRequest>();
         serviceRequest.SetAnswer(new ServiceAnswer<GarageSnapshot>(delegate (GarageSnapshot snapshot)
         {
             this.LoadingIcon.NotifyLoadingDone();
@@ -660,7 +660,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     public void RefreshGarageView()
     {
-        this.SlotStorage.rsh(this.slots, this.GetCurrentSlotId(), this.maxSlotCount);
+        this.SlotStorage.SetSlots(this.slots, this.GetCurrentSlotId(), this.maxSlotCount);
         this.UpdateCubeCount();
         this.nameChanged(this.GetCurrentName());
         this.GetPropActivator().SetGarageNameAndBay(this.GetCurrentName(), this.SlotRepository.GetShownBayNumber());
@@ -668,7 +668,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     public void SwitchSlotAndRefresh(uint slot)
     {
-        this.SlotStorage.rsi(slot);
+        this.SlotStorage.SetSelectedSlot(slot);
         this.RefreshGarageView();
     }
 
@@ -749,7 +749,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     private void RequestSlotDataForSave(uint slotId, Action onCompleted)
     {
-        IServiceRequest serviceRequest = this.ServiceRequestFactory.Create<bzj>().SetAnswer(new ServiceAnswer<MachineBuildData>(delegate (MachineBuildData data)
+        IServiceRequest serviceRequest = this.ServiceRequestFactory.Create<ILoadCurrentMachineRequest>().SetAnswer(new ServiceAnswer<MachineBuildData>(delegate (MachineBuildData data)
         {
             this.LoadSlotColorData(data, Authentication.User.Instance().Username, slotId, onCompleted);
         }, this.OnServiceError));
@@ -804,7 +804,7 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
 
     private void LoadSlotColorData(MachineBuildData data, string userName, uint slotId, Action onDone)
     {
-        afp serviceRequest = this.ServiceRequestFactory.Create<afp, NameIdPair>(new NameIdPair(userName, slotId));
+        IRobotColorDataRequest serviceRequest = this.ServiceRequestFactory.Create<IRobotColorDataRequest, NameIdPair>(new NameIdPair(userName, slotId));
         serviceRequest.SetAnswer(new ServiceAnswer<byte[]>(delegate (byte[] response)
         {
             data.Model.SetColorData(response);
@@ -828,8 +828,8 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         {
             try
             {
-                this.ColorDataManager.__n44545554938efb13ffb37e55(response.Model);
-                this.ColorDataManager.__nd67cdbcbbbc98472d14303f5();
+                this.ColorDataManager.SetMachineModel(response.Model);
+                this.ColorDataManager.RemoveAllCubes();
                 this.ColorDataApplier.LoadMachine(response.Model, onDone, slotId);
             }
             catch (Exception ex)
@@ -856,14 +856,14 @@ internal sealed class GarageSlotPresenter : IWaitForFrameworkDestruction, IWaitF
         this.ScreenManager.ShowScreen(GuiScreens.Garage);
         this.SetTargetSlotId(this.GetCurrentSlotId());
         this.LoadingIcon.NotifyLoading(StringResolver.ResolveString(1518598422));
-        azl serviceRequest = this.ServiceRequestFactory.Create<azl, st>(new st(this.GetCurrentSlotId()));
+        ISetSelectedRobotRequest serviceRequest = this.ServiceRequestFactory.Create<ISetSelectedRobotRequest, st>(new st(this.GetCurrentSlotId()));
         serviceRequest.SetAnswer(new ServiceAnswer<st>(this.OnGarageOpened, this.OnServiceError));
         serviceRequest.Execute();
     }
 
     private void LoadMaxSlotCount()
     {
-        cbp serviceRequest = this.ServiceRequestFactory.Create<cbp>();
+        IFetchMaxGarageSlotCountRequest serviceRequest = this.ServiceRequestFactory.Create<IFetchMaxGarageSlotCountRequest>();
         serviceRequest.SetAnswer(new ServiceAnswer<uint>(delegate (uint numGarages)
         {
             this.maxSlotCountLoaded = true;

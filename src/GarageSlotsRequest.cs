@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 using Svelto.DataStructures;
 using Svelto.ServiceLayer;
 
-internal sealed class GarageSlotsRequest : QuitOnFailureRequest<GarageSnapshot>, acn, IServiceRequest, IAnswerOnComplete<GarageSnapshot>
+internal sealed class GarageSlotsRequest : QuitOnFailureRequest<GarageSnapshot>, IGarageSlotsRequest, IServiceRequest, IAnswerOnComplete<GarageSnapshot>
 {
     private const byte CurrentSlotParameter = 45;
     private const byte SlotIdsParameter = 46;

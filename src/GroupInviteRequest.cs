@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using UnityEngine;
 
-internal sealed class GroupInviteRequest : DefaultAlternativeService<ItemGroup2>, Svelto.ServiceLayer.IAnswerOnComplete<ItemGroup2>, Svelto.ServiceLayer.IServiceRequest<cci>, aus, Svelto.ServiceLayer.IServiceRequest {
+internal sealed class GroupInviteRequest : DefaultAlternativeService<ItemGroup2>, Svelto.ServiceLayer.IAnswerOnComplete<ItemGroup2>, Svelto.ServiceLayer.IServiceRequest<cci>, IGroupInviteRequest, Svelto.ServiceLayer.IServiceRequest {
     private cci __mRequest;
 
     public GroupInviteRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518517737), (byte)0)
@@ -39,11 +39,11 @@ internal sealed class GroupInviteRequest : DefaultAlternativeService<ItemGroup2>
         name = (string)response.Parameters[(byte)16];
         invitedName = (string)response.Parameters[(byte)1];
         
-        if (InviteRegistry.rog == null || !InviteRegistry.rog.IsCustom()) {
-            InviteRegistry.rog = new ItemGroup2(name, this.__mRequest.aeec);
-            InviteRegistry.rog.AddItem(new auj(this.__mRequest.aeec, auj.auk.Ready));
+        if (InviteRegistry.ActivePlatoon == null || !InviteRegistry.ActivePlatoon.IsCustom()) {
+            InviteRegistry.ActivePlatoon = new ItemGroup2(name, this.__mRequest.aeec);
+            InviteRegistry.ActivePlatoon.AddItem(new auj(this.__mRequest.aeec, auj.auk.Ready));
         }
-        InviteRegistry.rog.AddItem(new auj(invitedName, auj.auk.Invited));
-        return (ItemGroup2)InviteRegistry.rog.Clone();
+        InviteRegistry.ActivePlatoon.AddItem(new auj(invitedName, auj.auk.Invited));
+        return (ItemGroup2)InviteRegistry.ActivePlatoon.Clone();
     }
 }

@@ -17,21 +17,21 @@ internal sealed class HeightSpring
 	public HeightSpring(float maxSpeed, float maxLeadSec, float forceFraction)
 	{
 		this.stiffness = (1f - Mathf.Pow(0.01f, forceFraction / maxLeadSec)) / forceFraction;
-		scp(maxSpeed);
+		SetSpeedLimit(maxSpeed);
 	}
 
-	public void scp(float speed)
+	public void SetSpeedLimit(float speed)
 	{
 		maxSpeed = speed;
 		maxAcceleration = maxSpeed * stiffness;
 	}
 
-	public float sco()
+	public float GetStiffness()
 	{
 		return stiffness;
 	}
 
-	public void scr(Vector3 destination)
+	public void SetTargetPosition(Vector3 destination)
 	{
 		target = destination;
 	}
@@ -46,12 +46,12 @@ internal sealed class HeightSpring
 		onReached = (Action)Delegate.Remove(onReached, listener);
 	}
 
-	public Vector3 sct(Vector3 current)
+	public Vector3 ComputeDesiredVelocity(Vector3 current)
 	{
 		return (target - current) * stiffness;
 	}
 
-	public Vector3 scs(Vector3 desiredVelocity, Vector3 currentVelocity, float dt)
+	public Vector3 LimitVelocity(Vector3 desiredVelocity, Vector3 currentVelocity, float dt)
 	{
 		if (desiredVelocity.sqrMagnitude > maxSpeed * maxSpeed)
 		{

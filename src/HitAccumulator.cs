@@ -38,8 +38,8 @@ internal sealed class HitAccumulator
             }
             RayHitInfo hit = new RayHitInfo();
             hit.vin = machineId;
-            hit.vio = entry.Key.fwk;
-            hit.vip = entry.Value;
+            hit.hitCell = entry.Key.cubeGridPos;
+            hit.hitAmount = entry.Value;
             hits.Add(hit);
         }
     }
@@ -60,7 +60,7 @@ internal sealed class HitAccumulator
         {
             remaining *= damageStats.protoniumDamageScale;
         }
-        if (hitItem.fwd > 0)
+        if (hitItem.shieldAmount > 0)
         {
             remaining *= damageStats.shieldDamageScale;
         }
@@ -74,7 +74,7 @@ internal sealed class HitAccumulator
             InventoryItem item = _frontier.Dequeue();
             int already;
             damageByItem.TryGetValue(item, out already);
-            int healthLeft = item.fwa - already;
+            int healthLeft = item.remainingHealth - already;
             if (healthLeft > 0)
             {
                 int applied = Mathf.Min(healthLeft, Mathf.CeilToInt(remaining));
@@ -88,7 +88,7 @@ internal sealed class HitAccumulator
             }
             if (remaining >= 1f && machine != null)
             {
-                EnqueueNeighbours(item.fwk, machine);
+                EnqueueNeighbours(item.cubeGridPos, machine);
             }
         }
     }
@@ -109,7 +109,7 @@ internal sealed class HitAccumulator
         {
             return;
         }
-        InventoryItem neighbour = ShotKeyFactory.syz(new Byte3((byte)x, (byte)y, (byte)z), machine);
+        InventoryItem neighbour = ShotKeyFactory.GetItemAtCell(new Byte3((byte)x, (byte)y, (byte)z), machine);
         if (neighbour != null && !neighbour.IsDestroyed() && _visited.Add(neighbour))
         {
             _frontier.Enqueue(neighbour);

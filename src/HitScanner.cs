@@ -41,7 +41,7 @@ internal static class HitScanner
                 return true;
             ActiveLayerMask = LayerMasks.LayerMask11;
         }
-        else if (context.TeamRelations.jzz(TargetType.Player, context.OwnerMachineId))
+        else if (context.TeamRelations.IsLocalPlayer(TargetType.Player, context.OwnerMachineId))
         {
             if (ScanPlayers(ref playerRay, ref context, results, LayerMasks.LayerMask07))
                 return true;
@@ -69,7 +69,7 @@ internal static class HitScanner
         for (int i = 0; i < results.Length; i++)
             results[i].agaz(ref ray);
 
-        if (context.OwnerMachineId == context.TeamRelations.jzv())
+        if (context.OwnerMachineId == context.TeamRelations.GetLocalTargetId())
             ActiveLayerMask = LayerMasks.LayerMask10;
         else
             ActiveLayerMask = LayerMasks.LayerMask11;
@@ -103,7 +103,7 @@ internal static class HitScanner
                 hitBackward = UnityEngine.Physics.Raycast(hit.point, -ray.Direction, out backHit, UnityEngine.Vector3.Distance(ray.Origin, hit.point), 1 << LayerMasks.LayerIndex20);
                 if (hitBackward)
                 {
-                    shieldType = LayerClassifier.pgp(backHit.collider.gameObject.layer);
+                    shieldType = LayerClassifier.ClassifyLayer(backHit.collider.gameObject.layer);
                     if (shieldType == TargetType.FusionShield)
                         hit = backHit;
                 }
@@ -122,7 +122,7 @@ internal static class HitScanner
 
         if (hitForward || hitBackward)
         {
-            targetType = LayerClassifier.pgp(hit.collider.gameObject.layer);
+            targetType = LayerClassifier.ClassifyLayer(hit.collider.gameObject.layer);
             if (!checkShields
                 || checkShields
                     && targetType == TargetType.FusionShield
@@ -131,17 +131,17 @@ internal static class HitScanner
             {
                 hitForward = UnityEngine.Physics.Raycast(ray.Origin, ray.Direction, out hit, ray.Range, ActiveLayerMask);
                 if (hitForward)
-                    targetType = LayerClassifier.pgp(hit.collider.gameObject.layer);
+                    targetType = LayerClassifier.ClassifyLayer(hit.collider.gameObject.layer);
             }
 
             if (hitForward || hitBackward)
             {
-                if (LayerClassifier.pgo(targetType))
+                if (LayerClassifier.IsMachineTarget(targetType))
                 {
-                    hitObject = GameObjectResolver.sdz(hit.transform);
+                    hitObject = GameObjectResolver.GetRootGameObject(hit.transform);
                     machineId = context.EntityLookup.GetId(targetType, hitObject);
                     ownerId = context.MachineRegistry.GetParent(targetType, machineId);
-                    isAlly = context.TeamRelations.kad(targetType, ownerId) == context.TeamRelations.kad(TargetType.Player, context.OwnerMachineId);
+                    isAlly = context.TeamRelations.GetTargetTeam(targetType, ownerId) == context.TeamRelations.GetTargetTeam(TargetType.Player, context.OwnerMachineId);
                     if (!skipAllies || !isAlly)
                     {
                         hitCount = ResolveCubeHits(ref ray, targetType, hit, ref context, machineId, results);
@@ -196,7 +196,7 @@ internal static class HitScanner
         hitAny = UnityEngine.Physics.Raycast(ray.Origin, ray.Direction, out hit, ray.Range, layerMask);
         if (hitAny)
         {
-            hitObject = GameObjectResolver.sdz(hit.transform);
+            hitObject = GameObjectResolver.GetRootGameObject(hit.transform);
             machineId = context.EntityLookup.GetId(TargetType.Player, hitObject);
             hitTotal = ResolveCubeHits(ref ray, TargetType.Player, hit, ref context, machineId, results);
             for (i = 0, count = hitTotal; i < count; i++)

@@ -4,7 +4,7 @@ internal sealed class ICommandRouter
 {
     private readonly Dictionary<int, int> _values = new Dictionary<int, int>();
 
-    public void unw(IDictionary<int, int> changes, bool isFullUpdate)
+    public void ApplyValueChanges(IDictionary<int, int> changes, bool isFullUpdate)
     {
         if (isFullUpdate)
         {

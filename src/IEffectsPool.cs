@@ -8,7 +8,7 @@ internal interface IEffectsPool
 
     string GetClientId();
 
-    string jvx();
+    string GetGameGuid();
 
-    DateTime jwd();
+    DateTime GetServerSetTime();
 }

@@ -33,7 +33,7 @@ internal sealed class IMatchState
         return GetPlayerName(playerId);
     }
 
-    public string pte(int playerId)
+    public string GetPlayerNameById(int playerId)
     {
         return GetPlayerName(playerId);
     }

@@ -15,7 +15,7 @@ internal sealed class IProjectileSpawner
     [Inject]
     internal Svelto.ES.IEntityFactory EntityFactory { private get; set; }
 
-    public void hpr(GameObject prefab, ItemCategory category)
+    public void EnsurePrefabPooled(GameObject prefab, ItemCategory category)
     {
         if (prefab == null)
         {
@@ -34,7 +34,7 @@ internal sealed class IProjectileSpawner
         return Spawn(weapon, position, direction);
     }
 
-    public GameObject hpq(IonDistorterShootingNode weapon, ref Vector3 position, ref Vector3 direction)
+    public GameObject SpawnIonDistorterProjectile(IonDistorterShootingNode weapon, ref Vector3 position, ref Vector3 direction)
     {
         return Spawn(weapon, position, direction);
     }
@@ -61,7 +61,7 @@ internal sealed class IProjectileSpawner
         {
             return null;
         }
-        hpr(prefab, weapon.itemCategory.itemCategory);
+        EnsurePrefabPooled(prefab, weapon.itemCategory.itemCategory);
         GameObject projectile = Pool.Use(prefab.GetInstanceID(), () => CreateProjectile(prefab));
         Vector3 launchDirection = direction.sqrMagnitude > 0f ? direction.normalized : weapon.weaponRotationTransforms.verticalTransform.forward;
         Transform transform = projectile.transform;

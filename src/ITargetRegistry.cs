@@ -79,12 +79,12 @@ internal sealed class ITargetRegistry
         return HasEntity(targetType, id);
     }
 
-    public bool spi(TargetType targetType, int id)
+    public bool ContainsTarget(TargetType targetType, int id)
     {
         return HasEntity(targetType, id);
     }
 
-    public int jzv()
+    public int GetLocalTargetId()
     {
         return _localPlayerId;
     }
@@ -133,20 +133,20 @@ internal sealed class ITargetRegistry
 
     public int GetLocalTeam()
     {
-        return kad(TargetType.Player, _localPlayerId);
+        return GetTargetTeam(TargetType.Player, _localPlayerId);
     }
 
-    public int kai()
+    public int GetLocalPlayerTeam()
     {
         return GetLocalTeam();
     }
 
-    public bool jzw()
+    public bool IsLocalPlayerRegistered()
     {
         return HasLocalPlayer();
     }
 
-    public bool jzx()
+    public bool HasEnemyPlayers()
     {
         int localTeam = GetLocalTeam();
         Dictionary<int, Target> players;
@@ -163,57 +163,57 @@ internal sealed class ITargetRegistry
         return false;
     }
 
-    public bool jzz(TargetType targetType, int id)
+    public bool IsLocalPlayer(TargetType targetType, int id)
     {
         return targetType == TargetType.Player && id == _localPlayerId && HasEntity(targetType, id);
     }
 
     public bool IsLocal(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsLocalPlayerTarget(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsLocalTarget(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool isLocalTarget(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsEntityLocalPlayer(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsValidLocal(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsMyMachine(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsPlayer(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
     public bool IsTargetOfType(TargetType targetType, int id)
     {
-        return jzz(targetType, id);
+        return IsLocalPlayer(targetType, id);
     }
 
-    public int kad(TargetType targetType, int id)
+    public int GetTargetTeam(TargetType targetType, int id)
     {
         Target target = TryFind(targetType, id);
         return target != null ? target.team : -1;
@@ -221,45 +221,45 @@ internal sealed class ITargetRegistry
 
     public int GetTeam(TargetType targetType, int id)
     {
-        return kad(targetType, id);
+        return GetTargetTeam(targetType, id);
     }
 
-    public bool kag(int team)
+    public bool IsLocalTeam(int team)
     {
         return HasLocalPlayer() && team == GetLocalTeam();
     }
 
     public bool IsMyTeam(int team)
     {
-        return kag(team);
+        return IsLocalTeam(team);
     }
 
     public bool IsTeamBaseHealthNode(int team)
     {
-        return kag(team) && kak(TargetType.TeamBase, team).Count > 0;
+        return IsLocalTeam(team) && GetTargetIdsOnTeam(TargetType.TeamBase, team).Count > 0;
     }
 
-    public bool kaf(TargetType targetType, int id)
+    public bool IsOnLocalTeam(TargetType targetType, int id)
     {
-        return HasEntity(targetType, id) && kag(kad(targetType, id));
+        return HasEntity(targetType, id) && IsLocalTeam(GetTargetTeam(targetType, id));
     }
 
     public bool IsOnMyTeam(TargetType targetType, int id)
     {
-        return kaf(targetType, id);
+        return IsOnLocalTeam(targetType, id);
     }
 
     public bool IsTeamMate(TargetType targetType, int id)
     {
-        return kaf(targetType, id);
+        return IsOnLocalTeam(targetType, id);
     }
 
     public bool IsParticipant(TargetType targetType, int id)
     {
-        return kaf(targetType, id);
+        return IsOnLocalTeam(targetType, id);
     }
 
-    public IList<int> kah(TargetType targetType)
+    public IList<int> GetTargetIds(TargetType targetType)
     {
         return GetPlayerIds(targetType);
     }
@@ -274,7 +274,7 @@ internal sealed class ITargetRegistry
         return new List<int>();
     }
 
-    public IList<int> kak(TargetType targetType, int team)
+    public IList<int> GetTargetIdsOnTeam(TargetType targetType, int team)
     {
         List<int> ids = new List<int>();
         Dictionary<int, Target> targets;
@@ -293,12 +293,12 @@ internal sealed class ITargetRegistry
 
     public ReadOnlyCollection<int> GetActiveEntitiesIndices(TargetType targetType, int team)
     {
-        return new ReadOnlyCollection<int>(kak(targetType, team));
+        return new ReadOnlyCollection<int>(GetTargetIdsOnTeam(targetType, team));
     }
 
     public int GetTargetCount(TargetType targetType, int team)
     {
-        return kak(targetType, team).Count;
+        return GetTargetIdsOnTeam(targetType, team).Count;
     }
 
     public bool IsCloaked(TargetType targetType, int id)
@@ -320,7 +320,7 @@ internal sealed class ITargetRegistry
         return target != null && target.isProtected;
     }
 
-    public void spb(TargetType targetType, int id, InventoryItem item, int damage, ref Dictionary<InventoryItem, int> damageByItem)
+    public void AddItemDamage(TargetType targetType, int id, InventoryItem item, int damage, ref Dictionary<InventoryItem, int> damageByItem)
     {
         Target target = Find(targetType, id);
         int total;
@@ -330,7 +330,7 @@ internal sealed class ITargetRegistry
         damageByItem[item] = total;
     }
 
-    public void spe(int id, Dictionary<InventoryItem, int> damageByItem, List<RayHitInfo> sources)
+    public void AccumulateEffort(int id, Dictionary<InventoryItem, int> damageByItem, List<RayHitInfo> sources)
     {
         uint effort;
         _effortByTarget.TryGetValue(id, out effort);
@@ -345,7 +345,7 @@ internal sealed class ITargetRegistry
         }
     }
 
-    public List<InventoryItem> spj(TargetType targetType, int id)
+    public List<InventoryItem> TakeDamagedItems(TargetType targetType, int id)
     {
         Target target = TryFind(targetType, id);
         if (target == null)

@@ -31,7 +31,7 @@ internal sealed class InitializeBattleCommand : ICommand
     {
         StateController.PauseAiming();
         DropPlayerItemsCommand dropCommand = DiContainer.Build<DropPlayerItemsCommand>();
-        dropCommand.Inject(ConfigProvider.jzv());
+        dropCommand.Inject(ConfigProvider.GetLocalTargetId());
         dropCommand.Execute();
         RequestSpawnPointCommand nextCommand = DiContainer.Build<RequestSpawnPointCommand>();
         nextCommand.Execute();

@@ -21,11 +21,11 @@ internal sealed class InventoryItem
     public bool inGraph;
     public Vector3 centerMass;
     public float mass;
-    public float fvx;
-    public float fvy;
-    public float fvz;
-    public int fwv;
-    public Color fwq;
+    public float weightFactor;
+    public float horizontalAimAngle;
+    public float verticalAimAngle;
+    public int colorPaletteIndex;
+    public Color paletteDiffuseColor;
     public int photonId;
     public int protectionHealth;
     public int collisionTeamId;
@@ -47,7 +47,7 @@ internal sealed class InventoryItem
         return _cubeData;
     }
 
-    public PersistentCubeData fxb()
+    public PersistentCubeData GetPartCubeData()
     {
         return _cubeData;
     }
@@ -82,7 +82,7 @@ internal sealed class InventoryItem
         return _group;
     }
 
-    public CubeGroup fxd()
+    public CubeGroup GetOwnerGroup()
     {
         return _group;
     }
@@ -102,7 +102,7 @@ internal sealed class InventoryItem
         return new ConnectionData(this);
     }
 
-    public Byte3 fwk
+    public Byte3 cubeGridPos
     {
         get { return cubeGridPosition; }
     }
@@ -137,7 +137,7 @@ internal sealed class InventoryItem
         get { return (int)Byte3.GridKey(cubeGridPosition.x, cubeGridPosition.y, cubeGridPosition.z); }
     }
 
-    public int fwo
+    public int CubeRotation
     {
         get { return rotation; }
     }
@@ -147,17 +147,17 @@ internal sealed class InventoryItem
         get { return rotation; }
     }
 
-    public int fwa
+    public int remainingHealth
     {
         get { return health; }
     }
 
-    public int fwb
+    public int fullHealth
     {
         get { return maxHealth; }
     }
 
-    public int fwd
+    public int shieldAmount
     {
         get { return shield; }
     }
@@ -167,17 +167,17 @@ internal sealed class InventoryItem
         get { return primary; }
     }
 
-    public Vector3 fwm
+    public Vector3 CenterMass
     {
         get { return centerMass; }
     }
 
-    public float fvw
+    public float cubeMass
     {
         get { return mass; }
     }
 
-    public ViewState[] fwt
+    public ViewState[] CubeBounds
     {
         get { return cubeBounds; }
     }

@@ -14,28 +14,28 @@ internal sealed class InventoryPresenter : GuiScreenBase, IComponent, ITickable
     private bool _orderChanged;
     private bool _isActive;
 
-    public void lgz(Action<WeaponReorderButton[]> listener)
+    public void AddOrderChangedListener(Action<WeaponReorderButton[]> listener)
     {
         _onOrderChanged += listener;
     }
 
-    public void lha(Action<WeaponReorderButton[]> listener)
+    public void RemoveOrderChangedListener(Action<WeaponReorderButton[]> listener)
     {
         _onOrderChanged -= listener;
     }
 
-    public void lhb(Action<int> listener)
+    public void AddItemSelectedListener(Action<int> listener)
     {
         _onItemSelected += listener;
     }
 
-    public void lhl(int itemDescriptorKey)
+    public void UnlockItemButton(int itemDescriptorKey)
     {
         for (int i = 0; i < _buttons.Count; i++)
         {
             if (_buttons[i].itemDescriptorKey == itemDescriptorKey)
             {
-                _buttons[i].buttonState = WeaponReorderButton.cjv.Unlocked;
+                _buttons[i].buttonState = WeaponReorderButton.ReorderButtonState.Unlocked;
             }
         }
     }
@@ -61,7 +61,7 @@ internal sealed class InventoryPresenter : GuiScreenBase, IComponent, ITickable
         }
         _lastSelected = selected;
         WeaponReorderButton button = selected != null ? selected.GetComponent<WeaponReorderButton>() : null;
-        if (button == null || button.buttonState == WeaponReorderButton.cjv.Locked || !_buttons.Contains(button))
+        if (button == null || button.buttonState == WeaponReorderButton.ReorderButtonState.Locked || !_buttons.Contains(button))
         {
             return;
         }

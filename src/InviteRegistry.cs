@@ -5,7 +5,7 @@ internal static class InviteRegistry
     private static List<Friend> _friends;
     private static ItemGroup2 _platoon = new ItemGroup2();
 
-    public static Dictionary<string, object> rof;
+    public static Dictionary<string, object> submittedData;
     public static List<string> prices = new List<string>();
     public static object roh;
 
@@ -15,7 +15,7 @@ internal static class InviteRegistry
         set { _friends = value; }
     }
 
-    public static List<Friend> roe
+    public static List<Friend> KnownFriends
     {
         get { return _friends; }
     }
@@ -35,7 +35,7 @@ internal static class InviteRegistry
         get { return _friends; }
     }
 
-    public static ItemGroup2 rog
+    public static ItemGroup2 ActivePlatoon
     {
         get { return _platoon; }
         set { _platoon = value; }

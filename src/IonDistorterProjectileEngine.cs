@@ -80,7 +80,7 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
                 EntityLookup = HitTargetRepository,
                 MachineRegistry = TargetLookupService,
                 TeamRelations = TargetRegistry,
-                OwnerMachineId = TargetRegistry.jzv(),
+                OwnerMachineId = TargetRegistry.GetLocalTargetId(),
                 IsPrimaryPass = false,
                 ShieldTag = StringResolver.ResolveString(1518508474)
             };
@@ -119,7 +119,7 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
         var showRipple = true;
         var hitRotation = Quaternion.LookRotation(hitResult.normal);
         var targetType = hitResult.targetType;
-        if (LayerClassifier.pgo(targetType))
+        if (LayerClassifier.IsMachineTarget(targetType))
         {
             var first = true;
             var targetMachineId = hitResult.hitTargetMachineId;
@@ -130,8 +130,8 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
 
             var entityID = TargetLookupService.GetParent(targetType, hitResult.hitTargetMachineId);
 
-            var isEnemy = TargetRegistry.jzz(targetType, entityID);
-            var ownerIsEnemy = TargetRegistry.jzz(TargetType.Player, ionDistorterProjectileNode.projectileOwnerComponent.ownerId);
+            var isEnemy = TargetRegistry.IsLocalPlayer(targetType, entityID);
+            var ownerIsEnemy = TargetRegistry.IsLocalPlayer(TargetType.Player, ionDistorterProjectileNode.projectileOwnerComponent.ownerId);
 
             if (!hitResult.hitAlly && !hitResult.hitSelf && !hitResult.hitOwnBase)
             {
@@ -139,7 +139,7 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
 
                 InventoryItem shieldItem = null;
                 var targetMachine = MachineRegistry.Get(targetType, hitResult.hitTargetMachineId);
-                shieldItem = ShotKeyFactory.syz(hitResult.cellHit.Cell, targetMachine);
+                shieldItem = ShotKeyFactory.GetItemAtCell(hitResult.cellHit.Cell, targetMachine);
 
                 var shieldActive = IsShieldActive(shieldItem);
 
@@ -203,7 +203,7 @@ sealed class IonDistorterProjectileEngine : SingleNodeEngine<IonDistorterProject
 
     static bool IsShieldActive(InventoryItem item)
     {
-        if (item != null && item.fwd > 0)
+        if (item != null && item.shieldAmount > 0)
             return true;
 
         return false;

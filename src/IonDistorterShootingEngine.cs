@@ -47,7 +47,7 @@ internal sealed class IonDistorterShootingEngine : INodeEngine<INode>, IEngine, 
             UnityEngine.Vector3 muzzlePos = WeaponAim.GetMuzzlePosition(node.muzzleFlashComponent);
             UnityEngine.Vector3 muzzleDir = node.weaponRotationTransforms.verticalTransform.forward;
             // Let the projectile service determine the actual spawning point and projectile trajectory.
-            MuzzleEffects.hpq(node, ref muzzlePos, ref muzzleDir);
+            MuzzleEffects.SpawnIonDistorterProjectile(node, ref muzzlePos, ref muzzleDir);
 
             node.animationComponent.animator.Play(StringResolver.ResolveString(1518508434), -1, 0.0f);
 

@@ -50,7 +50,7 @@ internal sealed class ItemCountTracker : Svelto.Context.IWaitForFrameworkInitial
 
         foreach (InventoryItem item in itemDescriptorActive2)
         {
-            ItemCategory category = item.fxb().itemDescriptor.itemCategory;
+            ItemCategory category = item.GetPartCubeData().itemDescriptor.itemCategory;
             if (!categories.Contains(category))
             {
                 categories.Add(category);
@@ -88,7 +88,7 @@ internal sealed class ItemCountTracker : Svelto.Context.IWaitForFrameworkInitial
 
     void OnMachinePartAdded(InventoryItem item)
     {
-        ItemDescriptor partData = item.fxb().itemDescriptor;
+        ItemDescriptor partData = item.GetPartCubeData().itemDescriptor;
         if (partData != null && partData.isActivable)
         {
             itemDescriptorActive[ItemDescriptorKey.GenerateKey(partData)]++;
@@ -100,7 +100,7 @@ internal sealed class ItemCountTracker : Svelto.Context.IWaitForFrameworkInitial
 
     void OnMachinePartRemoved(Byte3 block, PlacedObject placedObject)
     {
-        var partData = placedObject.GetOwner().fxb().itemDescriptor;
+        var partData = placedObject.GetOwner().GetPartCubeData().itemDescriptor;
         if (partData != null && partData.isActivable)
         {
             itemDescriptorActive[ItemDescriptorKey.GenerateKey(partData)]--;

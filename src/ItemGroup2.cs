@@ -53,7 +53,7 @@ internal sealed class ItemGroup2 : ICloneable
 
     public void AddItem(auj item)
     {
-        if (!GetItems().Any(member => member.ryb == item.ryb))
+        if (!GetItems().Any(member => member.memberUserName == item.memberUserName))
         {
             Array.Resize(ref items, GetItems().Length + 1);
             GetItems()[GetItems().Length - 1] = item;
@@ -65,12 +65,12 @@ internal sealed class ItemGroup2 : ICloneable
     public void RemoveItem(string memberName)
     {
         auj[] remaining;
-        if (GetItems().Any(member => member.ryb == memberName))
+        if (GetItems().Any(member => member.memberUserName == memberName))
         {
             remaining = new auj[GetItems().Length - 1];
             int i = 0;
             foreach (auj member in GetItems())
-                if (member.ryb != memberName)
+                if (member.memberUserName != memberName)
                 {
                     remaining[i] = member;
                     i++;
@@ -82,10 +82,10 @@ internal sealed class ItemGroup2 : ICloneable
     public void ReplaceItem(string memberName, auj.auk status)
     {
         string targetName = memberName;
-        if (!GetItems().Any(member => member.ryb == targetName))
+        if (!GetItems().Any(member => member.memberUserName == targetName))
             throw new Exception(StringResolver.ResolveString(1518556002));
 
-        auj existing = GetItems().First(member => member.ryb == targetName);
+        auj existing = GetItems().First(member => member.memberUserName == targetName);
         GetItems()[Array.IndexOf(GetItems(), existing)] = new auj(targetName, status);
     }
 
@@ -98,7 +98,7 @@ internal sealed class ItemGroup2 : ICloneable
             {
                 foreach (auj member in GetItems())
                 {
-                    copy.AddItem(new auj(member.ryb, member.ryc));
+                    copy.AddItem(new auj(member.memberUserName, member.ryc));
                 }
             }
             return copy;
@@ -112,12 +112,12 @@ internal sealed class ItemGroup2 : ICloneable
         if (items == null || items.Length == 0)
             throw new Exception(StringResolver.ResolveString(1518555980));
 
-        return GetItems().First(member => member.ryb == memberName);
+        return GetItems().First(member => member.memberUserName == memberName);
     }
 
     public bool ContainsItem(string memberName)
     {
-        return GetItems().Any(member => member.ryb == memberName);
+        return GetItems().Any(member => member.memberUserName == memberName);
     }
 
     public bool IsLocalPlayerGroup()
@@ -128,12 +128,12 @@ internal sealed class ItemGroup2 : ICloneable
     public string[] GetOtherNames()
     {
         auj[] members = GetItems();
-        return members.Where(IsNotLocalPlayer).Select(member => member.ryb).ToArray();
+        return members.Where(IsNotLocalPlayer).Select(member => member.memberUserName).ToArray();
     }
 
     static bool IsNotLocalPlayer(auj member)
     {
-        return member.ryb != PlatoonController.GetLocalUsername();
+        return member.memberUserName != PlatoonController.GetLocalUsername();
     }
 
     public int CountInvited()

@@ -4,7 +4,7 @@ internal sealed class ItemService
 {
     private readonly Dictionary<float, float> _appliedValues = new Dictionary<float, float>();
 
-    public void iye(float item, float value)
+    public void SetAppliedValue(float item, float value)
     {
         _appliedValues[item] = value;
     }

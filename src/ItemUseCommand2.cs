@@ -22,7 +22,7 @@ sealed class ItemUseCommand2 : IInjectableCommand<int>, ICommand
     {
         var playerInfo = Inventory as NetworkSpawnTarget;
         playerInfo.Kick(machineId);
-        Notifier.tvm(machineId);
+        Notifier.ClearTargetState(machineId);
     }
 
 }

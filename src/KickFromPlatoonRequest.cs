@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class KickFromPlatoonRequest : SocialNameRequest<ItemGroup2>, ccs
+internal sealed class KickFromPlatoonRequest : SocialNameRequest<ItemGroup2>, IKickFromPlatoonRequest
 {
     public KickFromPlatoonRequest() : base(StringResolver.ResolveString(1518517737))
     {
@@ -14,14 +14,14 @@ internal sealed class KickFromPlatoonRequest : SocialNameRequest<ItemGroup2>, cc
 
     protected override ItemGroup2 ParseResponse(OperationResponse response)
     {
-        if (InviteRegistry.rog.CountItems() > 2)
+        if (InviteRegistry.ActivePlatoon.CountItems() > 2)
         {
-            InviteRegistry.rog.RemoveItem(_userName);
+            InviteRegistry.ActivePlatoon.RemoveItem(_userName);
         }
         else
         {
-            InviteRegistry.rog = new ItemGroup2();
+            InviteRegistry.ActivePlatoon = new ItemGroup2();
         }
-        return (ItemGroup2)InviteRegistry.rog.Clone();
+        return (ItemGroup2)InviteRegistry.ActivePlatoon.Clone();
     }
 }

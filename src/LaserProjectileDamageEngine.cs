@@ -59,7 +59,7 @@ sealed class LaserProjectileDamageEngine : SingleNodeEngine<LaserProjectileNode>
     void ApplyDamage(LaserProjectileNode node, HitResult hit)
     {
         TargetType targetType = hit.targetType;
-        if (hit.hitAlly || hit.hitSelf || hit.hitOwnBase || !LayerClassifier.pgo(targetType))
+        if (hit.hitAlly || hit.hitSelf || hit.hitOwnBase || !LayerClassifier.IsMachineTarget(targetType))
         {
             return;
         }
@@ -71,7 +71,7 @@ sealed class LaserProjectileDamageEngine : SingleNodeEngine<LaserProjectileNode>
             return;
         }
 
-        InventoryItem hitItem = ShotKeyFactory.syz(hit.cellHit.Cell, machine);
+        InventoryItem hitItem = ShotKeyFactory.GetItemAtCell(hit.cellHit.Cell, machine);
         if (hitItem == null)
         {
             return;
@@ -89,7 +89,7 @@ sealed class LaserProjectileDamageEngine : SingleNodeEngine<LaserProjectileNode>
         }
 
         Transform projectile = node.transformComponent.T;
-        Vector3 nodePosition = AimMath.GetNodeWorldPosition(_healthChanges[0].vio, rigidbody, targetType);
+        Vector3 nodePosition = AimMath.GetNodeWorldPosition(_healthChanges[0].hitCell, rigidbody, targetType);
         _snapshot.SetPlacement(projectile.position, hit.hitPoint, hit.hitPoint - nodePosition, hit.normal, node.projectileOwnerComponent.machineId, node.itemDescriptorComponent.itemDescriptor, _healthChanges, Clock.ElapsedSeconds());
 
         switch (targetType)

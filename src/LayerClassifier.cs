@@ -1,11 +1,11 @@
 internal static class LayerClassifier
 {
-    public static bool pgo(TargetType targetType)
+    public static bool IsMachineTarget(TargetType targetType)
     {
         return targetType == TargetType.Player || targetType == TargetType.TeamBase || targetType == TargetType.FusionTower;
     }
 
-    public static TargetType pgp(int layer)
+    public static TargetType ClassifyLayer(int layer)
     {
         if (layer == LayerMasks.LayerIndex02 || layer == LayerMasks.LayerIndex04 || layer == LayerMasks.LayerIndex06)
         {
@@ -28,11 +28,11 @@ internal static class LayerClassifier
 
     public static TargetType GetTargetType(int layer)
     {
-        return pgp(layer);
+        return ClassifyLayer(layer);
     }
 
     public static TargetType ConvertLayerToTargetType(int layer)
     {
-        return pgp(layer);
+        return ClassifyLayer(layer);
     }
 }

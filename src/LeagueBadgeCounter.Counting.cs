@@ -5,7 +5,7 @@ internal sealed partial class LeagueBadgeCounter
         _badgeCount = 0;
         foreach (InventoryItem cube in BadgeEvents.GetPlayers())
         {
-            if (cube.fxb().isALeagueBadge)
+            if (cube.GetPartCubeData().isALeagueBadge)
             {
                 _badgeCount++;
             }

@@ -45,14 +45,14 @@ internal sealed partial class LeagueBadgeCounter : IWaitForFrameworkInitializati
     }
     private void OnCubeAdded(InventoryItem cubeData)
     {
-        if (cubeData.fxb().isALeagueBadge)
+        if (cubeData.GetPartCubeData().isALeagueBadge)
         {
             _badgeCount++;
         }
     }
     private void OnCubeRemoved(Byte3 gridLocation, PlacedObject placedObject)
     {
-        if (placedObject.GetOwner().fxb().isALeagueBadge)
+        if (placedObject.GetOwner().GetPartCubeData().isALeagueBadge)
         {
             _badgeCount--;
         }

@@ -96,10 +96,10 @@ internal sealed class LeagueDataRequest : QuitOnFailureRequest<GetLeagueDataAnsw
       base.Execute();
   }
 
-  protected override void __nff5401085165f35b04bfcb99(System.Exception exception)
+  protected override void OnRequestFailed(System.Exception exception)
   {
     this.Complete();
-    base.__nff5401085165f35b04bfcb99(exception);
+    base.OnRequestFailed(exception);
   }
 
   private void Complete()

@@ -131,6 +131,6 @@ internal sealed class LeagueScreenComponent : GuiScreenBase, IComponent
     this.SetReady(true);
     if (!this.hasPlayed)
       return;
-    MachineSetup.gtx((int) this.league, (int) this.stars);
+    MachineSetup.TrackLeagueStars((int) this.league, (int) this.stars);
   }
 }

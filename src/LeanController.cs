@@ -27,7 +27,7 @@ internal sealed class LeanController : OverlayScreen
         return _hasAward;
     }
 
-    public void __n1512a9f0fcfe92a4c940b5d1()
+    public void ShowAwardedBadge()
     {
         GetOpenResult();
     }

@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class LeavePlatoonRequest : AnswerableServiceRequest, ary
+internal sealed class LeavePlatoonRequest : AnswerableServiceRequest, ILeavePlatoonRequest
 {
     public LeavePlatoonRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518517737), 0)
     {
@@ -24,7 +24,7 @@ internal sealed class LeavePlatoonRequest : AnswerableServiceRequest, ary
             serviceBehaviour.errorCode = response.ReturnCode;
             throw new System.Exception(response.DebugMessage);
         }
-        InviteRegistry.rog = new ItemGroup2();
+        InviteRegistry.ActivePlatoon = new ItemGroup2();
     }
 
     public override void Execute()

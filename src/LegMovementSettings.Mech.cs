@@ -26,127 +26,127 @@ public sealed partial class LegMovementSettings
     public float localTurnDampingScale = 1f;
     public float overshootTurnDampingScale = 2f;
 
-    public float sbe()
+    public float GetStandingHeight()
     {
         return standingHeight;
     }
 
-    public float sbf()
+    public float GetCrouchHeight()
     {
         return crouchHeight;
     }
 
-    public float sbg()
+    public float GetHeightTolerance()
     {
         return Mathf.Max(heightTolerance, Mathf.Epsilon);
     }
 
-    public float sbh()
+    public float GetJumpHeight()
     {
         return jumpHeight;
     }
 
-    public float sbi()
+    public float GetClimbHeight()
     {
         return climbHeight;
     }
 
-    public float sbj()
+    public float GetHeightForceSetting()
     {
         return heightForce;
     }
 
-    public float sbk()
+    public float GetSlopeForceSetting()
     {
         return slopeForce;
     }
 
-    public float sbl()
+    public float GetWalkForce()
     {
         return walkForce;
     }
 
-    public float sbm()
+    public float GetMaxDampingForce()
     {
         return maxDampingForce;
     }
 
-    public float sbn()
+    public float GetAnchorForceSetting()
     {
         return anchorForce;
     }
 
-    public float sbo()
+    public float GetOverSpeedForce()
     {
         return overSpeedForce;
     }
 
-    public float sbp()
+    public float GetVerticalDampingSetting()
     {
         return verticalDamping;
     }
 
-    public float sbq()
+    public float GetBrakeDamping()
     {
         return brakeDamping;
     }
 
-    public float sbs()
+    public float GetMaxLegSpeed()
     {
         return GetMaxLegVelocityNormal();
     }
 
-    public float sbt()
+    public float GetMaxOverSpeed()
     {
         return maxOverSpeed;
     }
 
-    public float sbu()
+    public float GetMaxTurnSpeed()
     {
         return maxTurnSpeed;
     }
 
-    public float sbv()
+    public float GetTurnStrength()
     {
         return turnStrength;
     }
 
-    public float sbw()
+    public float GetCameraMaxTurnSpeed()
     {
         return cameraMaxTurnSpeed;
     }
 
-    public float sbx()
+    public float GetCameraTurnStrength()
     {
         return cameraTurnStrength;
     }
 
-    public float sbz()
+    public float GetStrideHeightDrop()
     {
         return strideHeightDrop;
     }
 
-    public float sca()
+    public float GetAirTurnScale()
     {
         return airTurnScale;
     }
 
-    public float scb()
+    public float GetCrouchSpeedScale()
     {
         return crouchSpeedScale;
     }
 
-    public float scc()
+    public float GetTurnDampingSetting()
     {
         return turnDamping;
     }
 
-    public float scd()
+    public float GetLocalTurnDampingScale()
     {
         return localTurnDampingScale;
     }
 
-    public float sce()
+    public float GetOvershootTurnDampingScale()
     {
         return overshootTurnDampingScale;
     }

@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 using Svelto.DataStructures;
 using Svelto.ServiceLayer;
 
-internal sealed class LoadCurrentMachineRequest : QuitOnFailureRequest<MachineBuildData>, bzj, IServiceRequest, IAnswerOnComplete<MachineBuildData>
+internal sealed class LoadCurrentMachineRequest : QuitOnFailureRequest<MachineBuildData>, ILoadCurrentMachineRequest, IServiceRequest, IAnswerOnComplete<MachineBuildData>
 {
     private const byte SlotIdParameter = 45;
     private const byte ModelParameter = 49;

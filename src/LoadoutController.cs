@@ -116,24 +116,24 @@ internal sealed class LoadoutController : IDependencyInjectable, IWaitForFramewo
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
 		this.WeaponSelectionService.AddOnLoaded(new Action<uint>(this.OnMachineLoaded));
-		this.LoadoutService.lgz(new Action<WeaponReorderButton[]>(this.OnWeaponOrderChanged));
-		this.LoadoutService.lhb(delegate(int key)
+		this.LoadoutService.AddOrderChangedListener(new Action<WeaponReorderButton[]>(this.OnWeaponOrderChanged));
+		this.LoadoutService.AddItemSelectedListener(delegate(int key)
 		{
 			if (key != 0)
 			{
-				this.InventoryService.__ncb98810fb3c1401aac1f4f01(key);
+				this.InventoryService.SetSelectedItemKey(key);
 			}
 		});
-		this.InventoryService.__nfe594ee730435bd4e477bf9b(new Action<InventoryItem>(this.OnItemAdded));
-		this.InventoryService.__n20224c85fedeee44d9a33f3d(new Action<InventoryItem>(this.OnItemRemoved));
+		this.InventoryService.AddItemAddedListener(new Action<InventoryItem>(this.OnItemAdded));
+		this.InventoryService.AddItemRemovedListener(new Action<InventoryItem>(this.OnItemRemoved));
 	}
 
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
 		this.WeaponSelectionService.RemoveOnLoaded(new Action<uint>(this.OnMachineLoaded));
-		this.LoadoutService.lha(new Action<WeaponReorderButton[]>(this.OnWeaponOrderChanged));
-		this.InventoryService.__n0a87e38af1b57e459d68f4a1(new Action<InventoryItem>(this.OnItemAdded));
-		this.InventoryService.__n435875a451abf56215c52f4b(new Action<InventoryItem>(this.OnItemRemoved));
+		this.LoadoutService.RemoveOrderChangedListener(new Action<WeaponReorderButton[]>(this.OnWeaponOrderChanged));
+		this.InventoryService.RemoveItemAddedListener(new Action<InventoryItem>(this.OnItemAdded));
+		this.InventoryService.RemoveItemRemovedListener(new Action<InventoryItem>(this.OnItemRemoved));
 	}
 
 	public SlotIndexList GetOwnedItems()
@@ -161,22 +161,22 @@ internal sealed class LoadoutController : IDependencyInjectable, IWaitForFramewo
 
 	private void OnItemAdded(InventoryItem petitionArguments)
 	{
-		PersistentCubeData cubeData = petitionArguments.fxb();
+		PersistentCubeData cubeData = petitionArguments.GetPartCubeData();
 		ItemDescriptor itemDescriptor = cubeData.itemDescriptor;
 		if (itemDescriptor != null && itemDescriptor.isActivable && this.ownedItems != null)
 		{
 			int num = ItemDescriptorKey.GenerateKey(itemDescriptor);
 			if (!this.ownedItems.Contains(itemDescriptor))
 			{
-				this.LoadoutService.lhl(num);
+				this.LoadoutService.UnlockItemButton(num);
 			}
-			this.ownedItems.tvu(num);
+			this.ownedItems.AddSlotKey(num);
 		}
 	}
 
 	private void OnItemRemoved(InventoryItem petitionArguments)
 	{
-		PersistentCubeData cubeData = petitionArguments.fxb();
+		PersistentCubeData cubeData = petitionArguments.GetPartCubeData();
 		ItemDescriptor itemDescriptor = cubeData.itemDescriptor;
 		if (itemDescriptor != null && itemDescriptor.isActivable && this.ownedItems != null)
 		{
@@ -184,7 +184,7 @@ internal sealed class LoadoutController : IDependencyInjectable, IWaitForFramewo
 			if (num == 0u)
 			{
 				int key = ItemDescriptorKey.GenerateKey(itemDescriptor);
-				this.ownedItems.tvv(key);
+				this.ownedItems.RemoveSlotKey(key);
 			}
 		}
 	}
@@ -195,10 +195,10 @@ internal sealed class LoadoutController : IDependencyInjectable, IWaitForFramewo
 		for (int i = 0; i < orderedIndices.Length; i++)
 		{
 			WeaponReorderButton weaponReorderButton = orderedIndices[i];
-			if (weaponReorderButton.buttonState != WeaponReorderButton.cjv.Locked)
+			if (weaponReorderButton.buttonState != WeaponReorderButton.ReorderButtonState.Locked)
 			{
 				int num = weaponReorderButton.itemDescriptorKey;
-				this.ownedItems.tvu(num);
+				this.ownedItems.AddSlotKey(num);
 			}
 		}
 		this.WeaponReorderService.abkq(null);

@@ -21,7 +21,7 @@ internal sealed class LocalPlayerMachineRequest : ILootService
     {
         string playerName = Authentication.User.Instance().Username;
         MachineData data = new MachineData(playerName, playerName, machine.Model.GetModelData(), MachineData.NoPlatoon, 0u, false, string.Empty, 0, null, null, machine.Control);
-        data.rnt.AddRange(machine.Categories);
+        data.movementCategoryList.AddRange(machine.Categories);
         Dictionary<string, MachineData> players = new Dictionary<string, MachineData>();
         players.Add(playerName, data);
         if (_answer != null && _answer.succeed != null)

@@ -49,7 +49,7 @@ internal sealed class LongValueRequest : QuitOnFailureRequest<long>, EarningsReq
         }
     }
 
-    protected override void __nff5401085165f35b04bfcb99(System.Exception exception) { Complete(); base.__nff5401085165f35b04bfcb99(exception); }
+    protected override void OnRequestFailed(System.Exception exception) { Complete(); base.OnRequestFailed(exception); }
 
     void Complete()
     {

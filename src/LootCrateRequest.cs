@@ -125,9 +125,9 @@ sealed class LootCrateRequest : QuitOnFailureRequest<List<LootCrate>>, IAnswerOn
         return createdLoot;
     }
 
-    protected override void __nff5401085165f35b04bfcb99(Exception e)
+    protected override void OnRequestFailed(Exception e)
     {
         FinishOperation();
-        base.__nff5401085165f35b04bfcb99(e);
+        base.OnRequestFailed(e);
     }
 }

@@ -67,7 +67,7 @@ internal sealed class LoseBattleCommand : ICommand
 
     public void Execute()
     {
-        this.GameStateService.ryo(GameStateResult.Lost);
+        this.GameStateService.RecordGameResult(GameStateResult.Lost);
         this.HudService.Raise(false);
         this.MachineService.ResumeAiming();
         var lobbyRequest = this.ServiceRequestFactory.Create<BattleStatsRequest, bool>(false);

@@ -2,5 +2,5 @@ using Svelto.DataStructures;
 
 internal sealed partial class MachineData
 {
-    public readonly FasterList<MovementCategory> rnt = new FasterList<MovementCategory>();
+    public readonly FasterList<MovementCategory> movementCategoryList = new FasterList<MovementCategory>();
 }

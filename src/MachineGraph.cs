@@ -9,7 +9,7 @@ internal sealed class MachineGraph
         get { return collisionGraph; }
     }
 
-    public ColliderPool lzm
+    public ColliderPool CollisionGraph
     {
         get { return collisionGraph; }
     }
@@ -19,7 +19,7 @@ internal sealed class MachineGraph
         get { return triggerController; }
     }
 
-    public SphereTriggerController lzn
+    public SphereTriggerController TriggerController
     {
         get { return triggerController; }
     }

@@ -194,7 +194,7 @@ internal sealed partial class MachineLoader : IDependencyInjectable, IWaitForFra
 
 	void IDependencyInjectable.OnDependenciesInjected()
 	{
-		bli request = ServiceRequestFactory.Create<bli>();
+		IColorPaletteRequest request = ServiceRequestFactory.Create<IColorPaletteRequest>();
 		request.SetAnswer(new ServiceAnswer<ColorPaletteData>(OnColorPaletteLoaded, delegate(ServiceBehaviour behaviour)
 		{
 			_colorPaletteError = behaviour;

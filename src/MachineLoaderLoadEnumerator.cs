@@ -57,7 +57,7 @@ internal sealed partial class MachineLoader
 			cubeGroup = new CubeGroup();
 			currentCubeType = new InventoryItem(cubeGroup, typeData.cubeData, currentCube.cubeGridPosition, currentCube.rotation);
 			currentCubeType.primary = currentCube.primary;
-			currentCubeType.fwv = currentCube.paletteIndex;
+			currentCubeType.colorPaletteIndex = currentCube.paletteIndex;
 			currentCubeType.health = owner.CubeList.GetCubeHealth(currentCube.descriptorId);
 			currentCubeType.maxHealth = currentCubeType.health;
 			cubeGroup.SetKineticData(currentCubeType);

@@ -130,7 +130,7 @@ abstract class LegController
                 if (legData.isVisible || leg.isHidden)
                 {
                     if (leg.isHidden)
-                        leg.legGraphics.dft = hit.point;
+                        leg.legGraphics.hiddenGroundPoint = hit.point;
 
                     legData.position = hit.point;
                     legData.normal = hit.point;
@@ -152,7 +152,7 @@ abstract class LegController
             maxLegLength -= legRadius;
 
             Vector3 down = leg.down;
-            float t = Mathf.Clamp01(legData.lifetime / movement.sbs());
+            float t = Mathf.Clamp01(legData.lifetime / movement.GetMaxLegSpeed());
             if (legData.isLocked == false && Mathf.Abs(legData.lifetime) > fastestLegSpeedThreshold)
             {
                 down += legData.origin.normalized *
@@ -298,7 +298,7 @@ abstract class LegController
 
         if (legData.IsCharging() == false)
         {
-            leg.legGraphics.dfv = 0;
+            leg.legGraphics.stepTime = 0;
             legData.SetEnabled(true);
         }
 

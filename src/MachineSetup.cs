@@ -45,44 +45,44 @@ internal static class MachineSetup
         Record(nameof(gti), string.Empty);
     }
 
-    public static void gtk()
+    public static void TrackFirstMovementInput()
     {
-        Record(nameof(gtk), string.Empty);
+        Record(nameof(TrackFirstMovementInput), string.Empty);
     }
 
-    public static void gte()
+    public static void TrackEnteredMothership()
     {
-        Record(nameof(gte), string.Empty);
+        Record(nameof(TrackEnteredMothership), string.Empty);
     }
 
-    public static void gtf()
+    public static void TrackSwitchingToSimulation()
     {
-        Record(nameof(gtf), string.Empty);
+        Record(nameof(TrackSwitchingToSimulation), string.Empty);
     }
 
-    public static void gtg(string levelName)
+    public static void TrackEnteredLevel(string levelName)
     {
-        Record(nameof(gtg), levelName);
+        Record(nameof(TrackEnteredLevel), levelName);
     }
 
-    public static void gth(string levelName)
+    public static void TrackLeavingLevel(string levelName)
     {
-        Record(nameof(gth), levelName);
+        Record(nameof(TrackLeavingLevel), levelName);
     }
 
-    public static void gtx(int league, int stars)
+    public static void TrackLeagueStars(int league, int stars)
     {
-        Record(nameof(gtx), league + ":" + stars);
+        Record(nameof(TrackLeagueStars), league + ":" + stars);
     }
 
-    public static void guo()
+    public static void TrackGarageSlotActivated()
     {
-        Record(nameof(guo), string.Empty);
+        Record(nameof(TrackGarageSlotActivated), string.Empty);
     }
 
-    public static void gus()
+    public static void TrackFriendInviteSent()
     {
-        Record(nameof(gus), string.Empty);
+        Record(nameof(TrackFriendInviteSent), string.Empty);
     }
 
     public static void gut()
@@ -90,49 +90,49 @@ internal static class MachineSetup
         Record(nameof(gut), string.Empty);
     }
 
-    public static void guu()
+    public static void TrackFriendInviteDeclined()
     {
-        Record(nameof(guu), string.Empty);
+        Record(nameof(TrackFriendInviteDeclined), string.Empty);
     }
 
-    public static void guv()
+    public static void TrackFriendRemoved()
     {
-        Record(nameof(guv), string.Empty);
+        Record(nameof(TrackFriendRemoved), string.Empty);
     }
 
-    public static void gvd(int count)
+    public static void TrackPlatoonSize(int count)
     {
-        Record(nameof(gvd), count);
+        Record(nameof(TrackPlatoonSize), count);
     }
 
-    public static void gvf(int count)
+    public static void TrackFriendCount(int count)
     {
-        Record(nameof(gvf), count);
+        Record(nameof(TrackFriendCount), count);
     }
 
-    public static void gvh(string gameMode, int value)
+    public static void TrackGameResult(string gameMode, int value)
     {
-        Record(nameof(gvh), gameMode + ":" + value);
+        Record(nameof(TrackGameResult), gameMode + ":" + value);
     }
 
-    public static void gvi(string category)
+    public static void TrackMovementCategory(string category)
     {
-        Record(nameof(gvi), category);
+        Record(nameof(TrackMovementCategory), category);
     }
 
-    public static void gvr(int crateCount)
+    public static void TrackCratesOpened(int crateCount)
     {
-        Record(nameof(gvr), crateCount);
+        Record(nameof(TrackCratesOpened), crateCount);
     }
 
-    public static void gvs(uint playerLevel)
+    public static void TrackPlayerLevel(uint playerLevel)
     {
-        Record(nameof(gvs), playerLevel);
+        Record(nameof(TrackPlayerLevel), playerLevel);
     }
 
-    public static void gvt(string gameMode, int minutes)
+    public static void TrackSessionMinutes(string gameMode, int minutes)
     {
-        Record(nameof(gvt), gameMode + ":" + minutes);
+        Record(nameof(TrackSessionMinutes), gameMode + ":" + minutes);
     }
 
     public static void gwc(string gameMode)

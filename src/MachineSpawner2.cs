@@ -16,8 +16,8 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
   void IDependencyInjectable.OnDependenciesInjected()
   {
-    bli colorPaletteServiceRequest =
-      ServiceRequests.Create<bli>();
+    IColorPaletteRequest colorPaletteServiceRequest =
+      ServiceRequests.Create<IColorPaletteRequest>();
 
     colorPaletteServiceRequest.SetAnswer(new ServiceAnswer<ColorPaletteData>(
         (   data) => _colorPaletteData                 = data,
@@ -36,7 +36,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
   [Inject] internal IMonoBehaviourFactory MonoFactory { private get; set; }
   [Inject] internal ITicker Ticker { private get; set; }
   [Inject] internal aeb Movement { private get; set; }
-  [Inject] internal ccm Placement { private get; set; }
+  [Inject] internal PhysicsSyncRegistrar Placement { private get; set; }
   [Inject] internal IServiceRequestFactory ServiceRequests { private get; set; }
   [Inject] internal BuildSettings ControllerFactory { private get; set; }
   [Inject] internal MachineEvents Pathing { private get; set; }
@@ -78,10 +78,10 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
     foreach (InventoryItem item in context.colliders)
     {
-      GameObject partObject = context.healthState.GetCubeObject(item.fwk);
+      GameObject partObject = context.healthState.GetCubeObject(item.cubeGridPos);
       Transform partTransform = partObject.transform;
 
-      if (item.fxb().isBatchable)
+      if (item.GetPartCubeData().isBatchable)
         batchedParts.Add(new PingAnchor(partTransform, item));
       else
         context.renderers.AddRange(partObject.GetComponentsInChildren<Renderer>(true));
@@ -91,7 +91,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
       ApplyPartColor(partObject, item);
     }
 
-    Vector3[] bounds = ShotKeyFactory.syv(context.transforms);
+    Vector3[] bounds = ShotKeyFactory.GetMinMaxPositions(context.transforms);
     Vector3 spawnPosition = startNode.position;
 
     RigidbodyStripper body = PhysicsBodyFactory.CreatePhysicsBody(context.transforms,
@@ -105,20 +105,20 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
     Rigidbody machineRigidbody = body.primaryRigidbody;
     Transform machineTransform = machineRigidbody.transform;
 
-    graph.lzm.Rebuild(LayerMasks.LayerIndex06, 4f, machineTransform);
-    graph.lzn.PlaceSphere(machineTransform, LayerMasks.LayerIndex06, graph.lzm, context.info.MachineCenter);
+    graph.CollisionGraph.Rebuild(LayerMasks.LayerIndex06, 4f, machineTransform);
+    graph.TriggerController.PlaceSphere(machineTransform, LayerMasks.LayerIndex06, graph.CollisionGraph, context.info.MachineCenter);
     machineRigidbody.gameObject.AddComponent<WeaponRaycast>();
 
     context.trackedItems = new List<RigidbodyStripper>();
     context.trackedItems.Add(body);
-    context.partsLayout = graph.lzm;
-    context.damageModel = graph.lzn;
+    context.partsLayout = graph.CollisionGraph;
+    context.damageModel = graph.TriggerController;
     context.machineObject = body.rootObject;
     IMachineBuilder.AddMachineRootComponents(machineRigidbody.gameObject);
     context.machineObject.SetActive(false);
     context.machineObject.SetActive(true);
 
-    GameObject batchedObject = agg.nib(_colorPaletteData, machineTransform, batchedParts, TargetType.Player);
+    GameObject batchedObject = CubeRendererBatcher.BatchCubeRenderers(_colorPaletteData, machineTransform, batchedParts, TargetType.Player);
     context.renderers.AddRange(batchedObject.GetComponentsInChildren<Renderer>(true));
 
     float lowestConnectedCubeValue = float.MaxValue;
@@ -146,13 +146,13 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
       mind.aiIndex = aiIndex;
 
       aqr movementUpdater = new aqr();
-      movementUpdater.qgs(machineRigidbody, mind.moveMachine.GetMachineControl(), Ticker);
+      movementUpdater.StartForwarding(machineRigidbody, mind.moveMachine.GetMachineControl(), Ticker);
 
       SpeedometerSampler physicsUpdater = new SpeedometerSampler();
       physicsUpdater.Init(machineRigidbody, Ticker);
 
-      aab steeringUpdater = new aab();
-      steeringUpdater.lfh(machineRigidbody, mind.moveMachine.GetMachineControl(), Ticker);
+      SteeringTorqueUpdater steeringUpdater = new SteeringTorqueUpdater();
+      steeringUpdater.InitSteering(machineRigidbody, mind.moveMachine.GetMachineControl(), Ticker);
 
       HoverBladeManager hoverBlades = new HoverBladeManager();
       hoverBlades.InitialiseHoverBlades(machineRigidbody.gameObject, Ticker);
@@ -169,7 +169,7 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
     Utility.Console.Log(StringResolver.ResolveString(1518502067) + aiIndex);
 
-    awt spawnCommand = AwtFactory.Build<awt>().syo(aiIndex, 1, playerName, context);
+    RegisterPlayerMachineCommand spawnCommand = AwtFactory.Build<RegisterPlayerMachineCommand>().syo(aiIndex, 1, playerName, context);
     spawnCommand.Execute();
   }
 
@@ -203,14 +203,14 @@ internal sealed class MachineSpawner2 : IDependencyInjectable
 
   private void ApplyPartColor(GameObject partObject, InventoryItem item)
   {
-    if (item.fxb().isBatchable)
+    if (item.GetPartCubeData().isBatchable)
     {
-      item.fwq = _colorPaletteData[item.fwv].diffuse;
+      item.paletteDiffuseColor = _colorPaletteData[item.colorPaletteIndex].diffuse;
     }
     else
     {
       MachinePartColorUpdater colorUpdater = partObject.AddComponent<MachinePartColorUpdater>();
-      colorUpdater.Initialize(_colorPaletteData[item.fwv]);
+      colorUpdater.Initialize(_colorPaletteData[item.colorPaletteIndex]);
     }
   }
 

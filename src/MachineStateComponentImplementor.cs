@@ -41,9 +41,9 @@ internal sealed class MachineStateComponentImplementor : MonoBehaviour, MachineS
 
     public Dispatcher<MachineState, int> VisibilityChanged() { return _visibilityChanged; }
 
-    public Dispatcher<MachineState, int> __ne994cea263e8b4f17e090791() { return _stateChanged; }
+    public Dispatcher<MachineState, int> StateChanged() { return _stateChanged; }
 
-    public bool __n3e41cc66164ff9437e7b16b7() { return !_destroyed; }
+    public bool IsNotDestroyed() { return !_destroyed; }
 
     public bool CanBeHealed() { return !_destroyed; }
 

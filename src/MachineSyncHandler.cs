@@ -5,7 +5,7 @@ internal sealed class MachineSyncHandler
 {
     [Inject] internal MachineUpdaterRegistry MachineUpdaters { private get; set; }
 
-    public void ssn(byte[] data)
+    public void ApplyMachineSyncData(byte[] data)
     {
         RemoteMachineUpdater updater = MachineUpdaters.GetUpdater(BitConverter.ToInt32(data, 0)) as RemoteMachineUpdater;
         if (updater != null)

@@ -35,7 +35,7 @@ public sealed class MainSimulationSinglePlayerAI :
     {
         container.BindSelf<WorldSwitchFlag>();
         container.BindSelf<AIMindSpawner>();
-        container.BindSelf<ccm>();
+        container.BindSelf<PhysicsSyncRegistrar>();
         container.BindSelf<aeb>();
         // AsSingle makes the container hand out one shared controller, so the pause menu later
         // registered as a GUI screen is the same instance other consumers receive.

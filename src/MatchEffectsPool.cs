@@ -8,6 +8,6 @@ internal sealed class MatchEffectsPool : EffectsPool, IDependencyInjectable
 
     void IDependencyInjectable.OnDependenciesInjected()
     {
-        RequestFactory.Create<aqi>().SetAnswer(new ServiceAnswer<GroupServiceResponse>(game => SetServer(game.groupId, game.formationIndex, game.groupName))).Execute();
+        RequestFactory.Create<IGameModeRequest>().SetAnswer(new ServiceAnswer<GroupServiceResponse>(game => SetServer(game.groupId, game.formationIndex, game.groupName))).Execute();
     }
 }

@@ -44,9 +44,9 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 		if (node is ni)
 		{
 			ni fadeNode = node as ni;
-			fadeNode.hez.__n3dea517f494ecec8f5551405().subscribers += new Action<ot, int>(this.OnFadeInRequested);
-			fadeNode.hez.__n83caac88e4018dba88f84438().subscribers += new Action<ot, int>(this.OnProgressRequested);
-			fadeNode.hez.__n865e94eba075853229e86922().subscribers += new Action<ot, int>(this.OnFadeOutRequested);
+			fadeNode.hez.FadeInRequested().subscribers += new Action<ot, int>(this.OnFadeInRequested);
+			fadeNode.hez.ProgressRequested().subscribers += new Action<ot, int>(this.OnProgressRequested);
+			fadeNode.hez.FadeOutRequested().subscribers += new Action<ot, int>(this.OnFadeOutRequested);
 		}
 	}
 
@@ -55,9 +55,9 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 		if (node is ni)
 		{
 			ni fadeNode = node as ni;
-			fadeNode.hez.__n3dea517f494ecec8f5551405().subscribers -= new Action<ot, int>(this.OnFadeInRequested);
-			fadeNode.hez.__n83caac88e4018dba88f84438().subscribers -= new Action<ot, int>(this.OnProgressRequested);
-			fadeNode.hez.__n865e94eba075853229e86922().subscribers -= new Action<ot, int>(this.OnFadeOutRequested);
+			fadeNode.hez.FadeInRequested().subscribers -= new Action<ot, int>(this.OnFadeInRequested);
+			fadeNode.hez.ProgressRequested().subscribers -= new Action<ot, int>(this.OnProgressRequested);
+			fadeNode.hez.FadeOutRequested().subscribers -= new Action<ot, int>(this.OnFadeOutRequested);
 		}
 	}
 
@@ -93,19 +93,19 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 			if (this.engineNodeDB.QueryNode<ni>(nodeId, out fadeNode) && this.engineNodeDB.QueryNode<lq>(nodeId, out eventNode))
 			{
 				ot component = fadeNode.hez;
-				float elapsed = component.__n015bdaa415b9d6ad0a5a4cef();
-				float duration = component.__n8ac72cca4830463e6fd4acb6();
-				Renderer renderer = component.__nd5c36f6251e6d0d61d8fb742();
+				float elapsed = component.GetFadeInElapsed();
+				float duration = component.GetFadeInDuration();
+				Renderer renderer = component.GetFadeRenderer();
 				float value = renderer.material.GetFloat(StringResolver.ResolveString(1518560449));
 				if (value < 1f)
 				{
 					if (elapsed == 0f)
 					{
-						eventNode.gnr.__n9a77139eef72c0b7b3b9b87f().Dispatch(ref nodeId);
+						eventNode.gnr.OnFadeInStarted().Dispatch(ref nodeId);
 					}
 					value = Mathf.Lerp(0f, 1f, elapsed / duration);
 					renderer.material.SetFloat(StringResolver.ResolveString(1518560449), value);
-					component.__n5bb00af7035aae8b7ff150ce(component.__n015bdaa415b9d6ad0a5a4cef() + Time.deltaTime);
+					component.SetFadeInElapsed(component.GetFadeInElapsed() + Time.deltaTime);
 				}
 				else
 				{
@@ -118,35 +118,35 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 
 	private void ProcessPulse(ref int nodeId, lq eventNode, ot component)
 	{
-		float elapsed = component.__ndc6b18dbf06ed3c4efb344c0();
-		Renderer renderer = component.__ne86d7754baffec18dc7e3cb0();
+		float elapsed = component.GetPulseElapsed();
+		Renderer renderer = component.GetPulseRenderer();
 		float value = renderer.material.GetFloat(StringResolver.ResolveString(1518561103));
-		float duration = component.__nadf52522ec86ff488eb88494();
+		float duration = component.GetPulseDuration();
 		if (value > 0f && elapsed <= duration)
 		{
 			if (elapsed == 0f)
 			{
-				eventNode.gnr.__ndf2c3b599f39415fa4a9de61().Dispatch(ref nodeId);
+				eventNode.gnr.OnPulseStarted().Dispatch(ref nodeId);
 			}
 			value = Mathf.Lerp(1f, 0f, elapsed / duration);
 			renderer.material.SetFloat(StringResolver.ResolveString(1518561103), value);
-			component.__n2e5844bef66d7fac33042dde(component.__ndc6b18dbf06ed3c4efb344c0() + Time.deltaTime);
+			component.SetPulseElapsed(component.GetPulseElapsed() + Time.deltaTime);
 		}
 		else
 		{
-			elapsed = component.__ne21e53967f2e6746534c9451();
-			float riseDuration = component.__n287dbae62e32ce540a444f49();
+			elapsed = component.GetPulseRiseElapsed();
+			float riseDuration = component.GetPulseRiseDuration();
 			if (value < 1f && elapsed <= riseDuration)
 			{
 				value = Mathf.Lerp(0f, 1f, elapsed / riseDuration);
-				component.__ne86d7754baffec18dc7e3cb0().material.SetFloat(StringResolver.ResolveString(1518561103), value);
-				component.__n877e8b1feee6a849b55ac4ac(component.__ne21e53967f2e6746534c9451() + Time.deltaTime);
+				component.GetPulseRenderer().material.SetFloat(StringResolver.ResolveString(1518561103), value);
+				component.SetPulseRiseElapsed(component.GetPulseRiseElapsed() + Time.deltaTime);
 			}
 			else
 			{
-				component.__n5bb00af7035aae8b7ff150ce(0f);
-				component.__n2e5844bef66d7fac33042dde(0f);
-				component.__n877e8b1feee6a849b55ac4ac(0f);
+				component.SetFadeInElapsed(0f);
+				component.SetPulseElapsed(0f);
+				component.SetPulseRiseElapsed(0f);
 				this.finishedFadeInIds.Add(nodeId);
 			}
 		}
@@ -172,29 +172,29 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 			if (this.engineNodeDB.QueryNode<ni>(key, out fadeNode) && this.engineNodeDB.QueryNode<lq>(key, out eventNode) && this.engineNodeDB.QueryNode<ShieldNode>(key, out shieldNode))
 			{
 				ot component = fadeNode.hez;
-				float totalTime = shieldNode.jwg.__n5bef2e630d26ca29beed37c4();
-				float offset = component.__n3931024bf0ec9dbfdf18258d();
+				float totalTime = shieldNode.shieldLifetimeComponent.GetLifetime();
+				float offset = component.GetProgressTimeOffset();
 				Dispatcher<jd, SoundParameterData> soundDispatcher = eventNode.gnr.__n9f4c0176553221c8f83f47e9();
-				Material material = component.__nd5c36f6251e6d0d61d8fb742().material;
-				float elapsed = component.__n156cfd60b3c8a338a9b9bac8();
+				Material material = component.GetFadeRenderer().material;
+				float elapsed = component.GetProgressElapsed();
 				float num = material.GetFloat(StringResolver.ResolveString(1518560433));
 				if (num < 1f)
 				{
 					if (elapsed == 0f)
 					{
-						eventNode.gnr.__ne085c8f08b7d6a29c1c07ba4().Dispatch(ref key);
+						eventNode.gnr.OnProgressStarted().Dispatch(ref key);
 					}
 					num = Mathf.Lerp(0f, 1f, elapsed / (totalTime - offset));
 					this.soundParameterData.SetValues(key, num);
 					soundDispatcher.Dispatch(ref this.soundParameterData);
 					material.SetFloat(StringResolver.ResolveString(1518560433), num);
-					component.__n78759e954de5914df8c6950c(component.__n156cfd60b3c8a338a9b9bac8() + Time.deltaTime);
+					component.SetProgressElapsed(component.GetProgressElapsed() + Time.deltaTime);
 				}
 				else
 				{
 					eventNode.gnr.__na501d38ded50ec160748d2b6().Dispatch(ref key);
 					material.SetFloat(StringResolver.ResolveString(1518560433), 0f);
-					component.__n78759e954de5914df8c6950c(0f);
+					component.SetProgressElapsed(0f);
 					this.finishedProgressIds.Add(key);
 				}
 			}
@@ -221,9 +221,9 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 			if (this.engineNodeDB.QueryNode<lq>(key, out eventNode) && this.engineNodeDB.QueryNode<ni>(key, out fadeNode))
 			{
 				ot component = fadeNode.hez;
-				float elapsed = component.__n97ff0daf207285b5da95f7d5();
-				float duration = component.__n5eb5e33668da1f5796a5c8a7();
-				float num = component.__nd5c36f6251e6d0d61d8fb742().material.GetFloat(StringResolver.ResolveString(1518560449));
+				float elapsed = component.GetFadeOutElapsed();
+				float duration = component.GetFadeOutDuration();
+				float num = component.GetFadeRenderer().material.GetFloat(StringResolver.ResolveString(1518560449));
 				if (num > 0f)
 				{
 					if (elapsed == 0f)
@@ -232,12 +232,12 @@ internal sealed class MaterialFadeEngine : INodeEngine<INode>, IEngine, INodesEn
 						eventNode.gnr.__nd98c52efbe9b7c7d70220483().Dispatch(ref key);
 					}
 					num = Mathf.Lerp(1f, 0f, elapsed / duration);
-					component.__nd5c36f6251e6d0d61d8fb742().material.SetFloat(StringResolver.ResolveString(1518560449), num);
-					component.__n193ec51737e9e5149e7e4c0c(component.__n97ff0daf207285b5da95f7d5() + Time.deltaTime);
+					component.GetFadeRenderer().material.SetFloat(StringResolver.ResolveString(1518560449), num);
+					component.SetFadeOutElapsed(component.GetFadeOutElapsed() + Time.deltaTime);
 				}
 				else
 				{
-					component.__n193ec51737e9e5149e7e4c0c(0f);
+					component.SetFadeOutElapsed(0f);
 					this.finishedFadeOutIds.Add(key);
 				}
 			}

@@ -49,11 +49,11 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
 
     IEnumerator SpawnMech(MechSpawnData update, bool pvelocities)
     {
-        var playerID = update.dxj;
+        var playerID = update.spawnPlayerId;
         var entityInstanceID = IdResolver.GetValue(TargetType.Player, playerID);
         ContactTracker.MarkMachineSpawning(TargetType.Player, entityInstanceID);
 
-        var entityIDs = NodeSelector.spj(TargetType.Player, entityInstanceID);
+        var entityIDs = NodeSelector.TakeDamagedItems(TargetType.Player, entityInstanceID);
 
         var rigidBody = TransformLookup.GetRigidbody(TargetType.Player, entityInstanceID);
 
@@ -63,7 +63,7 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
             yield return null;
         }
 
-        var hasAI = StatusLookup.jzz(TargetType.Player, playerID);
+        var hasAI = StatusLookup.IsLocalPlayer(TargetType.Player, playerID);
 
         var machineHandler = LegLookup.adfc(TargetType.Player, entityInstanceID);
         var machineController = LegLookup.adff(TargetType.Player, entityInstanceID);
@@ -75,7 +75,7 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
         if (AliveGate.IsPlayerAlive(playerID))
         {
             var spawnData = MachineLookup.GetMachine(entityInstanceID);
-            var apperance = StatusLookup.kad(TargetType.Player, playerID);
+            var apperance = StatusLookup.GetTargetTeam(TargetType.Player, playerID);
 
             if (pvelocities == true && hasAI)
                 TaskRunner.Instance.Run(FreezeWhileSpawning(rigidBody, 1), true);
@@ -85,15 +85,15 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
                 if (AliveGate.IsPlayerAlive(playerID))
                 {
                     spawnData.machineObject.SetActive(true);
-                    PlaceOnGround(rigidBody, spawnData, update.dxi, update.dxh, update.dxk, update.dxl);
+                    PlaceOnGround(rigidBody, spawnData, update.spawnPointRotation, update.spawnPointPosition, update.spawnVelocity, update.spawnAngularVelocity);
 
                     if (!hasAI)
                         ModelAttacher.RegisterPlayerMachine(playerID, spawnData.ownerIndex, spawnData.trackedItems);
 
-                    StateSetter.wmr(TargetType.Player, playerID);
-                    string patheName = NameLookup.pte(playerID);
+                    StateSetter.AddLiveTarget(TargetType.Player, playerID);
+                    string patheName = NameLookup.GetPlayerNameById(playerID);
                     CubeChangedData spawnedPlayerData =
-                        new CubeChangedData(playerID, patheName, apperance, StatusLookup.kag(apperance), spawnData, false);
+                        new CubeChangedData(playerID, patheName, apperance, StatusLookup.IsLocalTeam(apperance), spawnData, false);
 
                     EventDispatcher.RegisterSpawnedTarget(spawnedPlayerData);
                 }
@@ -154,7 +154,7 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
     {
         for (int index = 0; index < freezableComponents.Count; index++)
         {
-            freezableComponents[index].__ne00ff7c36a39a7b04f77b3a3(freezeTire);
+            freezableComponents[index].SetFrozenState(freezeTire);
         }
     }
 
@@ -168,23 +168,23 @@ sealed class MechPhysicsEngine : IEngine, IPhysicallyTickable
     }
     
     FasterList<System.Action> pendingActions = new FasterList<System.Action>();
-    FasterList<bih> freezableComponents = new FasterList<bih>();
+    FasterList<IFreezableComponent> freezableComponents = new FasterList<IFreezableComponent>();
 
     public System.Type[] AcceptedComponents()
     {
         return new System.Type[]
         {
-            typeof(bih)
+            typeof(IFreezableComponent)
         };
     }
 
     public void Add(IComponent obj)
     {
-        freezableComponents.Add(obj as bih);
+        freezableComponents.Add(obj as IFreezableComponent);
     }
 
     public void Remove(IComponent obj)
     {
-        freezableComponents.UnorderredRemove(obj as bih);
+        freezableComponents.UnorderredRemove(obj as IFreezableComponent);
     }
 }

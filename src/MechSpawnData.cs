@@ -3,11 +3,11 @@ using UnityEngine;
 
 internal sealed class MechSpawnData : SerializableBase
 {
-    public int dxj;
-    public Quaternion dxi;
-    public Vector3 dxh;
-    public Vector3 dxk;
-    public Vector3 dxl;
+    public int spawnPlayerId;
+    public Quaternion spawnPointRotation;
+    public Vector3 spawnPointPosition;
+    public Vector3 spawnVelocity;
+    public Vector3 spawnAngularVelocity;
 
     public MechSpawnData()
     {
@@ -22,14 +22,14 @@ internal sealed class MechSpawnData : SerializableBase
         using (MemoryStream stream = new MemoryStream())
         using (BinaryWriter writer = new BinaryWriter(stream))
         {
-            writer.Write(dxj);
-            writer.Write(dxi.x);
-            writer.Write(dxi.y);
-            writer.Write(dxi.z);
-            writer.Write(dxi.w);
-            WriteVector(writer, dxh);
-            WriteVector(writer, dxk);
-            WriteVector(writer, dxl);
+            writer.Write(spawnPlayerId);
+            writer.Write(spawnPointRotation.x);
+            writer.Write(spawnPointRotation.y);
+            writer.Write(spawnPointRotation.z);
+            writer.Write(spawnPointRotation.w);
+            WriteVector(writer, spawnPointPosition);
+            WriteVector(writer, spawnVelocity);
+            WriteVector(writer, spawnAngularVelocity);
             return stream.ToArray();
         }
     }
@@ -39,11 +39,11 @@ internal sealed class MechSpawnData : SerializableBase
         using (MemoryStream stream = new MemoryStream(data))
         using (BinaryReader reader = new BinaryReader(stream))
         {
-            dxj = reader.ReadInt32();
-            dxi = new Quaternion(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
-            dxh = ReadVector(reader);
-            dxk = ReadVector(reader);
-            dxl = ReadVector(reader);
+            spawnPlayerId = reader.ReadInt32();
+            spawnPointRotation = new Quaternion(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
+            spawnPointPosition = ReadVector(reader);
+            spawnVelocity = ReadVector(reader);
+            spawnAngularVelocity = ReadVector(reader);
         }
     }
 

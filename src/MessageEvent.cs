@@ -1,6 +1,6 @@
 using ExitGames.Client.Photon;
 
-internal sealed class MessageEvent : bxi<string>, ConnectionLostMessage, IEventHandler<string>
+internal sealed class MessageEvent : PhotonCallbackEventHandler<string>, ConnectionLostMessage, IEventHandler<string>
 {
     public override int GetHandledEventCode()
     {

@@ -3,7 +3,7 @@ using System;
 
 internal sealed class MessageEvents
 {
-	private System.Action<alh> onMessage;
+	private System.Action<RobotPreviewData> onMessage;
 
 	private System.Action onStart;
 
@@ -24,13 +24,13 @@ internal sealed class MessageEvents
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddMessageListener(System.Action<alh> listener)
+	public void AddMessageListener(System.Action<RobotPreviewData> listener)
 	{
 		this.onMessage += listener;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveMessageListener(System.Action<alh> listener)
+	public void RemoveMessageListener(System.Action<RobotPreviewData> listener)
 	{
 		this.onMessage -= listener;
 	}
@@ -123,7 +123,7 @@ internal sealed class MessageEvents
 	{
 		if (this.onMessage != null)
 		{
-			this.onMessage(new alh(data, extra, text, code));
+			this.onMessage(new RobotPreviewData(data, extra, text, code));
 		}
 	}
 

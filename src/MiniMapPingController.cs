@@ -35,7 +35,7 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 		cubeEvents.AddSpawnedListener(new System.Action<CubeChangedData>(OnCubeChanged));
 		damageEvents.AddTargetRemovedListener(new System.Action<int>((int targetId) =>
 		{
-			if (targetId == targetRegistry.jzv())
+			if (targetId == targetRegistry.GetLocalTargetId())
 			{
 				pingAllowed = false;
 				if (pingModeShown)
@@ -237,7 +237,7 @@ internal sealed class MiniMapPingController : IDependencyInjectable, Svelto.ES.L
 
 	private void OnCubeChanged(CubeChangedData data)
 	{
-		if (data.playerTargetId == targetRegistry.jzv())
+		if (data.playerTargetId == targetRegistry.GetLocalTargetId())
 		{
 			pingAllowed = true;
 		}

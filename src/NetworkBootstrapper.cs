@@ -1,4 +1,4 @@
-internal sealed class NetworkBootstrapper : aza, INetworkInitialisation {
+internal sealed class NetworkBootstrapper : NetworkInitialisationBase, INetworkInitialisation {
     private Svelto.ES.Legacy.IEntitySystemContext context;
     private Svelto.IoC.IContainer container;
     private INetworkConnectionClient connection;

@@ -59,7 +59,7 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 				{
 					networkBytes
 				}) as SerializableBase;
-				networkData.xwe = this.Serializer.IndexOf<T>(sender);
+				networkData.senderPlayerId = this.Serializer.IndexOf<T>(sender);
 				this.commandDispatcher.Broadcast<NetworkEvent>(eventType, new object[]
 				{
 					networkData

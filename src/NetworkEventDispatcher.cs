@@ -67,7 +67,7 @@ internal sealed class NetworkEventDispatcher : global::NetworkEventSender
 				{
 					data
 				}) as global::SerializableBase;
-				parameters.xwe = this.Serializer.IndexOf<T>(connectedTo);
+				parameters.senderPlayerId = this.Serializer.IndexOf<T>(connectedTo);
 				global::Utility.Console.Log(global::StringResolver.ResolveString(1518542985) + this.eventTypes[networkEvent]);
 				this.commandDispatcher.Broadcast<global::NetworkEvents.NetworkEvent>(networkEvent, new object[]
 				{

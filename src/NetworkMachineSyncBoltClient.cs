@@ -34,6 +34,6 @@ public sealed class NetworkMachineSyncBoltClient : Bolt.GlobalEventListener
 
     private void OnStreamDataReceived(BoltConnection connection, UdpStreamData streamData)
     {
-        this.machineSync.ssn(streamData.Data);
+        this.machineSync.ApplyMachineSyncData(streamData.Data);
     }
 }

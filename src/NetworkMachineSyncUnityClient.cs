@@ -23,6 +23,6 @@ public sealed class NetworkMachineSyncUnityClient : MonoBehaviour
     private void ReceiveIndividualMachineDataFromServer(string encodedData)
     {
         byte[] data = Convert.FromBase64String(encodedData);
-        this.machineSync.ssn(data);
+        this.machineSync.ApplyMachineSyncData(data);
     }
 }

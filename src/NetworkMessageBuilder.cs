@@ -2,10 +2,10 @@ using System.IO;
 
 internal sealed class NetworkMessageBuilder : SerializableBase
 {
-    public bool zzg;
-    public int zzh;
-    public int zzi;
-    public ItemCategory zzj;
+    public bool isWeaponEnabled;
+    public int weaponPlayerId;
+    public int enabledModuleIndex;
+    public ItemCategory enabledModuleCategory;
 
     public NetworkMessageBuilder()
     {
@@ -17,10 +17,10 @@ internal sealed class NetworkMessageBuilder : SerializableBase
 
     public NetworkMessageBuilder Build(bool enabled, int playerId, int moduleIndex, ItemCategory category)
     {
-        zzg = enabled;
-        zzh = playerId;
-        zzi = moduleIndex;
-        zzj = category;
+        isWeaponEnabled = enabled;
+        weaponPlayerId = playerId;
+        enabledModuleIndex = moduleIndex;
+        enabledModuleCategory = category;
         return this;
     }
 
@@ -29,10 +29,10 @@ internal sealed class NetworkMessageBuilder : SerializableBase
         using (MemoryStream stream = new MemoryStream())
         using (BinaryWriter writer = new BinaryWriter(stream))
         {
-            writer.Write(zzg);
-            writer.Write(zzh);
-            writer.Write(zzi);
-            writer.Write((int)zzj);
+            writer.Write(isWeaponEnabled);
+            writer.Write(weaponPlayerId);
+            writer.Write(enabledModuleIndex);
+            writer.Write((int)enabledModuleCategory);
             return stream.ToArray();
         }
     }
@@ -42,10 +42,10 @@ internal sealed class NetworkMessageBuilder : SerializableBase
         using (MemoryStream stream = new MemoryStream(data))
         using (BinaryReader reader = new BinaryReader(stream))
         {
-            zzg = reader.ReadBoolean();
-            zzh = reader.ReadInt32();
-            zzi = reader.ReadInt32();
-            zzj = (ItemCategory)reader.ReadInt32();
+            isWeaponEnabled = reader.ReadBoolean();
+            weaponPlayerId = reader.ReadInt32();
+            enabledModuleIndex = reader.ReadInt32();
+            enabledModuleCategory = (ItemCategory)reader.ReadInt32();
         }
     }
 }

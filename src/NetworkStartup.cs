@@ -1,4 +1,4 @@
-internal sealed class NetworkStartup : aza, INetworkInitialisation
+internal sealed class NetworkStartup : NetworkInitialisationBase, INetworkInitialisation
 {
 	private IEffectsPool MultiplayerENV;
 

@@ -8,9 +8,9 @@ internal sealed class NpcDirector
 
     public event Action<WhisperMessage> OnWhisperSent;
 
-    public void rxn(WhisperMessage whisper)
+    public void SendWhisperMessage(WhisperMessage whisper)
     {
-        ConnectionSource.yse().SendPrivateMessage(whisper.GetTarget(), whisper.GetText(), Guid.NewGuid().ToString(), OnSendFailed);
+        ConnectionSource.GetOrCreateConnection().SendPrivateMessage(whisper.GetTarget(), whisper.GetText(), Guid.NewGuid().ToString(), OnSendFailed);
         if (OnWhisperSent != null)
         {
             OnWhisperSent(whisper);

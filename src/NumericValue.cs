@@ -73,7 +73,7 @@ internal sealed class NumericValue : CopyableBase
                 WriteValue(((UInt64Value)a).GetValue());
                 break;
             case DataType.Enum:
-                WriteValue((double)((EnumDataItem)a).ysc());
+                WriteValue((double)((EnumDataItem)a).GetEnumValue());
                 break;
             default:
                 throw new ArgumentOutOfRangeException();

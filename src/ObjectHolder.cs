@@ -77,7 +77,7 @@ internal sealed class ObjectHolder : CopyableBase
 			}
 			break;
 		case DataType.Enum:
-			this.SetValue(((EnumDataItem)source).ysc());
+			this.SetValue(((EnumDataItem)source).GetEnumValue());
 			break;
 		default:
 			this.SetValue(source.GetBoxedValue());

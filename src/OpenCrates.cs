@@ -534,12 +534,12 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 	{
 		_cubeGameObjectData = new Mothership.SalvageCrateGameObjectData();
 		
-		PlayerState.szy(RefreshCubeAwards);
+		PlayerState.AddRemainingChangedListener(RefreshCubeAwards);
 	}
 	
 	void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
 	{
-		PlayerState.szz(RefreshCubeAwards);
+		PlayerState.RemoveRemainingChangedListener(RefreshCubeAwards);
 		_crateDisplay = null;
 	}
 
@@ -707,7 +707,7 @@ internal sealed class SalvageCrateScreenController : ICommandRegistrar, GuiScree
 		}
 
 		var crateInfo = new SalvageCrateInfo(_cubeGameObjectData, setIndex, cubeIds);
-		CommandBuilder.Build<aeq>()
+		CommandBuilder.Build<BuildCrateSlotCubesCommand>()
 			.Inject(crateInfo)
 			.Execute();
 	}
@@ -794,7 +794,7 @@ internal sealed class ShowGenericErrorCommand : Svelto.Command.ICommand
     
     public void Execute()
     {
-        if (ErrorState.ryl())
+        if (ErrorState.HasGameResult())
         {
             return;
         }
@@ -820,7 +820,7 @@ internal sealed class RouteRequestCommand : Svelto.Command.IInjectableCommand<ob
 
     public void Execute()
     {
-        Router.unw(_request.GetChanges(), _request.IsFullUpdate());
+        Router.ApplyValueChanges(_request.GetChanges(), _request.IsFullUpdate());
     }
 }
 

@@ -109,13 +109,13 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 
 	public ScreenOpenResult GetOpenResult()
 	{
-		Panel.dwf(true);
+		Panel.SetPanelVisible(true);
 		return (ScreenOpenResult) 0;
 	}
 
 	public bool Hide()
 	{
-		Panel.dwf(false);
+		Panel.SetPanelVisible(false);
 		return true;
 	}
 
@@ -125,7 +125,7 @@ internal sealed class PaintColorScreen : GuiScreenBase, Svelto.ES.Legacy.ICompon
 		{
 			return false;
 		}
-		return Panel.dwg();
+		return Panel.IsPanelVisible();
 	}
 
 	public void OpenBuildMode()

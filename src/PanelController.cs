@@ -2,12 +2,12 @@ internal sealed class PanelController : Svelto.ES.Legacy.IComponent
 {
     private bool _visible;
 
-    public void dwf(bool visible)
+    public void SetPanelVisible(bool visible)
     {
         _visible = visible;
     }
 
-    public bool dwg()
+    public bool IsPanelVisible()
     {
         return _visible;
     }

@@ -57,10 +57,10 @@ internal sealed partial class RoboShopPresenter : IUiRouter,
         Navigator.AddPauseListener(onCloseModelRequested);
         Navigator.AddResumeListener(onCloseModelRequested);
 
-        TimerService.szy(onLoginSuccessful);
+        TimerService.AddRemainingChangedListener(onLoginSuccessful);
         TimerService.taa(onLoginFail);
 
-        bli paletteRequest = RequestFactory.Create<bli>();
+        IColorPaletteRequest paletteRequest = RequestFactory.Create<IColorPaletteRequest>();
         paletteRequest.SetAnswer(new ServiceAnswer<ColorPaletteData>(palette => { _colorPalette = palette; },
                                                                      failure => { _serviceBehaviourFailure = failure; }));
         paletteRequest.Execute();
@@ -297,15 +297,15 @@ internal sealed partial class RoboShopPresenter : IUiRouter,
         return true;
     }
 
-    void onLoadRobotToModelView(alh data)
+    void onLoadRobotToModelView(RobotPreviewData data)
     {
-        ShowcaseService.__nd67cdbcbbbc98472d14303f5();
+        ShowcaseService.RemoveAllCubes();
 
         _robotShopView.SwitchToModelView();
         _mothershipPropActivator.SetRobotName(data.ore());
         _mothershipPropActivator.SwitchRobotShopProp();
         _mothershipPropActivator.ActivateRoboshop();
-        CameraRig.wkm(new Vector3(4.0f, 0.0f, 4.0f));
+        CameraRig.SetRigOffset(new Vector3(4.0f, 0.0f, 4.0f));
 
         if (_robotDataToLoad != data.oqy())
         {

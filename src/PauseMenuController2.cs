@@ -146,7 +146,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     }
     public ScreenOpenResult GetOpenResult()
     {
-        if (BattleStatus.IsBattleActive() && TargetChecker.wmt(TargetType.Player, PlayerState.jzv()))
+        if (BattleStatus.IsBattleActive() && TargetChecker.IsLiveTarget(TargetType.Player, PlayerState.GetLocalTargetId()))
         {
             _pauseMenuWidget.Show(PauseMenuWidgetSimulation.MenuType.BattleMode);
             _closedListeners();
@@ -229,7 +229,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     private void OnSurrenderClicked()
     {
         Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIButtonSelect));
-        Session.Build<SurrenderCommand>().Inject(PlayerState.jzv()).Execute();
+        Session.Build<SurrenderCommand>().Inject(PlayerState.GetLocalTargetId()).Execute();
         ScreenNavigator.HideCurrentScreen();
     }
     private IEnumerator WaitForTeleportCooldown()

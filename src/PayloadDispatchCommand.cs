@@ -11,7 +11,7 @@ internal sealed class PayloadDispatchCommand : IInjectableCommand<object>, Svelt
     }
     void ICommand.Execute()
     {
-        Dispatcher.SetWeaponEnabled(_message.zzg, _message.zzh, _message.zzi, _message.zzj);
+        Dispatcher.SetWeaponEnabled(_message.isWeaponEnabled, _message.weaponPlayerId, _message.enabledModuleIndex, _message.enabledModuleCategory);
     }
     [Inject]
     internal ModuleCooldownEngine Dispatcher

@@ -24,7 +24,7 @@ using UnityEngine;
         {
             if (damagePacket.contributions.Count > 0)
             {
-                GridService.igy(damagePacket, TargetType.Player);
+                GridService.RecordDamagePacketHit(damagePacket, TargetType.Player);
                 weaponDescriptor.itemSize = damagePacket.itemSize;
                 bool registered = ItemResolver.TryRestoreContributions(damagePacket.contributions, damagePacket.ownerId, damagePacket.targetType);
                 SlotService.FireShot(TargetType.Player, damagePacket.contributions[0], registered, weaponDescriptor, damagePacket.sourceMachineId, damagePacket.hitPosition, damagePacket.hitNormal);

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-internal sealed class PlacedItemSnapshot : atc
+internal sealed class PlacedItemSnapshot : WeaponHitMessage
 {
     public Vector3 boundsMin;
 
@@ -18,7 +18,7 @@ internal sealed class PlacedItemSnapshot : atc
 
     public void SetPlacement(Vector3 min, Vector3 max, Vector3 position, Vector3 rotation, int index, ItemDescriptor descriptor, List<RayHitInfo> hits, float time)
     {
-        this.rng(index, position, rotation, descriptor, hits, time);
+        this.SetHitData(index, position, rotation, descriptor, hits, time);
         this.boundsMin = min;
         this.boundsMax = max;
     }

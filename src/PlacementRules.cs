@@ -13,7 +13,7 @@ internal sealed class PlacementRules
         }
     }
 
-    public void wmr(TargetType targetType, int id)
+    public void AddLiveTarget(TargetType targetType, int id)
     {
         AddTarget(targetType, id);
     }
@@ -28,7 +28,7 @@ internal sealed class PlacementRules
         return GetList(targetType).Contains(id);
     }
 
-    public bool wmt(TargetType targetType, int id)
+    public bool IsLiveTarget(TargetType targetType, int id)
     {
         return IsAlive(targetType, id);
     }

@@ -18,7 +18,7 @@ internal class PlatoonDataRequest : DefaultAlternativeService<ItemGroup2>, Plato
     {
         if (_loaded && GetAnswer() != null && GetAnswer().succeed != null)
         {
-            GetAnswer().succeed((ItemGroup2)InviteRegistry.rog.Clone());
+            GetAnswer().succeed((ItemGroup2)InviteRegistry.ActivePlatoon.Clone());
             return;
         }
         base.Execute();
@@ -31,8 +31,8 @@ internal class PlatoonDataRequest : DefaultAlternativeService<ItemGroup2>, Plato
 
     protected override ItemGroup2 ParseResponse(OperationResponse response)
     {
-        InviteRegistry.rog = PlatoonDataParser.ParsePlatoon(response);
+        InviteRegistry.ActivePlatoon = PlatoonDataParser.ParsePlatoon(response);
         _loaded = true;
-        return (ItemGroup2)InviteRegistry.rog.Clone();
+        return (ItemGroup2)InviteRegistry.ActivePlatoon.Clone();
     }
 }

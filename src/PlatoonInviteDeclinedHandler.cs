@@ -11,9 +11,9 @@ internal sealed class PlatoonInviteDeclinedHandler : SocialCallbackBase<string, 
     protected override void HandleEvent(EventData eventData)
     {
         string memberName = (string)eventData.Parameters[(byte)SocialParameterCode.UserName];
-        if (InviteRegistry.rog.IsCustom() && InviteRegistry.rog.ContainsItem(memberName))
+        if (InviteRegistry.ActivePlatoon.IsCustom() && InviteRegistry.ActivePlatoon.ContainsItem(memberName))
         {
-            InviteRegistry.rog.RemoveItem(memberName);
+            InviteRegistry.ActivePlatoon.RemoveItem(memberName);
         }
         Invoke(memberName, PlatoonDataParser.ParseInvites(eventData.Parameters));
     }

@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class PlatoonInviteReceivedHandler : SocialCallbackBase<string, string[]>, buz
+internal sealed class PlatoonInviteReceivedHandler : SocialCallbackBase<string, string[]>, IPlatoonInviteReceivedHandler
 {
     public override SocialEventCode GetEventCode()
     {

@@ -67,7 +67,7 @@ internal sealed class PlatoonLayout : MonoBehaviour, IDependencyInjectable
         _members = new string[items.Length];
         for (int i = 0; i < items.Length; i++)
         {
-            _members[i] = items[i].ryb;
+            _members[i] = items[i].memberUserName;
         }
     }
 

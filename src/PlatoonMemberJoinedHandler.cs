@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class PlatoonMemberJoinedHandler : CallbackBase<ItemGroup2>, cdz
+internal sealed class PlatoonMemberJoinedHandler : CallbackBase<ItemGroup2>, IPlatoonMemberJoinedHandler
 {
     public override SocialEventCode GetEventCode()
     {
@@ -10,7 +10,7 @@ internal sealed class PlatoonMemberJoinedHandler : CallbackBase<ItemGroup2>, cdz
 
     protected override void HandleEvent(EventData eventData)
     {
-        InviteRegistry.rog = PlatoonDataParser.ParsePlatoon(eventData.Parameters);
-        Invoke((ItemGroup2)InviteRegistry.rog.Clone());
+        InviteRegistry.ActivePlatoon = PlatoonDataParser.ParsePlatoon(eventData.Parameters);
+        Invoke((ItemGroup2)InviteRegistry.ActivePlatoon.Clone());
     }
 }

@@ -16,16 +16,16 @@ internal sealed class PlatoonMemberLeftHandler : CallbackBase<ItemGroup2>, fc, I
 
 	protected override void HandleEvent(EventData eventData)
 	{
-		if (InviteRegistry.rog.CountItems() > 2)
+		if (InviteRegistry.ActivePlatoon.CountItems() > 2)
 		{
 			string platoonMemberName = (string)eventData.Parameters[1];
-			InviteRegistry.rog.RemoveItem(platoonMemberName);
+			InviteRegistry.ActivePlatoon.RemoveItem(platoonMemberName);
 		}
 		else
 		{
-			InviteRegistry.rog = new ItemGroup2();
+			InviteRegistry.ActivePlatoon = new ItemGroup2();
 		}
-		base.Invoke((ItemGroup2)InviteRegistry.rog.Clone());
+		base.Invoke((ItemGroup2)InviteRegistry.ActivePlatoon.Clone());
 	}
 
 	internal void FetchMembers(Action<ItemGroup2> callback)

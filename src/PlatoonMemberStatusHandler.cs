@@ -1,7 +1,7 @@
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class PlatoonMemberStatusHandler : CallbackBase<ItemGroup2>, bva
+internal sealed class PlatoonMemberStatusHandler : CallbackBase<ItemGroup2>, IPlatoonMemberStatusHandler
 {
     public override SocialEventCode GetEventCode()
     {
@@ -12,10 +12,10 @@ internal sealed class PlatoonMemberStatusHandler : CallbackBase<ItemGroup2>, bva
     {
         string memberName = (string)eventData.Parameters[(byte)SocialParameterCode.UserName];
         auj.auk status = (auj.auk)(int)eventData.Parameters[(byte)SocialParameterCode.Status];
-        if (InviteRegistry.rog.IsCustom() && InviteRegistry.rog.ContainsItem(memberName))
+        if (InviteRegistry.ActivePlatoon.IsCustom() && InviteRegistry.ActivePlatoon.ContainsItem(memberName))
         {
-            InviteRegistry.rog.ReplaceItem(memberName, status);
+            InviteRegistry.ActivePlatoon.ReplaceItem(memberName, status);
         }
-        Invoke((ItemGroup2)InviteRegistry.rog.Clone());
+        Invoke((ItemGroup2)InviteRegistry.ActivePlatoon.Clone());
     }
 }

@@ -57,7 +57,7 @@ internal sealed class PlayerAvailabilityWatcher : global::IDependencyInjectable,
 
 	private void OnPlayerEvent(int ownID)
 	{
-		if (this.PlayerValidator.jzz(global::TargetType.Player, ownID))
+		if (this.PlayerValidator.IsLocalPlayer(global::TargetType.Player, ownID))
 		{
 			global::SendBonusFlushCommand command = this.Builder.Build<global::SendBonusFlushCommand>();
 			command.Execute();

@@ -48,7 +48,7 @@ internal sealed class PlayerDamageAnimator : IDependencyInjectable
 
 	private void OnHealthChanged(int shooterId, int targetId, int health, TargetType targetType)
 	{
-		if (this.TargetRegistry.jzz(TargetType.Player, targetId))
+		if (this.TargetRegistry.IsLocalPlayer(TargetType.Player, targetId))
 		{
 			this.view.UpdateBar(health);
 		}
@@ -56,7 +56,7 @@ internal sealed class PlayerDamageAnimator : IDependencyInjectable
 
 	private void OnHealthInitialised(int playerId, int maxHealth)
 	{
-		if (this.TargetRegistry.jzz(TargetType.Player, playerId))
+		if (this.TargetRegistry.IsLocalPlayer(TargetType.Player, playerId))
 		{
 			this.view.InitHealth(maxHealth, maxHealth);
 		}

@@ -29,7 +29,7 @@ internal sealed class PlayerHealthCommand : IInjectableCommand<object>, Svelto.C
 
     public void Execute()
     {
-        HealthService.SetValue(TargetType.Player, spawnData.dxj, spawnData.dxj * 2);
+        HealthService.SetValue(TargetType.Player, spawnData.spawnPlayerId, spawnData.spawnPlayerId * 2);
         PlayerEvents.StartMechSpawn(spawnData);
     }
 }

@@ -1,4 +1,4 @@
-internal sealed class PlayerProfileEvent : bxi<MachineSpawnData>, MachineSpawnMessage, IEventHandler<MachineSpawnData> {
+internal sealed class PlayerProfileEvent : PhotonCallbackEventHandler<MachineSpawnData>, MachineSpawnMessage, IEventHandler<MachineSpawnData> {
     public PlayerProfileEvent() : base() {}
 
     public override int GetHandledEventCode() => 3;

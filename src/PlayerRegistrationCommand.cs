@@ -26,7 +26,7 @@ sealed class PlayerRegistrationCommand : IInjectableCommand<object>, Svelto.Comm
         if (isLocal)
             TargetRegistry.SetLocalPlayerId(_registration.playerId);
 
-        CommandBuilder.Build<awt>().syo(_registration.playerId, _registration.team, _registration.playerName, machine).Execute();
+        CommandBuilder.Build<RegisterPlayerMachineCommand>().syo(_registration.playerId, _registration.team, _registration.playerName, machine).Execute();
         SceneEvents.MachineRegistered(_registration.playerName, _registration.playerId);
 
         if (!isLocal)

@@ -40,7 +40,7 @@ internal class PlayerRosterService : IDependencyInjectable
         return new List<MachineData>(_records.Values);
     }
 
-    public Dictionary<string, MachineData> xym()
+    public Dictionary<string, MachineData> GetRecordsByName()
     {
         return _records;
     }

@@ -1,6 +1,6 @@
 using ExitGames.Client.Photon;
 
-internal sealed class PopupComponent : bxi<string>, PopupDescriptor, IEventHandler<string>
+internal sealed class PopupComponent : PhotonCallbackEventHandler<string>, PopupDescriptor, IEventHandler<string>
 {
     public override int GetHandledEventCode()
     {

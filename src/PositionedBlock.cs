@@ -4,7 +4,7 @@ using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 
 
-internal sealed class PositionedBlock : bfs
+internal sealed class PositionedBlock : PositionedBlockBase
 {
 	public Vector3 startPosition;
 
@@ -12,7 +12,7 @@ internal sealed class PositionedBlock : bfs
 
 	public void SetPositions(Vector3 start, Vector3 end, Byte3 position, int index, bool firstFlag, bool secondFlag, Vector3 vector, int value, Byte3 secondPosition, List<RayHitInfo> hits, List<RayHitInfo> secondHits, float amount)
 	{
-		this.vqa(position, index, firstFlag, secondFlag, vector, value, secondPosition, hits, secondHits, amount);
+		this.SetBaseValues(position, index, firstFlag, secondFlag, vector, value, secondPosition, hits, secondHits, amount);
 		this.startPosition = start;
 		this.endPosition = end;
 	}

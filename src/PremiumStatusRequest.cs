@@ -49,11 +49,11 @@ internal sealed class PremiumStatusRequest : QuitOnFailureRequest<LevelUpData2>,
         return ret;
     }
 
-    protected override void __nff5401085165f35b04bfcb99(Exception a)
+    protected override void OnRequestFailed(Exception a)
     {
         isDone = true;
         progress = 1f;
         if (_onComplete != null) _onComplete(true);
-        base.__nff5401085165f35b04bfcb99(a);
+        base.OnRequestFailed(a);
     }
 }

@@ -17,6 +17,6 @@ sealed class ProcessRequestCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        Processor.nbz(_cmd.GetValue());
+        Processor.StartVoteTimer(_cmd.GetValue());
     }
 }

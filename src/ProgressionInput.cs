@@ -1,11 +1,11 @@
 internal struct ProgressionInput
 {
-    public uint tvs;
-    public uint tvt;
+    public uint progressLevel;
+    public uint earnedRp;
 
     public ProgressionInput(uint level, uint rpEarned)
     {
-        tvs = level;
-        tvt = rpEarned;
+        progressLevel = level;
+        earnedRp = rpEarned;
     }
 }

@@ -141,8 +141,8 @@ sealed class ProjectileCollisionEngine : INodesEngine, ITickable
         if (targetType == TargetType.Player && !ownSide)
         {
             BadgeEventSource machine = MachineRegistry.Get(targetType, hit.hitTargetMachineId);
-            InventoryItem hitItem = machine != null ? ShotKeyFactory.syz(hit.cellHit.Cell, machine) : null;
-            hitShield = hitItem != null && hitItem.fwd > 0;
+            InventoryItem hitItem = machine != null ? ShotKeyFactory.GetItemAtCell(hit.cellHit.Cell, machine) : null;
+            hitShield = hitItem != null && hitItem.shieldAmount > 0;
         }
 
         HitInfo info = new HitInfo(targetType, itemDescriptor, owner.isEnemy, true, ownSide, hit.hitPoint, rotation, hit.normal, hitShield, owner.ownedByMe, false, false, null, true, false);

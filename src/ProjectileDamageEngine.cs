@@ -80,7 +80,7 @@ abstract class ProjectileDamageEngine<TProjectileNode> : SingleNodeEngine<TProje
         foreach (KeyValuePair<int, ProjectileHitResolver.HitEntry> entry in resultSet.nearestHits)
         {
             int machineId = ParentIndex.GetParent(TargetType.Player, entry.Key);
-            bool sameTeam = TeamRelations.kad(TargetType.Player, machineId) == owner.ownerTeam;
+            bool sameTeam = TeamRelations.GetTargetTeam(TargetType.Player, machineId) == owner.ownerTeam;
             if (!sameTeam && (targetId < 0 || entry.Value.sqrDistance < nearest.sqrDistance))
             {
                 targetId = entry.Key;
@@ -109,7 +109,7 @@ abstract class ProjectileDamageEngine<TProjectileNode> : SingleNodeEngine<TProje
             return;
         }
 
-        Vector3 nodePosition = AimMath.GetNodeWorldPosition(_healthChanges[0].vio, rigidbody, TargetType.Player);
+        Vector3 nodePosition = AimMath.GetNodeWorldPosition(_healthChanges[0].hitCell, rigidbody, TargetType.Player);
         _snapshot.SetPlacement(projectile.position, hit.hitPos, hit.hitPos - nodePosition, projectile.forward, owner.machineId, hit.itemDescriptor, _healthChanges, Clock.ElapsedSeconds());
         _fireAtPlayerCommand.Inject(_snapshot).Execute();
     }

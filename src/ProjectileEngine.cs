@@ -145,7 +145,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 			TargetType targetType = hitResult.targetType;
 			bool reportAsEnvironment = true;
 			bool hitOwnTeam = false;
-			bool hasRigidbody = LayerClassifier.pgo(targetType);
+			bool hasRigidbody = LayerClassifier.IsMachineTarget(targetType);
 			if (hasRigidbody)
 			{
 				Rigidbody rigidbody = this.TargetLookup.GetRigidbody(targetType, hitResult.hitTargetMachineId);
@@ -156,7 +156,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 					if (!hitOwnTeam)
 					{
 						reportAsEnvironment = false;
-						bool appliesDirectDamage = GameObjectResolver.sei(rigidbody, targetType, node.aeroflakProjectileStats.groundClearance, this.TargetIdResolver, this.GroundChecker);
+						bool appliesDirectDamage = GameObjectResolver.HasGroundWithinClearance(rigidbody, targetType, node.aeroflakProjectileStats.groundClearance, this.TargetIdResolver, this.GroundChecker);
 						if (appliesDirectDamage)
 						{
 							this.ApplyDirectDamage(hitResult, node);
@@ -189,7 +189,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 		for (int i = 0; i < colliders.Length; i++)
 		{
 			Transform transform = colliders[i].transform;
-			GameObject go = GameObjectResolver.sdz(transform);
+			GameObject go = GameObjectResolver.GetRootGameObject(transform);
 			int targetId = this.TargetIdResolver.GetId(destructableTargetTypes, go);
 			Rigidbody rigidbody = this.TargetLookup.GetRigidbody(destructableTargetTypes, targetId);
 			bool isValidTarget = this.IsValidProximityTarget(rigidbody, destructableTargetTypes, targetId, node);
@@ -243,7 +243,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 	private bool IsTargetable(int targetId)
 	{
 		MachineNode machineNode;
-		bool excluded = this.GetNodesDB().QueryNode<MachineNode>(targetId, out machineNode) && !machineNode.machineData.__n3e41cc66164ff9437e7b16b7();
+		bool excluded = this.GetNodesDB().QueryNode<MachineNode>(targetId, out machineNode) && !machineNode.machineData.IsNotDestroyed();
 		return !excluded;
 	}
 
@@ -256,7 +256,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 	private bool TryProximityDetonate(Rigidbody rigidbody, Vector3 end, Vector3 nextEnd, float stepDistance, TargetType targetType, AeroflakProjectileNode node)
 	{
 		bool result;
-		if (GameObjectResolver.sei(rigidbody, targetType, node.aeroflakProjectileStats.groundClearance, this.TargetIdResolver, this.GroundChecker))
+		if (GameObjectResolver.HasGroundWithinClearance(rigidbody, targetType, node.aeroflakProjectileStats.groundClearance, this.TargetIdResolver, this.GroundChecker))
 		{
 			result = false;
 		}
@@ -300,7 +300,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 		}
 		else
 		{
-			int ownerTeam = this.TeamRelations.kad(targetType, machineId);
+			int ownerTeam = this.TeamRelations.GetTargetTeam(targetType, machineId);
 			result = (owner.ownerTeam == ownerTeam);
 		}
 		return result;
@@ -315,7 +315,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 		}
 		else
 		{
-			GameObject go = GameObjectResolver.sdz(rigidbody.transform);
+			GameObject go = GameObjectResolver.GetRootGameObject(rigidbody.transform);
 			int targetId = this.TargetIdResolver.GetId(targetType, go);
 			int machineId = this.TargetIdMapper.GetParent(targetType, targetId);
 			result = machineId;
@@ -361,7 +361,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 			{
 				this.SendFireAction(position, node.transformComponent.T.forward, true, isReturnFire, TargetType.Environment, node);
 			}
-			bool isOwner = this.TeamRelations.jzz(targetType, machineId);
+			bool isOwner = this.TeamRelations.IsLocalPlayer(targetType, machineId);
 			HitInfo value = new HitInfo(targetType, node.itemDescriptorComponent.itemDescriptor, node.projectileOwnerComponent.isEnemy, true, isReturnFire, position, Quaternion.identity, Vector3.up, false, isOwner, true, false, null, true, false);
 			node.hitSomethingComponent.hitEnemySplash.Dispatch(ref value);
 		}
@@ -377,12 +377,12 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 			BadgeEventSource machine = this.TeamRegistry.Get(targetType, hitResult.hitTargetMachineId);
 			int parentId = this.TargetIdMapper.GetParent(targetType, hitResult.hitTargetMachineId);
 			Rigidbody rigidbody = this.TargetLookup.GetRigidbody(targetType, hitResult.hitTargetMachineId);
-			InventoryItem hitItem = ShotKeyFactory.syz(hitResult.cellHit.Cell, machine);
-			bool hitShield = hitItem.fwd > 0;
+			InventoryItem hitItem = ShotKeyFactory.GetItemAtCell(hitResult.cellHit.Cell, machine);
+			bool hitShield = hitItem.shieldAmount > 0;
 			List<RayHitInfo> list = this.ComputeDirectDamage(hitItem, hitResult, machine, rigidbody, node.projectileDamageStats);
 			this.SendDamage(list, hitResult.hitPoint, targetType, node.transformComponent.T.position, hitResult.normal, node.projectileOwnerComponent.machineId, node.itemDescriptorComponent.itemDescriptor);
-			bool isEnemy = this.TeamRelations.jzz(targetType, parentId);
-			bool isOwner = this.TeamRelations.jzz(targetType, node.projectileOwnerComponent.ownerId);
+			bool isEnemy = this.TeamRelations.IsLocalPlayer(targetType, parentId);
+			bool isOwner = this.TeamRelations.IsLocalPlayer(targetType, node.projectileOwnerComponent.ownerId);
 			HitInfo value = new HitInfo(targetType, node.itemDescriptorComponent.itemDescriptor, node.projectileOwnerComponent.isEnemy, true, false, hitPoint, Quaternion.identity, hitResult.normal, hitShield, isEnemy, isOwner, false, rigidbody, true, false);
 			switch (targetType)
 			{
@@ -458,7 +458,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 			int targetId = keyValuePair.Key;
 			ProjectileHitResolver.HitEntry entry = keyValuePair.Value;
 			int parentId = this.TargetIdMapper.GetParent(destructableTargetTypes, targetId);
-			bool excluded = this.TeamRelations.kaf(destructableTargetTypes, parentId);
+			bool excluded = this.TeamRelations.IsOnLocalTeam(destructableTargetTypes, parentId);
 			if (!excluded)
 			{
 				this.UpdateNearestHit(this.proximityHits, origin, targetId, damage, entry.hitTarget, destructableTargetTypes);
@@ -470,14 +470,14 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 	private void UpdateNearestHit(Dictionary<int, ProximityHit> hits, Vector3 origin, int machineId, int damage, InventoryItem hitItem, TargetType targetType)
 	{
 		Rigidbody rigidbody = this.TargetLookup.GetRigidbody(targetType, machineId);
-		Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(hitItem.fwk, targetType);
+		Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(hitItem.cubeGridPos, targetType);
 		float distanceSqr = (itemPosition - origin).sqrMagnitude;
 		float nearestSqr = 3.40282347E+38f;
 		ProximityHit existing;
 		bool found = this.proximityHits.TryGetValue(machineId, out existing);
 		if (found)
 		{
-			Vector3 existingPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(existing.damage.fwk, targetType);
+			Vector3 existingPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(existing.damage.cubeGridPos, targetType);
 			nearestSqr = (existingPosition - origin).sqrMagnitude;
 		}
 		bool isNearer = distanceSqr < nearestSqr;
@@ -499,7 +499,7 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 		{
 			RayHitInfo firstHit = changes[0];
 			Rigidbody rigidbody = this.TargetLookup.GetRigidbody(targetType, firstHit.vin);
-			Vector3 nodePosition = AimMath.GetNodeWorldPosition(firstHit.vio, rigidbody, targetType);
+			Vector3 nodePosition = AimMath.GetNodeWorldPosition(firstHit.hitCell, rigidbody, targetType);
 			Vector3 normal_big = hitPoint - nodePosition;
 			this.placementSnapshot.SetPlacement(shotOrigin, hitPoint, normal_big, direction, shooterId, itemDescriptor, changes, this.ShotIdProvider.ElapsedSeconds());
 			this.DispatchDamageCommand(targetType, this.placementSnapshot);
@@ -567,8 +567,8 @@ internal sealed class ProjectileEngine : INodeEngine<INode>, IDependencyInjectab
 	private bool IsShieldHit(int machineId, Byte3 cube, TargetType targetType)
 	{
 		BadgeEventSource machine = this.TeamRegistry.Get(targetType, machineId);
-		InventoryItem otherBlock = ShotKeyFactory.syz(cube, machine);
-		bool isShield = otherBlock != null && otherBlock.fwd > 0;
+		InventoryItem otherBlock = ShotKeyFactory.GetItemAtCell(cube, machine);
+		bool isShield = otherBlock != null && otherBlock.shieldAmount > 0;
 		return isShield;
 	}
 

@@ -270,21 +270,21 @@ internal sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyInjec
 		}
 		TargetType targetType = hit.targetType;
 		bool dispatchOwnHit = true;
-		if (LayerClassifier.pgo(targetType))
+		if (LayerClassifier.IsMachineTarget(targetType))
 		{
 			Rigidbody rigidbody = SimulationContext.GetRigidbody(targetType, hit.hitTargetMachineId);
 			if (rigidbody != null)
 			{
 				int machineIDFromGameobject = WeaponRegistry.GetParent(targetType, hit.hitTargetMachineId);
-				bool isEnemy = AllianceRules.jzz(targetType, machineIDFromGameobject);
-				bool isOwnerEnemy = AllianceRules.jzz(TargetType.Player, projectileOwnerComponent.ownerId);
+				bool isEnemy = AllianceRules.IsLocalPlayer(targetType, machineIDFromGameobject);
+				bool isOwnerEnemy = AllianceRules.IsLocalPlayer(TargetType.Player, projectileOwnerComponent.ownerId);
 				Quaternion hitRotation = Quaternion.LookRotation(hit.normal);
 				if (!hit.hitAlly && !hit.hitSelf && !hit.hitOwnBase)
 				{
 					dispatchOwnHit = false;
 					InventoryItem shieldDefinition = null;
 					BadgeEventSource structure = MachineRegistry.Get(targetType, hit.hitTargetMachineId);
-					shieldDefinition = ShotKeyFactory.syz(hit.cellHit.Cell, structure);
+					shieldDefinition = ShotKeyFactory.GetItemAtCell(hit.cellHit.Cell, structure);
 					bool hasShield = HasShield(shieldDefinition);
 					DispatchEnemyHit(hit.hitPoint, hitRotation, hasShield, hit.hitSelf, targetType, node, isEnemy, isOwnerEnemy);
 				}
@@ -294,9 +294,9 @@ internal sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyInjec
 					bool isSynced = true;
 					if (GetNodesDb().QueryNode<MachineNode>(hit.hitTargetMachineId, out MachineNode machineNode))
 					{
-						isSynced = machineNode.machineData.__n3e41cc66164ff9437e7b16b7();
+						isSynced = machineNode.machineData.IsNotDestroyed();
 					}
-					if (AllyChecker.spi(TargetType.Player, hit.hitTargetMachineId) && isSynced)
+					if (AllyChecker.ContainsTarget(TargetType.Player, hit.hitTargetMachineId) && isSynced)
 					{
 						node.hitSomethingComponent.hitAlly.Dispatch(ref hitInfo);
 					}
@@ -314,7 +314,7 @@ internal sealed class ProjectileHitEngine : INodeEngine<INode>, IDependencyInjec
 
 	private bool HasShield(InventoryItem shieldDefinition)
 	{
-		if (shieldDefinition != null && shieldDefinition.fwd > 0)
+		if (shieldDefinition != null && shieldDefinition.shieldAmount > 0)
 		{
 			return true;
 		}

@@ -36,7 +36,7 @@ internal static class ProjectileHitResolver
         Collider[] colliders = Physics.OverlapSphere(query.origin, query.radius, LayerMasks.LayerMask02);
         for (int i = 0; i < colliders.Length; i++)
         {
-            GameObject root = GameObjectResolver.sdz(colliders[i].transform);
+            GameObject root = GameObjectResolver.GetRootGameObject(colliders[i].transform);
             if (!context.registry.ContainsObject(TargetType.Player, root))
             {
                 continue;
@@ -55,7 +55,7 @@ internal static class ProjectileHitResolver
             HitEntry nearest = new HitEntry { hitTarget = null, sqrDistance = radiusSqr };
             foreach (InventoryItem item in machine.GetActivePlayers())
             {
-                Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(item.fwk, TargetType.Player);
+                Vector3 itemPosition = rigidbody.position + rigidbody.rotation * AimMath.GetCellCenter(item.cubeGridPos, TargetType.Player);
                 float sqrDistance = (itemPosition - query.origin).sqrMagnitude;
                 if (sqrDistance <= nearest.sqrDistance)
                 {

@@ -25,12 +25,12 @@ internal sealed class PurchaseRequestData2
         _itemId = itemId;
     }
 
-    public RobotShopTransactionType jyn()
+    public RobotShopTransactionType GetRobotShopTransactionType()
     {
         return _transactionType;
     }
 
-    public uint jyp()
+    public uint GetItemId()
     {
         return _itemId;
     }

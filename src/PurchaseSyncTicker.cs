@@ -115,7 +115,7 @@ internal sealed class PurchaseSyncTicker : ITickable
 
 	private void OpenCrateFromURL(int crateCount, Dictionary<string, object> unicodeList)
 	{
-		MachineSetup.gvr(crateCount);
+		MachineSetup.TrackCratesOpened(crateCount);
 		TaskRunner.Instance.Run(this.DeferOpenCrates(unicodeList), false);
 	}
 
@@ -152,7 +152,7 @@ internal sealed class PurchaseSyncTicker : ITickable
 		}
 		if (cubesAwarded != null)
 		{
-			this.SaveAccess.vbr(cubesAwarded);
+			this.SaveAccess.SetAwardedItems(cubesAwarded);
 		}
 		while (this.SaveAccess.IsActive())
 		{

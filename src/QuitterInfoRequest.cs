@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class QuitterInfoRequest : PhotonOperation<LobbyServiceLayer.QuitterInfo>, IAnswerOnComplete<LobbyServiceLayer.QuitterInfo>, bgf, IServiceRequest
+internal sealed class QuitterInfoRequest : PhotonOperation<LobbyServiceLayer.QuitterInfo>, IAnswerOnComplete<LobbyServiceLayer.QuitterInfo>, IQuitterInfoRequest, IServiceRequest
 {
 	public QuitterInfoRequest() : base(StringResolver.ResolveString(1518592519), StringResolver.ResolveString(1518593011), 3)
 	{

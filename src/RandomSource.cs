@@ -9,12 +9,12 @@ internal sealed class RandomSource
         _generator = new System.Random(unchecked((int)seed));
     }
 
-    public static float dsr()
+    public static float NextUnitFloat()
     {
         return (float)_generator.NextDouble();
     }
 
-    public static float dss()
+    public static float NextAngleDegrees()
     {
         return (float)(_generator.NextDouble() * 360.0);
     }

@@ -12,7 +12,7 @@ internal partial struct RayHitInfo
     public ref int targetId => ref Index;
 
     [UnscopedRef]
-    public ref Byte3 vio => ref Cell;
+    public ref Byte3 hitCell => ref Cell;
 
     [UnscopedRef]
     public ref Byte3 gridPosition => ref Cell;
@@ -24,7 +24,7 @@ internal partial struct RayHitInfo
     public ref Byte3 hitNormal => ref Cell;
 
     [UnscopedRef]
-    public ref int vip => ref Side;
+    public ref int hitAmount => ref Side;
 
     [UnscopedRef]
     public ref int value => ref Side;

@@ -1,4 +1,4 @@
-internal sealed class RefreshPlatoonRequest : PlatoonDataRequest, afk
+internal sealed class RefreshPlatoonRequest : PlatoonDataRequest, IRefreshPlatoonRequest
 {
     public override void Execute()
     {

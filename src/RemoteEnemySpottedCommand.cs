@@ -24,10 +24,10 @@ sealed class RemoteEnemySpottedCommand : IInjectableCommand<object>
 
     public void Execute()
     {
-        int teamId = TargetingService.kad(TargetType.Player, _data.xwe);
-        List<int> recipients = new List<int>(TargetingService.kak(TargetType.Player, teamId));
+        int teamId = TargetingService.GetTargetTeam(TargetType.Player, _data.senderPlayerId);
+        List<int> recipients = new List<int>(TargetingService.GetTargetIdsOnTeam(TargetType.Player, teamId));
 
-        recipients.Remove(_data.xwe);
+        recipients.Remove(_data.senderPlayerId);
         recipients.Add(_data.transformCode);
 
         EventDispatcher.OnIntArrayReceived(NetworkEvents.NetworkEvent.RemoteEnemySpotted, recipients.ToArray(), _data);

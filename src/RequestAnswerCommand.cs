@@ -38,13 +38,13 @@ internal sealed class RequestAnswerCommand : IInjectableCommand<LevelLaunchData>
 
     public void Execute()
     {
-        GameModeProvider.siw(launchData);
+        GameModeProvider.SetLaunchData(launchData);
         Timer.Restart();
         ((IServiceRequestFactory)RewardSource).Create<PlatoonRequest>().SetAnswer(new ServiceAnswer<ItemGroup2>(group =>
         {
             if (group.IsCustom() && group.IsLocalPlayerGroup())
             {
-                MachineSetup.gvd(group.CountItems());
+                MachineSetup.TrackPlatoonSize(group.CountItems());
             }
         })).Execute();
     }

@@ -99,12 +99,12 @@ internal sealed class RequestController
     private void QueueQueueStatusRequest_onSuccess(ServiceResponse response, Action<ServiceResponse> resultCallback, Action errorCallback)
     {
         confirmation = false;
-        if (response.ivx())
+        if (response.IsSuccess())
         {
-            if (response.iwb())
+            if (response.HasMessage())
             {
-                string text = response.iwf();
-                float duration = response.iwd();
+                string text = response.GetMessageText();
+                float duration = response.GetMessageDuration();
                 if (duration > 0)
                 {
                     Tracker.LogPriceEvent(text, duration);
@@ -118,7 +118,7 @@ internal sealed class RequestController
         }
         else
         {
-            ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518551412)), response.ivz()), null, overlay: false);
+            ErrorWindow.ShowErrorWindow(new GenericErrorData(StringTableBase<StringTable>.Instance.GetString(StringResolver.ResolveString(1518551412)), response.GetErrorText()), null, overlay: false);
 
             if (errorCallback != null)
             {
@@ -130,7 +130,7 @@ internal sealed class RequestController
     private void QueueQueueStatus(Action<ServiceResponse> resultCallback, ServiceResponse response)
     {
         Session.Load(null);
-        UiController.tap(true);
+        UiController.RefreshRemainingTime(true);
         LoadingScreen.RefreshCubeCounts(() =>
         {
             LevelLoader.LoadGarageSlots();

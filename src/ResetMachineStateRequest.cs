@@ -1,10 +1,10 @@
 using Svelto.ServiceLayer;
 
-internal sealed class ResetMachineStateRequest : ayn, IServiceRequest
+internal sealed class ResetMachineStateRequest : IResetMachineStateRequest, IServiceRequest
 {
     public void Execute()
     {
-        InviteRegistry.rog = new ItemGroup2();
+        InviteRegistry.ActivePlatoon = new ItemGroup2();
         InviteRegistry.roh = null;
     }
 }

@@ -15,7 +15,7 @@ internal sealed class ResourcePool
         _ignored.Remove(playerName);
     }
 
-    public bool mxv(string playerName)
+    public bool IsIgnored(string playerName)
     {
         return playerName != null && _ignored.Contains(playerName);
     }

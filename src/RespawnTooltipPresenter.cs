@@ -66,7 +66,7 @@ internal sealed class RespawnTooltipPresenter : TargetBehaviour, IDependencyInje
 
 	private void OnPlayerLevelUpCallback(int actorId, int addXP)
 	{
-		if (TargetLookup.jzz(TargetType.Player, actorId))
+		if (TargetLookup.IsLocalPlayer(TargetType.Player, actorId))
 		{
 			TaskRunner.Instance.Run(PlayerLevelUpUpdate(3f, addXP), true);
 		}
@@ -89,7 +89,7 @@ internal sealed class RespawnTooltipPresenter : TargetBehaviour, IDependencyInje
 		IList<int> ids = PlayerTargetRegistry.wmv(TargetType.Player);
 		for (int i = 0; i < ids.Count; i++)
 		{
-			if (TargetLookup.kaf(TargetType.Player, ids[i]))
+			if (TargetLookup.IsOnLocalTeam(TargetType.Player, ids[i]))
 			{
 				return true;
 			}

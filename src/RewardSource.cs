@@ -11,14 +11,14 @@ internal sealed class RewardSource : ServiceRequestFactory, IRewardSource
         AddRelation<WithdrawInviteRequest, WithdrawFriendInviteRequest>();
         AddRelation<DeleteFriendRequest, RemoveFriendRequest>();
         AddRelation<PlatoonRequest, PlatoonDataRequest>();
-        AddRelation<afk, RefreshPlatoonRequest>();
-        AddRelation<aus, GroupInviteRequest>();
-        AddRelation<cez, AcceptPlatoonInviteRequest>();
+        AddRelation<IRefreshPlatoonRequest, RefreshPlatoonRequest>();
+        AddRelation<IGroupInviteRequest, GroupInviteRequest>();
+        AddRelation<IAcceptPlatoonInviteRequest, AcceptPlatoonInviteRequest>();
         AddRelation<ui, DeclinePlatoonInviteRequest>();
-        AddRelation<ary, LeavePlatoonRequest>();
+        AddRelation<ILeavePlatoonRequest, LeavePlatoonRequest>();
         AddRelation<py, PlatoonInvitesRequest>();
-        AddRelation<azh, SetPlatoonMemberStatusRequest>();
-        AddRelation<ccs, KickFromPlatoonRequest>();
-        AddRelation<ayn, ResetMachineStateRequest>();
+        AddRelation<ISetPlatoonMemberStatusRequest, SetPlatoonMemberStatusRequest>();
+        AddRelation<IKickFromPlatoonRequest, KickFromPlatoonRequest>();
+        AddRelation<IResetMachineStateRequest, ResetMachineStateRequest>();
     }
 }

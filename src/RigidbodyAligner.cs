@@ -53,9 +53,9 @@ internal sealed class RigidbodyAligner
             {
                 heightSpring = new HeightSpring(num, 0.25f, deltaTime);
             }
-            heightSpring.scp(num);
+            heightSpring.SetSpeedLimit(num);
             targetHeight = target.y;
-            heightSpring.scr(target);
+            heightSpring.SetTargetPosition(target);
             heightSpring.scm(new System.Action(this.OnHeightReached));
             this.SetupRotationSpring(((UnityEngine.Component)body).transform.up, deltaTime, duration * 0.25f);
             elapsed = 0f;
@@ -160,7 +160,7 @@ internal sealed class RigidbodyAligner
 	private UnityEngine.Vector3 ComputeForwardVelocity( float deltaTime )
 	{
         float num = inputDirection.z * maxForwardSpeed;
-        float num2 = heightSpring.sco();
+        float num2 = heightSpring.GetStiffness();
         forwardSpeed = forwardSpeed * (1f - num2 * deltaTime) + num * num2 * deltaTime;
         return ((UnityEngine.Component)body).transform.forward * forwardSpeed;
 	}
@@ -168,7 +168,7 @@ internal sealed class RigidbodyAligner
 	private UnityEngine.Vector3 ComputeTurnVelocity( float deltaTime )
 	{
         float num = inputDirection.x * maxTurnSpeed;
-        float num2 = heightSpring.sco();
+        float num2 = heightSpring.GetStiffness();
         turnSpeed = turnSpeed * (1f - num2 * deltaTime) + num * num2 * deltaTime;
         return ((UnityEngine.Component)body).transform.up * turnSpeed;
 	}
@@ -194,19 +194,19 @@ internal sealed class RigidbodyAligner
                 }
             }
             UnityEngine.Vector3 destination = new UnityEngine.Vector3(point.x, targetHeight, point.z);
-            heightSpring.scr(destination);
-            force = heightSpring.sct(point);
+            heightSpring.SetTargetPosition(destination);
+            force = heightSpring.ComputeDesiredVelocity(point);
             torque = rotationSpring.ComputeCorrection(((UnityEngine.Component)body).transform.up, ((UnityEngine.Component)body).transform.forward);
         }
         else
         {
-            heightSpring.scr(point - UnityEngine.Vector3.up * (radius * 10f));
-            force = heightSpring.sct(point);
+            heightSpring.SetTargetPosition(point - UnityEngine.Vector3.up * (radius * 10f));
+            force = heightSpring.ComputeDesiredVelocity(point);
         }
         UnityEngine.Vector3 velocity = body.velocity;
         velocity.x = 0f;
         velocity.z = 0f;
-        force = heightSpring.scs(force, velocity, deltaTime);
+        force = heightSpring.LimitVelocity(force, velocity, deltaTime);
         UnityEngine.Vector3 vector = this.ComputeForwardVelocity(deltaTime);
         vector.y = 0f;
         force += vector;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class RobotColorDataRequest : QuitOnFailureRequest<byte[]>, afp, IServiceRequest<NameIdPair>, IServiceRequest, IAnswerOnComplete<byte[]>
+internal sealed class RobotColorDataRequest : QuitOnFailureRequest<byte[]>, IRobotColorDataRequest, IServiceRequest<NameIdPair>, IServiceRequest, IAnswerOnComplete<byte[]>
 {
     private const byte UserNameParameter = 1;
     private const byte SlotIdParameter = 45;

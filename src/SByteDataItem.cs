@@ -131,7 +131,7 @@ internal sealed class SByteDataItem : CopyableBase
 
                 break;
             case DataType.Enum:
-                SetValue(System.Convert.ToSByte(((EnumDataItem)other).ysc()));
+                SetValue(System.Convert.ToSByte(((EnumDataItem)other).GetEnumValue()));
 
                 break;
             case DataType.Pointer:

@@ -14,7 +14,7 @@ internal sealed class SaveService : OverlayScreen
         return IsActive() ? ScreenOpenResult.Show : ScreenOpenResult.DoNotOpen;
     }
 
-    public void vbr(Dictionary<string, object> awardedItems)
+    public void SetAwardedItems(Dictionary<string, object> awardedItems)
     {
         _awardedItems = awardedItems;
     }

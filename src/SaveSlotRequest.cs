@@ -1,6 +1,6 @@
 using Svelto.Tasks;
 
-internal sealed class SaveSlotRequest : PhotonRequestBase, agf
+internal sealed class SaveSlotRequest : PhotonRequestBase, ISaveSlotRequest
 {
     uint slotId;
     byte[] slotData;
@@ -14,7 +14,7 @@ internal sealed class SaveSlotRequest : PhotonRequestBase, agf
 
     public void Inject(ur request)
     {
-        slotId = request.jqf;
+        slotId = request.saveSlotId;
         slotData = request.jqg;
     }
 

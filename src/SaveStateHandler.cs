@@ -209,7 +209,7 @@ abstract class SaveStateHandler : Svelto.Context.IWaitForFrameworkDestruction
 		if (saveData.IsCustom())
 		{
 			auj[] entries = saveData.GetItems();
-			return System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Select<auj, string>(entries, (auj entry) => entry.ryb));
+			return System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Select<auj, string>(entries, (auj entry) => entry.memberUserName));
 		}
 		if (this.pageNames != null)
 		{

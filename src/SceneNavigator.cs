@@ -14,7 +14,7 @@ internal sealed class SceneNavigator
     [Inject]
     internal ITargetRegistry Players { private get; set; }
 
-    public void xkh(int winningTeam, Action onComplete)
+    public void ShowBattleResults(int winningTeam, Action onComplete)
     {
         bool localTeamWon = Players.GetTeam(TargetType.Player, Players.GetLocalPlayerId()) == winningTeam;
         AudioFabricGameEvents sound = localTeamWon ? AudioFabricGameEvents.Pit_End_Victory : AudioFabricGameEvents.Pit_End_Defeated;

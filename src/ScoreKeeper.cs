@@ -39,12 +39,12 @@ internal sealed class ScoreKeeper
         _languageCode = languageCode;
     }
 
-    public bool wqd()
+    public bool HasPendingResults()
     {
         return _pendingResults > 0;
     }
 
-    public bool wqc()
+    public bool ConsumePendingResult()
     {
         if (_pendingResults > 0)
         {

@@ -60,7 +60,7 @@ internal sealed class RespawnPlayerController : IDependencyInjectable, Svelto.Co
         disassembleScrapsInMachineCommand.Execute();
     }
     private void DisassembleScrapsInMachineOnWorldRestored(int playerId, int delay) {
-        if (mEffortKeeper.jzz(TargetType.Player, playerId)) {
+        if (mEffortKeeper.IsLocalPlayer(TargetType.Player, playerId)) {
             respawnTask = TaskRunner.Instance.AllocateNewTask().Start(OnWorldRestored(playerId, delay), true);
         }
     }
@@ -75,7 +75,7 @@ internal sealed class RespawnPlayerController : IDependencyInjectable, Svelto.Co
 }
 internal sealed class GameServiceRequestFactory : Svelto.ServiceLayer.ServiceRequestFactory, IQuestLog, Svelto.ServiceLayer.IServiceRequestFactory {
     public GameServiceRequestFactory() {
-        AddRelation<aqh, StringServiceRequest>();
+        AddRelation<IStringServiceRequest, StringServiceRequest>();
         AddRelation<MaintenanceModeCheckRequest, ConnectionStatusRequest>();
     }
 }
@@ -134,7 +134,7 @@ internal sealed class MachineRegistry {
     }
 }
 internal sealed class FusionTowerCommand : Svelto.Command.IInjectableCommand<object>, Svelto.Command.Dispatcher.IInjectableCommand, Svelto.Command.ICommand {
-    private atc adisMsg;
+    private WeaponHitMessage adisMsg;
     private CommandContext mFusionNodeAppearanceChanger;
     private HitDispatcher mFusionTowerManager;
     private TowerNetworkService mTargetSpawner;
@@ -178,22 +178,22 @@ internal sealed class FusionTowerCommand : Svelto.Command.IInjectableCommand<obj
         }
     }
     public Svelto.Command.ICommand Inject(object data) {
-        adisMsg = data as atc;
+        adisMsg = data as WeaponHitMessage;
         return this;
     }
     public void Execute() {
-        if (!mContructionEngine.HasParent(TargetType.Player, adisMsg.rmy)) {
+        if (!mContructionEngine.HasParent(TargetType.Player, adisMsg.firingMachineId)) {
             return;
         }
-        mTargetSpawner.igx(adisMsg, TargetType.FusionTower);
-        mFusionNodeAppearanceChanger.acen(adisMsg.rnc, adisMsg.rmy, adisMsg.rne(), TargetType.FusionTower);
-        mFusionTowerManager.FireShot(TargetType.FusionTower, adisMsg.rnc[0], false, adisMsg.rmz, adisMsg.rmy, adisMsg.rna, adisMsg.rnb);
+        mTargetSpawner.RecordShotHit(adisMsg, TargetType.FusionTower);
+        mFusionNodeAppearanceChanger.acen(adisMsg.rayHits, adisMsg.firingMachineId, adisMsg.GetHitTime(), TargetType.FusionTower);
+        mFusionTowerManager.FireShot(TargetType.FusionTower, adisMsg.rayHits[0], false, adisMsg.firingWeaponDescriptor, adisMsg.firingMachineId, adisMsg.impactPosition, adisMsg.impactDirection);
     }
 }
 internal sealed class FreeRespawnPointNotifier : zq {
     public FreeRespawnPointNotifier() : base() {
     }
-    protected override void __nf73e2ef77635896536d72292(int id, MechSpawnData command) {
+    protected override void DispatchSpawnData(int id, MechSpawnData command) {
         alaq.OnPlayerIndexChanged(NetworkEvents.NetworkEvent.FreeRespawnPoint, id, command);
     }
 }
@@ -216,14 +216,14 @@ internal sealed class WorldSwitchHandler : BuildModeService, IDependencyInjectab
         amyj.RemoveSpawnedListener(new System.Action<CubeChangedData>(OnScrapsDestroyed));
     }
     private void OnScrapsDestroyed(CubeChangedData changedData) {
-        if (amyf.jzz(TargetType.Player, changedData.playerTargetId)) {
+        if (amyf.IsLocalPlayer(TargetType.Player, changedData.playerTargetId)) {
             amyk.OnReset();
         }
     }
     private void OnEffortCreated(int ownerId, Svelto.DataStructures.FasterList<InventoryItem> items, bool IsEffortCreatedJoined) {
         uint savedCount = amyk.AccumulateCubeRating(ownerId, items);
         if (savedCount > 0u) {
-            worldSwitcher.SetParameters(ownerId, amyf.jzv(), savedCount, ActivationKind.SelfFusion);
+            worldSwitcher.SetParameters(ownerId, amyf.GetLocalTargetId(), savedCount, ActivationKind.SelfFusion);
             worldSwitcher.Execute();
         }
         if (IsEffortCreatedJoined) {
@@ -277,10 +277,10 @@ internal sealed class MachineDamagePacket : SerializableBase {
                 writer.Write(sourceIdLength);
                 for (int i = 0; i < sourceIdLength; i++) {
                     RayHitInfo aSourceInfo = contributions[i];
-                    writer.Write(aSourceInfo.vio.x);
-                    writer.Write(aSourceInfo.vio.y);
-                    writer.Write(aSourceInfo.vio.z);
-                    ushort anItemId = (ushort)(aSourceInfo.vip);
+                    writer.Write(aSourceInfo.hitCell.x);
+                    writer.Write(aSourceInfo.hitCell.y);
+                    writer.Write(aSourceInfo.hitCell.z);
+                    ushort anItemId = (ushort)(aSourceInfo.hitAmount);
                     writer.Write(anItemId);
                     writer.Write(System.Convert.ToByte((int)targetType));
                 }
@@ -308,11 +308,11 @@ internal sealed class MachineDamagePacket : SerializableBase {
                     RayHitInfo aSourceInfo;
                     aSourceInfo = new RayHitInfo();
                     aSourceInfo.vin = targetMachineId;
-                    aSourceInfo.vio.x = reader.ReadByte();
-                    aSourceInfo.vio.y = reader.ReadByte();
-                    aSourceInfo.vio.z = reader.ReadByte();
+                    aSourceInfo.hitCell.x = reader.ReadByte();
+                    aSourceInfo.hitCell.y = reader.ReadByte();
+                    aSourceInfo.hitCell.z = reader.ReadByte();
                     ushort anItemId = reader.ReadUInt16();
-                    aSourceInfo.vip = anItemId;
+                    aSourceInfo.hitAmount = anItemId;
                     targetType = (TargetType)(System.Convert.ToInt32(reader.ReadByte()));
                     contributions.Add(aSourceInfo);
                 }
@@ -328,7 +328,7 @@ internal sealed class ColliderBounds : ColliderShape {
         UnityEngine.Transform tMachine = aCollider.GetComponent<UnityEngine.Transform>();
         UnityEngine.Vector3 relativePosition;
         float capsuleDiameter;
-        UnityEngine.Transform machineTransform = GameObjectResolver.sec(tMachine);
+        UnityEngine.Transform machineTransform = GameObjectResolver.GetMachineRoot(tMachine);
         UnityEngine.Vector3 colBounds;
         UnityEngine.Vector3 scale = tMachine.lossyScale;
         capsuleDiameter = 2f * (capsuleCollider.radius);
@@ -382,7 +382,7 @@ internal abstract class DefaultAlternativeService<T0> : AnswerableRequest<T0> {
     protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
         if (response.ReturnCode != 0) {
             serviceBehaviour.errorCode = response.ReturnCode;
-            __nff5401085165f35b04bfcb99(new System.Exception(response.DebugMessage));
+            OnRequestFailed(new System.Exception(response.DebugMessage));
             return;
         }
         base.HandleResponse(response);
@@ -470,22 +470,22 @@ internal sealed class NanoProjectileDamageEngine : Svelto.ES.SingleNodeEngine<Si
         UnityEngine.Rigidbody rigidBody;
         InventoryItem aPlayerItemId;
         bool isToCommit;
-        if (LayerClassifier.pgo(aTargetType)) {
+        if (LayerClassifier.IsMachineTarget(aTargetType)) {
             rigidBody = mMachinesBehaviour.GetRigidbody(aTargetType, aHitResult.hitTargetMachineId);
             if (rigidBody != null) {
                 aPlayerItemId = null;
                 BadgeEventSource aBehaviourClass = mMachinesBehaviourDic.Get(aTargetType, aHitResult.hitTargetMachineId);
-                aPlayerItemId = ShotKeyFactory.syz(aHitResult.cellHit.Cell, aBehaviourClass);
+                aPlayerItemId = ShotKeyFactory.GetItemAtCell(aHitResult.cellHit.Cell, aBehaviourClass);
                 isToCommit = true;
                 MachineNode aMachineNode;
                 if (GetEntities().QueryNode<MachineNode>(aHitResult.hitTargetMachineId, out aMachineNode)) {
-                    isToCommit = aMachineNode.machineData.__n3e41cc66164ff9437e7b16b7();
+                    isToCommit = aMachineNode.machineData.IsNotDestroyed();
                 }
                 if (aHitResult.hitAlly && isToCommit && aProjectileOwnerComponent.reportDamage && !aHitResult.hitSelf) {
                     System.Collections.Generic.List<RayHitInfo> sourceInfos = new System.Collections.Generic.List<RayHitInfo>();
                     TryCommitScrap(aHitResult, aProjectileNode.projectileDamageStats, aPlayerItemId, sourceInfos, aProjectileNode);
                     if (sourceInfos != null && sourceInfos.Count > 0) {
-                        UnityEngine.Vector3 nodePosition = AimMath.GetNodeWorldPosition(sourceInfos[0].vio, rigidBody, aTargetType);
+                        UnityEngine.Vector3 nodePosition = AimMath.GetNodeWorldPosition(sourceInfos[0].hitCell, rigidBody, aTargetType);
                         UnityEngine.Vector3 localPosition = aHitResult.hitPoint - nodePosition;
                         scrapCommitData.Initialize(aHitResult.hitTargetMachineId, aProjectileOwnerComponent.machineId, aProjectileOwnerComponent.ownerId, sourceInfos, localPosition, aHitResult.normal, aProjectileNode.itemDescriptorComponent.itemDescriptor.itemSize, TargetType.Player, mPowerBarBehaviour.ElapsedSeconds());
                         lightningHitByNanoProjectileCmd.Inject(scrapCommitData);
@@ -496,12 +496,12 @@ internal sealed class NanoProjectileDamageEngine : Svelto.ES.SingleNodeEngine<Si
         }
     }
     private void TryCommitScrap(HitResult aHitResult, Simulation.IProjectileDamageStatsComponent aDamageStatsComponent, InventoryItem aPlayerItemId, System.Collections.Generic.List<RayHitInfo> aSourceInfo, Simulation.NanoProjectileNode aNode) {
-        bool isMachineSalvaged = mEffortKeeper.spi(aHitResult.targetType, aHitResult.hitTargetMachineId);
+        bool isMachineSalvaged = mEffortKeeper.ContainsTarget(aHitResult.targetType, aHitResult.hitTargetMachineId);
         if (isMachineSalvaged) {
             System.Collections.Generic.Dictionary<InventoryItem, int> mergeSourceIdWithDamage = new System.Collections.Generic.Dictionary<InventoryItem, int>();
-            mEffortKeeper.spb(aHitResult.targetType, aHitResult.hitTargetMachineId, aPlayerItemId, UnityEngine.Mathf.CeilToInt(aDamageStatsComponent.damage * aDamageStatsComponent.overclockBoost * aDamageStatsComponent.damageBuff), ref mergeSourceIdWithDamage);
+            mEffortKeeper.AddItemDamage(aHitResult.targetType, aHitResult.hitTargetMachineId, aPlayerItemId, UnityEngine.Mathf.CeilToInt(aDamageStatsComponent.damage * aDamageStatsComponent.overclockBoost * aDamageStatsComponent.damageBuff), ref mergeSourceIdWithDamage);
             if (mergeSourceIdWithDamage.Count > 0) {
-                mEffortKeeper.spe(aHitResult.hitTargetMachineId, mergeSourceIdWithDamage, aSourceInfo);
+                mEffortKeeper.AccumulateEffort(aHitResult.hitTargetMachineId, mergeSourceIdWithDamage, aSourceInfo);
             }
         }
     }
@@ -530,15 +530,15 @@ internal sealed class EmptyHost {
     }
 }
 internal sealed class ConnectionGraphBuilder {
-    private Svelto.DataStructures.LeftLeaningKeyedRedBlackTree<fq> mGraphNodes;
+    private Svelto.DataStructures.LeftLeaningKeyedRedBlackTree<CubeTileEdge> mGraphNodes;
     private System.Collections.Generic.Dictionary<int, CubeSlot> mIdToGraphNode;
     private BoundsHolder mBounds;
-    private System.Collections.Generic.Dictionary<long, fq> mEdges;
+    private System.Collections.Generic.Dictionary<long, CubeTileEdge> mEdges;
     private BuildSettings mcontinuityTracker;
     public ConnectionGraphBuilder(BuildSettings aContinuityTracker) {
-        mGraphNodes = new Svelto.DataStructures.LeftLeaningKeyedRedBlackTree<fq>();
+        mGraphNodes = new Svelto.DataStructures.LeftLeaningKeyedRedBlackTree<CubeTileEdge>();
         mIdToGraphNode = new System.Collections.Generic.Dictionary<int, CubeSlot>();
-        mEdges = new System.Collections.Generic.Dictionary<long, fq>();
+        mEdges = new System.Collections.Generic.Dictionary<long, CubeTileEdge>();
         mcontinuityTracker = aContinuityTracker;
         mBounds = new BoundsHolder();
     }
@@ -554,7 +554,7 @@ internal sealed class ConnectionGraphBuilder {
     public void AddConnection(int axId, ViewState[] axDimensions, int ayId, ViewState[] ayDimensions) {
         long edgeId = EncodeNodeIds(axId, ayId);
         if (!mEdges.ContainsKey(edgeId)) {
-            fq edge;
+            CubeTileEdge edge;
             CubeSlot xNode;
             if (!mIdToGraphNode.TryGetValue(axId, out xNode)) {
                 xNode = new CubeSlot(axDimensions);
@@ -567,23 +567,23 @@ internal sealed class ConnectionGraphBuilder {
                 mBounds.Bounds.Encapsulate(yNode.GetBounds());
                 mIdToGraphNode[ayId] = yNode;
             }
-            edge = new fq(xNode, yNode, mBounds);
+            edge = new CubeTileEdge(xNode, yNode, mBounds);
             mEdges[edgeId] = edge;
             mGraphNodes.Add(edge);
-            xNode.ooi(edge);
-            yNode.ooi(edge);
+            xNode.AddEdge(edge);
+            yNode.AddEdge(edge);
         }
     }
     private void BuildPathsBusyLoops(System.Collections.Generic.List<CubeTile> aSetOfPaths) {
         mEdges = null;
         while (mGraphNodes.Count > 0) {
-            fq adding = mGraphNodes.MinimumKey;
+            CubeTileEdge adding = mGraphNodes.MinimumKey;
             mGraphNodes.Remove(adding);
-            bhv path = new bhv(adding, new System.Action<fq>((fq n) => {
+            MergedCubeTile path = new MergedCubeTile(adding, new System.Action<CubeTileEdge>((CubeTileEdge n) => {
                 mGraphNodes.Add(n);
                 return;
-            }), new System.Action<fq>(OnDisconnectGraphEdge));
-            if (path.__n4b1707cd87e739061f9f19b9().Count == 0) {
+            }), new System.Action<CubeTileEdge>(OnDisconnectGraphEdge));
+            if (path.GetEdges().Count == 0) {
                 aSetOfPaths.Add(path);
             }
         }
@@ -600,7 +600,7 @@ internal sealed class ConnectionGraphBuilder {
         }
         return new ColliderPool(singualrMergePath, mIdToGraphNode, mcontinuityTracker);
     }
-    private void OnDisconnectGraphEdge(fq anEdge) {
+    private void OnDisconnectGraphEdge(CubeTileEdge anEdge) {
         if (!mGraphNodes.Remove(anEdge)) {
             throw new System.Exception(StringResolver.ResolveString(1518509531));
         }
@@ -713,7 +713,7 @@ internal sealed class PowerBarEngine : Svelto.ES.INodeEngine<Svelto.ES.INode>, I
         }
     }
     private void OnEffortTotalCountChange(int ownerId, uint totalAmount, bool IsJoined) {
-        if (mPlayerRegistry.jzz(TargetType.Player, ownerId)) {
+        if (mPlayerRegistry.IsLocalPlayer(TargetType.Player, ownerId)) {
             mTotalScrapMassCommitted = totalAmount;
             RecalculateMaxPowerValue();
         }

@@ -59,7 +59,7 @@ internal sealed class SellRobotPresenter : IDependencyInjectable, IWaitForFramew
 	{
 		this.LoadingIcon.NotifyLoading(StringResolver.ResolveString(1518548927));
 		this.Blocker.ResetCurrentCrfId();
-		this.ProgressControl.__n4461579952882f55a6ea4d07();
+		this.ProgressControl.ClearMachineModel();
 		IUintRequest sellGarageRobot = this.ServiceRequests.Create<IUintRequest, uint>(this.frameGuidToSell);
 		sellGarageRobot.SetAnswer(new ServiceAnswer<uint>(new Action<uint>(this.OnRobotSold), delegate(ServiceBehaviour failure)
 		{

@@ -24,10 +24,10 @@ internal sealed class SendBonusFlushCommand : Svelto.Command.IInjectableCommand<
 
     public void Execute()
     {
-        Lobby.ryo(true);
+        Lobby.RecordGameResult(true);
 
         EventBus.SendEvent(NetworkEvents.NetworkEvent.BonusFlushRequest, new SerializableBase());
 
-        PlayerSession.siv(wasPlayerInitiated);
+        PlayerSession.SwitchToBuildMode(wasPlayerInitiated);
     }
 }

@@ -1,6 +1,6 @@
 internal class SerializableBase
 {
-    public int xwe;
+    public int senderPlayerId;
 
     public SerializableBase()
     {

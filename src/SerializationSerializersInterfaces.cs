@@ -513,8 +513,8 @@ internal interface MachineState
 	global::System.Boolean IsVisible();
 	void SetVisible(global::System.Boolean p0);
 	global::Dispatcher<MachineState, int> VisibilityChanged();
-	global::Dispatcher<MachineState, int> __ne994cea263e8b4f17e090791();
-	global::System.Boolean __n3e41cc66164ff9437e7b16b7();
+	global::Dispatcher<MachineState, int> StateChanged();
+	global::System.Boolean IsNotDestroyed();
 	global::System.Boolean CanBeHealed();
 	global::System.Boolean IsLocallyOwned();
 	global::System.Boolean IsDestroyed();

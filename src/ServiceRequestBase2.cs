@@ -38,17 +38,17 @@ internal abstract class ServiceRequestBase2 : IServiceRequest, IPhotonOperation
 
     protected abstract void HandleResponse(OperationResponse response);
 
-    protected IServiceFailedAnswer isv()
+    protected IServiceFailedAnswer GetStoredAnswer()
     {
         return _answer;
     }
 
-    protected void isw(IServiceFailedAnswer answer)
+    protected void SetStoredAnswer(IServiceFailedAnswer answer)
     {
         _answer = answer;
     }
 
-    protected virtual void __nff5401085165f35b04bfcb99(Exception exception)
+    protected virtual void OnRequestFailed(Exception exception)
     {
         if (_answer == null || _answer.failed == null)
         {
@@ -81,7 +81,7 @@ internal abstract class ServiceRequestBase2 : IServiceRequest, IPhotonOperation
         }
         catch (Exception exception)
         {
-            __nff5401085165f35b04bfcb99(exception);
+            OnRequestFailed(exception);
         }
     }
 
@@ -94,7 +94,7 @@ internal abstract class ServiceRequestBase2 : IServiceRequest, IPhotonOperation
             return;
         }
         _retries = 0;
-        __nff5401085165f35b04bfcb99(exception);
+        OnRequestFailed(exception);
     }
 
     void IPhotonOperation.HandleResult(bool succeeded, Exception exception)

@@ -10,7 +10,7 @@ internal class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<ConfirmRequest, ServerFlagRequest>();
         AddRelation<CrateListRequest, LootCrateRequest, LootCrateRequestData>();
         AddRelation<CubeRarityRequest2, CubeTypesRequest>();
-        AddRelation<bli, ColorPaletteRequest>();
+        AddRelation<IColorPaletteRequest, ColorPaletteRequest>();
         AddRelation<ILoadRoundDataRequest, LoadRoundDataRequest>();
         AddRelation<CubeStatusRequest, PlayerProgressRequest>();
         AddRelation<EarningsRequest, LongValueRequest, bool>();
@@ -45,16 +45,16 @@ internal class ServiceRequestFactory2 : ServiceRequestFactory
         AddRelation<ILevelUpDataRequest, LevelUpDataRequest>();
         AddRelation<CubeRarityRequest, CubeRarityListRequest>();
         AddRelation<IRewardSource2, RewardTableRequest>();
-        AddRelation<acn, GarageSlotsRequest>();
+        AddRelation<IGarageSlotsRequest, GarageSlotsRequest>();
         AddRelation<GarageSlotRequest, AddNewGarageSlotRequest>();
-        AddRelation<azl, SetSelectedRobotRequest, st>();
-        AddRelation<cbp, FetchCounterRequest>();
-        AddRelation<bzj, LoadCurrentMachineRequest>();
-        AddRelation<afp, RobotColorDataRequest, NameIdPair>();
+        AddRelation<ISetSelectedRobotRequest, SetSelectedRobotRequest, st>();
+        AddRelation<IFetchMaxGarageSlotCountRequest, FetchCounterRequest>();
+        AddRelation<ILoadCurrentMachineRequest, LoadCurrentMachineRequest>();
+        AddRelation<IRobotColorDataRequest, RobotColorDataRequest, NameIdPair>();
         AddRelation<AvatarSelectionRequest, AvatarInfoRequest>();
         AddRelation<RetrieveBoosterStatsFromServer, LoadBoosterStatsRequest>();
         AddRelation<GetServerInfoRequest, GetGameClientSettingsRequest>();
         AddRelation<ILootService, LootService>();
-        AddRelation<aqi, GameModeRequest>();
+        AddRelation<IGameModeRequest, GameModeRequest>();
     }
 }

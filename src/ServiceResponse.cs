@@ -17,27 +17,27 @@ internal sealed class ServiceResponse
         _payload = payload;
     }
 
-    public bool ivx()
+    public bool IsSuccess()
     {
         return _success;
     }
 
-    public bool iwb()
+    public bool HasMessage()
     {
         return !string.IsNullOrEmpty(_message);
     }
 
-    public string iwf()
+    public string GetMessageText()
     {
         return _message;
     }
 
-    public float iwd()
+    public float GetMessageDuration()
     {
         return _messageDuration;
     }
 
-    public string ivz()
+    public string GetErrorText()
     {
         return _errorText;
     }

@@ -47,7 +47,7 @@ internal sealed class SessionLoader {
         }
 
         if (pendingData.Count > 0)
-            ProfileLoader.vbr(pendingData);
+            ProfileLoader.SetAwardedItems(pendingData);
 
         while (ProfileLoader.IsActive())
             yield return null;

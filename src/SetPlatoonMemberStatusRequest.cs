@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using SocialServiceLayer.Photon;
 
-internal sealed class SetPlatoonMemberStatusRequest : DefaultAlternativeService<ItemGroup2>, azh
+internal sealed class SetPlatoonMemberStatusRequest : DefaultAlternativeService<ItemGroup2>, ISetPlatoonMemberStatusRequest
 {
     private us _member;
 
@@ -34,10 +34,10 @@ internal sealed class SetPlatoonMemberStatusRequest : DefaultAlternativeService<
 
     protected override ItemGroup2 ParseResponse(OperationResponse response)
     {
-        if (InviteRegistry.rog.IsCustom() && InviteRegistry.rog.ContainsItem(_member.name))
+        if (InviteRegistry.ActivePlatoon.IsCustom() && InviteRegistry.ActivePlatoon.ContainsItem(_member.name))
         {
-            InviteRegistry.rog.ReplaceItem(_member.name, _member.status);
+            InviteRegistry.ActivePlatoon.ReplaceItem(_member.name, _member.status);
         }
-        return (ItemGroup2)InviteRegistry.rog.Clone();
+        return (ItemGroup2)InviteRegistry.ActivePlatoon.Clone();
     }
 }

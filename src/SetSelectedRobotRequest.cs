@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class SetSelectedRobotRequest : QuitOnFailureRequest<st>, azl, IServiceRequest<st>, IServiceRequest, IAnswerOnComplete<st>
+internal sealed class SetSelectedRobotRequest : QuitOnFailureRequest<st>, ISetSelectedRobotRequest, IServiceRequest<st>, IServiceRequest, IAnswerOnComplete<st>
 {
     private const byte SlotIdParameter = 45;
 

@@ -70,7 +70,7 @@ sealed class ShieldDamageEngine : INodesEngine
 
         IShieldLifetimeComponent lifetime = shield;
         float damage = damageStats.damage * damageStats.shieldDamageScale * damageStats.overclockBoost * damageStats.damageBuff;
-        lifetime.__n4073fd42aca54e0497e1e98c(Mathf.Max(0f, lifetime.__n5bef2e630d26ca29beed37c4() - damage));
+        lifetime.SetLifetime(Mathf.Max(0f, lifetime.GetLifetime() - damage));
     }
 
     ShieldEntity FindShieldAt(Vector3 position, int shooterId)
@@ -80,7 +80,7 @@ sealed class ShieldDamageEngine : INodesEngine
 
         foreach (ShieldNode node in _shields.Values)
         {
-            ShieldEntity shield = node.jwg as ShieldEntity;
+            ShieldEntity shield = node.shieldLifetimeComponent as ShieldEntity;
             if (shield == null || !shield.gameObject.activeInHierarchy || shield.ownerId == shooterId)
             {
                 continue;

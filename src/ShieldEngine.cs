@@ -100,6 +100,6 @@ internal sealed class ShieldEngine : Svelto.ES.SingleNodeEngine<ShieldNode>, IDe
 
     private void ProcessShield(ShieldNode node, WeaponStatsData data)
     {
-        node.jwg.__n4073fd42aca54e0497e1e98c(data.shieldLifetime);
+        node.shieldLifetimeComponent.SetLifetime(data.shieldLifetime);
     }
 }

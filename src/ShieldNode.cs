@@ -2,5 +2,5 @@ using Svelto.ES;
 
 internal sealed class ShieldNode : NodeWithID
 {
-    public Simulation.IShieldLifetimeComponent jwg;
+    public Simulation.IShieldLifetimeComponent shieldLifetimeComponent;
 }

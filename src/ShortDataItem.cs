@@ -135,7 +135,7 @@ internal sealed class ShortDataItem : CopyableBase
 
                 break;
             case DataType.Enum:
-                SetValue(System.Convert.ToInt16(((EnumDataItem)other).ysc()));
+                SetValue(System.Convert.ToInt16(((EnumDataItem)other).GetEnumValue()));
 
                 break;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 internal static class ShotKeyFactory
 {
-    public static InventoryItem syz(Byte3 cell, BadgeEventSource machine)
+    public static InventoryItem GetItemAtCell(Byte3 cell, BadgeEventSource machine)
     {
         PlacedObject placed = machine.GetCube(cell);
         return placed != null ? placed.GetOwner() : null;
@@ -11,15 +11,15 @@ internal static class ShotKeyFactory
 
     public static InventoryItem GetHitItem(Byte3 cell, BadgeEventSource machine)
     {
-        return syz(cell, machine);
+        return GetItemAtCell(cell, machine);
     }
 
     public static InventoryItem Create(Byte3 cell, BadgeEventSource machine)
     {
-        return syz(cell, machine);
+        return GetItemAtCell(cell, machine);
     }
 
-    public static Vector3[] syv(FasterList<Transform> transforms)
+    public static Vector3[] GetMinMaxPositions(FasterList<Transform> transforms)
     {
         Vector3 min = Vector3.one * float.MaxValue;
         Vector3 max = Vector3.one * float.MinValue;
@@ -34,6 +34,6 @@ internal static class ShotKeyFactory
 
     public static Vector3[] GetPositions(FasterList<Transform> transforms)
     {
-        return syv(transforms);
+        return GetMinMaxPositions(transforms);
     }
 }

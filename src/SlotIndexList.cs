@@ -15,7 +15,7 @@ internal sealed class SlotIndexList
         return _keys.Contains(ItemDescriptorKey.GenerateKey(itemDescriptor));
     }
 
-    public void tvu(int key)
+    public void AddSlotKey(int key)
     {
         if (_keys.Contains(key) == false)
         {
@@ -23,7 +23,7 @@ internal sealed class SlotIndexList
         }
     }
 
-    public void tvv(int key)
+    public void RemoveSlotKey(int key)
     {
         _keys.Remove(key);
     }

@@ -236,7 +236,7 @@ internal sealed class UIntValue : CopyableBase
 			this.SetValue(Convert.ToByte(((BoolNode)other).GetValue()));
 			break;
 		case DataType.Enum:
-			this.SetValue(Convert.ToUInt32(((EnumDataItem)other).ysc()));
+			this.SetValue(Convert.ToUInt32(((EnumDataItem)other).GetEnumValue()));
 			break;
 		case DataType.Boxed:
 			this.SetValue(Convert.ToUInt32(((DoubleDataItem)other).GetValue()));
@@ -323,7 +323,7 @@ internal sealed class PointerValue : CopyableBase
 			this.SetValue(((PointerValue)other).GetValue());
 			break;
 		case DataType.Enum:
-			this.SetValue((IntPtr)((EnumDataItem)other).ysc());
+			this.SetValue((IntPtr)((EnumDataItem)other).GetEnumValue());
 			break;
 		case DataType.MethodPointer:
 		{

@@ -1,6 +1,6 @@
 using System;
 
-internal abstract class SocialCallbackBase<T1, T2> : bum
+internal abstract class SocialCallbackBase<T1, T2> : SocialEventHandlerBase
 {
     private Action<T1, T2> _callback;
 

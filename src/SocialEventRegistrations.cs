@@ -6,16 +6,16 @@ internal sealed class SocialEventRegistrations : RegistrationBase
         Register<FriendRemovedEvent, FriendInviteDeclinedHandler>();
         Register<IFriendInviteEvents, FriendInviteCancelledHandler>();
         Register<IFriendEventHandler, FriendInviteAcceptedHandler>();
-        Register<azd, KickedFromPlatoonEvent>();
+        Register<IKickedFromPlatoonEvent, KickedFromPlatoonEvent>();
         Register<IPlatoonListener, PlatoonDisbandedHandler>();
         Register<ISocialEventListener, PlatoonLeaderChangeHandler>();
         Register<fc, PlatoonMemberLeftHandler>();
         Register<InviteSentEvent, FriendRemovedHandler>();
         Register<FriendsLoadedEvent, FriendOnlineStatusHandler>();
         Register<FriendsRefreshEvent, FriendListRefreshedHandler>();
-        Register<cdz, PlatoonMemberJoinedHandler>();
-        Register<bva, PlatoonMemberStatusHandler>();
-        Register<buz, PlatoonInviteReceivedHandler>();
+        Register<IPlatoonMemberJoinedHandler, PlatoonMemberJoinedHandler>();
+        Register<IPlatoonMemberStatusHandler, PlatoonMemberStatusHandler>();
+        Register<IPlatoonInviteReceivedHandler, PlatoonInviteReceivedHandler>();
         Register<zs, PlatoonInviteDeclinedHandler>();
     }
 }

@@ -10,7 +10,7 @@ internal sealed class SocialSession : FriendsSession
 
     private readonly IRegistrationInstaller _installer;
     private readonly CommandRouterBase _router;
-    private readonly Dictionary<SocialEventCode, List<bum>> _handlers = new Dictionary<SocialEventCode, List<bum>>();
+    private readonly Dictionary<SocialEventCode, List<SocialEventHandlerBase>> _handlers = new Dictionary<SocialEventCode, List<SocialEventHandlerBase>>();
     private Action _onConnected;
     private Action _onDisconnected;
 
@@ -88,12 +88,12 @@ internal sealed class SocialSession : FriendsSession
 
     public void OnEvent(EventData eventData)
     {
-        List<bum> handlers;
+        List<SocialEventHandlerBase> handlers;
         if (!_handlers.TryGetValue((SocialEventCode)eventData.Code, out handlers))
         {
             return;
         }
-        foreach (bum handler in handlers.ToArray())
+        foreach (SocialEventHandlerBase handler in handlers.ToArray())
         {
             handler.Dispatch(eventData);
         }
@@ -113,15 +113,15 @@ internal sealed class SocialSession : FriendsSession
 
     private void Track(object receiver)
     {
-        bum handler = receiver as bum;
+        SocialEventHandlerBase handler = receiver as SocialEventHandlerBase;
         if (handler == null)
         {
             return;
         }
-        List<bum> handlers;
+        List<SocialEventHandlerBase> handlers;
         if (!_handlers.TryGetValue(handler.GetEventCode(), out handlers))
         {
-            handlers = new List<bum>();
+            handlers = new List<SocialEventHandlerBase>();
             _handlers.Add(handler.GetEventCode(), handlers);
         }
         handlers.Add(handler);

@@ -17,7 +17,7 @@ internal sealed class SpawnStateCommand : IMultiInjectableCommand, ICommand
     {
         NetworkSpawnTarget spawnTarget = Session as NetworkSpawnTarget;
         spawnTarget.SetScore(targetId, stateValue);
-        Replicator.tvl(targetId, stateValue);
+        Replicator.SetTargetState(targetId, stateValue);
     }
 
     public ICommand Inject(params object[] args)

@@ -93,7 +93,7 @@ sealed class SplashDamageEngine : INodesEngine, IDependencyInjectable
         foreach (KeyValuePair<int, ProjectileHitResolver.HitEntry> entry in resultSet.nearestHits)
         {
             int machineId = ParentIndex.GetParent(TargetType.Player, entry.Key);
-            if (TeamRelations.kad(TargetType.Player, machineId) != owner.ownerTeam)
+            if (TeamRelations.GetTargetTeam(TargetType.Player, machineId) != owner.ownerTeam)
             {
                 _targets.Add(new KeyValuePair<int, InventoryItem>(entry.Key, entry.Value.hitTarget));
             }
@@ -120,7 +120,7 @@ sealed class SplashDamageEngine : INodesEngine, IDependencyInjectable
             return;
         }
 
-        Vector3 nodePosition = AimMath.GetNodeWorldPosition(_healthChanges[0].vio, rigidbody, TargetType.Player);
+        Vector3 nodePosition = AimMath.GetNodeWorldPosition(_healthChanges[0].hitCell, rigidbody, TargetType.Player);
         _snapshot.SetPlacement(projectile.position, hit.hitPos, hit.hitPos - nodePosition, projectile.forward, owner.machineId, hit.itemDescriptor, _healthChanges, Clock.ElapsedSeconds());
         _fireAtPlayerCommand.Inject(_snapshot).Execute();
     }

@@ -134,7 +134,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
 
     public void HandleCharacterInput(InputCharacterData input)
     {
-        if (input.data[11] > 0f && Relations.wmt(TargetType.Player, TargetStatusQuery.jzv()) && TimeSinceLastSpotInput() > 0.1f)
+        if (input.data[11] > 0f && Relations.IsLiveTarget(TargetType.Player, TargetStatusQuery.GetLocalTargetId()) && TimeSinceLastSpotInput() > 0.1f)
         {
             lastSpotInputTime = Now();
             if (TimeSinceFailedSpot() > 5f)
@@ -203,7 +203,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
 
     private void RegisterSpotted(int targetId)
     {
-        if (!TargetStatusQuery.kaf(TargetType.Player, targetId))
+        if (!TargetStatusQuery.IsOnLocalTeam(TargetType.Player, targetId))
         {
             spottedListeners(targetId);
             SpottedEntry entry = spottedEntries.Find(candidate => candidate.TargetId == targetId);
@@ -217,7 +217,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
                 entry.LastSeenTime = Now();
             }
         }
-        else if (TargetStatusQuery.jzz(TargetType.Player, targetId))
+        else if (TargetStatusQuery.IsLocalPlayer(TargetType.Player, targetId))
         {
             markerView.Show(15f);
             selfSpottedTime = Now();
@@ -236,7 +236,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
         }
         Vector3 cameraPosition = cameraTransform.position;
 
-        foreach (int targetId in TargetStatusQuery.kah(TargetType.Player))
+        foreach (int targetId in TargetStatusQuery.GetTargetIds(TargetType.Player))
         {
             int childId = Entities.GetValue(TargetType.Player, targetId);
             GameObject targetObject = TargetViews.GetObject(TargetType.Player, childId);
@@ -271,7 +271,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
             RaycastHit hit;
             if (offsetSqr < extentsSqr * 1.414f * toleranceScale && offsetSqr < bestOffset && Physics.Linecast(cameraPosition, body.worldCenterOfMass, out hit, LayerMasks.LayerMask14))
             {
-                if (GameObjectResolver.sdz(hit.collider.transform) == targetObject)
+                if (GameObjectResolver.GetRootGameObject(hit.collider.transform) == targetObject)
                 {
                     bestOffset = offsetSqr;
                     bestTarget = targetId;
@@ -283,7 +283,7 @@ internal sealed class SpottedEnemyTracker : ComponentBase2, IDependencyInjectabl
                     {
                         Vector3 worldCorner = bodyTransform.TransformPoint(corner);
                         bool blocked = Physics.Linecast(cameraPosition, worldCorner, out hit, LayerMasks.LayerMask14);
-                        if (!blocked || GameObjectResolver.sdz(hit.collider.transform) == targetObject)
+                        if (!blocked || GameObjectResolver.GetRootGameObject(hit.collider.transform) == targetObject)
                         {
                             bestOffset = offsetSqr;
                             bestTarget = targetId;

@@ -5,12 +5,12 @@ internal sealed class StateReplicator
     private readonly Dictionary<int, uint> _states = new Dictionary<int, uint>();
     private readonly HashSet<int> _pendingTargets = new HashSet<int>();
 
-    public void tvl(int id, uint state)
+    public void SetTargetState(int id, uint state)
     {
         _states[id] = state;
     }
 
-    public void tvm(int id)
+    public void ClearTargetState(int id)
     {
         _states.Remove(id);
         _pendingTargets.Remove(id);

@@ -1,6 +1,6 @@
 using ExitGames.Client.Photon;
 
-internal sealed class StringEventHandler : bxi<string>, IEventHandler<string>, IPhotonEventListener, KickedMessage, IEventReceiver
+internal sealed class StringEventHandler : PhotonCallbackEventHandler<string>, IEventHandler<string>, IPhotonEventListener, KickedMessage, IEventReceiver
 {
     public StringEventHandler()
     {

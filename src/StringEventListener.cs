@@ -1,6 +1,6 @@
 using ExitGames.Client.Photon;
 
-internal sealed class StringEventListener : bxi<string>, IEventHandler<string>, IStringHandler<string>, IEventFilter, IEventReceiver
+internal sealed class StringEventListener : PhotonCallbackEventHandler<string>, IEventHandler<string>, IStringHandler<string>, IEventFilter, IEventReceiver
 {
 	protected override void HandleEvent(EventData eventData)
 	{

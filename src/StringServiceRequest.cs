@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class StringServiceRequest : QuitOnFailureRequest<string>, IAnswerOnComplete<string>, aqh, IServiceRequest
+internal sealed class StringServiceRequest : QuitOnFailureRequest<string>, IAnswerOnComplete<string>, IStringServiceRequest, IServiceRequest
 {
 	public StringServiceRequest() : base(StringResolver.ResolveString(1518578298), StringResolver.ResolveString(1518552646), 3)
 	{

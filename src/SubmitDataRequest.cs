@@ -20,11 +20,11 @@ internal sealed class SubmitDataRequest : AbstractActionCommand, IServiceRequest
 
 	public override void Execute()
 	{
-        if (InviteRegistry.rof == null)
+        if (InviteRegistry.submittedData == null)
         {
-            InviteRegistry.rof = new Dictionary<string, object>();
+            InviteRegistry.submittedData = new Dictionary<string, object>();
         }
-        InviteRegistry.rof = requestData;
+        InviteRegistry.submittedData = requestData;
         base.Execute();
 	}
 

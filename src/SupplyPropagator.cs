@@ -9,7 +9,7 @@ internal sealed class SupplyPropagator
     public void PropagateSupply(int per, int maxPerFace, List<RayHitInfo> results, HashSet<InventoryItem> connectedCubes)
     {
         InventoryItem data = connectedCubes.FirstOrDefault();
-        CubeGroup anchor = data.fxd();
+        CubeGroup anchor = data.GetOwnerGroup();
         _queue.Clear();
         _visited.Clear();
 
@@ -25,7 +25,7 @@ internal sealed class SupplyPropagator
         {
             // Get the Cube out of the queue and check if it has capacity left for per point.
             dequeued = _queue.Dequeue();
-            int capCheck = dequeued.GetGroupItem().fwb - dequeued.GetGroupItem().fwa;
+            int capCheck = dequeued.GetGroupItem().fullHealth - dequeued.GetGroupItem().remainingHealth;
 
             capCheck = Mathf.Min(capCheck, maxPerFace - totalAdded);
             if (capCheck > 0)
@@ -35,8 +35,8 @@ internal sealed class SupplyPropagator
                 RayHitInfo entry;
 
                 entry = new RayHitInfo();
-                entry.vip = capCheck;
-                entry.vio = dequeued.GetGroupItem().fwk;
+                entry.hitAmount = capCheck;
+                entry.hitCell = dequeued.GetGroupItem().cubeGridPos;
                 entry.vin = per;
                 results.Add(entry);
 
@@ -47,7 +47,7 @@ internal sealed class SupplyPropagator
             for (int j = neighbours.Count - 1; j >= 0; --j)
             {
                 CubeGroup neighbour = neighbours[j];
-                bool isFull = neighbour.GetGroupItem().fwb == neighbour.GetGroupItem().fwa;
+                bool isFull = neighbour.GetGroupItem().fullHealth == neighbour.GetGroupItem().remainingHealth;
                 if (!neighbour.isQueued && !isFull)
                 {
 
@@ -66,10 +66,10 @@ internal sealed class SupplyPropagator
 
                 foreach (InventoryItem boardCube in connectedCubes)
                 {
-                    if (!boardCube.fxd().isQueued)
+                    if (!boardCube.GetOwnerGroup().isQueued)
                     {
 
-                        anchor = boardCube.fxd();
+                        anchor = boardCube.GetOwnerGroup();
                         anchor.isQueued = true;
                         _queue.Enqueue(anchor);
                         _visited.Add(anchor);

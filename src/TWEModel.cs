@@ -216,7 +216,7 @@ internal sealed class BuildRequestCommand : Svelto.Command.IInjectableCommand<ob
   
   public void Execute()
     {
-      CubeSpawnInfo spawnInfo = new CubeSpawnInfo(_input.xwe, _input.GetValue(), 1u, ActivationKind.Award);
+      CubeSpawnInfo spawnInfo = new CubeSpawnInfo(_input.senderPlayerId, _input.GetValue(), 1u, ActivationKind.Award);
       
       CommandFactory.Build<AwardClockCyclesCommand>().Inject(ref spawnInfo).Execute();
     }

@@ -547,7 +547,7 @@ sealed class TargetLockEngine : INodeEngine<INode>, INodesEngine, IDependencyInj
 
     int GetIdFromColliderTransform(Transform container)
     {
-        GameObject root = GameObjectResolver.sdz(container);
+        GameObject root = GameObjectResolver.GetRootGameObject(container);
         return EntityLookup.GetId(TargetType.Player, root);
     }
 

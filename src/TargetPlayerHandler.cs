@@ -56,7 +56,7 @@ internal sealed class TargetPlayerHandler : IDependencyInjectable
 
     void OnMothershipCubeAdded(int cubeTypeId) 
     {
-        if (__mLoadoutRegistry.jzz(TargetType.Player, cubeTypeId))
+        if (__mLoadoutRegistry.IsLocalPlayer(TargetType.Player, cubeTypeId))
         {
             LoadEditDLCGranted();
         }

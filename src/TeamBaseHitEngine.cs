@@ -19,7 +19,7 @@ internal sealed class TeamBaseHitEngine : IInjectableCommand<object>
 
     public void Execute()
     {
-        HitProcessor.igv(_hitData, TargetType.TeamBase);
+        HitProcessor.RecordSnapshotHit(_hitData, TargetType.TeamBase);
         EventSender.SendEvent(NetworkEvents.NetworkEvent.FireWeaponAtBase, _hitData);
     }
 }

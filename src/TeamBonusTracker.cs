@@ -119,7 +119,7 @@ internal sealed class TeamBonusTracker : IDependencyInjectable, IWaitForFramewor
 
 	private void OnHealEvent(int sourceId, int targetId)
 	{
-		if (this.TargetRegistry.jzz(TargetType.Player, sourceId) && sourceId != targetId)
+		if (this.TargetRegistry.IsLocalPlayer(TargetType.Player, sourceId) && sourceId != targetId)
 		{
 			if (this.pendingHeal == null)
 			{
@@ -153,8 +153,8 @@ internal sealed class TeamBonusTracker : IDependencyInjectable, IWaitForFramewor
 		for (int i = 0; i < cubes.Count; i++)
 		{
 			InventoryItem item = cubes[i];
-			uint cubeId = item.fxb().cubeType.ID;
-			totalRating += this.CubeCatalog.GetCubeCPURating(item.fxb().cubeType);
+			uint cubeId = item.GetPartCubeData().cubeType.ID;
+			totalRating += this.CubeCatalog.GetCubeCPURating(item.GetPartCubeData().cubeType);
 			Dictionary<uint, uint> cubeCounts;
 			if (!this.bonusesByPlayer.TryGetValue(playerId, out cubeCounts))
 			{

@@ -31,7 +31,7 @@ internal sealed class TeamHighlightColorizer
 
 	private static readonly Color allyParticleColor;
 
-	private static readonly Dictionary<string, biy> shaderSettings;
+	private static readonly Dictionary<string, TeamHighlightShaderSettings> shaderSettings;
 
 	private Dictionary<int, Material> allyMaterials = new Dictionary<int, Material>();
 
@@ -53,18 +53,18 @@ internal sealed class TeamHighlightColorizer
 		enemyOpaqueColor = new Color(1f, 0f, 0f, 1f);
 		enemyParticleColor = new Color(1f, 0.01f, 0.05f);
 		allyParticleColor = new Color(0f, 0.431f, 1f);
-		Dictionary<string, biy> dictionary = new Dictionary<string, biy>();
-		dictionary.Add(StringResolver.ResolveString(1518538780), new biy(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor, true));
-		dictionary.Add(StringResolver.ResolveString(1518539227), new biy(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor, true));
-		dictionary.Add(StringResolver.ResolveString(1518539166), new biy(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor, true));
-		dictionary.Add(StringResolver.ResolveString(1518539129), new biy(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyOpaqueColor, TeamHighlightColorizer.enemyOpaqueColor, true));
-		dictionary.Add(StringResolver.ResolveString(1518539080), new biy(StringResolver.ResolveString(1518539030), TeamHighlightColorizer.allyLightColor, TeamHighlightColorizer.enemyLightColor));
-		dictionary.Add(StringResolver.ResolveString(1518539008), new biy(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyTransparentColor, TeamHighlightColorizer.enemyTransparentColor));
-		dictionary.Add(StringResolver.ResolveString(1518540522), new biy(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyTransparentColor, TeamHighlightColorizer.enemyTransparentColor));
-		dictionary.Add(StringResolver.ResolveString(1518540476), new biy(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyGlassColor, TeamHighlightColorizer.enemyGlassColor));
-		dictionary.Add(StringResolver.ResolveString(1518540429), new biy(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allySolidColor, TeamHighlightColorizer.enemySolidColor));
-		dictionary.Add(StringResolver.ResolveString(1518540371), new biy(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyOpaqueColor, TeamHighlightColorizer.enemyOpaqueColor));
-		dictionary.Add(StringResolver.ResolveString(1518540347), new biy(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor));
+		Dictionary<string, TeamHighlightShaderSettings> dictionary = new Dictionary<string, TeamHighlightShaderSettings>();
+		dictionary.Add(StringResolver.ResolveString(1518538780), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor, true));
+		dictionary.Add(StringResolver.ResolveString(1518539227), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor, true));
+		dictionary.Add(StringResolver.ResolveString(1518539166), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor, true));
+		dictionary.Add(StringResolver.ResolveString(1518539129), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyOpaqueColor, TeamHighlightColorizer.enemyOpaqueColor, true));
+		dictionary.Add(StringResolver.ResolveString(1518539080), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518539030), TeamHighlightColorizer.allyLightColor, TeamHighlightColorizer.enemyLightColor));
+		dictionary.Add(StringResolver.ResolveString(1518539008), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyTransparentColor, TeamHighlightColorizer.enemyTransparentColor));
+		dictionary.Add(StringResolver.ResolveString(1518540522), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyTransparentColor, TeamHighlightColorizer.enemyTransparentColor));
+		dictionary.Add(StringResolver.ResolveString(1518540476), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyGlassColor, TeamHighlightColorizer.enemyGlassColor));
+		dictionary.Add(StringResolver.ResolveString(1518540429), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allySolidColor, TeamHighlightColorizer.enemySolidColor));
+		dictionary.Add(StringResolver.ResolveString(1518540371), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518539220), TeamHighlightColorizer.allyOpaqueColor, TeamHighlightColorizer.enemyOpaqueColor));
+		dictionary.Add(StringResolver.ResolveString(1518540347), new TeamHighlightShaderSettings(StringResolver.ResolveString(1518590181), TeamHighlightColorizer.allyColor, TeamHighlightColorizer.enemyColor));
 		TeamHighlightColorizer.shaderSettings = dictionary;
 	}
 
@@ -122,24 +122,24 @@ internal sealed class TeamHighlightColorizer
 							if (!dictionary2.TryGetValue(material.GetInstanceID(), out material2))
 							{
 								string name = material.shader.name;
-								biy settings;
+								TeamHighlightShaderSettings settings;
 								if (TeamHighlightColorizer.shaderSettings.TryGetValue(name, out settings))
 								{
 									Material material3 = new Material(material);
 									Color value;
 									if (isEnemy)
 									{
-										value = settings.wsf;
+										value = settings.enemyHighlightColor;
 									}
 									else
 									{
-										value = settings.wsb;
+										value = settings.allyHighlightColor;
 									}
 									Color value2 = value;
-									material3.SetColor(settings.wsh, value2);
-									if (settings.wsd)
+									material3.SetColor(settings.colorPropertyName, value2);
+									if (settings.shouldResetSecondaryColor)
 									{
-										material3.SetColor(StringResolver.ResolveString(1518540780), settings.wse);
+										material3.SetColor(StringResolver.ResolveString(1518540780), settings.secondaryResetColor);
 									}
 									sharedMaterials[j] = material3;
 									dictionary2.Add(material.GetInstanceID(), material3);

@@ -38,11 +38,11 @@ internal sealed class TeamStatsBinder : IDependencyInjectable
 		{
 			if (id == (long) localId)
 			{
-				TeamStats.nkj(id, new TeamStatsService.StatsCallback(UpdateAlly));
+				TeamStats.AddStatsListener(id, new TeamStatsService.StatsCallback(UpdateAlly));
 			}
 			else
 			{
-				TeamStats.nkj(id, new TeamStatsService.StatsCallback(UpdateEnemy));
+				TeamStats.AddStatsListener(id, new TeamStatsService.StatsCallback(UpdateEnemy));
 			}
 		}
 	}

@@ -4,23 +4,23 @@ internal sealed class TeamStatsService
 {
     public delegate void StatsCallback(float value);
 
-    public delegate void agp();
+    public delegate void TeamEventCallback();
 
-    public delegate void agr();
+    public delegate void TeamSecondaryEventCallback();
 
     private readonly Dictionary<int, StatsCallback> _statsListeners = new Dictionary<int, StatsCallback>();
-    private readonly Dictionary<int, agp> _teamListeners = new Dictionary<int, agp>();
-    private readonly Dictionary<int, agr> _secondaryListeners = new Dictionary<int, agr>();
+    private readonly Dictionary<int, TeamEventCallback> _teamListeners = new Dictionary<int, TeamEventCallback>();
+    private readonly Dictionary<int, TeamSecondaryEventCallback> _secondaryListeners = new Dictionary<int, TeamSecondaryEventCallback>();
     private readonly Dictionary<int, float> _progress = new Dictionary<int, float>();
 
-    public void nkj(int team, StatsCallback listener)
+    public void AddStatsListener(int team, StatsCallback listener)
     {
         StatsCallback current;
         _statsListeners.TryGetValue(team, out current);
         _statsListeners[team] = current + listener;
     }
 
-    public void nkk(int team, StatsCallback listener)
+    public void RemoveStatsListener(int team, StatsCallback listener)
     {
         StatsCallback current;
         if (_statsListeners.TryGetValue(team, out current))
@@ -29,32 +29,32 @@ internal sealed class TeamStatsService
         }
     }
 
-    public void nkl(int team, agp listener)
+    public void AddTeamEventListener(int team, TeamEventCallback listener)
     {
-        agp current;
+        TeamEventCallback current;
         _teamListeners.TryGetValue(team, out current);
         _teamListeners[team] = current + listener;
     }
 
-    public void nkm(int team, agp listener)
+    public void RemoveTeamEventListener(int team, TeamEventCallback listener)
     {
-        agp current;
+        TeamEventCallback current;
         if (_teamListeners.TryGetValue(team, out current))
         {
             _teamListeners[team] = current - listener;
         }
     }
 
-    public void nkt(int team, agr listener)
+    public void AddTeamSecondaryEventListener(int team, TeamSecondaryEventCallback listener)
     {
-        agr current;
+        TeamSecondaryEventCallback current;
         _secondaryListeners.TryGetValue(team, out current);
         _secondaryListeners[team] = current + listener;
     }
 
-    public void nku(int team, agr listener)
+    public void RemoveTeamSecondaryEventListener(int team, TeamSecondaryEventCallback listener)
     {
-        agr current;
+        TeamSecondaryEventCallback current;
         if (_secondaryListeners.TryGetValue(team, out current))
         {
             _secondaryListeners[team] = current - listener;
@@ -85,7 +85,7 @@ internal sealed class TeamStatsService
 
     public void AltitudeChange(int team)
     {
-        agp listeners;
+        TeamEventCallback listeners;
         if (_teamListeners.TryGetValue(team, out listeners) && listeners != null)
         {
             listeners();
@@ -94,7 +94,7 @@ internal sealed class TeamStatsService
 
     public void AltitudeChanged(int team)
     {
-        agr listeners;
+        TeamSecondaryEventCallback listeners;
         if (_secondaryListeners.TryGetValue(team, out listeners) && listeners != null)
         {
             listeners();

@@ -98,7 +98,7 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 		{
 			var machineNode = node as MachineNode;
 			machineNode.machineData.VisibilityChanged().subscribers += OnPlayerMachineStatusChanged;
-			machineNode.machineData.__ne994cea263e8b4f17e090791().subscribers += OnEnemyMachineStatusChanged;
+			machineNode.machineData.StateChanged().subscribers += OnEnemyMachineStatusChanged;
 		}
 	}
 
@@ -126,7 +126,7 @@ sealed class TeleportEngine : INodeEngine<INode>, INodesEngine, IQueryableNodeEn
 		{
 			var machineNode = node as MachineNode;
 			machineNode.machineData.VisibilityChanged().subscribers -= OnPlayerMachineStatusChanged;
-			machineNode.machineData.__ne994cea263e8b4f17e090791().subscribers -= OnEnemyMachineStatusChanged;
+			machineNode.machineData.StateChanged().subscribers -= OnEnemyMachineStatusChanged;
 		}
 	}
 

@@ -2,9 +2,9 @@ using System.IO;
 
 internal sealed class TeleportMessage : SerializableBase
 {
-    public bool shc;
-    public int shd;
-    public int she;
+    public bool teleportActive;
+    public int teleportMachineId;
+    public int teleportOwnerId;
 
     public TeleportMessage()
     {
@@ -16,9 +16,9 @@ internal sealed class TeleportMessage : SerializableBase
 
     public void SetData(bool active, int machineId, int ownerId)
     {
-        shc = active;
-        shd = machineId;
-        she = ownerId;
+        teleportActive = active;
+        teleportMachineId = machineId;
+        teleportOwnerId = ownerId;
     }
 
     public override byte[] Serialize()
@@ -26,9 +26,9 @@ internal sealed class TeleportMessage : SerializableBase
         using (MemoryStream stream = new MemoryStream())
         using (BinaryWriter writer = new BinaryWriter(stream))
         {
-            writer.Write(shc);
-            writer.Write(shd);
-            writer.Write(she);
+            writer.Write(teleportActive);
+            writer.Write(teleportMachineId);
+            writer.Write(teleportOwnerId);
             return stream.ToArray();
         }
     }
@@ -38,9 +38,9 @@ internal sealed class TeleportMessage : SerializableBase
         using (MemoryStream stream = new MemoryStream(data))
         using (BinaryReader reader = new BinaryReader(stream))
         {
-            shc = reader.ReadBoolean();
-            shd = reader.ReadInt32();
-            she = reader.ReadInt32();
+            teleportActive = reader.ReadBoolean();
+            teleportMachineId = reader.ReadInt32();
+            teleportOwnerId = reader.ReadInt32();
         }
     }
 }

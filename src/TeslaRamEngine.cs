@@ -218,7 +218,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 				RemoveInvalidTargets(teslaTargetComponent);
 				if (teslaTargetComponent.hasTarget)
 				{
-					if (TargetTypeService.wmt(teslaTargetComponent.targetType, teslaTargetComponent.playerId))
+					if (TargetTypeService.IsLiveTarget(teslaTargetComponent.targetType, teslaTargetComponent.playerId))
 					{
 						int outputData = teslaRamNode.weaponOwnerComponent.machineId;
 						_targetMachineObservable.Dispatch(ref outputData);
@@ -298,7 +298,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 	private void TryFire(global::Simulation.TeslaRamNode node)
 	{
 		ITeslaTargetComponent teslaTargetComponent = node.teslaTargetComponent;
-		if (TargetTypeService.wmt(teslaTargetComponent.targetType, teslaTargetComponent.playerId))
+		if (TargetTypeService.IsLiveTarget(teslaTargetComponent.targetType, teslaTargetComponent.playerId))
 		{
 			Fire(node, teslaTargetComponent);
 		}
@@ -388,7 +388,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 		while (enumerator.MoveNext())
 		{
 			InventoryItem current = enumerator.Current;
-			Vector3 v = AimMath.GetCellCenter(current.fwk, targetType);
+			Vector3 v = AimMath.GetCellCenter(current.cubeGridPos, targetType);
 			v = targetBody.rotation * v;
 			v += targetBody.position;
 			float sqrMagnitude = (v - tesPosition).sqrMagnitude;
@@ -415,7 +415,7 @@ internal sealed class TeslaRamEngine : SingleNodeEngine<global::Simulation.Tesla
 		_raycastArgs.Initialize(direction, rigidbody, harpFireOrigin, pos, 10f, existingCubes, targetType, default(System.Nullable<Byte3>));
 		if (CubeRaycaster.CastCubeRay(_raycastArgs, _hitResults) > 0)
 		{
-			return ShotKeyFactory.syz(_hitResults[0].cellHit.Cell, existingCubes);
+			return ShotKeyFactory.GetItemAtCell(_hitResults[0].cellHit.Cell, existingCubes);
 		}
 		return null;
 	}

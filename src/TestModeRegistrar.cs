@@ -6,6 +6,6 @@ sealed class TestModeRegistrar : GameModeBootstrapBase
 
     protected override void RegisterTestMode()
     {
-        GameModeRegistry.six(GameModeType.TestMode, wgx);
+        GameModeRegistry.six(GameModeType.TestMode, ThisBootstrap);
     }
 }

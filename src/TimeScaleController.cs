@@ -7,7 +7,7 @@ internal sealed class TimeScaleController
         _connection = connection;
     }
 
-    public ConnectionConfig yse()
+    public ConnectionConfig GetOrCreateConnection()
     {
         if (_connection == null)
         {

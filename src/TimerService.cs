@@ -20,11 +20,11 @@ internal sealed class TimerService
 
 	public void Subscribe(Action<TimeSpan> action)
 	{
-		this.Scheduler.szy(action);
+		this.Scheduler.AddRemainingChangedListener(action);
 	}
 
 	public void Unsubscribe(Action<TimeSpan> action)
 	{
-		this.Scheduler.szz(action);
+		this.Scheduler.RemoveRemainingChangedListener(action);
 	}
 }

@@ -11,22 +11,22 @@ internal sealed class TowerNetworkService : ITickable
 
     private float _time;
 
-    public void igv(PlacedItemSnapshot hitData, TargetType targetType)
+    public void RecordSnapshotHit(PlacedItemSnapshot hitData, TargetType targetType)
     {
-        Record(targetType, hitData.rmy);
+        Record(targetType, hitData.firingMachineId);
     }
 
     public void broadcastFusionTowerFired(PlacedItemSnapshot towerData, TargetType targetType)
     {
-        Record(targetType, towerData.rmy);
+        Record(targetType, towerData.firingMachineId);
     }
 
-    public void igx(atc hitData, TargetType targetType)
+    public void RecordShotHit(WeaponHitMessage hitData, TargetType targetType)
     {
-        Record(targetType, hitData.rmy);
+        Record(targetType, hitData.firingMachineId);
     }
 
-    public void igy(MachineDamagePacket damagePacket, TargetType targetType)
+    public void RecordDamagePacketHit(MachineDamagePacket damagePacket, TargetType targetType)
     {
         Record(targetType, damagePacket.targetMachineId);
     }

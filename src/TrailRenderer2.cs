@@ -16,7 +16,7 @@ internal sealed class TrailRenderer2
         return _offset;
     }
 
-    public void wkm(Vector3 offset)
+    public void SetRigOffset(Vector3 offset)
     {
         _offset = offset;
         Apply();

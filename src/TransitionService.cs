@@ -63,7 +63,7 @@ internal sealed class TransitionService
         _onMachineActivated(machineId);
     }
 
-    public void otu(MachineDamagePacket destroyingHit)
+    public void ReportMachineDestroyed(MachineDamagePacket destroyingHit)
     {
         _onMachineDestroyed(destroyingHit.targetMachineId, destroyingHit.sourceMachineId);
     }

@@ -41,7 +41,7 @@ sealed class CharDataValue : CopyableBase
             case DataType.Float: SetValue((char)((FloatDataItem)data).GetValue()); break;
             case DataType.Pointer: SetValue((char)(int)((PointerValue)data).GetValue()); break;
             case DataType.Double: SetValue((char)(uint)((DoubleDataItem)data).GetValue()); break;
-            case DataType.Enum: SetValue(System.Convert.ToChar(((EnumDataItem)data).ysc())); break;
+            case DataType.Enum: SetValue(System.Convert.ToChar(((EnumDataItem)data).GetEnumValue())); break;
             case DataType.SByte: SetValue((char)((SByteDataItem)data).GetValue()); break;
             case DataType.Byte: SetValue((char)((ByteNode)data).GetValue()); break;
             case DataType.Char: SetValue(((CharDataValue)data).GetValue()); break;

@@ -60,26 +60,26 @@ internal sealed class TwoTeamsEventCollector : OWRunTimeDataCollector
 
     private void RegisterTeamCallbacks(int myTeam, int enemyTeam)
     {
-        this.__m_BattleListHandler.nkl(myTeam, new TeamStatsService.agp(OnMyTeamEvent));
-        this.__m_BattleListHandler.nkl(enemyTeam, new TeamStatsService.agp(OnEnemyTeamEvent));
-        this.__m_BattleListHandler.nkj(myTeam, new TeamStatsService.StatsCallback(OnMyBaseStatsChanged));
-        this.__m_BattleListHandler.nkj(enemyTeam, new TeamStatsService.StatsCallback(OnEnemyBaseStatsChanged));
-        this.__m_BattleListHandler.nkt(myTeam, new TeamStatsService.agr(OnMyTeamSecondaryEvent));
-        this.__m_BattleListHandler.nkt(enemyTeam, new TeamStatsService.agr(OnEnemyTeamSecondaryEvent));
+        this.__m_BattleListHandler.AddTeamEventListener(myTeam, new TeamStatsService.TeamEventCallback(OnMyTeamEvent));
+        this.__m_BattleListHandler.AddTeamEventListener(enemyTeam, new TeamStatsService.TeamEventCallback(OnEnemyTeamEvent));
+        this.__m_BattleListHandler.AddStatsListener(myTeam, new TeamStatsService.StatsCallback(OnMyBaseStatsChanged));
+        this.__m_BattleListHandler.AddStatsListener(enemyTeam, new TeamStatsService.StatsCallback(OnEnemyBaseStatsChanged));
+        this.__m_BattleListHandler.AddTeamSecondaryEventListener(myTeam, new TeamStatsService.TeamSecondaryEventCallback(OnMyTeamSecondaryEvent));
+        this.__m_BattleListHandler.AddTeamSecondaryEventListener(enemyTeam, new TeamStatsService.TeamSecondaryEventCallback(OnEnemyTeamSecondaryEvent));
     }
 
     protected override void UnregisterFromEvents()
     {
         base.UnregisterFromEvents();
         this.battleLeftObserver.RemoveAction(new Action(OnBattleLeft));
-        int myTeam = Players.kai();
+        int myTeam = Players.GetLocalPlayerTeam();
         int enemyTeam = 1 - myTeam;
-        this.__m_BattleListHandler.nkm(myTeam, new TeamStatsService.agp(OnMyTeamEvent));
-        this.__m_BattleListHandler.nkm(enemyTeam, new TeamStatsService.agp(OnEnemyTeamEvent));
-        this.__m_BattleListHandler.nkk(myTeam, new TeamStatsService.StatsCallback(OnMyBaseStatsChanged));
-        this.__m_BattleListHandler.nkk(enemyTeam, new TeamStatsService.StatsCallback(OnEnemyBaseStatsChanged));
-        this.__m_BattleListHandler.nku(myTeam, new TeamStatsService.agr(OnMyTeamSecondaryEvent));
-        this.__m_BattleListHandler.nku(enemyTeam, new TeamStatsService.agr(OnEnemyTeamSecondaryEvent));
+        this.__m_BattleListHandler.RemoveTeamEventListener(myTeam, new TeamStatsService.TeamEventCallback(OnMyTeamEvent));
+        this.__m_BattleListHandler.RemoveTeamEventListener(enemyTeam, new TeamStatsService.TeamEventCallback(OnEnemyTeamEvent));
+        this.__m_BattleListHandler.RemoveStatsListener(myTeam, new TeamStatsService.StatsCallback(OnMyBaseStatsChanged));
+        this.__m_BattleListHandler.RemoveStatsListener(enemyTeam, new TeamStatsService.StatsCallback(OnEnemyBaseStatsChanged));
+        this.__m_BattleListHandler.RemoveTeamSecondaryEventListener(myTeam, new TeamStatsService.TeamSecondaryEventCallback(OnMyTeamSecondaryEvent));
+        this.__m_BattleListHandler.RemoveTeamSecondaryEventListener(enemyTeam, new TeamStatsService.TeamSecondaryEventCallback(OnEnemyTeamSecondaryEvent));
     }
 
     public override void Tick(float deltaTime)
@@ -89,7 +89,7 @@ internal sealed class TwoTeamsEventCollector : OWRunTimeDataCollector
             return;
         }
 
-        if (Players.jzw() && Players.jzx())
+        if (Players.IsLocalPlayerRegistered() && Players.HasEnemyPlayers())
         {
             base.Tick(deltaTime);
             TwoTeamsModesEvents(deltaTime);
@@ -149,8 +149,8 @@ internal sealed class TwoTeamsEventCollector : OWRunTimeDataCollector
         }
 
         OWGameEvents.OwGameEventsDllWrapper.OwGameEvent gameEvent = new OWGameEvents.OwGameEventsDllWrapper.OwGameEvent();
-        gameEvent.SetName(GameObjectResolver.seg(eventName));
-        gameEvent.SetData(GameObjectResolver.seg(OWRunTimeDataCollector._builder.ToString()));
+        gameEvent.SetName(GameObjectResolver.EscapeString(eventName));
+        gameEvent.SetData(GameObjectResolver.EscapeString(OWRunTimeDataCollector._builder.ToString()));
         OWGameEvents.OwGameEventsDllWrapper.owgame_events_trigger_event(Scheduler.GetNativeHandle(), ref gameEvent);
     }
 }

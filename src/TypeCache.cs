@@ -2,13 +2,13 @@ using System;
 
 internal static class TypeCache
 {
-    public static readonly Type uzy = typeof(object);
+    public static readonly Type ObjectType = typeof(object);
 
-    public static readonly Type vaa = typeof(ValueType);
+    public static readonly Type ValueTypeType = typeof(ValueType);
 
-    public static readonly Type vab = typeof(Enum);
+    public static readonly Type EnumType = typeof(Enum);
 
-    public static bool vac(Type type)
+    public static bool IsClassOrInterface(Type type)
     {
         return type.IsClass || type.IsInterface;
     }

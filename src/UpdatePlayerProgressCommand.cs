@@ -66,8 +66,8 @@ internal sealed class UpdatePlayerProgressCommand : global::Svelto.Command.IInje
 
 	public global::Svelto.Command.ICommand Inject(ref ProgressionInput input)
 	{
-		this.level = input.tvs;
-		this.rpEarned = input.tvt;
+		this.level = input.progressLevel;
+		this.rpEarned = input.earnedRp;
 		return this;
 	}
 }

@@ -31,7 +31,7 @@ internal sealed class ValidateGameGuidCommand : ICommand
 
 	public void Execute()
 	{
-		Network.SendEvent( NetworkEvents.NetworkEvent.ValidateGameGuid , new ServerEndpoint(Session.jvx(),Authentication.User.Instance().Username,(uint) ((System.DateTime.UtcNow - Session.jwd()).TotalSeconds ) ));
+		Network.SendEvent( NetworkEvents.NetworkEvent.ValidateGameGuid , new ServerEndpoint(Session.GetGameGuid(),Authentication.User.Instance().Username,(uint) ((System.DateTime.UtcNow - Session.GetServerSetTime()).TotalSeconds ) ));
 	}
 
 	private NetworkEventSender network;

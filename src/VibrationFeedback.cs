@@ -10,12 +10,12 @@ internal sealed class VibrationFeedback
     private uint _selectedSlot;
     private uint _maxSlotCount;
 
-    public void rsb(Action listener)
+    public void AddRefreshedListener(Action listener)
     {
         _onRefreshed += listener;
     }
 
-    public void rsc(Action listener)
+    public void RemoveRefreshedListener(Action listener)
     {
         _onRefreshed -= listener;
     }
@@ -25,7 +25,7 @@ internal sealed class VibrationFeedback
         return _slotOrder;
     }
 
-    public void rsg(FasterList<int> slotIds)
+    public void SetSlotOrder(FasterList<int> slotIds)
     {
         _slotOrder.Clear();
         if (slotIds == null)
@@ -38,7 +38,7 @@ internal sealed class VibrationFeedback
         }
     }
 
-    public void rsh(Dictionary<int, GarageSlotDependency> slots, uint currentSlotId, uint maxSlotCount)
+    public void SetSlots(Dictionary<int, GarageSlotDependency> slots, uint currentSlotId, uint maxSlotCount)
     {
         _slotNames.Clear();
         foreach (KeyValuePair<int, GarageSlotDependency> slot in slots)
@@ -54,7 +54,7 @@ internal sealed class VibrationFeedback
         _onRefreshed();
     }
 
-    public void rsi(uint slot)
+    public void SetSelectedSlot(uint slot)
     {
         _selectedSlot = slot;
         _onRefreshed();

@@ -54,8 +54,8 @@ internal static class WeaponAim
 
 	private static UnityEngine.Vector3 ApplySpread(UnityEngine.Vector3 direction, float accuracy)
 	{
-		float spreadFactor = RandomSource.dsr();
-		float angle = RandomSource.dss();
+		float spreadFactor = RandomSource.NextUnitFloat();
+		float angle = RandomSource.NextAngleDegrees();
 		float spreadTangent = UnityEngine.Mathf.Tan(accuracy * 0.017453292f);
 		UnityEngine.Vector3 perpendicular = GetPerpendicular(direction);
 		UnityEngine.Vector3 rotated = UnityEngine.Quaternion.AngleAxis(angle, direction) * perpendicular;

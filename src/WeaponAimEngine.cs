@@ -72,7 +72,7 @@ internal sealed class WeaponAimEngine : INodeEngine<INode>, IEngine, INodesEngin
 
 	private WeaponRaycast GetWeaponRaycast(Transform transform)
 	{
-		GameObject gameObject = GameObjectResolver.sea(transform);
+		GameObject gameObject = GameObjectResolver.FindRootGameObject(transform);
 		return gameObject.GetComponent<WeaponRaycast>();
 	}
 

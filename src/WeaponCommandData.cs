@@ -2,13 +2,13 @@ using System.IO;
 
 internal sealed class WeaponCommandData : SerializableBase
 {
-    public int dii;
-    public int dih;
+    public int respawnPlayerId;
+    public int respawnDelaySeconds;
 
     public WeaponCommandData(int playerId, int respawnDelay)
     {
-        dii = playerId;
-        dih = respawnDelay;
+        respawnPlayerId = playerId;
+        respawnDelaySeconds = respawnDelay;
     }
 
     public WeaponCommandData(byte[] data) : base(data)
@@ -20,8 +20,8 @@ internal sealed class WeaponCommandData : SerializableBase
         using (MemoryStream stream = new MemoryStream())
         using (BinaryWriter writer = new BinaryWriter(stream))
         {
-            writer.Write(dii);
-            writer.Write(dih);
+            writer.Write(respawnPlayerId);
+            writer.Write(respawnDelaySeconds);
             return stream.ToArray();
         }
     }
@@ -31,8 +31,8 @@ internal sealed class WeaponCommandData : SerializableBase
         using (MemoryStream stream = new MemoryStream(data))
         using (BinaryReader reader = new BinaryReader(stream))
         {
-            dii = reader.ReadInt32();
-            dih = reader.ReadInt32();
+            respawnPlayerId = reader.ReadInt32();
+            respawnDelaySeconds = reader.ReadInt32();
         }
     }
 }

@@ -55,9 +55,9 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 		if ((object) node is WeaponNode3)
 		{
 			WeaponNode3 weapon = (object) node as WeaponNode3;
-			if (weapon.zzl.weaponOwnedByMe)
+			if (weapon.weaponOwnershipComponent.weaponOwnedByMe)
 			{
-				ItemCategory category = weapon.zzm.itemDescriptor.itemCategory;
+				ItemCategory category = weapon.weaponDescriptorComponent.itemDescriptor.itemCategory;
 				WeaponCooldownEngine.CategoryGroup group;
 				if (!groups.TryGetValue(category, out group))
 				{
@@ -65,7 +65,7 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 					groups.Add(category, group);
 				}
 				group.weaponIds.Add(weapon.ID);
-				weapon.zzn.OnCategoryChanged().subscribers += new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
+				weapon.itemSourceComponent.OnCategoryChanged().subscribers += new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
 			}
 		}
 		else if ((object) node is Simulation.PowerBarNode)
@@ -80,7 +80,7 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 		if ((object) node is WeaponNode3)
 		{
 			WeaponNode3 weapon = (object) node as WeaponNode3;
-			weapon.zzn.OnCategoryChanged().subscribers -= new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
+			weapon.itemSourceComponent.OnCategoryChanged().subscribers -= new System.Action<ItemSource, ItemCategory>(OnWeaponFired);
 		}
 		else if ((object) node is Simulation.PowerBarNode)
 		{
@@ -118,25 +118,25 @@ internal sealed class WeaponCooldownEngine : Svelto.ES.INodeEngine<Svelto.ES.INo
 			for (int i = 0; i < group.weaponIds.Count; i++)
 			{
 				WeaponNode3 weapon;
-				if (GetNodesDB().QueryNode<WeaponNode3>(group.weaponIds[i], out weapon) && weapon.zzm.itemDescriptor.itemCategory == category)
+				if (GetNodesDB().QueryNode<WeaponNode3>(group.weaponIds[i], out weapon) && weapon.weaponDescriptorComponent.itemDescriptor.itemCategory == category)
 				{
-					if (group.GetCooldownEnd() == 0f || UnityEngine.Time.time >= group.GetCooldownEnd() + weapon.zzq.weaponCooldown)
+					if (group.GetCooldownEnd() == 0f || UnityEngine.Time.time >= group.GetCooldownEnd() + weapon.cooldownComponent.weaponCooldown)
 					{
-						if (!weapon.zzo.isDestroyed && weapon.zzp.weaponFireCost <= powerBar.powerValue && !weapon.zzt.IsBlocking())
+						if (!weapon.weaponHealthComponent.isDestroyed && weapon.fireCostComponent.weaponFireCost <= powerBar.powerValue && !weapon.machineStateComponent.IsBlocking())
 						{
 							int weaponId = weapon.ID;
-							weapon.zzn.OnCountChanged().Dispatch(ref weaponId);
+							weapon.itemSourceComponent.OnCountChanged().Dispatch(ref weaponId);
 							return;
 						}
 					}
-					if (UnityEngine.Time.time < group.GetCooldownEnd() + weapon.zzq.weaponCooldown)
+					if (UnityEngine.Time.time < group.GetCooldownEnd() + weapon.cooldownComponent.weaponCooldown)
 					{
-						weapon.zzr.OnCategoryOpened().Dispatch(ref category);
+						weapon.weaponSlotInfoComponent.OnCategoryOpened().Dispatch(ref category);
 						return;
 					}
-					if (powerBar.powerValue < weapon.zzp.weaponFireCost)
+					if (powerBar.powerValue < weapon.fireCostComponent.weaponFireCost)
 					{
-						weapon.zzr.OnCategoryClosed().Dispatch(ref category);
+						weapon.weaponSlotInfoComponent.OnCategoryClosed().Dispatch(ref category);
 						return;
 					}
 				}

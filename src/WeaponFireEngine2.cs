@@ -26,7 +26,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, INodesEngine, IQue
             MachineNode machineNode = node as MachineNode;
             if (machineNode.ownerComponent.ownedByMe)
             {
-                machineNode.machineData.__ne994cea263e8b4f17e090791().subscribers += OnMachineStateChanged;
+                machineNode.machineData.StateChanged().subscribers += OnMachineStateChanged;
             }
         }
 	}
@@ -46,7 +46,7 @@ internal sealed class WeaponFireEngine2 : INodeEngine<INode>, INodesEngine, IQue
             MachineNode machineNode = node as MachineNode;
             if (machineNode.ownerComponent.ownedByMe)
             {
-                machineNode.machineData.__ne994cea263e8b4f17e090791().subscribers -= OnMachineStateChanged;
+                machineNode.machineData.StateChanged().subscribers -= OnMachineStateChanged;
             }
         }
 	}

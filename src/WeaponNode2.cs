@@ -1,7 +1,7 @@
 internal sealed class WeaponNode2 : Svelto.ES.NodeWithID
 {
-    public Simulation.IWeaponFireCostComponent xid;
-    public Simulation.IWeaponCooldownComponent xie;
-    public Simulation.IItemDescriptorComponent xif;
-    public Simulation.IModuleRangeComponent xig;
+    public Simulation.IWeaponFireCostComponent fireCostStatsComponent;
+    public Simulation.IWeaponCooldownComponent cooldownStatsComponent;
+    public Simulation.IItemDescriptorComponent statsDescriptorComponent;
+    public Simulation.IModuleRangeComponent moduleRangeComponent;
 }

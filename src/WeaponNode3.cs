@@ -1,11 +1,11 @@
 internal sealed class WeaponNode3 : Svelto.ES.NodeWithID
 {
-    public Simulation.IWeaponOwnerComponent zzl;
-    public Simulation.IItemDescriptorComponent zzm;
-    public ItemSource zzn;
-    public Simulation.IWeaponHealthStatusComponent zzo;
-    public Simulation.IWeaponFireCostComponent zzp;
-    public Simulation.IWeaponCooldownComponent zzq;
-    public WeaponSlotInfo zzr;
-    public MachineState zzt;
+    public Simulation.IWeaponOwnerComponent weaponOwnershipComponent;
+    public Simulation.IItemDescriptorComponent weaponDescriptorComponent;
+    public ItemSource itemSourceComponent;
+    public Simulation.IWeaponHealthStatusComponent weaponHealthComponent;
+    public Simulation.IWeaponFireCostComponent fireCostComponent;
+    public Simulation.IWeaponCooldownComponent cooldownComponent;
+    public WeaponSlotInfo weaponSlotInfoComponent;
+    public MachineState machineStateComponent;
 }

@@ -48,7 +48,7 @@ public class WeaponRaycast : MonoBehaviour
             {
                 return;
             }
-            if (GameObjectResolver.sdz(hit.transform) != gameObject)
+            if (GameObjectResolver.GetRootGameObject(hit.transform) != gameObject)
             {
                 _aimPoint = hit.point;
                 _targetPoint = hit.point;

@@ -3,13 +3,13 @@ using UnityEngine;
 
 internal sealed class WeaponReorderButton : MonoBehaviour, IDependencyInjectable
 {
-    public enum cjv
+    public enum ReorderButtonState
     {
         Unlocked,
         Locked
     }
 
-    public cjv buttonState = cjv.Locked;
+    public ReorderButtonState buttonState = ReorderButtonState.Locked;
     public int itemDescriptorKey;
 
     [Inject]

@@ -81,7 +81,7 @@ sealed class WeaponShootingEngine : INodeEngine<INode>, INodesEngine, IDependenc
     {
         currentPrefab = isEnemy ? entity.projectilePrefabEnemy : entity.projectilePrefab;
         
-        ProjectileSpawner.hpr(currentPrefab, type);
+        ProjectileSpawner.EnsurePrefabPooled(currentPrefab, type);
     }
 
     void FireWeaponUpdate(ref FiringInfo info)

@@ -32,7 +32,7 @@ internal sealed class WeaponStatsEngine : global::Svelto.ES.SingleNodeEngine<glo
 	{
 		if (this.weaponStats != null)
 		{
-			global::WeaponStatsData stats = this.weaponStats[global::ItemDescriptorKey.GenerateKey(node.xif.itemDescriptor)];
+			global::WeaponStatsData stats = this.weaponStats[global::ItemDescriptorKey.GenerateKey(node.statsDescriptorComponent.itemDescriptor)];
 			this.ApplyStats(node, stats);
 		}
 		else
@@ -56,7 +56,7 @@ internal sealed class WeaponStatsEngine : global::Svelto.ES.SingleNodeEngine<glo
 				global::WeaponNode2 node;
 				if (this.GetNodesDatabase().QueryNode<global::WeaponNode2>(current, out node))
 				{
-					global::WeaponStatsData stats = this.weaponStats[global::ItemDescriptorKey.GenerateKey(node.xif.itemDescriptor)];
+					global::WeaponStatsData stats = this.weaponStats[global::ItemDescriptorKey.GenerateKey(node.statsDescriptorComponent.itemDescriptor)];
 					this.ApplyStats(node, stats);
 				}
 			}
@@ -66,9 +66,9 @@ internal sealed class WeaponStatsEngine : global::Svelto.ES.SingleNodeEngine<glo
 
 	private void ApplyStats(global::WeaponNode2 node, global::WeaponStatsData stats)
 	{
-		node.xie.weaponCooldown = stats.cooldownBetweenShots;
-		node.xid.weaponFireCost = stats.manaCost;
-		node.xig.__n80be721b5cb121808e878d22(stats.moduleRange);
+		node.cooldownStatsComponent.weaponCooldown = stats.cooldownBetweenShots;
+		node.fireCostStatsComponent.weaponFireCost = stats.manaCost;
+		node.moduleRangeComponent.SetModuleRange(stats.moduleRange);
 	}
 
 	private global::Svelto.ES.IEngineNodeDB GetNodesDatabase()

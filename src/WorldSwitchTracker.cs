@@ -87,20 +87,20 @@ internal sealed class WorldSwitchTracker : IDependencyInjectable, IWaitForFramew
     this.WorldManager.OnWorldIsSwitching.Add(this.LogSwitchAnalytics());
     if (mode == default(WorldSwitchMode) || WorldSwitchMode.Mothership == mode)
     {
-      MachineSetup.gte();
+      MachineSetup.TrackEnteredMothership();
       this.LogDebug(StringResolver.ResolveString(1518546410));
     }
     else
     {
-      MachineSetup.gtg(Application.loadedLevelName);
+      MachineSetup.TrackEnteredLevel(Application.loadedLevelName);
       this.LogDebug(StringResolver.ResolveString(1518546380) + Application.loadedLevelName);
       if (mode == WorldSwitchMode.SimulationMP)
       {
-        Svelto.DataStructures.FasterList<MovementCategory> categories = this.UserRegistry.xym()[Authentication.User.Instance().Username].rnt;
+        Svelto.DataStructures.FasterList<MovementCategory> categories = this.UserRegistry.GetRecordsByName()[Authentication.User.Instance().Username].movementCategoryList;
         for (int index = 0; index < categories.Count; ++index)
         {
           MovementCategory category = categories[index];
-          MachineSetup.gvi(category.ToString());
+          MachineSetup.TrackMovementCategory(category.ToString());
           this.LogDebug(StringResolver.ResolveString(1518546336) + category.ToString());
         }
       }
@@ -145,32 +145,32 @@ internal sealed class WorldSwitchTracker : IDependencyInjectable, IWaitForFramew
         return false;
       if (this.owner.WorldManager.SwitchingToSimulation)
       {
-        MachineSetup.gtf();
+        MachineSetup.TrackSwitchingToSimulation();
         this.owner.LogDebug(StringResolver.ResolveString(1518546061));
       }
       else if (this.owner.WorldManager.SwitchingFromSimulation)
       {
-        MachineSetup.gth(Application.loadedLevelName);
+        MachineSetup.TrackLeavingLevel(Application.loadedLevelName);
         this.owner.LogDebug(StringResolver.ResolveString(1518546021) + Application.loadedLevelName);
         if (this.owner.WorldManager.SwitchingFrom == WorldSwitchMode.SimulationMP)
         {
-          if (this.owner.SessionProvider.rym())
+          if (this.owner.SessionProvider.HasFinishedGame())
           {
             this.owner.SessionTimer.Stop();
             this.mpMinutes = (int) (DateTime.Now - this.owner.SessionTimer.GetStartTime()).TotalMinutes;
-            MachineSetup.gvt(GameModeProvider.sin().ToString(), this.mpMinutes);
+            MachineSetup.TrackSessionMinutes(GameModeProvider.sin().ToString(), this.mpMinutes);
             this.owner.LogDebug(StringResolver.ResolveString(1518546014) + GameModeProvider.sin().ToString() + StringResolver.ResolveString(1518545967) + (object) this.mpMinutes);
             MachineSetup.gwc(GameModeProvider.sin().ToString());
           }
-          MachineSetup.gvh(GameModeProvider.sin().ToString(), this.owner.SessionProvider.ryn());
-          this.owner.LogDebug(StringResolver.ResolveString(1518545922) + GameModeProvider.sin().ToString() + StringResolver.ResolveString(1518588830) + this.owner.SessionProvider.ryn());
+          MachineSetup.TrackGameResult(GameModeProvider.sin().ToString(), this.owner.SessionProvider.GetResultCode());
+          this.owner.LogDebug(StringResolver.ResolveString(1518545922) + GameModeProvider.sin().ToString() + StringResolver.ResolveString(1518588830) + this.owner.SessionProvider.GetResultCode());
         }
         else
         {
           MachineSetup.gwc(GameModeProvider.sin().ToString());
           this.owner.SessionTimer.Stop();
           this.minutes = (int) (DateTime.Now - this.owner.SessionTimer.GetStartTime()).TotalMinutes;
-          MachineSetup.gvt(GameModeProvider.sin().ToString(), this.minutes);
+          MachineSetup.TrackSessionMinutes(GameModeProvider.sin().ToString(), this.minutes);
           this.owner.LogDebug(StringResolver.ResolveString(1518546014) + GameModeProvider.sin().ToString() + StringResolver.ResolveString(1518545967) + (object) this.minutes);
         }
       }

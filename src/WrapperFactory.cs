@@ -33,10 +33,10 @@ internal static class WrapperFactory
 			}
 		}
 		type = ArrayTypeUtils.StripElementType(type);
-		if (type == TypeCache.uzy)
+		if (type == TypeCache.ObjectType)
 		{
 			wrapper = new EnumDataItem();
-			if (value != null && value.GetType() != TypeCache.uzy)
+			if (value != null && value.GetType() != TypeCache.ObjectType)
 			{
 				((EnumDataItem)wrapper).SetDeclaredType(value.GetType());
 			}
@@ -105,7 +105,7 @@ internal static class WrapperFactory
 		{
 			wrapper = new CharDataValue();
 		}
-		else if (TypeCache.vac(type))
+		else if (TypeCache.IsClassOrInterface(type))
 		{
 			EnumDataItem enumItem = new EnumDataItem();
 			enumItem.SetDeclaredType(type);
@@ -120,7 +120,7 @@ internal static class WrapperFactory
 				{
 					@enum = (Enum)Activator.CreateInstance(type);
 				}
-				else if (type == TypeCache.vab && value is Enum)
+				else if (type == TypeCache.EnumType && value is Enum)
 				{
 					@enum = (Enum)value;
 				}
@@ -136,9 +136,9 @@ internal static class WrapperFactory
 				if (value == null)
 				{
 					object obj;
-					if (type == TypeCache.vaa)
+					if (type == TypeCache.ValueTypeType)
 					{
-						obj = FormatterServices.GetSafeUninitializedObject(TypeCache.vaa);
+						obj = FormatterServices.GetSafeUninitializedObject(TypeCache.ValueTypeType);
 					}
 					else
 					{

@@ -8,7 +8,7 @@ internal sealed class aqr : ITickable
     private MachineInputWrapper _machineInput;
     private ITicker _ticker;
 
-    public void qgs(Rigidbody rigidbody, IMachineControl source, ITicker ticker)
+    public void StartForwarding(Rigidbody rigidbody, IMachineControl source, ITicker ticker)
     {
         _rigidbody = rigidbody;
         _source = source;

@@ -9,12 +9,12 @@ internal sealed class auj : IComparable<auj>, IComparable
         InQueue
     }
 
-    public readonly string ryb;
+    public readonly string memberUserName;
     public readonly auk ryc;
 
     public auj(string name, auk status)
     {
-        ryb = name;
+        memberUserName = name;
         ryc = status;
     }
 
@@ -24,7 +24,7 @@ internal sealed class auj : IComparable<auj>, IComparable
         {
             return 1;
         }
-        return string.Compare(ryb, other.ryb, StringComparison.OrdinalIgnoreCase);
+        return string.Compare(memberUserName, other.memberUserName, StringComparison.OrdinalIgnoreCase);
     }
 
     int IComparable.CompareTo(object other)

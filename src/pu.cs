@@ -1,9 +1,9 @@
 internal sealed class pu
 {
-    public MachineDamagePacket hyf;
+    public MachineDamagePacket machineDamagePacket;
 
-    public pu(MachineDamagePacket hyf)
+    public pu(MachineDamagePacket machineDamagePacket)
     {
-        this.hyf = hyf;
+        this.machineDamagePacket = machineDamagePacket;
     }
 }

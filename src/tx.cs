@@ -3,9 +3,9 @@ using UnityEngine;
 
 internal struct tx
 {
-    public TargetType jls;
-    public int jlr;
-    public Rigidbody jlz;
-    public FasterList<InventoryItem> jlt;
-    public FasterList<InventoryItem> jlu;
+    public TargetType damagedTargetType;
+    public int damagedTargetId;
+    public Rigidbody damagedRigidbody;
+    public FasterList<InventoryItem> destroyedItemHits;
+    public FasterList<InventoryItem> damagedItemHits;
 }

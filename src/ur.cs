@@ -1,11 +1,11 @@
 internal sealed class ur
 {
-    public readonly uint jqf;
+    public readonly uint saveSlotId;
     public readonly byte[] jqg;
 
     public ur(uint slotId, byte[] data)
     {
-        jqf = slotId;
+        saveSlotId = slotId;
         jqg = data;
     }
 }

@@ -34,13 +34,13 @@ internal abstract class zq : IInjectableCommand<object>, ICommand
             return;
         }
         MechSpawnData spawnData = new MechSpawnData();
-        spawnData.dxj = playerId;
-        spawnData.dxi = point.transform.rotation;
-        spawnData.dxh = point.transform.position;
-        spawnData.dxk = Vector3.zero;
-        spawnData.dxl = Vector3.zero;
-        __nf73e2ef77635896536d72292(playerId, spawnData);
+        spawnData.spawnPlayerId = playerId;
+        spawnData.spawnPointRotation = point.transform.rotation;
+        spawnData.spawnPointPosition = point.transform.position;
+        spawnData.spawnVelocity = Vector3.zero;
+        spawnData.spawnAngularVelocity = Vector3.zero;
+        DispatchSpawnData(playerId, spawnData);
     }
 
-    protected abstract void __nf73e2ef77635896536d72292(int id, MechSpawnData data);
+    protected abstract void DispatchSpawnData(int id, MechSpawnData data);
 }

@@ -217,13 +217,13 @@ public class GarageTests
         handler.SubscribeCubeDepleted(depleted.Add);
         handler.SubscribeCpuExceeded(() => overCpu++);
 
-        bool ghostOnly = handler.TryPlaceCube(cube, new azp(true, true, false, false));
-        bool noFace = handler.TryPlaceCube(cube, new azp(false, false, false, false));
+        bool ghostOnly = handler.TryPlaceCube(cube, new CubePlacementFlags(true, true, false, false));
+        bool noFace = handler.TryPlaceCube(cube, new CubePlacementFlags(false, false, false, false));
         bool popupBeforeOverlap = popup.IsActive();
-        bool overlap = handler.TryPlaceCube(cube, new azp(false, true, true, false));
-        bool noneLeft = handler.TryPlaceCube(cube, new azp(false, true, false, false));
+        bool overlap = handler.TryPlaceCube(cube, new CubePlacementFlags(false, true, true, false));
+        bool noneLeft = handler.TryPlaceCube(cube, new CubePlacementFlags(false, true, false, false));
         level.container.Build<CubeConfig>().AddCubes(cube, 2);
-        bool unknownBudget = handler.TryPlaceCube(cube, new azp(false, true, false, false));
+        bool unknownBudget = handler.TryPlaceCube(cube, new CubePlacementFlags(false, true, false, false));
 
         Assert.False(ghostOnly || noFace || overlap || noneLeft || unknownBudget);
         Assert.False(popupBeforeOverlap);
@@ -246,14 +246,14 @@ public class GarageTests
         EngineLoop.LoadInput(new[] { (frame + 1) + " axis PAINT_APPLICATOR 1", (frame + 2) + " axis PAINT_APPLICATOR 0" });
         EngineLoop.Run(2);
         screens.ToggleScreenForBuildTool(GuiScreens.BuildMode);
-        bool painting = screens.GetCurrentScreen() == GuiScreens.PaintColorSelector && panel.dwg();
+        bool painting = screens.GetCurrentScreen() == GuiScreens.PaintColorSelector && panel.IsPanelVisible();
         TopBarStyle style = ((GuiScreenBase)paint).GetTopBarStyle();
         paint.OpenBuildMode();
 
         Assert.Equal(GameStateProvider.BuildTool.Paint, tools.GetBuildTool());
         Assert.True(painting);
         Assert.Equal((TopBarStyle)1, style);
-        Assert.False(panel.dwg());
+        Assert.False(panel.IsPanelVisible());
         Assert.Equal(GuiScreens.BuildMode, screens.GetCurrentScreen());
     }
 

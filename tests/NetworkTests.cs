@@ -63,7 +63,7 @@ public class NetworkTests : IDisposable
             StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             StartTests.RunUntil(() => ErrorWindow.currentMessage != null);
 
-            Assert.Equal((float)new System.Random(12345).NextDouble(), RandomSource.dsr());
+            Assert.Equal((float)new System.Random(12345).NextDouble(), RandomSource.NextUnitFloat());
             Assert.NotNull(ErrorWindow.currentMessage);
             ErrorWindow.Close(false);
             StartTests.RunUntil(() => UnityEngine.Object.FindObjectOfType<MainLevelContext>() != null);
@@ -138,7 +138,7 @@ public class NetworkTests : IDisposable
         IEffectsPool battleServer = StartBattle<MainSimulationTeamDeathMatchMode>("teamdeathmatch").container.Build<IEffectsPool>();
         StartTests.RunUntil(() => Logged(BattleServerSetting.Address + " ConnectionFailed"));
 
-        Assert.Equal("7d3f2a1c-5b60-4e8a-9c21-0f4b6d8e1a35", battleServer.jvx());
+        Assert.Equal("7d3f2a1c-5b60-4e8a-9c21-0f4b6d8e1a35", battleServer.GetGameGuid());
         Assert.Contains("[Network] Connecting to " + BattleServerSetting.Address, _log);
         Assert.Contains(BattleServerSetting.Address + " ConnectionFailed", _log);
     }
@@ -305,7 +305,7 @@ public class NetworkTests : IDisposable
             MainSimulationSinglePlayerAI root = StartBattle<MainSimulationSinglePlayerAI>("singleplayer");
             List<MMode> modes = Record(root.container.Build<MapModeController>());
             StartTests.RunUntil(() => root.container.Build<ITargetRegistry>().HasLocalPlayer());
-            int localPlayer = root.container.Build<ITargetRegistry>().jzv();
+            int localPlayer = root.container.Build<ITargetRegistry>().GetLocalTargetId();
 
             EngineLoop.LoadInput(new[] { (Time.frameCount + 2) + " axis SHOW_MAP 1" });
             EngineLoop.Run(3);
@@ -636,7 +636,7 @@ public class NetworkTests : IDisposable
         public void Execute()
         {
             texts.Add(_data.text);
-            senders.Add(_data.xwe);
+            senders.Add(_data.senderPlayerId);
         }
     }
 }

@@ -326,10 +326,10 @@ public class ProgressTests : IDisposable
         using BattleServer battleServer = StartTests.StartBattleServer("{\"connect\": [{\"event\": 47, \"data\": [{\"byte\": 1}]}]}");
         using GameServer server = Serve();
         MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
-        RunUntil(() => battle.container.Build<GameStateService>().ryn() >= 0);
+        RunUntil(() => battle.container.Build<GameStateService>().GetResultCode() >= 0);
         EngineLoop.Run(3);
 
-        Assert.Equal((int)Simulation.GameStateResult.Won, battle.container.Build<GameStateService>().ryn());
+        Assert.Equal((int)Simulation.GameStateResult.Won, battle.container.Build<GameStateService>().GetResultCode());
         Assert.Equal(GuiScreens.BattleStatsScreen, ((GuiScreenManager)battle.container.Build<IGuiNavigator>()).GetCurrentScreen());
     }
 
@@ -340,10 +340,10 @@ public class ProgressTests : IDisposable
         using GameServer server = Serve();
         MainSimulationTeamDeathMatchMode battle = Start<MainSimulationTeamDeathMatchMode>("teamdeathmatch");
         ClientCache.isReady = true;
-        RunUntil(() => battle.container.Build<GameStateService>().ryn() >= 0);
+        RunUntil(() => battle.container.Build<GameStateService>().GetResultCode() >= 0);
         EngineLoop.Run(3);
 
-        Assert.Equal((int)Simulation.GameStateResult.Lost, battle.container.Build<GameStateService>().ryn());
+        Assert.Equal((int)Simulation.GameStateResult.Lost, battle.container.Build<GameStateService>().GetResultCode());
         Assert.False(ClientCache.isReady);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<VictoryLabelSetter>(), setter => setter.label.text == string.Format(StringResolver.ResolveString(1518504826), "Rival"));
     }

@@ -70,10 +70,10 @@ public class SharedTypesTests
         GameStateService state = new GameStateService();
 
         state.SetGameResult(GameStateResult.Won);
-        state.ryo(true);
+        state.RecordGameResult(true);
 
-        Assert.True(state.rym());
-        Assert.Equal((int)GameStateResult.Won, state.ryn());
+        Assert.True(state.HasFinishedGame());
+        Assert.Equal((int)GameStateResult.Won, state.GetResultCode());
     }
 
     [Fact]

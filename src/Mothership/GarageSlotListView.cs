@@ -20,7 +20,7 @@ namespace Mothership
 
         void IDependencyInjectable.OnDependenciesInjected()
         {
-            SlotList.rsb(ShowSlots);
+            SlotList.AddRefreshedListener(ShowSlots);
         }
 
         public void Listen(object message)

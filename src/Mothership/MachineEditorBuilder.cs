@@ -34,7 +34,7 @@ namespace Mothership
             Byte3 cell = new Byte3((byte)gridPosition.x, (byte)gridPosition.y, (byte)gridPosition.z);
             bool overlaps = !MachineMap.IsCubeEmpty(cell);
             bool attached = cell.y == 0 || (IsInside(adjacentGridPos, size) && MachineMap.IsCubeFilled(adjacentGridPos));
-            if (!PlacementHandler.TryPlaceCube(cubeType, new azp(false, attached, overlaps, false)))
+            if (!PlacementHandler.TryPlaceCube(cubeType, new CubePlacementFlags(false, attached, overlaps, false)))
             {
                 return null;
             }

@@ -12,7 +12,7 @@ namespace Mothership
             cpuLoad = 0;
             foreach (InventoryItem cube in MachineCubes.GetPlayers())
             {
-                cpuLoad += cube.fxb().cpuRating;
+                cpuLoad += cube.GetPartCubeData().cpuRating;
             }
         }
     }

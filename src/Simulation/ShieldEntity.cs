@@ -53,12 +53,12 @@ namespace Simulation
             return discShieldGroundOffset;
         }
 
-        void IShieldLifetimeComponent.__n4073fd42aca54e0497e1e98c(float lifetime)
+        void IShieldLifetimeComponent.SetLifetime(float lifetime)
         {
             _lifetime = lifetime;
         }
 
-        float IShieldLifetimeComponent.__n5bef2e630d26ca29beed37c4()
+        float IShieldLifetimeComponent.GetLifetime()
         {
             return _lifetime;
         }

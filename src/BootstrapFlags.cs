@@ -1,0 +1,4 @@
+internal static class BootstrapFlags
+{
+    public static bool acgp = true;
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IAcceptPlatoonInviteRequest : IServiceRequest<string>, IAnswerOnComplete<TaggedAsset>
+{
+}

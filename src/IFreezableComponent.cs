@@ -1,0 +1,4 @@
+internal interface IFreezableComponent : Svelto.ES.Legacy.IComponent
+{
+    void SetFrozenState(bool frozen);
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IGroupInviteRequest : IServiceRequest<cci>, IAnswerOnComplete<ItemGroup2>
+{
+}

@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IKickFromPlatoonRequest : IServiceRequest<string>, IAnswerOnComplete<ItemGroup2>
+{
+}

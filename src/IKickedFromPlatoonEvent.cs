@@ -1,0 +1,3 @@
+internal interface IKickedFromPlatoonEvent : IEventHandler<ItemGroup2>
+{
+}

@@ -1,0 +1,3 @@
+internal interface IPlatoonInviteReceivedHandler : ICallbackSource<string, string[]>
+{
+}

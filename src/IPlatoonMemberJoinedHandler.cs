@@ -1,0 +1,3 @@
+internal interface IPlatoonMemberJoinedHandler : IEventHandler<ItemGroup2>
+{
+}

@@ -1,0 +1,3 @@
+internal interface IPlatoonMemberStatusHandler : IEventHandler<ItemGroup2>
+{
+}

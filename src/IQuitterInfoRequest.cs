@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IQuitterInfoRequest : IAnswerOnComplete<LobbyServiceLayer.QuitterInfo>, IServiceRequest
+{
+}

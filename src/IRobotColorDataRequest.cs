@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface IRobotColorDataRequest : IServiceRequest<NameIdPair>, IAnswerOnComplete<byte[]>
+{
+}

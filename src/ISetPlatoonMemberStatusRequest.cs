@@ -1,0 +1,5 @@
+using Svelto.ServiceLayer;
+
+internal interface ISetPlatoonMemberStatusRequest : IServiceRequest<us>, IAnswerOnComplete<ItemGroup2>
+{
+}

@@ -1,0 +1,6 @@
+using SocialServiceLayer.Photon;
+
+internal abstract class SocialEventHandlerBase : GuardedEventHandler
+{
+    public abstract SocialEventCode GetEventCode();
+}

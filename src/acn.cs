@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface acn : IServiceRequest, IAnswerOnComplete<GarageSnapshot>
-{
-}

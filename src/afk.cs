@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface afk : IServiceRequest, IAnswerOnComplete<ItemGroup2>
-{
-}

@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface aqi : IServiceRequest, IAnswerOnComplete<GroupServiceResponse>
-{
-}

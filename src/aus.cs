@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface aus : IServiceRequest<cci>, IAnswerOnComplete<ItemGroup2>
-{
-}

@@ -1,3 +1,0 @@
-internal interface azd : IEventHandler<ItemGroup2>
-{
-}

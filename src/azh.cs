@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface azh : IServiceRequest<us>, IAnswerOnComplete<ItemGroup2>
-{
-}

@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface azl : IServiceRequest<st>, IAnswerOnComplete<st>
-{
-}

@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface bgf : IAnswerOnComplete<LobbyServiceLayer.QuitterInfo>, IServiceRequest
-{
-}

@@ -1,6 +1,0 @@
-using Svelto.ServiceLayer;
-using Svelto.Tasks;
-
-internal interface bky : IAnswerOnComplete<TripleCounter>, IServiceRequest, ITask
-{
-}

@@ -1,6 +1,0 @@
-using SocialServiceLayer.Photon;
-
-internal abstract class bum : GuardedEventHandler
-{
-    public abstract SocialEventCode GetEventCode();
-}

@@ -1,3 +1,0 @@
-internal interface buz : ICallbackSource<string, string[]>
-{
-}

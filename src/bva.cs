@@ -1,3 +1,0 @@
-internal interface bva : IEventHandler<ItemGroup2>
-{
-}

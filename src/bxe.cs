@@ -1,4 +1,0 @@
-internal static class bxe
-{
-    public static bool acgp = true;
-}

@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface cbp : IServiceRequest, IAnswerOnComplete<uint>
-{
-}

@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface ccs : IServiceRequest<string>, IAnswerOnComplete<ItemGroup2>
-{
-}

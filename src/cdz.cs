@@ -1,3 +1,0 @@
-internal interface cdz : IEventHandler<ItemGroup2>
-{
-}

@@ -1,5 +1,0 @@
-using Svelto.ServiceLayer;
-
-internal interface cez : IServiceRequest<string>, IAnswerOnComplete<TaggedAsset>
-{
-}
