@@ -22,6 +22,12 @@ public sealed class HUDPlayerLevelProgress : MonoBehaviour
         playerLevelAdvancementController.OnPlayerLevelProgressChanged(UpdatePlayerLevelProgress);
     }
 
+    private void OnDestroy()
+    {
+        playerLevelAdvancementController.RemovePlayerLevelProgressLoaded(UpdatePlayerLevelProgress);
+        playerLevelAdvancementController.RemovePlayerLevelProgressChanged(UpdatePlayerLevelProgress);
+    }
+
     private void UpdatePlayerLevelProgress(float progress)
     {
         playerLevelProgressBar.value = progress;

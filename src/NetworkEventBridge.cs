@@ -29,6 +29,10 @@ internal sealed class NetworkEventBridge : NetworkEventSender
 	public void RegisterCommand(NetworkEvent eventType, ICommand command)
 	{
 		this.commandDispatcher.Dispatch<NetworkEvent>(eventType, command);
+		if (!this.eventDataTypes.ContainsKey(eventType))
+		{
+			this.eventDataTypes[eventType] = typeof(object);
+		}
 	}
 
 	public void RegisterCommand<T>(NetworkEvent eventType, ICommand command) where T : SerializableBase

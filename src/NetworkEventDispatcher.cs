@@ -31,6 +31,10 @@ internal sealed class NetworkEventDispatcher : global::NetworkEventSender
 	public void RegisterCommand(global::NetworkEvents.NetworkEvent networkEvent, global::Svelto.Command.ICommand command)
 	{
 		this.commandDispatcher.Dispatch<global::NetworkEvents.NetworkEvent>(networkEvent, command);
+		if (!this.eventTypes.ContainsKey(networkEvent))
+		{
+			this.eventTypes.Add(networkEvent, typeof(object));
+		}
 	}
 
 	public void RegisterCommand<T>(global::NetworkEvents.NetworkEvent networkEvent, global::Svelto.Command.ICommand command) where T : global::SerializableBase

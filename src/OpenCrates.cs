@@ -885,7 +885,7 @@ internal sealed class WanderTarget
         var offset = new Vector3(0f, 0f, UnityEngine.Random.Range(0f, _wanderRadius));
         var rotation = UnityEngine.Random.rotation;
         offset = rotation * offset;
-        SetTarget(offset);
+        SetTarget(_transform.position + offset);
         _timeLeft = _retargetInterval;
     }
 }

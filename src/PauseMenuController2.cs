@@ -149,7 +149,6 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
         if (BattleStatus.IsBattleActive() && TargetChecker.IsLiveTarget(TargetType.Player, PlayerState.GetLocalTargetId()))
         {
             _pauseMenuWidget.Show(PauseMenuWidgetSimulation.MenuType.BattleMode);
-            _closedListeners();
             return ScreenOpenResult.Opened;
         }
 
@@ -158,6 +157,7 @@ internal sealed class PauseMenuController2 : GuiScreenBase, IPauseMenuController
     public bool Hide()
     {
         _pauseMenuWidget.Hide();
+        _closedListeners();
         return true;
     }
     public bool IsActive()

@@ -33,6 +33,7 @@ internal sealed class RewardTableRequest : QuitOnFailureRequest<Dictionary<uint,
 		{
 			globalWeaponLevelLookup.Add((uint)kvp.Key, (uint)kvp.Value);
 		}
+		GameCache.mappingTable = new Dictionary<uint, uint>(globalWeaponLevelLookup);
 
 		CompleteBool = true;
 		 Percentage = 1f;
@@ -40,7 +41,6 @@ internal sealed class RewardTableRequest : QuitOnFailureRequest<Dictionary<uint,
 		{
 			OnLoadedAction(true);
 		}
-		GameCache.mappingTable = new Dictionary<uint, uint>(globalWeaponLevelLookup);
 
 		return GameCache.mappingTable;
 	}

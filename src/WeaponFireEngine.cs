@@ -1,6 +1,7 @@
 using Svelto.ES;
 using Svelto.Observer;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Svelto.Context;
 using Svelto.IoC;
@@ -156,14 +157,26 @@ sealed class WeaponFireEngine : INodeEngine<INode>, INodesEngine, IDependencyInj
             WeaponGroup theEnergyFireState;
             if (_machineIdsToEnergyFireState.TryGetValue(machineId, out theEnergyFireState))
             {
-                theEnergyFireState.WeaponsReloadTimings[itemDescriptor]--;
+                if (!timings.healthStatusComponent.isDestroyed)
+                    theEnergyFireState.WeaponsReloadTimings[itemDescriptor]--;
                 theEnergyFireState.WeaponsFireTimings[itemDescriptor].UnorderredRemove(timings);
 
-                if (theEnergyFireState.WeaponsReloadTimings[itemDescriptor] == 0)
+                if (theEnergyFireState.WeaponsFireTimings[itemDescriptor].Count == 0)
                 {
-                    theEnergyFireState.WeaponsReloadTimings.Remove(itemDescriptor);
-                    _machineIdsToEnergyFireState.Remove(machineId);
+                    if (theEnergyFireState.WeaponsFireTimings.Values.All(weapons => weapons.Count == 0))
+                    {
+                        theEnergyFireState.WeaponsReloadTimings.Remove(itemDescriptor);
+                        _machineIdsToEnergyFireState.Remove(machineId);
+                    }
                     _descriptorsToNode.Remove(itemDescriptor);
+                    foreach (var otherTimings in _weaponFireTimingNodeDictionary.Values)
+                    {
+                        if (otherTimings.itemDescriptorComponent.itemDescriptor == itemDescriptor)
+                        {
+                            _descriptorsToNode.Add(itemDescriptor, otherTimings);
+                            break;
+                        }
+                    }
                 }
             }
         }
@@ -269,7 +282,7 @@ sealed class WeaponFireEngine : INodeEngine<INode>, INodesEngine, IDependencyInj
     {
         WeaponGroup theEnergyFireState;
         
-        if (_machineIdsToEnergyFireState.TryGetValue(ID, out theEnergyFireState) && theEnergyFireState.GetCurrentItem().itemCategory != ItemCategory.TeslaRam)
+        if (_machineIdsToEnergyFireState.TryGetValue(ID, out theEnergyFireState) && theEnergyFireState.GetCurrentItem() != null && theEnergyFireState.GetCurrentItem().itemCategory != ItemCategory.TeslaRam)
         {
             TryToFireWithEnergy(ID, theEnergyFireState);
         }

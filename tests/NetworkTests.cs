@@ -196,6 +196,8 @@ public class NetworkTests : IDisposable
         NetworkEventSender sender = container.Inject<NetworkEventSender>(new NetworkEventBridge());
         TextCommand command = new TextCommand();
         sender.RegisterCommand<SpawnPointRequest>(NetworkEvent.OnConnectedToRoom, command);
+        List<NetworkEvent> plainEvents = new List<NetworkEvent>();
+        sender.RegisterCommand(NetworkEvent.OnFailedToConnectToServer, new RecordCommand(plainEvents, NetworkEvent.OnFailedToConnectToServer));
         EventRouterClientBolt router = ServiceLocator.GetInstance().Resolve<EventRouterClientBolt>();
         BoltLauncher.StartServer(27002);
         BoltLauncher.StartClient();
@@ -207,6 +209,7 @@ public class NetworkTests : IDisposable
         sender.SendEventNow(NetworkEvent.OnConnectedToRoom, new SpawnPointRequest("now"));
         router.ReceiveRemoteEvent(NetworkEvent.OnConnectedToRoom, BoltNetwork.server, new SpawnPointRequest("abc").Serialize());
         router.ReceiveRemoteEvent(NetworkEvent.OnDisconnectedFromRoom, BoltNetwork.server, new SpawnPointRequest("other").Serialize());
+        router.ReceiveRemoteEvent(NetworkEvent.OnFailedToConnectToServer, BoltNetwork.server, new byte[0]);
 
         EventRouterClientBolt.OutgoingEvent[] sent = router.outgoing.ToArray();
         Assert.Equal(2, sent.Length);
@@ -215,6 +218,7 @@ public class NetworkTests : IDisposable
         Assert.Equal("base", new SpawnPointRequest(sent[0].data).text);
         Assert.Equal(new[] { "abc" }, command.texts);
         Assert.Equal(new[] { container.Build<ObjectIndexRegistry>().IndexOf(BoltNetwork.server) }, command.senders);
+        Assert.Equal(new[] { NetworkEvent.OnFailedToConnectToServer }, plainEvents);
     }
 
     [Fact]
